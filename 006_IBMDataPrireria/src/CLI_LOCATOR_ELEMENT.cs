@@ -1,0 +1,8 @@
+using System;
+
+namespace IBM.Data.Prireria {
+
+unsafe internal struct CLI_LOCATOR_ELEMENT {
+internal UInt32 uiLocatorValue;
+internal UInt32 uiBitmask;
+}}

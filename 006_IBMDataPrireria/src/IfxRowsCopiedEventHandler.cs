@@ -1,0 +1,4 @@
+namespace IBM.Data.Prireria
+{
+	public delegate void IfxRowsCopiedEventHandler(object sender, IfxRowsCopiedEventArgs e);
+}

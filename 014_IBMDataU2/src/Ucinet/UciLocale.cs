@@ -1,0 +1,14 @@
+namespace IBM.Data.U2.Ucinet
+{
+    /// <summary>
+    /// Holds no state or behaviour.
+    /// </summary>
+    class UciLocale
+    {
+        public UciLocale()
+        {
+
+        }
+
+    }
+}
