@@ -317,29 +317,29 @@ namespace IBM.Data.Prireria
             {
             }
             /// <summary>
-            /// DIRTY_READ, VERSIONING and any unlisted value all come back as READ_UNCOMMITTED.
-            /// Converting back therefore does not restore DIRTY_READ or VERSIONING.
+            /// SQL_TXN_CURRENT, VERSIONING and any unlisted value all come back as READ_UNCOMMITTED.
+            /// Converting back therefore does not restore SQL_TXN_CURRENT or VERSIONING.
             /// </summary>
             private Ifx32.SQL_ISOLATION ConvertU2SQLIsolationToIfxSQLIsolation(IBM.Data.U2.Ucinet.SQL_ISOLATION pVal)
             {
                 Ifx32.SQL_ISOLATION ret = Ifx32.SQL_ISOLATION.READ_UNCOMMITTED;
                 switch (pVal)
                 {
-                    case IBM.Data.U2.Ucinet.SQL_ISOLATION.DIRTY_READ:
+                    case IBM.Data.U2.Ucinet.SQL_ISOLATION.SQL_TXN_CURRENT:
                         break;
-                    case IBM.Data.U2.Ucinet.SQL_ISOLATION.READ_COMMITTED:
+                    case IBM.Data.U2.Ucinet.SQL_ISOLATION.SQL_TXN_READ_COMMITTED:
                         ret = Ifx32.SQL_ISOLATION.READ_COMMITTED;
                         break;
-                    case IBM.Data.U2.Ucinet.SQL_ISOLATION.READ_UNCOMMITTED:
+                    case IBM.Data.U2.Ucinet.SQL_ISOLATION.SQL_TXN_READ_UNCOMMITTED:
                         ret = Ifx32.SQL_ISOLATION.READ_UNCOMMITTED;
                         break;
-                    case IBM.Data.U2.Ucinet.SQL_ISOLATION.REPEATABLE_READ:
+                    case IBM.Data.U2.Ucinet.SQL_ISOLATION.SQL_TXN_REPEATABLE_READ:
                         ret = Ifx32.SQL_ISOLATION.REPEATABLE_READ;
                         break;
-                    case IBM.Data.U2.Ucinet.SQL_ISOLATION.SERIALIZABLE:
+                    case IBM.Data.U2.Ucinet.SQL_ISOLATION.SQL_TXN_SERIALIZABLE:
                         ret = Ifx32.SQL_ISOLATION.SERIALIZABLE;
                         break;
-                    case IBM.Data.U2.Ucinet.SQL_ISOLATION.VERSIONING:
+                    case IBM.Data.U2.Ucinet.SQL_ISOLATION.SQL_TXN_VERSIONING:
                         break;
                 }
                 return ret;
@@ -350,20 +350,20 @@ namespace IBM.Data.Prireria
             /// </summary>
             private IBM.Data.U2.Ucinet.SQL_ISOLATION ConvertIfxSQLIsolationToU2SQLIsolation(Ifx32.SQL_ISOLATION pVal)
             {
-                IBM.Data.U2.Ucinet.SQL_ISOLATION ret = IBM.Data.U2.Ucinet.SQL_ISOLATION.READ_UNCOMMITTED;
+                IBM.Data.U2.Ucinet.SQL_ISOLATION ret = IBM.Data.U2.Ucinet.SQL_ISOLATION.SQL_TXN_READ_UNCOMMITTED;
                 switch (pVal)
                 {
                     case Ifx32.SQL_ISOLATION.READ_UNCOMMITTED:
-                        ret = IBM.Data.U2.Ucinet.SQL_ISOLATION.READ_UNCOMMITTED;
+                        ret = IBM.Data.U2.Ucinet.SQL_ISOLATION.SQL_TXN_READ_UNCOMMITTED;
                         break;
                     case Ifx32.SQL_ISOLATION.READ_COMMITTED:
-                        ret = IBM.Data.U2.Ucinet.SQL_ISOLATION.READ_COMMITTED;
+                        ret = IBM.Data.U2.Ucinet.SQL_ISOLATION.SQL_TXN_READ_COMMITTED;
                         break;
                     case Ifx32.SQL_ISOLATION.REPEATABLE_READ:
-                        ret = IBM.Data.U2.Ucinet.SQL_ISOLATION.REPEATABLE_READ;
+                        ret = IBM.Data.U2.Ucinet.SQL_ISOLATION.SQL_TXN_REPEATABLE_READ;
                         break;
                     case Ifx32.SQL_ISOLATION.SERIALIZABLE:
-                        ret = IBM.Data.U2.Ucinet.SQL_ISOLATION.SERIALIZABLE;
+                        ret = IBM.Data.U2.Ucinet.SQL_ISOLATION.SQL_TXN_SERIALIZABLE;
                         break;
                     case Ifx32.SQL_ISOLATION.TIMESTAMP:
                         break;
@@ -492,12 +492,12 @@ namespace IBM.Data.Prireria
                     String lTable = string.Empty;
                     // Only UV and UD servers get a rewrite. On any other database type the marker
                     // text is sent to the server as written.
-                    if (m_UciStatement.UciConnection.DatabaseType == IBM.Data.U2.Ucinet.U2DatabaseType.UV)
+                    if (m_UciStatement.UciConnection.DatabaseType == IBM.Data.U2.Ucinet.U2DatabaseType.Universe)
                     {
                         // Modifying the SQL Call for Universe Database
                         ModifySQLStringUV(ref pSQL,ref lSchema, ref lTable);
                     }
-                    else if (m_UciStatement.UciConnection.DatabaseType == IBM.Data.U2.Ucinet.U2DatabaseType.UD)
+                    else if (m_UciStatement.UciConnection.DatabaseType == IBM.Data.U2.Ucinet.U2DatabaseType.Unidata)
                     {
                         // Modifying the SQL Call for UniData Database
                         ModifySQLStringUD(ref pSQL, ref lSchema, ref lTable);
@@ -1481,25 +1481,25 @@ namespace IBM.Data.Prireria
                 get
                 {
                     Ifx32.SQL_ISOLATION ret = Ifx32.SQL_ISOLATION.READ_UNCOMMITTED;
-                    // Same mapping as the connection wrapper: DIRTY_READ, VERSIONING and unlisted
+                    // Same mapping as the connection wrapper: SQL_TXN_CURRENT, VERSIONING and unlisted
                     // values read as READ_UNCOMMITTED.
                     switch (m_UciTransaction.IsolationLevel)
                     {
-                        case IBM.Data.U2.Ucinet.SQL_ISOLATION.DIRTY_READ:
+                        case IBM.Data.U2.Ucinet.SQL_ISOLATION.SQL_TXN_CURRENT:
                             break;
-                        case IBM.Data.U2.Ucinet.SQL_ISOLATION.READ_COMMITTED:
+                        case IBM.Data.U2.Ucinet.SQL_ISOLATION.SQL_TXN_READ_COMMITTED:
                             ret = Ifx32.SQL_ISOLATION.READ_COMMITTED;
                             break;
-                        case IBM.Data.U2.Ucinet.SQL_ISOLATION.READ_UNCOMMITTED:
+                        case IBM.Data.U2.Ucinet.SQL_ISOLATION.SQL_TXN_READ_UNCOMMITTED:
                             ret = Ifx32.SQL_ISOLATION.READ_UNCOMMITTED;
                             break;
-                        case IBM.Data.U2.Ucinet.SQL_ISOLATION.REPEATABLE_READ:
+                        case IBM.Data.U2.Ucinet.SQL_ISOLATION.SQL_TXN_REPEATABLE_READ:
                             ret = Ifx32.SQL_ISOLATION.REPEATABLE_READ;
                             break;
-                        case IBM.Data.U2.Ucinet.SQL_ISOLATION.SERIALIZABLE:
+                        case IBM.Data.U2.Ucinet.SQL_ISOLATION.SQL_TXN_SERIALIZABLE:
                             ret = Ifx32.SQL_ISOLATION.SERIALIZABLE;
                             break;
-                        case IBM.Data.U2.Ucinet.SQL_ISOLATION.VERSIONING:
+                        case IBM.Data.U2.Ucinet.SQL_ISOLATION.SQL_TXN_VERSIONING:
                             break;
                     }
                     return ret;

@@ -18,6 +18,13 @@ namespace IBM.Data.U2.Ucinet {
         STATE3 = 3,
 
         STATE4 = 4,
+
+        /// <summary>
+        /// Connection states: closed is STATE0 (unconnected), opened is STATE2 (logged on).
+        /// </summary>
+        STATE_CONNECTION_CLOSED = STATE0,
+
+        STATE_CONNECTION_OPENED = STATE2,
     }
 
     public enum SQL_ISOLATION {

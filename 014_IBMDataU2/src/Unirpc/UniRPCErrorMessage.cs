@@ -2,6 +2,12 @@ namespace IBM.Data.U2.Unirpc
 {
 	internal sealed class UniRPCErrorMessage
 	{
+		// Packet error codes, taken from the UniRPCTokens codes.
+		internal const int ERROR_NULL = UniRPCTokens.UNIRPC_NO_CONNECTION;
+		internal const int ERROR_BADINDEX = UniRPCTokens.UNIRPC_INVALID_ARG_TYPE;
+		internal const int ERROR_BADPACKETOPERATION = UniRPCTokens.UNIRPC_BAD_PARAMETER;
+		internal const int ERROR_SEND = UniRPCTokens.UNIRPC_FAILED;
+		internal const int ERROR_COMPRESSION_NOTSUPPORTED = UniRPCTokens.UNIRPC_NO_COMPRESSION_SUPPORT;
 
 		// No construction needed.
 		private UniRPCErrorMessage()
