@@ -1062,6 +1062,10 @@ namespace IBM.Data.U2.Ucinet
                         }
                     }
                 }
+                else
+                {
+                    m_FetchHeader = rawHeader;
+                }
             }
             catch (IndexOutOfRangeException ex)
             {
