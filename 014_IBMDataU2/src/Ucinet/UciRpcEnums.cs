@@ -32,7 +32,7 @@ namespace IBM.Data.U2.Ucinet {
     /// <summary>
     /// Function codes of the statement calls, sent just before the trailing handle number; they
     /// follow the server function numbers in UciConstant. NSCOLDESCITEMS is the count of fixed
-    /// integers in a column description (one more on Universe, for AutoInc).
+    /// integers in a column description (one more for U2DatabaseType.Universe: AutoInc).
     /// </summary>
     internal enum ClientUciFunctionCodeType {
         ASSOC_STMT_FUNC = UciConstant.UVSRV_ASSOCIATE,
