@@ -1893,7 +1893,7 @@ namespace IBM.Data.DB2.iSeries
 		{
 			// Columns that are unsearchable or searchable only with LIKE are left out of the
 			// all-values WHERE clause.
-			if ( ((iDB2Searchable)row["Searchability"] == iDB2Searchable.Unsearchable) || ((iDB2Searchable)row["Searchability"] == iDB2Searchable.OnlyWithLike) )
+			if ( ((iDB2Searchable)row["Searchability"] == iDB2Searchable.Never) || ((iDB2Searchable)row["Searchability"] == iDB2Searchable.OnlyWithLike) )
 			{
 				return false;
 			}

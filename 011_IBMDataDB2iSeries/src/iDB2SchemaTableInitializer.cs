@@ -31,11 +31,11 @@ namespace IBM.Data.DB2.iSeries
 		///</param>
 		///<param name="dataType">Type that contains the datatype
 		///</param>
-		public iDB2SchemaTableInitializer(int ordinal, String name, Type dataType)
+		public iDB2SchemaTableInitializer(iDB2SchemaTable.colIndex ordinal, String name, Type dataType)
 		{
 			// Values are stored as given; no range or null checks are made on the ordinal, name or
 			// type.
-			columnOrdinal	= ordinal;
+			columnOrdinal	= (int)ordinal;
 			columnName		= name;
 			columnDataType	= dataType;
 		}

@@ -120,7 +120,7 @@ namespace IBM.Data.DB2.iSeries
 					dt.Columns[2].ColumnName = iDB2MetaDataColumnNames.Description;
 
 					// Delimit the schema names where needed on V5R4 and later.
-					if (cn.HostVersion >= iDB2Connection.ServerVersion.V5R4)
+					if (cn.HostVersion >= iDB2Constants.VRM_V5R4)
 					{
 						for (int j=0; j<dt.Rows.Count; j++)
 						{
@@ -539,7 +539,7 @@ namespace IBM.Data.DB2.iSeries
 					}
 				}
 				else if (dataType.CompareTo("DATALINK") == 0 &&
-						 cn.HostVersion < iDB2Connection.ServerVersion.V7R2)
+						 cn.HostVersion < iDB2Constants.VRM_V7R2)
 				{
 					// The host returns incorrect size for the lengths - give the
 					// user what the docs say.
