@@ -111,7 +111,6 @@ namespace IBM.Data.DB2.iSeries
             m_serverVersion = parms.ServerVersion;
             m_jobCCSID = parms.JobCCSID;
             m_needsRecycle = false;
-            m_useCount = 0;
         }
 
         internal bool IsAlive()
@@ -131,6 +130,7 @@ namespace IBM.Data.DB2.iSeries
             {
                 CwbDc.DestroyConnection(m_dcHandle);
                 m_dcHandle = IntPtr.Zero;
+                m_useCount = 0;
             }
         }
 

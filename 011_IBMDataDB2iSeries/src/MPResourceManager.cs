@@ -26,6 +26,8 @@ namespace IBM.Data.DB2.iSeries
         internal static string CommandNotInCorrectFormat { get { return "The command text is not in the correct format."; } }
         internal static string CommandReturnedNoColumnInformation { get { return "The command returned no column information."; } }
         internal static string CommandTypeNotSelect { get { return "The select command is not a SELECT statement."; } }
+        internal static string ConnectionAlreadyOpen { get { return "The connection is already open."; } }
+        internal static string ConnectionNotOpen { get { return "The connection is not open."; } }
         internal static string ConnectionFailed { get { return "The connection to the server failed."; } }
         internal static string ConnectionTimeout { get { return "The connection attempt timed out."; } }
         internal static string ConversionError { get { return "A data conversion error occurred."; } }

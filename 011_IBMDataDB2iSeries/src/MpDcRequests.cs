@@ -84,7 +84,7 @@ namespace IBM.Data.DB2.iSeries
     internal struct MpDcOpen
     {
         internal UInt32 numberOfParameters; // entries in the value array
-        internal UInt32 blockSize;          // rows fetched per block
+        internal UInt32 blockSize;          // KB of rows fetched per block, 0 for the driver's size
     }
 
     [StructLayout(LayoutKind.Sequential, CharSet=CharSet.Unicode)]

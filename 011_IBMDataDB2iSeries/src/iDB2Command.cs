@@ -274,7 +274,7 @@ namespace IBM.Data.DB2.iSeries
                 }
                 MpDcOpen open = new MpDcOpen();
                 open.numberOfParameters = (uint)values.Length;
-                open.blockSize = (behavior & CommandBehavior.SingleRow) != 0 ? 1u : (uint)m_connection.Builder.BlockSize;
+                open.blockSize = (uint)m_connection.Builder.BlockSize;
                 int orc = CwbDc.OpenCursor(m_dcRequest, ref open, values.Length > 0 ? values : null);
                 if (orc != 0)
                     reportDCError(orc);
@@ -341,7 +341,7 @@ namespace IBM.Data.DB2.iSeries
             if (m_connection == null)
                 throw new InvalidOperationException(MPResourceManager.NullConnection);
             if (m_connection.State != ConnectionState.Open)
-                throw new InvalidOperationException(MPResourceManager.ConnectionFailed);
+                throw new InvalidOperationException(MPResourceManager.ConnectionNotOpen);
             if (m_commandText.Trim().Length == 0)
                 throw new InvalidOperationException(MPResourceManager.NullCommand);
             if (m_transaction == null)

@@ -44,7 +44,7 @@ namespace IBM.Data.DB2.iSeries
             set
             {
                 if (m_state != ConnectionState.Closed)
-                    throw new InvalidOperationException(MPResourceManager.InvalidConnectionString);
+                    throw new InvalidOperationException(MPResourceManager.ConnectionAlreadyOpen);
                 string s = (value == null) ? String.Empty : value;
                 m_builder = new iDB2ConnectionStringBuilder(s);
                 m_connectionString = s;
@@ -86,7 +86,7 @@ namespace IBM.Data.DB2.iSeries
         internal bool DateTimeAsString { get { return m_builder.DateTimeAsString; } }
         internal bool DecNumericAsString { get { return m_builder.DecNumericAsString; } }
         internal iDB2NamingConvention Naming { get { return m_builder.Naming; } }
-        internal uint LobBlockSize { get { return (uint)m_builder.LobBlockSize; } }
+        internal uint LobBlockSize { get { return (uint)m_builder.LobBlockSize * 1024; } }      // bytes
         internal bool AllowUnsupportedChar { get { return m_builder.AllowUnsupportedChar; } }
         internal iDB2Transaction Transaction { get { return m_transaction; } }
 
@@ -132,7 +132,7 @@ namespace IBM.Data.DB2.iSeries
         public override void Open()
         {
             if (m_state != ConnectionState.Closed)
-                throw new InvalidOperationException(MPResourceManager.InvalidConnectionString);
+                throw new InvalidOperationException(MPResourceManager.ConnectionAlreadyOpen);
             if (iDB2Trace.Tracing) iDB2Trace.Trace(this, "Open");
             m_mpConnection = MPConnectionManager.GetConnection(this);
             m_state = ConnectionState.Open;
@@ -229,7 +229,7 @@ namespace IBM.Data.DB2.iSeries
         private void MethodInvalidIfClosed()
         {
             if (m_state != ConnectionState.Open)
-                throw new InvalidOperationException(MPResourceManager.NullConnection);
+                throw new InvalidOperationException(MPResourceManager.ConnectionNotOpen);
         }
     }
 }
