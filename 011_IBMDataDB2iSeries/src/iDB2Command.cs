@@ -293,24 +293,35 @@ namespace IBM.Data.DB2.iSeries
             }
         }
 
-        /// <summary>Fills Parameters from the parameter markers of the prepared statement.</summary>
+        /// <summary>
+        /// Fills Parameters from the parameter markers of the prepared statement. A stored
+        /// procedure's parameters, and their names, come from the ProcedureParameters catalog
+        /// first, so that its CALL carries one marker for each.
+        /// </summary>
         internal void DeriveParameters()
         {
             m_parameters.Clear();
             m_preparedText = null;
+            if (m_commandType == CommandType.StoredProcedure && m_connection != null && m_connection.State == ConnectionState.Open)
+            {
+                string name = m_commandText.Trim();
+                int sep = name.LastIndexOf(m_connection.NameSeparator);
+                string[] restrictions = { sep < 0 ? null : name.Substring(0, sep), name.Substring(sep + 1) };
+                foreach (DataRow row in iDB2Schemas.ProcedureParameters(m_connection, restrictions).Rows)
+                    m_parameters.Add(new iDB2Parameter(Convert.ToString(row[iDB2MetaDataColumnNames.ParameterName]), null));
+            }
             PrepareRequest();
             for (int i = 0; i < m_paramColInfo.Length; i++)
             {
                 MPHostCol col = m_paramColInfo[i];
-                iDB2Parameter p = new iDB2Parameter("@P" + (i + 1).ToString(),
-                                                    iDB2DbTypeUtility.MapSQLTypeToiDB2DbType(col.m_sqlType, col.m_ccsid, col.m_length));
+                iDB2Parameter p = (i < m_parameters.Count) ? m_parameters[i] : m_parameters.Add(new iDB2Parameter(String.Empty, null));
+                p.iDB2DbType = iDB2DbTypeUtility.MapSQLTypeToiDB2DbType(col.m_sqlType, col.m_ccsid, col.m_length);
                 p.Direction = col.m_pmType == DcParameterType.Output ? ParameterDirection.Output
                             : col.m_pmType == DcParameterType.InputOutput ? ParameterDirection.InputOutput
                             : ParameterDirection.Input;
                 p.IsNullable = col.m_isNullable;
                 p.Precision = (byte)col.m_precision;
                 p.Scale = (byte)col.m_scale;
-                m_parameters.Add(p);
             }
         }
 
@@ -344,8 +355,6 @@ namespace IBM.Data.DB2.iSeries
                 throw new InvalidOperationException(MPResourceManager.ConnectionNotOpen);
             if (m_commandText.Trim().Length == 0)
                 throw new InvalidOperationException(MPResourceManager.NullCommand);
-            if (m_transaction == null)
-                m_transaction = m_connection.Transaction;
 
             if (m_dcRequest != IntPtr.Zero && m_requestConnection != m_connection.DcHandle)
                 DestroyRequest();

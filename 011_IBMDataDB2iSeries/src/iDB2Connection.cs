@@ -88,7 +88,6 @@ namespace IBM.Data.DB2.iSeries
         internal iDB2NamingConvention Naming { get { return m_builder.Naming; } }
         internal uint LobBlockSize { get { return (uint)m_builder.LobBlockSize * 1024; } }      // bytes
         internal bool AllowUnsupportedChar { get { return m_builder.AllowUnsupportedChar; } }
-        internal iDB2Transaction Transaction { get { return m_transaction; } }
 
         /// <summary>Separator between schema and object: '.' under SQL naming, '/' under system naming.</summary>
         internal char NameSeparator
@@ -111,8 +110,8 @@ namespace IBM.Data.DB2.iSeries
             }
         }
 
-        // Catalog SYSIBM.SQLSCHEMAS came with V5R2, ROW CHANGE TOKEN and RID() with V6R1, the
-        // unassigned indicator value with V7R1.
+        // Server releases from which the schema catalog view (V5R2), the row change token and
+        // RID columns (V6R1) and the unassigned indicator value (V7R1) are offered.
         internal Supported ServerSupportsSqlschemas { get { return SupportedFrom(iDB2Constants.VRM_V5R2); } }
         internal Supported ServerSupportsOptimisticUpdateColumns { get { return SupportedFrom(0x060100); } }
         internal Supported ServerSupportsUnassignedIndicatorValue { get { return SupportedFrom(iDB2Constants.VRM_V7R1); } }

@@ -216,6 +216,15 @@ namespace IBM.Data.DB2.iSeries
                 if (sqlType == DcSqlTypes.CWBDC_SQLTime) return new iDB2Time(s).Value;
                 if (sqlType == DcSqlTypes.CWBDC_SQLTimeStamp) return new iDB2TimeStamp(s).Value;
             }
+            if (s != null && t == typeof(decimal))
+                return Decimal.Parse(s, NumberStyles.Float, CultureInfo.InvariantCulture);
+            byte[] bytes = raw as byte[];
+            if (bytes != null && t == typeof(string))
+            {
+                // Bit data read as text: in CharBitDataCcsid when given, else in the job's CCSID.
+                int ccsid = m_connection.CharBitDataCcsid;
+                return MPDataConverter.ConvertBytesToString(bytes, bytes.Length, (UInt16)(ccsid != -1 ? ccsid : m_connection.JobCCSID));
+            }
             if (raw.GetType() == t || t == typeof(object))
                 return raw;
             return Convert.ChangeType(raw, t, CultureInfo.InvariantCulture);
