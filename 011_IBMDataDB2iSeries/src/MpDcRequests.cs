@@ -57,6 +57,8 @@ namespace IBM.Data.DB2.iSeries
     internal struct MpDcPrepare
     {
         internal string statement;
+        [MarshalAs(UnmanagedType.U1)]
+        internal bool useOptimisticUpdateColumns;   // add the row change token and RID columns to a query
         internal UInt32 numberOfColumns;    // out: columns of the result set, 0 when none
     }
 
@@ -70,6 +72,7 @@ namespace IBM.Data.DB2.iSeries
     internal struct MpDcExecute
     {
         internal UInt32 numberOfParameters; // entries in the value array
+        internal Int32 queryTimeout;        // seconds, 0 for no limit
         internal Int32 rowsAffected;        // out
     }
 
@@ -84,6 +87,7 @@ namespace IBM.Data.DB2.iSeries
     internal struct MpDcOpen
     {
         internal UInt32 numberOfParameters; // entries in the value array
+        internal Int32 queryTimeout;        // seconds, 0 for no limit
         internal UInt32 blockSize;          // KB of rows fetched per block, 0 for the driver's size
     }
 

@@ -224,6 +224,7 @@ namespace IBM.Data.DB2.iSeries
             {
                 MpDcExecute exec = new MpDcExecute();
                 exec.numberOfParameters = (uint)values.Length;
+                    exec.queryTimeout = m_commandTimeout;
                 int rc = CwbDc.Execute(m_dcRequest, ref exec, values.Length > 0 ? values : null);
                 if (rc != 0)
                     reportDCError(rc);
@@ -267,6 +268,7 @@ namespace IBM.Data.DB2.iSeries
                 {
                     MpDcExecute exec = new MpDcExecute();
                     exec.numberOfParameters = (uint)values.Length;
+                    exec.queryTimeout = m_commandTimeout;
                     int rc = CwbDc.Execute(m_dcRequest, ref exec, values.Length > 0 ? values : null);
                     if (rc != 0)
                         reportDCError(rc);
@@ -274,6 +276,7 @@ namespace IBM.Data.DB2.iSeries
                 }
                 MpDcOpen open = new MpDcOpen();
                 open.numberOfParameters = (uint)values.Length;
+                open.queryTimeout = m_commandTimeout;
                 open.blockSize = (uint)m_connection.Builder.BlockSize;
                 int orc = CwbDc.OpenCursor(m_dcRequest, ref open, values.Length > 0 ? values : null);
                 if (orc != 0)
@@ -382,6 +385,7 @@ namespace IBM.Data.DB2.iSeries
             }
             MpDcPrepare prep = new MpDcPrepare();
             prep.statement = text;
+            prep.useOptimisticUpdateColumns = m_useOptimisticUpdateColumns;
             int prc = CwbDc.Prepare(m_dcRequest, ref prep);
             if (prc != 0)
                 reportDCError(prc);
