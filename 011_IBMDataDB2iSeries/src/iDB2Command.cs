@@ -224,7 +224,7 @@ namespace IBM.Data.DB2.iSeries
             {
                 MpDcExecute exec = new MpDcExecute();
                 exec.numberOfParameters = (uint)values.Length;
-                    exec.queryTimeout = m_commandTimeout;
+                exec.queryTimeout = m_commandTimeout;
                 int rc = CwbDc.Execute(m_dcRequest, ref exec, values.Length > 0 ? values : null);
                 if (rc != 0)
                     reportDCError(rc);
