@@ -2,14 +2,15 @@
  * Stand-in for the native call-level library that the IBM.Data.DB2 provider (parts 004/009)
  * P/Invokes as db2app.dll / db2app64.dll, and for kernel32's LoadLibraryEx on its start-up path.
  * That library and a database server can't be had here; this one runs the SQL for real in SQLite
- * (Debian's libsqlite3), one database file per connection (the Database keyword names the file).
+ * (Debian's libsqlite3): the Database keyword names the database file (the provider upper-cases it, so
+ * its path is found whatever its case; a new file is created in lower case).
  *
  * Only the entry points the provider's jobs call are here: start-up (SQLGetInfo 2569, the trace
  * switches, SQLInitializeADONET, nmpAllocMem/nmpFreeMem), Open (SQLConnectADONET, connection
  * attributes, SQLGetDiagRecADONET), commands (statement handles, prepare, execute, descriptors,
  * fetch, next data buffer, more results) and SQLEndTran/SQLDisconnect/SQLFreeHandle.
  *
- * Layouts are the ones the managed readers read: a descriptor is a DDHeader, one 28-byte entry per
+ * Layouts are the ones the managed readers read: a descriptor is a DDHeader, one 24-byte entry per
  * column and an extension block (DB2DataDescriptor.FillDDInfo/ReadDDExtDataArea); a row in a data
  * buffer is the SQLCA marker 0xFF, the row marker 0x00, then per column a null indicator and the
  * value (DB2DataBuffer.GetRowData): INTEGER/BIGINT/SMALLINT/DOUBLE little-endian, strings as
@@ -17,6 +18,8 @@
  * Statement text and UTF-16 arguments are 16-bit units, not wchar_t.
  * The catalog procedure CALL SYSIBM.SQLTABLES(?,?,?,?,?) is answered from sqlite_master.
  */
+#include <ctype.h>
+#include <dirent.h>
 #include <dlfcn.h>
 #include <sqlite3.h>
 #include <stddef.h>
@@ -54,7 +57,7 @@ typedef struct {
     void *pARM; int32_t iARMLen, iTrusted, iExplain; u16 *pszTZ; uint8_t *pszPRDID;
     uint64_t iServerSupportBitMask1; void *pLibraryList;
 } connparams;
-typedef struct { int32_t sizes[24], iEnableIfxEnv, iMajor, iMinor, iFixPack, iBuildDate; } initparams;
+typedef struct { int32_t sizes[25], iEnableIfxEnv, iMajor, iMinor, iFixPack, iBuildDate; } initparams;
 typedef struct {
     int32_t iSize; void *hStmt; u16 *pszText; int32_t iNumParams; unsigned char *pParamInfo;
     int32_t bfBehavior, cursorType, bfCmdProperties, timeout, iMaxRows, iRowsAffected, bfFlags;
@@ -119,7 +122,8 @@ short SQLInitializeADONET(void **henv, void **pool, const u16 *info, int infoLen
 {
     (void)info; (void)infoLen;
     handle *e = calloc(1, sizeof *e);
-    e->type = H_ENV; *henv = e; *pool = e;
+    e->type = H_ENV; *henv = e;
+    *pool = calloc(1, 16);      /* the memory pool: nmpAllocMem takes its blocks from the C heap */
     /* the interface level the provider is written for */
     p->iMajor = 9; p->iMinor = 1; p->iFixPack = 4; p->iBuildDate = 20071029;
     return OK;
@@ -132,6 +136,7 @@ int nmpAllocMem(void *pool, int32_t size, void **buf)
     return *buf ? 0 : -1;
 }
 void nmpFreeMem(void *buf) { free(buf); }
+short SQLFreeMemPoolADONET(void *pool) { free(pool); return OK; }
 
 /* ---- connect ---- */
 
@@ -176,6 +181,31 @@ static char *keyword(const char *cs, const char *const *names)
     return NULL;
 }
 
+/* The provider upper-cases database names: each component of the path is found whatever its case;
+   one that does not exist (the file of a new database) is taken in lower case. */
+static char *resolve(const char *name)
+{
+    size_t o = 0;
+    char *out = calloc(1, strlen(name) + 2);
+    const char *p = name;
+    if (*p == '/') out[o++] = *p++;
+    while (*p) {
+        const char *e = strchr(p, '/');
+        size_t len = e ? (size_t)(e - p) : strlen(p);
+        char comp[256] = "", found[256] = "";
+        snprintf(comp, sizeof comp, "%.*s", (int)len, p);
+        DIR *d = opendir(o ? out : ".");
+        for (struct dirent *de; d && (de = readdir(d));)
+            if (!strcasecmp(de->d_name, comp) && (!*found || !strcmp(de->d_name, comp))) snprintf(found, sizeof found, "%s", de->d_name);
+        if (d) closedir(d);
+        if (!*found) for (size_t i = 0; i <= len && i < sizeof found; i++) found[i] = tolower((unsigned char)comp[i]);
+        o += sprintf(out + o, "%s%s", found, e ? "/" : "");
+        if (!e) break;
+        p = e + 1;
+    }
+    return out;
+}
+
 short SQLConnectADONET(void *henv, void **phdbc, void *seti, char **xadone, connparams *p)
 {
     (void)henv; (void)seti;
@@ -183,11 +213,13 @@ short SQLConnectADONET(void *henv, void **phdbc, void *seti, char **xadone, conn
     dbc *c = calloc(1, sizeof *c);
     c->h.type = H_DBC; c->autocommit = 1; c->isolation = 2;
     *phdbc = c; *xadone = &c->xadone;
+    p->iDB2Trace = 0;                          /* the driver's trace is off */
     char *cs = utf8(p->pszConnStrIn, -1), *file = keyword(cs, dbnames);
     free(cs);
     if (!file || !*file) { free(file); diag(&c->h, "08001", -1013, "no database named in the connection string"); return ERR; }
-    int rc = sqlite3_open_v2(file, &c->db, SQLITE_OPEN_READWRITE | SQLITE_OPEN_CREATE, NULL);
-    free(file);
+    char *path = resolve(file);
+    int rc = sqlite3_open_v2(path, &c->db, SQLITE_OPEN_READWRITE | SQLITE_OPEN_CREATE, NULL);
+    free(path); free(file);
     if (rc != SQLITE_OK) { diag(&c->h, "08001", -1031, sqlite3_errmsg(c->db)); sqlite3_close(c->db); c->db = NULL; return ERR; }
     sqlite3_busy_timeout(c->db, 5000);
     p->iServerCP = 1208;
@@ -196,6 +228,42 @@ short SQLConnectADONET(void *henv, void **phdbc, void *seti, char **xadone, conn
     p->pDbName = NULL;
     if (p->iConnectTimeout == -99999) p->iConnectTimeout = 0;
     if (p->pszPRDID) strcpy((char *)p->pszPRDID, "SQL11050");
+    return OK;
+}
+
+/* client information (user, workstation, accounting, application, program): accepted, the
+   stand-in has no server to report it to */
+short nmpSetSetiInfo(dbc *c, void *seti) { (void)seti; c->h.ndiag = 0; return OK; }
+
+/* the driver configuration file (db2dsdriver.cfg) the provider reads keywords from: the stand-in
+   has none, so every keyword stays absent (its pointer null) */
+short SQLGetConnAttribsADONET(void *henv, const char *db, const char *host, const char *port, void *params)
+{
+    (void)henv; (void)db; (void)host; (void)port; (void)params;
+    return OK;
+}
+short SQLFreeConnAttribsADONET(void *params) { (void)params; return OK; }
+
+/* string-valued information, UTF-16, length in bytes */
+short SQLGetInfoW(dbc *c, short type, u16 *buf, short max, short *len)
+{
+    char v[512];
+    int n = sqlite3_libversion_number();
+    c->h.ndiag = 0;
+    switch (type) {
+    case 2: case 16: snprintf(v, sizeof v, "%s", c->db ? sqlite3_db_filename(c->db, "main") : ""); break;   /* data source, database */
+    case 6: snprintf(v, sizeof v, "libdb2app.so"); break;                                               /* driver */
+    case 7: snprintf(v, sizeof v, "09.01.0004"); break;                                                 /* driver version */
+    case 10: case 77: snprintf(v, sizeof v, "03.51"); break;                                            /* ODBC versions */
+    case 13: snprintf(v, sizeof v, "LOCAL"); break;                                                     /* server */
+    case 17: snprintf(v, sizeof v, "SQLITE"); break;                                                    /* DBMS name */
+    case 18: snprintf(v, sizeof v, "%02d.%02d.%04d", n / 1000000, n / 1000 % 1000, n % 1000); break;    /* DBMS version */
+    default: diag(&c->h, "HY096", -99999, "information type not known to the stand-in"); return ERR;
+    }
+    int k = 0;
+    for (; v[k] && (k + 1) * 2 < max; k++) buf[k] = (unsigned char)v[k];
+    buf[k] = 0;
+    if (len) *len = k * 2;
     return OK;
 }
 
@@ -244,6 +312,8 @@ short SQLAllocStmtADONET(dbc *c, int internal, stmt **ps, int32_t *flags)
     return OK;
 }
 
+static void describe(stmt *s);
+
 static void closecursor(stmt *s)
 {
     if (s->st) sqlite3_reset(s->st);
@@ -274,6 +344,7 @@ static int prepare(stmt *s, const u16 *text)
     } else rc = sqlite3_prepare16_v2(s->c->db, text, -1, &s->st, NULL);
     if (rc != SQLITE_OK) return sqlerr(&s->h, s->c->db, rc);
     s->rc = SQLITE_DONE;
+    describe(s);                /* a prepared statement already describes its result */
     return OK;
 }
 
@@ -367,7 +438,7 @@ static void describe(stmt *s)
     int n = s->ncols = sqlite3_column_count(s->st);
     if (!n) return;
     s->types = calloc(n, sizeof *s->types);
-    size_t fixed = sizeof(ddheader) + 28 * (size_t)n, exthdr = (offsetof(ddext, offsets) + 4 * (size_t)n + 7) & ~7, area = 0;
+    size_t fixed = sizeof(ddheader) + 24 * (size_t)n, exthdr = (offsetof(ddext, offsets) + 4 * (size_t)n + 7) & ~7, area = 0;
     for (int i = 0; i < n; i++) {
         const char *names[3] = { sqlite3_column_name(s->st, i), sqlite3_column_origin_name(s->st, i), sqlite3_column_table_name(s->st, i) };
         area += 4;
@@ -381,7 +452,7 @@ static void describe(stmt *s)
     memcpy(h->eye, "SQLDD   ", 8);
     h->pExt = x; h->numAlloc = h->numVals = n; h->cp = 1200; h->sbcp = 1208; h->dbcp = 1200; h->xmlcp = 1208;
     x->pDataArea = a;
-    for (int i = 0; i < n; i++, e += 28) {
+    for (int i = 0; i < n; i++, e += 24) {
         u16 t = s->types[i] = coltype(s->st, i, s->rc == SQLITE_ROW);
         uint32_t len = t == DD_INT2 ? 2 : t == DD_INT4 ? 4 : t == DD_INT8 || t == DD_DOUBLE ? 8 : 32672;
         u16 cp = t == DD_VARCHAR ? 1200 : 0;
