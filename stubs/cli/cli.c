@@ -360,7 +360,7 @@ static int bindparams(stmt *s, int n, unsigned char *info)
         paraminfo *p = (paraminfo *)(info + (size_t)i * ((paraminfo *)info)->size);
         int at = s->npmap ? (i < s->npmap ? s->pmap[i] : 0) : i + 1;
         if (!at || at > sqlite3_bind_parameter_count(s->st)) continue;
-        if (p->dir == 4 || p->dir == 6) continue;                      /* output only */
+        if (p->dir == 4 || p->dir == 5) continue;                      /* output, return value */
         int len = p->pLen ? *p->pLen : 0, rc;
         void *d = p->pData;
         if (!d || (p->pInd && *p->pInd < 0)) { rc = sqlite3_bind_null(s->st, at); goto done; }
