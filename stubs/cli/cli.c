@@ -308,7 +308,8 @@ short SQLAllocStmtADONET(dbc *c, int internal, stmt **ps, int32_t *flags)
     (void)internal;
     stmt *s = calloc(1, sizeof *s);
     s->h.type = H_STMT; s->c = c; s->rows = -1;
-    *ps = s; *flags = 0;
+    *ps = s;
+    *flags = 2;                 /* the provider may turn named markers (@name) into positional ones; no trace */
     return OK;
 }
 
