@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace IBM.Data.Prireria
+namespace IBM.Data
 {
 /// <summary>
 /// iUsed may not exceed iAlloc, and pLocatorList points to at least iAlloc elements.

@@ -1,6 +1,6 @@
 using System;
 
-namespace IBM.Data.Prireria {
+namespace IBM.Data {
 /// <summary>
 /// Single-bit flags that may be combined.
 /// </summary>

@@ -1,4 +1,4 @@
-namespace IBM.Data.Prireria {
+namespace IBM.Data {
 /// <summary>
 /// Field order and widths are kept as declared, since pointers to this struct are handed to native
 /// code.

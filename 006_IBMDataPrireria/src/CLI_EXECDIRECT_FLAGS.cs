@@ -1,6 +1,6 @@
 using System;
 
-namespace IBM.Data.Prireria {
+namespace IBM.Data {
 [Flags]
 internal enum CLI_EXECDIRECT_FLAGS {
 MORERESULTS = 0x01,

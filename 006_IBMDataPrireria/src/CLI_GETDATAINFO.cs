@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace IBM.Data.Prireria
+namespace IBM.Data
 {
 /// <summary>
 /// The layout must match the native struct exactly, including the embedded split struct at the end;

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace IBM.Data.Prireria
+namespace IBM.Data
 {
 /// <summary>
 /// The six single-byte fields stand in for a fixed-length byte array, so the 64-bit fields that

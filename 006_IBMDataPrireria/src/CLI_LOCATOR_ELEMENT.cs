@@ -1,6 +1,6 @@
 using System;
 
-namespace IBM.Data.Prireria {
+namespace IBM.Data {
 
 unsafe internal struct CLI_LOCATOR_ELEMENT {
 internal UInt32 uiLocatorValue;

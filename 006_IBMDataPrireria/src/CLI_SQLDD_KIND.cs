@@ -1,5 +1,5 @@
 using System;
-namespace IBM.Data.Prireria {
+namespace IBM.Data {
 /// <summary>
 /// Flags: the values are single bits and may be combined, with NONE meaning no kind requested.
 /// </summary>

@@ -171,7 +171,7 @@ namespace IBM.Data.Prireria
 						{
 						    IfxTrace.FncData (1155, 24, ptr);
 						    r = (Ifx32.RETCODE) UnsafeNativeMethods.Ifx32.SQLFreeHandle ((short)
-							Ifx32.HandleType.SQL_HANDLE_STMT, _stmt);
+							Ifx32.SQL_HANDLE.STMT, _stmt);
 						}
 
 					  }
@@ -193,7 +193,7 @@ namespace IBM.Data.Prireria
 						{
 						    IfxTrace.FncData (1155, 34, _keyinfostmt);
 						    r = (Ifx32.RETCODE) UnsafeNativeMethods.Ifx32.SQLFreeHandle ((short)
-							Ifx32.HandleType.SQL_HANDLE_STMT,
+							Ifx32.SQL_HANDLE.STMT,
 							_keyinfostmt);
 						}
 

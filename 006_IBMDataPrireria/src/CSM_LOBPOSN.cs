@@ -1,6 +1,6 @@
 using System;
 
-namespace IBM.Data.Prireria {
+namespace IBM.Data {
 /// <summary>
 /// Both positions are 64-bit unsigned, so the sequential layout places the two 32-bit fields after
 /// sixteen bytes.

@@ -1,4 +1,4 @@
-namespace IBM.Data.Prireria
+namespace IBM.Data
 {
     /// <summary>
     /// These values index into native type tables, so existing numbers must never change.
@@ -44,6 +44,10 @@ namespace IBM.Data.Prireria
         CLI_C_BLOB_FILE             = 36,
         CLI_C_CLOB_FILE             = 37,
         CLI_C_DBCLOB_FILE           = 38,
-        CLI_C_XML_FILE              = 39
+        CLI_C_XML_FILE              = 39,
+        CLI_C_TYPE_TIMESTAMP_EXT    = 40,
+        CLI_C_TYPE_TIMESTAMP_EXT_TZ = 41,
+        CLI_C_BINARYXML             = 42,
+        CLI_C_CURSORHANDLE          = 43
     }
 }

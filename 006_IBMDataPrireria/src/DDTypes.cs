@@ -6,6 +6,7 @@ namespace IBM.Data.Prireria
     /// </summary>
     internal enum DDTypes
     {
+        UNCODED_MASK = 0xFFFE, // clears bit 0, the null flag of each pair
         SQLDD_INVALID = 0,
         SQLDD_INVALID2 = 1,
         SQLDD_INT4_BE = 2,
@@ -135,6 +136,12 @@ namespace IBM.Data.Prireria
 		SQLDD_NVARBINARY = 121,
         
         /*Should always be the last value in this enumeration !*/
-        Length
+        Length,
+
+        // Type codes IfxParameter tests for; numbered after the last code of the model's DDTypes.
+        SQLDD_DATETIME = 136,
+        SQLDD_NDATETIME = 137,
+        SQLDD_DBSPECIFIC = 138,
+        SQLDD_NDBSPECIFIC = 139
     }
 }

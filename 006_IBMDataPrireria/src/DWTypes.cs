@@ -26,5 +26,8 @@ IfxDecimal, /* 14 */
 IfxDecimalFloat, /* 15 */
 IfxDateTime, /* 16 */
 IfxReal370, /* 17 */
-RowId /* 18 */
+RowId, /* 18 */
+IfxDateTimeExt, /* 19 */
+IfxDateTimeOffset, /* 20 */
+DateTimeOffset /* 21 */
 }}

@@ -108,6 +108,23 @@ namespace IBM.Data.Prireria
 			RESET_PARAMS		= (3)
 		}
 
+		public enum SQL_LEN: int {
+			NULL_DATA			= (-1),
+			DATA_AT_EXEC		= (-2)
+		}
+
+		public sealed class SQL_DATE_STRUCT {
+			public const int SIZEOF = 6;	// year, month, day: three 16-bit fields
+		}
+
+		public sealed class SQL_TIME_STRUCT {
+			public const int SIZEOF = 6;	// hour, minute, second: three 16-bit fields
+		}
+
+		public sealed class SQL_TIMESTAMP_STRUCT {
+			public const int SIZEOF = 16;	// six 16-bit fields and a 32-bit fraction
+		}
+
 		public enum SQL_APP_TYPE: int
 		{
 			ADONET = 4

@@ -18,7 +18,7 @@ namespace IBM.Data.Prireria
 	/// Summary description for IfxCommand.
 	/// </summary>
 	[Designer(typeof(IfxCommandDesigner))]
-	public sealed class IfxCommand : DbCommand , ICloneable
+	public sealed partial class IfxCommand : DbCommand , ICloneable
 	{
 		#region Fields
 
@@ -152,10 +152,10 @@ namespace IBM.Data.Prireria
 					if (_cmdWrapper != null) {
 						if(!_cmdWrapper._connection._connSettings._bIsU2ServerType) {	
 							if(_cmdWrapper._stmt != IntPtr.Zero) {
-								UnsafeNativeMethods.Ifx32.SQLFreeStmt(_cmdWrapper._stmt, (short)Ifx32.Option.CLOSE);
+								UnsafeNativeMethods.Ifx32.SQLFreeStmt(_cmdWrapper._stmt, (short)Ifx32.STMT.CLOSE);
 							}
 							if(_cmdWrapper._keyinfostmt != IntPtr.Zero) {
-								UnsafeNativeMethods.Ifx32.SQLFreeStmt(_cmdWrapper._keyinfostmt, (short)Ifx32.Option.CLOSE);
+								UnsafeNativeMethods.Ifx32.SQLFreeStmt(_cmdWrapper._keyinfostmt, (short)Ifx32.STMT.CLOSE);
 							}
 						} else {//U2 Server
 							if(_cmdWrapper._mUciStatementWrapper!=null) {
@@ -539,6 +539,10 @@ namespace IBM.Data.Prireria
 			return _hdesc;
 		}
 
+		// The char twin of InputStreamingBuffer, for parameters streamed from a TextReader.
+		internal char[] InputStreamingCharBuffer => _InputStreamingCharBuffer ?? (_InputStreamingCharBuffer = new char[_inputStreamingBufferLen]);
+		private char[] _InputStreamingCharBuffer;
+
 		internal byte[] InputStreamingBuffer
 		{
 			get 
@@ -566,14 +570,14 @@ namespace IBM.Data.Prireria
 
 				// A statement left canceled must have its cursor closed before reuse.
 				if( _canceling ) {
-					UnsafeNativeMethods.Ifx32.SQLFreeStmt(_cmdWrapper._stmt, (short)Ifx32.Option.CLOSE);
+					UnsafeNativeMethods.Ifx32.SQLFreeStmt(_cmdWrapper._stmt, (short)Ifx32.STMT.CLOSE);
 					_canceling = false;
 				}
 				// Parameters bound by a previous execution are unbound so the next execution can
 				// bind fresh buffers. An unbind failure is ignored.
 				if (_parameterCollection != null && 0 < _parameterCollection.Count ) {
 					if(_parameterCollection.CollectionIsBound) 	{ 
-						Ifx32.RETCODE rc = (Ifx32.RETCODE) UnsafeNativeMethods.Ifx32.SQLFreeStmt(pStatementHandle, (short)Ifx32.Option.UNBIND);
+						Ifx32.RETCODE rc = (Ifx32.RETCODE) UnsafeNativeMethods.Ifx32.SQLFreeStmt(pStatementHandle, (short)Ifx32.STMT.UNBIND);
 						if (rc != Ifx32.RETCODE.SUCCESS) {
 							// An unbind failure is ignored.
 						}
@@ -2092,7 +2096,7 @@ namespace IBM.Data.Prireria
 						// so the results returned by the Server side
 						// can be dropped.
 						try {
-							UnsafeNativeMethods.Ifx32.SQLFreeStmt(stmt, (short)Ifx32.Option.CLOSE);
+							UnsafeNativeMethods.Ifx32.SQLFreeStmt(stmt, (short)Ifx32.STMT.CLOSE);
 						}
 						catch (Exception exc) {
 							IfxConnPool.HandleUnknownErrors("StreamInputParameters SQLFreeStmt(CLOSE)", exc, true);

@@ -6,6 +6,10 @@ using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text.RegularExpressions;
 using System.Threading;
+using db_cdpg = IBM.Data.DB2.db_cdpg;
+using db2_cs_cdpg = IBM.Data.DB2.db2_cs_cdpg;
+using db2_mvs_cdpg = IBM.Data.DB2.db2_mvs_cdpg;
+using db2UCDataInfoList = IBM.Data.DB2.db2UCDataInfoList;
 
 namespace IBM.Data.Prireria
 {
@@ -501,7 +505,7 @@ namespace IBM.Data.Prireria
 			Interlocked.Increment(ref IfxConnPool._iRefcount);
 
 			IfxTrace.FncData(Ifx_Function.IFX_F_GETIFXCONNPOOL, Ifx_TraceData.HENV_AND_REFCOUNT, _hEnv, _iRefcount);
-			IfxTrace.FncRetcode(Ifx_Function.IFX_F_GETIFXCONNPOOL, Ifx32.RETCODE.SUCCESS);
+			IfxTrace.FncRetcode(Ifx_Function.IFX_F_GETIFXCONNPOOL, (int)Ifx32.RETCODE.SUCCESS);
 
 			return IfxConnPool._hEnv;
 		}
@@ -599,7 +603,7 @@ namespace IBM.Data.Prireria
 				if (IfxConnPool._hEnv != (IntPtr)(-1))
 				{
 					// close handle
-					UnsafeNativeMethods.Ifx32.SQLFreeHandle((short)Ifx32.SQL_HANDLE_ENV, IfxConnPool._hEnv);
+					UnsafeNativeMethods.Ifx32.SQLFreeHandle((short)Ifx32.SQL_HANDLE.ENV, IfxConnPool._hEnv);
 				}			
 
 				try
@@ -641,7 +645,7 @@ namespace IBM.Data.Prireria
 			}
 
 			IfxTrace.FncData(Ifx_Function.IFX_F_FREEIFXCONNPOOL, Ifx_TraceData.FINAL_REFCOUNT, _iRefcount);
-			IfxTrace.FncRetcode(Ifx_Function.IFX_F_FREEIFXCONNPOOL, Ifx32.RETCODE.SUCCESS);
+			IfxTrace.FncRetcode(Ifx_Function.IFX_F_FREEIFXCONNPOOL, (int)Ifx32.RETCODE.SUCCESS);
 		}
 
 		// ---------------------------------------------------------------------

@@ -11,7 +11,6 @@ using System.Xml.Serialization;
 using System.Text.RegularExpressions;
 using System.Net.Sockets;
 using System.Net;
-using nmpU2Class = IBM.Data.U2.Ucinet.nmpU2Class;
 using System.Security.AccessControl;
 
 #pragma warning disable IDE1006 // Naming Styles

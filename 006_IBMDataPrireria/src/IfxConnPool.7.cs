@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 using System.Security;
 using System.Security.Permissions;
 using System.Threading;
-using Ifx32 = UnsafeNativeMethods.Ifx32;
 using nmpU2Class = IBM.Data.U2.Ucinet;
 
 namespace IBM.Data.Prireria

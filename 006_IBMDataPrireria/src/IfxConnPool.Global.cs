@@ -12,7 +12,6 @@ using System.Security;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using System.Runtime.CompilerServices;
-using IBM.Data.Prireria.DataSocks;
 
 	public sealed partial class IfxConnPool     {
 

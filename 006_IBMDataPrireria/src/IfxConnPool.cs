@@ -96,7 +96,7 @@ namespace IBM.Data.Prireria
         private static int _iPeakPooled = 0;
 
         private static System.Threading.TimerCallback _mTimerDelegate =
-                        new System.Threading.TimerCallback(TimerFunc);
+                        new System.Threading.TimerCallback(CheckClose);
 
         // Performance counters
         private static System.Diagnostics.PerformanceCounter perfCounterPooledAndNonPooledConnections; 

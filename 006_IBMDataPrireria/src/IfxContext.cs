@@ -222,7 +222,7 @@ namespace IBM.Data.Prireria
             {
               throw IfxConnPool._mInitException;
             }
-            conn._dbcWrapper.InitDBCWrapper(false);
+            conn._dbcWrapper.InitDBCWrapper();
           }
           conn.OpenNull(this);
           connIsOpen = true;

@@ -45,6 +45,26 @@ namespace IBM.Data.Prireria
 
 	internal class IfxConvUtil
 	{
+		// EBCDIC code pages, as the 012 copy of this class holds them.
+		internal static ushort[] EBCDIC_CP =
+		    { 
+		        37,        273,        274,      277,      278,      280,      284,   285,    290,   297,   300,
+		        420,       423,        424,      425,      500,      803,      833,   834,    835,   836,   837,
+		        838,       870,        871,      875,      924,      930,      933,   935,    937,   939,   1025,
+		        1026,      1027,       1047,     1112,     1122,     1123,     1130,  1137,   1140,  1141,  1142,
+		        1143,      1144,       1145,     1146,     1147,     1148,     1149,  1153,   1154,  1155,  1156,
+		        1157,      1158,       1159,     1160,     1164,     1364,     1371,  1388,   1390,  1399,
+		        4369,      4396,       4899,     4930,     4933,     4971,     5026,  5035,   5123,  8482,
+		        8616,      9027,       12708,    12712,    13121,    13124,    16804, 16684,  28709,
+		        62211,     62224,      62229,    62233,    62234,    62235,    62240, 62245,  62250, 62251
+		    };
+
+		/// <summary>
+		/// Copy of the EBCDIC code page table as a list so callers can test membership with
+		/// Contains.
+		/// </summary>
+		internal static System.Collections.Generic.List<ushort> isEBCDICcp = new System.Collections.Generic.List<ushort>(EBCDIC_CP);
+
 		internal IfxConvUtil()
 		{
 		 }

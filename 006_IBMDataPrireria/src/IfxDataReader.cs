@@ -1,3 +1,4 @@
+#define CODETRACE_ON // the trace locals (lFuncCall) are declared under this symbol and used outside it
 namespace IBM.Data.Prireria 
 {
 	using System;
@@ -13,7 +14,7 @@ namespace IBM.Data.Prireria
 	using System.Runtime.InteropServices;
         
 	/// <include file='doc\IfxDataReader.uex' path='docs/doc[@for="IfxDataReader2"]/*'/>
-	public sealed class IfxDataReader : DbDataReader, IIfxGetTypedData, IDataReader
+	public sealed class IfxDataReader : DbDataReader, IIfxGetTypedData, IDataReader, IEnumerable
 	{
 		// command will be null if IfxDataReader is constructed off a SP
 		private IfxCommand				command;
@@ -6305,7 +6306,7 @@ namespace IBM.Data.Prireria
 					Marshal.WriteInt16(pCString, (short)0);
                     retcode = (Ifx32.RETCODE) UnsafeNativeMethods.Ifx32.SQLBindCol(_keyinfostmt, 
                                                                     4, 
-                                                                    (int)Ifx32.CDataType.WCHAR, 
+                                                                    (int)Ifx32.SQL_C.WCHAR, 
                                                                     pCString, 
                                                                     256, 
                                                                     pInt);
@@ -6394,7 +6395,7 @@ namespace IBM.Data.Prireria
 				Marshal.WriteInt16(pCString, (short)0);
                 retcode = (Ifx32.RETCODE) UnsafeNativeMethods.Ifx32.SQLBindCol(_keyinfostmt, 
                                                                     2, 
-                                                                    (int)Ifx32.CDataType.WCHAR, 
+                                                                    (int)Ifx32.SQL_C.WCHAR, 
                                                                     pCString, 
                                                                     256, 
                                                                     pInt);
@@ -6514,14 +6515,14 @@ namespace IBM.Data.Prireria
 			Marshal.WriteInt16(pIndexName, (short)0);
 			retcode = (Ifx32.RETCODE) UnsafeNativeMethods.Ifx32.SQLBindCol(_keyinfostmt, 
 																			6, 
-																			(int)Ifx32.CDataType.WCHAR, 
+																			(int)Ifx32.SQL_C.WCHAR, 
 																			pIndexName, 
 																			kBufferSize, 
 																			pIndexNameLength);
 
 			retcode = (Ifx32.RETCODE) UnsafeNativeMethods.Ifx32.SQLBindCol(_keyinfostmt,
 																			8,
-																			(int)Ifx32.CDataType.SSHORT,
+																			(int)Ifx32.SQL_C.SSHORT,
 																			pKeySequence,
 																			4,
 																			pKeySequenceLength);
@@ -6529,7 +6530,7 @@ namespace IBM.Data.Prireria
 			Marshal.WriteInt16(pKeySequence, (short)0);
 			retcode = (Ifx32.RETCODE) UnsafeNativeMethods.Ifx32.SQLBindCol(_keyinfostmt,
 																			9,
-																			(int)Ifx32.CDataType.WCHAR,
+																			(int)Ifx32.SQL_C.WCHAR,
 																			pColumnName,
 																			kBufferSize,
 																			pColumnNameLength);

@@ -23,5 +23,11 @@ namespace IBM.Data.Prireria
 				m_pGetDataColMask = value; 
 			}
     }
+
+    // Clears the column bits before the next row; iSize, the native struct size, stays.
+    internal unsafe void Reset()
+    {
+      m_pGetDataColMask->info = 0;
+    }
   }
 }

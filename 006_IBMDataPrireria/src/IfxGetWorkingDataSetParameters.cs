@@ -1,4 +1,5 @@
 using System;
+using db2UCDataInfoList = IBM.Data.DB2.db2UCDataInfoList;
 
 namespace IBM.Data.Prireria
 {

@@ -40,5 +40,35 @@ namespace IBM.Data.Prireria
       m_pLocatorInfo->iUsed = 0;
       return sqlRetCode;
     }
+
+    // The Add methods (as the model's locator info has them) do not check capacity: the native
+    // list must have room for entry iUsed. Each entry is one type bit OR-ed with the unbound bit.
+    internal unsafe void AddNullLocator()
+    {
+      m_pLocatorInfo->pLocatorList[m_pLocatorInfo->iUsed].uiLocatorValue = 0U;
+      m_pLocatorInfo->pLocatorList[m_pLocatorInfo->iUsed].uiBitmask = 0U;
+      m_pLocatorInfo->iUsed++;
+    }
+
+    internal unsafe void AddBlobLocator(int iLocatorValue)
+    {
+      m_pLocatorInfo->pLocatorList[m_pLocatorInfo->iUsed].uiLocatorValue = (uint)iLocatorValue;
+      m_pLocatorInfo->pLocatorList[m_pLocatorInfo->iUsed].uiBitmask = CLIENT_LOCATOR_BITMASK_BLOB | CLIENT_LOCATOR_BITMASK_UNBOUND;
+      m_pLocatorInfo->iUsed++;
+    }
+
+    internal unsafe void AddClobLocator(int iLocatorValue)
+    {
+      m_pLocatorInfo->pLocatorList[m_pLocatorInfo->iUsed].uiLocatorValue = (uint)iLocatorValue;
+      m_pLocatorInfo->pLocatorList[m_pLocatorInfo->iUsed].uiBitmask = CLIENT_LOCATOR_BITMASK_CLOB | CLIENT_LOCATOR_BITMASK_UNBOUND;
+      m_pLocatorInfo->iUsed++;
+    }
+
+    internal unsafe void AddDbClobLocator(int iLocatorValue)
+    {
+      m_pLocatorInfo->pLocatorList[m_pLocatorInfo->iUsed].uiLocatorValue = (uint)iLocatorValue;
+      m_pLocatorInfo->pLocatorList[m_pLocatorInfo->iUsed].uiBitmask = CLIENT_LOCATOR_BITMASK_DBCLOB | CLIENT_LOCATOR_BITMASK_UNBOUND;
+      m_pLocatorInfo->iUsed++;
+    }
   }
 }

@@ -9,6 +9,7 @@ namespace IBM.Data.Prireria
     using System.Text;
     using System.Xml;
     using IBM.Data.Prireria;
+    using DecimalContext = IBM.Data.DB2Types.DecimalContext;
     // Represents a parameter to an <see cref='IBM.Data.Prireria.IfxCommand'/> object.
     [TypeConverter(typeof(IBM.Data.Prireria.IfxParameterConverter))]
     /**

@@ -1,5 +1,4 @@
 // IBM.Data.Prireria.IfxResultSet
-using IBM.Data.DataProvider;
 using IBM.Data.Prireria;
 using System;
 using System.Collections;

@@ -18,7 +18,8 @@ Ifx_VSE = 40,
 Ifx_IDS = 16,
 
 Ifx_U2_UV = 32,
-Ifx_U2_UD = 64
+Ifx_U2_UD = 64,
+Ifx_INV = -1	// no pooled connection: IfxConnection.cachedEServerType holds the last known type
 }
 
 }

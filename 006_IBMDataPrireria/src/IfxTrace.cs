@@ -5,7 +5,6 @@ using System.Security.Permissions;
 
 
 using System.Diagnostics;
-using Ifx32 = IBM.Data.Prireria.IfxDataAccessMethods;
 
 namespace IBM.Data.Prireria
 {
@@ -16,7 +15,7 @@ namespace IBM.Data.Prireria
 /// avoid that cost.
 /// </summary>
 [System.Security.SuppressUnmanagedCodeSecurity()]
-public class IfxTrace
+public partial class IfxTrace
 {
    /// <summary>
    /// The length of this string must equal iIndentSize. Exits remove exactly that many chars from

@@ -4,7 +4,6 @@ using System.Text;
 using System.Data;
 using System.Xml;
 using IBM.Data.Prireria;
-using IBM.Data.DataAccess;
 
 namespace IBM.Data.Prireria
 {

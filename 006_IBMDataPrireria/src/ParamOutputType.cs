@@ -7,5 +7,6 @@ internal enum ParamOutputType
 {
 Default = 0,
 DbType = 1,
-IfxType = 2
+IfxType = 2,
+NetType = 3 // IfxParameter.IfxTypeOutput set false: the .NET type
 }}

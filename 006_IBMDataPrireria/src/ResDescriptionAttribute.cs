@@ -1,14 +1,14 @@
 using System;
 using System.ComponentModel;
 
-namespace IBM.Data.Prireria
+namespace IBM.Data
 {
     /// <summary>
     /// Description text is used as a resource key and swapped for the localized string on first
     /// access.
     /// </summary>
     [AttributeUsage(AttributeTargets.All)]
-    internal sealed class ResDescriptionAttribute : DescriptionAttribute
+    internal class ResDescriptionAttribute : DescriptionAttribute
     {
         private bool replaced = false;
 
@@ -33,7 +33,7 @@ namespace IBM.Data.Prireria
     }
 
     [AttributeUsage(AttributeTargets.All)]
-    internal sealed class ResCategoryAttribute : CategoryAttribute
+    internal class ResCategoryAttribute : CategoryAttribute
     {
         public ResCategoryAttribute(string category)
             : base(category)

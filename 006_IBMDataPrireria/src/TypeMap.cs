@@ -3,6 +3,7 @@ using System.IO;
 using System.Xml;
 using System.Xml.Schema;
 using System.Data;
+using DecimalContext = IBM.Data.DB2Types.DecimalContext;
 
 namespace IBM.Data.Prireria {
 	/// <summary>

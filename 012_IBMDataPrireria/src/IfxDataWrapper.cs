@@ -694,17 +694,9 @@ namespace IBM.Data.Prireria
             }
             set
             {
-                // The extended timestamp type is chosen only when the parent, its command and the
-                // connection all exist and the server reports variable-length timestamps.
-                // Otherwise the plain IfxDateTime type is used.
-                if (this.m_parent != null && this.m_parent.Command != null && this.m_connection != null &&
-                    this.m_connection.ServerSupports(IfxServerFeatures.VARIABLE_LEN_TIMESTAMP))
-                {
-                    this.m_dwType = DWTypes.IfxDateTimeExt;
-                }
-                else {
+                // The plain IfxDateTime type: the Prireria connection learns no server features,
+                // so the extended (variable-length) timestamp type is never chosen.
                     this.m_dwType = DWTypes.IfxDateTime;
-                }
                     this.m_IfxDateTimeValue = value;
                     // A null IfxDateTime marks the column as null, yet the type still changes and
                     // the null value is stored.
@@ -792,9 +784,8 @@ namespace IBM.Data.Prireria
                         // retrieval setting; 131 is used when binary-format XML is requested and
                         // 114 otherwise. The stream reads this wrapper's column from the command's
                         // current result.
-                        if (Command._bRetrieveXmlInBinaryFormat)
-                            m_IfxXml = new IfxXml(new IfxBinaryStream(this.m_iCol, (ushort)131, Command), this.CacheData);
-                        else
+                        // 114: the Prireria pool has no binary-format XML setting (131 is not one
+                        // of its type codes).
                             m_IfxXml = new IfxXml(new IfxBinaryStream(this.m_iCol, (ushort)114, Command), this.CacheData);
                     }
                     else {
@@ -1502,7 +1493,7 @@ namespace IBM.Data.Prireria
                         int dummy = 0;
                         // The count passed by ref is required by FromValue, but its result is not
                         // used here.
-                        myTypeMap = TypeMap.FromValue(dataWrapper.m_IfxDecimalFloatValue, ref dummy, null);
+                        myTypeMap = TypeMap.FromValue(dataWrapper.m_IfxDecimalFloatValue, ref dummy);
                         paramInfo.cType = (byte) myTypeMap._cType;
                         paramInfo.iPrecision = (byte)dataWrapper.m_IfxDecimalFloatValue.m_context.m_digits;
                         paramInfo.iSize = paramInfo.iPrecision;

@@ -5,6 +5,7 @@ namespace IBM.Data.DB2
   using System.Data;
   using System.Data.Common;
   using System.Text;
+  using IBM.Data.Common;
 
   #region CommandBuilder
 
@@ -63,6 +64,11 @@ namespace IBM.Data.DB2
 
     internal CommandBuilder()
     {
+    }
+
+    internal CommandBuilder(IDbDataAdapter adapter)
+    {
+      DataAdapter = adapter;
     }
 
     internal IDbDataAdapter DataAdapter
@@ -815,7 +821,7 @@ namespace IBM.Data.DB2
                 //   where backend stores like s '1' and '64' when inserted from ADO.NET as '1.000000000' or '64.00000'
                 // v8/v9 matching
                 DDTypes bType = (DDTypes)GetColumnDDEntryChecked(this.adapter, i).DDtype;
-                string backendColumnName = TypeMap.GetTypeName(TypeMap.FromDDType(bType, (uint)row.Size), 
+                string backendColumnName = TypeMap.GetTypeName(TypeMap.FromDDType(bType, (uint)row.Size, (DB2Connection)SourceCommand.Connection), 
                     row.Size, row.Precision, row.Scale);
                 if(row.AllowDBNull) // new 1.1 WhereClause3
                     builder.Append(String.Format(CommandBuilder.WhereClause3, quotedColumn, backendColumnName));
@@ -952,7 +958,7 @@ namespace IBM.Data.DB2
                 // we need to do the type cast extension for nullable non-pkeys
                 //   where backend stores like s '1' and '64' when inserted from ADO.NET as '1.000000000' or '64.00000'
                 DDTypes bType = (DDTypes)GetColumnDDEntryChecked(this.adapter, i).DDtype;
-                string backendColumnName = TypeMap.GetTypeName(TypeMap.FromDDType(bType, (uint)row.Size), 
+                string backendColumnName = TypeMap.GetTypeName(TypeMap.FromDDType(bType, (uint)row.Size, (DB2Connection)SourceCommand.Connection), 
                     row.Size, row.Precision, row.Scale);
                 if(row.AllowDBNull) // new 1.1 WhereClause3
                     builder.Append(String.Format(CommandBuilder.WhereClause3, quotedColumn, backendColumnName));
@@ -1172,7 +1178,7 @@ namespace IBM.Data.DB2
                 //   where backend stores like s '1' and '64' when inserted from ADO.NET as '1.000000000' or '64.00000'
                 // v8/v9 matching 
                 DDTypes bType = (DDTypes)GetColumnDDEntryChecked(this.adapter, index).DDtype;
-                string backendColumnName = TypeMap.GetTypeName(TypeMap.FromDDType(bType, (uint)colSize), 
+                string backendColumnName = TypeMap.GetTypeName(TypeMap.FromDDType(bType, (uint)colSize, (DB2Connection)SourceCommand.Connection), 
                     colSize, numericPrecision, numericScale);
                 if(allowDBNull) // new 1.1 WhereClause3
                     builder.Append(String.Format(CommandBuilder.WhereClause3, quotedColumn, backendColumnName));

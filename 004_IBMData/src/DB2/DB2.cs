@@ -11,7 +11,7 @@ using System.Xml;
 using Microsoft.Win32;
 
 using UnsafeNativeMethods=IBM.Data.DB2.UnsafeNativeMethods;
-using SafeNativeMethods=IBM.Data.DB2.SafeNativeMethods;
+using SafeNativeMethods=IBM.Data.SafeNativeMethods;
 
 namespace IBM.Data.DB2
 {
@@ -335,6 +335,7 @@ namespace IBM.Data.DB2
 	}
 	// END CNativeBuffer
 
+#if COPIES_OF_009 // DB2XmlTextReader, DB2Stream: copies, built from 009 DB2/Core/DB2XmlTextReader.cs, DB2Stream.cs
 	// SECTION: Class that implements the XmlTextReader
 
 	internal sealed class DB2XmlTextReader : XmlTextReader
@@ -863,5 +864,6 @@ namespace IBM.Data.DB2
 		}
 	}
 	// END CLASS DB2Stream
+#endif
 
 }

@@ -8,6 +8,7 @@ using System.Xml;
 using System.Threading;
 using System.Reflection;
 using System.Collections;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
 using System.Text.RegularExpressions;
@@ -18,7 +19,7 @@ namespace IBM.Data.DB2
     /// Represents a DB2 stored procedure or a SQL statement to be executed against a DB2 database.
     /// </summary>
     [Designer(typeof(DB2CommandDesigner))]
-	public sealed partial class DB2Command : System.ComponentModel.Component, ICloneable, IDbCommand
+	public sealed partial class DB2Command : DbCommand, ICloneable, IDbCommand
 	{
 		bool						_canceling = false;				// SQLCancel has been called for this stmt
 
@@ -72,6 +73,54 @@ namespace IBM.Data.DB2
 
 		// Results of Prepare or ParameterizedExecute Calls
 		internal						DB2CmdProperty _cmdProperty;
+
+		// Statement type found by ScanCommandText (AdjustedCommandText).
+		internal DB2StmtType _stmtType = DB2StmtType.Undefined;
+		// Number of rows bound from each parameter's array value; 0 binds single values.
+		public int ArrayBindCount { get; set; }
+		// "off" or "literals" asks the server to switch the statement concentrator for this command;
+		// _szStatementConcentratorCLI is the value already in force at the call-level interface.
+		public string StatementConcentrator { get; set; }
+		internal string _szStatementConcentratorCLI = String.Empty;
+		internal bool cscIsStartTimerCalled;
+		// Set by the data adapter for ConflictOption.CompareRowVersion.
+		internal bool RequestOptLockColumns;
+		// None: the connection's FitHighPrecisionType applies.
+		internal CS_FitHighPrecisionType _kwFitHighPrecisionType = CS_FitHighPrecisionType.None;
+		internal CS_FitHighPrecisionType eFitHighPrecisionType => _kwFitHighPrecisionType != CS_FitHighPrecisionType.None || _connection == null ? _kwFitHighPrecisionType : _connection._connSettings._kwFitHighPrecisionType;
+		internal bool _bRetrieveXmlInBinaryFormat => _connection != null && _connection._connSettings._bRetrieveXmlInBinaryFormat;
+		// Until set on the command, the connection's EnableExtendedIndicators applies.
+		private bool _bEnableExtendedIndicators;
+		internal bool EnableExtendedIndicatorsSet;
+		public bool EnableExtendedIndicators
+		{
+			get { return EnableExtendedIndicatorsSet || _connection == null ? _bEnableExtendedIndicators : _connection.EnableExtendedIndicators; }
+			set { _bEnableExtendedIndicators = value; EnableExtendedIndicatorsSet = true; }
+		}
+		// Rows fetched per block by readers of this command that set no value of their own.
+		private int _iBlockForNRows;
+		public int BlockForNRows
+		{
+			get { return _iBlockForNRows; }
+			set
+			{
+				if (value < 0)
+					throw ADP.Argument(new DB2Resources().GetString("BlockForNRows_WrongValue"));
+				_iBlockForNRows = value;
+			}
+		}
+		// Set by the EF provider for the commands it builds.
+		internal bool bEFCaller;
+		internal bool AllowBooleanInputInParameters;
+		internal Dictionary<int, TypeCode> OverrideColumnReturnTypes { get; set; }
+		internal List<String> ReplaceParametersWithValues { get; set; }
+		internal String[] RowsToSkipAndLimit { get; set; }
+
+		public override bool DesignTimeVisible
+		{
+			get { return _bCreatedAsVisible; }
+			set { _bCreatedAsVisible = value; }
+		}
 
 		/// <summary>
 		/// Initializes a new DB2Command object.
@@ -296,7 +345,7 @@ namespace IBM.Data.DB2
 		RefreshProperties(RefreshProperties.All),
 		Editor("IBM.Data.Tools.db2vcmui.gui.DB2CommandTextEditor, db2vcmui, Version =9.0.0.1, Culture=neutral, PublicKeyToken=d774f781c8d0f367", typeof(System.Drawing.Design.UITypeEditor))
         ]
-		public String CommandText
+		public override String CommandText
         {
             get
             {
@@ -351,7 +400,7 @@ namespace IBM.Data.DB2
         DB2Description("DbCommand_CommandTimeout"),
 		DefaultValue(30)
         ]
-		public int CommandTimeout
+		public override int CommandTimeout
         {
 			get { return this.commandTimeout; }
             set
@@ -379,7 +428,7 @@ namespace IBM.Data.DB2
         DefaultValue(CommandType.Text),
 		RefreshProperties(RefreshProperties.All)
         ]
-		public CommandType CommandType
+		public override CommandType CommandType
         {
 			get { return this.commandType; }
 			set
@@ -411,7 +460,7 @@ namespace IBM.Data.DB2
 		DB2Description("DbCommand_Connection"),
 		DB2Category("DataCategory_Behavior")
         ]
-		public DB2Connection Connection
+		public new DB2Connection Connection
         {
             get
             {
@@ -447,6 +496,8 @@ namespace IBM.Data.DB2
             }
         }
 
+		protected override DbConnection DbConnection { get => Connection; set => Connection = (DB2Connection)value; }
+
 		IDbConnection IDbCommand.Connection
 		{
 			get { return this.Connection; }
@@ -461,7 +512,7 @@ namespace IBM.Data.DB2
         DB2Description("DbCommand_Parameters"),
 		DesignerSerializationVisibility(DesignerSerializationVisibility.Content)
         ]
-		public DB2ParameterCollection Parameters
+		public new DB2ParameterCollection Parameters
         {
             get
             {
@@ -471,6 +522,8 @@ namespace IBM.Data.DB2
 				return _parameterCollection;
 			}
         }
+
+		protected override DbParameterCollection DbParameterCollection => Parameters;
 
 		IDataParameterCollection IDbCommand.Parameters
 		{
@@ -486,7 +539,7 @@ namespace IBM.Data.DB2
 		DB2Description("DbCommand_Transaction")
 		]
 
-		public DB2Transaction Transaction
+		public new DB2Transaction Transaction
         {
 			get { return this.transaction; }
             set
@@ -498,6 +551,8 @@ namespace IBM.Data.DB2
 				}
 			}
 		}
+
+		protected override DbTransaction DbTransaction { get => Transaction; set => Transaction = (DB2Transaction)value; }
 
 		IDbTransaction IDbCommand.Transaction
 		{
@@ -513,7 +568,7 @@ namespace IBM.Data.DB2
         DB2Category("DataCategory_Behavior"),
         DefaultValue(UpdateRowSource.Both)
         ]
-		public UpdateRowSource UpdatedRowSource
+		public override UpdateRowSource UpdatedRowSource
         {
             get { return this.updatedRowSource; }
             set
@@ -649,13 +704,16 @@ namespace IBM.Data.DB2
 			}
 		}
 
+		// The char twin of InputStreamingBuffer, for parameters streamed from a TextReader.
+		internal char[] InputStreamingCharBuffer => _InputStreamingCharBuffer ?? (_InputStreamingCharBuffer = new char[_inputStreamingBufferLen]);
+		private char[] _InputStreamingCharBuffer;
+
 		internal						IntPtr GetStatementHandle()
 										{
 			if (this._cmdWrapper == null)
 				this._cmdWrapper = new CMDWrapper();
 			this._cmdWrapper._connection = this._connection;
 			this._cmdWrapper._command = this;
-			this._cmdWrapper._cmdText = this._cmdText;
 
 			if (this._cmdWrapper._dataReaderBuf == null)
 				_cmdWrapper._dataReaderBuf = new CNativeBuffer(4096);
@@ -746,7 +804,7 @@ namespace IBM.Data.DB2
 				SafeNativeMethods.ZeroMemory(pLink, 24);
 
 
-				bool fRetVal = _connection.InsertStmtListLink(pLink, ref this._cmdWrapper._pListLock);
+				bool fRetVal = _connection.InsertStmtListLink(pLink, ref this._cmdWrapper.m_pListLock);
 				// If registration fails, the link memory and the new handle are freed before the
 				// error is raised, so nothing is left dangling.
 				if (fRetVal == false)
@@ -767,7 +825,7 @@ namespace IBM.Data.DB2
         /// <summary>
         /// Tries to cancel the execution of an DB2Command.
         /// </summary>
-        public void Cancel()
+        public override void Cancel()
         {
             // Trace code must come before all others
             // enter function
@@ -848,10 +906,12 @@ namespace IBM.Data.DB2
         /// <summary>
         /// Creates a new instance of a DB2Parameter object.
         /// </summary>
-        public DB2Parameter CreateParameter()
+        public new DB2Parameter CreateParameter()
 		{
 			return new DB2Parameter();
         }
+
+		protected override DbParameter CreateDbParameter() => CreateParameter();
 
 		IDbDataParameter IDbCommand.CreateParameter()
 		{
@@ -863,7 +923,7 @@ namespace IBM.Data.DB2
         /// of rows affected.
         /// </summary>
         /// <returns>Returns the number of rows affected.</returns>
-		public int ExecuteNonQuery()
+		public override int ExecuteNonQuery()
 		{
 			// Trace code must come before all others
 			// enter function
@@ -900,7 +960,7 @@ namespace IBM.Data.DB2
         /// Sends the CommandText to the Connection and builds a DB2DataReader.
         /// </summary>
         /// <returns>The DB2DataReader object.</returns>
-		public DB2DataReader ExecuteReader()
+		public new DB2DataReader ExecuteReader()
 		{
 			return this.ExecuteReader(CommandBehavior.Default);
 		}
@@ -915,16 +975,23 @@ namespace IBM.Data.DB2
 		/// </summary>
 		/// <param name="behavior">One of the CommandBehavior values.</param>
 		/// <returns>The DB2DataReader object.</returns>
-		public DB2DataReader ExecuteReader(CommandBehavior behavior)
+		public new DB2DataReader ExecuteReader(CommandBehavior behavior)
 		{
 			DB2Connection.DB2Permission.Demand();
 			return ExecuteReaderObject(behavior, "ExecuteReader");
 		}
 
+		protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) => ExecuteReader(behavior);
+
 		IDataReader IDbCommand.ExecuteReader(CommandBehavior behavior)
 		{
 			return ExecuteReader(behavior);
 		}
+
+		// Declared for their callers here; the execute sequence (twin: 006 IfxConnPool.7.cs) is written in a later issue.
+		internal DB2DataReader ExecuteReaderObject(CommandBehavior behavior, string method, DB2CursorType cursorType,
+			bool abortOnOptValueChg, bool skipDeleted, bool isResultSet, int maxRows) => throw new NotImplementedException();
+		internal int ExecuteNonQueryObject() => throw new NotImplementedException();
 
 		internal						DB2DataReader ExecuteReaderObject(CommandBehavior behavior, string method)
 		{
@@ -1052,7 +1119,7 @@ namespace IBM.Data.DB2
 		/// Executes the query, and returns the first column of the first row in the result set returned by the query.
 		/// </summary>
 		/// <returns>The value of the first column of the first row.</returns>
-		public Object ExecuteScalar()
+		public override Object ExecuteScalar()
 		{
 			// Trace code must come before all others
 			// enter function
@@ -1108,7 +1175,7 @@ namespace IBM.Data.DB2
         /// prepares/compiles a SQL stmt/SProc in a DBMS - but will not execute
         /// </summary>
         ///
-		public void Prepare()
+		public override void Prepare()
 		{
 			// Trace code must come before all others
 			// enter function
@@ -1171,9 +1238,8 @@ namespace IBM.Data.DB2
 				// CommandType or the parameters does not clear it.
 				if (_szAdjustedCommandText == null)
 				{
-					DB2StmtType StatementTypeLocal;
 					ScanCommandText(ConstructedCommandText, out _szAdjustedCommandText,
-						out StatementTypeLocal, out _bRetValFound, out _namedParamList);
+						out _stmtType, out _bRetValFound, out _namedParamList);
 				}
 				return _szAdjustedCommandText;
 			}

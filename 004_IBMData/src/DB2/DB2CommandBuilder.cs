@@ -83,7 +83,7 @@ namespace IBM.Data.DB2{
     /// <include file='Export.doc.xml' path='docs/members[@name="DB2CommandBuilder"]/DeriveParameters/*'/>
     public static void DeriveParameters(DB2Command command)
     {
-      DB2Trace.ApiEntry(114);
+      DB2Trace.pdApiEntry(114);
       
       DB2Connection.DB2Permission.Demand();
       
@@ -138,12 +138,12 @@ namespace IBM.Data.DB2{
           parameters.Add(p[index]);
         }
       }
-      DB2Trace.ApiRetcode(114);
+      DB2Trace.pdApiExit(114);
     }
 
     private static DB2Parameter[] DeriveParametersFromCommandText(DB2Connection con, DB2Command cmd)
     {
-		DB2Trace.ApiEntry(450);
+		DB2Trace.pdApiEntry(450);
         DB232.RETCODE rc = DB232.RETCODE.SUCCESS;
         IntPtr stmt = IntPtr.Zero; // final stmt handle 
         IntPtr stmtList = IntPtr.Zero; // linked list of statments 
@@ -192,7 +192,7 @@ namespace IBM.Data.DB2{
              out stmt,out rowEnqHandle,out stmtList,out ddTable,out colEnqHandle);
           if(ddTable != IntPtr.Zero)
 		  {
-            descriptor = new DB2DataDescriptor (ddTable);
+            descriptor = new DB2DataDescriptor (ddTable, con);
 		  }
         } 
 		finally 
@@ -255,7 +255,7 @@ namespace IBM.Data.DB2{
         // The statement was prepared above, so the command is marked prepared to avoid preparing
         // it again.
         cmd._isPrepared = true;
-		DB2Trace.ApiRetcode(450);
+		DB2Trace.pdApiExit(450);
         return paramArray;
     }
 	
@@ -395,7 +395,7 @@ namespace IBM.Data.DB2{
         // The SQL type column is converted through ChangeType because its runtime type may not be
         // a short.
         short sqlType = (short) Convert.ChangeType(colReader.GetValue(5),typeof(short));
-        param.DB2Type = TypeMap.FromSqlType((DB232.SQL_TYPE)(sqlType))._db2Type;
+        param.DB2Type = TypeMap.FromSqlType((DB232.SQL_TYPE)(sqlType), connection)._db2Type;
         param.Size = colReader.GetInt32(7);
         param.IsNullable = colReader.GetInt16(11) == 1 ? true : false;
 

@@ -35,15 +35,15 @@ namespace IBM.Data.DB2
     internal static int _iQuoteBehavior = 0;
     internal static bool _bForceCTC = false;
     internal static DB2NMPEventLogger _eventLog = null;
-    static IntPtr _hEnv = IntPtr.Zero;
+    internal static IntPtr _hEnv = IntPtr.Zero;
     internal static IntPtr _hEnvMemPool = IntPtr.Zero;
-    static bool _bPooling = true;
-    static bool _bPoolingMax = true;
+    internal static bool _bPooling = true;
+    internal static bool _bPoolingMax = true;
     static bool _bPerfCounters = false;
     static bool _bPoolDump = false;
     static bool _bPoolDumpReal = false;
     static bool _bPoolMemDump = false;
-    static bool _bPoolingDisable = false;
+    internal static bool _bPoolingDisable = false;
     static bool _bPoolingNoClose = false;
     static bool _bPoolingNoXA = false;
     static bool _bPoolSVT_T3 = false;
@@ -131,6 +131,18 @@ namespace IBM.Data.DB2
       internal IsolationLevel _iIsoLevel;
       internal bool _bReset;
       internal bool _bSkipEnlist;
+      internal bool _bIsoLevelFromTransaction, _bpqCaptureOn, _bDisableCursorHold, _bCommitOnEOF, _bCommtOnEOFSet;
+      internal string _szStatementConcentrator;
+      internal int _iBlockForNRows;
+
+      internal void Copy(DB2ConnSettingsInternal copyTo)
+      {
+        copyTo._iMinPoolSize = _iMinPoolSize; copyTo._iMaxPoolSize = _iMaxPoolSize; copyTo._iLifetime = _iLifetime;
+        copyTo._iPooling = _iPooling; copyTo._iIsoLevel = _iIsoLevel; copyTo._bReset = _bReset; copyTo._bSkipEnlist = _bSkipEnlist;
+        copyTo._bIsoLevelFromTransaction = _bIsoLevelFromTransaction; copyTo._bpqCaptureOn = _bpqCaptureOn;
+        copyTo._bDisableCursorHold = _bDisableCursorHold; copyTo._bCommitOnEOF = _bCommitOnEOF; copyTo._bCommtOnEOFSet = _bCommtOnEOFSet;
+        copyTo._szStatementConcentrator = _szStatementConcentrator; copyTo._iBlockForNRows = _iBlockForNRows;
+      }
 
       internal DB2ConnSettingsInternal()
       {
@@ -147,7 +159,7 @@ namespace IBM.Data.DB2
 
     #region DB2ConnSettings
 
-    internal sealed class DB2ConnSettings
+    internal sealed partial class DB2ConnSettings
     {
       internal int _iConnectionTimeout;
       internal int _iServerCP;
@@ -162,7 +174,7 @@ namespace IBM.Data.DB2
       internal bool _bNamedParameters;
       internal string _kwCLISchema;
       internal string _kwSysSchema;
-      internal string _kwDbName;
+      internal string _kwDBName;
       internal string _kwTableType;
       internal string _kwSchemaList;
       internal int _kwConvertToLong;
@@ -170,6 +182,13 @@ namespace IBM.Data.DB2
       internal int _kwMapDate;
       internal int _kwMapTime;
       internal int _kwMapTimeStamp;
+      // read by 009's DB2Connection and DB2ConnPool (connection string keywords)
+      internal bool _bTrusted, _bDelimIdent, _bEnsureDefaultDFRM, _bHostVarParameters, _bRetrieveXmlInBinaryFormat, _bSkipSynonymProcessing, _bEnableEFCaseSensitivity;
+      internal int _iConnectNodeNumber, _kwDB2Explain = -1;
+      internal string _kwSessionTimeZone = string.Empty, _kwCurrentSQLID = string.Empty, _kwLibraryList, servertype, _szInternalProperty9;
+      internal string _szPwd, _szTrustedUid = "", _szTrustedPwd = "", _szTrustedUrn = "", _szTargetPrincipal, _szCurrentSchema, _szCurrentPackageSet;
+      internal string _szFetchBufferSize, _szCurrentFunctionPath, _szExtendedTableInfo, _szSSLServerCertificate, _szDb2dumpSQLCodes, _szDb2DumpSQLCodesInterval;
+      internal CS_FitHighPrecisionType _kwFitHighPrecisionType = CS_FitHighPrecisionType.None;
 
       internal DB2ConnSettings()
       {
@@ -182,7 +201,7 @@ namespace IBM.Data.DB2
         _bNamedParameters    = true;
         _kwCLISchema         = null;
         _kwSysSchema         = null;
-        _kwDbName            = null;
+        _kwDBName            = null;
         _kwTableType         = null;
         _kwSchemaList        = null;
         _kwConvertToLong     = _IntKeyWordNotSet;
@@ -251,6 +270,7 @@ namespace IBM.Data.DB2
     }
     #endregion DB2NMPEventLogger
 
+#if false // DB2ConnWrapper, DB2ConnPoolWrapper, DB2SQLInitializeADONETParams, DB2_PROV_FUNC: built from 009 DB2/Core/DB2ConnPool.3.cs
     #region DB2ConnWrapper
 
     internal sealed partial class DB2ConnWrapper
@@ -711,6 +731,7 @@ namespace IBM.Data.DB2
     }
 
     #endregion Enums
+#endif
 
     #region Methods
 
@@ -824,6 +845,9 @@ namespace IBM.Data.DB2
 
             DB2Trace.FncData(86, 10, _hEnv );
             DB2Trace.FncData(86, 11, _hEnvMemPool );
+            IsCscInitialized = iparams.isCscInitialized != 0;
+            _bCscIsOPMEIControllerSpecified = iparams.isOPMEIControllerSpecified != 0;
+            _bCscIsPushDownEnabled = iparams.isCscPushdownEnabled != 0;
 
             String msg = "";
 
@@ -1100,7 +1124,7 @@ namespace IBM.Data.DB2
     #endregion GetDB2ConnPool
 
     #region FreeDB2ConnPool
-    internal void FreeDB2ConnPool()
+    internal static void FreeDB2ConnPool()
     {
       DB2Trace.FncEntry(87 );
 
@@ -1171,7 +1195,7 @@ namespace IBM.Data.DB2
         _hEnvMemPool = IntPtr.Zero;
 
         DB2Trace.FncData(87, 10, _hEnv );
-        UnsafeNativeMethods.DB232.SQLFreeHandle((ushort)DB232.SQL_HANDLE.ENV, _hEnv);
+        UnsafeNativeMethods.DB232.SQLFreeHandle((short)DB232.SQL_HANDLE.ENV, _hEnv);
 
         if (_mEntirePool != null)
         {
@@ -1257,6 +1281,7 @@ namespace IBM.Data.DB2
     }
     #endregion CheckInTransaction
 
+#if false // Open, IsXAConnection, RealClose, ReplaceConnectionStringParms: built from 009 DB2/Core/DB2ConnPool.cs, DB2ConnPool.2.cs
     #region Open
 
         internal IntPtr Open(DB2Connection connection, string szConnectionStringIn, ref DB2ConnSettings ppSettings, ref object ppConn)
@@ -2295,6 +2320,7 @@ namespace IBM.Data.DB2
       return szConnectionString;
     }
     #endregion ReplaceConnectionStringParms
+#endif
 
     #region TrimQuotes
     internal static string TrimQuotes( string szValue )
@@ -3728,7 +3754,9 @@ namespace IBM.Data.DB2
       return finalXmlDecl;
     }
 
+#if false // built from 009 DB2/Core/DB2ConnPool.3.cs
     internal enum OnOffTypes { OFF = 0, ON = 1 }
+#endif
 
     #endregion Methods
   }

@@ -17,5 +17,10 @@ namespace IBM.Data.DB2 {
     {
       set {m_pGetDataColMask = value;}
     }
+    // Clears the column bits before the next row; iSize, the native struct size, stays.
+    unsafe internal void Reset()
+    {
+      m_pGetDataColMask->info = 0;
+    }
  }
 }

@@ -108,8 +108,8 @@ namespace IBM.Data.DB2
 					if (settings._kwCLISchema != null)
 						sb.Append("CLISCHEMA="+SingleQuoteKeyWord(settings._kwCLISchema)+";");					
 
-					if (settings._kwDbName != null)
-						sb.Append("DBNAME="+SingleQuoteKeyWord(settings._kwDbName)+";");
+					if (settings._kwDBName != null)
+						sb.Append("DBNAME="+SingleQuoteKeyWord(settings._kwDBName)+";");
 
 					if (settings._kwSchemaList != null)
 					{
@@ -149,6 +149,10 @@ namespace IBM.Data.DB2
 				return _schemaProcOptions;
 			}
 		}
+
+		// Options of the catalog call that lists the schemas of the user library list ('*USRLIBL'),
+		// as the EF provider passes them to SYSIBM.SQLTABLES.
+		internal String UsrLiblProcOptions => "GETSCHEMAS=1;DATATYPE='JDBC'";
 
 		internal DataTable GetSchema(string collectionName, string[] restrictionValues)
 		{
@@ -592,7 +596,7 @@ namespace IBM.Data.DB2
 				try
 				{
 					sqlTypeName = (DB232.SQL_TYPE)sqlType;
-					map = TypeMap.FromSqlType(sqlTypeName);
+					map = TypeMap.FromSqlType(sqlTypeName, _connection);
 					row[iProviderType] = (int)map._db2Type;
 					row[iProviderTypeName] = map._db2Type.ToString();
 				}
@@ -900,7 +904,7 @@ namespace IBM.Data.DB2
 				try
 				{
 					sqlTypeName = (DB232.SQL_TYPE)sqlType;
-					map = TypeMap.FromSqlType(sqlTypeName);
+					map = TypeMap.FromSqlType(sqlTypeName, _connection);
 					row[iProviderType] = (int)map._db2Type;
 					row[iProviderTypeName] = map._db2Type.ToString();
 					row[iFrameworkType] = map._type.FullName;
@@ -1010,7 +1014,7 @@ namespace IBM.Data.DB2
 				try
 				{
 					sqlTypeName = (DB232.SQL_TYPE)sqlType;
-					map = TypeMap.FromSqlType(sqlTypeName);
+					map = TypeMap.FromSqlType(sqlTypeName, _connection);
 					row[iProviderType] = (int)map._db2Type;
 					row[iProviderTypeName] = map._db2Type.ToString();
 					row[iFrameworkType] = map._type.FullName;

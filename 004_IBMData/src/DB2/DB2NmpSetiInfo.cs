@@ -25,6 +25,10 @@ namespace IBM.Data.DB2
         internal IntPtr AccStr;
         internal Int32 ApplNameLen;
         internal IntPtr ApplName;
+        internal Int32 PrgNameLen;
+        internal IntPtr PrgName;
+        internal Int32 PrgIdLen;
+        internal IntPtr PrgId;
     }
   #endregion
   /// <summary>
@@ -37,5 +41,8 @@ namespace IBM.Data.DB2
     WRKSTNNAME = ( 1 << 1 ),
     ACCTSTR = ( 1 << 2 ),
     APPLNAME = ( 1 << 3 ),
+    PRGNAME = ( 1 << 4 ),
+    PRGID = ( 1 << 5 ),
+    CLIENT_CORR_TOKEN = ( 1 << 6 ),
   }
 }

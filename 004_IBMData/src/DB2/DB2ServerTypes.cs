@@ -13,7 +13,12 @@ namespace IBM.Data.DB2
     DB2_400 =      0x0004,
     DB2_VM_VSE =   0x0008,                              // VM or VSE, look in correlation field to see if it is VM or VSE
     DB2_VM =       0x0018,
-    DB2_VSE =      0x0028
+    DB2_VSE =      0x0028,
+    DB2_IDS =      0x0040,
+    DB2_JCC =      0x0080,
+    AS400 =        DB2_400,
+    None =         DB2_UNKNOWN,                         // server type not known (yet)
+    UNKNOWN =      DB2_UNKNOWN
   }
   #endregion
 }

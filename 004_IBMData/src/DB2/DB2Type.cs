@@ -136,6 +136,19 @@ namespace IBM.Data.DB2
         ///synonym for Float on Saturn. We will accept both Double and DecimalFloat types for reading & writing. This will only enable a user
         ///to specify the type without making a server call.
         DecimalFloat =      28,
+        DynArray = 29,
+        BinaryXml = 30,
+        Cursor = 31,
+        TimeStampWithTimeZone = 32,
+        // Types of the IDS server family; TypeMap.FromDB2Type maps each onto one of the types above.
+        Serial = 33,
+        BigSerial = 34,
+        Int8 = 35,
+        Serial8 = 36,
+        Money = 37,
+        DateTime = 38,
+        Text = 39,
+        Byte = 40,
     }
     #endregion
 }

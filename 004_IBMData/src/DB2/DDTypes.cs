@@ -201,6 +201,21 @@ namespace IBM.Data.DB2
     SQLDD_VARBINARY          = 120,
     SQLDD_NVARBINARY         = 121,
     // this one does not map to the ones above
+    // Codes past SQLDD_NVARBINARY, in the slots that 009's DB2DataDescriptor type table and DB2DataBuffer
+    // readers give them: 122/124/126 have no reader (XML in UTF-8 sent as parameter, cursors), 128
+    // boolean, 130 binary XML, 132 timestamp with time zone; run-time date is a parameter-only code.
+    SQLDD_XMLUTF8BIN         = 122,
+    SQLDD_NXMLUTF8BIN        = 123,
+    SQLDD_NCURSOR_LE         = 127,
+    SQLDD_BOOLEAN            = 128,
+    SQLDD_XMLBIN             = 130,
+    SQLDD_NXMLBIN            = 131,
+    SQLDD_TIMESTAMP_TIMEZONE = 132,
+    SQLDD_NTIMESTAMP_TIMEZONE = 133,
+    SQLDD_RTDATE             = 134,
+    SQLDD_LOBDBCS            = SQLDD_LOBCDBCS,
+    // Clears the low (nullable) bit, so both forms of a type compare equal to the non-null code.
+    UNCODED_MASK             = 0xFFFE,
     Length                   = 122,
   };
   #endregion

@@ -5,12 +5,13 @@ namespace IBM.Data.DB2
 {
   #region DDValue
   /// <summary>
-  /// The fixed 6-byte padding belongs to the native descriptor layout and keeps the struct size
-  /// constant.
+  /// One flowed descriptor value as the native side fills it: the fields of a descriptor record
+  /// (DB2DataDescriptor.ReadDDValue) in the same order, without its reserved word.
   /// </summary>
   [StructLayout(LayoutKind.Sequential)]
     public struct DDValue
     {
+        internal int DDExtent;
         internal UInt32 DDlen;
         /// <summary>
         /// Holds a DDTypes value, kept as 16 bits to match the native field.
@@ -18,12 +19,8 @@ namespace IBM.Data.DB2
         internal UInt16 DDtype;
         internal UInt16 DDcodepage;
         internal UInt16 DDExtDtaLenSize;
-        internal byte pad1;
-        internal byte pad2;
-        internal byte pad3;
-        internal byte pad4;
-        internal byte pad5;
-        internal byte pad6;
+        internal UInt16 DDstringUnitBits;
+        internal uint DDflags;
     }
   #endregion
 

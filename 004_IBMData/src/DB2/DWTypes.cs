@@ -34,6 +34,9 @@ namespace IBM.Data.DB2
     DB2Xml               = 17,
     DB2Real370           = 18,
     RowId                = 19,
+    DB2TimeStampExt      = 20,
+    DB2TimeStampOffset   = 21,
+    DateTimeOffset       = 22,
   };
   #endregion
 }

@@ -530,7 +530,7 @@ namespace IBM.Data.DB2
 				out CLI_GETDATAINFO * pGetDataInfo, out CLIENT_LOCATOR_INFO * pLocatorInfo, out CLI_COLUMNMASK * pGetDataColMask,
 				out db2UCDataInfoList* pDataInfoList, out Sqlocvcbx* pConvCB,
 				out byte* pScratchBuffer, out byte* pBigScratchBuffer,
-				out int iDataBufferSize, out byte* pDataBuffer);
+				out int iDataBufferSize, out byte* pDataBuffer, int iBlockForNRows);
 
 			[DllImport("db2app.dll",  CallingConvention = CallingConvention.StdCall)]
 			internal static extern short SQLFetchLobsADONET(IntPtr hStmt, uint uiRowSetEXTDTAs);
@@ -553,6 +553,10 @@ namespace IBM.Data.DB2
 
 			[DllImport("db2app.dll", CallingConvention = CallingConvention.StdCall)]
 			internal static extern void nmpFreeMem(IntPtr pBuffer);
+
+			// 009's callers also pass their source position; the native allocator takes none.
+			internal static int nmpAllocMem(IntPtr pPool, Int32 iSize, ref IntPtr pBuffer, string szFile, uint uiLine) => nmpAllocMem(pPool, iSize, ref pBuffer);
+			internal static void nmpFreeMem(IntPtr pBuffer, string szFile, uint uiLine) => nmpFreeMem(pBuffer);
 
 			[DllImport("db2app.dll", CallingConvention = CallingConvention.StdCall)]
 			internal static extern void nmp_md_DumpMsg(string pszMsg);
@@ -615,6 +619,59 @@ namespace IBM.Data.DB2
 
 			[DllImport("db2app.dll", CallingConvention = CallingConvention.StdCall)]
 			internal static extern unsafe Int16 SQLBulkCopyFirstRowADONET(DB2BulkCopyFirstRowParameters* pParam);
+
+			// Entry points that 009's classes call (diagnostics, negotiated levels, db2dsdriver.cfg
+			// attributes and the monitoring timers); parameters as the callers pass them.
+			[DllImport("db2app.dll", CallingConvention = CallingConvention.StdCall)]
+			internal static extern short SQLGetDiagFieldW(short HandleType, IntPtr Handle, short RecNumber,
+				short DiagIdentifier, IntPtr DiagInfo, int BufferLength, out int StringLength);
+
+			[DllImport("db2app.dll", CallingConvention = CallingConvention.StdCall)]
+			internal static extern short GetNegotiatedSQLAMADONET(IntPtr hdbc, out int iSQLAM);
+
+			[DllImport("db2app.dll", CallingConvention = CallingConvention.StdCall)]
+			internal static extern short GetGatewayVersionADONET(IntPtr hdbc, IntPtr pBuffer, int iBufferLen);
+
+			[DllImport("db2app.dll", CallingConvention = CallingConvention.StdCall)]
+			internal static extern short SQLGetConnAttribsADONET(IntPtr hEnv, [MarshalAs(UnmanagedType.LPStr)] string szDbName,
+				[MarshalAs(UnmanagedType.LPStr)] string szHost, [MarshalAs(UnmanagedType.LPStr)] string szPort,
+				ref ConnSettingsFromXmlConfig.DB2SQLGetConnAttribsADONETParams pParams);
+
+			[DllImport("db2app.dll", CallingConvention = CallingConvention.StdCall)]
+			internal static extern short SQLFreeConnAttribsADONET(ref ConnSettingsFromXmlConfig.DB2SQLGetConnAttribsADONETParams pParams);
+
+			[DllImport("db2app.dll", CallingConvention = CallingConvention.StdCall)]
+			internal static extern short CSCDoPreConnectADONET(IntPtr hEnv, short bValidateEIForTestconn, short bDoConnect,
+				out int token, out short status, ref DB2CscPreConnDataADONET pPreConnData);
+
+			[DllImport("db2app.dll", CallingConvention = CallingConvention.StdCall)]
+			internal static extern short CSCDoPostConnectADONET(IntPtr hdbc, IntPtr pProfile,
+				[MarshalAs(UnmanagedType.LPStr)] string szDataSource, short bValidateEIForTestconn, short bDoConnect,
+				out short status, out int isControllerSpecified, out int token, ref DB2CscPostConnDataADONET pPostConnData,
+				[MarshalAs(UnmanagedType.LPStr)] string szPushDownErrors);
+
+			[DllImport("db2app.dll", CallingConvention = CallingConvention.StdCall)]
+			internal static extern short CSCStartTxnTimerADONET(IntPtr hdbc, out short status);
+
+			[DllImport("db2app.dll", CallingConvention = CallingConvention.StdCall)]
+			internal static extern short CSCEndTxnTimerADONET(IntPtr hdbc, out short status);
+
+			[DllImport("db2app.dll", CallingConvention = CallingConvention.StdCall)]
+			internal static extern short CSCStartStmtTimerADONET(IntPtr hStmt, short bApplStart, int iReserved, out short status);
+
+			[DllImport("db2app.dll", CallingConvention = CallingConvention.StdCall)]
+			internal static extern short CSCEndStmtTimerADONET(IntPtr hStmt, short bApplEnd, int incrementRowCount,
+				int iReserved, out short status);
+
+			[DllImport("db2app.dll", CallingConvention = CallingConvention.StdCall)]
+			internal static extern void CSCSendLogStatisticsADONET();
+
+			[DllImport("db2app.dll", CallingConvention = CallingConvention.StdCall)]
+			internal static extern void CSCBeginValidateInfoADONET(IntPtr hEnv, IntPtr pBuffer, int iBufferLen);
+
+			[DllImport("db2app.dll", CallingConvention = CallingConvention.StdCall)]
+			internal static extern void CSCEndValidateInfoADONET(IntPtr hdbc, short bDoConnect, short connectStatus,
+				IntPtr pBuffer, int iBufferLen);
 
 			[DllImport("db2app.dll", CallingConvention = CallingConvention.StdCall)]
 			internal static extern short SQLPutData(IntPtr hStmt,

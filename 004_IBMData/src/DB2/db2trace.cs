@@ -11,12 +11,13 @@ namespace IBM.Data.DB2
    /// to this provider for debugging purposes.
    /// </summary>
    [SuppressUnmanagedCodeSecurity()]
-   public partial class DB2Trace
+   partial class DB2Trace
    {
       //----------------------------------------------------------------------------------
       //                               FIELDS
       //----------------------------------------------------------------------------------
 
+#if false // built from 009 DB2/Core/DB2Trace.cs
       #region Fields
       private const string szIndent = "| ";
       private const int iIndentSize = 2;
@@ -100,6 +101,10 @@ namespace IBM.Data.DB2
          }
       }
       #endregion Console Settings
+#endif
+      // 009's trace flags (DB2Trace.cs) drive the Fnc* methods kept here
+      private static bool bAnyTrace => bAnyNMPTrace;
+      private static bool bDB2Trace => bNMPTrace;
 
       //----------------------------------------------------------------------------------
       //                               TRACING METHODS
@@ -107,6 +112,7 @@ namespace IBM.Data.DB2
 
       #region Tracing Methods
 
+#if false // built from 009 DB2/Core/DB2Trace.cs
       #region Api Tracing Methods
       internal static void ApiEntry(int uiTraceFunction)
       {
@@ -268,6 +274,7 @@ namespace IBM.Data.DB2
          ApiRetcode(uiTraceFunction, 0);
       }
       #endregion Api Tracing Methods
+#endif
 
       #region Function Tracing Methods
       public static void FncEntry(int uiTraceFunction)
@@ -631,6 +638,7 @@ namespace IBM.Data.DB2
 
       // Cases when you already checked bDB2Trace and bAnyTrace flags
       // and don't need to do it again.
+#if false // built from 009 DB2/Core/DB2Trace.cs
       #region Unchecked Flags Tracing Methods
       internal static void FncData_nc(int uiTraceFunction, int uiProbe, string szData)
       {
@@ -681,6 +689,7 @@ namespace IBM.Data.DB2
          }
       }
       #endregion Unchecked Flags Tracing Methods
+#endif
 
       #region Alternate Tracing Methods
       // cases when type overloads key off same function
@@ -869,6 +878,7 @@ namespace IBM.Data.DB2
 
       #endregion Tracing Methods
 
+#if false // built from 009 DB2/Core/DB2Trace.cs
       #region Internal Methods
 
       //------------------------------------------------------------
@@ -935,5 +945,6 @@ namespace IBM.Data.DB2
          bAnyTrace = bConsoleTrace;
       }
       #endregion Internal Methods
+#endif
    }
 }

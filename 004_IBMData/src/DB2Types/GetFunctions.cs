@@ -10,6 +10,7 @@ namespace IBM.Data.DB2Types
   internal enum GetFunctions
   {
     None = 0,
+    Undefined = None,
     Streaming = 1,
     NonStreaming = 2,
     GetBytes = 3,

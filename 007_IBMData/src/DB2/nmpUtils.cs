@@ -95,6 +95,7 @@ namespace IBM.Data.DB2
 
 	}
 
+#if COPIES_OF_009 // nmpBit: copy, built from 009 DB2/Core/DB2Stream.cs
   // bit manipulation functions for easy processing
   sealed internal class nmpBit 
   {
@@ -116,4 +117,5 @@ namespace IBM.Data.DB2
       _bitmask &= ~_bit;
     }
   }
+#endif
 }

@@ -2,7 +2,7 @@ using System;
 using System.Security;
 using System.Text;
 
-using IBM.Data.DB2.Core;
+using IBM.Data.DB2;
 
 namespace IBM.Data.DB2Types
 {

@@ -3,7 +3,7 @@ using System.IO;
 
 namespace IBM.Data.DB2Types
 {
-  using Core = IBM.Data.DB2.Core;
+  using Core = IBM.Data.DB2;
 
   /// <summary>
   /// Holds a nullable binary large object either as an in-memory array (m_value) or as a result
@@ -159,7 +159,7 @@ namespace IBM.Data.DB2Types
 
         if (m_IsNull == true)
         {
-          throw Core.ADP.TraceException(new DB2NullValueException());
+          throw ADP.TraceException(new DB2NullValueException());
         }
 
         // At least one of the members (stream or data) should be valid
@@ -334,7 +334,7 @@ namespace IBM.Data.DB2Types
         {
           if (m_IsNull == true)
           {
-            throw Core.ADP.TraceException(new DB2NullValueException());
+            throw ADP.TraceException(new DB2NullValueException());
           }
 
           if (m_cacheData == false)
@@ -354,12 +354,12 @@ namespace IBM.Data.DB2Types
               }
               else
               {
-                throw Core.ADP.DB2_NoMoreData();
+                throw ADP.DB2_NoMoreData();
               }
             }
             else
             {
-              throw Core.ADP.DB2_ObjectNotAccessibleFromCurrentRow();
+              throw ADP.DB2_ObjectNotAccessibleFromCurrentRow();
             }
           }
 
@@ -408,24 +408,24 @@ namespace IBM.Data.DB2Types
       {
         if (m_IsNull == true)
         {
-          throw Core.ADP.TraceException(new DB2NullValueException());
+          throw ADP.TraceException(new DB2NullValueException());
         }
 
         // Offsets are held as int below, so anything above Int32.MaxValue is rejected before the
         // cast.
         if (dataIndex > Int32.MaxValue)
         {
-          throw Core.ADP.InvalidSourceBufferIndex(0, dataIndex);
+          throw ADP.InvalidSourceBufferIndex(0, dataIndex);
         }
 
         if (bufferIndex < 0)
         {
-          throw Core.ADP.ArgumentOutOfRange("bufferIndex");
+          throw ADP.ArgumentOutOfRange("bufferIndex");
         }
 
         if (length < 0)
         {
-          throw Core.ADP.ArgumentOutOfRange("length");
+          throw ADP.ArgumentOutOfRange("length");
         }
 
         // The length query comes after the index checks, so a negative bufferIndex or length still
@@ -444,7 +444,7 @@ namespace IBM.Data.DB2Types
         // buffer returns 0 rather than throwing.
         if (bufferIndex >= buffer.Length)
         {
-          throw Core.ADP.ArgumentOutOfRange("bufferIndex");
+          throw ADP.ArgumentOutOfRange("bufferIndex");
         }
 
         int srcIndex = (int)dataIndex;
@@ -460,7 +460,7 @@ namespace IBM.Data.DB2Types
           // 10 bytes cached, dataIndex 7 and length 5 give rc = min(3, 5) = 3.
           if (srcIndex < 0 || srcIndex > m_value.Length)
           {
-            throw Core.ADP.ArgumentOutOfRange("dataIndex");
+            throw ADP.ArgumentOutOfRange("dataIndex");
           }
 
           // The count is not capped by buffer.Length - bufferIndex, so Array.Copy throws if the
@@ -514,24 +514,24 @@ namespace IBM.Data.DB2Types
                   }
                   else
                   {
-                    throw Core.ADP.NonSeqByteAccess(srcIndex, m_iLastPos, "GetBytes");
+                    throw ADP.NonSeqByteAccess(srcIndex, m_iLastPos, "GetBytes");
                   }
                 }
                 else
                 {
                   // The exception is only traced, not thrown, so the call returns 0.
-                  Core.ADP.TraceException(new System.Exception("m_value == null"));
+                  ADP.TraceException(new System.Exception("m_value == null"));
                 }
               }
             }
             else
             {
-              throw Core.ADP.DB2_NoMoreData();
+              throw ADP.DB2_NoMoreData();
             }
           }
           else
           {
-            throw Core.ADP.DB2_ObjectNotAccessibleFromCurrentRow();
+            throw ADP.DB2_ObjectNotAccessibleFromCurrentRow();
           }
         }
 

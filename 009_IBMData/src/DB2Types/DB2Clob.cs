@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using IBM.Data.DB2.Core;
+using IBM.Data.DB2;
 using System.Text;
 using System.Runtime.Versioning;
 using System.Runtime.CompilerServices;

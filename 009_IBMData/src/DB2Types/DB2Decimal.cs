@@ -1,6 +1,6 @@
 using System;
 using System.Globalization;
-using IBM.Data.DB2.Core;
+using IBM.Data.DB2;
 namespace IBM.Data.DB2Types
 {
    /// <summary>
@@ -902,16 +902,16 @@ namespace IBM.Data.DB2Types
       /// </summary>
       internal static void pdApiEntry( uint fnc )
       {
-         IBM.Data.DB2.Core.DB2Trace.PDEntry(NMP_API_ID(fnc));
+         IBM.Data.DB2.DB2Trace.PDEntry(NMP_API_ID(fnc));
       }
       internal static void pdApiEntry1( uint fnc, uint t1, int s1, object d1 )
       {
-         IBM.Data.DB2.Core.DB2Trace.PDEntry1(NMP_API_ID(fnc), t1, s1, d1);
+         IBM.Data.DB2.DB2Trace.PDEntry1(NMP_API_ID(fnc), t1, s1, d1);
       }
       internal static void pdApiEntry2( uint fnc,uint t1, int s1, object d1,
                                        uint t2,  int s2, object d2 ) 
       {
-         IBM.Data.DB2.Core.DB2Trace.PDEntry2(NMP_API_ID(fnc),
+         IBM.Data.DB2.DB2Trace.PDEntry2(NMP_API_ID(fnc),
                                              t1, s1, d1,
                                              t2, s2, d2);
       }
@@ -920,7 +920,7 @@ namespace IBM.Data.DB2Types
                                        uint t2, int s2, object d2,
                                        uint t3, int s3, object d3)
       {
-         IBM.Data.DB2.Core.DB2Trace.PDEntry3(NMP_API_ID(fnc),
+         IBM.Data.DB2.DB2Trace.PDEntry3(NMP_API_ID(fnc),
                                              t1, s1, d1,
                                              t2, s2, d2,
                                              t3, s3, d3);
@@ -931,7 +931,7 @@ namespace IBM.Data.DB2Types
                                        uint t3, int s3, object d3,
                                        uint t4, int s4, object d4)
       {
-         IBM.Data.DB2.Core.DB2Trace.PDEntry4(NMP_API_ID(fnc),
+         IBM.Data.DB2.DB2Trace.PDEntry4(NMP_API_ID(fnc),
                                              t1, s1, d1,
                                              t2, s2, d2,
                                              t3, s3, d3,
@@ -944,7 +944,7 @@ namespace IBM.Data.DB2Types
                                        uint t4, int s4, object d4,
                                        uint t5, int s5, object d5)
       {
-        IBM.Data.DB2.Core.DB2Trace.PDEntry5(NMP_API_ID(fnc),
+        IBM.Data.DB2.DB2Trace.PDEntry5(NMP_API_ID(fnc),
                                             t1, s1, d1,
                                             t2, s2, d2,
                                             t3, s3, d3,
@@ -960,7 +960,7 @@ namespace IBM.Data.DB2Types
                                        uint t6, int s6, object d6,
                                        uint t7, int s7, object d7)
       {
-         IBM.Data.DB2.Core.DB2Trace.PDEntry7(NMP_API_ID(fnc),
+         IBM.Data.DB2.DB2Trace.PDEntry7(NMP_API_ID(fnc),
                                              t1, s1, d1, t2, s2, d2,
                                              t3, s3, d3, t4, s4, d4,
                                              t5, s5, d5, t6, s6, d6,
@@ -973,18 +973,18 @@ namespace IBM.Data.DB2Types
       internal static void pdApiExit(uint fnc)
       {
          ulong nStackTrace = 0;
-         IBM.Data.DB2.Core.DB2Trace.PDExit(NMP_API_ID(fnc), 0 /*SQL_RC_OK*/, nStackTrace);
+         IBM.Data.DB2.DB2Trace.PDExit(NMP_API_ID(fnc), 0 /*SQL_RC_OK*/, nStackTrace);
       }
       internal static void pdApiExitRC(uint fnc,int rc)
       {
          ulong nStackTrace = 0;
-         IBM.Data.DB2.Core.DB2Trace.PDExit(NMP_API_ID(fnc), rc, nStackTrace);
+         IBM.Data.DB2.DB2Trace.PDExit(NMP_API_ID(fnc), rc, nStackTrace);
       }
       internal static void pdApiExit1(uint fnc,int rc,
                                       uint t1, int s1, object d1 )
       {
          ulong nStackTrace = 0;
-         IBM.Data.DB2.Core.DB2Trace.PDExit1(NMP_API_ID(fnc),
+         IBM.Data.DB2.DB2Trace.PDExit1(NMP_API_ID(fnc),
                                             rc, nStackTrace,
                                             t1, s1, d1);
       }
@@ -993,7 +993,7 @@ namespace IBM.Data.DB2Types
                                       uint t2, int s2, object d2)
       {
          ulong nStackTrace = 0;
-         IBM.Data.DB2.Core.DB2Trace.PDExit2 (NMP_API_ID(fnc),
+         IBM.Data.DB2.DB2Trace.PDExit2 (NMP_API_ID(fnc),
                                              rc, nStackTrace, 
                                              t1, s1, d1,
                                              t2, s2, d2);
@@ -1004,7 +1004,7 @@ namespace IBM.Data.DB2Types
                                       uint t3, int s3, object d3 )
       {
          ulong nStackTrace = 0;
-         IBM.Data.DB2.Core.DB2Trace.PDExit3(NMP_API_ID(fnc), rc, nStackTrace,
+         IBM.Data.DB2.DB2Trace.PDExit3(NMP_API_ID(fnc), rc, nStackTrace,
                                             t1, s1, d1,
                                             t2, s2, d2,
                                             t3, s3, d3);
@@ -1016,21 +1016,21 @@ namespace IBM.Data.DB2Types
       /// </summary>
       internal static void pdApiData(uint fnc,uint probe)
       {
-         IBM.Data.DB2.Core.DB2Trace.PDData1(NMP_API_ID(fnc), probe, 
+         IBM.Data.DB2.DB2Trace.PDData1(NMP_API_ID(fnc), probe, 
                             PD_TYPE_STRING, 0, string.Empty);
       }
 
       internal static void pdApiData1(uint fnc, uint probe,
                                       uint t1, int s1, object d1 )
       {
-         IBM.Data.DB2.Core.DB2Trace.PDData1(NMP_API_ID(fnc), probe,
+         IBM.Data.DB2.DB2Trace.PDData1(NMP_API_ID(fnc), probe,
                                             t1, s1, d1);
       }
       internal static void pdApiData2(uint fnc, uint probe,
                                       uint t1, int s1, object d1,
                                       uint t2, int s2, object d2)
       {
-         IBM.Data.DB2.Core.DB2Trace.PDData2(NMP_API_ID(fnc), probe,
+         IBM.Data.DB2.DB2Trace.PDData2(NMP_API_ID(fnc), probe,
                                             t1, s1, d1, 
                                             t2, s2, d2);
       }
@@ -1039,7 +1039,7 @@ namespace IBM.Data.DB2Types
                                       uint t2, int s2, object d2,
                                       uint t3, int s3, object d3 )
       {
-         IBM.Data.DB2.Core.DB2Trace.PDData3(NMP_API_ID(fnc), probe, 
+         IBM.Data.DB2.DB2Trace.PDData3(NMP_API_ID(fnc), probe, 
                                             t1, s1, d1,
                                             t2, s2, d2,
                                             t3, s3, d3);
@@ -1050,7 +1050,7 @@ namespace IBM.Data.DB2Types
                                       uint t3, int s3, object d3,
                                       uint t4, int s4, object d4)
       {
-         IBM.Data.DB2.Core.DB2Trace.PDData4(NMP_API_ID(fnc), probe, 
+         IBM.Data.DB2.DB2Trace.PDData4(NMP_API_ID(fnc), probe, 
                                              t1, s1, d1,
                                              t2, s2, d2,
                                              t3, s3, d3,
@@ -1062,19 +1062,19 @@ namespace IBM.Data.DB2Types
       /// </summary>
       internal static void pdFncEntry(uint fnc)
       {
-         IBM.Data.DB2.Core.DB2Trace.PDEntry(NMP_FNC_ID(fnc));
+         IBM.Data.DB2.DB2Trace.PDEntry(NMP_FNC_ID(fnc));
       }
 
       internal static void pdFncEntry1(  uint fnc, 
                                          uint t1, int s1, object oData1)
       {
-         IBM.Data.DB2.Core.DB2Trace.PDEntry1(NMP_FNC_ID(fnc), t1, s1, oData1);
+         IBM.Data.DB2.DB2Trace.PDEntry1(NMP_FNC_ID(fnc), t1, s1, oData1);
       }
       internal static void pdFncEntry2( uint fnc, 
                                         uint t1, int s1, object oData1,
                                         uint t2, int s2, object oData2)
       {
-         IBM.Data.DB2.Core.DB2Trace.PDEntry2(NMP_FNC_ID(fnc),
+         IBM.Data.DB2.DB2Trace.PDEntry2(NMP_FNC_ID(fnc),
                                              t1, s1, oData1, 
                                              t2, s2, oData2);
       }
@@ -1083,7 +1083,7 @@ namespace IBM.Data.DB2Types
                                         uint t2, int s2, object oData2,
                                         uint t3, int s3, object oData3)
       {
-         IBM.Data.DB2.Core.DB2Trace.PDEntry3(NMP_FNC_ID(fnc),
+         IBM.Data.DB2.DB2Trace.PDEntry3(NMP_FNC_ID(fnc),
                                              t1, s1, oData1, 
                                              t2, s2, oData2,
                                              t3, s3, oData3);
@@ -1094,7 +1094,7 @@ namespace IBM.Data.DB2Types
                                        uint t3, int s3, object oData3,
                                        uint t4, int s4, object oData4)
       {
-         IBM.Data.DB2.Core.DB2Trace.PDEntry4(NMP_FNC_ID(fnc),
+         IBM.Data.DB2.DB2Trace.PDEntry4(NMP_FNC_ID(fnc),
                                              t1, s1, oData1,
                                              t2, s2, oData2,
                                              t3, s3, oData3,
@@ -1107,7 +1107,7 @@ namespace IBM.Data.DB2Types
                                        uint t4, int s4, object oData4,
                                        uint t5, int s5, object oData5)
       {
-         IBM.Data.DB2.Core.DB2Trace.PDEntry5(NMP_FNC_ID(fnc),
+         IBM.Data.DB2.DB2Trace.PDEntry5(NMP_FNC_ID(fnc),
                                              t1, s1, oData1,
                                              t2, s2, oData2,
                                              t3, s3, oData3,
@@ -1121,18 +1121,18 @@ namespace IBM.Data.DB2Types
       internal static void pdFncExit(uint fnc) 
       {
          ulong nStackTrace = 0;
-         IBM.Data.DB2.Core.DB2Trace.PDExit(NMP_FNC_ID(fnc), 0, nStackTrace);
+         IBM.Data.DB2.DB2Trace.PDExit(NMP_FNC_ID(fnc), 0, nStackTrace);
       }
       internal static void pdFncExitRC(uint fnc,int rc) 
       {
          ulong nStackTrace = 0;
-         IBM.Data.DB2.Core.DB2Trace.PDExit(NMP_FNC_ID(fnc), rc, nStackTrace);
+         IBM.Data.DB2.DB2Trace.PDExit(NMP_FNC_ID(fnc), rc, nStackTrace);
       }
       internal static void pdFncExit1(uint fnc,int rc,
                                       uint t1, int s1, object d1)
       {
          ulong nStackTrace = 0;
-         IBM.Data.DB2.Core.DB2Trace.PDExit1(NMP_FNC_ID(fnc),
+         IBM.Data.DB2.DB2Trace.PDExit1(NMP_FNC_ID(fnc),
                                             rc, nStackTrace,
                                             t1, s1, d1);
       }
@@ -1141,7 +1141,7 @@ namespace IBM.Data.DB2Types
                                       uint t2, int s2, object d2)
       {
          ulong nStackTrace = 0;
-         IBM.Data.DB2.Core.DB2Trace.PDExit2(NMP_FNC_ID(fnc), 
+         IBM.Data.DB2.DB2Trace.PDExit2(NMP_FNC_ID(fnc), 
                                             rc, nStackTrace, 
                                             t1, s1, d1,
                                             t2, s2, d2);
@@ -1152,7 +1152,7 @@ namespace IBM.Data.DB2Types
                                       uint t3, int s3, object d3)
       {
          ulong nStackTrace = 0;
-         IBM.Data.DB2.Core.DB2Trace.PDExit3(NMP_FNC_ID(fnc), rc, nStackTrace,
+         IBM.Data.DB2.DB2Trace.PDExit3(NMP_FNC_ID(fnc), rc, nStackTrace,
                                             t1, s1, d1,
                                             t2, s2, d2,
                                             t3, s3, d3);
@@ -1163,20 +1163,20 @@ namespace IBM.Data.DB2Types
       /// </summary>
       internal static void pdFncData(uint fnc,uint probe)
       {
-         IBM.Data.DB2.Core.DB2Trace.PDData1(NMP_FNC_ID(fnc), probe,
+         IBM.Data.DB2.DB2Trace.PDData1(NMP_FNC_ID(fnc), probe,
                                             PD_TYPE_STRING, 0, "PROBE ONLY");
       }
       internal static void pdFncData1(uint fnc, uint probe,
                                       uint t1, int s1, object d1)
       {
-         IBM.Data.DB2.Core.DB2Trace.PDData1(NMP_FNC_ID(fnc), probe,
+         IBM.Data.DB2.DB2Trace.PDData1(NMP_FNC_ID(fnc), probe,
                                             t1, s1, d1);
       }
       internal static void pdFncData2( uint fnc, uint probe,
                                        uint t1, int s1, object d1,
                                        uint t2, int s2, object d2)
       {
-         IBM.Data.DB2.Core.DB2Trace.PDData2(NMP_FNC_ID(fnc), probe,
+         IBM.Data.DB2.DB2Trace.PDData2(NMP_FNC_ID(fnc), probe,
                                             t1, s1, d1,
                                             t2, s2, d2);
       }
@@ -1185,7 +1185,7 @@ namespace IBM.Data.DB2Types
                                        uint t2, int s2, object d2,
                                        uint t3, int s3, object d3)
       {
-         IBM.Data.DB2.Core.DB2Trace.PDData3(NMP_FNC_ID(fnc), probe,
+         IBM.Data.DB2.DB2Trace.PDData3(NMP_FNC_ID(fnc), probe,
                                             t1, s1, d1,
                                             t2, s2, d2,
                                             t3, s3, d3);
@@ -1196,7 +1196,7 @@ namespace IBM.Data.DB2Types
                                       uint t3, int s3, object d3,
                                       uint t4, int s4, object d4)
       {
-         IBM.Data.DB2.Core.DB2Trace.PDData4(NMP_FNC_ID(fnc), probe,
+         IBM.Data.DB2.DB2Trace.PDData4(NMP_FNC_ID(fnc), probe,
                                             t1, s1, d1,
                                             t2, s2, d2,
                                             t3, s3, d3,
@@ -1209,7 +1209,7 @@ namespace IBM.Data.DB2Types
                                       uint t4, int s4, object d4,
                                       uint t5, int s5, object d5)
       {
-         IBM.Data.DB2.Core.DB2Trace.PDData5(NMP_FNC_ID(fnc), probe,
+         IBM.Data.DB2.DB2Trace.PDData5(NMP_FNC_ID(fnc), probe,
                                             t1, s1, d1,
                                             t2, s2, d2,
                                             t3, s3, d3,
@@ -1223,7 +1223,7 @@ namespace IBM.Data.DB2Types
       internal static void pdFncStackTrace(uint fnc,uint probe)
       {
          // This uses the API ID, not the function ID, so its entries group with the pdApi* probes.
-         IBM.Data.DB2.Core.DB2Trace.PDStackTrace(NMP_API_ID(fnc), probe);
+         IBM.Data.DB2.DB2Trace.PDStackTrace(NMP_API_ID(fnc), probe);
       }
 
 

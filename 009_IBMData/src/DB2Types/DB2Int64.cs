@@ -1,4 +1,4 @@
-using IBM.Data.DB2.Core;
+using IBM.Data.DB2;
 using System;
 using System.Data.Common;
 
@@ -94,14 +94,14 @@ namespace IBM.Data.DB2Types
 						// Exit codes in the trace tell failures apart: -1 for bad format, -2 for
 						// another parse error, -3 for null input.
 						pdApiExitRC(1593u, -1);
-						throw IBM.Data.DB2.Core.ADP.TraceException(new DB2FormatException());
+						throw IBM.Data.ADP.TraceException(new DB2FormatException());
 					}
 					pdApiExitRC(1593u, -2);
-					throw IBM.Data.DB2.Core.ADP.TraceException(ex);
+					throw IBM.Data.ADP.TraceException(ex);
 				}
 			}
 			pdApiExitRC(1593u, -3);
-			throw IBM.Data.DB2.Core.ADP.ArgumentNull("szInt64");
+			throw IBM.Data.ADP.ArgumentNull("szInt64");
 		}
 
 		/// <summary>
@@ -129,7 +129,7 @@ namespace IBM.Data.DB2Types
 					// The null path still traces m_value, which is 0 for default(DB2Int64), with
 					// return code -1 before throwing.
 					pdApiExit1(1595u, -1, PD_TYPE_STRING, 0, m_value);
-					throw IBM.Data.DB2.Core.ADP.TraceException(new DB2NullValueException());
+					throw IBM.Data.ADP.TraceException(new DB2NullValueException());
 				}
 				pdApiExit1(1595u, 0, PD_TYPE_STRING, 0, m_value);
 				return m_value;

@@ -1,4 +1,4 @@
-using IBM.Data.DB2.Core;
+using IBM.Data.DB2;
 using System;
 using System.Data.Common;
 
@@ -92,14 +92,14 @@ namespace IBM.Data.DB2Types
 						// Exit codes in the trace tell failures apart: -1 for bad format, -2 for
 						// another error, -3 for null input.
 						pdApiExitRC(1600u, -1);
-						throw IBM.Data.DB2.Core.ADP.TraceException(new DB2FormatException());
+						throw IBM.Data.ADP.TraceException(new DB2FormatException());
 					}
 					pdApiExitRC(1600u, -2);
-					throw IBM.Data.DB2.Core.ADP.TraceException(ex);
+					throw IBM.Data.ADP.TraceException(ex);
 				}
 			}
 			pdApiExitRC(1600u, -3);
-			throw IBM.Data.DB2.Core.ADP.ArgumentNull("szReal");
+			throw IBM.Data.ADP.ArgumentNull("szReal");
 		}
 
 		/// <summary>
@@ -115,7 +115,7 @@ namespace IBM.Data.DB2Types
 			{
 				// The entry trace has been written already, but no exit record is emitted on this
 				// throw.
-				throw IBM.Data.DB2.Core.ADP.Overflow();
+				throw IBM.Data.ADP.Overflow();
 			}
 			m_value = value;
 			m_notNull = true;
@@ -134,7 +134,7 @@ namespace IBM.Data.DB2Types
 				if (!m_notNull)
 				{
 					pdApiExit1(1602u, -1, PD_TYPE_STRING, 0, m_value);
-					throw IBM.Data.DB2.Core.ADP.TraceException(new DB2NullValueException());
+					throw IBM.Data.ADP.TraceException(new DB2NullValueException());
 				}
 				pdApiExit1(1602u, 0, PD_TYPE_STRING, 0, m_value);
 				return m_value;

@@ -1,7 +1,7 @@
 namespace IBM.Data.DB2Types
 {
     using System;
-    using IBM.Data.DB2.Core;
+    using IBM.Data.DB2;
 
     /// <summary>Represents a variable-precision signed floating point number representable in the range from approximately 5.4E-79 through 7.2E+75.</summary>
     public struct DB2Real370 : INullable

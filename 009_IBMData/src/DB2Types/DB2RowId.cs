@@ -1,7 +1,7 @@
 namespace IBM.Data.DB2Types
 {
     using System;
-    using IBM.Data.DB2.Core;
+    using IBM.Data.DB2;
 
     /// <summary> Represents a variable length series of bytes that is large enough for database-specific unique identifiers.</summary>
     public struct DB2RowId : INullable

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 
-using IBM.Data.DB2.Core;
+using IBM.Data.DB2;
 
 namespace IBM.Data.DB2Types
 {

@@ -3,7 +3,7 @@ namespace IBM.Data.DB2Types
   using System;
   using System.Data.SqlTypes;
 
-  using IBM.Data.DB2.Core;
+  using IBM.Data.DB2;
 
   /// <summary>
   /// Time - Time value for DB2

@@ -3,7 +3,7 @@ using System.Data.Common;
 using System.Diagnostics;
 using System.Globalization;
 using System.Security;
-using IBM.Data.DB2.Core;
+using IBM.Data.DB2;
 
 namespace IBM.Data.DB2Types
 {
@@ -697,25 +697,25 @@ namespace IBM.Data.DB2Types
 
     static internal void pdApiEntry(uint fnc)
     {
-      IBM.Data.DB2.Core.DB2Trace.PDEntry(NMP_API_ID(fnc));
+      IBM.Data.DB2.DB2Trace.PDEntry(NMP_API_ID(fnc));
     }
 
     static internal void pdApiEntry1(uint fnc, uint t1, int s1, object d1)
     {
-      IBM.Data.DB2.Core.DB2Trace.PDEntry1(NMP_API_ID(fnc), t1, s1, d1);
+      IBM.Data.DB2.DB2Trace.PDEntry1(NMP_API_ID(fnc), t1, s1, d1);
     }
 
     static internal void pdApiEntry2(uint fnc, uint t1, int s1, object d1,
                                      uint t2, int s2, object d2)
     {
-      IBM.Data.DB2.Core.DB2Trace.PDEntry2(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2);
+      IBM.Data.DB2.DB2Trace.PDEntry2(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2);
     }
 
     static internal void pdApiEntry3(uint fnc, uint t1, int s1, object d1,
                                      uint t2, int s2, object d2,
                                      uint t3, int s3, object d3)
     {
-      IBM.Data.DB2.Core.DB2Trace.PDEntry3(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3);
+      IBM.Data.DB2.DB2Trace.PDEntry3(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3);
     }
 
     static internal void pdApiEntry4(uint fnc, uint t1, int s1, object d1,
@@ -723,7 +723,7 @@ namespace IBM.Data.DB2Types
                                      uint t3, int s3, object d3,
                                      uint t4, int s4, object d4)
     {
-      IBM.Data.DB2.Core.DB2Trace.PDEntry4(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4);
+      IBM.Data.DB2.DB2Trace.PDEntry4(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4);
     }
 
     static internal void pdApiEntry5(uint fnc, uint t1, int s1, object d1,
@@ -732,7 +732,7 @@ namespace IBM.Data.DB2Types
                                      uint t4, int s4, object d4,
                                      uint t5, int s5, object d5)
     {
-      IBM.Data.DB2.Core.DB2Trace.PDEntry5(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4, t5, s5, d5);
+      IBM.Data.DB2.DB2Trace.PDEntry5(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4, t5, s5, d5);
     }
 
     static internal void pdApiEntry7(uint fnc, uint t1, int s1, object d1,
@@ -743,33 +743,33 @@ namespace IBM.Data.DB2Types
                                      uint t6, int s6, object d6,
                                      uint t7, int s7, object d7)
     {
-      IBM.Data.DB2.Core.DB2Trace.PDEntry7(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4, t5, s5, d5, t6, s6, d6, t7, s7, d7);
+      IBM.Data.DB2.DB2Trace.PDEntry7(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4, t5, s5, d5, t6, s6, d6, t7, s7, d7);
     }
 
     static internal void pdApiExit(uint fnc)
     {
       // The code path is always recorded as 0.
       ulong codePath = 0;
-      IBM.Data.DB2.Core.DB2Trace.PDExit(NMP_API_ID(fnc), 0, codePath);
+      IBM.Data.DB2.DB2Trace.PDExit(NMP_API_ID(fnc), 0, codePath);
     }
 
     static internal void pdApiExitRC(uint fnc, int rc)
     {
       ulong codePath = 0;
-      IBM.Data.DB2.Core.DB2Trace.PDExit(NMP_API_ID(fnc), rc, codePath);
+      IBM.Data.DB2.DB2Trace.PDExit(NMP_API_ID(fnc), rc, codePath);
     }
 
     static internal void pdApiExit1(uint fnc, int rc, uint t1, int s1, object d1)
     {
       ulong codePath = 0;
-      IBM.Data.DB2.Core.DB2Trace.PDExit1(NMP_API_ID(fnc), rc, codePath, t1, s1, d1);
+      IBM.Data.DB2.DB2Trace.PDExit1(NMP_API_ID(fnc), rc, codePath, t1, s1, d1);
     }
 
     static internal void pdApiExit2(uint fnc, int rc, uint t1, int s1, object d1,
                                     uint t2, int s2, object d2)
     {
       ulong codePath = 0;
-      IBM.Data.DB2.Core.DB2Trace.PDExit2(NMP_API_ID(fnc), rc, codePath, t1, s1, d1, t2, s2, d2);
+      IBM.Data.DB2.DB2Trace.PDExit2(NMP_API_ID(fnc), rc, codePath, t1, s1, d1, t2, s2, d2);
     }
 
     static internal void pdApiExit3(uint fnc, int rc, uint t1, int s1, object d1,
@@ -777,31 +777,31 @@ namespace IBM.Data.DB2Types
                                     uint t3, int s3, object d3)
     {
       ulong codePath = 0;
-      IBM.Data.DB2.Core.DB2Trace.PDExit3(NMP_API_ID(fnc), rc, codePath, t1, s1, d1, t2, s2, d2, t3, s3, d3);
+      IBM.Data.DB2.DB2Trace.PDExit3(NMP_API_ID(fnc), rc, codePath, t1, s1, d1, t2, s2, d2, t3, s3, d3);
     }
 
     static internal void pdApiData(uint fnc, uint probe)
     {
       // Writes an empty string as the data so a probe can be recorded without a value.
-      IBM.Data.DB2.Core.DB2Trace.PDData1(NMP_API_ID(fnc), probe, PD_TYPE_STRING, 0, string.Empty);
+      IBM.Data.DB2.DB2Trace.PDData1(NMP_API_ID(fnc), probe, PD_TYPE_STRING, 0, string.Empty);
     }
 
     static internal void pdApiData1(uint fnc, uint probe, uint t1, int s1, object d1)
     {
-      IBM.Data.DB2.Core.DB2Trace.PDData1(NMP_API_ID(fnc), probe, t1, s1, d1);
+      IBM.Data.DB2.DB2Trace.PDData1(NMP_API_ID(fnc), probe, t1, s1, d1);
     }
 
     static internal void pdApiData2(uint fnc, uint probe, uint t1, int s1, object d1,
                                     uint t2, int s2, object d2)
     {
-      IBM.Data.DB2.Core.DB2Trace.PDData2(NMP_API_ID(fnc), probe, t1, s1, d1, t2, s2, d2);
+      IBM.Data.DB2.DB2Trace.PDData2(NMP_API_ID(fnc), probe, t1, s1, d1, t2, s2, d2);
     }
 
     static internal void pdApiData3(uint fnc, uint probe, uint t1, int s1, object d1,
                                     uint t2, int s2, object d2,
                                     uint t3, int s3, object d3)
     {
-      IBM.Data.DB2.Core.DB2Trace.PDData3(NMP_API_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3);
+      IBM.Data.DB2.DB2Trace.PDData3(NMP_API_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3);
     }
 
     static internal void pdApiData4(uint fnc, uint probe, uint t1, int s1, object d1,
@@ -809,30 +809,30 @@ namespace IBM.Data.DB2Types
                                     uint t3, int s3, object d3,
                                     uint t4, int s4, object d4)
     {
-      IBM.Data.DB2.Core.DB2Trace.PDData4(NMP_API_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4);
+      IBM.Data.DB2.DB2Trace.PDData4(NMP_API_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4);
     }
 
     static internal void pdFncEntry(uint fnc)
     {
-      IBM.Data.DB2.Core.DB2Trace.PDEntry(NMP_FNC_ID(fnc));
+      IBM.Data.DB2.DB2Trace.PDEntry(NMP_FNC_ID(fnc));
     }
 
     static internal void pdFncEntry1(uint fnc, uint t1, int s1, object oData1)
     {
-      IBM.Data.DB2.Core.DB2Trace.PDEntry1(NMP_FNC_ID(fnc), t1, s1, oData1);
+      IBM.Data.DB2.DB2Trace.PDEntry1(NMP_FNC_ID(fnc), t1, s1, oData1);
     }
 
     static internal void pdFncEntry2(uint fnc, uint t1, int s1, object oData1,
                                      uint t2, int s2, object oData2)
     {
-      IBM.Data.DB2.Core.DB2Trace.PDEntry2(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2);
+      IBM.Data.DB2.DB2Trace.PDEntry2(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2);
     }
 
     static internal void pdFncEntry3(uint fnc, uint t1, int s1, object oData1,
                                      uint t2, int s2, object oData2,
                                      uint t3, int s3, object oData3)
     {
-      IBM.Data.DB2.Core.DB2Trace.PDEntry3(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3);
+      IBM.Data.DB2.DB2Trace.PDEntry3(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3);
     }
 
     static internal void pdFncEntry4(uint fnc, uint t1, int s1, object oData1,
@@ -840,7 +840,7 @@ namespace IBM.Data.DB2Types
                                      uint t3, int s3, object oData3,
                                      uint t4, int s4, object oData4)
     {
-      IBM.Data.DB2.Core.DB2Trace.PDEntry4(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3, t4, s4, oData4);
+      IBM.Data.DB2.DB2Trace.PDEntry4(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3, t4, s4, oData4);
     }
 
     static internal void pdFncEntry5(uint fnc, uint t1, int s1, object oData1,
@@ -849,32 +849,32 @@ namespace IBM.Data.DB2Types
                                      uint t4, int s4, object oData4,
                                      uint t5, int s5, object oData5)
     {
-      IBM.Data.DB2.Core.DB2Trace.PDEntry5(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3, t4, s4, oData4, t5, s5, oData5);
+      IBM.Data.DB2.DB2Trace.PDEntry5(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3, t4, s4, oData4, t5, s5, oData5);
     }
 
     static internal void pdFncExit(uint fnc)
     {
       ulong codePath = 0;
-      IBM.Data.DB2.Core.DB2Trace.PDExit(NMP_FNC_ID(fnc), 0, codePath);
+      IBM.Data.DB2.DB2Trace.PDExit(NMP_FNC_ID(fnc), 0, codePath);
     }
 
     static internal void pdFncExitRC(uint fnc, int rc)
     {
       ulong codePath = 0;
-      IBM.Data.DB2.Core.DB2Trace.PDExit(NMP_FNC_ID(fnc), rc, codePath);
+      IBM.Data.DB2.DB2Trace.PDExit(NMP_FNC_ID(fnc), rc, codePath);
     }
 
     static internal void pdFncExit1(uint fnc, int rc, uint t1, int s1, object d1)
     {
       ulong codePath = 0;
-      IBM.Data.DB2.Core.DB2Trace.PDExit1(NMP_FNC_ID(fnc), rc, codePath, t1, s1, d1);
+      IBM.Data.DB2.DB2Trace.PDExit1(NMP_FNC_ID(fnc), rc, codePath, t1, s1, d1);
     }
 
     static internal void pdFncExit2(uint fnc, int rc, uint t1, int s1, object d1,
                                     uint t2, int s2, object d2)
     {
       ulong codePath = 0;
-      IBM.Data.DB2.Core.DB2Trace.PDExit2(NMP_FNC_ID(fnc), rc, codePath, t1, s1, d1, t2, s2, d2);
+      IBM.Data.DB2.DB2Trace.PDExit2(NMP_FNC_ID(fnc), rc, codePath, t1, s1, d1, t2, s2, d2);
     }
 
     static internal void pdFncExit3(uint fnc, int rc, uint t1, int s1, object d1,
@@ -882,31 +882,31 @@ namespace IBM.Data.DB2Types
                                     uint t3, int s3, object d3)
     {
       ulong codePath = 0;
-      IBM.Data.DB2.Core.DB2Trace.PDExit3(NMP_FNC_ID(fnc), rc, codePath, t1, s1, d1, t2, s2, d2, t3, s3, d3);
+      IBM.Data.DB2.DB2Trace.PDExit3(NMP_FNC_ID(fnc), rc, codePath, t1, s1, d1, t2, s2, d2, t3, s3, d3);
     }
 
     static internal void pdFncData(uint fnc, uint probe)
     {
       // Marks a probe that carries no real data.
-      IBM.Data.DB2.Core.DB2Trace.PDData1(NMP_FNC_ID(fnc), probe, PD_TYPE_STRING, 0, "PROBE ONLY");
+      IBM.Data.DB2.DB2Trace.PDData1(NMP_FNC_ID(fnc), probe, PD_TYPE_STRING, 0, "PROBE ONLY");
     }
 
     static internal void pdFncData1(uint fnc, uint probe, uint t1, int s1, object d1)
     {
-      IBM.Data.DB2.Core.DB2Trace.PDData1(NMP_FNC_ID(fnc), probe, t1, s1, d1);
+      IBM.Data.DB2.DB2Trace.PDData1(NMP_FNC_ID(fnc), probe, t1, s1, d1);
     }
 
     static internal void pdFncData2(uint fnc, uint probe, uint t1, int s1, object d1,
                                     uint t2, int s2, object d2)
     {
-      IBM.Data.DB2.Core.DB2Trace.PDData2(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2);
+      IBM.Data.DB2.DB2Trace.PDData2(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2);
     }
 
     static internal void pdFncData3(uint fnc, uint probe, uint t1, int s1, object d1,
                                     uint t2, int s2, object d2,
                                     uint t3, int s3, object d3)
     {
-      IBM.Data.DB2.Core.DB2Trace.PDData3(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3);
+      IBM.Data.DB2.DB2Trace.PDData3(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3);
     }
 
     static internal void pdFncData4(uint fnc, uint probe, uint t1, int s1, object d1,
@@ -914,7 +914,7 @@ namespace IBM.Data.DB2Types
                                     uint t3, int s3, object d3,
                                     uint t4, int s4, object d4)
     {
-      IBM.Data.DB2.Core.DB2Trace.PDData4(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4);
+      IBM.Data.DB2.DB2Trace.PDData4(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4);
     }
 
     static internal void pdFncData5(uint fnc, uint probe, uint t1, int s1, object d1,
@@ -923,13 +923,13 @@ namespace IBM.Data.DB2Types
                                     uint t4, int s4, object d4,
                                     uint t5, int s5, object d5)
     {
-      IBM.Data.DB2.Core.DB2Trace.PDData5(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4, t5, s5, d5);
+      IBM.Data.DB2.DB2Trace.PDData5(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4, t5, s5, d5);
     }
 
     static internal void pdFncStackTrace(uint fnc, uint probe)
     {
       // Uses the API ID, not the function ID, even though it is named as a function helper.
-      IBM.Data.DB2.Core.DB2Trace.PDStackTrace(NMP_API_ID(fnc), probe);
+      IBM.Data.DB2.DB2Trace.PDStackTrace(NMP_API_ID(fnc), probe);
     }
 
     static internal void pdTraceCodePath(uint nbit)

@@ -1,9 +1,7 @@
 using System;
 using System.Runtime.ExceptionServices;
-using TraceInfo = IBM.Data.DB2.Core.TraceInfo;
-using DB2Trace = IBM.Data.DB2.Core.DB2Trace;
-using Databases = IBM.Data.DB2.Core.Databases;
-using ADP = IBM.Data.DB2.Core.ADP;
+using DB2Trace = IBM.Data.DB2.DB2Trace;
+using ADP = IBM.Data.ADP;
 
 namespace IBM.Data.DB2Types
 {

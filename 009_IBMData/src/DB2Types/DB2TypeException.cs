@@ -1,6 +1,6 @@
 using System;
 using System.Text;
-using IBM.Data.DB2.Core;
+using IBM.Data.DB2;
 
 namespace IBM.Data.DB2Types
 {

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Text;
 using System.Xml;
-using IBM.Data.DB2.Core;
+using IBM.Data.DB2;
 
 namespace IBM.Data.DB2Types
 {

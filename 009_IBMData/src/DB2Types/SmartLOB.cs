@@ -1,6 +1,6 @@
 using System.Data.Common;
 
-using IBM.Data.DB2.Core;
+using IBM.Data.DB2;
 
 namespace IBM.Data.DB2Types
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Security;
 
-namespace IBM.Data.DB2.Core;
+namespace IBM.Data.DB2;
 
 [SecuritySafeCritical]
 internal struct CLI_FetchInfo {

@@ -2,9 +2,9 @@ using System;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Threading;
-using IBM.Data.DB2.Core;
+using IBM.Data.DB2;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   /// <summary>
   /// Owns the native statement handles of one command, their links in shared lists and a share of a
@@ -163,7 +163,7 @@ namespace IBM.Data.DB2.Core
                     }
 
                     // Free the statement handle.
-                    UnsafeNativeMethods.DB232.SQLFreeHandle(DB2Constants.SQL_HANDLE_STMT, _stmt);
+                    UnsafeNativeMethods.DB232.SQLFreeHandle((short)DB232.SQL_HANDLE.STMT, _stmt);
                   } // if (IntPtr.Zero != pSLPERelease)
                 } // if (IntPtr.Zero != pSLPERelease)
 
@@ -194,7 +194,7 @@ namespace IBM.Data.DB2.Core
                     }
 
                     // Free the statement handle
-                    UnsafeNativeMethods.DB232.SQLFreeHandle(DB2Constants.SQL_HANDLE_STMT, _keyinfostmt);
+                    UnsafeNativeMethods.DB232.SQLFreeHandle((short)DB232.SQL_HANDLE.STMT, _keyinfostmt);
                   } // if (IntPtr.Zero != pSLPEKeyInfoRelease)
                 } // if (IntPtr.Zero != pSLPEKeyInfoRelease)
 

@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   /// <summary>
   /// Encasulates the Natural Language Support component.
@@ -366,4 +366,4 @@ namespace IBM.Data.DB2.Core
 
 	} // class CNLS
 
-} // Namespace IBM.Data.DB2.Core
+} // Namespace IBM.Data.DB2

@@ -10,7 +10,7 @@ using System.Threading;
 using System.Transactions;
 using System.Security.Cryptography.X509Certificates;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   using System.Security.Cryptography.X509Certificates;
   using System.Runtime.InteropServices;
@@ -3594,4 +3594,4 @@ namespace IBM.Data.DB2.Core
     internal IntPtr pszCfgRefreshInterval; // = null;
   } // DB2SQLGetConnAttribsADONETParams
   } // class ConnSettingsFromXmlConfig
-}//namespace IBM.Data.DB2.Core
+}//namespace IBM.Data.DB2

@@ -3,7 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime.InteropServices;
 using System.Security;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
     internal sealed class DB232
     {

@@ -1,9 +1,10 @@
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
     using System;
     using System.Data;
     using System.Security;
     using System.Threading;
+    using BulkCopySourceType = IBM.Data.Prireria.BulkCopySourceType;
 
     /// <summary>
     /// Bulk loader that inserts the rows of a DataTable, a DataRow array or an IDataReader into

@@ -5,7 +5,7 @@ using System.Runtime.Versioning;
 
 using IBM.Data.DB2;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
     public sealed class DB2BulkCopyColumnMapping : MarshalByRefObject
     {

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Text;
 using System.Diagnostics.CodeAnalysis;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   /// <summary>
   /// Provides a collection of column mappings between source data and an

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   [AttributeUsage(AttributeTargets.All)]
   internal sealed class DB2CategoryAttribute : CategoryAttribute

@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Collections.Generic;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   /// <summary>
   /// Batches update commands of a data adapter on chained connections.

@@ -8,7 +8,7 @@ using System.Data;
 using System.Security.Principal;
 using IBM.Data.DB2Types;
 using System.Runtime.Versioning;
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
     /// <include file='../../../../../../../../doc/DB2ConnPool.xml' path='DB2ConnPool'/>
     public sealed partial class DB2ConnPool

@@ -11,7 +11,7 @@ using System.Threading;
 
 
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   public sealed partial class DB2ConnPool
   {
@@ -362,7 +362,7 @@ namespace IBM.Data.DB2.Core
     /// <summary>
     /// This wrapper class holds all of the data for a logical connection.
     /// </summary>
-    internal sealed class DB2ConnWrapper
+    internal sealed partial class DB2ConnWrapper
     {
       internal System.IntPtr _hDbc = System.IntPtr.Zero;
       internal bool _bFreeIfIdle;

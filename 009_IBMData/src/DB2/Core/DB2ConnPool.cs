@@ -6,10 +6,10 @@ using System.Security;
 using System.Security.Authentication;
 using System.Runtime.CompilerServices;
 using System.Threading;
-using IBM.Data.DB2.Core;
+using IBM.Data.DB2;
 
 #nullable disable
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
 #nullable enable
   public sealed partial class DB2ConnPool
@@ -394,7 +394,7 @@ namespace IBM.Data.DB2.Core
           }
           if (returnCode != DB232.RETCODE.SUCCESS)
           {
-            Exception ex = DB2Connection.HandleErrorStatic(pConn._hDbc, DB232.SQL_HANDLE.DBC, returnCode, (string) null);
+            Exception ex = DB2Connection.HandleErrorStatic(pConn._hDbc, DB232.SQL_HANDLE.DBC, returnCode, (DB2Connection) null);
             connection._bError = true;
             connection.Close();
             throw ex;
@@ -586,7 +586,7 @@ namespace IBM.Data.DB2.Core
             DB2ConnPool.pdFncData1((uint) 85, (uint) 20, DB2ConnPool.PD_TYPE_BOOL, 0U, (object) pConn._bRollbackOnDisconnect);
             DB232.RETCODE retcode = (DB232.RETCODE) UnsafeNativeMethods.DB232.SQLEndTran((short) 2, pConn._hDbc, (short) 1);
             if (retcode != DB232.RETCODE.SUCCESS)
-              exception = DB2Connection.HandleErrorStatic(pConn._hDbc, DB232.SQL_HANDLE.DBC, retcode, (string) null);
+              exception = DB2Connection.HandleErrorStatic(pConn._hDbc, DB232.SQL_HANDLE.DBC, retcode, (DB2Connection) null);
           }
           // Client info fields set during use are reset to a single blank, and the mask is cleared
           // so the reset runs only once.
@@ -615,7 +615,7 @@ namespace IBM.Data.DB2.Core
               retcode = (DB232.RETCODE) UnsafeNativeMethods.DB232.nmpSetSetiInfo(pConn._hDbc, setiInfoPtr);
             }
             if (retcode != DB232.RETCODE.SUCCESS)
-              exception = DB2Connection.HandleErrorStatic(pConn._hDbc, DB232.SQL_HANDLE.DBC, retcode, (string) null);
+              exception = DB2Connection.HandleErrorStatic(pConn._hDbc, DB232.SQL_HANDLE.DBC, retcode, (DB2Connection) null);
             pConn._SetiInfoBitMask = 0;
           }
           // The lock taken here is released on every branch: directly in the first two, and inside

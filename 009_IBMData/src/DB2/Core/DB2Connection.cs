@@ -1,4 +1,4 @@
-using IBM.Data.DB2.Core;
+using IBM.Data.DB2;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -18,12 +18,13 @@ using System.Xml;
 using System.Xml.Schema;
 using IBM.Data.DB2Types;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
     [DefaultEvent("InfoMessage")]
     public sealed class DB2Connection : DbConnection, ICloneable, IDbConnection, IDisposable
     {
         private static DB2ConnPool g_ConnPool = new DB2ConnPool();
+        internal static readonly DB2Permission DB2Permission = new DB2Permission();
         internal static uint ECF_ID_CAT_INTERNAL_API = 2u;
 
         internal static uint ECF_ID_CAT_EXTERNAL_API = 3u;
@@ -391,7 +392,7 @@ namespace IBM.Data.DB2.Core
                 // The normalized string and the user id keep the values from the last real string.
                 if (ConnectionStringContainsKeyword(value))
                 {
-                    normalizedConnStr = DB2ConnPool.ReplaceConnectionStringParms(this, value, ref _connSettings, ref _settingsInternal, _bAttach, bIgnoreCscPushDown: false);
+                    normalizedConnStr = DB2ConnPool.ReplaceConnectionStringParms(this, value, ref _connSettings, ref _settingsInternal, _bAttach, pushDownStrAppended: false);
                     // The limit applies to the normalized form, which can differ in length from
                     // what the caller passed.
                     if (normalizedConnStr.Length > 1024)
@@ -410,7 +411,7 @@ namespace IBM.Data.DB2.Core
                         // With push-down enabled, the string is normalized a second time with the
                         // monitor's push-down text appended. The second result replaces the first,
                         // and it is not checked against the 1024-character limit.
-                        normalizedConnStr = DB2ConnPool.ReplaceConnectionStringParms(this, value + ";" + _dbcWrapper.cscConn.cscConnInfo.pushDownStr, ref _connSettings, ref _settingsInternal, _bAttach, bIgnoreCscPushDown: true);
+                        normalizedConnStr = DB2ConnPool.ReplaceConnectionStringParms(this, value + ";" + _dbcWrapper.cscConn.cscConnInfo.pushDownStr, ref _connSettings, ref _settingsInternal, _bAttach, pushDownStrAppended: true);
                     }
 
                     _UserId = _connSettings.userid;
@@ -2812,7 +2813,7 @@ namespace IBM.Data.DB2.Core
                     ((DB2ConnPool.DB2ConnWrapper)_dbcWrapper._pConn)._bRollbackOnDisconnect = true;
                 }
 
-                DB2ConnPool.HandleDebuggerSupportAfterOpen(this);
+                DB2ConnPool.HandleDebuggerSupportAfterOpen(_dbcWrapper._dbc, connectionString);
             }
 
             // Reads ServerVersion once so its value is cached in the wrapper while the connection
@@ -3153,13 +3154,13 @@ namespace IBM.Data.DB2.Core
                 {
                     // Masking keeps the keyword and puts eight asterisks after it. The other form
                     // removes the password value.
-                    value = DB2ConnPool.ReplaceConnStrPwd(value, "${a}" + sourceStr, bNew: false);
-                    value = DB2ConnPool.ReplaceConnStrPassword(value, "${a}" + sourceStr, bNew: false);
+                    value = DB2ConnPool.ReplaceConnStrPwd(value, "${a}" + sourceStr);
+                    value = DB2ConnPool.ReplaceConnStrPassword(value, "${a}" + sourceStr);
                 }
                 else
                 {
-                    value = DB2ConnPool.ReplaceConnStrPwd(value, "", bNew: false);
-                    value = DB2ConnPool.ReplaceConnStrPassword(value, "", bNew: false);
+                    value = DB2ConnPool.ReplaceConnStrPwd(value, "");
+                    value = DB2ConnPool.ReplaceConnStrPassword(value, "");
                 }
             }
 

@@ -10,9 +10,9 @@ using System.Reflection;
 using System.Security.Permissions;
 using System.Threading;
 
-using IBM.Data.DB2.Core;
+using IBM.Data.DB2;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   /// <summary>
   /// The TypeConverter lets design tools serialise a builder as a constructor call taking its

@@ -4,7 +4,7 @@ using System.Security.Permissions;
 using System.Collections.Generic;
 using System.Threading;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
 	/// <summary>
 	/// Holds one context per native thread and maps each managed thread onto it, so code running on

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using System.Security;
 using System.Collections.Generic;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
 	/// DO NOT CHANGE, used by native code
 	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using System.Security;
 using IBM.Data.DB2;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   /// <summary>
   /// Bridges one DB2Connection to the native monitoring layer. It carries the per-connection token

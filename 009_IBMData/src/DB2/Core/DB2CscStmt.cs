@@ -2,7 +2,7 @@ using System;
 using System.Security;
 using IBM.Data.DB2;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   /// <summary>
   /// Per-command statement timer that reports to the connection's monitoring status.

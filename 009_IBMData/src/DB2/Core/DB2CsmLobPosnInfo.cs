@@ -2,7 +2,7 @@ using System;
 using IBM.Data.DB2;
 using System.Security;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   /// <summary>
   /// Fills native CSM_LOBPOSN entries for XML columns in row 1 and counts how many are non-null.

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Data.Common;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
     [DefaultEvent("RowUpdated")]
     public sealed class DB2DataAdapter : DbDataAdapter, IDbDataAdapter, IDataAdapter

@@ -1,11 +1,11 @@
 using System.Data.Common;
 using System;
 using System.Runtime.InteropServices;
-using IBM.Data.DB2.Core;
+using IBM.Data.DB2;
 using IBM.Data.DB2Types;
 using Debug = System.Diagnostics.Debug;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
     [System.Security.SecuritySafeCritical]
     sealed internal unsafe class DB2DataBuffer
@@ -1170,6 +1170,224 @@ namespace IBM.Data.DB2.Core
             dataWrapper.SingleValue = s;
         }
 
+        /// <summary>
+        /// Forward-only positioning: fetches rows 1 to startRow one at a time and leaves row
+        /// startRow in the buffer; false as soon as a fetch finds no row.
+        /// </summary>
+        internal bool SkipRowData(int startRow)
+        {
+            bool bRetVal = Fetch();
+            for (int rowsRead = 1; bRetVal && rowsRead < startRow; rowsRead++)
+                bRetVal = Fetch();
+            return bRetVal;
+        }
+
+        /// <summary>
+        /// Decodes a packed decimal column. Byte 2 of DDlen in memory order holds the precision and
+        /// byte 3 holds the scale. The column takes precision/2+1 bytes: two digits per byte, with the
+        /// last low nibble holding the sign. For example, precision 5 and scale 2 with bytes 12 34 5C
+        /// come out as "+0123.45".
+        /// </summary>
+        unsafe private void ReadPackedDecimal(DB2DataWrapper dataWrapper, DDEntry ddEntry)
+        {
+            int iLength, iScale;
+
+            fixed ( uint *pLenScale = &ddEntry.DDlen)
+            {
+                byte *pLen = (byte *) pLenScale;
+                iLength = *(pLen + 2);
+                iScale = *(pLen + 3);
+            }
+
+            // Precision 5 gives 3 bytes, which hold 5 digits and the sign nibble. Precision 4 also gives
+            // 3 bytes, and its leading digit nibble is a pad digit.
+            int iCopyLength = ((iLength / 2) + 1);
+            byte * pData;
+            int iCntr = 0;
+            if (m_iBytesLeft >= iCopyLength)
+            {
+                pData = m_pDataBuffer;
+                IncrementDataBuffer(iCopyLength);
+            }
+            else
+            {
+                ReadBytesSpanBuffers(m_pScratchBuffer, iCopyLength);
+                pData = m_pScratchBuffer;
+            }
+            // The char array holds the sign, a leading '0', every digit nibble and the separator. For
+            // precision 5 that is 5+3 = 8 chars.
+            int iNonBlankScratch =(iLength / 2 * 2) +1;
+            char[] cDecimalPoint = new char[iNonBlankScratch + 3];
+            int iOffset = 2;
+            // Only a 0xD sign nibble counts as negative. Every other sign nibble is read as positive.
+            if((pData[iCopyLength - 1] & 0x0F) == 0x0D)
+                cDecimalPoint[0] = '-';
+            else
+                cDecimalPoint[0] = '+';
+            // The leading '0' keeps the separator from landing in the sign slot when the scale equals
+            // the number of digits.
+            cDecimalPoint[1] = '0';
+
+            // Every byte but the last gives two digits. The last byte gives only its high nibble,
+            // because its low nibble is the sign.
+            while (iCntr < (iCopyLength- 1))
+            {
+                cDecimalPoint[iOffset++] = (char) (((pData[iCntr] & (byte)0xF0) >> 4) + (byte)0x30);
+                cDecimalPoint[iOffset++] = (char) ((pData[iCntr] & (byte)0x0F) + (byte)0x30);
+                iCntr++;
+            }
+
+            cDecimalPoint[iOffset++] = (char) (((pData[iCntr] & (byte)0xF0) >> 4) + (byte)0x30);
+
+            //Insert the decimal point
+            for ( iCntr = iScale; iCntr > 0; iCntr--)
+            {
+                    cDecimalPoint[iOffset] = cDecimalPoint[iOffset-1];
+                    iOffset--;
+            }
+            // The separator is m_decimalSeperator: the current culture's, or the invariant one when
+            // UseCurrentInvariantCulture is set.
+                        cDecimalPoint[iOffset] = m_decimalSeperator;
+            dataWrapper.DB2DecimalValue = new DB2Decimal(cDecimalPoint, iScale, eFitHighPrecisionType == CS_FitHighPrecisionType.WithTruncate);
+        }
+
+        /// <summary>
+        /// Decodes a zoned decimal column with one digit per byte. Every byte but the last must be
+        /// 0xF0..0xF9. The last byte carries the sign in its high nibble and a digit in its low nibble.
+        /// For example, scale 1 with bytes F1 F2 D3 gives "-012.3".
+        /// </summary>
+        unsafe private void ReadZonedDecimal(DB2DataWrapper dataWrapper, DDEntry ddEntry)
+        {
+            int iLength, iScale;
+
+            fixed ( uint *pLenScale = &ddEntry.DDlen)
+            {
+                byte *pLen = (byte *) pLenScale;
+                iLength = *(pLen + 2);
+                iScale = *(pLen + 3);
+            }
+            int iCopyLength = (iLength);
+            byte * pData;
+            int iCntr = 0;
+            if (m_iBytesLeft >= iCopyLength)
+            {
+                pData = m_pDataBuffer;
+                IncrementDataBuffer(iCopyLength);
+            }
+            else
+            {
+                ReadBytesSpanBuffers(m_pScratchBuffer, iCopyLength);
+                pData = m_pScratchBuffer;
+            }
+
+            iCntr = 0;
+            while (iCntr < (iCopyLength - 1))
+            {
+                // A byte outside 0xF0..0xF9 is not a zoned digit, so the whole value is rejected as an
+                // invalid cast.
+                if ((pData[iCntr] < 240) || (pData[iCntr] > 249))
+                    throw ADP.InvalidCast();
+                iCntr++;
+            }
+
+            // The last byte's high nibble must be a sign value of at least 0xA0, and its low nibble must
+            // be a digit 0..9.
+            if ( ((pData[iCntr] & 0xF0) < 0xA0) || ((pData[iCntr] & 0x0F) > 9) )
+                throw ADP.InvalidCast();
+
+            // The array size is the digit count plus sign, leading '0' and separator.
+            char[] cDecimalPoint = new char[iLength + 3];
+            int iOffset = 2;
+            // look at the last byte
+                //a) if sign is 0xB0 or 0xD0-> -
+                //b) otherwise -> +
+            if( ( (pData[iCntr] & 0xF0) == 0xB0 ) || ( (pData[iCntr] & 0xF0) == 0xD0 ))
+                cDecimalPoint[0] = '-';
+            else
+                cDecimalPoint[0] = '+';
+            cDecimalPoint[1] = '0';
+
+            iCntr = 0;
+            while (iCntr < iCopyLength)
+            {
+                cDecimalPoint[iOffset++] = (char)((pData[iCntr++]  & (byte)0x0F) +(byte)0x30);
+            }
+            //Insert the decimal point
+            for (iCntr = iScale; iCntr > 0; iCntr--)
+            {
+                    cDecimalPoint[iOffset] = cDecimalPoint[iOffset-1];
+                    iOffset--;
+            }
+                        cDecimalPoint[iOffset] = m_decimalSeperator;
+            dataWrapper.DB2DecimalValue = new DB2Decimal(cDecimalPoint, iScale, eFitHighPrecisionType == CS_FitHighPrecisionType.WithTruncate);
+        }
+
+        /// <summary>
+        /// Decodes the second zoned form, where every byte but the last is an ASCII digit 0x30..0x39.
+        /// The last byte keeps its digit in the low nibble, and bit 0x40 marks a negative value. For
+        /// example, scale 2 with bytes 31 32 73 gives "-01.23".
+        /// </summary>
+        unsafe private void ReadZoned2Decimal(DB2DataWrapper dataWrapper, DDEntry ddEntry)
+        {
+            int iLength, iScale;
+
+            fixed ( uint *pLenScale = &ddEntry.DDlen)
+            {
+                byte *pLen = (byte *) pLenScale;
+                iLength = *(pLen + 2);
+                iScale = *(pLen + 3);
+            }
+            int iCopyLength = (iLength);
+            byte * pData;
+            int iCntr = 0;
+            if (m_iBytesLeft >= iCopyLength)
+            {
+                pData = m_pDataBuffer;
+                IncrementDataBuffer(iCopyLength);
+            }
+            else
+            {
+                ReadBytesSpanBuffers(m_pScratchBuffer, iCopyLength);
+                pData = m_pScratchBuffer;
+            }
+
+            iCntr = 0;
+            while (iCntr < (iCopyLength- 1))
+            {
+                if ((pData[iCntr] < 48 ) || (pData[iCntr]> 57))
+                    throw ADP.InvalidCast();
+
+                iCntr++;
+            }
+
+            if ((pData[iCntr] &0x0F)>9)
+                throw ADP.InvalidCast();
+
+            char[] cDecimalPoint = new char[iLength + 3];
+            int iOffset = 2;
+            // look at the last byte
+            //a) if bit 0x40 is set -> -
+            //b) otherwise -> +
+            if( (pData[iCntr] & 0x40) == 0x40 )
+                    cDecimalPoint[0] = '-';
+            else
+                cDecimalPoint[0] = '+';
+            cDecimalPoint[1] = '0';
+
+            iCntr = 0;
+            while (iCntr < iCopyLength)
+            {
+                cDecimalPoint[iOffset++] = (char)((pData[iCntr++] & (byte)0x0F) +(byte)0x30);
+            }
+            //Insert the decimal point
+            for ( iCntr = iScale; iCntr > 0; iCntr--)
+            {
+                    cDecimalPoint[iOffset] = cDecimalPoint[iOffset-1];
+                    iOffset--;
+            }
+                        cDecimalPoint[iOffset] = m_decimalSeperator;
+            dataWrapper.DB2DecimalValue = new DB2Decimal(cDecimalPoint, iScale, eFitHighPrecisionType == CS_FitHighPrecisionType.WithTruncate);
+        }
         private void ReadDouble370(DB2DataWrapper dataWrapper, DDEntry ddEntry)
         {
             byte* pDataBuffer;

@@ -3,7 +3,7 @@ using System.Data;
 using System.Runtime.InteropServices;
 using System.Security;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   [SuppressUnmanagedCodeSecurity]
   [SecuritySafeCritical]
@@ -648,6 +648,22 @@ namespace IBM.Data.DB2.Core
     }
 
     #endregion FillDDInfo
+
+    #region GetStringAndAdvance
+
+    /// <summary>
+    /// Reads a 2-byte byte count and that many bytes of UTF-8 text, then moves on to the next even
+    /// offset (Align2), where the following field starts.
+    /// </summary>
+    private static unsafe string GetStringAndAdvance(ref byte* pDataBuffer)
+    {
+      UInt16 uiLength = GetUInt16AndAdvance(ref pDataBuffer);
+      string retval = System.Text.Encoding.UTF8.GetString(pDataBuffer, uiLength);
+      pDataBuffer += Align2(uiLength);
+      return retval;
+    }
+
+    #endregion GetStringAndAdvance
 
     #region GetUInt16AndAdvance
 

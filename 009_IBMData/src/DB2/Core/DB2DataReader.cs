@@ -1,5 +1,5 @@
     using System.Threading;
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
 	using System;
 	using System.Collections;
@@ -14,7 +14,7 @@ namespace IBM.Data.DB2.Core
 	using System.Diagnostics;
 	using System.Text;
 	
-	using IBM.Data.DB2.Core;
+	using IBM.Data.DB2;
 	using IBM.Data.DB2Types;
 	using System.Xml;
 	using System.Xml.Schema;    
@@ -5105,6 +5105,162 @@ namespace IBM.Data.DB2.Core
 		internal DB2DataDescriptor ColumnDDInfo
 		{
 			get { return m_colInfoDD; }
+		}
+
+		/// <remarks>
+		/// Builds basic metadata for a result set.
+		/// </remarks>
+		internal unsafe void BuildMetaDataInfo()
+		{
+			bool bTrace = DB2Trace.IsTraceOn();
+			ulong tid = 0;
+			if (bTrace)
+				DB2Trace.PDEntry(446824552u);
+			DB2DataDescriptor sqldd = this.sqlddDefColInfo;
+			int j = (int) sqldd.numVals;
+				
+			// set up the metadata as we read data
+			MetaData[] metaDataInfo = new MetaData[j];
+
+			Hashtable baseTableInfo;
+			bool needKeyInfo = IsBehavior(CommandBehavior.KeyInfo);
+			bool foundkey = false;
+
+			if (needKeyInfo)
+				baseTableInfo = new Hashtable();
+			else
+				baseTableInfo = null;
+
+			for (int i = 0; i < j; i++)
+			{
+				DDEntry dde = sqldd[i];
+				DDTypeInfo ddTypeInfo = DB2DataDescriptor.GetDDTypeInfo(dde.DDtype);
+				MetaData targetMetaData = new MetaData();
+				targetMetaData.ordinal = i;
+				targetMetaData.typemap = TypeMap.FromDDType((DDTypes)dde.DDtype, dde.DDlen, command._connection);
+				//dbg586644: XML DDLen is 0, so it blows up when calling isLong on the same column.  Setting size to MAX for xml
+				if (!dde.IsXml)
+					targetMetaData.size = (int)dde.DDlen;
+				else
+					targetMetaData.size = Int32.MaxValue;
+
+				if (ddTypeInfo.DataType == typeof(string))
+				{
+					targetMetaData.precision = (short)dde.DDlen;
+					targetMetaData.scale  = 0;
+				}
+				else if (ddTypeInfo.DB2Type == DB2Type.Decimal)
+				{ // DDlen's top 2 bytes have precision and scale
+#pragma warning disable 618
+					// A decimal column packs its precision and scale into the descriptor length.
+					// Byte 2 of the in-memory value holds the precision and byte 3 the scale. For
+					// example, if those bytes are 10 and 2, the column is DECIMAL(10,2).
+					uint ddLen = dde.DDlen;
+#pragma warning restore 618
+					unsafe
+					{
+						byte* pddLen = (byte*)&ddLen;
+						// This reads through a byte pointer into a local copy, so the result
+						// follows the in-memory byte order of the uint, not its numeric value.
+						targetMetaData.precision = *(pddLen+2);
+						targetMetaData.scale = *(pddLen+3);
+					}
+				}
+				else if (ddTypeInfo.DB2Type == DB2Type.DecimalFloat) 
+					targetMetaData.precision = ((dde.DDlen == 8) ? (short)16 : (short)34);
+				else
+				{
+					targetMetaData.precision = ddTypeInfo.Precision;
+					targetMetaData.scale = ddTypeInfo.Scale;
+				}
+				// GeneratedColumn is graded. A value above 1 means an identity column and counts
+				// as auto-increment. Any value above 0 makes the column read-only, so 1 is
+				// read-only but not auto-increment.
+				targetMetaData.isAutoIncrement = dde.GeneratedColumn > 1; // identity vs db2_generated
+				targetMetaData.isReadOnly      = dde.GeneratedColumn > 0;
+				// The low bit of the descriptor type is the nullable flag. The same bit is masked
+				// off when the type is compared elsewhere.
+				if ((dde.DDtype & 0x1) != 0)
+					targetMetaData.isNullable = true;
+				else
+					targetMetaData.isNullable = false;
+				targetMetaData.isLong = ddTypeInfo.IsLong();
+				targetMetaData.isIdentity = dde.IsIdentityColumn;
+				/*Moving the below call as base info is not needed for IsLong. So fixes V8. Defect 109803.*/
+				if (IsBehavior(CommandBehavior.KeyInfo))
+				{   
+					if (null != dde.BaseTableOrProcName)
+					{
+						// get schemaName, catalogName, baseTableName, baseColumnName
+						targetMetaData.baseSchemaName = dde.Schema;
+						targetMetaData.baseCatalogName = dde.Catalog;
+						targetMetaData.baseColumnName = dde.BaseColumnName;
+						targetMetaData.baseTableName = dde.BaseTableOrProcName;
+
+						if (dde.KeyMember)
+						{   // Key col
+							foundkey = true;
+							targetMetaData.isKeyColumn = true;
+							targetMetaData.isUnique = true;
+						}
+					}
+					else
+					{
+						// Fix to fail gracefully: Defect 91413 (view in set-op (i.e. union)). 
+						// When colattrib calls fail make it pseduo failure.
+						targetMetaData.baseSchemaName = GetColAttributeStr(i, DB232.SQL_DESC.COLUMN_OWNER_NAME, DB232.HANDLER.IGNORE);
+						targetMetaData.baseCatalogName = GetColAttributeStr(i, DB232.SQL_DESC.COLUMN_CATALOG_NAME, DB232.HANDLER.IGNORE);
+						targetMetaData.baseTableName = GetColAttributeStr(i, DB232.SQL_DESC.BASE_TABLE_NAME, DB232.HANDLER.IGNORE);
+						targetMetaData.baseColumnName = GetColAttributeStr(i, DB232.SQL_DESC.BASE_COLUMN_NAME, DB232.HANDLER.IGNORE);
+					}
+					//Treat " as a special char for quoted identifiers
+					if (null != targetMetaData.baseColumnName && targetMetaData.baseColumnName[0] == '\"' && 
+						targetMetaData.baseColumnName[targetMetaData.baseColumnName.Length-1] == '\"')
+						targetMetaData.baseColumnName = targetMetaData.baseColumnName.Substring(1,targetMetaData.baseColumnName.Length-2);
+					if (null != targetMetaData.baseTableName)
+					{
+						//Treat '"' as a special char for quoted identifiers
+						if (targetMetaData.baseTableName[0] == '\"' && 
+							targetMetaData.baseTableName[targetMetaData.baseTableName.Length-1] == '\"')
+							targetMetaData.baseTableName = targetMetaData.baseTableName.Substring(1,targetMetaData.baseTableName.Length-2);
+						// Base tables are keyed by "schema.table" so each table is queried for
+						// keys only once, however many of its columns appear. The stored value is
+						// the ordinal of the first such column.
+						string tabName = targetMetaData.baseSchemaName + "." + targetMetaData.baseTableName;
+						if (!baseTableInfo.Contains(tabName))
+							baseTableInfo.Add(tabName, i);
+					}
+				} // keyinfo
+				metaDataInfo[i] = targetMetaData;
+			} // for each column
+
+			metadata = metaDataInfo;
+			// Key lookup against the catalog runs only when the descriptors marked no key column
+			// themselves, and only when QuerySchemaForKeyInfo is on.
+			if (IsBehavior(CommandBehavior.KeyInfo) && !foundkey && m_bQrySchemaForKeyInfo)
+			{
+				if (baseTableInfo != null && baseTableInfo.Count > 0)
+				{
+						foreach (DictionaryEntry item in baseTableInfo) 
+							RetrieveKeyInfo(needKeyInfo, metaDataInfo[(int)item.Value].baseSchemaName,
+								metaDataInfo[(int)item.Value].baseTableName);
+				} // in case only expressions are in select list.
+				else
+				{
+					// With no base table known, for example when the select list has only
+					// expressions, the table name is taken from the command text instead.
+					string tableName = GetTableNameFromCommandText();
+					if (tableName != null && !(tableName == string.Empty))
+					{
+						if (bTrace)
+							DB2Trace.PDData1(446824552u, 200u, 5u, 0, tableName);
+						SetBaseTableNames(tableName);
+						RetrieveKeyInfo(needKeyInfo, null, tableName);
+					}
+				}
+			} // remaining column info       
+			if (bTrace)
+				DB2Trace.PDExit(446824552u, 0, tid);
 		}
 
 		private DataTable NewSchemaTable()

@@ -3,7 +3,7 @@ using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Security;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
     /////////////////////////////////////////////////////////////////////
     /// <include file='../../main/A_DotNetDB2Provider/doc/ClassDB2DataStream.xml' path='doc/members/member[@name="FNC_Class_DB2DataStream"]/*' />
@@ -669,5 +669,57 @@ namespace IBM.Data.DB2.Core
             }
         }
         #endregion
+
+        internal unsafe string GetString()
+        {
+            string s = (string)null;
+            if (this.m_iLobLength == -1)
+                this.Read(0, (byte*)null, 0, 1);
+            // If the first chunk already holds the whole value, it is decoded directly from the
+            // buffer.
+            if (this.m_iBufferLength >= this.m_iLobLength)
+            {
+                fixed (byte* m_buffer1 = &this.m_buffer[0])
+                    s = Marshal.PtrToStringUni((IntPtr)((void*)m_buffer1), this.m_iLobLength / 2);
+            }
+            else
+            {
+                // The array gets one extra character of room beyond the decoded length.
+                char[] chArray = new char[this.m_iLobLength / 2 + 1];
+                fixed (char* m_buffer1 = &chArray[0])
+                {
+                    byte* pTargetBuffer = (byte*)m_buffer1;
+                    Marshal.Copy(this.m_buffer, 0, (IntPtr)((void*)pTargetBuffer), this.m_iBufferLength);
+                    // Marks the buffered bytes as consumed and empties the buffer so Read fetches
+                    // only the rest.
+                    this.m_iBytesRetrieved = this.m_iBufferLength;
+                    this.m_iBufferLength = 0;
+                    int iBytesToRead = this.m_iLobLength - this.m_iBytesRetrieved;
+                    if (iBytesToRead > 0)
+                        this.Read(this.m_iBytesRetrieved, pTargetBuffer, this.m_iBytesRetrieved, iBytesToRead);
+                    s = Marshal.PtrToStringUni((IntPtr)((void*)pTargetBuffer), this.m_iLobLength / 2);
+                }
+            }
+            return s;
+        }
+
+        /// <summary>
+        /// Character-based wrapper that doubles positions and counts into bytes, then halves the
+        /// result.
+        /// </summary>
+        internal unsafe int ReadChars(
+          int iDataIndex,
+          char[] targetBuffer,
+          int iTargetIndex,
+          int iCharsToRead)
+        {
+            int num;
+            fixed (char* pTargetBuffer1 = &targetBuffer[0])
+            {
+                byte* pTargetBuffer = (byte*)pTargetBuffer1;
+                num = this.Read(iDataIndex * 2, pTargetBuffer, iTargetIndex * 2, iCharsToRead * 2);
+            }
+            return num / 2;
+        }
     }
-} // namespace IBM.Data.DB2.Core
+} // namespace IBM.Data.DB2

@@ -8,10 +8,10 @@ using System.Data;
 using System.Security;
 using System.Runtime.Versioning;
 
-using IBM.Data.DB2.Core;
+using IBM.Data.DB2;
 using IBM.Data.DB2Types;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   /// <summary>
   /// Holds one column or parameter value. m_dwType selects which of the typed fields is meaningful,
@@ -1822,12 +1822,12 @@ namespace IBM.Data.DB2.Core
         paramInfo.iScale = (byte)metaData.scale;
         // Every parameter filled here is declared input-only, whatever direction the caller's
         // parameter has.
-        paramInfo.iDirection = SQLDefines.SQL_PARAM_INPUT;
+        paramInfo.iDirection = (byte)DB232.SQL_PARAM.INPUT;
         // For null, only the indicator is set. The data buffer is not written, and MarshalToNative
         // is skipped.
         if (dataWrapper.DBNull)
         {
-          paramInfo.iIndicator = (int)CLI.SQL_NULL_DATA;
+          paramInfo.iIndicator = (int)DB232.SQL_NULL_DATA;
         }
         else
         {

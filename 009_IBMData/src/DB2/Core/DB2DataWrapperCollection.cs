@@ -3,7 +3,7 @@ using System.Text;
 using System.Security;
 using System.Security.Permissions;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
     sealed internal class DB2DataWrapperCollection
     {
@@ -33,7 +33,7 @@ namespace IBM.Data.DB2.Core
         private const uint C_GET_NDIRTY = 1272;
         private const uint PD_TRACE_RETIO = 100;
 
-        private const string SOURCE_FILE = "C:\\DBCTSource\\Core31_3.1.0.600\\CoreDrivers\\src\\IBM.Data.DB2.Core\\nmpDataWrapper.cs";
+        private const string SOURCE_FILE = "C:\\DBCTSource\\Core31_3.1.0.600\\CoreDrivers\\src\\IBM.Data.DB2\\nmpDataWrapper.cs";
 
         internal DB2DataWrapperCollection(DB2Connection conn) : this(DB2DATAWRAPPERCOLLECTION_DEFAULT_SIZE, conn)
         {

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 #pragma warning disable 618
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   /// <summary>
   /// Searches for DB2 instances that are running on the current machine or in the network (if directory services are available). Provides support for the "Provider Enumerator" functionality.

@@ -1,6 +1,6 @@
 using System.Security;
 
-namespace IBM.Data.DB2.Core;
+namespace IBM.Data.DB2;
 
 /// <summary>
 /// Field order and types stay as declared, since the struct carries a native handle and a raw data

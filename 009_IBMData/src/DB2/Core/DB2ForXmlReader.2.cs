@@ -1,4 +1,4 @@
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   public sealed partial class DB2ForXmlReader
   {

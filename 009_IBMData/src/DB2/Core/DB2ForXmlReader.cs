@@ -5,7 +5,7 @@ using System.Data;
 using System.Xml;
 using System.Xml.Schema;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   /// <summary>
   /// An XmlReader to read data returned from the execution of a SELECT

@@ -9,7 +9,7 @@ using ptrint64 = System.IntPtr;
 using void16 = System.IntPtr;
 using tchar = System.Char;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
     /// <summary>
     /// Wraps a native locator info block that the object points at but does not allocate or free,
@@ -65,6 +65,43 @@ namespace IBM.Data.DB2.Core
             // time.
             m_pLocatorInfo->iUsed = 0;
             return (DB232.RETCODE)rc;
+        }
+        /// <summary>
+        /// Adds a zero value with no type bits, so the slot still counts as used and later entries keep
+        /// their position.
+        /// </summary>
+        unsafe internal void AddNullLocator()
+        {
+            m_pLocatorInfo->pLocatorList[m_pLocatorInfo->iUsed].uiLocatorValue = 0U;
+            m_pLocatorInfo->pLocatorList[m_pLocatorInfo->iUsed].uiBitmask = 0U;
+            m_pLocatorInfo->iUsed++;
+        }
+        /// <summary>
+        /// Neither this nor the other Add methods checks capacity; the native list must have room for
+        /// entry iUsed.
+        /// </summary>
+        unsafe internal void AddBlobLocator(int iLocatorValue)
+        {
+            // The lobPart sent in is int
+            m_pLocatorInfo->pLocatorList[m_pLocatorInfo->iUsed].uiLocatorValue = (uint)iLocatorValue;
+            // Each entry is one type bit OR-ed with the unbound bit, for example BLOB gives 0x2 | 0x8 =
+            // 0xA.
+            m_pLocatorInfo->pLocatorList[m_pLocatorInfo->iUsed].uiBitmask = CLIENT_LOCATOR_BITMASK_BLOB | CLIENT_LOCATOR_BITMASK_UNBOUND;
+            m_pLocatorInfo->iUsed++;
+        }
+        unsafe internal void AddClobLocator(int iLocatorValue)
+        {
+            // The lobPart sent in is int
+            m_pLocatorInfo->pLocatorList[m_pLocatorInfo->iUsed].uiLocatorValue = (uint)iLocatorValue;
+            m_pLocatorInfo->pLocatorList[m_pLocatorInfo->iUsed].uiBitmask = CLIENT_LOCATOR_BITMASK_CLOB | CLIENT_LOCATOR_BITMASK_UNBOUND;
+            m_pLocatorInfo->iUsed++;
+        }
+        unsafe internal void AddDbClobLocator(int iLocatorValue)
+        {
+            // The lobPart sent in is int
+            m_pLocatorInfo->pLocatorList[m_pLocatorInfo->iUsed].uiLocatorValue = (uint)iLocatorValue;
+            m_pLocatorInfo->pLocatorList[m_pLocatorInfo->iUsed].uiBitmask = CLIENT_LOCATOR_BITMASK_DBCLOB | CLIENT_LOCATOR_BITMASK_UNBOUND;
+            m_pLocatorInfo->iUsed++;
         }
         #endregion
     }

@@ -1,6 +1,6 @@
 using System.Data.Common;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
     /// <summary>
     /// Column name constants for meta data collections.

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
     /// <summary>
     /// Sequential layout: the offset comments give the 32-bit/64-bit positions the native side
@@ -157,7 +157,7 @@ namespace IBM.Data.DB2.Core
                     {
                         IntPtr pNativeBuffer = NativeBuffer;
                         NativeBuffer = IntPtr.Zero;     // reset the pointer
-                        UnsafeNativeMethods.DB232.nmpFreeMem(pNativeBuffer, "C:\\DBCTSource\\Core31_3.1.0.600\\CoreDrivers\\src\\IBM.Data.DB2.Core\\nmpParamInfo.cs", 252u);
+                        UnsafeNativeMethods.DB232.nmpFreeMem(pNativeBuffer, "C:\\DBCTSource\\Core31_3.1.0.600\\CoreDrivers\\src\\IBM.Data.DB2\\nmpParamInfo.cs", 252u);
                     }
 
                 }
@@ -199,7 +199,7 @@ namespace IBM.Data.DB2.Core
 
                 // The header is added to the requested length, matching what UseNativeBuffer
                 // consumes.
-                if (0 != UnsafeNativeMethods.DB232.nmpAllocMem(memPool, iByteLength + NATIVE_BUFFER_USE_SIZE, ref nativeBuffer, "C:\\DBCTSource\\Core31_3.1.0.600\\CoreDrivers\\src\\IBM.Data.DB2.Core\\nmpParamInfo.cs", 294u))
+                if (0 != UnsafeNativeMethods.DB232.nmpAllocMem(memPool, iByteLength + NATIVE_BUFFER_USE_SIZE, ref nativeBuffer, "C:\\DBCTSource\\Core31_3.1.0.600\\CoreDrivers\\src\\IBM.Data.DB2\\nmpParamInfo.cs", 294u))
                 {
                     throw ADP.TraceException(new OutOfMemoryException());
                 }
@@ -235,7 +235,7 @@ namespace IBM.Data.DB2.Core
                 IntPtr nativeBuffer = IntPtr.Zero;
 
                 if (0 != UnsafeNativeMethods.DB232.nmpAllocMem(memPool, iParamInfoSize, ref nativeBuffer,
-                        "C:\\DBCTSource\\Core31_3.1.0.600\\CoreDrivers\\src\\IBM.Data.DB2.Core\\nmpParamInfo.cs", 349u))
+                        "C:\\DBCTSource\\Core31_3.1.0.600\\CoreDrivers\\src\\IBM.Data.DB2\\nmpParamInfo.cs", 349u))
                 {
                     throw ADP.TraceException(new OutOfMemoryException());
                 }

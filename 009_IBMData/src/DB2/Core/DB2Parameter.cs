@@ -6,8 +6,9 @@ using System.IO;
 using System.Text;
 using IBM.Data.DB2Types;
 using System.Runtime.InteropServices;
+using DB2ConstantValues = IBM.Data.DB2.DB232;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
 	/// <include file='dbdoc/xml_mydoc.xml' path='MyDocs/MyMembers[@name="DB2Parameter"]/*' />
 	[TypeConverter(typeof(DB2ParameterConverter))]
@@ -1841,6 +1842,352 @@ namespace IBM.Data.DB2.Core
 				else // Process the returned values from CLI
 					MarshalToManaged(ref paramInfo);
 			}
+		}
+
+    // Converts the native output buffer of the parameter into a .NET value.
+	  unsafe private void MarshalToManaged(ref DB2ParamInfo paramInfo)
+		{
+			bool fTrace = DB2Trace.IsTraceOn();
+			ulong uiTraceID = 0;
+
+			if (fTrace) DB2Trace.PDEntry (446825723u); 
+
+      Type oType = null;
+      int i;
+
+      if (m_oValue != null)
+        oType = m_oValue.GetType();
+
+			if (fTrace) DB2Trace.PDData1 (
+        446825723u, 
+        10u, 
+        11u, 
+        0, paramInfo.cType);
+			switch ((CTypes)paramInfo.cType)
+	  	{
+			  case CTypes.CLI_C_LONG:
+				  // A DB2 type is returned when the current value already has that DB2 type (so an
+				  // InputOutput parameter keeps its type), or when an Output-only parameter asked
+				  // for DB2 types through DB2TypeOutput.
+				  if ((oType == typeof(DB2Int32)) || 
+                ((paramInfo.iDirection == 4) && 
+                 (m_fOutputParamType == ParamOutputType.DB2Type)))
+				    m_oValue = new DB2Int32 (*(int*) paramInfo.pData);
+				  else
+				    m_oValue = *(int*) paramInfo.pData;
+			    break;
+			
+			  case CTypes.CLI_C_BIGINT:
+				  if ((oType == typeof(DB2Int64)) ||
+                ((paramInfo.iDirection == 4) && 
+                 (m_fOutputParamType == ParamOutputType.DB2Type)))
+					  m_oValue = new DB2Int64 (*(Int64*) paramInfo.pData);
+				  else
+					  m_oValue = *(Int64*) paramInfo.pData;
+				  break;
+					
+			  case CTypes.CLI_C_SHORT:
+				  if ((oType == typeof(DB2Int16)) ||
+                ((paramInfo.iDirection == 4) && 
+                 (m_fOutputParamType == ParamOutputType.DB2Type)))
+					  m_oValue = new DB2Int16 (*(short*) paramInfo.pData);
+				  else
+					  m_oValue = *(short*) paramInfo.pData;
+				  break;
+					
+			  case CTypes.CLI_C_FLOAT:
+				  if ((oType == typeof(DB2Real)) ||
+                ((paramInfo.iDirection == 4) && 
+                 (m_fOutputParamType == ParamOutputType.DB2Type)))
+					  m_oValue = new DB2Real (*(float*) paramInfo.pData);
+				  else
+					  m_oValue = *(float*) paramInfo.pData;
+				  break;
+					
+			  case CTypes.CLI_C_DOUBLE:
+				  // A double buffer becomes DB2Real370 or DB2Double according to the existing
+				  // value's type, or for pure output according to ddType, so both single-precision
+				  // 370 floats and ordinary doubles share this C type.
+				  if (oType == typeof(DB2Double))
+					  m_oValue = new DB2Double (*(double*) paramInfo.pData);
+				  else if (oType == typeof(DB2Real370))
+					  m_oValue = new DB2Real370 (*(double*) paramInfo.pData);
+          else if ((paramInfo.iDirection == 4) && 
+                   (m_fOutputParamType == ParamOutputType.DB2Type))
+          {
+            if (paramInfo.ddType == (int) DDTypes.SQLDD_FLT4_370)
+					    m_oValue = new DB2Real370 (*(double*) paramInfo.pData);
+            else
+			        m_oValue = new DB2Double (*(double*) paramInfo.pData);
+          }
+				  else
+					  m_oValue = *(double*) paramInfo.pData;
+				  break;
+					
+			  case CTypes.CLI_C_DECIMAL_OLEDB:
+				if (oType == typeof(DB2Decimal) ||
+                ((paramInfo.iDirection == 4) && 
+                 (m_fOutputParamType == ParamOutputType.DB2Type)))
+				  m_oValue = new DB2Decimal (*(decimal*) paramInfo.pData);
+				  else
+					  m_oValue = *(decimal*) paramInfo.pData;
+				  break;
+				
+			  case CTypes.CLI_C_DECIMAL_IBM:
+				  String szValue = Marshal.PtrToStringAnsi (paramInfo.pData);				  
+					
+				  if (oType == typeof(DB2Decimal) ||
+                ((paramInfo.iDirection == 4) && 
+                 (m_fOutputParamType == ParamOutputType.DB2Type)))
+					  m_oValue = new DB2Decimal (szValue);
+				  else
+					  m_oValue = Decimal.Parse(szValue);
+				  break;
+				
+			  case CTypes.CLI_C_TYPE_DATE:
+				  short* short_ptr = (short*) paramInfo.pData;
+				  if (oType == typeof(DB2Date) || 
+                ((paramInfo.iDirection == 4) && 
+                 (m_fOutputParamType == ParamOutputType.DB2Type)))
+					  m_oValue = new DB2Date (new System.DateTime 
+													  ((int)*short_ptr,
+													   (int)*(short*)((long) short_ptr+sizeof(short)),
+													   (int)*(short*)((long) short_ptr+2*sizeof(short))));
+				  else
+					  m_oValue = new DateTime((int)*short_ptr,
+													   (int)*(short*)((long) short_ptr+sizeof(short)),
+													   (int)*(short*)((long) short_ptr+2*sizeof(short)));
+				  break;
+				
+			  case CTypes.CLI_C_TYPE_TIME:
+				  short* tmsh_ptr = (short*) paramInfo.pData;
+				  if (oType == typeof(DB2Time) || 
+                ((paramInfo.iDirection == 4) && 
+                 (m_fOutputParamType == ParamOutputType.DB2Type)))
+					  m_oValue = new DB2Time (new TimeSpan 
+														((int)*tmsh_ptr,
+														  (int)*(short*)((long) tmsh_ptr+sizeof(short)),
+														  (int)*(short*)((long) tmsh_ptr+2*sizeof(short))));
+				  else
+					  m_oValue = new TimeSpan((int)*tmsh_ptr,
+															(int)*(short*)((long) tmsh_ptr+sizeof(short)),
+															(int)*(short*)((long) tmsh_ptr+2*sizeof(short)));
+				  break;
+				
+			  case CTypes.CLI_C_TYPE_TIMESTAMP:
+				  short*	tsts_ptr	= (short*) paramInfo.pData;
+				  // The timestamp buffer is six shorts (year, month, day, hour, minute, second)
+				  // taking 12 bytes, then a uint fraction at offset 12; the same layout gives the
+				  // 6 * sizeof(short) + sizeof(uint) = 16 byte length used when binding.
+				  uint* tsfrac_ptr	= (uint*) (((long) tsts_ptr)+12);
+				  if (oType == typeof(DB2TimeStamp) || 
+                ((paramInfo.iDirection == 4) && 
+                 (m_fOutputParamType == ParamOutputType.DB2Type)))
+					  m_oValue = new DB2TimeStamp(
+						  (int)*tsts_ptr,					// Year
+						  (int)*(short*)((long) tsts_ptr+sizeof(short)),	// Month
+						  (int)*(short*)((long) tsts_ptr+2*sizeof(short)),// Day
+						  (int)*(short*)((long) tsts_ptr+3*sizeof(short)),// Hour
+						  (int)*(short*)((long) tsts_ptr+4*sizeof(short)),// Minute
+						  (int)*(short*)((long) tsts_ptr+5*sizeof(short)),// Second
+						  ((int)*tsfrac_ptr) / 1000);
+				  else
+					  m_oValue = new DateTime((int)*tsts_ptr,					// Year
+						  (int)*(short*)((long) tsts_ptr+sizeof(short)),	// Month
+						  (int)*(short*)((long) tsts_ptr+2*sizeof(short)),// Day
+						  (int)*(short*)((long) tsts_ptr+3*sizeof(short)),// Hour
+						  (int)*(short*)((long) tsts_ptr+4*sizeof(short)),// Minute
+						  (int)*(short*)((long) tsts_ptr+5*sizeof(short))).AddTicks // Second
+						  (((int)*tsfrac_ptr) / 100);
+				  break;
+				
+			  case CTypes.CLI_C_WCHAR:
+				  if (fTrace) DB2Trace.PDData3(
+					  446825723u, 30u, 
+					  5u, 0, (oType != null ? oType.ToString() : "null"), 
+					  11u, 0, paramInfo.iDataLength, 
+					  11u, 0, paramInfo.iBufferSize);
+
+					// The value length is capped at the buffer size, so a value longer than the
+					// buffer is truncated rather than read past the end of the buffer.
+					m_iValueByteLength = Math.Min(paramInfo.iDataLength, paramInfo.iBufferSize);
+
+					if (oType == typeof(DB2String))
+            m_oValue = new DB2String(Marshal.PtrToStringUni(paramInfo.pData, m_iValueByteLength/2));
+          else if (oType == typeof(DB2Clob))
+            m_oValue = new DB2Clob(Marshal.PtrToStringUni(paramInfo.pData, m_iValueByteLength/2), Parent.Connection.CacheData);
+          else if (oType == typeof(DB2Xml) ||
+                    (paramInfo.ddType == (int)DDTypes.SQLDD_NXMLSTR_EXTENC) ||
+                    (paramInfo.ddType == (int)DDTypes.SQLDD_XMLSTR_EXTENC))
+          {
+              byte[] binaryData = new byte[m_iValueByteLength];
+              byte *pBuffer = (byte *) paramInfo.pData;
+              for (i = m_iValueByteLength - 1; i >= 0; --i)
+                binaryData[i] = pBuffer[i];
+
+              // XML comes back as UTF-16 in a wide-character buffer and is re-encoded to UTF-8
+              // before DB2Xml is built; the binary branch below passes its bytes through
+              // unchanged.
+              byte[] converted = System.Text.Encoding.Convert(System.Text.Encoding.Unicode,
+                  System.Text.Encoding.UTF8, binaryData, 0, m_iValueByteLength);
+
+              m_oValue = new DB2Xml(converted, Parent.Connection.CacheData);
+            }
+            else if ((paramInfo.iDirection == 4) && 
+                     (m_fOutputParamType == ParamOutputType.DB2Type))
+            {
+              if ((paramInfo.ddType == (int) DDTypes.SQLDD_NLOBCMIXED) ||
+                  (paramInfo.ddType == (int) DDTypes.SQLDD_NLOBCDBCS))
+                m_oValue = new DB2Clob(Marshal.PtrToStringUni(paramInfo.pData, m_iValueByteLength/2),
+                  Parent.Connection.CacheData);
+              else
+                m_oValue = new DB2String(Marshal.PtrToStringUni(paramInfo.pData, m_iValueByteLength/2));
+            }
+				  else
+					  m_oValue = Marshal.PtrToStringUni(paramInfo.pData, m_iValueByteLength/2);
+				  break;
+				
+			  case CTypes.CLI_C_BINARY:
+				  if (fTrace) DB2Trace.PDData3(
+					  446825723u, 50u, 
+					  5u, 0, (oType != null ? oType.ToString() : "null"), 
+					  11u, 0, paramInfo.iDataLength, 
+					  11u, 0, paramInfo.iBufferSize);
+
+					m_iValueByteLength = Math.Min(paramInfo.iDataLength, paramInfo.iBufferSize);
+
+					if (oType == typeof(DB2Binary))
+					  m_oValue= new DB2Binary ((byte*) paramInfo.pData, m_iValueByteLength);
+          else if (oType == typeof(DB2Blob))
+            m_oValue = new DB2Blob((byte*) paramInfo.pData, m_iValueByteLength, Parent.Connection.CacheData);
+          else if (oType == typeof(DB2RowId))
+            m_oValue = new DB2RowId((byte*) paramInfo.pData, m_iValueByteLength);
+          else if (oType == typeof(DB2Xml) ||
+                   (paramInfo.ddType == (int)DDTypes.SQLDD_NXMLSTR_EXTENC) ||
+                   (paramInfo.ddType == (int)DDTypes.SQLDD_XMLSTR_EXTENC) ||
+                   (paramInfo.ddType == (int)DDTypes.SQLDD_NXMLSTR_INTENC) ||
+                   (paramInfo.ddType == (int)DDTypes.SQLDD_XMLSTR_INTENC))
+          {
+            byte[] binaryData = new byte[m_iValueByteLength];
+            byte *pBuffer = (byte *) paramInfo.pData;
+            for (i = m_iValueByteLength - 1; i >= 0; --i)
+              binaryData[i] = pBuffer[i];
+
+            m_oValue = new DB2Xml(binaryData, Parent.Connection.CacheData);
+          }
+          else if ((paramInfo.iDirection == 4) && 
+                   (m_fOutputParamType == ParamOutputType.DB2Type))
+          {
+            // Xml has been already handled by above else if (oType == typeof(DB2Xml))
+            if (paramInfo.ddType == (int) DDTypes.SQLDD_NLOBBYTES)
+              m_oValue = new DB2Blob((byte*) paramInfo.pData, m_iValueByteLength, Parent.Connection.CacheData);
+            else if (paramInfo.ddType == (int) DDTypes.SQLDD_NROWID)
+              m_oValue = new DB2RowId((byte*) paramInfo.pData, m_iValueByteLength);
+            else
+              m_oValue = new DB2Binary ((byte*) paramInfo.pData, m_iValueByteLength);
+          }
+				  else
+				  {
+            byte[] binaryData = new byte[m_iValueByteLength];
+            byte *pBuffer = (byte *) paramInfo.pData;
+            for (i = m_iValueByteLength - 1; i >= 0; --i)
+              binaryData[i] = pBuffer[i];
+	          m_oValue = binaryData;
+				  }
+				  break;
+				
+			  case CTypes.CLI_C_USHORT:
+				  if (((paramInfo.iDirection == 4) && 
+               (m_fOutputParamType == ParamOutputType.DB2Type)))
+            m_oValue = new DB2Int16((Int16) (*(ushort*) paramInfo.pData));
+          else
+					  m_oValue = *(ushort*) paramInfo.pData;
+				  break;
+				
+			  case CTypes.CLI_C_ULONG:
+				  if (((paramInfo.iDirection == 4) && 
+               (m_fOutputParamType == ParamOutputType.DB2Type)))
+            m_oValue = new DB2Int32((int) (*(uint*) paramInfo.pData));
+          else
+					  m_oValue = *(uint*) paramInfo.pData;
+				  break;
+				
+			  case CTypes.CLI_C_UBIGINT:
+				  if (((paramInfo.iDirection == 4) && 
+               (m_fOutputParamType == ParamOutputType.DB2Type)))
+					  m_oValue = new DB2Int64(*(Int64*) paramInfo.pData);
+          else
+					  m_oValue = (ulong) (*(Int64*) paramInfo.pData);
+
+				  break;
+				
+			  case CTypes.CLI_C_CHAR:
+          // A char buffer is accepted only for XML or for output requested as DB2 types; every
+          // other caller gets an invalid-cast error.
+          if ((oType == typeof(DB2Xml)) ||
+              ((paramInfo.iDirection == 4) && 
+               (m_fOutputParamType == ParamOutputType.DB2Type)))
+          {
+            if (fTrace) DB2Trace.PDData3(
+              446825723u, 80u, 
+              5u, 0, (oType != null ? oType.ToString() : "null"), 
+              11u, 0, paramInfo.iDataLength, 
+              11u, 0, paramInfo.iBufferSize);
+              
+            m_iValueByteLength = Math.Min (paramInfo.iDataLength, paramInfo.iBufferSize);
+            byte[] binaryData = new byte[m_iValueByteLength];
+            byte *pBuffer = (byte *) paramInfo.pData;
+            for (i = m_iValueByteLength - 1; i >= 0; --i)
+              binaryData[i] = pBuffer[i];
+
+            m_oValue = new DB2Xml(binaryData);
+          }
+          else
+          {
+					  if (fTrace) DB2Trace.PDData3(
+						  446825723u, 81u, 
+						  5u, 0, (oType != null ? oType.ToString() : "null"), 
+						  11u, 0, paramInfo.iDataLength, 
+						  11u, 0, paramInfo.iBufferSize);
+
+					  throw ADP.InvalidCast();
+					}
+				  break;
+
+        case CTypes.CLI_C_DECIMAL64:
+        case CTypes.CLI_C_DECIMAL128:
+
+          int iLen = paramInfo.iDataLength;
+          byte[] decData = new byte[iLen];
+          byte *pBufferD = (byte *) paramInfo.pData;
+          fixed (byte* pDecDataEndian = &decData[0])
+          {
+            // The bytes are copied in reverse order, so the last native byte becomes the first
+            // managed byte before the DecimalNumber is built from them.
+            for (i = iLen - 1; i >= 0; --i)
+              pDecDataEndian[i] = pBufferD[iLen - 1 - i];
+
+            DecimalNumber dnum = new DecimalNumber(pDecDataEndian, 0, (ushort)iLen);
+
+            DecimalContext dcCtxt;
+
+            // An 8-byte value is read as a 16-digit decimal float and any other length as 34
+            // digits; the length alone picks the context.
+            if(iLen==8)
+              dcCtxt = DecimalContext.DecFloat16;
+            else
+              dcCtxt = DecimalContext.DecFloat34;
+            
+            m_oValue = new DB2DecimalFloat(dnum, dcCtxt, m_parent.Command.eFitHighPrecisionType == CS_FitHighPrecisionType.WithTruncate);
+          }
+          
+          break;
+
+        default:
+				  throw ADP.InvalidCast();
+		  }
+
+			if (fTrace) DB2Trace.PDExit(446825723u, 0, uiTraceID);
 		}
 
 		/// <summary>

@@ -8,7 +8,7 @@ using System.Runtime.InteropServices;
 using System.Reflection;
 using System.Security;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   /// <summary>
   /// Represents a collection of DB2Parameter objects

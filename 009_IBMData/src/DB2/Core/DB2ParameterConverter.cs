@@ -5,7 +5,7 @@ using System.Data;
 using System.Globalization;
 using System.Reflection;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
     /// <summary>
     /// Type converter that lets design tools serialize a DB2Parameter as a constructor call,

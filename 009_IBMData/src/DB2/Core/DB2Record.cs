@@ -7,13 +7,12 @@ using System.Xml ;
 using System.Xml.Schema ;
 
 using IBM.Data.DB2;
-using IBM.Data.DB2.Core;
+using IBM.Data.DB2;
 
 using IBM.Data.DB2Types; 
-using IBM.Data.DB2.Trace ; 
  
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
     /// <summary>
     /// Represents an individual record from a DB2DataReader.

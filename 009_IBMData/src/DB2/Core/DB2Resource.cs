@@ -1,12 +1,12 @@
 using System;
 using System.Globalization;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
 	/// <summary>
 	/// Provides access to localized resource strings.
 	/// </summary>
-	public sealed class DB2Resource
+	public sealed partial class DB2Resource
 	{
         /// <summary>
         /// Default constructor.
@@ -406,4 +406,4 @@ namespace IBM.Data.DB2.Core
 
 	} // class DB2Resource
 
-} // namespace IBM.Data.DB2.Core
+} // namespace IBM.Data.DB2

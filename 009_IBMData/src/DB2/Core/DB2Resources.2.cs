@@ -1,6 +1,6 @@
 using System;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
    /// <summary>
    /// Data Server Client Common Tools

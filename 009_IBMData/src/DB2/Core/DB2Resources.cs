@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Globalization;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
    /// <summary>
    /// This is a binding class for string resource  management. This class can get

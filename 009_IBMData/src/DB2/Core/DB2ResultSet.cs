@@ -11,7 +11,7 @@ using System.Xml;
 using System.Xml.Schema;
 using IBM.Data.DB2Types;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   /// <summary>
   /// DB2 scrollable result set.

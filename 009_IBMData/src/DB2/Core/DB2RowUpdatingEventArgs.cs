@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Data.Common;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   /// <include file='AssemblyDoc.xml'    path='docs/rowupdatingeventclass/*'/>  
   public sealed class DB2RowUpdatingEventArgs : RowUpdatingEventArgs

@@ -1,7 +1,7 @@
 using System.Runtime.InteropServices;
 using System.Security; //used for the SuppressUnmanagedCodeSecurity attribute
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   /// <summary>
   /// Sequential layout without an explicit Pack gives default alignment padding, for example before

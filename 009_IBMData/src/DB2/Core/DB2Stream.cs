@@ -5,7 +5,7 @@ using System.Text;
 // disable the 1591 warning
 #pragma warning disable 1591
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
    sealed class nmpBit
   {
@@ -1167,4 +1167,4 @@ namespace IBM.Data.DB2.Core
     }
 
   } // class DB2Stream
-} // END namespace IBM.Data.DB2.Core
+} // END namespace IBM.Data.DB2

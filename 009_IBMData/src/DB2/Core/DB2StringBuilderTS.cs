@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
     class DB2StringBuilderTS
     {

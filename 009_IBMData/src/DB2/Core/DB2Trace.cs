@@ -1,4 +1,4 @@
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   using System;
   using System.Reflection;
@@ -16,7 +16,7 @@ namespace IBM.Data.DB2.Core
   /// never fails the caller.
   /// </summary>
   [SecuritySafeCritical, SuppressUnmanagedCodeSecurity]
-  internal class DB2Trace
+  internal partial class DB2Trace
   {
     /// <summary>
     /// The field is per thread, so indentation tracks each thread's own call nesting. The

@@ -4,7 +4,7 @@ using System.Data.Common;
 using System.Security;
 using System.Runtime.InteropServices;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
     /// <include file='docs/DB2Transaction.xml' path='Docs/Class[@for="DB2Transaction"]/Metadata/*' />
     public sealed class DB2Transaction : DbTransaction, IDbTransaction, IDisposable
@@ -86,7 +86,7 @@ namespace IBM.Data.DB2.Core
                                                                             (int)DB232.SQL_ATTR.AUTOCOMMIT,
                                                                             (IntPtr)(value ? 1 : 0),
                                                                             -5);
-                if (rc != DB232.RETCODE.SQL_SUCCESS)
+                if (rc != DB232.RETCODE.SUCCESS)
                 {
                     // Will always generate an exception.
                     connection.HandleError(connection._dbcWrapper._dbc, DB232.SQL_HANDLE.DBC, rc);
@@ -212,8 +212,8 @@ namespace IBM.Data.DB2.Core
                 // not in autocommit mode, commit working unit
                 DB232.RETCODE rc = (DB232.RETCODE)
                     UnsafeNativeMethods.DB232.SQLEndTran((short)DB232.SQL_HANDLE.DBC, 
-                    connection._dbcWrapper._dbc, (short)DB232.SQL_TRANSACT.COMMIT);
-                if (rc != DB232.RETCODE.SQL_SUCCESS)
+                    connection._dbcWrapper._dbc, (short)DB232.SQL_TXN.COMMIT);
+                if (rc != DB232.RETCODE.SUCCESS)
                 {
                     // Will always generate an exception.
                     connection.HandleError(connection._dbcWrapper._dbc, DB232.SQL_HANDLE.DBC, rc);
@@ -339,8 +339,8 @@ namespace IBM.Data.DB2.Core
                     // not in autocommit mode, rollback working unit
                     DB232.RETCODE rc = (DB232.RETCODE)
                         UnsafeNativeMethods.DB232.SQLEndTran((short)DB232.SQL_HANDLE.DBC, 
-                        connection._dbcWrapper._dbc, (short)DB232.SQL_TRANSACT.ROLLBACK);
-                    if (rc != DB232.RETCODE.SQL_SUCCESS)
+                        connection._dbcWrapper._dbc, (short)DB232.SQL_TXN.ROLLBACK);
+                    if (rc != DB232.RETCODE.SUCCESS)
                     {
                         // Will always generate an exception.
                         connection.HandleError(connection._dbcWrapper._dbc, DB232.SQL_HANDLE.DBC,rc);

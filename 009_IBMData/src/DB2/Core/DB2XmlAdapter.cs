@@ -1,6 +1,6 @@
 #pragma warning disable 3021
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
 
 using System;
@@ -15,10 +15,10 @@ using System.Xml.XPath;
 /// </summary>
 ///
 /// <remarks>
-/// <para>You can use the <see cref="IBM.Data.DB2.Core.DB2XmlAdapter"/> object to query a result set in
+/// <para>You can use the <see cref="IBM.Data.DB2.DB2XmlAdapter"/> object to query a result set in
 /// the form of an XPathDocument Object. It combines the features of IBM.Data.DB2 .NET
 /// Data Provider class, <b>DB2Command</b> class, and <b>XPathDocument</b> object
-/// to populate an XPathDocument Object. Pass an instance of a <see cref="IBM.Data.DB2.Core.DB2Connection"/>
+/// to populate an XPathDocument Object. Pass an instance of a <see cref="IBM.Data.DB2.DB2Connection"/>
 /// object to the <see cref="DB2XmlAdapter(DB2Connection)" /> constructor.
 /// The XPathDocument Object can be populated with data from the database
 /// using the XQuery/SQLQuery.

@@ -1,7 +1,7 @@
 using System;
 using System.Xml;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   //---------------------------------------------------------------------------
   // class DB2XmlReader Public

@@ -2,7 +2,7 @@ using System;
 using System.Xml;
 using System.IO;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   //---------------------------------------------------------------------------
   // class DB2XmlTextReader

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using Microsoft;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   internal sealed class DBCWrapper
   {

@@ -2,7 +2,7 @@ using System;
 using System.Xml;
 using System.IO;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
     /// <summary>
     /// Wraps a DB2Command that runs XML queries on one connection. It also holds the trace helpers

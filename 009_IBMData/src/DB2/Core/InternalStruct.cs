@@ -1,7 +1,7 @@
 using System;
 
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 
 {
   public struct InternalStruct1

@@ -1,7 +1,7 @@
 using System;
 using IBM.Data.DB2Types;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   /// <summary>
   /// Structure holding the metadata restriction values.

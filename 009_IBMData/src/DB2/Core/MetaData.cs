@@ -3,7 +3,7 @@ using System.Data;
 using System.Runtime.InteropServices;
 using System.Security;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
     /////////////////////////////////////////////////////////////////////////////
     /// <include file='../../main/A_DotNetDB2Provider/doc/ClassMetaData.xml' path='doc/members/member[@name="FNC_Class_MetaData"]/*' />
@@ -88,4 +88,4 @@ namespace IBM.Data.DB2.Core
             }
         }
     } // class MetaData
-} // namespace IBM.Data.DB2.Core
+} // namespace IBM.Data.DB2

@@ -2,7 +2,7 @@ using System.Reflection;
 using System.Security.Cryptography;
 
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   [System.Reflection.Obfuscation(Exclude=true)]
   public sealed class NMPConstants

@@ -4,7 +4,7 @@ using System.Resources;
 
 // Odbc Driver
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   internal sealed class ODC : ADP
   {
@@ -34,6 +34,10 @@ namespace IBM.Data.DB2.Core
     internal static Exception UnknownURTType(Type type)
     { 
       return Argument(Res.GetString(GetCultureInfo(), "DB2_UnknownURTType")); 
+    }
+    internal static Exception InvalidXmlCommandType(DB2XmlCommandType value)
+    { 
+      return Argument(Res.GetString(GetCultureInfo(), "DB2_InvalidXmlCommandType", new string[] { ((int)value).ToString() })); 
     }
     internal static Exception InvalidHandle()
     { 
@@ -98,4 +102,4 @@ namespace IBM.Data.DB2.Core
     }
   } // ODC
 
-} // IBM.Data.DB2.Core
+} // IBM.Data.DB2

@@ -1,4 +1,4 @@
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
     using System.Diagnostics;
     using System.Resources;
@@ -39,7 +39,7 @@ namespace IBM.Data.DB2.Core
                 // This base name must match the manifest name of the embedded .resources file
                 // exactly (namespace plus file name). If they differ, every GetString call below
                 // throws MissingManifestResourceException instead of returning text.
-                resourceType = "IBM.Data.DB2.Core.Resource";
+                resourceType = "IBM.Data.DB2.Resource";
                 // The manager is created on first use and then reused for every later lookup. If
                 // two threads get here at the same moment, each may build one; the last write is
                 // kept, and both instances read the same resources.

@@ -1,4 +1,4 @@
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   internal sealed class TypeMap
   {

@@ -7,7 +7,7 @@ using System.Xml.Schema;
 
 using IBM.Data.DB2Types;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   /// <summary>
   /// Provides a mechanism for updating rows in an updatable result set.  Objects of 

@@ -5,7 +5,7 @@ using System.Text; //StringBuilder
 using System;
 using System.Net.Sockets;
 
-namespace IBM.Data.DB2.Core
+namespace IBM.Data.DB2
 {
   /// <summary>
   /// Pack = 1 removes padding, so the field offsets follow the declared sizes exactly. The short

@@ -1,0 +1,739 @@
+using System;
+using System.Text;
+using System.Data.Common;
+using System.Runtime.Versioning;
+
+namespace IBM.Data.Prireria
+{
+    public sealed class IfxBulkCopyColumnMapping : MarshalByRefObject
+    {
+        private string m_srcColName;
+        private string m_destColName;
+        private string m_matchingProperty;
+        private string m_matchingValue;
+        /// <summary>
+        /// -1 marks an ordinal that was never set. The setters reject negatives, so -1 can only
+        /// come from this initializer.
+        /// </summary>
+        private int    m_srcOrdinal = -1;
+        private int    m_destOrdinal = -1;
+
+        /// <summary>
+        /// Leaves both sides unset: names are null and ordinals are -1 until the properties are
+        /// assigned.
+        /// </summary>
+        public IfxBulkCopyColumnMapping ()
+        {
+          pdApiEntry (706u);
+          pdApiExit  (706u);
+        }
+
+        public IfxBulkCopyColumnMapping (
+                          int source,
+                          int destination)
+        {
+          pdApiEntry2 (707u,
+                       PD_TYPE_SINT, 0, source,
+                       PD_TYPE_SINT, 0, destination);
+
+          // The argument is checked here as well as in the setter, so the exception names the
+          // constructor parameter rather than "value".
+          if (source < 0)
+            throw ADP.ArgumentOutOfRange ("source");
+
+          if (destination < 0)
+            throw ADP.ArgumentOutOfRange ("destination");
+
+          SourceOrdinal = source;
+          DestinationOrdinal = destination;
+
+          pdApiExit  (707u);
+        }
+
+        public IfxBulkCopyColumnMapping (
+                          int source,
+                          string destination)
+        {
+          pdApiEntry2 (708u,
+                       PD_TYPE_SINT, 0, source,
+                       PD_TYPE_STRING, 0, destination);
+
+          if (source < 0)
+            throw ADP.ArgumentOutOfRange ("source");
+
+          // A null destination is rejected here, although the DestinationColumn setter itself
+          // accepts null.
+          if (destination == null)
+            throw ADP.ArgumentNull ("destination");
+
+          SourceOrdinal = source;
+          DestinationColumn  = destination;
+
+          // Equals ignores the destination when the sources already match, so the recorded
+          // matching property reports the source even if the destinations are also equal.
+          pdApiExit  (708u);
+        }
+
+        public IfxBulkCopyColumnMapping (
+                          string source,
+                          string destination)
+        {
+          pdApiEntry2 (709u,
+                       PD_TYPE_STRING, 0, source,
+                       PD_TYPE_STRING, 0, destination);
+
+          if (source == null)
+            throw ADP.ArgumentNull ("source");
+
+          if (destination == null)
+            throw ADP.ArgumentNull ("destination");
+
+          SourceColumn      = source;
+          DestinationColumn = destination;
+
+          pdApiExit  (709u);
+        }
+
+        public IfxBulkCopyColumnMapping (
+                          string source,
+                          int destination)
+        {
+          pdApiEntry2 (710u,
+                       PD_TYPE_STRING, 0, source,
+                       PD_TYPE_SINT, 0, destination);
+
+          if (source == null)
+            throw ADP.ArgumentNull ("source");
+
+          if (destination < 0)
+            throw ADP.ArgumentOutOfRange ("destination");
+
+          SourceColumn = source;
+          DestinationOrdinal = destination;
+
+          pdApiExit  (710u);
+        }
+
+        internal enum Part
+        {
+          None = 0,
+          Name,
+          Ordinal
+        }
+
+        /// <summary>
+        /// Quoted names keep their case and lose only the outer quotes, for example "\"MyCol\""
+        /// becomes MyCol. Any other name is upper-cased, for example myCol becomes MYCOL. Null
+        /// passes through as null.
+        /// </summary>
+        internal string StripQuotes (string columnName)
+        {
+          if (columnName != null)
+          {
+            // A lone quote character satisfies both StartsWith and EndsWith, so Substring(1, -1)
+            // throws for the one-character input "\"".
+            if (columnName.StartsWith ("\"") && columnName.EndsWith ("\""))
+              return columnName.Substring (1, columnName.Length-2);
+            else
+              return columnName.ToUpperInvariant ();
+          }
+          else
+            return null;
+        }
+
+        public string SourceColumn
+        {
+          get
+          {
+            pdApiEntry  (1522u);
+            pdApiExit1  (1522u, 0,
+                         PD_TYPE_STRING, 0, m_srcColName);
+            return m_srcColName;
+          }
+
+          set
+          {
+            pdApiEntry1 (718u,
+                         PD_TYPE_STRING, 0, value);
+            // The stored name is normalized, so the getter can return a different string than the
+            // one assigned, for example "\"x\"" is read back as x.
+            m_srcColName = StripQuotes(value);
+            pdApiExit   (718u);
+          }
+        }
+
+        public int SourceOrdinal
+        {
+          get
+          {
+            pdApiEntry  (1523u);
+            pdApiExit1  (1523u, 0,
+                         PD_TYPE_SINT, 0, m_srcOrdinal);
+            return m_srcOrdinal;
+          }
+
+          set
+          {
+            pdApiEntry1 (719u,
+                         PD_TYPE_SINT, 0, value);
+
+            // Keeps -1 reserved as the "unset" marker that SameSource, SameDestination and
+            // ToString test for.
+            if (value < 0)
+              throw ADP.ArgumentOutOfRange ("value");
+
+            m_srcOrdinal = value;
+            pdApiExit   (719u);
+          }
+        }
+
+        public string DestinationColumn
+        {
+          get
+          {
+            pdApiEntry  (1524u);
+            pdApiExit1  (1524u, 0,
+                         PD_TYPE_STRING, 0, m_destColName);
+            return m_destColName;
+          }
+
+          set
+          {
+            pdApiEntry1 (711u,
+                         PD_TYPE_STRING, 0, value);
+            // Normalized the same way as the source name, which keeps SameDestination's exact
+            // comparison consistent with the quoting rule.
+            m_destColName = StripQuotes(value);
+            pdApiExit   (711u);
+          }
+        }
+
+        public int DestinationOrdinal
+        {
+          get
+          {
+            pdApiEntry  (1525u);
+            pdApiExit1  (1525u, 0,
+                         PD_TYPE_SINT, 0, m_destOrdinal);
+            return m_destOrdinal;
+          }
+
+          set
+          {
+            pdApiEntry1 (712u,
+                         PD_TYPE_SINT, 0, value);
+            // Same rule as SourceOrdinal: a negative value would collide with the -1 unset marker.
+            if (value < 0)
+              throw ADP.ArgumentOutOfRange ("value");
+
+            m_destOrdinal = value;
+            pdApiExit   (712u);
+          }
+        }
+
+        /// <summary>
+        /// Holds the name of the property that matched in the last SameSource or SameDestination
+        /// call, and stays null until a match occurs. Later matches against other mappings
+        /// overwrite it.
+        /// </summary>
+        internal string MatchingProperty
+        {
+          get
+          {
+            return m_matchingProperty;
+          }
+        }
+
+        internal string MatchingValue
+        {
+          get
+          {
+            return m_matchingValue;
+          }
+        }
+
+        /// <summary>
+        /// A side that has both a name and an ordinal prints as "(name,ordinal)". A side that has
+        /// neither prints "null". For example, source ordinal 2 and destination name COL gives
+        /// "Source = 2, Destination = COL".
+        /// </summary>
+        public override string ToString ()
+        {
+          pdApiEntry (1526u);
+
+          StringBuilder retVal = new StringBuilder ();
+          retVal.Append ("Source = ");
+          if (m_srcColName != null &&
+              m_srcOrdinal != -1)
+            retVal.Append (string.Format ("({0},{1})", m_srcColName, m_srcOrdinal));
+          else if (m_srcOrdinal != -1)
+            retVal.Append (m_srcOrdinal);
+          else if (m_srcColName != null)
+            retVal.Append (m_srcColName);
+          else
+            retVal.Append ("null");
+
+          retVal.Append (", Destination = ");
+
+          if (m_destColName != null &&
+              m_destOrdinal != -1)
+            retVal.Append (string.Format ("({0},{1})", m_destColName, m_destOrdinal));
+          else if (m_destOrdinal != -1)
+            retVal.Append (m_destOrdinal);
+          else if (m_destColName != null)
+            retVal.Append (m_destColName);
+          else
+            retVal.Append ("null");
+
+          string str = retVal.ToString ();
+          pdApiExit1 (1526u, 0,
+                      PD_TYPE_STRING, 0, str);
+          return str;
+        }
+
+        /// <summary>
+        /// Reports whether both mappings name the same source column or the same source ordinal. As
+        /// a side effect it records on both objects which property matched and its value, which
+        /// callers read back through MatchingProperty and MatchingValue. A null other throws.
+        /// </summary>
+        internal bool SameSource (IfxBulkCopyColumnMapping other)
+        {
+          bool  retVal = false;
+
+          // Names are compared ordinally and case-sensitively. Unquoted names are already
+          // upper-cased on assignment, so "abc" and "ABC" match, but a quoted "\"abc\"" stays
+          // lower-case and does not.
+          if (m_srcColName != null &&
+              other.m_srcColName != null &&
+              string.Compare (m_srcColName, other.m_srcColName) == 0)
+          {
+            retVal = true;
+            m_matchingProperty = "SourceColumn";
+            m_matchingValue    = m_srcColName;
+            other.m_matchingProperty = m_matchingProperty;
+            other.m_matchingValue = m_matchingValue;
+          }
+
+          // The name test wins when both apply, and the ordinal is checked only if the names did
+          // not match. An ordinal of -1 means none was set and never counts as a match.
+          if (!retVal &&
+              m_srcOrdinal != -1 &&
+              other.m_srcOrdinal != -1 &&
+              m_srcOrdinal == other.m_srcOrdinal)
+          {
+            retVal = true;
+            m_matchingProperty = "SourceOrdinal";
+            m_matchingValue = m_srcOrdinal.ToString ();
+            other.m_matchingProperty = m_matchingProperty;
+            other.m_matchingValue = m_matchingValue;
+          }
+
+          return retVal;
+        }
+
+        /// <summary>
+        /// Same rule as SameSource, applied to the destination name and ordinal, and it also
+        /// overwrites the matching property and value on both objects.
+        /// </summary>
+        internal bool SameDestination (IfxBulkCopyColumnMapping other)
+        {
+          bool retVal = false;
+
+          if (m_destColName != null &&
+              other.m_destColName != null &&
+              string.Compare (m_destColName, other.m_destColName) == 0)
+          {
+            retVal = true;
+            m_matchingProperty = "DestinationColumn";
+            m_matchingValue    = m_destColName;
+            other.m_matchingProperty = m_matchingProperty;
+            other.m_matchingValue = m_matchingValue;
+          }
+
+          if (!retVal &&
+              m_destOrdinal != -1 &&
+              other.m_destOrdinal != -1 &&
+              m_destOrdinal == other.m_destOrdinal)
+          {
+            retVal = true;
+            m_matchingProperty = "DestinationOrdinal";
+            m_matchingValue = m_destOrdinal.ToString ();
+            other.m_matchingProperty = m_matchingProperty;
+            other.m_matchingValue = m_matchingValue;
+          }
+
+          return retVal;
+        }
+
+        /// <summary>
+        /// The hash mixes only the source ordinal and source name, so two mappings that are equal
+        /// only through their destination can hash differently. Hash-based lookups will then miss
+        /// duplicates that Equals reports.
+        /// </summary>
+        public override int GetHashCode ()
+        {
+          pdApiEntry (1527u);
+
+          string str = m_srcOrdinal.ToString ();
+          if (m_srcColName != null)
+            str += m_srcColName;
+
+          int code = str.GetHashCode ();
+          pdApiExit1 (1527u, 0,
+                      PD_TYPE_SINT, 0, code);
+          return code;
+        }
+
+        public override bool Equals (object inValue)
+        {
+          pdApiEntry1 (1528u,
+                       PD_TYPE_STRING, 0, inValue);
+
+          IfxBulkCopyColumnMapping other = inValue as IfxBulkCopyColumnMapping;
+          // Two mappings count as equal when either side matches, by name or by ordinal, so a
+          // collection using Equals rejects a second mapping that reuses a source or a
+          // destination. This is not an equivalence relation: A can equal B through the source and
+          // B equal C through the destination while A differs from C.
+          bool retVal = other != null &&
+                        (SameSource (other) ||
+                         SameDestination (other));
+
+          pdApiExit1 (1528u, 0,
+                      PD_TYPE_BOOL, 0, retVal);
+          return retVal;
+        }
+
+        /// <summary>
+        /// MemberwiseClone copies every field, including the matching property and value left by
+        /// the last comparison.
+        /// </summary>
+        internal IfxBulkCopyColumnMapping ShallowCopy ()
+        {
+          return (IfxBulkCopyColumnMapping) MemberwiseClone ();
+        }
+
+
+        /// <summary>
+        /// Selects the category field in the packed identifier: 2 for the internal-function tracers
+        /// and 3 for the public-API tracers.
+        /// </summary>
+        internal static uint ECF_ID_CAT_INTERNAL_API = 2;
+        internal static uint ECF_ID_CAT_EXTERNAL_API = 3;
+
+        internal static uint PROD_ID = 3;
+        internal static uint SQLT_NMP = 84;
+
+        internal static uint ECF_ID_CAT_SHIFT = 16;
+        internal static uint ECF_ID_COMP_SHIFT = 19;
+        internal static uint ECF_ID_PROD_SHIFT = 27;
+
+        /// <summary>
+        /// Packs the trace identifier. func occupies the low 16 bits, cat starts at bit 16, comp at
+        /// bit 19 and prod at bit 27. The fields are ORed without masking, so a func of 65536 or
+        /// more, or a cat of 8 or more, bleeds into the next field. For example, prod 3, comp 84,
+        /// cat 3 and func 706 gives 0x1A2302C2.
+        /// </summary>
+        internal static uint ECF_ID_PACK ( uint prod, uint comp,
+                                           uint cat, uint func )
+        {
+          return
+            (uint)( (cat << 16) |
+                   (comp << 19) |
+                   (prod << 27) |
+                   func );
+        }
+
+        /// <summary>
+        /// Type tags passed with each traced value. The tag must match the value's runtime type,
+        /// for example Equals tags the incoming object as a string.
+        /// </summary>
+        internal static uint PD_TYPE_BOOL          = 34;
+        internal static uint PD_TYPE_STRING        = 6;
+        internal static uint PD_TYPE_SINT          = 13;
+        internal static uint PD_TYPE_UINT          = 3;
+        internal static uint PD_TYPE_PTR           = 1;
+        internal static uint PD_TYPE_HEXDUMP       = 4;
+        internal static uint PD_TYPE_DECIMAL       = 35;
+        internal static uint PD_TYPE_NMP_CONNECTIONSTRING = 0xAA00003;
+
+        /// <summary>
+        /// Identifier used by the pdApi* tracers for public members. The number passed in must be
+        /// unique for each member, because entry and exit events are paired by this identifier.
+        /// </summary>
+        internal static uint NMP_API_ID ( uint fnc )
+        {
+          return ECF_ID_PACK ( PROD_ID, SQLT_NMP, ECF_ID_CAT_EXTERNAL_API, fnc);
+        }
+
+        /// <summary>
+        /// Identifier used by the pdFnc* tracers. It differs from NMP_API_ID only in the category
+        /// field, so the same function number does not collide between the two.
+        /// </summary>
+        internal static uint NMP_FNC_ID ( uint fnc )
+        {
+          return ECF_ID_PACK ( PROD_ID, SQLT_NMP, ECF_ID_CAT_INTERNAL_API, fnc);
+        }
+
+
+        internal static void pdApiEntry ( uint fnc )
+        {
+          IfxTrace.PDEntry ( NMP_API_ID(fnc) );
+        }
+
+        internal static void pdApiEntry1 ( uint fnc, uint t1, int s1, object d1 )
+        {
+          IfxTrace.PDEntry1 ( NMP_API_ID(fnc), t1, s1, d1 );
+        }
+
+        internal static void pdApiEntry2 ( uint fnc, uint t1, int s1, object d1,
+                                                     uint t2, int s2, object d2 )
+        {
+          IfxTrace.PDEntry2 ( NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2);
+        }
+
+        internal static void pdApiEntry3 ( uint fnc, uint t1, int s1, object d1,
+                                                     uint t2, int s2, object d2,
+                                                     uint t3, int s3, object d3 )
+        {
+          IfxTrace.PDEntry3 ( NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3);
+        }
+
+        internal static void pdApiEntry4 ( uint fnc, uint t1, int s1, object d1,
+                                                     uint t2, int s2, object d2,
+                                                     uint t3, int s3, object d3,
+                                                     uint t4, int s4, object d4 )
+        {
+          IfxTrace.PDEntry4 ( NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4,
+                              s4, d4);
+        }
+
+        internal static void pdApiEntry5 ( uint fnc, uint t1, int s1, object d1,
+                                                     uint t2, int s2, object d2,
+                                                     uint t3, int s3, object d3,
+                                                     uint t4, int s4, object d4,
+                                                     uint t5, int s5, object d5 )
+        {
+          IfxTrace.PDEntry5 ( NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3,
+                              t4, s4, d4, t5, s5, d5);
+        }
+
+        internal static void pdApiEntry7 ( uint fnc, uint t1, int s1, object d1,
+                                                     uint t2, int s2, object d2,
+                                                     uint t3, int s3, object d3,
+                                                     uint t4, int s4, object d4,
+                                                     uint t5, int s5, object d5,
+                                                     uint t6, int s6, object d6,
+                                                     uint t7, int s7, object d7 )
+        {
+          IfxTrace.PDEntry7(NMP_API_ID(fnc),  t1, s1, d1, t2, s2, d2, t3, s3, d3,
+                              t4, s4, d4, t5, s5, d5, t6, s6, d6, t7, s7, d7);
+        }
+
+        /// <summary>
+        /// The return code and the following field are both fixed at zero here. pdApiExitRC
+        /// supplies a nonzero return code.
+        /// </summary>
+        internal static void pdApiExit ( uint fnc)
+        {
+          IfxTrace.PDExit   ( NMP_API_ID(fnc), 0, 0);
+        }
+
+        internal static void pdApiExitRC ( uint fnc, int rc )
+        {
+          IfxTrace.PDExit   ( NMP_API_ID(fnc), rc, 0);
+        }
+
+        internal static void pdApiExit1 ( uint fnc, int rc,
+                                                     uint t1, int s1, object d1 )
+        {
+          IfxTrace.PDExit1   ( NMP_API_ID(fnc), rc, 0, t1, s1, d1);
+        }
+
+        internal static void pdApiExit2 ( uint fnc, int rc,
+                                                     uint t1, int s1, object d1,
+                                                     uint t2, int s2, object d2 )
+        {
+          IfxTrace.PDExit2   ( NMP_API_ID(fnc), rc, 0, t1, s1, d1, t2, s2, d2);
+        }
+
+        internal static void pdApiExit3 ( uint fnc, int rc,
+                                                     uint t1, int s1, object d1,
+                                                     uint t2, int s2, object d2,
+                                                     uint t3, int s3, object d3 )
+        {
+          IfxTrace.PDExit3   ( NMP_API_ID(fnc), rc, 0, t1, s1, d1, t2, s2, d2, t3, s3, d3);
+        }
+
+        internal static void pdApiData ( uint fnc, uint probe )
+        {
+          IfxTrace.PDData1 ( NMP_API_ID(fnc), probe, PD_TYPE_STRING, 0, String.Empty );
+        }
+
+        internal static void pdApiData1 ( uint fnc, uint probe,
+                                                     uint t1, int s1, object d1 )
+        {
+          IfxTrace.PDData1 ( NMP_API_ID(fnc), probe, t1, s1, d1);
+        }
+
+        internal static void pdApiData2 ( uint fnc, uint probe,
+                                                     uint t1, int s1, object d1,
+                                                     uint t2, int s2, object d2)
+        {
+          IfxTrace.PDData2 ( NMP_API_ID(fnc), probe, t1, s1, d1, t2, s2, d2);
+        }
+
+        internal static void pdApiData3 ( uint fnc, uint probe,
+                                                     uint t1, int s1, object d1,
+                                                     uint t2, int s2, object d2,
+                                                     uint t3, int s3, object d3 )
+        {
+          IfxTrace.PDData3 ( NMP_API_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3);
+        }
+
+        internal static void pdApiData4 ( uint fnc, uint probe,
+                                                     uint t1, int s1, object d1,
+                                                     uint t2, int s2, object d2,
+                                                     uint t3, int s3, object d3,
+                                                     uint t4, int s4, object d4 )
+        {
+          IfxTrace.PDData4 ( NMP_API_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4,
+                              s4, d4);
+        }
+
+        internal static void pdFncEntry ( uint fnc )
+        {
+          IfxTrace.PDEntry ( NMP_FNC_ID(fnc) );
+        }
+
+        internal static void pdFncEntry1 ( uint fnc, uint t1, int s1, object oData1)
+        {
+          IfxTrace.PDEntry1 ( NMP_FNC_ID(fnc), t1, s1, oData1);
+        }
+
+        internal static void pdFncEntry2 ( uint fnc, uint t1, int s1, object oData1, 
+                                                                  uint t2, int s2, object oData2)
+        {
+          IfxTrace.PDEntry2 ( NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2);
+        }
+
+        internal static void pdFncEntry3 ( uint fnc, uint t1, int s1, object oData1,
+                                                                  uint t2, int s2, object oData2, 
+                                                                  uint t3, int s3, object oData3)
+        {
+          IfxTrace.PDEntry3 ( NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2, t3, s3,
+                              oData3);
+        }
+
+        internal static void pdFncEntry4 ( uint fnc, uint t1, int s1, object oData1,
+                                                                  uint t2, int s2, object oData2,
+                                                                  uint t3, int s3, object oData3, 
+                                                                  uint t4, int s4, object oData4)
+        {
+          IfxTrace.PDEntry4 ( NMP_FNC_ID(fnc),  t1, s1, oData1,
+                              t2, s2, oData2, t3, s3, oData3, t4, s4, oData4);
+        }
+
+        internal static void pdFncEntry5 ( uint fnc, uint t1, int s1, object oData1,
+                                                                  uint t2, int s2, object oData2,
+                                                                  uint t3, int s3, object oData3, 
+                                                                  uint t4, int s4, object oData4,                                                                   
+                                                                  uint t5, int s5, object oData5)
+        {
+          IfxTrace.PDEntry5 ( NMP_FNC_ID(fnc),  t1, s1, oData1,
+                              t2, s2, oData2, t3, s3, oData3, t4, s4, oData4, t5,
+                               s5, oData5);
+        }
+
+        internal static void pdFncExit ( uint fnc)
+        {
+          IfxTrace.PDExit   ( NMP_FNC_ID(fnc), 0, 0);
+        }
+
+        internal static void pdFncExitRC ( uint fnc, int rc )
+        {
+          IfxTrace.PDExit ( NMP_FNC_ID(fnc), rc, 0);
+        }
+
+        internal static void pdFncExit1 ( uint fnc, int rc,
+                                                    uint t1, int s1, object d1 )
+        {  
+          IfxTrace.PDExit1 ( NMP_FNC_ID(fnc), rc, 0, t1, s1, d1);
+        }
+
+        internal static void pdFncExit2 ( uint fnc, int rc,
+                                                    uint t1, int s1, object d1,
+                                                    uint t2, int s2, object d2 )
+        {
+          IfxTrace.PDExit2   ( NMP_FNC_ID(fnc), rc, 0, t1, s1, d1, t2, s2, d2);
+        }
+
+        internal static void pdFncExit3 ( uint fnc, int rc,
+                                                    uint t1, int s1, object d1,
+                                                    uint t2, int s2, object d2,
+                                                    uint t3, int s3, object d3 )
+        {
+          IfxTrace.PDExit3   ( NMP_FNC_ID(fnc), rc, 0, t1, s1, d1, t2, s2, d2, t3, s3, d3);
+        }
+
+        internal static void pdFncData ( uint fnc, uint probe )
+        {  
+          IfxTrace.PDData1 ( NMP_FNC_ID(fnc), probe, PD_TYPE_STRING, 0, "PROBE ONLY");
+        }
+
+        internal static void pdFncData1 ( uint fnc, uint probe,
+                                                    uint t1, int s1, object d1 )
+        {  
+          IfxTrace.PDData1 ( NMP_FNC_ID(fnc), probe, t1, s1, d1);
+        }
+
+        internal static void pdFncData2 ( uint fnc, uint probe,
+                                                    uint t1, int s1, object d1,
+                                                    uint t2, int s2, object d2)
+        {  
+          IfxTrace.PDData2 ( NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2);
+        }
+
+        internal static void pdFncData3 ( uint fnc, uint probe,
+                                                    uint t1, int s1, object d1,
+                                                    uint t2, int s2, object d2,
+                                                    uint t3, int s3, object d3 )
+        {  
+          IfxTrace.PDData3 ( NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3);
+        }
+
+        internal static void pdFncData4 ( uint fnc, uint probe,
+                                                    uint t1, int s1, object d1,
+                                                    uint t2, int s2, object d2,
+                                                    uint t3, int s3, object d3,
+                                                    uint t4, int s4, object d4 )
+        {  
+          IfxTrace.PDData4 ( NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4,
+                              s4, d4);
+        }
+
+        internal static void pdFncData5 ( uint fnc, uint probe,
+                                                    uint t1, int s1, object d1,                                                    
+                                                    uint t2, int s2, object d2,
+                                                    uint t3, int s3, object d3,
+                                                    uint t4, int s4, object d4,
+                                                    uint t5, int s5, object d5 )
+        {  
+          IfxTrace.PDData5 ( NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4,
+                              s4, d4, t5, s5, d5);
+        }
+
+
+  /// <summary>
+  /// Unlike the other pdFnc* helpers, this one builds its identifier with NMP_API_ID, so the stack
+  /// trace is filed under the external-API category.
+  /// </summary>
+  internal static void pdFncStackTrace ( uint fnc, uint probe )
+  {
+    IfxTrace.PDStackTrace  (NMP_API_ID(fnc), probe);
+  }
+
+        internal static void pdTraceCodePath ( uint nbit )
+        {
+        }
+   }
+}

@@ -1,0 +1,785 @@
+using System;
+using System.Runtime.ExceptionServices;
+using IfxTrace = IBM.Data.Prireria.IfxTrace;
+using ADP = IBM.Data.ADP;
+
+namespace IBM.Data.Prireria
+{
+  /// <summary>
+  /// Represents the IfxDateTimeOffset Type for use with Ifx.NETto represent a time zone value. 
+  /// For time zone, Ifx uses the IfxDateTimeOffset time stamp format. This is a time stamp whose 
+  /// literal value is followed by a time zone offset. Internally, the time zone part of the 
+  /// IfxDateTimeOffset value is stored as a displacement, in seconds, from Coordinated Universal
+  /// Time (UTC). A positive displacement indicates a time zone that is east of the meridian and
+  /// the range of the time displacement is [-43200, +50400]. The literal value of the timestamp
+  /// part of a time zone value is local time that is defined by the time zone displacement part
+  /// from UTC. A time zone displacement is defined as a complete hour, an hour and 15-minute 
+  /// increment, or an hour and a 30-minute increment; that is, 45-minute time zone displacements
+  /// are not allowed.
+  /// </summary>
+  /// <remarks>
+  /// Members of this structure to all intents and purposes are the same as, and behave like, 
+  /// the .NET Database 'System.DateTimeOffset' data type.
+  /// </remarks>
+  public struct IfxDateTimeOffset: global::System.Data.SqlTypes.INullable
+  {
+
+    /// <summary>
+    /// The default struct has m_notNull false, so this instance reports IsNull true and carries a
+    /// zero offset.
+    /// </summary>
+    public static readonly IfxDateTimeOffset Null = new IfxDateTimeOffset();
+
+    private IfxDateTime m_TimeStampPart;
+    private TimeSpan m_Offset;
+    /// <summary>
+    /// For internal Use
+    /// </summary>
+    private bool m_notNull; 
+     
+    /// <summary>
+    /// Gets whether the value is NULL.
+    /// </summary>
+    /// <returns>True if the current IfxDateTimeOffset structure has a null value (IsNull property is True), otherwise False.</returns>
+    public bool IsNull
+    {
+      get {
+        pdApiEntry(1674);/* trcpt */
+        // Logs the same value that is returned, typed as a boolean.
+        pdApiExit1(1674,0,PD_TYPE_BOOL,0,!(m_notNull)/* trcpt*/);
+        return !(m_notNull);
+      }
+    }
+
+    /// <summary>
+    /// Gets the date and time precision
+    /// </summary>
+    public int Precision
+    {
+      get {
+        pdApiEntry(1675);/* trcpt */
+        int Value = m_TimeStampPart.Precision;
+        pdApiExit1(1675,0,PD_TYPE_SINT,0,Value/* trcpt*/);
+        return Value;
+      }
+    }
+    
+    /// <summary>
+    /// Gets the time difference between the local time zone and the UTC.
+    /// </summary>
+    public TimeSpan TimeZoneOffset
+    {
+      get {
+        pdApiEntry(1676);/* trcpt */
+        pdApiExit1(1676,0,PD_TYPE_STRING,0,this.m_Offset/* trcpt*/);
+        return this.m_Offset;
+      }
+    }
+
+    /// <summary>
+    /// Gets the .NET Framework Date and Time object (<see cref="System.DateTime">System.DatyTime</see>) and the Time Zone 
+    /// Offse (<see cref="System.TimeSpan">System.TimeSpan</see>).
+    /// </summary>
+    public System.DateTimeOffset Value
+    {
+      get{
+        pdApiEntry(1677);/* trcpt */
+        DateTimeOffset temp = new DateTimeOffset(m_TimeStampPart.Value, this.m_Offset);
+        pdApiExit1(1677,0,PD_TYPE_STRING,0,temp/* trcpt*/);
+        return temp;
+      }
+    }
+
+	/// <summary>
+	/// Exposes the timestamp part alone, without the offset.
+	/// </summary>
+	internal IfxDateTime IntenalIfxDateTime
+	{
+		get
+		{
+			return this.m_TimeStampPart;
+		}
+	}
+
+    internal string IfxDateTimeOffset_GetStringValue
+    {
+      get
+      {
+	// A null value has no timestamp to format, so this throws instead of returning text.
+	if (!m_notNull)
+	{
+		throw ADP.TraceException(new IfxNullValueException());
+	}
+
+        DateTime InternalDateTime = this.m_TimeStampPart.InternalDateTime;
+        // The DateTimeOffset constructor throws ArgumentException when the offset is not whole
+        // minutes, is more than 14 hours either way, or does not suit the DateTime's Kind. The
+        // resulting string follows the current culture's format.
+        DateTimeOffset DateWithOffset = new DateTimeOffset(InternalDateTime, TimeZoneOffset);
+
+        return DateWithOffset.ToString();
+      }
+    }
+
+    /// <summary> <para> Initializes a new instance of the <see cref="IfxDateTimeOffset">IBM.Data.Prireria.IfxDateTimeOffset</see> structure.</para>
+    /// </summary>
+    internal IfxDateTimeOffset(IfxDateTime value, TimeSpan Offset)
+    {
+        // This is the only constructor that checks the offset. Parse, MaxValue and MinValue reach
+        // it; the public constructors store the offset as given.
+        if(!IsValidOffset(Offset))
+        {
+                throw(ADP.ArgumentOutOfRange(Offset.TotalHours.ToString()));
+        }
+        m_TimeStampPart = value;
+        this.m_Offset = Offset;
+        m_notNull = true;
+    }
+
+    /// <summary> <para> Initializes a new instance of the <see cref="IfxDateTimeOffset">IBM.Data.Prireria.IfxDateTimeOffset</see> structure.</para>
+    /// </summary>
+    public IfxDateTimeOffset(DateTimeOffset value)
+    {
+      pdApiEntry1(1678,PD_TYPE_STRING,0,value/* trcpt*/);
+      // DateTimeOffset.DateTime is the clock time at the given offset, with Kind Unspecified. The
+      // offset is kept apart in m_Offset and joined back by Value.
+      this.m_TimeStampPart = value.DateTime;
+      this.m_Offset = value.Offset;
+      m_notNull = true;
+      pdApiExit(1678);/* trcpt */
+    }
+
+    /// <summary> <para> Initializes a new instance of the <see cref="IfxDateTimeOffset">IBM.Data.Prireria.IfxDateTimeOffset</see> structure.</para>
+    /// </summary>
+    public IfxDateTimeOffset(DateTimeOffset value, int precision)
+    {
+      pdApiEntry2(1679,PD_TYPE_STRING,0,value,PD_TYPE_SINT,0,precision/* trcpt*/);
+      // The precision is handed to IfxDateTime together with the clock time; the offset is not
+      // affected by it.
+      this.m_TimeStampPart = new IfxDateTime(value.DateTime, precision);
+      this.m_Offset = value.Offset;
+      m_notNull = true;
+      pdApiExit(1679);/* trcpt */
+    }
+
+    /// <summary>
+    /// Initializes a new instance of the <see cref="IfxDateTimeOffset">IBM.Data.Prireria.IfxDateTimeOffset</see> for the specified
+    /// year, month, day, hour, minute, second, microsecond and offset.
+    /// </summary>
+    /// <param name="year"></param>
+    /// <param name="month"></param>
+    /// <param name="day"></param>
+    /// <param name="hour"></param>
+    /// <param name="minute"></param>
+    /// <param name="second"></param>
+    /// <param name="microsecond"></param>
+    /// <param name="timezoneOffset"></param>
+    public IfxDateTimeOffset(int year, int month, int day, int hour, int minute, int second, int microsecond, TimeSpan timezoneOffset)
+    {
+      pdApiEntry7(1680,PD_TYPE_SINT,0,year,PD_TYPE_SINT,0,month,PD_TYPE_SINT,0,day,PD_TYPE_SINT,0,hour,PD_TYPE_SINT,0,minute,PD_TYPE_SINT,0,second,PD_TYPE_SINT,0,microsecond/* trcpt*/);
+      // The entry trace point carries only seven values, so the offset is recorded as a separate
+      // data probe (10) under the same function id.
+      pdApiData1(1680,10,PD_TYPE_STRING,0,timezoneOffset/* trcpt*/);
+      this.m_TimeStampPart = new IfxDateTime( year, month, day, hour, minute, second, microsecond);
+      this.m_Offset = timezoneOffset;
+      m_notNull = true;
+      pdApiExit(1680);/* trcpt */
+    }
+
+    /// <summary>
+    /// Initializes a new instance of the <see cref="IfxDateTimeOffset">IBM.Data.Prireria.IfxDateTimeOffset</see> for the specified
+    /// year, month, day, hour, minute, second, picosecond and offset.
+    /// </summary>
+    /// <param name="year"></param>
+    /// <param name="month"></param>
+    /// <param name="day"></param>
+    /// <param name="hour"></param>
+    /// <param name="minute"></param>
+    /// <param name="second"></param>
+    /// <param name="picosecond"></param>
+    /// <param name="timezoneOffset"></param>
+    public IfxDateTimeOffset(int year, int month, int day, int hour, int minute, int second, long picosecond, TimeSpan timezoneOffset)
+    {
+      // An int argument binds to the microsecond overload above; only a long picosecond count
+      // reaches this one.
+      pdApiEntry7(1681,PD_TYPE_SINT,0,year,PD_TYPE_SINT,0,month,PD_TYPE_SINT,0,day,PD_TYPE_SINT,0,hour,PD_TYPE_SINT,0,minute,PD_TYPE_SINT,0,second,PD_TYPE_SINT,0,picosecond/* trcpt*/);
+      pdApiData1(1681,10,PD_TYPE_STRING,0,timezoneOffset/* trcpt*/);
+      this.m_TimeStampPart = new IfxDateTime( year, month, day, hour, minute, second, picosecond);
+      this.m_Offset = timezoneOffset;
+      m_notNull = true;
+      pdApiExit(1681);/* trcpt */
+    }
+
+    /// <summary>
+    /// Initializes a new instance of the <see cref="IfxDateTimeOffset">IBM.Data.Prireria.IfxDateTimeOffset</see> for the specified
+    /// year, month, day, hour, minute, second, picosecond, precision and offset.
+    /// </summary>
+    /// <param name="year"></param>
+    /// <param name="month"></param>
+    /// <param name="day"></param>
+    /// <param name="hour"></param>
+    /// <param name="minute"></param>
+    /// <param name="second"></param>
+    /// <param name="picosecond"></param>
+    /// <param name="precision"></param>
+    /// <param name="timezoneOffset"></param>
+    public IfxDateTimeOffset(int year, int month, int day, int hour, int minute, int second, long picosecond, int precision, TimeSpan timezoneOffset)
+    {
+      pdApiEntry7(1682,PD_TYPE_SINT,0,year,PD_TYPE_SINT,0,month,PD_TYPE_SINT,0,day,PD_TYPE_SINT,0,hour,PD_TYPE_SINT,0,minute,PD_TYPE_SINT,0,second,PD_TYPE_SINT,0,picosecond/* trcpt*/);
+      // Precision and offset do not fit in the seven-value entry point, so both go into data probe
+      // 10.
+      pdApiData2(1682,10,PD_TYPE_SINT,0,precision,PD_TYPE_STRING,0,timezoneOffset/* trcpt*/);
+      this.m_TimeStampPart = new IfxDateTime( year, month, day, hour, minute, second, picosecond, precision);
+      this.m_Offset = timezoneOffset;
+      m_notNull = true;
+      pdApiExit(1682);/* trcpt */
+    }
+
+
+    /// <summary>Converts the string representation of a Tiestamp Zone with UTC offset to its IfxDateTimeOffset equivalent.</summary>
+    /// <param name="value">A string containing time zone with UTC offset to convert.</param>
+    /// <returns>A new IfxDateTimeOffset structure.</returns>
+    public static IfxDateTimeOffset Parse(string value)
+    {
+      pdApiEntry1(1683,PD_TYPE_STRING,0,value/* trcpt*/);
+      int StrLength = value.Length;
+
+      // The last six characters are taken as the offset in +hh:mm or -hh:mm form, and everything
+      // before them as the timestamp. For "...-05:30" the offset part is "-05:30". A string
+      // shorter than six characters makes Substring throw ArgumentOutOfRangeException, and a null
+      // string throws at value.Length.
+      string TimeStampPart = value.Substring(0, StrLength - 6);
+      TimeSpan Offset = TimeZoneOffset2TimeSpan(value.Substring(StrLength - 6));
+
+      IfxDateTimeOffset Result =  new IfxDateTimeOffset(IfxDateTime.Parse(TimeStampPart), Offset);
+
+      pdApiExit1(1683,0,PD_TYPE_STRING,0,Result/* trcpt*/);
+      return Result;
+    }
+
+    /// <summary>Converts the string representation of a Tiestamp Zone with UTC offset to its IfxDateTimeOffset equivalent.</summary>
+    /// <param name="value">A string containing time zone with UTC offset to convert.</param>
+    /// <param name="precision">date and time precision</param>
+    /// <returns>A new IfxDateTimeOffset structure.</returns>    
+    public static IfxDateTimeOffset Parse(string value, int precision)
+    {
+      pdApiEntry2(1684,PD_TYPE_STRING,0,value,PD_TYPE_SINT,0,precision/* trcpt*/);
+      int StrLength = value.Length;
+
+      string TimeStampPart = value.Substring(0, StrLength - 6);
+      TimeSpan Offset = TimeZoneOffset2TimeSpan(value.Substring(StrLength - 6));
+      // Splits the string the same way as Parse above; the precision only affects the timestamp
+      // part.
+      IfxDateTimeOffset Result = new IfxDateTimeOffset(IfxDateTime.Parse(TimeStampPart, precision), Offset);
+      pdApiExit1(1684,0,PD_TYPE_STRING,0,Result/* trcpt*/);
+      return Result;
+    }
+
+
+
+    /// <summary>
+    /// Make a .NET Framework Date and Time object (<see cref="System.DateTime">System.DateTimiOffset</see>). 
+    /// </summary>
+    /// <param name="source">A IfxDateTimeOffset value.</param>
+    /// <returns>A .NET Framework Date and Time object (<see cref="System.DateTimeOffset">System.DateTimeOffset</see>). </returns>
+    public static explicit operator System.DateTimeOffset(IfxDateTimeOffset source)
+    {
+      pdApiEntry1(1686,PD_TYPE_STRING,0,source/* trcpt*/);
+      DateTimeOffset Result = source.Value;
+      pdApiExit1(1686,0,PD_TYPE_STRING,0,Result/* trcpt*/);
+      return Result;
+    }
+    
+    /// <summary>
+    /// Converts a Framework Data and Time Object (<see cref="System.DateTimeOffset">System.DateTimiOffset</see>) object to a  
+    /// IfxDateTimeOffset object.
+    /// </summary>
+    /// <param name="source">A <see cref="System.DateTimeOffset">System.DateTimiOffset</see> to convert to a IfxDateTimeOffset.</param>
+    /// <returns>A IfxDateTimeOffset structure.</returns>
+    public static implicit operator IfxDateTimeOffset(System.DateTimeOffset source)
+    {
+      pdApiEntry1(1687,PD_TYPE_STRING,0,source/* trcpt*/);
+      // Lets a DateTimeOffset be passed wherever this type is expected; the result is never Null.
+      IfxDateTimeOffset Result = new IfxDateTimeOffset(source);
+      pdApiExit1(1687,0,PD_TYPE_STRING,0,Result/* trcpt*/);
+      return Result;
+    }
+
+
+    /// <summary>
+    /// Returns a string containing the content of the <b ><see cref="IBM.Data.Prireria.IfxDateTimeOffset">IfxDateTimeOffset</see>.<see cref="IBM.Data.Prireria.IfxDateTimeOffset.Value">Value</see></b> Property of this instance.
+    /// 
+    /// </summary>
+    /// <returns> String containing the <b ><see cref="IBM.Data.Prireria.IfxDateTimeOffset">IfxDateTimeOffset</see>.<see cref="IBM.Data.Prireria.IfxDateTimeOffset.Value">Value</see></b> property of this instance.</returns>
+    public override string ToString()
+    {
+      pdApiEntry(1685);/* trcpt */
+      String Result = null;
+      if(!m_notNull)
+      {
+        // A null value returns the literal "Null" before the exit trace point is written.
+        return "Null";
+      }else
+      {
+        // TimeSpan2TimeZoneOffset throws for an offset that fails IsValidOffset, so a value
+        // holding such an offset cannot be turned into a string here.
+        Result = m_TimeStampPart.ToString() + TimeSpan2TimeZoneOffset(this.m_Offset);
+        pdApiExit1(1685,0,PD_TYPE_STRING,0,Result/* trcpt*/);
+        return Result;
+      }
+    }
+
+    private static TimeSpan TimeZoneOffset2TimeSpan(string szTZoneOffsetPart) //timezone format is [+|-]dd:mm
+    {
+      // The pattern is not anchored, but it is exactly six characters long. On the six-character
+      // string Parse passes in, a match therefore covers the whole string.
+      if(!(IsValidOffsetFormat(szTZoneOffsetPart)))
+      {
+              throw(ADP.TraceException(new IfxFormatException()));
+      }
+      int Sign = 1;
+
+      if(szTZoneOffsetPart.Substring(0, 1) == "-") 
+      {
+              Sign = - 1;
+      }
+
+      // The format check guarantees digits at positions 1-2 and 4-5 and the colon at 3, so
+      // int.Parse always gets two digits here.
+      int tzoneHour = int.Parse(szTZoneOffsetPart.Substring(1, 2));
+      int tzoneMinute= int.Parse(szTZoneOffsetPart.Substring(4, 2));
+
+      if(!(IsValidOffsetValues(Sign, (uint)tzoneHour, (uint)tzoneMinute)))
+      {
+              throw(ADP.ArgumentOutOfRange(szTZoneOffsetPart));
+      }
+      // The sign goes on both parts: "-05:30" becomes TimeSpan(-5, -30, 0), that is -5.5 hours.
+      return new TimeSpan(tzoneHour * Sign, tzoneMinute * Sign, 0);
+
+    }
+
+    /// <summary>
+    /// Matches strings ending in a sign and a one- or two-digit hour, optionally followed by :mm or
+    /// by :mm:ss, such as "...+5", "...+05:30" or "...+05:30:00".
+    /// </summary>
+    internal static System.Text.RegularExpressions.Regex rgxMsTimeZoneFmt = new System.Text.RegularExpressions.Regex("(.*[\\+\\-]\\d{1,2}$)|(.*[\\+\\-]\\d{1,2}\\:\\d{1,2}$)|(.*[\\+\\-]\\d{1,2}\\:\\d{1,2}:\\d{1,2}$)");
+
+    internal static System.Text.RegularExpressions.Regex rgxOffsetFmt = new System.Text.RegularExpressions.Regex("[\\+\\-]\\d{2}\\:\\d{2}");
+
+    private static bool IsValidOffsetFormat(string szTZoneOffsetPart) //timezone format is [+|-]dd:mm
+    {
+      bool bOk = false;
+
+
+      // All callers share one static Regex, and this lock serialises IsMatch on it across threads.
+      lock(rgxOffsetFmt)
+      {
+        bOk = rgxOffsetFmt.IsMatch(szTZoneOffsetPart);
+      }
+      return bOk;
+    }
+    /// <summary>
+    /// Parses the same way as TimeZoneOffset2TimeSpan, but reports failure as false instead of
+    /// throwing.
+    /// </summary>
+    internal static bool IsValidOffset(string szTZoneOffsetPart) //timezone format is [+|-]dd:mm
+    {
+      bool bOk = true;
+
+
+      if(!(IsValidOffsetFormat(szTZoneOffsetPart)))
+      {
+         bOk = false;
+      }
+      else
+      {
+            int Sign = 1;
+
+            if(szTZoneOffsetPart.Substring(0, 1) == "-") 
+            {
+                              Sign = - 1;
+            }
+
+            int tzoneHour = int.Parse(szTZoneOffsetPart.Substring(1, 2));
+            int tzoneMinute= int.Parse(szTZoneOffsetPart.Substring(4, 2));
+
+            bOk = IsValidOffsetValues(Sign, (uint)tzoneHour, (uint)tzoneMinute);
+      }
+      return bOk;
+    }
+
+
+    /// <summary>
+    /// Checks a TimeSpan against the same hour and minute limits as the string form.
+    /// (int)TotalHours truncates toward zero, so -5:30 gives hour -5 and minute -30, and -0:30
+    /// gives hour 0 with the sign carried only by the minute. Seconds are not looked at.
+    /// </summary>
+    internal static bool IsValidOffset(TimeSpan Offset) 
+    {
+      bool bOk = true;
+      int tzoneHour = (int)Offset.TotalHours;
+      int tzoneMinute = Offset.Minutes;
+      int Sign = 1;
+
+      // With a zero hour the sign can only come from the minutes, as in -0:30.
+      if(tzoneHour == 0)
+      {
+        if(tzoneMinute < 0)
+        {
+          Sign = - 1;
+        }
+      }
+      else if(tzoneHour < 0)
+      {
+        // A TimeSpan's components share one sign, so a negative hour with positive minutes cannot
+        // come from a single TimeSpan and is refused straight away.
+        if(tzoneMinute <= 0)
+        {
+          Sign = - 1;
+        }
+        else
+        {
+          bOk = false;
+          return(bOk);
+        }
+      }
+
+      // Both parts are made non-negative before the uint cast below, because a negative int cast
+      // to uint wraps to a very large number.
+      tzoneHour *= Sign;
+      tzoneMinute *= Sign;
+      bOk = IsValidOffsetValues(Sign, (uint)tzoneHour, (uint)tzoneMinute);
+
+      return(bOk);
+
+    }
+
+    /// <summary>
+    /// Accepts minutes 0 to 59. With a negative sign, hours up to 12 are accepted. With a positive
+    /// sign, hours up to 14 are accepted, and 14 only with zero minutes. Any sign other than 1 or
+    /// -1 fails.
+    /// </summary>
+    private static bool IsValidOffsetValues(int sign, uint hh, uint mm)
+    {
+      bool bOk = true;
+      // Minutes are checked first, so an out-of-range minute fails whatever the sign.
+      if(mm > 59)
+      {
+        bOk = false;
+      }else
+
+      if(sign == -1) 
+      {
+        if(hh > 12)
+        {
+          bOk = false;
+        }
+      }
+      else
+      {
+        if(sign == 1)
+        { 
+          if(hh > 14)
+          {
+            bOk = false;
+          }else
+          {
+            if((hh == 14) && (mm > 0))
+            {
+              bOk = false;
+            }
+          }
+        }
+        else
+        {
+          bOk = false;
+        }
+      }
+      return bOk;
+    }
+
+
+    /// <summary>
+    /// Produces the six-character form (sign, two-digit hour, colon, two-digit minute) that Parse
+    /// reads back off the end of a string. Seconds in the offset are dropped.
+    /// </summary>
+    private static string TimeSpan2TimeZoneOffset(TimeSpan Offset)
+    {
+      if(!IsValidOffset(Offset))
+      {
+              throw(ADP.ArgumentOutOfRange(Offset.TotalHours.ToString()));
+      }
+
+      int tzoneHour = Offset.Hours;
+      int tzoneMinute = Offset.Minutes;
+      int Sign = 1;
+
+      // Either part being negative means the whole offset is negative. Checking the minutes
+      // matters for -0:30, where Hours is 0.
+      if((tzoneHour < 0) || (tzoneMinute < 0))
+      {
+        Sign = - 1;
+      }
+      tzoneHour *= Sign;
+      tzoneMinute *= Sign;
+
+      // Example: TimeSpan(-5, -30, 0) becomes "-05:30" and TimeSpan(5, 45, 0) becomes "+05:45".
+      return string.Format("{0}{1:00}:{2:00}", Sign == 1 ? "+" : "-", tzoneHour, tzoneMinute);
+    }
+
+    /// <summary>
+    /// The maximum value of the internal timestamp part and the iternal Offset to UTC represented by a IfxDateTimeOffset
+    /// </summary>
+    public static readonly IfxDateTimeOffset MaxValue = new IfxDateTimeOffset(IfxDateTime.MaxValue, TimeSpan.Zero);
+
+    /// <summary>
+    /// The minimum value of the internal timestamp part and the iternal Offset to UTC represented by a IfxDateTimeOffset
+    /// </summary>
+    public static readonly IfxDateTimeOffset MinValue = new IfxDateTimeOffset(IfxDateTime.MinValue, TimeSpan.Zero);
+
+  internal static uint ECF_ID_CAT_INTERNAL_API =2/* trcpt */;
+  internal static uint ECF_ID_CAT_EXTERNAL_API =3/* trcpt */;
+  internal static uint PROD_ID =3/* trcpt */;
+  internal static uint SQLT_NMP =84/* trcpt */;
+  internal static uint ECF_ID_CAT_SHIFT =16/* trcpt */;
+  /// <summary>
+  /// Each shift is the previous one plus the width of the field below it. Cat takes 3 bits, so comp
+  /// starts at 19; comp takes 8, so prod starts at 27.
+  /// </summary>
+  internal static uint ECF_ID_COMP_SHIFT =ECF_ID_CAT_SHIFT+3/* trcpt */;
+  internal static uint ECF_ID_PROD_SHIFT =ECF_ID_COMP_SHIFT+8/* trcpt */;
+  internal static uint PD_TYPE_BOOL =34/* trcpt */;
+  internal static uint PD_TYPE_STRING =6/* trcpt */;
+  internal static uint PD_TYPE_SINT =13/* trcpt */;
+  internal static uint PD_TYPE_UINT =3/* trcpt */;
+  internal static uint PD_TYPE_PTR =1/* trcpt */;
+  internal static uint PD_TYPE_HEXDUMP =4/* trcpt */;
+  internal static uint PD_TYPE_DECIMAL =35/* trcpt */;
+  internal static uint PD_TYPE_NMP_CONNECTIONSTRING =178257923/* trcpt */;
+
+  /// <summary>
+  /// Packs a trace id with func in the low bits, cat from bit 16, comp from bit 19 and prod from
+  /// bit 27. For example, NMP_API_ID(1674) = 1674 | 3&lt;&lt;16 | 84&lt;&lt;19 | 3&lt;&lt;27 =
+  /// 446891658. A value wider than its slot spills into the next field without any error.
+  /// </summary>
+  internal static uint ECF_ID_PACK (uint prod, uint comp, uint cat, uint func)
+  {
+    return func|(cat<<((int)ECF_ID_CAT_SHIFT))|(comp<<((int)ECF_ID_COMP_SHIFT))|(prod<<((int)ECF_ID_PROD_SHIFT))/* trcpt */;
+  }
+  
+  internal static uint NMP_API_ID (uint fnc)
+  {
+    return ECF_ID_PACK (PROD_ID,SQLT_NMP,ECF_ID_CAT_EXTERNAL_API,fnc)/* trcpt */;
+  }
+  
+  /// <summary>
+  /// Uses the same packing as NMP_API_ID but with the internal category, so internal and external
+  /// ids for the same fnc differ only in the category bits.
+  /// </summary>
+  internal static uint NMP_FNC_ID (uint fnc)
+  {
+    return ECF_ID_PACK (PROD_ID,SQLT_NMP,ECF_ID_CAT_INTERNAL_API,fnc)/* trcpt */;
+  }
+  
+  internal static void pdApiEntry (uint fnc)
+  {
+    IfxTrace.PDEntry (NMP_API_ID (fnc))/* trcpt */;
+  }
+  
+  internal static void pdApiEntry1 (uint fnc,uint t1,int s1,System.Object d1)
+  {
+    IfxTrace.PDEntry1 (NMP_API_ID (fnc),t1,s1,d1)/* trcpt */;
+  }
+  
+  internal static void pdApiEntry2 (uint fnc,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2)
+  {
+    IfxTrace.PDEntry2 (NMP_API_ID (fnc),t1,s1,d1,t2,s2,d2)/* trcpt */;
+  }
+  
+  internal static void pdApiEntry3 (uint fnc,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2,uint t3,int s3,System.Object d3)
+  {
+    IfxTrace.PDEntry3 (NMP_API_ID (fnc),t1,s1,d1,t2,s2,d2,t3,s3,d3)/* trcpt */;
+  }
+  
+  internal static void pdApiEntry4 (uint fnc,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2,uint t3,int s3,System.Object d3,uint t4,int s4,System.Object d4)
+  {
+    IfxTrace.PDEntry4 (NMP_API_ID (fnc),t1,s1,d1,t2,s2,d2,t3,s3,d3,t4,s4,d4)/* trcpt */;
+  }
+  
+  internal static void pdApiEntry5 (uint fnc,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2,uint t3,int s3,System.Object d3,uint t4,int s4,System.Object d4,uint t5,int s5,System.Object d5)
+  {
+    IfxTrace.PDEntry5 (NMP_API_ID (fnc),t1,s1,d1,t2,s2,d2,t3,s3,d3,t4,s4,d4,t5,s5,d5)/* trcpt */;
+  }
+  
+  internal static void pdApiEntry7 (uint fnc,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2,uint t3,int s3,System.Object d3,uint t4,int s4,System.Object d4,uint t5,int s5,System.Object d5,uint t6,int s6,System.Object d6,uint t7,int s7,System.Object d7)
+  {
+    IfxTrace.PDEntry7 (NMP_API_ID (fnc),t1,s1,d1,t2,s2,d2,t3,s3,d3,t4,s4,d4,t5,s5,d5,t6,s6,d6,t7,s7,d7)/* trcpt */;
+  }
+  
+  internal static void pdApiExit (uint fnc)
+  {
+            // No address is traced, so every exit passes zero.
+            ulong pAddr = 0;
+
+            IfxTrace.PDExit (NMP_API_ID (fnc), 0, pAddr)/* trcpt */;
+  }
+  
+  internal static void pdApiExitRC (uint fnc,int rc)
+  {
+            ulong pAddr = 0;
+
+            IfxTrace.PDExit (NMP_API_ID (fnc), rc, pAddr)/* trcpt */;
+  }
+  
+  internal static void pdApiExit1 (uint fnc,int rc,uint t1,int s1,System.Object d1)
+  {
+            ulong pAddr = 0;
+
+            IfxTrace.PDExit1 (NMP_API_ID (fnc), rc, pAddr, t1, s1, d1)/* trcpt */;
+  }
+  
+  internal static void pdApiExit2 (uint fnc,int rc,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2)
+  {
+            ulong pAddr = 0;
+
+            IfxTrace.PDExit2 (NMP_API_ID (fnc), rc, pAddr, t1, s1, d1, t2, s2, d2)/* trcpt */;
+  }
+  
+  internal static void pdApiExit3 (uint fnc,int rc,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2,uint t3,int s3,System.Object d3)
+  {
+            ulong pAddr = 0;
+
+            IfxTrace.PDExit3 (NMP_API_ID (fnc), rc, pAddr, t1, s1, d1, t2, s2, d2, t3, s3, d3)/* trcpt */;
+  }
+  
+  internal static void pdApiData (uint fnc,uint probe)
+  {
+    IfxTrace.PDData1 (NMP_API_ID (fnc), probe, PD_TYPE_STRING, 0, string.Empty)/* trcpt */;
+  }
+  
+  internal static void pdApiData1 (uint fnc,uint probe,uint t1,int s1,System.Object d1)
+  {
+    IfxTrace.PDData1 (NMP_API_ID (fnc), probe, t1, s1, d1)/* trcpt */;
+  }
+  
+  internal static void pdApiData2 (uint fnc,uint probe,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2)
+  {
+    IfxTrace.PDData2 (NMP_API_ID (fnc), probe, t1, s1, d1, t2, s2, d2)/* trcpt */;
+  }
+  
+  internal static void pdApiData3 (uint fnc,uint probe,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2,uint t3,int s3,System.Object d3)
+  {
+    IfxTrace.PDData3 (NMP_API_ID (fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3)/* trcpt */;
+  }
+  
+  internal static void pdApiData4 (uint fnc,uint probe,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2,uint t3,int s3,System.Object d3,uint t4,int s4,System.Object d4)
+  {
+    IfxTrace.PDData4 (NMP_API_ID (fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4)/* trcpt */;
+  }
+  
+  internal static void pdFncEntry (uint fnc)
+  {
+    IfxTrace.PDEntry (NMP_FNC_ID (fnc))/* trcpt */;
+  }
+  
+  internal static void pdFncEntry1 (uint fnc,uint t1,int s1,System.Object oData1)
+  {
+    IfxTrace.PDEntry1 (NMP_FNC_ID (fnc), t1, s1, oData1)/* trcpt */;
+  }
+  
+  internal static void pdFncEntry2 (uint fnc,uint t1,int s1,System.Object oData1,uint t2,int s2,System.Object oData2)
+  {
+    IfxTrace.PDEntry2 (NMP_FNC_ID (fnc), t1, s1, oData1, t2, s2, oData2)/* trcpt */;
+  }
+  
+  internal static void pdFncEntry3 (uint fnc,uint t1,int s1,System.Object oData1,uint t2,int s2,System.Object oData2,uint t3,int s3,System.Object oData3)
+  {
+    IfxTrace.PDEntry3 (NMP_FNC_ID (fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3)/* trcpt */;
+  }
+  
+  internal static void pdFncEntry4 (uint fnc,uint t1,int s1,System.Object oData1,uint t2,int s2,System.Object oData2,uint t3,int s3,System.Object oData3,uint t4,int s4,System.Object oData4)
+  {
+    IfxTrace.PDEntry4 (NMP_FNC_ID (fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3, t4, s4, oData4)/* trcpt */;
+  }
+  
+  internal static void pdFncEntry5 (uint fnc,uint t1,int s1,System.Object oData1,uint t2,int s2,System.Object oData2,uint t3,int s3,System.Object oData3,uint t4,int s4,System.Object oData4,uint t5,int s5,System.Object oData5)
+  {
+    IfxTrace.PDEntry5 (NMP_FNC_ID (fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3, t4, s4, oData4, t5, s5, oData5)/* trcpt */;
+  }
+  
+  internal static void pdFncExit (uint fnc)
+  {
+            ulong pAddr = 0;
+
+            IfxTrace.PDExit (NMP_FNC_ID (fnc), 0, pAddr)/* trcpt */;
+  }
+  
+  internal static void pdFncExitRC (uint fnc,int rc)
+  {
+            ulong pAddr = 0;
+
+            IfxTrace.PDExit (NMP_FNC_ID (fnc), rc, pAddr)/* trcpt */;
+  }
+  
+  internal static void pdFncExit1 (uint fnc,int rc,uint t1,int s1,System.Object d1)
+  {
+            ulong pAddr = 0;
+
+            IfxTrace.PDExit1 (NMP_FNC_ID (fnc), rc, pAddr, t1, s1, d1)/* trcpt */;
+  }
+  
+  internal static void pdFncExit2 (uint fnc,int rc,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2)
+  {
+            ulong pAddr = 0;
+
+            IfxTrace.PDExit2 (NMP_FNC_ID (fnc), rc, pAddr, t1, s1, d1, t2, s2, d2)/* trcpt */;
+  }
+  
+  internal static void pdFncExit3 (uint fnc,int rc,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2,uint t3,int s3,System.Object d3)
+  {
+            ulong pAddr = 0;
+
+            IfxTrace.PDExit3 (NMP_FNC_ID (fnc), rc, pAddr, t1, s1, d1, t2, s2, d2, t3, s3, d3)/* trcpt */;
+  }
+  
+  internal static void pdFncData (uint fnc,uint probe)
+  {
+    // The fixed text marks a trace record that carries a probe number and no data.
+    IfxTrace.PDData1 (NMP_FNC_ID (fnc), probe, PD_TYPE_STRING, 0, "PROBE ONLY")/* trcpt */;
+  }
+  
+  internal static void pdFncData1 (uint fnc,uint probe,uint t1,int s1,System.Object d1)
+  {
+    IfxTrace.PDData1 (NMP_FNC_ID (fnc), probe, t1, s1, d1)/* trcpt */;
+  }
+  
+  internal static void pdFncData2 (uint fnc,uint probe,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2)
+  {
+    IfxTrace.PDData2 (NMP_FNC_ID (fnc), probe, t1, s1, d1, t2, s2, d2)/* trcpt */;
+  }
+  
+  internal static void pdFncData3 (uint fnc,uint probe,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2,uint t3,int s3,System.Object d3)
+  {
+    IfxTrace.PDData3 (NMP_FNC_ID (fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3)/* trcpt */;
+  }
+  
+  internal static void pdFncData4 (uint fnc,uint probe,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2,uint t3,int s3,System.Object d3,uint t4,int s4,System.Object d4)
+  {
+    IfxTrace.PDData4 (NMP_FNC_ID (fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4)/* trcpt */;
+  }
+  
+  internal static void pdFncData5 (uint fnc,uint probe,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2,uint t3,int s3,System.Object d3,uint t4,int s4,System.Object d4,uint t5,int s5,System.Object d5)
+  {
+    IfxTrace.PDData5 (NMP_FNC_ID (fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4, t5, s5, d5)/* trcpt */;
+  }
+  
+  internal static void pdFncStackTrace (uint fnc,uint probe)
+  {
+    IfxTrace.PDStackTrace (NMP_API_ID (fnc), probe)/* trcpt */;
+  }
+  
+  internal static void pdTraceCodePath (uint nbit)
+  {
+  }
+  }
+}
