@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using IBM.Data;
 using IBM.Data.Prireria;
 using Xunit;
@@ -46,6 +47,88 @@ namespace BackEnd.Tests
             Assert.Equal(new TimeSpan(10, 20, 30), IfxTimeSpanParser.Parse("10:20:30"));
             Assert.Equal(new TimeSpan(1, 2, 10, 0), IfxTimeSpanParser.Parse("26:10"));
             Assert.Throws<InvalidCastException>(() => IfxTimeSpanParser.Parse("1020"));
+        }
+    }
+
+    public class PrireriaU2Tests : IClassFixture<U2ServerFixture>
+    {
+        private readonly U2ServerFixture _server;
+
+        public PrireriaU2Tests(U2ServerFixture server)
+        {
+            _server = server;
+        }
+
+        private IfxConnection Open(string database)
+        {
+            IfxConnection conn = new IfxConnection("Server=127.0.0.1:" + _server.Port + ";Database=" + database + ";UID=" +
+                U2ServerFixture.User + ";PWD=" + U2ServerFixture.Password + ";ServerType=UNIVERSE;Pooling=false");
+            conn.Open();
+            return conn;
+        }
+
+        [Fact]
+        public void OpenExecuteAndReadThroughTheU2Client()
+        {
+            using (IfxConnection conn = Open("ifxjob"))
+            {
+                Assert.Equal("UNIVERSE", conn.ServerType);
+                IfxCommand cmd = conn.CreateCommand();
+                cmd.CommandText = "CREATE TABLE ITEMS (ID INTEGER, NAME VARCHAR(20), PRICE DECIMAL(10,2))";
+                cmd.ExecuteNonQuery();
+                cmd.CommandText = "INSERT INTO ITEMS VALUES (?, ?, ?)";
+                cmd.Parameters.Add("id", IfxType.Integer).Value = 7;
+                cmd.Parameters.Add("name", IfxType.VarChar).Value = "seven";
+                cmd.Parameters.Add("price", IfxType.Decimal).Value = 7.25m;
+                Assert.Equal(1, cmd.ExecuteNonQuery());
+
+                cmd.Parameters.Clear();
+                cmd.CommandText = "SELECT ID, NAME, PRICE FROM ITEMS";
+                using (IfxDataReader reader = cmd.ExecuteReader())
+                {
+                    Assert.Equal("NAME", reader.GetName(1));
+                    Assert.True(reader.Read());
+                    Assert.Equal(7, reader.GetInt32(0));
+                    Assert.Equal("seven", reader.GetString(1));
+                    Assert.Equal(7.25m, reader.GetDecimal(2));
+                    Assert.False(reader.Read());
+                }
+            }
+        }
+
+        [Fact]
+        public void TransactionWithoutALevelTakesTheServerDefaultAndRollsBack()
+        {
+            using (IfxConnection conn = Open("ifxtx"))
+            {
+                IfxCommand cmd = conn.CreateCommand();
+                cmd.CommandText = "CREATE TABLE LEDGER (ID INTEGER)";
+                cmd.ExecuteNonQuery();
+                IfxTransaction tx = conn.BeginTransaction();
+                Assert.Equal(IsolationLevel.ReadUncommitted, tx.IsolationLevel);
+                using (IfxCommand insert = conn.CreateCommand())
+                {
+                    insert.Transaction = tx;
+                    insert.CommandText = "INSERT INTO LEDGER VALUES (1)";
+                    insert.ExecuteNonQuery();
+                }
+                tx.Rollback();
+                cmd.CommandText = "SELECT COUNT(*) FROM LEDGER";
+                Assert.Equal(0, Convert.ToInt32(cmd.ExecuteScalar()));
+            }
+        }
+
+        [Fact]
+        public void ServerErrorIsAnIfxExceptionAndTheConnectionStaysOpen()
+        {
+            using (IfxConnection conn = Open("ifxerrors"))
+            {
+                IfxCommand cmd = conn.CreateCommand();
+                cmd.CommandText = "SELECT * FROM MISSING";
+                IfxException ex = Assert.Throws<IfxException>(() => cmd.ExecuteReader());
+                Assert.Contains("no such table", ex.Message);
+                Assert.Equal(ConnectionState.Open, conn.State);
+            }
         }
     }
 }

@@ -500,7 +500,8 @@ namespace IBM.Data.Prireria
 			READ_UNCOMMITTED		=1,
 			READ_COMMITTED			=2,
 			REPEATABLE_READ			=4,
-			SERIALIZABLE			=8
+			SERIALIZABLE			=8,
+			TIMESTAMP				=16
 		}
 
 		public enum SQL_TXN: int {

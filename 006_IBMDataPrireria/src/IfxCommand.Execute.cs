@@ -22,6 +22,7 @@ namespace IBM.Data.Prireria
 				if (_connection._connSettings._bIsU2ServerType)
 				{
 					dataReader = ExecuteReaderObjectUci(behavior);
+					dataReader.FirstResult();
 					return dataReader;
 				}
 
@@ -37,6 +38,7 @@ namespace IBM.Data.Prireria
 					IntPtr keyinfostmt = ((behavior & CommandBehavior.KeyInfo) != 0) ? GetKeyInfoStatementHandle() : IntPtr.Zero;
 					ExecuteStatement(stmt, behavior, cursorType, maxRows, false);
 					dataReader = new IfxDataReader(stmt, keyinfostmt, this, behavior, _cmdWrapper, cursorType, skipDeleted, isResultSet);
+					dataReader.FirstResult();
 				}
 				finally
 				{

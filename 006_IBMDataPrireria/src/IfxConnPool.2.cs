@@ -431,6 +431,7 @@ namespace IBM.Data.Prireria
 
 						byte[] bytes = new byte[8];
 
+						RandomNumberGenerator.Create().GetBytes(_Key);	// an all-zero key is a weak DES key that CreateEncryptor refuses
 						Array.Copy(_Key, 12, bytes, 0, 8);
 						_DesEncrypt = _des.CreateEncryptor(bytes,
 							_IV);
@@ -690,7 +691,7 @@ namespace IBM.Data.Prireria
 		{
 			IfxTrace.FncEntry(Ifx_Function.IFX_F_CHECKINTRANSACTION);
 
-			bInTxn = System.EnterpriseServices.ContextUtil.IsInTransaction;
+			try { bInTxn = System.EnterpriseServices.ContextUtil.IsInTransaction; } catch (NotImplementedException) { bInTxn = false; }	// Mono has no COM+ context
 			IfxTrace.FncData(Ifx_Function.IFX_F_CHECKINTRANSACTION, Ifx_TraceData.IS_DOT_NET_TXN, bInTxn);
 
 			if ((bInTxn == false) &&

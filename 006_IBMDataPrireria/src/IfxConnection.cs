@@ -1207,8 +1207,8 @@ namespace IBM.Data.Prireria
         public new IfxTransaction BeginTransaction()
         {
             pdApiEntry(39u);
-            // A non-zero isolation level from the connection settings wins over the default level.
-            IfxTransaction result = BeginTransaction((_settingsInternal._iIsoLevel != 0) ? _settingsInternal._iIsoLevel : _default_isolevel);
+            // An isolation level given in the connection settings wins over the default level.
+            IfxTransaction result = BeginTransaction((_settingsInternal._iIsoLevel != 0 && _settingsInternal._iIsoLevel != IsolationLevel.Unspecified) ? _settingsInternal._iIsoLevel : _default_isolevel);
             pdApiExit1(39u, 0, PD_TYPE_STRING, 0, result);
             return result;
         }

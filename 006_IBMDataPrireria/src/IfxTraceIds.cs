@@ -339,6 +339,16 @@ namespace IBM.Data.Prireria
         }
     }
 
+    // Function ids of the U2 wrappers (nmpU2Class), one per traced wrapper call.
+    internal static class IN
+    {
+        internal const int NMP_ENVIRON_CREATE_CONNECTION = 1900, NMP_ENVIRON_CLOSE = 1901;
+        internal const int NMP_CONNECTION_CREATECOMMAND = 1902, NMP_CONNECTION_CLOSEALLSTMTS = 1903, NMP_CONNECTION_DISCONNECTSERVER = 1904;
+        internal const int NMP_COMMAND_PREPARE = 1905, NMP_COMMAND_EXECUTEDIRECT = 1906, NMP_COMMAND_CREATERESULTSET = 1907;
+        internal const int NMP_COMMAND_GETPARAMCOLLECTION = 1908, NMP_COMMAND_OUTPUTPARAMSVAL = 1909, NMP_COMMAND_CLOSE = 1910;
+        internal const int NMP_RESULT_FETCH = 1911, NMP_TRANSACTION_COMMIT = 1912, NMP_TRANSACTION_ROLLBACK = 1913;
+    }
+
     internal enum SqlRC
     {
         RC_Success = 0,

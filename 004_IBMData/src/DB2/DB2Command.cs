@@ -860,6 +860,12 @@ namespace IBM.Data.DB2
 			clone.Connection = Connection;
 			clone.Transaction = Transaction;
 			clone.UpdatedRowSource = UpdatedRowSource;
+			// The EF settings go with the clone (EF executes clones of the command it built); shared by reference.
+			clone.bEFCaller = bEFCaller;
+			clone.AllowBooleanInputInParameters = AllowBooleanInputInParameters;
+			clone.OverrideColumnReturnTypes = OverrideColumnReturnTypes;
+			clone.ReplaceParametersWithValues = ReplaceParametersWithValues;
+			clone.RowsToSkipAndLimit = RowsToSkipAndLimit;
 			if (_parameterCollection != null && 0 < Parameters.Count)
 			{
 				DB2ParameterCollection parameters = clone.Parameters;

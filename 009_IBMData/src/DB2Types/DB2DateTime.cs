@@ -1708,8 +1708,8 @@ namespace IBM.Data.DB2Types
 
 		/// <summary>
 		/// This converts a fraction expressed in the end unit into 100 ns ticks. For example,
-		/// Fraction3 with value 5 gives 50000 ticks (5 ms), and Fraction5 with value 5 gives 5000
-		/// ticks. Fraction3 and Fraction4 share one scale.
+		/// Fraction3 with value 5 gives 50000 ticks (5 ms), and Fraction5 with value 5 gives 500
+		/// ticks: each further fraction digit is ten times finer.
 		/// </summary>
 		private static int CalculateTicks(int Fraction_, DB2TimeUnit endTU_)
 		{
@@ -1725,16 +1725,19 @@ namespace IBM.Data.DB2Types
 					break;
 
 				case (short)DB2TimeUnit.Fraction3 :
-				case (short)DB2TimeUnit.Fraction4:
 					fraction = Fraction_ * 10000;
 					break;
 
-				case (short)DB2TimeUnit.Fraction5:
+				case (short)DB2TimeUnit.Fraction4:
 					fraction = Fraction_ * 1000;
 					break;
 
+				case (short)DB2TimeUnit.Fraction5:
+					fraction = Fraction_ * 100;
+					break;
+
 				case (short)DB2TimeUnit.Fraction6:
-					fraction = Fraction_ * 100 ;
+					fraction = Fraction_ * 10 ;
 					break;
 
 				// Other units add no ticks, so their fraction value is ignored.

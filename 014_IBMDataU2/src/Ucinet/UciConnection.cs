@@ -144,6 +144,9 @@ namespace IBM.Data.U2.Ucinet
 		}
 
 
+		// The certificate the caller gives for the session (IfxConnection's U2 wrapper passes it through).
+		public System.Security.Cryptography.X509Certificates.X509Certificate ClientCertificate { get; set; }
+
 		public U2DatabaseType DatabaseType
 		{
 			get{ return m_DatabaseType;}

@@ -35,8 +35,12 @@ namespace IBM.Data.DB2
 
     // The DES encryption of one password value: "${a}", the length byte, two 0x6? bytes per
     // encrypted byte, ";" (the form ReplaceConnStrPwd substitutes); DecryptString reverses it.
+    // No password (null) and the empty trusted password ("") stay as they are: ReplaceConnectionStringParms
+    // passes both and later tests them against null and "".
     internal static string EncryptString(string value)
     {
+      if (string.IsNullOrEmpty(value))
+        return value;
       pdFncEntry(1369);
       string providedString = null;
       string pwd = value;
@@ -147,13 +151,13 @@ namespace IBM.Data.DB2
     // attribute 2556 (SQL_NTS); an empty string clears it.
     internal static unsafe void SendDebugInfoToServer(IntPtr hdbc, string debugInfoStr)
     {
-      pdFncEntry1(1371, PD_TYPE_STRING, 0, debugInfoStr);
+      pdFncEntry1(1375, PD_TYPE_STRING, 0, debugInfoStr);
       fixed (char* pStr = debugInfoStr)
       {
         DB232.RETCODE rc = (DB232.RETCODE)UnsafeNativeMethods.DB232.SQLSetConnectAttrW(hdbc, 2556, (IntPtr)pStr, -3);
-        pdFncData1(1371, 10, PD_TYPE_STRING, 0, rc.ToString());
+        pdFncData1(1375, 10, PD_TYPE_STRING, 0, rc.ToString());
       }
-      pdFncExit(1371);
+      pdFncExit(1375);
     }
 
     internal static void pdFncEntry(uint fnc) { DB2Trace.PDEntry(DB2Trace.NMP_FNC_ID(fnc)); }
@@ -185,7 +189,7 @@ namespace IBM.Data.DB2
       {
         DB232.RETCODE retcode = DB232.RETCODE.SUCCESS;
         bool auxTraceOn = DB2Trace.IsTraceOn();
-        pdFncEntry(127);
+        pdFncEntry(1414);
         DB2SQLConnectADONETParams connParams = new DB2SQLConnectADONETParams(true);
         CNativeBuffer correlator = null;
         if (connection._ARMCorrelator != null)
@@ -271,19 +275,19 @@ namespace IBM.Data.DB2
         // Tracing is switched on when the driver asks for it and it was off before the connect.
         if (!auxTraceOn && connParams.iDB2Trace != 0)
           DB2Trace.SetDB2TraceOn();
-        pdFncData2(127, 117, PD_TYPE_PTR, 0, _hDbc, PD_TYPE_SINT, 0, connParams.iIsolationLevel);
+        pdFncData2(1414, 117, PD_TYPE_PTR, 0, _hDbc, PD_TYPE_SINT, 0, connParams.iIsolationLevel);
 
         if (retcode != DB232.RETCODE.SUCCESS)
         {
           // A zero handle means no DBC was allocated, so diagnostics come from the environment.
           if (_hDbc == IntPtr.Zero)
           {
-            pdFncData1(127, 110, PD_TYPE_SINT, 0, (int)retcode);
+            pdFncData1(1414, 110, PD_TYPE_SINT, 0, (int)retcode);
             connection.HandleError(_hEnv, DB232.SQL_HANDLE.ENV, retcode);
           }
           else
           {
-            pdFncData1(127, 120, PD_TYPE_SINT, 0, (int)retcode);
+            pdFncData1(1414, 120, PD_TYPE_SINT, 0, (int)retcode);
             Exception e = connection.HandleErrorNoThrow(_hDbc, DB232.SQL_HANDLE.DBC, retcode);
             // SUCCESS_WITH_INFO keeps the handle; any other failure closes and frees it.
             if (retcode != DB232.RETCODE.SUCCESS_WITH_INFO)
@@ -316,7 +320,7 @@ namespace IBM.Data.DB2
           Interlocked.Increment(ref _iConnections);
           perfCounterPooledAndNonPooledConnections.RawValue = _iConnections;
         }
-        pdFncExit(127);
+        pdFncExit(1414);
       }
     }
 
