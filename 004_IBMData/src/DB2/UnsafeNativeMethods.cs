@@ -133,17 +133,17 @@ namespace IBM.Data.DB2
 						1,
 						szLoadedDB2Path,"");
 						
-					// Cuts the path just before the first "\bin\" (any case), so the install root
-					// is the folder above bin. A location with no "\bin\" makes IndexOf return -1
-					// and Substring throws.
-					szLoadedDB2Path = szLoadedDB2Path.Substring(0, szLoadedDB2Path.IndexOf("\\bin\\", StringComparison.OrdinalIgnoreCase));
+					// Cuts the path just before the first "\bin\" (any case; "/bin/" where the
+					// separator is a slash), so the install root is the folder above bin. A location
+					// with no bin folder makes IndexOf return -1 and Substring throws.
+					szLoadedDB2Path = szLoadedDB2Path.Substring(0, szLoadedDB2Path.IndexOf(System.IO.Path.DirectorySeparatorChar + "bin" + System.IO.Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase));
 				}
 				// For forced CTC
 				if (DB2ConnPool._bForceCTC)
 				{
 					// Forced CTC looks for the driver in the clidriver subfolder of the resolved
 					// root and sets bDB2ctc before the mask check.
-					szLoadedDB2Path = szLoadedDB2Path + "\\clidriver";
+					szLoadedDB2Path = szLoadedDB2Path + System.IO.Path.DirectorySeparatorChar + "clidriver";
 					bDB2ctc = true;				
 				}
 				
@@ -151,9 +151,9 @@ namespace IBM.Data.DB2
 				// The root without "\bin" is published first, so szLoadedDB2Path holds the install
 				// root, or its clidriver folder when CTC is forced, while the library is loaded
 				// from bin below it.
-				szLoadedDB2Path = szLoadedDB2Path + "\\bin";
+				szLoadedDB2Path = szLoadedDB2Path + System.IO.Path.DirectorySeparatorChar + "bin";
 
-				string szLibrary = (szLoadedDB2Path +"\\db2app.dll");
+				string szLibrary = (szLoadedDB2Path + System.IO.Path.DirectorySeparatorChar + "db2app.dll");
 
 				if (bTrace)
 					DB2Trace.PDData1(TRC_FUNC_WRAP_INIT, 50,
