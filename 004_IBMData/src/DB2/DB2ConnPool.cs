@@ -1078,6 +1078,8 @@ namespace IBM.Data.DB2
             // _Key is 32 bytes long. Only the 8 bytes starting at offset 12 are used for encryption
 
             byte[] key = new byte[8];
+            // An all-zero key is a weak DES key, which CreateEncryptor rejects: one is drawn per process.
+            RandomNumberGenerator.Create().GetBytes(_Key);
             Array.Copy( (Array) _Key, 12, (Array) key, 0, 8);
             _DesEncrypt = _des.CreateEncryptor(key, _IV);
             _DesDecrypt = _des.CreateDecryptor(key, _IV);
