@@ -1951,8 +1951,8 @@ namespace IBM.Data.DB2
         public new DB2Transaction BeginTransaction()
         {
             pdApiEntry(39u);
-            // A non-zero isolation level from the connection settings wins over the default level.
-            DB2Transaction result = BeginTransaction((_settingsInternal._iIsoLevel != 0) ? _settingsInternal._iIsoLevel : _default_isolevel);
+            // An isolation level set in the connection settings (neither 0 nor Unspecified) wins over the default level.
+            DB2Transaction result = BeginTransaction((_settingsInternal._iIsoLevel != 0 && _settingsInternal._iIsoLevel != IsolationLevel.Unspecified) ? _settingsInternal._iIsoLevel : _default_isolevel);
             pdApiExit1(39u, 0, PD_TYPE_STRING, 0, result);
             return result;
         }
