@@ -994,11 +994,6 @@ namespace IBM.Data.DB2
 			return ExecuteReader(behavior);
 		}
 
-		// Declared for their callers here; the execute sequence (twin: 006 IfxConnPool.7.cs) is written in a later issue.
-		internal DB2DataReader ExecuteReaderObject(CommandBehavior behavior, string method, DB2CursorType cursorType,
-			bool abortOnOptValueChg, bool skipDeleted, bool isResultSet, int maxRows) => throw new NotImplementedException();
-		internal int ExecuteNonQueryObject() => throw new NotImplementedException();
-
 		internal						DB2DataReader ExecuteReaderObject(CommandBehavior behavior, string method)
 		{
 			return this.ExecuteReaderObject(behavior,
