@@ -1,0 +1,186 @@
+using System;
+using System.Data;
+using System.IO;
+using IBM.Data.DB2;
+using Xunit;
+
+// The DB2 family's jobs through its public classes, against the call-level library stand-in
+// (stubs/cli, SQLite underneath): each test opens its own database file.
+public class DB2Tests : IDisposable
+{
+    readonly string file = Path.Combine(Path.GetTempPath(), "db2tests-" + Guid.NewGuid().ToString("N") + ".db");
+    readonly DB2Connection conn;
+
+    public DB2Tests()
+    {
+        conn = new DB2Connection("Database=" + file);
+        conn.Open();
+        Run("CREATE TABLE fruit (id INTEGER PRIMARY KEY, name VARCHAR(20), price DOUBLE, stock BIGINT)");
+    }
+
+    public void Dispose()
+    {
+        conn.Dispose();
+        File.Delete(file);
+    }
+
+    int Run(string sql, params object[] values)
+    {
+        using (DB2Command cmd = new DB2Command(sql, conn))
+        {
+            foreach (object value in values)
+                cmd.Parameters.Add(new DB2Parameter("p" + cmd.Parameters.Count, value));
+            return cmd.ExecuteNonQuery();
+        }
+    }
+
+    [Fact]
+    public void OpenAndClose()
+    {
+        using (DB2Connection other = new DB2Connection("Database=" + file))
+        {
+            other.Open();
+            Assert.Equal(ConnectionState.Open, other.State);
+            other.Close();
+            Assert.Equal(ConnectionState.Closed, other.State);
+        }
+    }
+
+    [Fact]
+    public void OpenOfADatabaseThatCannotBeOpenedThrowsDB2Exception()
+    {
+        using (DB2Connection other = new DB2Connection("Database=" + Path.Combine(file + ".missing", "x.db")))
+        {
+            DB2Exception e = Assert.Throws<DB2Exception>(() => other.Open());
+            Assert.Equal("08001", e.Errors[0].SQLState);
+            Assert.Equal(ConnectionState.Closed, other.State);
+        }
+    }
+
+    [Fact]
+    public void ExecuteNonQueryWithParametersReturnsRowsAffected()
+    {
+        Assert.Equal(1, Run("INSERT INTO fruit VALUES (?, ?, ?, ?)", 1, "apple", 0.5, 10L));
+        Assert.Equal(1, Run("INSERT INTO fruit VALUES (?, ?, ?, ?)", 2, "pear", 0.75, 20L));
+        Assert.Equal(2, Run("UPDATE fruit SET stock = stock + ? WHERE price > ?", 5L, 0.1));
+        Assert.Equal(0, Run("DELETE FROM fruit WHERE name = ?", "plum"));
+    }
+
+    [Fact]
+    public void AFailingStatementThrowsDB2ExceptionAndTheConnectionGoesOn()
+    {
+        Run("INSERT INTO fruit (id) VALUES (1)");
+        DB2Exception e = Assert.Throws<DB2Exception>(() => Run("INSERT INTO fruit (id) VALUES (1)"));
+        Assert.Equal("23505", e.Errors[0].SQLState);
+        Assert.Equal(1, Run("INSERT INTO fruit (id) VALUES (2)"));
+    }
+
+    [Fact]
+    public void APreparedCommandRunsAgainWithNewValues()
+    {
+        using (DB2Command cmd = new DB2Command("INSERT INTO fruit (id, name) VALUES (?, ?)", conn))
+        {
+            DB2Parameter id = cmd.Parameters.Add("id", DB2Type.Integer);
+            DB2Parameter name = cmd.Parameters.Add("name", DB2Type.VarChar, 20);
+            cmd.Prepare();
+            id.Value = 1;
+            name.Value = "apple";
+            Assert.Equal(1, cmd.ExecuteNonQuery());
+            id.Value = 2;
+            name.Value = "pear";
+            Assert.Equal(1, cmd.ExecuteNonQuery());
+        }
+        using (DB2Command cmd = new DB2Command("SELECT name FROM fruit WHERE id = 2", conn))
+            Assert.Equal("pear", cmd.ExecuteScalar());
+    }
+
+    [Fact]
+    public void ExecuteReaderReadsTypedValuesAndDescribesItsColumns()
+    {
+        Run("INSERT INTO fruit VALUES (?, ?, ?, ?)", 1, "äpfel", 1.25, 5000000000L);
+        Run("INSERT INTO fruit (id) VALUES (?)", 2);
+        using (DB2Command cmd = new DB2Command("SELECT id, name, price, stock FROM fruit ORDER BY id", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.Equal(4, reader.FieldCount);
+            Assert.Equal("NAME", reader.GetName(1).ToUpperInvariant());
+            Assert.True(reader.Read());
+            Assert.Equal(1, reader.GetInt32(0));
+            Assert.Equal("äpfel", reader.GetString(1));
+            Assert.Equal(1.25, reader.GetDouble(2));
+            Assert.Equal(5000000000L, reader.GetInt64(3));
+            Assert.True(reader.Read());
+            Assert.True(reader.IsDBNull(1));
+            Assert.Equal(DBNull.Value, reader.GetValue(2));
+            Assert.False(reader.Read());
+
+            DataTable schema = reader.GetSchemaTable();
+            Assert.Equal(4, schema.Rows.Count);
+            Assert.Equal(typeof(int), schema.Rows[0]["DataType"]);
+            Assert.Equal(typeof(string), schema.Rows[1]["DataType"]);
+            Assert.Equal(typeof(double), schema.Rows[2]["DataType"]);
+            Assert.Equal(typeof(long), schema.Rows[3]["DataType"]);
+        }
+    }
+
+    [Fact]
+    public void ExecuteScalarReturnsTheFirstValue()
+    {
+        Run("INSERT INTO fruit (id, name) VALUES (?, ?)", 1, "apple");
+        Run("INSERT INTO fruit (id, name) VALUES (?, ?)", 2, "pear");
+        using (DB2Command cmd = new DB2Command("SELECT COUNT(*) FROM fruit WHERE name LIKE @pattern", conn))
+        {
+            cmd.Parameters.Add(new DB2Parameter("@pattern", "p%"));
+            Assert.Equal(1L, Convert.ToInt64(cmd.ExecuteScalar()));
+        }
+    }
+
+    [Fact]
+    public void ATransactionCommitsAndOneRollsBack()
+    {
+        using (DB2Transaction tx = conn.BeginTransaction())
+        {
+            using (DB2Command cmd = new DB2Command("INSERT INTO fruit (id, name) VALUES (1, 'kept')", conn, tx))
+                cmd.ExecuteNonQuery();
+            tx.Commit();
+        }
+        using (DB2Transaction tx = conn.BeginTransaction())
+        {
+            using (DB2Command cmd = new DB2Command("INSERT INTO fruit (id, name) VALUES (2, 'undone')", conn, tx))
+                cmd.ExecuteNonQuery();
+            tx.Rollback();
+        }
+        using (DB2Command cmd = new DB2Command("SELECT name FROM fruit", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal("kept", reader.GetString(0));
+            Assert.False(reader.Read());
+        }
+    }
+
+    [Fact]
+    public void DataAdapterFillsAndUpdatesThroughCommandBuilder()
+    {
+        Run("INSERT INTO fruit VALUES (1, 'apple', 0.5, 10)");
+        using (DB2DataAdapter adapter = new DB2DataAdapter("SELECT id, name, price, stock FROM fruit", conn))
+        using (DB2CommandBuilder builder = new DB2CommandBuilder(adapter))
+        {
+            DataTable table = new DataTable();
+            Assert.Equal(1, adapter.Fill(table));
+            table.Rows[0]["price"] = 0.6;
+            table.Rows.Add(2, "pear", 0.75, 20L);
+            Assert.Equal(2, adapter.Update(table));
+        }
+        using (DB2Command cmd = new DB2Command("SELECT SUM(price) FROM fruit", conn))
+            Assert.Equal(1.35, Convert.ToDouble(cmd.ExecuteScalar()), 6);
+    }
+
+    [Fact]
+    public void GetSchemaTablesListsTheTables()
+    {
+        DataTable tables = conn.GetSchema("Tables");
+        DataRow row = Assert.Single(tables.Select("TABLE_NAME = 'fruit'"));
+        Assert.Equal("TABLE", row["TABLE_TYPE"]);
+    }
+}
