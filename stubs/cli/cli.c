@@ -36,7 +36,7 @@ enum { H_ENV = 1, H_DBC = 2, H_STMT = 3 };
 typedef struct { int type; int ndiag; char state[6]; int native; char msg[512]; } handle;
 typedef struct { handle h; sqlite3 *db; int autocommit, isolation; char xadone; } dbc;
 typedef struct {
-    handle h; dbc *c; sqlite3_stmt *st; int rc, ncols, rows, pmap[8], npmap;
+    handle h; dbc *c; sqlite3_stmt *st; int rc, ncols, rows, pmap[8], npmap, maxrows, fetched;
     u16 *types; unsigned char *dd, *row; size_t rowcap;
     unsigned char aux[4][512], convcb[64], scratch[256], big[65536];
 } stmt;
@@ -503,6 +503,7 @@ short SQLExecuteADONET(stmt *s, int32_t *rows)
     if (!s->st) { diag(&s->h, "HY010", -99999, "no statement prepared"); return ERR; }
     sqlite3_reset(s->st);
     int rc = execute(s);
+    s->maxrows = s->fetched = 0;
     *rows = s->rows;
     return rc;
 }
@@ -518,6 +519,7 @@ short SQLExecDirectADONET(execdirect *p)
     sqlite3_clear_bindings(s->st);
     if (p->iNumParams > 0 && bindparams(s, p->iNumParams, p->pParamInfo) != OK) return ERR;
     int rc = execute(s);
+    s->maxrows = p->iMaxRows; s->fetched = 0;      /* the cursor stops after iMaxRows rows (0: all) */
     p->iRowsAffected = s->rows;
     p->cursorType = 0; p->bfFlags = 0;
     return rc;
@@ -537,6 +539,7 @@ short SQLUnlatchStmtADONET(void *info) { (void)info; return OK; }
 /* the current row into the row buffer, then step to the next one */
 static int encoderow(stmt *s, int32_t *size, unsigned char **buf)
 {
+    s->fetched++;
     size_t need = 2;
     for (int i = 0; i < s->ncols; i++) need += 3 + 8 + (size_t)sqlite3_column_bytes16(s->st, i) + sqlite3_column_bytes(s->st, i);
     if (need > s->rowcap) { free(s->row); s->row = malloc(s->rowcap = need); }
@@ -576,7 +579,7 @@ short SQLFetchADONET(stmt *s, void **getdata, void **locators, void **colmask, v
     *getdata = s->aux[0]; *locators = s->aux[1]; *colmask = s->aux[2]; *datainfo = s->aux[3];
     *convcb = s->convcb; *scratch = s->scratch; *big = s->big;
     *size = 0; *buf = NULL;
-    if (s->rc != SQLITE_ROW) return NODATA;
+    if (s->rc != SQLITE_ROW || (s->maxrows > 0 && s->fetched >= s->maxrows)) return NODATA;
     return encoderow(s, size, buf);
 }
 
@@ -584,7 +587,7 @@ short SQLGetNextDataBufferADONET(stmt *s, int rowsRead, int32_t *size, unsigned 
 {
     (void)rowsRead; (void)extdta;
     *size = 0; *buf = NULL;
-    if (s->rc != SQLITE_ROW) return NODATA;
+    if (s->rc != SQLITE_ROW || (s->maxrows > 0 && s->fetched >= s->maxrows)) return NODATA;
     return encoderow(s, size, buf);
 }
 
