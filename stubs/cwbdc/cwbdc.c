@@ -1,0 +1,714 @@
+/*
+ * Stands in for the native data access library that part 011 (IBM.Data.DB2.iSeries) calls:
+ * cwbdc.dll's ordinal entry points #500-#507 as 011's CwbDc.cs declares them, in C over SQLite.
+ *
+ * The "server" is a SQLite database file on this machine. DataSource must name this machine
+ * (127.0.0.1, localhost or ::1; any other host is reported as a communication error), and the
+ * connection's Database (LOCAL when empty) names the file <dir>/<Database>.db, where <dir> is
+ * $CWBDC_DATA, else $TMPDIR, else /tmp. Statements run for real in SQLite; parameter markers are
+ * SQLite's (?, @name). The stand-in reports itself as a V5R4 server with job CCSID 1208.
+ *
+ * Only what the provider's open, execute, fetch, describe, commit/rollback and close call is
+ * here; a function number not served answers CWBDC_SERVER_FUNCTION_NOT_AVAILABLE. Not here: LOB
+ * and XML locators, cwbcore.dll (code page conversion, system lists), distributed transactions,
+ * library lists, the decimal float helpers (#508), cancel.
+ *
+ * Values cross in MpDcData by C type: whole numbers and floats in the value fields, binary data
+ * as bytes at `pointer`, everything else (text, decimals, dates) as UTF-16 text at `pointer`.
+ * Built by Provider.iSeries.csproj (gcc -shared ... -lsqlite3) into libcwbdc.so;
+ * IBM.Data.DB2.iSeries.dll.config maps the ordinals to the names below (Mono's dllentry).
+ */
+#include <sqlite3.h>
+#include <ctype.h>
+#include <stdint.h>
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+#include <strings.h>
+
+typedef uint16_t WCH;                           /* UTF-16, as the managed side marshals strings */
+
+/* Return codes (DcReturnCode.cs) and error types (CwbDc.cs) */
+enum { RC_END_OF_DATA = 32000, RC_SQL_ERROR = 32100, RC_COMM_ERROR = 32200,
+       RC_INVALID_COLUMN = 32301, RC_INVALID_ROW = 32302, RC_NO_CONNECTION = 32309,
+       RC_NOT_AVAILABLE = 32320 };
+enum { T_LOCAL = 1, T_COMM = 2, T_HOST = 3 };
+
+/* Parameter blocks, laid out as the managed structs marshal (011 MpDc*.cs) */
+typedef struct {
+    int16_t indicator, errorNum, pcType, hostType;
+    union { uint8_t u8; int8_t i8; int16_t i16; uint16_t u16; int32_t i32; uint32_t u32;
+            int64_t i64; uint64_t u64; float f; double d; uint32_t length; } v;
+    void *pointer;
+} MpDcData;
+
+typedef struct {
+    int32_t ConnectionTimeout;
+    const WCH *Database, *DataSource, *UserID, *Password;
+    int32_t SSL, DataCompression, SortSequence;
+    const WCH *SortLanguageId, *SortTableLib, *SortTableFile;
+    int32_t HexParserOption, MaximumDecimalPrecision, MaximumDecimalScale, MinimumDivideScale;
+    const WCH *DefaultCollection;
+    int32_t NamingConvention, NumericErrorOption, LobThreshold;
+    const WCH *LibraryList;
+    int32_t ServerVersion;
+    uint8_t isKerberos;
+    const WCH *JobName;
+    int32_t QueryOptimizeGoal, QueryStorageLimit, DecfloatRoundingMode, DecfloatErrorOption;
+    const WCH *ApplicationName, *ClientAccounting, *ClientUserID, *ClientWorkstation,
+              *ClientProgramID, *ClientVersionLevel;
+    uint16_t JobCCSID, AutocommitIsoLevel;
+    int16_t concurrentAccessResolution;
+    uint16_t XmlCCSID, XmlStripWhitespace;
+    int16_t XmlDeclarationOption, iPrompt;
+} MpDcConnection;
+
+typedef struct { int32_t v[21]; WCH *CWBDC_DLL_FILE_VERSION; } MpDcConstants;
+
+typedef struct {
+    int16_t sqlType; uint8_t isNullable; uint32_t length;
+    uint16_t scale, precision, ccsid, convCcsid, pmType; uint32_t lobLocator;
+    uint8_t isOptimisticUpdateColumn; uint32_t maxLobSize;
+    uint16_t dateTimeFormat, dateTimeSeparator;
+    const WCH *colName;
+    uint16_t updateable, searchable, identity, generationMode, partOfAnyIndex,
+             loneUniqueIndex, partOfUniqueIndex;
+    int16_t xmlLocatorType; uint8_t xmlIsDoubleByte;
+    const WCH *labelName, *baseColumnName, *baseTableName, *baseLibraryName;
+} MpDcHostColumnInfo;
+
+typedef struct {
+    int32_t returnCode, errorType, errorClass, errorCode, paramNumber;
+    const WCH *messageId, *firstLevelMessageText, *secondLevelMessageText, *sqlState, *errorText;
+    const WCH *firstLevelMessageTextAsManagedString;    /* left null: a managed string */
+} MpDcErrorInfo;
+
+typedef struct { void *request; } MpDcRequestHandle;    /* MpDcCreateRequest, MpDcDestroyRequest */
+typedef struct { int32_t errorClass, errorCode; } MpDcErrorCodeInfo;
+typedef struct { uint16_t autoCommitMode, IsoLevel; } MpDcTransaction;
+typedef struct { const WCH *statement; uint8_t useOptimisticUpdateColumns; uint32_t numberOfColumns; } MpDcPrepare;
+typedef struct { uint32_t count; } MpDcGetParameterCount;
+typedef struct { uint32_t numberOfParameters; int32_t queryTimeout, rowsAffected; } MpDcExecute;
+typedef struct { uint32_t numberOfParameters; int32_t queryTimeout; uint32_t blockSize; } MpDcOpen;
+typedef struct { void *resultData; uint32_t rowsFetched; } MpDcFetch;
+typedef struct { uint32_t row, column; } MpDcRowCol;
+typedef struct { uint32_t row, rowCount, columnCount; } MpDcRowCount;
+
+/* C types of MpDcData (DcPcTypes) */
+enum { PC_WCHAR = 2, PC_BIT = 3, PC_UTINYINT = 5, PC_TINYINT, PC_USHORT, PC_SHORT, PC_ULONG, PC_LONG,
+       PC_BIGINT, PC_UBIGINT, PC_FLOAT, PC_DOUBLE, PC_BINARY, PC_CHAR = 1, PC_DATAXFER = 19,
+       PC_BOOLEAN = 21 };
+
+/* The SQL types the stand-in describes, from a column's declared type */
+enum { K_VARCHAR, K_CHAR, K_SMALL, K_INT, K_BIG, K_DEC, K_REAL, K_DOUBLE, K_DATE, K_TIME, K_TS,
+       K_BIN, K_BOOL };
+static const struct { int16_t sqlType; uint32_t length; uint16_t precision, ccsid; int16_t pc; } KT[] = {
+    [K_VARCHAR] = { 448, 32739, 0, 1208, PC_WCHAR },  [K_CHAR] = { 452, 1, 0, 1208, PC_WCHAR },
+    [K_SMALL] = { 500, 2, 5, 0, PC_SHORT },           [K_INT] = { 496, 4, 10, 0, PC_LONG },
+    [K_BIG] = { 492, 8, 19, 0, PC_BIGINT },           [K_DEC] = { 484, 5, 5, 0, PC_WCHAR },
+    [K_REAL] = { 480, 4, 24, 0, PC_FLOAT },           [K_DOUBLE] = { 480, 8, 53, 0, PC_DOUBLE },
+    [K_DATE] = { 384, 10, 0, 0, PC_WCHAR },           [K_TIME] = { 388, 8, 0, 0, PC_WCHAR },
+    [K_TS] = { 392, 26, 0, 0, PC_WCHAR },             [K_BIN] = { 908, 32739, 0, 65535, PC_BINARY },
+    [K_BOOL] = { 2436, 1, 1, 0, PC_BOOLEAN } };
+
+typedef struct { int rc, type, cls, code; char id[16], state[6], text[480]; } err_t;
+typedef struct req req_t;
+typedef struct { sqlite3 *db; err_t err; req_t *reqs; } conn_t;
+typedef struct { uint8_t kind; uint32_t scale; } col_t;
+struct req {
+    conn_t *c; req_t *next; sqlite3_stmt *st; err_t err;
+    int ncols, npar, pending, done, rowsPerBlock;
+    col_t *cols, *pars;
+    MpDcHostColumnInfo *info;                   /* column descriptions; names in names[] */
+    WCH **names; int nnames;
+};
+typedef struct { uint32_t rows, cols; MpDcData *cells; } rd_t;
+
+/* ---------------------------------------------------------------- text and errors */
+
+static size_t u16len(const WCH *s) { size_t n = 0; while (s && s[n]) n++; return n; }
+
+static void to8(const WCH *s, char *o, size_t max)            /* UTF-16 to UTF-8 */
+{
+    size_t j = 0;
+    for (; s && *s && j + 4 < max; s++) {
+        uint32_t c = *s;
+        if (c >= 0xD800 && c < 0xDC00 && s[1] >= 0xDC00 && s[1] < 0xE000)
+            c = 0x10000 + ((c - 0xD800) << 10) + (*++s - 0xDC00);
+        if (c < 0x80) o[j++] = (char)c;
+        else if (c < 0x800) { o[j++] = 0xC0 | c >> 6; o[j++] = 0x80 | (c & 63); }
+        else if (c < 0x10000) { o[j++] = 0xE0 | c >> 12; o[j++] = 0x80 | (c >> 6 & 63); o[j++] = 0x80 | (c & 63); }
+        else { o[j++] = 0xF0 | c >> 18; o[j++] = 0x80 | (c >> 12 & 63); o[j++] = 0x80 | (c >> 6 & 63); o[j++] = 0x80 | (c & 63); }
+    }
+    o[j] = 0;
+}
+
+static void to16(const char *s, WCH *o, size_t max)             /* UTF-8 to UTF-16 */
+{
+    const unsigned char *p = (const unsigned char *)s;
+    size_t j = 0;
+    while (p && *p && j + 2 < max) {
+        uint32_t c = *p++;
+        int more = c >= 0xF0 ? 3 : c >= 0xE0 ? 2 : c >= 0xC0 ? 1 : 0;
+        c &= more == 3 ? 7 : more == 2 ? 15 : more == 1 ? 31 : 127;
+        while (more-- && (*p & 0xC0) == 0x80) c = c << 6 | (*p++ & 63);
+        if (c >= 0x10000) { c -= 0x10000; o[j++] = 0xD800 + (c >> 10); o[j++] = 0xDC00 + (c & 1023); }
+        else o[j++] = (WCH)c;
+    }
+    o[j] = 0;
+}
+
+static WCH *dup16(const void *s, size_t bytes)
+{
+    WCH *d = malloc(bytes + sizeof(WCH));
+    memcpy(d, s, bytes);
+    d[bytes / sizeof(WCH)] = 0;
+    return d;
+}
+
+static int fail(err_t *e, int rc, int type, int code, const char *state, const char *text)
+{
+    e->rc = rc; e->type = type; e->cls = type == T_HOST ? 1 : 0; e->code = code;
+    snprintf(e->id, sizeof e->id, type == T_HOST ? "SQL%04d" : "CWB%04d", code < 0 ? -code : code);
+    snprintf(e->state, sizeof e->state, "%s", state);
+    snprintf(e->text, sizeof e->text, "%s", text);
+    return rc;
+}
+
+/* An SQLite error as a server SQL error: a few SQLCODEs by kind, else the SQLite code negated. */
+static int sql_fail(err_t *e, sqlite3 *db)
+{
+    int x = sqlite3_extended_errcode(db);
+    const char *m = sqlite3_errmsg(db);
+    if (x == SQLITE_CONSTRAINT_NOTNULL) return fail(e, RC_SQL_ERROR, T_HOST, -407, "23502", m);
+    if ((x & 0xff) == SQLITE_CONSTRAINT) return fail(e, RC_SQL_ERROR, T_HOST, -803, "23505", m);
+    if (strstr(m, "no such table")) return fail(e, RC_SQL_ERROR, T_HOST, -204, "42704", m);
+    if (strstr(m, "no such column")) return fail(e, RC_SQL_ERROR, T_HOST, -206, "42703", m);
+    if (strstr(m, "syntax error")) return fail(e, RC_SQL_ERROR, T_HOST, -104, "42601", m);
+    return fail(e, RC_SQL_ERROR, T_HOST, -x, "HY000", m);
+}
+
+/* The texts handed out stay valid until the next error info call on the same thread: callers
+   read them after the handle they came from is gone. */
+static __thread WCH t_id[16], t_text[480], t_state[8], t_none[1];
+
+static int error_info(const err_t *e, MpDcErrorInfo *o)
+{
+    to16(e->id, t_id, 16); to16(e->text, t_text, 480); to16(e->state, t_state, 8);
+    if (e->rc) o->returnCode = e->rc;
+    o->errorType = e->type; o->errorClass = e->cls; o->errorCode = e->code; o->paramNumber = 0;
+    o->messageId = t_id; o->firstLevelMessageText = t_text; o->secondLevelMessageText = t_none;
+    o->sqlState = t_state; o->errorText = t_text;
+    return 0;
+}
+
+/* ---------------------------------------------------------------- describing */
+
+static int kind_of(const char *decl, int valueType, uint32_t *n, uint32_t *s)
+{
+    char u[64];
+    int i;
+    for (i = 0; decl && decl[i] && i < 63; i++) u[i] = (char)toupper((unsigned char)decl[i]);
+    u[i] = 0;
+    const char *p = strchr(u, '('), *c = p ? strchr(p, ',') : NULL;
+    *n = p ? (uint32_t)atoi(p + 1) : 0;
+    *s = c ? (uint32_t)atoi(c + 1) : 0;
+    if (!i) return valueType == SQLITE_INTEGER ? K_BIG : valueType == SQLITE_FLOAT ? K_DOUBLE
+                 : valueType == SQLITE_BLOB ? K_BIN : K_VARCHAR;
+    if (strstr(u, "BOOL")) return K_BOOL;
+    if (strstr(u, "BIGINT")) return K_BIG;
+    if (strstr(u, "SMALLINT")) return K_SMALL;
+    if (strstr(u, "INT")) return K_INT;
+    if (strstr(u, "DEC") || strstr(u, "NUMERIC")) return K_DEC;
+    if (strstr(u, "REAL")) return K_REAL;
+    if (strstr(u, "DOUB") || strstr(u, "FLOA")) return K_DOUBLE;
+    if (strstr(u, "TIMESTAMP") || strstr(u, "DATETIME")) return K_TS;
+    if (strstr(u, "DATE")) return K_DATE;
+    if (strstr(u, "TIME")) return K_TIME;
+    if (strstr(u, "BIN") || strstr(u, "BLOB") || strstr(u, "BIT DATA")) return K_BIN;
+    if (!strstr(u, "VAR") && (!strncmp(u, "CHAR", 4) || !strncmp(u, "GRAPHIC", 7))) return K_CHAR;
+    return K_VARCHAR;
+}
+
+static void fill_type(MpDcHostColumnInfo *ci, col_t *col, int kind, uint32_t n, uint32_t s)
+{
+    ci->sqlType = KT[kind].sqlType;
+    ci->length = KT[kind].length;
+    ci->precision = KT[kind].precision;
+    ci->ccsid = ci->convCcsid = KT[kind].ccsid;
+    if (kind == K_DEC) { ci->length = ci->precision = n ? n : 5; ci->scale = s; }
+    else if ((kind == K_VARCHAR || kind == K_CHAR || kind == K_BIN) && n) ci->length = n;
+    col->kind = kind;
+    col->scale = ci->scale;
+}
+
+static const WCH *keep(req_t *r, const void *s16)
+{
+    if (!s16) return NULL;
+    r->names = realloc(r->names, (r->nnames + 1) * sizeof *r->names);
+    return r->names[r->nnames++] = dup16(s16, u16len(s16) * sizeof(WCH));
+}
+
+static int pk_count(sqlite3 *db, const char *schema, const char *table)
+{
+    sqlite3_stmt *q;
+    int n = 0;
+    if (sqlite3_prepare_v2(db, "SELECT count(*) FROM pragma_table_info(?1, ?2) WHERE pk > 0", -1, &q, NULL) != SQLITE_OK)
+        return 0;
+    sqlite3_bind_text(q, 1, table, -1, SQLITE_STATIC);
+    sqlite3_bind_text(q, 2, schema, -1, SQLITE_STATIC);
+    if (sqlite3_step(q) == SQLITE_ROW) n = sqlite3_column_int(q, 0);
+    sqlite3_finalize(q);
+    return n;
+}
+
+/* Result columns: the declared type of the column, for an expression the type of its value in
+   the first row; base table, key and nullability from the table's definition. */
+static void describe_columns(req_t *r)
+{
+    sqlite3_stmt *st = r->st;
+    for (int j = 0; j < r->ncols; j++) {
+        MpDcHostColumnInfo *ci = &r->info[j];
+        uint32_t n, s;
+        int kind = kind_of(sqlite3_column_decltype(st, j), r->pending ? sqlite3_column_type(st, j) : SQLITE_NULL, &n, &s);
+        memset(ci, 0, sizeof *ci);
+        fill_type(ci, &r->cols[j], kind, n, s);
+        ci->isNullable = 1;
+        ci->colName = ci->labelName = keep(r, sqlite3_column_name16(st, j));
+        ci->updateable = 240;                                   /* read only */
+        ci->searchable = r->cols[j].kind == K_BIN ? 242 : 243;  /* all but LIKE : always */
+        ci->identity = ci->partOfAnyIndex = ci->loneUniqueIndex = ci->partOfUniqueIndex = 1;
+        const char *db = sqlite3_column_database_name(st, j), *tb = sqlite3_column_table_name(st, j),
+                   *origin = sqlite3_column_origin_name(st, j);
+        int notnull = 0, pk = 0;
+        if (!tb || !origin || sqlite3_table_column_metadata(r->c->db, db, tb, origin, NULL, NULL, &notnull, &pk, NULL) != SQLITE_OK)
+            continue;
+        ci->isNullable = !notnull && !pk;
+        ci->updateable = 241;                                   /* read write */
+        if (pk) {
+            ci->partOfAnyIndex = ci->partOfUniqueIndex = 2;
+            if (pk_count(r->c->db, db, tb) == 1) ci->loneUniqueIndex = 2;
+        }
+        ci->baseColumnName = keep(r, sqlite3_column_origin_name16(st, j));
+        ci->baseTableName = keep(r, sqlite3_column_table_name16(st, j));
+        ci->baseLibraryName = keep(r, sqlite3_column_database_name16(st, j));
+    }
+}
+
+/* Parameter markers take the type of what they stand beside, as a server's describe of input
+   does: the column they are compared with or assigned to, the column of their place in an INSERT
+   list, the type of a number they are compared with; else VARCHAR. */
+typedef struct { char k; const char *s; int n; } tok_t;       /* k: i ident, n number, s string, m marker, o other */
+
+static int tokenize(const char *q, tok_t **out)
+{
+    int n = 0, cap = 64;
+    tok_t *t = malloc(cap * sizeof *t);
+    while (*q) {
+        const char *b = q;
+        char k;
+        if (isspace((unsigned char)*q)) { q++; continue; }
+        if (q[0] == '-' && q[1] == '-') { while (*q && *q != '\n') q++; continue; }
+        if (q[0] == '/' && q[1] == '*') { q += 2; while (*q && !(q[0] == '*' && q[1] == '/')) q++; if (*q) q += 2; continue; }
+        if (*q == '\'') { k = 's'; for (q++; *q && !(q[0] == '\'' && q[1] != '\''); q += q[0] == '\'' ? 2 : 1) ; if (*q) q++; }
+        else if (*q == '"' || *q == '`' || *q == '[') {
+            char e = *q == '[' ? ']' : *q;
+            k = 'i'; b = ++q; while (*q && *q != e) q++;
+            if (n == cap) t = realloc(t, (cap *= 2) * sizeof *t);
+            t[n++] = (tok_t){ k, b, (int)(q - b) };
+            if (*q) q++;
+            continue;
+        }
+        else if (isalpha((unsigned char)*q) || *q == '_' || (unsigned char)*q >= 0x80) {
+            k = 'i'; while (isalnum((unsigned char)*q) || *q == '_' || *q == '$' || *q == '#' || (unsigned char)*q >= 0x80) q++;
+        }
+        else if (isdigit((unsigned char)*q) || (*q == '.' && isdigit((unsigned char)q[1]))) {
+            k = 'n'; while (isalnum((unsigned char)*q) || *q == '.' || ((*q == '+' || *q == '-') && (q[-1] == 'e' || q[-1] == 'E'))) q++;
+        }
+        else if (*q == '?' || ((*q == '@' || *q == ':' || *q == '$') && (isalnum((unsigned char)q[1]) || q[1] == '_'))) {
+            k = 'm'; q++; while (isalnum((unsigned char)*q) || *q == '_' || *q == '$' || *q == '#') q++;
+        }
+        else { k = 'o'; q += q[1] && strchr("<>!=", q[0]) && strchr("<>=", q[1]) ? 2 : 1; }
+        if (n == cap) t = realloc(t, (cap *= 2) * sizeof *t);
+        t[n++] = (tok_t){ k, b, (int)(q - b) };
+    }
+    *out = t;
+    return n;
+}
+
+static int is_word(const tok_t *t, const char *w) { return t->k == 'i' && (int)strlen(w) == t->n && !strncasecmp(t->s, w, t->n); }
+static int is_op(const tok_t *t, const char *o) { return t->k == 'o' && (int)strlen(o) == t->n && !strncmp(t->s, o, t->n); }
+static int is_cmp(const tok_t *t)
+{
+    return is_op(t, "=") || is_op(t, "==") || is_op(t, "<>") || is_op(t, "!=") || is_op(t, "<")
+        || is_op(t, ">") || is_op(t, "<=") || is_op(t, ">=");
+}
+
+static int column_kind(sqlite3 *db, const tok_t *t, int n, const tok_t *col, uint32_t *len, uint32_t *scale)
+{
+    char name[128], table[128], schema[128];
+    const char *decl;
+    snprintf(name, sizeof name, "%.*s", col->n, col->s);
+    for (int i = 0; i + 1 < n; i++) {
+        if (!(is_word(&t[i], "FROM") || is_word(&t[i], "JOIN") || is_word(&t[i], "UPDATE") || is_word(&t[i], "INTO")) || t[i + 1].k != 'i')
+            continue;
+        int q = i + 3 < n && is_op(&t[i + 2], ".") && t[i + 3].k == 'i';
+        snprintf(schema, sizeof schema, "%.*s", t[i + 1].n, t[i + 1].s);
+        snprintf(table, sizeof table, "%.*s", t[i + 1 + 2 * q].n, t[i + 1 + 2 * q].s);
+        if (sqlite3_table_column_metadata(db, q ? schema : NULL, table, name, &decl, NULL, NULL, NULL, NULL) == SQLITE_OK)
+            return kind_of(decl, SQLITE_NULL, len, scale);
+    }
+    return -1;
+}
+
+static void describe_parameters(req_t *r, MpDcHostColumnInfo *out)
+{
+    tok_t *t;
+    int n = tokenize(sqlite3_sql(r->st), &t), maxIdx = 0, into = -1, item = 0, depth = 0;
+    int8_t *kinds = malloc(r->npar + 1);
+    uint32_t *lens = calloc(r->npar + 1, sizeof *lens), *scales = calloc(r->npar + 1, sizeof *scales);
+    memset(kinds, -1, r->npar + 1);
+    for (int i = 0; i + 2 < n; i++)                              /* INTO table ( columns ) */
+        if (is_word(&t[i], "INTO") && t[i + 1].k == 'i' && is_op(&t[i + 2], "(")) { into = i + 3; break; }
+    for (int k = 0, values = 0; k < n; k++) {
+        if (into >= 0 && is_word(&t[k], "VALUES")) values = 1;
+        if (values && is_op(&t[k], "(") && ++depth == 1) item = 0;
+        if (values && is_op(&t[k], ")")) depth--;
+        if (values && depth == 1 && is_op(&t[k], ",")) item++;
+        if (t[k].k != 'm') continue;
+        char name[128];
+        int idx;
+        snprintf(name, sizeof name, "%.*s", t[k].n, t[k].s);
+        idx = t[k].n == 1 ? maxIdx + 1 : name[0] == '?' ? atoi(name + 1) : sqlite3_bind_parameter_index(r->st, name);
+        if (idx > maxIdx) maxIdx = idx;
+        if (idx < 1 || idx > r->npar || kinds[idx] >= 0) continue;
+        const tok_t *col = NULL;
+        int kind = -1;
+        if (k >= 2 && is_cmp(&t[k - 1]) && t[k - 2].k == 'i') col = &t[k - 2];
+        else if (k + 2 < n && is_cmp(&t[k + 1]) && t[k + 2].k == 'i') col = &t[k + 2];
+        else if (k + 2 < n && is_cmp(&t[k + 1]) && t[k + 2].k == 'n')
+            kind = memchr(t[k + 2].s, '.', t[k + 2].n) || memchr(t[k + 2].s, 'E', t[k + 2].n)
+                   || memchr(t[k + 2].s, 'e', t[k + 2].n) ? K_DOUBLE : K_INT;
+        else if (values && depth == 1 && (is_op(&t[k - 1], "(") || is_op(&t[k - 1], ","))) {
+            int c = into;                                        /* the item-th name of the column list */
+            for (int m = 0; c < n && !is_op(&t[c], ")"); c++)
+                if (t[c].k == 'i' && m++ == item) break;
+            if (c < n && t[c].k == 'i') col = &t[c];
+        }
+        if (col) kind = column_kind(r->c->db, t, n, col, &lens[idx], &scales[idx]);
+        kinds[idx] = kind;
+    }
+    for (int i = 0; i < r->npar; i++) {
+        memset(&out[i], 0, sizeof out[i]);
+        fill_type(&out[i], &r->pars[i], kinds[i + 1] < 0 ? K_VARCHAR : kinds[i + 1], lens[i + 1], scales[i + 1]);
+        out[i].isNullable = 1;
+        out[i].pmType = 240;                                     /* input */
+    }
+    free(t); free(kinds); free(lens); free(scales);
+}
+
+/* ---------------------------------------------------------------- running */
+
+static void free_names(req_t *r)
+{
+    for (int i = 0; i < r->nnames; i++) free(r->names[i]);
+    free(r->names); r->names = NULL; r->nnames = 0;
+}
+
+static void unprepare(req_t *r)
+{
+    sqlite3_finalize(r->st);
+    r->st = NULL;
+    free(r->cols); free(r->pars); free(r->info);
+    r->cols = r->pars = NULL; r->info = NULL;
+    r->ncols = r->npar = r->pending = r->done = 0;
+    free_names(r);
+}
+
+static int bind(req_t *r, const MpDcData *v, uint32_t count)
+{
+    sqlite3_reset(r->st);
+    sqlite3_clear_bindings(r->st);
+    r->pending = r->done = 0;
+    for (uint32_t i = 0; v && i < count && (int)i < r->npar; i++) {
+        const MpDcData *d = &v[i];
+        int p = (int)i + 1, rc;
+        if (d->indicator < 0) rc = sqlite3_bind_null(r->st, p);
+        else switch (d->pcType) {
+            case PC_SHORT: rc = sqlite3_bind_int(r->st, p, d->v.i16); break;
+            case PC_USHORT: rc = sqlite3_bind_int(r->st, p, d->v.u16); break;
+            case PC_LONG: rc = sqlite3_bind_int(r->st, p, d->v.i32); break;
+            case PC_ULONG: rc = sqlite3_bind_int64(r->st, p, d->v.u32); break;
+            case PC_BIGINT: rc = sqlite3_bind_int64(r->st, p, d->v.i64); break;
+            case PC_UBIGINT: rc = sqlite3_bind_int64(r->st, p, (int64_t)d->v.u64); break;
+            case PC_UTINYINT: rc = sqlite3_bind_int(r->st, p, d->v.u8); break;
+            case PC_TINYINT: rc = sqlite3_bind_int(r->st, p, d->v.i8); break;
+            case PC_BIT: rc = sqlite3_bind_int(r->st, p, d->v.u8 != 0); break;
+            case PC_BOOLEAN: rc = sqlite3_bind_int(r->st, p, d->v.i16 != 0); break;
+            case PC_FLOAT: rc = sqlite3_bind_double(r->st, p, d->v.f); break;
+            case PC_DOUBLE: rc = sqlite3_bind_double(r->st, p, d->v.d); break;
+            case PC_BINARY: case PC_CHAR: case PC_DATAXFER:
+                rc = sqlite3_bind_blob(r->st, p, d->pointer ? d->pointer : "", (int)d->v.length, SQLITE_TRANSIENT); break;
+            default: rc = sqlite3_bind_text16(r->st, p, d->pointer ? d->pointer : (void *)t_none, (int)d->v.length, SQLITE_TRANSIENT);
+        }
+        if (rc != SQLITE_OK) return sql_fail(&r->err, r->c->db);
+    }
+    return 0;
+}
+
+static int step(req_t *r)
+{
+    int rc = sqlite3_step(r->st);
+    if (rc == SQLITE_ROW) return 1;
+    r->done = 1;
+    if (rc == SQLITE_DONE) return 0;
+    sql_fail(&r->err, r->c->db);
+    sqlite3_reset(r->st);
+    return -1;
+}
+
+static void cell(req_t *r, int j, MpDcData *d)
+{
+    sqlite3_stmt *st = r->st;
+    int kind = r->cols[j].kind, vt = sqlite3_column_type(st, j);
+    memset(d, 0, sizeof *d);
+    d->pcType = KT[kind].pc;
+    d->hostType = KT[kind].sqlType;
+    if (vt == SQLITE_NULL) { d->indicator = -1; return; }
+    switch (d->pcType) {
+    case PC_SHORT: case PC_BOOLEAN: d->v.i16 = (int16_t)sqlite3_column_int(st, j); break;
+    case PC_LONG: d->v.i32 = sqlite3_column_int(st, j); break;
+    case PC_BIGINT: d->v.i64 = sqlite3_column_int64(st, j); break;
+    case PC_FLOAT: d->v.f = (float)sqlite3_column_double(st, j); break;
+    case PC_DOUBLE: d->v.d = sqlite3_column_double(st, j); break;
+    case PC_BINARY: {
+        int n = sqlite3_column_bytes(st, j);
+        d->pointer = malloc(n + 1);
+        memcpy(d->pointer, sqlite3_column_blob(st, j), n);
+        d->v.length = n;
+        break;
+    }
+    default:
+        if (kind == K_DEC && vt != SQLITE_TEXT) {               /* a decimal in its scale */
+            char b[64]; WCH w[64];
+            if (vt == SQLITE_INTEGER)
+                snprintf(b, sizeof b, "%lld%s%.*s", (long long)sqlite3_column_int64(st, j),
+                         r->cols[j].scale ? "." : "", (int)r->cols[j].scale, "0000000000000000000000000000000");
+            else
+                snprintf(b, sizeof b, "%.*f", (int)r->cols[j].scale, sqlite3_column_double(st, j));
+            to16(b, w, 64);
+            d->v.length = (uint32_t)(u16len(w) * sizeof(WCH));
+            d->pointer = dup16(w, d->v.length);
+        } else {
+            const void *s = sqlite3_column_text16(st, j);
+            d->v.length = (uint32_t)sqlite3_column_bytes16(st, j);
+            d->pointer = dup16(s, d->v.length);
+        }
+    }
+}
+
+static void release(rd_t *rd)
+{
+    for (uint32_t i = 0; rd->cells && i < rd->rows * rd->cols; i++) free(rd->cells[i].pointer);
+    free(rd->cells);
+    rd->cells = NULL; rd->rows = rd->cols = 0;
+}
+
+/* A block of rows: the row stepped at open first, then up to the block's number of rows. */
+static int fetch(req_t *r, MpDcFetch *f)
+{
+    rd_t *rd = f->resultData;
+    release(rd);
+    rd->cols = (uint32_t)r->ncols;
+    rd->cells = calloc((size_t)r->rowsPerBlock * r->ncols + 1, sizeof(MpDcData));
+    f->rowsFetched = 0;
+    while ((int)rd->rows < r->rowsPerBlock) {
+        int s = r->pending ? 1 : r->done ? 0 : step(r);
+        r->pending = 0;
+        if (s < 0) return r->err.rc;
+        if (s == 0) break;
+        for (int j = 0; j < r->ncols; j++) cell(r, j, &rd->cells[rd->rows * rd->cols + j]);
+        rd->rows++;
+    }
+    f->rowsFetched = rd->rows;
+    return rd->rows ? 0 : RC_END_OF_DATA;
+}
+
+/* Autocommit off starts a transaction; commit and rollback end it and start the next one when
+   the mode they are given is still off. */
+static int transact(req_t *r, const char *end, const MpDcTransaction *t)
+{
+    sqlite3 *db = r->c->db;
+    if (end && !sqlite3_get_autocommit(db) && sqlite3_exec(db, end, NULL, NULL, NULL) != SQLITE_OK)
+        return sql_fail(&r->err, db);
+    if (t && t->autoCommitMode == 0 && sqlite3_get_autocommit(db) && sqlite3_exec(db, "BEGIN", NULL, NULL, NULL) != SQLITE_OK)
+        return sql_fail(&r->err, db);
+    return 0;
+}
+
+/* ---------------------------------------------------------------- entry points */
+
+/* #500: a connection handle. Handles are never reused, so a stale one never names another. */
+void *DcDnConnectionCreate(void) { return calloc(1, sizeof(conn_t)); }
+
+static void disconnect(conn_t *c)
+{
+    for (req_t *r = c->reqs; r; r = r->next) { unprepare(r); r->c = NULL; }
+    c->reqs = NULL;
+    sqlite3_close_v2(c->db);
+    c->db = NULL;
+}
+
+/* #501 */
+void DcDnConnectionDestroy(conn_t *c) { if (c) disconnect(c); }
+
+/* #507 */
+void DcDnGetConstants(MpDcConstants *k)
+{
+    static const int32_t v[21] = {
+        8409, 8410,             /* connection timed out, user timeout (return codes) */
+        10, 256,                /* longest user ID, password (characters, twice the limit) */
+        30, 3600,               /* connect timeout: default, most (seconds) */
+        10, 18,                 /* longest system object name, relational database name */
+        1200,                   /* client Unicode code page */
+        6100, 6101, 6102, 6103, 6104, 6105, 6106, 6107, 6108, 6109, 6110, 6111 };   /* conversion codes */
+    WCH w[32];
+    memcpy(k->v, v, sizeof v);
+    to16("stand-in 1.0", w, 32);
+    k->CWBDC_DLL_FILE_VERSION = dup16(w, u16len(w) * sizeof(WCH));     /* freed by the marshaller */
+}
+
+/* #502: operations of a connection */
+int DcDnConnect(int fn, conn_t *c, void *parms)
+{
+    switch (fn) {
+    case 0: {                                                   /* connect */
+        MpDcConnection *p = parms;
+        char host[256], rdb[64], path[1200], msg[400];
+        const char *dir = getenv("CWBDC_DATA");
+        to8(p->DataSource, host, sizeof host);
+        to8(p->Database, rdb, sizeof rdb);
+        if (strcasecmp(host, "127.0.0.1") && strcasecmp(host, "localhost") && strcmp(host, "::1")) {
+            snprintf(msg, sizeof msg, "Host '%s' not reached: this stand-in serves 127.0.0.1 (localhost) only.", host);
+            return fail(&c->err, RC_COMM_ERROR, T_COMM, 8002, "08001", msg);
+        }
+        if (!dir || !*dir) dir = getenv("TMPDIR");
+        snprintf(path, sizeof path, "%s/%s.db", dir && *dir ? dir : "/tmp", *rdb ? rdb : "LOCAL");
+        if (sqlite3_open_v2(path, &c->db, SQLITE_OPEN_READWRITE | SQLITE_OPEN_CREATE, NULL) != SQLITE_OK) {
+            snprintf(msg, sizeof msg, "Relational database %s not available: %s", *rdb ? rdb : "LOCAL", sqlite3_errmsg(c->db));
+            sqlite3_close(c->db);
+            c->db = NULL;
+            return fail(&c->err, RC_SQL_ERROR, T_HOST, -30061, "08004", msg);
+        }
+        sqlite3_busy_timeout(c->db, 5000);
+        p->ServerVersion = 0x050400;
+        p->JobCCSID = 1208;
+        return 0;
+    }
+    case 1: {                                                   /* create request */
+        if (!c->db) return fail(&c->err, RC_NO_CONNECTION, T_LOCAL, RC_NO_CONNECTION, "08003", "Not connected.");
+        req_t *r = calloc(1, sizeof *r);
+        r->c = c; r->next = c->reqs; c->reqs = r;
+        ((MpDcRequestHandle *)parms)->request = r;
+        return 0;
+    }
+    case 2: {                                                   /* destroy request */
+        req_t *r = ((MpDcRequestHandle *)parms)->request, **p = &c->reqs;
+        while (*p && *p != r) p = &(*p)->next;
+        if (!*p) return 0;                                      /* already gone with the connection */
+        *p = r->next;
+        unprepare(r);
+        free(r);
+        return 0;
+    }
+    case 3: return error_info(&c->err, parms);
+    case 4: disconnect(c); return 0;
+    case 6: return c->db ? 0 : RC_NO_CONNECTION;                /* is alive */
+    }
+    return fail(&c->err, RC_NOT_AVAILABLE, T_LOCAL, RC_NOT_AVAILABLE, "HY000", "Function not available in the stand-in.");
+}
+
+/* #503: operations of a request */
+int DcDnRequest(int fn, req_t *r, void *p1, void *p2)
+{
+    if (fn == 0) return error_info(&r->err, p1);
+    if (fn == 21) { ((MpDcErrorCodeInfo *)p1)->errorClass = r->err.cls; ((MpDcErrorCodeInfo *)p1)->errorCode = r->err.code; return 0; }
+    if (!r->c) return fail(&r->err, RC_NO_CONNECTION, T_LOCAL, RC_NO_CONNECTION, "08003", "Not connected.");
+    if (!r->st && (fn == 2 || fn == 3 || fn == 4 || fn == 6 || fn == 9 || fn == 17))
+        return fail(&r->err, RC_SQL_ERROR, T_HOST, -518, "07003", "No statement is prepared.");
+    switch (fn) {
+    case 1: {                                                   /* prepare */
+        MpDcPrepare *p = p1;
+        unprepare(r);
+        if (sqlite3_prepare16_v2(r->c->db, p->statement, -1, &r->st, NULL) != SQLITE_OK)
+            return sql_fail(&r->err, r->c->db);
+        if (!r->st) return fail(&r->err, RC_SQL_ERROR, T_HOST, -198, "42617", "The statement is empty.");
+        r->ncols = sqlite3_column_count(r->st);
+        r->npar = sqlite3_bind_parameter_count(r->st);
+        r->cols = calloc(r->ncols + 1, sizeof *r->cols);
+        r->pars = calloc(r->npar + 1, sizeof *r->pars);
+        r->info = calloc(r->ncols + 1, sizeof *r->info);
+        p->numberOfColumns = (uint32_t)r->ncols;
+        return 0;
+    }
+    case 2: describe_columns(r); memcpy(p1, r->info, r->ncols * sizeof *r->info); return 0;
+    case 3: describe_parameters(r, p1); return 0;
+    case 4: return fetch(r, p1);
+    case 5: return transact(r, NULL, p1);                       /* start transaction */
+    case 6: {                                                   /* execute */
+        MpDcExecute *e = p1;
+        int rc = bind(r, p2, e->numberOfParameters), before = sqlite3_total_changes(r->c->db), s;
+        if (rc) return rc;
+        while ((s = step(r)) > 0) ;
+        sqlite3_reset(r->st);
+        e->rowsAffected = sqlite3_total_changes(r->c->db) - before;
+        return s < 0 ? r->err.rc : 0;
+    }
+    case 8: case 10:                                            /* reset, close cursor */
+        if (r->st) sqlite3_reset(r->st);
+        r->pending = r->done = 0;
+        return 0;
+    case 9: {                                                   /* open cursor */
+        MpDcOpen *o = p1;
+        int rc = bind(r, p2, o->numberOfParameters), s;
+        uint32_t kb = o->blockSize ? o->blockSize : 32;
+        if (rc) return rc;
+        r->rowsPerBlock = (int)(kb * 1024 / (sizeof(MpDcData) * (r->ncols + 1) + 16));
+        if (r->rowsPerBlock < 1) r->rowsPerBlock = 1;
+        if ((s = step(r)) < 0) return r->err.rc;
+        r->pending = s;
+        return 0;
+    }
+    case 14: return transact(r, "COMMIT", p1);
+    case 15: return transact(r, "ROLLBACK", p1);
+    case 17: ((MpDcGetParameterCount *)p1)->count = (uint32_t)r->npar; return 0;
+    }
+    return fail(&r->err, RC_NOT_AVAILABLE, T_LOCAL, RC_NOT_AVAILABLE, "HY000", "Function not available in the stand-in.");
+}
+
+/* #504, #505 */
+void *DcDnResultDataCreate(void) { return calloc(1, sizeof(rd_t)); }
+void *DcDnResultDataDestroy(rd_t *rd) { if (rd) { release(rd); free(rd); } return NULL; }
+
+/* #506: operations of a fetched block */
+int DcDnResultData(int fn, rd_t *rd, void *p1, void *p2)
+{
+    switch (fn) {
+    case 0: case 1: release(rd); return 0;                      /* reset, release block */
+    case 2: {                                                   /* one field */
+        MpDcRowCol *rc = p1;
+        if (rc->row >= rd->rows) return RC_INVALID_ROW;
+        if (rc->column >= rd->cols) return RC_INVALID_COLUMN;
+        *(MpDcData *)p2 = rd->cells[rc->row * rd->cols + rc->column];
+        return 0;
+    }
+    case 3: {                                                   /* rows */
+        MpDcRowCount *rc = p1;
+        if (rc->row + rc->rowCount > rd->rows) return RC_INVALID_ROW;
+        if (rc->columnCount != rd->cols) return RC_INVALID_COLUMN;
+        memcpy(p2, &rd->cells[rc->row * rd->cols], (size_t)rc->rowCount * rd->cols * sizeof(MpDcData));
+        return 0;
+    }
+    }
+    return RC_NOT_AVAILABLE;
+}
