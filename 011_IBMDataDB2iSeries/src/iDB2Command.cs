@@ -453,8 +453,9 @@ namespace IBM.Data.DB2.iSeries
 
         private void SetValue(int i, iDB2Parameter p, object v, ref MpDcData ds, UInt16 jobccsid, uint lobBlockSize)
         {
-            byte precision = p.Precision;
-            byte scale = p.Scale;
+            // Precision and scale the caller left unset are the marker's, as the server describes it.
+            byte precision = p.Precision != 0 ? p.Precision : (byte)m_paramColInfo[i].m_precision;
+            byte scale = p.ScaleWasInitialized ? p.Scale : (byte)m_paramColInfo[i].m_scale;
             if (v is string) MPParamConverter.setString(i, p.ParameterName, this, (string)v, ref ds, jobccsid, p.m_size, precision, scale, lobBlockSize);
             else if (v is char) MPParamConverter.setChar((char)v, ref ds, jobccsid);
             else if (v is decimal) MPParamConverter.setDecimal((decimal)v, ref ds, jobccsid, precision, scale);

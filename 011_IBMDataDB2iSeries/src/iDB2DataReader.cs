@@ -376,7 +376,8 @@ namespace IBM.Data.DB2.iSeries
                 r[iDB2SchemaTable.colNames.DbType] = iDB2DbTypeUtility.MapiDB2DbTypeToDbType(providerType);
                 r[iDB2SchemaTable.colNames.ColumnHeading] = c.m_labelName;
                 r[iDB2SchemaTable.colNames.Searchability] = (int)MapSearchable(c.m_searchable);
-                r[iDB2SchemaTable.colNames.GenerationMode] = (int)(c.m_generationMode == DcGenerationMode.ByDefault ? iDB2GenerationMode.ByDefault : iDB2GenerationMode.Always);
+                if (c.m_generationMode != DcGenerationMode.Unspecified)     // null for a column that is not generated
+                    r[iDB2SchemaTable.colNames.GenerationMode] = (int)(c.m_generationMode == DcGenerationMode.ByDefault ? iDB2GenerationMode.ByDefault : iDB2GenerationMode.Always);
                 r[iDB2SchemaTable.colNames.IsIdentity] = c.m_identity == DcIdentity.IsIdentity;
                 // The server adds the optimistic update columns (row change token, RID) to the
                 // select list itself; they are hidden from the caller's view of the query.
