@@ -1,0 +1,166 @@
+using System;
+using System.Data;
+using System.IO;
+using IBM.Data.DB2.iSeries;
+using Xunit;
+
+// Part 011's jobs against the stand-in for its native library (stubs/cwbdc): each test has its own
+// database, a SQLite file in a directory of its own.
+public class iSeriesJobsTests : IDisposable
+{
+    private readonly string _data = Path.Combine(Path.GetTempPath(), "cwbdc-" + Guid.NewGuid().ToString("N"));
+
+    public iSeriesJobsTests()
+    {
+        Directory.CreateDirectory(_data);
+        Environment.SetEnvironmentVariable("CWBDC_DATA", _data);
+    }
+
+    public void Dispose()
+    {
+        Directory.Delete(_data, true);
+    }
+
+    private static iDB2Connection Open(string database)
+    {
+        iDB2Connection cn = new iDB2Connection("DataSource=127.0.0.1;UserID=QUSER;Password=secret;Database=" + database);
+        cn.Open();
+        new iDB2Command("CREATE TABLE STAFF (ID INTEGER PRIMARY KEY, NAME VARCHAR(20), SALARY DECIMAL(9,2), HIRED DATE)", cn).ExecuteNonQuery();
+        return cn;
+    }
+
+    private static int Insert(iDB2Connection cn, int id, string name, decimal salary, DateTime hired)
+    {
+        iDB2Command cmd = new iDB2Command("INSERT INTO STAFF (ID, NAME, SALARY, HIRED) VALUES (?, ?, ?, ?)", cn);
+        cmd.Parameters.Add("ID", id);
+        cmd.Parameters.Add("NAME", name);
+        cmd.Parameters.Add("SALARY", salary);
+        cmd.Parameters.Add("HIRED", hired);
+        return cmd.ExecuteNonQuery();
+    }
+
+    private static long Count(iDB2Connection cn)
+    {
+        return Convert.ToInt64(new iDB2Command("SELECT COUNT(*) FROM STAFF", cn).ExecuteScalar());
+    }
+
+    [Fact]
+    public void OpenAndClose()
+    {
+        iDB2Connection cn = Open("OPENCLOSE");
+        Assert.Equal(ConnectionState.Open, cn.State);
+        cn.Close();
+        Assert.Equal(ConnectionState.Closed, cn.State);
+    }
+
+    [Fact]
+    public void FailedOpenIsAnIDB2Exception()
+    {
+        iDB2Connection cn = new iDB2Connection("DataSource=nosuchhost.invalid;UserID=QUSER;Password=secret");
+        iDB2Exception e = Assert.ThrowsAny<iDB2Exception>(() => cn.Open());
+        Assert.Contains("nosuchhost.invalid", e.MessageDetails);
+        Assert.Equal(ConnectionState.Closed, cn.State);
+    }
+
+    [Fact]
+    public void ExecuteNonQueryWithParameters()
+    {
+        using (iDB2Connection cn = Open("NONQUERY"))
+        {
+            Assert.Equal(1, Insert(cn, 10, "Sanders", 18357.50m, new DateTime(2001, 5, 14)));
+            Assert.Equal(1, Insert(cn, 20, "Pernal", 18171.25m, new DateTime(1998, 2, 1)));
+            iDB2Command raise = new iDB2Command("UPDATE STAFF SET SALARY = SALARY + @amount WHERE ID > @id", cn);
+            raise.Parameters.Add("@amount", 100m);
+            raise.Parameters.Add("@id", 5);
+            Assert.Equal(2, raise.ExecuteNonQuery());
+        }
+    }
+
+    [Fact]
+    public void ExecuteReaderWithTypedGetters()
+    {
+        using (iDB2Connection cn = Open("READER"))
+        {
+            Insert(cn, 10, "Sanders", 18357.50m, new DateTime(2001, 5, 14));
+            new iDB2Command("INSERT INTO STAFF (ID) VALUES (20)", cn).ExecuteNonQuery();
+            iDB2Command cmd = new iDB2Command("SELECT ID, NAME, SALARY, HIRED FROM STAFF ORDER BY ID", cn);
+            using (iDB2DataReader r = cmd.ExecuteReader())
+            {
+                Assert.Equal("NAME", r.GetName(1));
+                Assert.Equal(typeof(decimal), r.GetFieldType(2));
+                Assert.True(r.Read());
+                Assert.Equal(10, r.GetInt32(0));
+                Assert.Equal("Sanders", r.GetString(1));
+                Assert.Equal(18357.50m, r.GetDecimal(2));
+                Assert.Equal(new DateTime(2001, 5, 14), r.GetDateTime(3));
+                Assert.True(r.Read());
+                Assert.True(r.IsDBNull(1));
+                Assert.False(r.Read());
+            }
+        }
+    }
+
+    [Fact]
+    public void TransactionCommitted()
+    {
+        using (iDB2Connection cn = Open("COMMIT"))
+        {
+            iDB2Transaction tx = cn.BeginTransaction();
+            Insert(cn, 10, "Sanders", 18357.50m, new DateTime(2001, 5, 14));
+            tx.Commit();
+            cn.Close();
+            cn.Open();
+            Assert.Equal(1L, Count(cn));
+        }
+    }
+
+    [Fact]
+    public void TransactionRolledBack()
+    {
+        using (iDB2Connection cn = Open("ROLLBACK"))
+        {
+            iDB2Transaction tx = cn.BeginTransaction();
+            Insert(cn, 10, "Sanders", 18357.50m, new DateTime(2001, 5, 14));
+            Assert.Equal(1L, Count(cn));
+            tx.Rollback();
+            Assert.Equal(0L, Count(cn));
+        }
+    }
+
+    [Fact]
+    public void DataAdapterFillAndUpdate()
+    {
+        using (iDB2Connection cn = Open("ADAPTER"))
+        {
+            Insert(cn, 10, "Sanders", 18357.50m, new DateTime(2001, 5, 14));
+            Insert(cn, 20, "Pernal", 18171.25m, new DateTime(1998, 2, 1));
+            iDB2DataAdapter da = new iDB2DataAdapter("SELECT ID, NAME, SALARY FROM STAFF", cn);
+            iDB2CommandBuilder cb = new iDB2CommandBuilder(da);
+            DataTable t = new DataTable();
+            Assert.Equal(2, da.Fill(t));
+            t.Rows[0]["NAME"] = "Sanderson";
+            t.Rows[1].Delete();
+            t.Rows.Add(30, "Marenghi", 17506.75m);
+            Assert.Equal(3, da.Update(t));
+            using (iDB2DataReader r = new iDB2Command("SELECT ID, NAME FROM STAFF ORDER BY ID", cn).ExecuteReader())
+            {
+                Assert.True(r.Read());
+                Assert.Equal("Sanderson", r.GetString(1));
+                Assert.True(r.Read());
+                Assert.Equal(30, r.GetInt32(0));
+                Assert.False(r.Read());
+            }
+        }
+    }
+
+    [Fact]
+    public void StatementErrorIsAnSqlError()
+    {
+        using (iDB2Connection cn = Open("SQLERROR"))
+        {
+            Insert(cn, 10, "Sanders", 18357.50m, new DateTime(2001, 5, 14));
+            iDB2SQLErrorException e = Assert.Throws<iDB2SQLErrorException>(() => Insert(cn, 10, "Pernal", 1m, DateTime.Today));
+            Assert.Equal("23505", e.SqlState);
+        }
+    }
+}
