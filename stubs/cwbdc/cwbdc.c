@@ -242,6 +242,12 @@ static void fill_type(MpDcHostColumnInfo *ci, col_t *col, int kind, uint32_t n, 
     col->scale = ci->scale;
 }
 
+static void free_names(req_t *r)
+{
+    for (int i = 0; i < r->nnames; i++) free(r->names[i]);
+    free(r->names); r->names = NULL; r->nnames = 0;
+}
+
 static const WCH *keep(req_t *r, const void *s16)
 {
     if (!s16) return NULL;
@@ -267,6 +273,7 @@ static int pk_count(sqlite3 *db, const char *schema, const char *table)
 static void describe_columns(req_t *r)
 {
     sqlite3_stmt *st = r->st;
+    free_names(r);                                              /* those of an earlier open */
     for (int j = 0; j < r->ncols; j++) {
         MpDcHostColumnInfo *ci = &r->info[j];
         uint32_t n, s;
@@ -344,6 +351,16 @@ static int is_cmp(const tok_t *t)
         || is_op(t, ">") || is_op(t, "<=") || is_op(t, ">=");
 }
 
+/* The table named from t[i] on (table or schema.table); returns the token after the name. */
+static int table_at(const tok_t *t, int n, int i, char *schema, char *table)
+{
+    int q = i + 2 < n && is_op(&t[i + 1], ".") && t[i + 2].k == 'i';
+    snprintf(schema, 128, "%.*s", q ? t[i].n : 0, t[i].s);
+    snprintf(table, 128, "%.*s", t[i + 2 * q].n, t[i + 2 * q].s);
+    return i + 1 + 2 * q;
+}
+
+/* The declared type of a column of a table the statement names, by name or by position. */
 static int column_kind(sqlite3 *db, const tok_t *t, int n, const tok_t *col, uint32_t *len, uint32_t *scale)
 {
     char name[128], table[128], schema[128];
@@ -352,24 +369,40 @@ static int column_kind(sqlite3 *db, const tok_t *t, int n, const tok_t *col, uin
     for (int i = 0; i + 1 < n; i++) {
         if (!(is_word(&t[i], "FROM") || is_word(&t[i], "JOIN") || is_word(&t[i], "UPDATE") || is_word(&t[i], "INTO")) || t[i + 1].k != 'i')
             continue;
-        int q = i + 3 < n && is_op(&t[i + 2], ".") && t[i + 3].k == 'i';
-        snprintf(schema, sizeof schema, "%.*s", t[i + 1].n, t[i + 1].s);
-        snprintf(table, sizeof table, "%.*s", t[i + 1 + 2 * q].n, t[i + 1 + 2 * q].s);
-        if (sqlite3_table_column_metadata(db, q ? schema : NULL, table, name, &decl, NULL, NULL, NULL, NULL) == SQLITE_OK)
+        table_at(t, n, i + 1, schema, table);
+        if (sqlite3_table_column_metadata(db, *schema ? schema : NULL, table, name, &decl, NULL, NULL, NULL, NULL) == SQLITE_OK)
             return kind_of(decl, SQLITE_NULL, len, scale);
     }
     return -1;
 }
 
+static int position_kind(sqlite3 *db, const char *schema, const char *table, int cid, uint32_t *len, uint32_t *scale)
+{
+    sqlite3_stmt *q;
+    int kind = -1;
+    if (sqlite3_prepare_v2(db, "SELECT type FROM pragma_table_info(?1, ?2) WHERE cid = ?3", -1, &q, NULL) != SQLITE_OK)
+        return -1;
+    sqlite3_bind_text(q, 1, table, -1, SQLITE_STATIC);
+    if (*schema) sqlite3_bind_text(q, 2, schema, -1, SQLITE_STATIC);
+    sqlite3_bind_int(q, 3, cid);
+    if (sqlite3_step(q) == SQLITE_ROW) kind = kind_of((const char *)sqlite3_column_text(q, 0), SQLITE_NULL, len, scale);
+    sqlite3_finalize(q);
+    return kind;
+}
+
 static void describe_parameters(req_t *r, MpDcHostColumnInfo *out)
 {
     tok_t *t;
-    int n = tokenize(sqlite3_sql(r->st), &t), maxIdx = 0, into = -1, item = 0, depth = 0;
+    char schema[128] = "", table[128] = "";
+    int n = tokenize(sqlite3_sql(r->st), &t), maxIdx = 0, into = -1, list = -1, item = 0, depth = 0;
     int8_t *kinds = malloc(r->npar + 1);
     uint32_t *lens = calloc(r->npar + 1, sizeof *lens), *scales = calloc(r->npar + 1, sizeof *scales);
     memset(kinds, -1, r->npar + 1);
-    for (int i = 0; i + 2 < n; i++)                              /* INTO table ( columns ) */
-        if (is_word(&t[i], "INTO") && t[i + 1].k == 'i' && is_op(&t[i + 2], "(")) { into = i + 3; break; }
+    for (int i = 0; i + 1 < n && into < 0; i++)                 /* INTO table [( columns )] */
+        if (is_word(&t[i], "INTO") && t[i + 1].k == 'i') {
+            into = table_at(t, n, i + 1, schema, table);
+            if (into < n && is_op(&t[into], "(")) list = into + 1;
+        }
     for (int k = 0, values = 0; k < n; k++) {
         if (into >= 0 && is_word(&t[k], "VALUES")) values = 1;
         if (values && is_op(&t[k], "(") && ++depth == 1) item = 0;
@@ -390,10 +423,11 @@ static void describe_parameters(req_t *r, MpDcHostColumnInfo *out)
             kind = memchr(t[k + 2].s, '.', t[k + 2].n) || memchr(t[k + 2].s, 'E', t[k + 2].n)
                    || memchr(t[k + 2].s, 'e', t[k + 2].n) ? K_DOUBLE : K_INT;
         else if (values && depth == 1 && (is_op(&t[k - 1], "(") || is_op(&t[k - 1], ","))) {
-            int c = into;                                        /* the item-th name of the column list */
-            for (int m = 0; c < n && !is_op(&t[c], ")"); c++)
+            int c = list;                                        /* the item-th name of the column list */
+            for (int m = 0; c >= 0 && c < n && !is_op(&t[c], ")"); c++)
                 if (t[c].k == 'i' && m++ == item) break;
-            if (c < n && t[c].k == 'i') col = &t[c];
+            if (c >= 0 && c < n && t[c].k == 'i') col = &t[c];
+            else if (list < 0) kind = position_kind(r->c->db, schema, table, item, &lens[idx], &scales[idx]);
         }
         if (col) kind = column_kind(r->c->db, t, n, col, &lens[idx], &scales[idx]);
         kinds[idx] = kind;
@@ -408,12 +442,6 @@ static void describe_parameters(req_t *r, MpDcHostColumnInfo *out)
 }
 
 /* ---------------------------------------------------------------- running */
-
-static void free_names(req_t *r)
-{
-    for (int i = 0; i < r->nnames; i++) free(r->names[i]);
-    free(r->names); r->names = NULL; r->nnames = 0;
-}
 
 static void unprepare(req_t *r)
 {
