@@ -21,9 +21,9 @@ public class iSeriesJobsTests : IDisposable
         Directory.Delete(_data, true);
     }
 
-    private static iDB2Connection Open(string database)
+    private static iDB2Connection Open(string database, string options = "")
     {
-        iDB2Connection cn = new iDB2Connection("DataSource=127.0.0.1;UserID=QUSER;Password=secret;Database=" + database);
+        iDB2Connection cn = new iDB2Connection("DataSource=127.0.0.1;UserID=QUSER;Password=secret;Database=" + database + options);
         cn.Open();
         new iDB2Command("CREATE TABLE STAFF (ID INTEGER PRIMARY KEY, NAME VARCHAR(20), SALARY DECIMAL(9,2), HIRED DATE)", cn).ExecuteNonQuery();
         return cn;
@@ -101,6 +101,22 @@ public class iSeriesJobsTests : IDisposable
     }
 
     [Fact]
+    public void ReaderFetchesBlockAfterBlock()
+    {
+        using (iDB2Connection cn = Open("BLOCKS", ";BlockSize=1"))
+        {
+            for (int i = 1; i <= 50; i++)
+                Insert(cn, i, "N" + i, i, DateTime.Today);
+            int rows = 0, sum = 0;
+            using (iDB2DataReader r = new iDB2Command("SELECT ID, NAME, SALARY, HIRED FROM STAFF", cn).ExecuteReader())
+                for (; r.Read(); rows++)
+                    sum += r.GetInt32(0);
+            Assert.Equal(50, rows);
+            Assert.Equal(1275, sum);
+        }
+    }
+
+    [Fact]
     public void TransactionCommitted()
     {
         using (iDB2Connection cn = Open("COMMIT"))
@@ -150,6 +166,22 @@ public class iSeriesJobsTests : IDisposable
                 Assert.Equal(30, r.GetInt32(0));
                 Assert.False(r.Read());
             }
+        }
+    }
+
+    [Fact]
+    public void DataAdapterUpdatesRowWhoseOriginalValueIsNull()
+    {
+        using (iDB2Connection cn = Open("NULLORIG"))
+        {
+            new iDB2Command("INSERT INTO STAFF (ID) VALUES (10)", cn).ExecuteNonQuery();
+            iDB2DataAdapter da = new iDB2DataAdapter("SELECT ID, NAME FROM STAFF", cn);
+            new iDB2CommandBuilder(da);
+            DataTable t = new DataTable();
+            da.Fill(t);
+            t.Rows[0]["NAME"] = "Sanders";
+            Assert.Equal(1, da.Update(t));
+            Assert.Equal("Sanders", new iDB2Command("SELECT NAME FROM STAFF WHERE ID = 10", cn).ExecuteScalar());
         }
     }
 
