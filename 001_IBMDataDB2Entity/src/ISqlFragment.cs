@@ -1,4 +1,4 @@
-namespace IBM.Data.DB2.Entity {
+namespace IBM.Data.DB2.EntityFramework {
     /// <summary>
     /// A piece of generated SQL that appends its own text to a SqlWriter.
     /// </summary>

@@ -1,5 +1,4 @@
 using System;
-using IBM.Data.DB2.EntityFramework.Utils;
 using EFProviderServices = System.Data.Entity.Core.Common.DbProviderServices;
 using EFProviderManifestToken = System.String;
 using System.Data.Entity.Core.Common;
