@@ -119,11 +119,11 @@ namespace BackEnd.Tests
         [Fact]
         public void SkipUsesRowNumberOrIsLeftToTheReader()
         {
-            var capture = new SpaceTreeCapture();
-            DbInterception.Add(capture);
-            try
+            using (var context = new EFBlogContext())
             {
-                using (var context = new EFBlogContext())
+                var capture = new SpaceTreeCapture(context);
+                DbInterception.Add(capture);
+                try
                 {
                     string sql = context.Blogs.OrderBy(b => b.Name).Skip(20).Take(10).ToString();
 
@@ -137,20 +137,26 @@ namespace BackEnd.Tests
                         command.CommandText);
                     Assert.Equal(new[] { "20", "10" }, command.RowsToSkipAndLimit);
                 }
-            }
-            finally
-            {
-                DbInterception.Remove(capture);
+                finally
+                {
+                    DbInterception.Remove(capture);
+                }
             }
         }
 
+        /// <summary>
+        /// Keeps the store command tree EF builds for a query of the given context.
+        /// </summary>
         private class SpaceTreeCapture : IDbCommandTreeInterceptor
         {
+            private readonly DbContext context;
             public DbCommandTree Tree;
+
+            public SpaceTreeCapture(DbContext context) { this.context = context; }
 
             public void TreeCreated(DbCommandTreeInterceptionContext interceptionContext)
             {
-                if (interceptionContext.Result.DataSpace == DataSpace.SSpace)
+                if (interceptionContext.Result.DataSpace == DataSpace.SSpace && interceptionContext.DbContexts.Contains(context))
                 {
                     Tree = interceptionContext.Result;
                 }

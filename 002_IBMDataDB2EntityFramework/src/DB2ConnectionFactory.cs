@@ -9,7 +9,7 @@ namespace IBM.Data.DB2.EntityFramework
     /// </summary>
     public sealed class DB2ConnectionFactory : IDbConnectionFactory
     {
-        public string BaseConnectionString = "Server=127.0.0.1:50000";
+        private const string BaseConnectionString = "Server=127.0.0.1:50000";
 
         public DbConnection CreateConnection(string nameOrConnectionString)
         {

@@ -478,7 +478,10 @@ namespace IBM.Data.DB2.EntityFramework
             AddSortKeys(input.Select, e.SortOrder);
             input.Select.Append(") AS ");
             Symbol rowNumberSymbol = new Symbol("row_number", null);
-            allColumnNames[rowNumberSymbol.Name] = 0;
+            if (!allColumnNames.ContainsKey(rowNumberSymbol.Name))
+            {
+                allColumnNames[rowNumberSymbol.Name] = 0;
+            }
             input.Select.Append(rowNumberSymbol);
             symbolTable.ExitScope();
             selectStatementStack.Pop();
@@ -676,7 +679,6 @@ namespace IBM.Data.DB2.EntityFramework
             if (!IsParentAJoin)
             {
                 result = new SqlSelectStatement();
-                result.AllJoinExtents = new List<Symbol>();
                 selectStatementStack.Push(result);
             }
             else
@@ -764,7 +766,6 @@ namespace IBM.Data.DB2.EntityFramework
                     fromSymbol = NewSymbol(input.VariableName, input.VariableType);
                 }
                 AddFromSymbol(result, input.VariableName, fromSymbol);
-                result.AllJoinExtents.Add(fromSymbol);
             }
             else
             {
@@ -887,7 +888,6 @@ namespace IBM.Data.DB2.EntityFramework
                 case DbExpressionKind.GroupBy:
                     return result.Select.IsEmpty && result.GroupBy.IsEmpty && result.OrderBy.IsEmpty && result.Top == null;
                 case DbExpressionKind.Limit:
-                case DbExpressionKind.Element:
                     return result.Top == null;
                 case DbExpressionKind.Project:
                     return result.Select.IsEmpty && result.GroupBy.IsEmpty && !result.IsDistinct;
@@ -931,9 +931,7 @@ namespace IBM.Data.DB2.EntityFramework
             }
             else
             {
-                JoinSymbol joinSymbol = new JoinSymbol(inputVarName, inputVarType, result.FromExtents);
-                joinSymbol.FlattenedExtentList = result.AllJoinExtents;
-                fromSymbol = UniqueName(joinSymbol);
+                fromSymbol = UniqueName(new JoinSymbol(inputVarName, inputVarType, result.FromExtents));
                 result.FromExtents.Clear();
                 result.FromExtents.Add(fromSymbol);
             }
@@ -1023,7 +1021,7 @@ namespace IBM.Data.DB2.EntityFramework
                 List<Symbol> columns = AddDefaultColumns(oldStatement);
                 fromSymbol = NestedSymbol(oldStatement, inputVarName, inputVarType, columns);
             }
-            else if (fromSymbol == null)
+            else
             {
                 fromSymbol = NewSymbol(inputVarName, inputVarType);
             }
@@ -1050,7 +1048,6 @@ namespace IBM.Data.DB2.EntityFramework
             JoinSymbol newJoinSymbol = new JoinSymbol(inputVarName, inputVarType, oldJoinSymbol.ExtentList);
             newJoinSymbol.IsNestedJoin = true;
             newJoinSymbol.ColumnList = columns;
-            newJoinSymbol.FlattenedExtentList = oldJoinSymbol.FlattenedExtentList;
             return UniqueName(newJoinSymbol);
         }
 
@@ -1179,11 +1176,6 @@ namespace IBM.Data.DB2.EntityFramework
         public override ISqlFragment Visit(DbVariableReferenceExpression e)
         {
             Symbol result = symbolTable.Lookup(e.VariableName);
-            SqlSelectStatement current = CurrentSelectStatement;
-            if (current != null && !current.FromExtents.Contains(result))
-            {
-                current.OuterExtents[result] = true;
-            }
             return result;
         }
 
@@ -1570,7 +1562,6 @@ namespace IBM.Data.DB2.EntityFramework
     {
         internal List<Symbol> ColumnList;
         internal List<Symbol> ExtentList;
-        internal List<Symbol> FlattenedExtentList;
         internal Dictionary<string, Symbol> NameToExtent;
         internal bool IsNestedJoin;
 

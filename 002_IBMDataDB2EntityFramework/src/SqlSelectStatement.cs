@@ -16,19 +16,8 @@ namespace IBM.Data.DB2.EntityFramework
         /// </summary>
         internal bool IsTopMost;
 
-        /// <summary>
-        /// Every extent of a join, nested joins included, in the order they were added.
-        /// </summary>
-        internal List<Symbol> AllJoinExtents;
-
         private readonly List<Symbol> fromExtents = new List<Symbol>();
         internal List<Symbol> FromExtents { get { return fromExtents; } }
-
-        /// <summary>
-        /// Extents of enclosing statements that this statement refers to.
-        /// </summary>
-        private readonly Dictionary<Symbol, bool> outerExtents = new Dictionary<Symbol, bool>();
-        internal Dictionary<Symbol, bool> OuterExtents { get { return outerExtents; } }
 
         internal TopClause Top;
 
