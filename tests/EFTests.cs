@@ -113,7 +113,7 @@ namespace BackEnd.Tests
 
         /// <summary>
         /// Where the server has ROW_NUMBER, Skip numbers the sorted rows and keeps those past the
-        /// count; where it has not (here a V5 iSeries), the SQL only sorts and the reader skips and
+        /// count; where it has not (here an "AS" server of version 5), the SQL only sorts and the reader skips and
         /// stops, told by RowsToSkipAndLimit.
         /// </summary>
         [Fact]
