@@ -113,8 +113,8 @@ namespace BackEnd.Tests
 
         /// <summary>
         /// Where the server has ROW_NUMBER, Skip numbers the sorted rows and keeps those past the
-        /// count; where it has not (here an "AS" server of version 5), the SQL only sorts and the reader skips and
-        /// stops, told by RowsToSkipAndLimit.
+        /// count; where it has not (here an "AS" server of version 5), the SQL only sorts and the
+        /// reader skips and stops, told by RowsToSkipAndLimit.
         /// </summary>
         [Fact]
         public void SkipUsesRowNumberOrIsLeftToTheReader()
