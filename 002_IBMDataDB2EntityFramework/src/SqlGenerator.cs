@@ -17,7 +17,7 @@ namespace IBM.Data.DB2.EntityFramework
     /// Constants of queries are written as literals; the values of inserts, updates and deletes are
     /// parameters (DmlSqlGenerator).
     /// </summary>
-    internal sealed partial class SqlGenerator : DbExpressionVisitor<ISqlFragment>
+    internal sealed class SqlGenerator : DbExpressionVisitor<ISqlFragment>
     {
         internal readonly DB2ProviderManifest m_manifest;
 
