@@ -775,7 +775,7 @@ namespace IBM.Data.DB2.EntityFramework
                 }
                 else
                 {
-                    dbType = DB2Type.TimeStamp;
+                    dbType = DB2Type.Timestamp;
                 }
             }
             return dbType;
