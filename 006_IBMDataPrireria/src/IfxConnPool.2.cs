@@ -6,6 +6,10 @@ using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text.RegularExpressions;
 using System.Threading;
+using db_cdpg = IBM.Data.DB2.db_cdpg;
+using db2_cs_cdpg = IBM.Data.DB2.db2_cs_cdpg;
+using db2_mvs_cdpg = IBM.Data.DB2.db2_mvs_cdpg;
+using db2UCDataInfoList = IBM.Data.DB2.db2UCDataInfoList;
 
 namespace IBM.Data.Prireria
 {
@@ -427,6 +431,7 @@ namespace IBM.Data.Prireria
 
 						byte[] bytes = new byte[8];
 
+						RandomNumberGenerator.Create().GetBytes(_Key);	// an all-zero key is a weak DES key that CreateEncryptor refuses
 						Array.Copy(_Key, 12, bytes, 0, 8);
 						_DesEncrypt = _des.CreateEncryptor(bytes,
 							_IV);
@@ -501,7 +506,7 @@ namespace IBM.Data.Prireria
 			Interlocked.Increment(ref IfxConnPool._iRefcount);
 
 			IfxTrace.FncData(Ifx_Function.IFX_F_GETIFXCONNPOOL, Ifx_TraceData.HENV_AND_REFCOUNT, _hEnv, _iRefcount);
-			IfxTrace.FncRetcode(Ifx_Function.IFX_F_GETIFXCONNPOOL, Ifx32.RETCODE.SUCCESS);
+			IfxTrace.FncRetcode(Ifx_Function.IFX_F_GETIFXCONNPOOL, (int)Ifx32.RETCODE.SUCCESS);
 
 			return IfxConnPool._hEnv;
 		}
@@ -599,7 +604,7 @@ namespace IBM.Data.Prireria
 				if (IfxConnPool._hEnv != (IntPtr)(-1))
 				{
 					// close handle
-					UnsafeNativeMethods.Ifx32.SQLFreeHandle((short)Ifx32.SQL_HANDLE_ENV, IfxConnPool._hEnv);
+					UnsafeNativeMethods.Ifx32.SQLFreeHandle((short)Ifx32.SQL_HANDLE.ENV, IfxConnPool._hEnv);
 				}			
 
 				try
@@ -641,7 +646,7 @@ namespace IBM.Data.Prireria
 			}
 
 			IfxTrace.FncData(Ifx_Function.IFX_F_FREEIFXCONNPOOL, Ifx_TraceData.FINAL_REFCOUNT, _iRefcount);
-			IfxTrace.FncRetcode(Ifx_Function.IFX_F_FREEIFXCONNPOOL, Ifx32.RETCODE.SUCCESS);
+			IfxTrace.FncRetcode(Ifx_Function.IFX_F_FREEIFXCONNPOOL, (int)Ifx32.RETCODE.SUCCESS);
 		}
 
 		// ---------------------------------------------------------------------
@@ -686,7 +691,7 @@ namespace IBM.Data.Prireria
 		{
 			IfxTrace.FncEntry(Ifx_Function.IFX_F_CHECKINTRANSACTION);
 
-			bInTxn = System.EnterpriseServices.ContextUtil.IsInTransaction;
+			try { bInTxn = System.EnterpriseServices.ContextUtil.IsInTransaction; } catch (NotImplementedException) { bInTxn = false; }	// Mono has no COM+ context
 			IfxTrace.FncData(Ifx_Function.IFX_F_CHECKINTRANSACTION, Ifx_TraceData.IS_DOT_NET_TXN, bInTxn);
 
 			if ((bInTxn == false) &&
