@@ -224,6 +224,21 @@ namespace IBM.Data.DB2
             return dataTable;
         }
         
+        /// <summary>
+        /// The databases that discovery finds on one server (HOST, with SERVICE 50000 when none is
+        /// given). Discovery takes no credentials, so the user id and password are not sent.
+        /// </summary>
+        public DataTable GetDataSources(string server, string service, string userid, string password)
+        {
+            DataTable dataTable = new DataTable(DATASOURCE_TABLENAME);
+            foreach (string column in new string[] { DATASOURCE_DBALIAS, DATASOURCE_DBNAME, DATASOURCE_SERVERNAME, DATASOURCE_SERVICE, DATASOURCE_INSTNAME, DATASOURCE_DBLOCATION })
+                dataTable.Columns.Add(column, typeof(string));
+            foreach (DB2Enumerator.DB2EnumDatabase db in DB2Enumerator.EnumerateDBs(service == null ? server : server + ":" + service))
+                dataTable.Rows.Add(null, db.Database, db.ServerName, db.szService, db.InstanceName, null);
+            dataTable.AcceptChanges();
+            return dataTable;
+        }
+
         #region Native Interface
 
 #pragma warning disable 618

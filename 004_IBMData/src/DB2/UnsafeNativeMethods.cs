@@ -576,6 +576,13 @@ namespace IBM.Data.DB2
 				out int nativeerr);
 
 			[DllImport("db2app.dll", CallingConvention = CallingConvention.StdCall)]
+			internal static extern short SQLCreateDb(IntPtr hDbc, string szDBName, Int32 iDBName,
+				string szCodeSet, Int32 iCodeSet, string szMode, Int32 iMode);
+
+			[DllImport("db2app.dll", CallingConvention = CallingConvention.StdCall)]
+			internal static extern short SQLDropDb(IntPtr hDbc, string szDBName, Int32 iDBName);
+
+			[DllImport("db2app.dll", CallingConvention = CallingConvention.StdCall)]
 			internal static extern int nmpCurrentInstall(string szCurrentInstall);
 
 			[DllImport("db2app.dll", CallingConvention = CallingConvention.StdCall)]
