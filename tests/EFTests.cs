@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.Entity;
@@ -7,6 +8,7 @@ using System.Data.Entity.Core.Common.CommandTrees.ExpressionBuilder;
 using System.Data.Entity.Core.Metadata.Edm;
 using System.Data.Entity.Infrastructure;
 using System.Data.Entity.Infrastructure.Interception;
+using System.IO;
 using System.Linq;
 using IBM.Data.DB2;
 using IBM.Data.DB2.EntityFramework;
@@ -108,6 +110,29 @@ namespace BackEnd.Tests
                     command.CommandText);
                 Assert.Equal(new object[] { "It's new", 5, 7 }, command.Parameters.Cast<DbParameter>().Select(p => p.Value).ToArray());
                 Assert.Equal(new[] { "p0", "p1", "p2" }, command.Parameters.Cast<DbParameter>().Select(p => p.ParameterName).ToArray());
+            }
+        }
+
+        /// <summary>
+        /// The database is created on the server the connection string names, through a connection
+        /// attached to its instance; here the stand-in's database is a file.
+        /// </summary>
+        [Fact]
+        public void CreateDatabaseMakesTheDatabaseOnTheServer()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "eftests-" + Guid.NewGuid().ToString("N") + ".db");
+            try
+            {
+                using (var context = new EFBlogContext())
+                {
+                    var store = (StoreItemCollection)((IObjectContextAdapter)context).ObjectContext.MetadataWorkspace.GetItemCollection(DataSpace.SSpace);
+                    DB2ProviderServices.Instance.CreateDatabase(new DB2Connection("Server=127.0.0.1:50000;Database=" + file), null, store);
+                }
+                Assert.True(File.Exists(file));
+            }
+            finally
+            {
+                File.Delete(file);
             }
         }
 

@@ -7,7 +7,8 @@
  *
  * Only the entry points the provider's jobs call are here: start-up (SQLGetInfo 2569, the trace
  * switches, SQLInitializeADONET, nmpAllocMem/nmpFreeMem), Open (SQLConnectADONET, connection
- * attributes, SQLGetDiagRecADONET), commands (statement handles, prepare, execute, descriptors,
+ * attributes, SQLGetDiagRecADONET; with ATTACH=TRUE and no database, to the "instance", where
+ * SQLCreateDb/SQLDropDb create and delete a database file), commands (statement handles, prepare, execute, descriptors,
  * fetch, next data buffer, more results) and SQLEndTran/SQLDisconnect/SQLFreeHandle.
  *
  * Layouts are the ones the managed readers read: a descriptor is a DDHeader, one 24-byte entry per
@@ -28,6 +29,7 @@
 #include <stdlib.h>
 #include <string.h>
 #include <strings.h>
+#include <unistd.h>
 
 typedef uint16_t u16;
 enum { OK = 0, ERR = -1, NODATA = 100 };
@@ -209,25 +211,60 @@ static char *resolve(const char *name)
 short SQLConnectADONET(void *henv, void **phdbc, void *seti, char **xadone, connparams *p)
 {
     (void)henv; (void)seti;
-    static const char *const dbnames[] = { "Database", "DB", "DBALIAS", NULL };
+    static const char *const dbnames[] = { "Database", "DB", "DBALIAS", NULL }, *const attach[] = { "ATTACH", NULL };
     dbc *c = calloc(1, sizeof *c);
     c->h.type = H_DBC; c->autocommit = 1; c->isolation = 2;
     *phdbc = c; *xadone = &c->xadone;
     p->iDB2Trace = 0;                          /* the driver's trace is off */
-    char *cs = utf8(p->pszConnStrIn, -1), *file = keyword(cs, dbnames);
+    char *cs = utf8(p->pszConnStrIn, -1), *file = keyword(cs, dbnames), *att = keyword(cs, attach);
     free(cs);
-    if (!file || !*file) { free(file); diag(&c->h, "08001", -1013, "no database named in the connection string"); return ERR; }
-    char *path = resolve(file);
-    int rc = sqlite3_open_v2(path, &c->db, SQLITE_OPEN_READWRITE | SQLITE_OPEN_CREATE, NULL);
-    free(path); free(file);
-    if (rc != SQLITE_OK) { diag(&c->h, "08001", -1031, sqlite3_errmsg(c->db)); sqlite3_close(c->db); c->db = NULL; return ERR; }
-    sqlite3_busy_timeout(c->db, 5000);
+    int attached = att && !strcasecmp(att, "TRUE");
+    free(att);
+    if ((!file || !*file) && !attached) { free(file); diag(&c->h, "08001", -1013, "no database named in the connection string"); return ERR; }
+    if (file && *file) {                       /* else attached to the instance: no database */
+        char *path = resolve(file);
+        int rc = sqlite3_open_v2(path, &c->db, SQLITE_OPEN_READWRITE | SQLITE_OPEN_CREATE, NULL);
+        free(path);
+        if (rc != SQLITE_OK) { free(file); diag(&c->h, "08001", -1031, sqlite3_errmsg(c->db)); sqlite3_close(c->db); c->db = NULL; return ERR; }
+        sqlite3_busy_timeout(c->db, 5000);
+    }
+    free(file);
     p->iServerCP = 1208;
     p->iIsolationLevel = c->isolation;
     p->pszDBMS = "SQLITE";
     p->pDbName = NULL;
     if (p->iConnectTimeout == -99999) p->iConnectTimeout = 0;
     if (p->pszPRDID) strcpy((char *)p->pszPRDID, "SQL11050");
+    return OK;
+}
+
+/* a database created or dropped through a connection attached to the instance: its file, named as
+   the Database keyword names it */
+short SQLCreateDb(dbc *c, const char *name, int32_t n, const char *codeset, int32_t nc, const char *mode, int32_t nm)
+{
+    (void)codeset; (void)nc; (void)mode; (void)nm;
+    char buf[4096];
+    snprintf(buf, sizeof buf, "%.*s", (int)n, name);
+    char *path = resolve(buf);
+    sqlite3 *db = NULL;
+    int exists = access(path, F_OK) == 0, rc = exists ? SQLITE_OK : sqlite3_open_v2(path, &db, SQLITE_OPEN_READWRITE | SQLITE_OPEN_CREATE, NULL);
+    c->h.ndiag = 0;
+    if (exists) diag(&c->h, "HY000", -1005, "the database already exists");
+    else if (rc != SQLITE_OK) sqlerr(&c->h, db, rc);
+    sqlite3_close(db);
+    free(path);
+    return c->h.ndiag ? ERR : OK;
+}
+
+short SQLDropDb(dbc *c, const char *name, int32_t n)
+{
+    char buf[4096];
+    snprintf(buf, sizeof buf, "%.*s", (int)n, name);
+    char *path = resolve(buf);
+    int rc = unlink(path);
+    free(path);
+    c->h.ndiag = 0;
+    if (rc != 0) { diag(&c->h, "08001", -1013, "the database does not exist"); return ERR; }
     return OK;
 }
 
