@@ -29,7 +29,7 @@ namespace BackEnd.Tests
         private IfxConnection Open(string database)
         {
             IfxConnection conn = new IfxConnection("Server=127.0.0.1:" + _server.Port + ";Database=" + database + ";UID=" +
-                U2ServerFixture.User + ";PWD=" + U2ServerFixture.Password + ";ServerType=UNIVERSE;Pooling=false");
+                U2ServerFixture.User + ";PWD=" + U2ServerFixture.Password + ";ServerType=UNIVERSE");
             conn.Open();
             return conn;
         }
@@ -73,12 +73,10 @@ namespace BackEnd.Tests
                 cmd.ExecuteNonQuery();
                 IfxTransaction tx = conn.BeginTransaction();
                 Assert.Equal(IsolationLevel.ReadUncommitted, tx.IsolationLevel);
-                using (IfxCommand insert = conn.CreateCommand())
-                {
-                    insert.Transaction = tx;
-                    insert.CommandText = "INSERT INTO LEDGER VALUES (1)";
-                    insert.ExecuteNonQuery();
-                }
+                IfxCommand insert = conn.CreateCommand();
+                insert.Transaction = tx;
+                insert.CommandText = "INSERT INTO LEDGER VALUES (1)";
+                insert.ExecuteNonQuery();
                 tx.Rollback();
                 cmd.CommandText = "SELECT COUNT(*) FROM LEDGER";
                 Assert.Equal(0, Convert.ToInt32(cmd.ExecuteScalar()));

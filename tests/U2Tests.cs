@@ -174,7 +174,7 @@ namespace BackEnd.Tests
             Run(conn, "CREATE TABLE LEDGER (ID INTEGER)");
 
             UciTransaction kept = new UciTransaction(conn);
-            Run(conn, "INSERT INTO LEDGER VALUES (1)");
+            conn.CreateUciStatement().ExecuteDirect("INSERT INTO LEDGER VALUES (1)");
             kept.Commit();
 
             UciTransaction undone = new UciTransaction(conn, IsolationLevel.ReadCommitted);

@@ -218,6 +218,10 @@ namespace IBM.Data.U2
 						m_UciConnection.ProcessServerError("SS_SERVER", servCode);
 					}
 
+					// Reply slot 2 is read before the statement loop: ServerCancel overwrites the
+					// shared inbound packet.
+					m_UciConnection.ActiveIsolationLevel = (SQL_ISOLATION)inRPCPkt.UniRPCPMessage.ReadInteger(2);
+
 					// Only statements executed at the current nesting level are reset; statements
 					// from outer levels keep their cursors and state.
 					foreach(UciStatement uciStmt in m_UciConnection.GetUciStatements())
@@ -248,9 +252,6 @@ namespace IBM.Data.U2
 						}
 					}
 
-					// Reply slot 2 is read after the statement loop; ServerCancel must not
-					// overwrite the shared inbound packet before this point.
-					m_UciConnection.ActiveIsolationLevel = (SQL_ISOLATION)inRPCPkt.UniRPCPMessage.ReadInteger(2);
 					// For example, with one level open TxNextLevel goes from 1 to 0 and
 					// IsTxStarted becomes false; with two nested levels it drops to 1 and the
 					// transaction stays started.
@@ -322,6 +323,8 @@ namespace IBM.Data.U2
 						m_UciConnection.ProcessServerError("SS_SERVER", servCode);
 					}
 
+					m_UciConnection.ActiveIsolationLevel = (SQL_ISOLATION)inRPCPkt.UniRPCPMessage.ReadInteger(2);
+
 					// Same reset rule as Commit: only statements at the current nesting level are
 					// rewound.
 					foreach(UciStatement uciStmt in m_UciConnection.GetUciStatements())
@@ -347,7 +350,6 @@ namespace IBM.Data.U2
 						}
 					}
 
-					m_UciConnection.ActiveIsolationLevel = (SQL_ISOLATION)inRPCPkt.UniRPCPMessage.ReadInteger(2);
 					m_UciConnection.TxNextLevel -= 1;
 
 					if(m_UciConnection.TxNextLevel == 0)

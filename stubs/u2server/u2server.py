@@ -21,6 +21,7 @@ T_INT, T_DOUBLE, T_BYTE, T_STRING, T_INTS, T_DOUBLES = 0, 1, 2, 3, 4, 5
 ASSOCIATE, BIND, CANCEL, CLOSE, COMMIT, DEFINE, ERRMSG, EXEC, FETCH = 0, 1, 2, 3, 4, 6, 8, 9, 10
 LOGOFF, OPEN, ROLLBACK, TXBEGIN, DESCRIBE, OUTPARAMS, CONNECTOPTS, GETINFO = 11, 13, 14, 15, 16, 17, 18, 19
 SERVICES = {b"uvserver": "UV", b"udserver": "UD"}      # UciResource UNIVERSE_SERVER / UNIDATA_SERVER
+RELEASES = {"UV": b"11.1.0", "UD": b"8.1.0"}            # "id:release" of the open reply; pooling needs a recent one
 MARKS = {1013: 0x80, 1014: 0xFB, 1015: 0xFC, 1016: 0xFD, 1017: 0xFE, 1018: 0xFF}  # getinfo codes
 SQL_NULL = b"\x80"
 ERR_LOGIN, ERR_SQL, ERR_NO_TABLE, ERR_CONSTRAINT, ERR_TYPE = 930133, 950072, 950311, 950136, 950043
@@ -119,7 +120,7 @@ class Session(socketserver.StreamRequestHandler):
             if self.kind is None:                # the service open comes first
                 self.kind = SERVICES.get(args[0] if args else b"")
                 ok = self.kind is not None
-                self.wfile.write(packet(b"loopback:1.0", 0 if ok else 81002)); self.wfile.flush()
+                self.wfile.write(packet(b"loopback:" + RELEASES.get(self.kind, b""), 0 if ok else 81002)); self.wfile.flush()
                 if not ok:
                     return
                 continue
