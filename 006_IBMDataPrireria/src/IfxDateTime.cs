@@ -1660,8 +1660,8 @@ namespace IBM.Data.Prireria
 
 		/// <summary>
 		/// This converts a fraction expressed in the end unit into 100 ns ticks. For example,
-		/// Fraction3 with value 5 gives 50000 ticks (5 ms), and Fraction5 with value 5 gives 5000
-		/// ticks. Fraction3 and Fraction4 share one scale.
+		/// Fraction3 with value 5 gives 50000 ticks (5 ms), and Fraction5 with value 5 gives 500
+		/// ticks: each further fraction digit is ten times finer.
 		/// </summary>
 		private static int CalculateTicks(int Fraction_, IfxTimeUnit endTU_)
 		{
@@ -1677,16 +1677,19 @@ namespace IBM.Data.Prireria
 					break;
 
 				case (short)IfxTimeUnit.Fraction3 :
-				case (short)IfxTimeUnit.Fraction4:
 					fraction = Fraction_ * 10000;
 					break;
 
-				case (short)IfxTimeUnit.Fraction5:
+				case (short)IfxTimeUnit.Fraction4:
 					fraction = Fraction_ * 1000;
 					break;
 
+				case (short)IfxTimeUnit.Fraction5:
+					fraction = Fraction_ * 100;
+					break;
+
 				case (short)IfxTimeUnit.Fraction:
-					fraction = Fraction_ * 100 ;
+					fraction = Fraction_ * 10 ;
 					break;
 
 				// Other units add no ticks, so their fraction value is ignored.

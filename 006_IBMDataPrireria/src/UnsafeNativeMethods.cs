@@ -84,21 +84,21 @@ namespace IBM.Data.Prireria
 				if (szLoadedIfxPath.Length <= 12)
 					throw ADP.InitializationFailed(1, szLoadedIfxPath, "");
 
-				// Cuts the path just before the first "\bin\" (any case), so the install root is
-				// the folder above bin.
-				szLoadedIfxPath = szLoadedIfxPath.Substring(0, szLoadedIfxPath.IndexOf("\\bin\\", StringComparison.OrdinalIgnoreCase));
+				// Cuts the path just before the first "\bin\" (any case; "/bin/" where the separator
+				// is a slash), so the install root is the folder above bin.
+				szLoadedIfxPath = szLoadedIfxPath.Substring(0, szLoadedIfxPath.IndexOf(System.IO.Path.DirectorySeparatorChar + "bin" + System.IO.Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase));
 
 				// For forced CTC
 				if (IfxConnPool._bForceCTC)
 				{
-					szLoadedIfxPath = szLoadedIfxPath + "\\clidriver";
+					szLoadedIfxPath = szLoadedIfxPath + System.IO.Path.DirectorySeparatorChar + "clidriver";
 					bIfxctc = true;
 				}
 
 				UnsafeNativeMethods.IfxInterop.szLoadedIfxPath = szLoadedIfxPath;
-				szLoadedIfxPath = szLoadedIfxPath + "\\bin";
+				szLoadedIfxPath = szLoadedIfxPath + System.IO.Path.DirectorySeparatorChar + "bin";
 
-				string szLibrary = (szLoadedIfxPath + "\\" + ExternDll.IfxAPP);
+				string szLibrary = (szLoadedIfxPath + System.IO.Path.DirectorySeparatorChar + ExternDll.IfxAPP);
 
 				if (bTrace)
 					IfxTrace.PDData1(TRC_FUNC_WRAP_INIT, 50, TRC_STRING_DATA, 0, szLibrary);

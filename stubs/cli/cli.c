@@ -126,8 +126,10 @@ short SQLInitializeADONET(void **henv, void **pool, const u16 *info, int infoLen
     handle *e = calloc(1, sizeof *e);
     e->type = H_ENV; *henv = e;
     *pool = calloc(1, 16);      /* the memory pool: nmpAllocMem takes its blocks from the C heap */
-    /* the interface level the provider is written for */
-    p->iMajor = 9; p->iMinor = 1; p->iFixPack = 4; p->iBuildDate = 20071029;
+    /* the interface level the provider is written for: the Prireria provider asks for its
+       environment (iEnableIfxEnv) and is written for a later one than the DB2 provider */
+    if (p->iEnableIfxEnv) { p->iMajor = 9; p->iMinor = 5; p->iFixPack = 3; p->iBuildDate = 20081118; }
+    else { p->iMajor = 9; p->iMinor = 1; p->iFixPack = 4; p->iBuildDate = 20071029; }
     return OK;
 }
 

@@ -1,0 +1,67 @@
+using System;
+using System.Data;
+using System.IO;
+using IBM.Data.Prireria;
+using Xunit;
+
+// The Prireria provider's native path through IfxConnection, against the call-level library
+// stand-in (stubs/cli, SQLite underneath): each test opens its own database file.
+public class PrireriaNativeTests : IDisposable
+{
+    readonly string file = Path.Combine(Path.GetTempPath(), "ifxtests-" + Guid.NewGuid().ToString("N") + ".db");
+    readonly IfxConnection conn;
+
+    public PrireriaNativeTests()
+    {
+        conn = new IfxConnection("Database=" + file);
+        conn.Open();
+        Run("CREATE TABLE fruit (id INTEGER PRIMARY KEY, name VARCHAR(20), price DOUBLE, stock BIGINT)");
+    }
+
+    public void Dispose()
+    {
+        conn.Dispose();
+        File.Delete(file);
+    }
+
+    int Run(string sql, params object[] values)
+    {
+        using (IfxCommand cmd = new IfxCommand(sql, conn))
+        {
+            foreach (object value in values)
+                cmd.Parameters.Add(new IfxParameter("p" + cmd.Parameters.Count, value));
+            return cmd.ExecuteNonQuery();
+        }
+    }
+
+    [Fact]
+    public void OpenAndClose()
+    {
+        using (IfxConnection other = new IfxConnection("Database=" + file))
+        {
+            other.Open();
+            Assert.Equal(ConnectionState.Open, other.State);
+            other.Close();
+            Assert.Equal(ConnectionState.Closed, other.State);
+        }
+    }
+
+    [Fact]
+    public void OpenOfADatabaseThatCannotBeOpenedThrowsIfxException()
+    {
+        using (IfxConnection other = new IfxConnection("Database=" + Path.Combine(file + ".missing", "x.db")))
+        {
+            IfxException e = Assert.Throws<IfxException>(() => other.Open());
+            Assert.Equal("08001", e.Errors[0].SQLState);
+            Assert.Equal(ConnectionState.Closed, other.State);
+        }
+    }
+
+    [Fact]
+    public void ExecuteNonQueryWithParametersReturnsRowsAffected()
+    {
+        Assert.Equal(1, Run("INSERT INTO fruit VALUES (?, ?, ?, ?)", 1, "apple", 0.5, 10L));
+        Assert.Equal(1, Run("INSERT INTO fruit VALUES (?, ?, ?, ?)", 2, "pear", 0.75, 20L));
+        Assert.Equal(2, Run("UPDATE fruit SET stock = stock + ? WHERE price > ?", 5L, 0.1));
+    }
+}
