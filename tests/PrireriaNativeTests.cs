@@ -64,4 +64,49 @@ public class PrireriaNativeTests : IDisposable
         Assert.Equal(1, Run("INSERT INTO fruit VALUES (?, ?, ?, ?)", 2, "pear", 0.75, 20L));
         Assert.Equal(2, Run("UPDATE fruit SET stock = stock + ? WHERE price > ?", 5L, 0.1));
     }
+
+    [Fact]
+    public void ExecuteReaderReadsTypedValues()
+    {
+        Run("INSERT INTO fruit VALUES (?, ?, ?, ?)", 1, "äpfel", 1.25, 5000000000L);
+        Run("INSERT INTO fruit (id) VALUES (?)", 2);
+        using (IfxCommand cmd = new IfxCommand("SELECT id, name, price, stock FROM fruit ORDER BY id", conn))
+        using (IfxDataReader reader = cmd.ExecuteReader())
+        {
+            Assert.Equal(4, reader.FieldCount);
+            Assert.True(reader.Read());
+            Assert.Equal(1, reader.GetInt32(0));
+            Assert.Equal("äpfel", reader.GetString(1));
+            Assert.Equal(1.25, reader.GetDouble(2));
+            Assert.Equal(5000000000L, reader.GetInt64(3));
+            Assert.True(reader.Read());
+            Assert.True(reader.IsDBNull(1));
+            Assert.False(reader.Read());
+        }
+    }
+
+    [Fact]
+    public void ATransactionCommitsAndOneRollsBack()
+    {
+        using (IfxTransaction tx = conn.BeginTransaction())
+        {
+            using (IfxCommand cmd = new IfxCommand("INSERT INTO fruit (id, name) VALUES (1, 'kept')", conn, tx))
+                cmd.ExecuteNonQuery();
+            tx.Commit();
+        }
+        using (IfxTransaction tx = conn.BeginTransaction())
+        {
+            using (IfxCommand cmd = new IfxCommand("INSERT INTO fruit (id, name) VALUES (2, 'undone')", conn, tx))
+                cmd.ExecuteNonQuery();
+            tx.Rollback();
+        }
+        using (IfxCommand cmd = new IfxCommand("SELECT name FROM fruit", conn))
+        using (IfxDataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal("kept", reader.GetString(0));
+            Assert.False(reader.Read());
+        }
+    }
+
 }

@@ -35,7 +35,8 @@ typedef uint16_t u16;
 enum { OK = 0, ERR = -1, NODATA = 100 };
 enum { H_ENV = 1, H_DBC = 2, H_STMT = 3 };
 
-typedef struct { int type; int ndiag; char state[6]; int native; char msg[512]; } handle;
+/* ifx: the handle belongs to the Prireria provider's environment (its own interface level) */
+typedef struct { int type; int ndiag; char state[6]; int native; char msg[512]; int ifx; } handle;
 typedef struct { handle h; sqlite3 *db; int autocommit, isolation; char xadone; } dbc;
 typedef struct {
     handle h; dbc *c; sqlite3_stmt *st; int rc, ncols, rows, pmap[8], npmap, maxrows, fetched;
@@ -49,6 +50,12 @@ typedef struct {
     int32_t sqlam; uint32_t typDefNam, maxRowSize, flags; u16 cp, sbcp, dbcp, xmlcp;
 } ddheader;
 typedef struct { void *pDataArea; uint32_t keyType; int32_t offsets[1]; } ddext;
+/* the Prireria provider's DDHeader: a 64-bit row size after the extension pointer and a count of
+   array values; its entries are 16 bytes, not 24 */
+typedef struct {
+    char eye[8]; void *pExt; uint64_t maxRowSize; uint32_t numAlloc, numVals, numExt, numNonNullExt, numSqlArray;
+    int32_t sqlam; uint32_t typDefNam, flags; u16 cp, sbcp, dbcp, xmlcp;
+} ifxheader;
 
 /* DB2SQLConnectADONETParams, DB2SQLInitializeADONETParams (first fields and the version ones),
    DB2ExecDirectParameters and DB2ParamInfo as declared in 009 */
@@ -124,7 +131,7 @@ short SQLInitializeADONET(void **henv, void **pool, const u16 *info, int infoLen
 {
     (void)info; (void)infoLen;
     handle *e = calloc(1, sizeof *e);
-    e->type = H_ENV; *henv = e;
+    e->type = H_ENV; e->ifx = p->iEnableIfxEnv != 0; *henv = e;
     *pool = calloc(1, 16);      /* the memory pool: nmpAllocMem takes its blocks from the C heap */
     /* the interface level the provider is written for: the Prireria provider asks for its
        environment (iEnableIfxEnv) and is written for a later one than the DB2 provider */
@@ -215,7 +222,7 @@ short SQLConnectADONET(void *henv, void **phdbc, void *seti, char **xadone, conn
     (void)henv; (void)seti;
     static const char *const dbnames[] = { "Database", "DB", "DBALIAS", NULL }, *const attach[] = { "ATTACH", NULL };
     dbc *c = calloc(1, sizeof *c);
-    c->h.type = H_DBC; c->autocommit = 1; c->isolation = 2;
+    c->h.type = H_DBC; c->h.ifx = ((handle *)henv)->ifx; c->autocommit = 1; c->isolation = 2;
     *phdbc = c; *xadone = &c->xadone;
     p->iDB2Trace = 0;                          /* the driver's trace is off */
     char *cs = utf8(p->pszConnStrIn, -1), *file = keyword(cs, dbnames), *att = keyword(cs, attach);
@@ -478,7 +485,9 @@ static void describe(stmt *s)
     int n = s->ncols = sqlite3_column_count(s->st);
     if (!n) return;
     s->types = calloc(n, sizeof *s->types);
-    size_t fixed = sizeof(ddheader) + 24 * (size_t)n, exthdr = (offsetof(ddext, offsets) + 4 * (size_t)n + 7) & ~7, area = 0;
+    int ifx = s->c->h.ifx;
+    size_t hsz = ifx ? sizeof(ifxheader) : sizeof(ddheader), esz = ifx ? 16 : 24;
+    size_t fixed = hsz + esz * (size_t)n, exthdr = (offsetof(ddext, offsets) + 4 * (size_t)n + 7) & ~7, area = 0;
     for (int i = 0; i < n; i++) {
         const char *names[3] = { sqlite3_column_name(s->st, i), sqlite3_column_origin_name(s->st, i), sqlite3_column_table_name(s->st, i) };
         area += 4;
@@ -486,18 +495,16 @@ static void describe(stmt *s)
         area = (area + 3) & ~3;
     }
     s->dd = calloc(1, fixed + exthdr + area);
-    ddheader *h = (ddheader *)s->dd;
     ddext *x = (ddext *)(s->dd + fixed);
-    unsigned char *e = s->dd + sizeof *h, *a = (unsigned char *)x + exthdr, *q = a;
-    memcpy(h->eye, "SQLDD   ", 8);
-    h->pExt = x; h->numAlloc = h->numVals = n; h->cp = 1200; h->sbcp = 1208; h->dbcp = 1200; h->xmlcp = 1208;
+    unsigned char *e = s->dd + hsz, *a = (unsigned char *)x + exthdr, *q = a;
+    uint32_t rowsize = 0;
     x->pDataArea = a;
-    for (int i = 0; i < n; i++, e += 24) {
+    for (int i = 0; i < n; i++, e += esz) {
         u16 t = s->types[i] = coltype(s->st, i, s->rc == SQLITE_ROW);
         uint32_t len = t == DD_INT2 ? 2 : t == DD_INT4 ? 4 : t == DD_INT8 || t == DD_DOUBLE ? 8 : 32672;
         u16 cp = t == DD_VARCHAR ? 1200 : 0;
         memcpy(e + 4, &len, 4); memcpy(e + 8, &t, 2); memcpy(e + 10, &cp, 2);
-        h->maxRowSize += 3 + len;
+        rowsize += 3 + len;
         const char *col = sqlite3_column_origin_name(s->st, i), *tab = sqlite3_column_table_name(s->st, i);
         uint32_t mask = 0x1;                                               /* NAME */
         int pk = 0;
@@ -514,6 +521,10 @@ static void describe(stmt *s)
         if (col && tab) { q = putstr(q, col); q = putstr(q, tab); }
         while ((q - a) & 3) q++;
     }
+#define FILLHEADER(h) do { memcpy(h->eye, "SQLDD   ", 8); h->pExt = x; h->numAlloc = h->numVals = n; h->maxRowSize = rowsize; \
+        h->cp = 1200; h->sbcp = 1208; h->dbcp = 1200; h->xmlcp = 1208; } while (0)
+    if (ifx) { ifxheader *h = (ifxheader *)s->dd; FILLHEADER(h); }
+    else { ddheader *h = (ddheader *)s->dd; FILLHEADER(h); }
 }
 
 static int step(stmt *s)
