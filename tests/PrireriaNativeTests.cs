@@ -109,4 +109,20 @@ public class PrireriaNativeTests : IDisposable
         }
     }
 
+    [Fact]
+    public void DataAdapterFillsAndUpdatesThroughCommandBuilder()
+    {
+        Run("INSERT INTO fruit VALUES (1, 'apple', 0.5, 10)");
+        using (IfxDataAdapter adapter = new IfxDataAdapter("SELECT id, name, price, stock FROM fruit", conn))
+        using (IfxCommandBuilder builder = new IfxCommandBuilder(adapter))
+        {
+            DataTable table = new DataTable();
+            Assert.Equal(1, adapter.Fill(table));
+            table.Rows[0]["price"] = 0.6;
+            table.Rows.Add(2, "pear", 0.75, 20L);
+            Assert.Equal(2, adapter.Update(table));
+        }
+        using (IfxCommand cmd = new IfxCommand("SELECT SUM(price) FROM fruit", conn))
+            Assert.Equal(1.35, Convert.ToDouble(cmd.ExecuteScalar()), 6);
+    }
 }

@@ -38,6 +38,9 @@ namespace IBM.Data.Prireria
 					IntPtr keyinfostmt = ((behavior & CommandBehavior.KeyInfo) != 0) ? GetKeyInfoStatementHandle() : IntPtr.Zero;
 					ExecuteStatement(stmt, behavior, cursorType, maxRows, false);
 					dataReader = new IfxDataReader(stmt, keyinfostmt, this, behavior, _cmdWrapper, cursorType, skipDeleted, isResultSet);
+					// The command builder reads the columns of the first result from here, as NextResult
+					// sets them for the later ones.
+					ReaderColumnDDInfo = dataReader.ColumnDDInfo;
 					dataReader.FirstResult();
 				}
 				finally
