@@ -66,6 +66,15 @@ public class PrireriaNativeTests : IDisposable
     }
 
     [Fact]
+    public void AFailingStatementThrowsIfxExceptionAndTheConnectionGoesOn()
+    {
+        Run("INSERT INTO fruit (id) VALUES (1)");
+        IfxException e = Assert.Throws<IfxException>(() => Run("INSERT INTO fruit (id) VALUES (1)"));
+        Assert.Equal("23505", e.Errors[0].SQLState);
+        Assert.Equal(1, Run("INSERT INTO fruit (id) VALUES (2)"));
+    }
+
+    [Fact]
     public void ExecuteReaderReadsTypedValues()
     {
         Run("INSERT INTO fruit VALUES (?, ?, ?, ?)", 1, "äpfel", 1.25, 5000000000L);

@@ -1,6 +1,7 @@
 /*
  * Stand-in for the native call-level library that the IBM.Data.DB2 provider (parts 004/009)
- * P/Invokes as db2app.dll / db2app64.dll, and for kernel32's LoadLibraryEx on its start-up path.
+ * P/Invokes as db2app.dll / db2app64.dll and the IBM.Data.Prireria provider (part 006) as
+ * db2app64.dll, and for kernel32's LoadLibraryEx on their start-up paths.
  * That library and a database server can't be had here; this one runs the SQL for real in SQLite
  * (Debian's libsqlite3): the Database keyword names the database file (the provider upper-cases it, so
  * its path is found whatever its case; a new file is created in lower case).
@@ -17,6 +18,8 @@
  * value (DB2DataBuffer.GetRowData): INTEGER/BIGINT/SMALLINT/DOUBLE little-endian, strings as
  * UTF-16 big-endian (code page 1200) after a 2-byte big-endian byte count, bytes likewise.
  * Statement text and UTF-16 arguments are 16-bit units, not wchar_t.
+ * The Prireria provider asks for its own environment (iEnableIfxEnv): it gets its interface level
+ * and its descriptor layout (a 64-byte DDHeader, 16-byte entries); the rest is shared.
  * The catalog procedure CALL SYSIBM.SQLTABLES(?,?,?,?,?) is answered from sqlite_master.
  */
 #include <ctype.h>
