@@ -1,0 +1,137 @@
+using System;
+using System.Data;
+using System.IO;
+using IBM.Data.Prireria;
+using Xunit;
+
+// The Prireria provider's native path through IfxConnection, against the call-level library
+// stand-in (stubs/cli, SQLite underneath): each test opens its own database file.
+public class PrireriaNativeTests : IDisposable
+{
+    readonly string file = Path.Combine(Path.GetTempPath(), "ifxtests-" + Guid.NewGuid().ToString("N") + ".db");
+    readonly IfxConnection conn;
+
+    public PrireriaNativeTests()
+    {
+        conn = new IfxConnection("Database=" + file);
+        conn.Open();
+        Run("CREATE TABLE fruit (id INTEGER PRIMARY KEY, name VARCHAR(20), price DOUBLE, stock BIGINT)");
+    }
+
+    public void Dispose()
+    {
+        conn.Dispose();
+        File.Delete(file);
+    }
+
+    int Run(string sql, params object[] values)
+    {
+        using (IfxCommand cmd = new IfxCommand(sql, conn))
+        {
+            foreach (object value in values)
+                cmd.Parameters.Add(new IfxParameter("p" + cmd.Parameters.Count, value));
+            return cmd.ExecuteNonQuery();
+        }
+    }
+
+    [Fact]
+    public void OpenAndClose()
+    {
+        using (IfxConnection other = new IfxConnection("Database=" + file))
+        {
+            other.Open();
+            Assert.Equal(ConnectionState.Open, other.State);
+            other.Close();
+            Assert.Equal(ConnectionState.Closed, other.State);
+        }
+    }
+
+    [Fact]
+    public void OpenOfADatabaseThatCannotBeOpenedThrowsIfxException()
+    {
+        using (IfxConnection other = new IfxConnection("Database=" + Path.Combine(file + ".missing", "x.db")))
+        {
+            IfxException e = Assert.Throws<IfxException>(() => other.Open());
+            Assert.Equal("08001", e.Errors[0].SQLState);
+            Assert.Equal(ConnectionState.Closed, other.State);
+        }
+    }
+
+    [Fact]
+    public void ExecuteNonQueryWithParametersReturnsRowsAffected()
+    {
+        Assert.Equal(1, Run("INSERT INTO fruit VALUES (?, ?, ?, ?)", 1, "apple", 0.5, 10L));
+        Assert.Equal(1, Run("INSERT INTO fruit VALUES (?, ?, ?, ?)", 2, "pear", 0.75, 20L));
+        Assert.Equal(2, Run("UPDATE fruit SET stock = stock + ? WHERE price > ?", 5L, 0.1));
+    }
+
+    [Fact]
+    public void AFailingStatementThrowsIfxExceptionAndTheConnectionGoesOn()
+    {
+        Run("INSERT INTO fruit (id) VALUES (1)");
+        IfxException e = Assert.Throws<IfxException>(() => Run("INSERT INTO fruit (id) VALUES (1)"));
+        Assert.Equal("23505", e.Errors[0].SQLState);
+        Assert.Equal(1, Run("INSERT INTO fruit (id) VALUES (2)"));
+    }
+
+    [Fact]
+    public void ExecuteReaderReadsTypedValues()
+    {
+        Run("INSERT INTO fruit VALUES (?, ?, ?, ?)", 1, "äpfel", 1.25, 5000000000L);
+        Run("INSERT INTO fruit (id) VALUES (?)", 2);
+        using (IfxCommand cmd = new IfxCommand("SELECT id, name, price, stock FROM fruit ORDER BY id", conn))
+        using (IfxDataReader reader = cmd.ExecuteReader())
+        {
+            Assert.Equal(4, reader.FieldCount);
+            Assert.True(reader.Read());
+            Assert.Equal(1, reader.GetInt32(0));
+            Assert.Equal("äpfel", reader.GetString(1));
+            Assert.Equal(1.25, reader.GetDouble(2));
+            Assert.Equal(5000000000L, reader.GetInt64(3));
+            Assert.True(reader.Read());
+            Assert.True(reader.IsDBNull(1));
+            Assert.False(reader.Read());
+        }
+    }
+
+    [Fact]
+    public void ATransactionCommitsAndOneRollsBack()
+    {
+        using (IfxTransaction tx = conn.BeginTransaction())
+        {
+            using (IfxCommand cmd = new IfxCommand("INSERT INTO fruit (id, name) VALUES (1, 'kept')", conn, tx))
+                cmd.ExecuteNonQuery();
+            tx.Commit();
+        }
+        using (IfxTransaction tx = conn.BeginTransaction())
+        {
+            using (IfxCommand cmd = new IfxCommand("INSERT INTO fruit (id, name) VALUES (2, 'undone')", conn, tx))
+                cmd.ExecuteNonQuery();
+            tx.Rollback();
+        }
+        using (IfxCommand cmd = new IfxCommand("SELECT name FROM fruit", conn))
+        using (IfxDataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal("kept", reader.GetString(0));
+            Assert.False(reader.Read());
+        }
+    }
+
+    [Fact]
+    public void DataAdapterFillsAndUpdatesThroughCommandBuilder()
+    {
+        Run("INSERT INTO fruit VALUES (1, 'apple', 0.5, 10)");
+        using (IfxDataAdapter adapter = new IfxDataAdapter("SELECT id, name, price, stock FROM fruit", conn))
+        using (IfxCommandBuilder builder = new IfxCommandBuilder(adapter))
+        {
+            DataTable table = new DataTable();
+            Assert.Equal(1, adapter.Fill(table));
+            table.Rows[0]["price"] = 0.6;
+            table.Rows.Add(2, "pear", 0.75, 20L);
+            Assert.Equal(2, adapter.Update(table));
+        }
+        using (IfxCommand cmd = new IfxCommand("SELECT SUM(price) FROM fruit", conn))
+            Assert.Equal(1.35, Convert.ToDouble(cmd.ExecuteScalar()), 6);
+    }
+}
