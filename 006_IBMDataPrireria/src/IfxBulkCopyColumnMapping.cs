@@ -114,13 +114,6 @@ namespace IBM.Data.Prireria
           pdApiExit  (710u);
         }
 
-        internal enum Part
-        {
-          None = 0,
-          Name,
-          Ordinal
-        }
-
         /// <summary>
         /// Quoted names keep their case and lose only the outer quotes, for example "\"MyCol\""
         /// becomes MyCol. Any other name is upper-cased, for example myCol becomes MYCOL. Null

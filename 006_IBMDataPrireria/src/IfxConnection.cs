@@ -59,8 +59,6 @@ namespace IBM.Data.Prireria
 
         private string normalizedConnStr;
 
-        internal StringBuilder dsdriverConnString;
-
         internal ConnectionState state;
 
         private bool hidePassword;
@@ -89,13 +87,9 @@ namespace IBM.Data.Prireria
 
         internal int _iRecordsAffected;
 
-        internal int _iBatchStatements;
-
         internal bool _bLockedbyUpdateBatch;
 
         internal Exception _chainExceptionRoot;
-
-        internal bool _bIsoLevelInDSDriver;
 
         internal int supportedSQLTypes;
 
@@ -144,10 +138,6 @@ namespace IBM.Data.Prireria
         internal bool _bPopulatingPool;
 
         internal bool _bPopulatingXAPool;
-
-        internal bool _bCacheDataExceptionAsNull;
-
-        internal bool _bExtendedTableInfo;
 
         internal int _iBatchCommandTimeout = 60;
 
@@ -1165,35 +1155,6 @@ namespace IBM.Data.Prireria
             }
 
             pdApiExit(618u);
-        }
-
-        internal void UpdateChain(int updateBatchSize)
-        {
-            pdFncEntry1(1095u, PD_TYPE_SINT, 0, updateBatchSize);
-            if (!_bChainStarted)
-            {
-                pdTraceCodePath(1u);
-                BeginChain();
-            }
-
-            _iChainRequestsCompleteCount++;
-            // The chain is ended once exactly updateBatchSize requests have completed. The count
-            // is reset only by BeginChain, so a batch size of 0 or below never ends the chain
-            // here. An error is stored in _chainExceptionRoot, replacing any earlier one.
-            if (_iChainRequestsCompleteCount == updateBatchSize)
-            {
-                try
-                {
-                    pdTraceCodePath(2u);
-                    EndChain();
-                }
-                catch (Exception ex)
-                {
-                    _chainExceptionRoot = ex;
-                }
-            }
-
-            pdFncExit(1095u);
         }
 
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolevel)
@@ -2292,13 +2253,6 @@ namespace IBM.Data.Prireria
             pdFncExit(258u);
         }
 
-        public static void ReleaseObjectPool()
-        {
-            pdApiEntry(90u);
-            IfxConnPool.FreeIfxConnPool();
-            pdApiExit(90u);
-        }
-
         internal static void ResetConnPoolRef()
         {
             pdFncEntry(423u);
@@ -2366,11 +2320,6 @@ namespace IBM.Data.Prireria
         internal void SetStateExecutingFalse()
         {
             state &= ~ConnectionState.Executing;
-        }
-
-        internal void SetStateFetchingFalse()
-        {
-            state &= ~ConnectionState.Fetching;
         }
 
         internal static string RemoveConnectionStringPassword(string value, bool bMask)
@@ -2818,29 +2767,6 @@ namespace IBM.Data.Prireria
 
             xsrComponent._bConsumed = true;
             pdFncExit(1042u);
-        }
-
-        private static string QuoteXsrIdentifier(string identifier)
-        {
-            // An already quoted name is kept only if, once doubled quotes are removed, no quote is
-            // left inside it. For example, "a""b" stays as it is.
-            if (identifier.Length > 1 && identifier[0] == '"' && identifier[identifier.Length - 1] == '"' && identifier.Substring(1, identifier.Length - 2).Replace("\"\"", string.Empty).IndexOf('"') == -1)
-            {
-                return identifier;
-            }
-
-            foreach (char c in identifier)
-            {
-                // Any character other than a letter, digit, _, $, # or @ forces quoting, and inner
-                // quotes are doubled. For example, my name becomes "my name", while ab_1 stays as
-                // it is.
-                if (!char.IsLetterOrDigit(c) && c != '_' && c != '$' && c != '#' && c != '@')
-                {
-                    return "\"" + identifier.Replace("\"", "\"\"") + "\"";
-                }
-            }
-
-            return identifier;
         }
 
         internal bool UseLatch

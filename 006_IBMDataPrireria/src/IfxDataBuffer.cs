@@ -18,7 +18,6 @@ namespace IBM.Data.Prireria
         // decribes the output
         internal IfxDataDescriptor m_outputDD;				// pointer to data descriptor structure,
         private bool m_BOF = true;					// flag indicating the cursor is before the first row
-        private const int CLIENT_CONV_SMALL_SCRATCH_SIZE = 256;
         private const int CLIENT_CONV_BIG_SCRATCH_SIZE = 65536;
         private Sqlocvcbx* m_pConvCB = null;
         private byte* m_pScratchBuffer = null;

@@ -424,11 +424,6 @@ namespace IBM.Data.Prireria
 
     #endregion Private methods
 
-    private bool dummyddentryref(DDEntry ddEntry)
-    {
-      return ddEntry.Unnamed;
-    }
-    
     #region ReadDDExtDataArea
 
     /// <summary>
@@ -1199,18 +1194,8 @@ namespace IBM.Data.Prireria
     const uint SQLDDEXT_MASK1_OPT_LCK_RID = 0x00080000;
     const uint SQLDDEXT_MASK1_TYPEMODULE = 0x00400000;
     const uint SQLDDEXT_MASK1_MODULE = 0x00800000;
-    const uint SQLDDEXT_MASK1_MASK2EXISTS = 0x80000000;
 
-    const UInt16 SQLDDEXT_UDT_TYPE_NONE = 0;
-    const UInt16 SQLDDEXT_UDT_TYPE_DISTINCT = 1;
-    const UInt16 SQLDDEXT_UDT_TYPE_STRUCTURED = 2;
-    const UInt16 SQLDDEXT_UDT_TYPE_REFERENCE = 3;
-
-    internal const UInt16 SQLDDEXT_GENERATED_NONE = 0;
     internal const UInt16 SQLDDEXT_GENERATED_EXPRESSION = 1;
-    internal const UInt16 SQLDDEXT_GENERATED_IDENTITY = 2;
-    const UInt16 SQLDDEXT_GENERATED_ROWID = 3;
-    internal const UInt16 SQLDDEXT_GENERATED_IDENTITY_DFT = 4;
 
     const UInt16 SQLDDEXT_PARAMETER_NONE = 0;
     const UInt16 SQLDDEXT_PARAMETER_INPUT = 1;
@@ -1228,10 +1213,7 @@ namespace IBM.Data.Prireria
     private DDHeader m_header;
     private DDExtHeader m_extHeader;
     private DDEntry[] m_rgEntries;
-    private const int iScratchBufferSize = 256;
     private IfxConnection conn;
-    private unsafe byte[] m_convCB = new byte[sizeof(Sqlocvcbx)];
-    private byte[] m_scratchBuffer = new byte[iScratchBufferSize];
 
     #endregion Private fields
 

@@ -40,7 +40,6 @@ namespace IBM.Data.Prireria
         const uint TRACE_INITIALIZE = 446825221u;
         const uint TRACE_GETNUMORIGINALVALUES = 446825223u;
         const uint TRACE_SETDATATYPE = 446825224u;
-        const uint TRACE_UPDATEPOSTPROCESSING = 446825225u;
         const uint TRACE_GETNUMDIRTYANDSETASDEFAULT = 446825713u;
 
         const uint TRACEPOINTPREFIX_INFO = 10u;
@@ -672,40 +671,6 @@ namespace IBM.Data.Prireria
                     {
                         IfxTrace.PDExit(TRACE_GETPARAMINFOLIST, 0, tid);
                     }
-                }
-            }
-        }
-
-        /// <summary>
-        /// Only dirty wrappers are touched. Once Dirty is cleared, the next GetParamInfoList treats
-        /// them as unchanged.
-        /// </summary>
-        internal void UpdatePostProcessing()
-        {
-            bool bTracingEnabled = IfxTrace.IsTraceOn();
-            UInt64 tid = 0;
-            if (bTracingEnabled)
-                IfxTrace.PDEntry(TRACE_UPDATEPOSTPROCESSING);
-
-            try
-            {
-                for (int ii = 0; ii < m_iUsed; ii++)
-                {
-                    IfxDataWrapper pDw = m_rgDataWrappers[ii];
-
-                    if (pDw.Dirty)
-                    {
-                        pDw.Dirty = false;
-                        if (pDw.KeepOriginal)
-                            pDw.SaveOriginal();
-                    }
-                }
-            }
-            finally
-            {
-                if (bTracingEnabled)
-                {
-                    IfxTrace.PDExit(TRACE_UPDATEPOSTPROCESSING, 0, tid);
                 }
             }
         }

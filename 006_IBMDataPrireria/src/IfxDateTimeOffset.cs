@@ -358,12 +358,6 @@ namespace IBM.Data.Prireria
 
     }
 
-    /// <summary>
-    /// Matches strings ending in a sign and a one- or two-digit hour, optionally followed by :mm or
-    /// by :mm:ss, such as "...+5", "...+05:30" or "...+05:30:00".
-    /// </summary>
-    internal static System.Text.RegularExpressions.Regex rgxMsTimeZoneFmt = new System.Text.RegularExpressions.Regex("(.*[\\+\\-]\\d{1,2}$)|(.*[\\+\\-]\\d{1,2}\\:\\d{1,2}$)|(.*[\\+\\-]\\d{1,2}\\:\\d{1,2}:\\d{1,2}$)");
-
     internal static System.Text.RegularExpressions.Regex rgxOffsetFmt = new System.Text.RegularExpressions.Regex("[\\+\\-]\\d{2}\\:\\d{2}");
 
     private static bool IsValidOffsetFormat(string szTZoneOffsetPart) //timezone format is [+|-]dd:mm

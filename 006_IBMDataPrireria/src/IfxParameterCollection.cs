@@ -266,11 +266,6 @@ namespace IBM.Data.Prireria
     private const int DEFAULT_TOTAL_NATIVE_BUFFER_SIZE = DEFAULT_BUFFER_SIZE +
       (2 * sizeof(double));
 
-    // odbc_cli need to use parameter valuelength mechanism to input parameters
-    // being used in batch execute mode. so we need to save the parameter values
-    // internally until command execution, and generate a list for each batch execute.
-    internal object[,] _oArrayDataAtExec;
-
     /// <summary>
     /// Gets/Sets CollectionIsBound value.
     /// </summary>
@@ -1096,16 +1091,6 @@ namespace IBM.Data.Prireria
     {
       int index = RangeCheck(parameterName);
       this[index] = (IfxParameter)value;
-    }
-
-    internal IfxParameter GetIfxParameter(string parameterName)
-    {
-      return (IfxParameter)GetParameter(parameterName);
-    }
-
-    internal IfxParameter GetIfxParameter(int index)
-    {
-      return (IfxParameter)GetParameter(index);
     }
 
     #endregion

@@ -7,25 +7,6 @@ using System.Text;
 
 namespace IBM.Data.Prireria
 {
-   sealed class nmpBit
-  {
-    // Static Methods
-    internal static Boolean nmpBitTest ( ref uint _bitmask, uint _bit ) 
-    { 
-      // True only when every bit of _bit is set, so a zero _bit always tests true.
-      return ( _bitmask & _bit ) == _bit ;
-    } // nmpBitTest
-
-    internal static void nmpBitSet ( ref uint _bitmask, uint _bit ) 
-    { 
-      _bitmask = _bitmask | _bit ;
-    } // nmpBitSet
-
-    internal static void nmpBitClear ( ref uint _bitmask, uint _bit ) 
-    { 
-      _bitmask = _bitmask & ~_bit ;
-    } // nmpBitClear
-  }; // nmpBit
 
     sealed class IfxStream : Stream
   {

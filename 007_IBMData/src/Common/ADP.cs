@@ -183,8 +183,6 @@ namespace IBM.Data
     static internal Exception DynamicSQLNoKeyInfo(string command) { return InvalidOperation(Res.GetString("ADP_DynamicSQLNoKeyInfo", command)); }
     static internal Exception DynamicSQLNoTableInfo() { return InvalidOperation(Res.GetString("ADP_DynamicSQLNoTableInfo")); }
     static internal Exception DynamicSQLReadOnly(string command) { return InvalidOperation(Res.GetString("ADP_DynamicSQLReadOnly", command)); }
-    static internal Exception IfxBulkCopyAborted() { return InvalidOperation(Res.GetString("IfxBulkCopy_Aborted")); }
-    static internal Exception IfxBulkCopy_InTransaction() { return InvalidOperation(Res.GetString("IfxBulkCopy_InTransaction")); }
     static internal Exception IfxBulkCopy_DestinationNotExist(string column) { return InvalidOperation(Res.GetString("IfxBulkCopy_DestinationNotExist", column)); }
     static internal Exception IfxBulkCopy_MappingConflict(string column, string source, string destination) { return InvalidOperation(Res.GetString("IfxBulkCopy_MappingConflict", column, source, destination)); }
     static internal Exception IfxBulkCopy_NumSrcColumnsGtDest() { return InvalidOperation(Res.GetString("IfxBulkCopy_NumSrcColumnsGtDest")); }
