@@ -29,14 +29,6 @@ namespace IBM.Data.Prireria
 			_pool = IntPtr.Zero;
 		}
 
-		public CNativeBuffer (int size, IntPtr pmem)
-		{
-			_bufferlen = size;
-			_buffer = pmem;
-			_memowner = false;
-			_pool = IntPtr.Zero;
-		}
-
 		public IntPtr Ptr {
 			// Memory is allocated lazily on first access and is then owned and freed by this
 			// object. Only the first 64 bytes, or fewer for a smaller buffer, are zeroed.

@@ -451,118 +451,12 @@ namespace IBM.Data.Prireria
     //
     // Following prototypes are network part specific - variable component code
     //
-    internal static /*inline*/ void pdApiEntry (uint fnc) {
-      IfxTrace.PDEntry (NMP_API_ID (fnc)) ;
-      return ;
-    }
-    internal static /*inline*/ void pdApiEntry1 (uint fnc, uint t1, int s1, Object d1) {
-      IfxTrace.PDEntry1 (NMP_API_ID (fnc), t1, s1, d1) ;
-      return ;
-    }
-    internal static /*inline*/ void pdApiEntry2 (uint fnc, uint t1, int s1, Object d1, uint t2, int s2, Object d2) {
-      IfxTrace.PDEntry2 (NMP_API_ID (fnc), t1, s1, d1, t2, s2, d2) ;
-      return ;
-    }
-    internal static /*inline*/ void pdApiEntry3 (uint fnc, uint t1, int s1, Object d1, uint t2, int s2, 
-                                          Object d2, uint t3, int s3, Object d3) {
-      IfxTrace.PDEntry3 (NMP_API_ID (fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3) ;
-      return ;
-    }
-    internal static /*inline*/ void pdApiEntry4 (uint fnc, uint t1, int s1, Object d1, uint t2, int s2, Object d2, 
-                                          uint t3, int s3, Object d3, uint t4, int s4, Object d4) {
-      IfxTrace.PDEntry4 (NMP_API_ID (fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4) ;
-      return ;
-    }
-    internal static /*inline*/ void pdApiEntry5 (uint fnc, uint t1, int s1, Object d1, uint t2, int s2, Object d2, 
-                                          uint t3, int s3, Object d3, uint t4, int s4, Object d4, uint t5, int s5, Object d5) {
-      IfxTrace.PDEntry5 (NMP_API_ID (fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4, t5, s5, d5) ;
-      return ;
-    }
-    internal static /*inline*/ void pdApiEntry7 (uint fnc, uint t1, int s1, Object d1, uint t2, int s2, Object d2, 
-                                          uint t3, int s3, Object d3, uint t4, int s4, Object d4, uint t5, int s5, Object d5,
-                                          uint t6, int s6, Object d6, uint t7, int s7, Object d7) {
-      IfxTrace.PDEntry7 (NMP_API_ID (fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4, t5, s5, d5, t6, s6, d6, t7, s7, d7) ;
-      return ;
-    }
-    //
-    internal static /*inline*/ void pdApiExit (uint fnc) {
-      UInt64 retVal = 0 ;
-      IfxTrace.PDExit (NMP_API_ID (fnc), 0, retVal) ;
-      return ;
-    }
-    internal static /*inline*/ void pdApiExitRC (uint fnc, int rc) {
-      UInt64 retVal = 0 ;
-      IfxTrace.PDExit (NMP_API_ID (fnc), rc, retVal) ;
-      return ;
-    }
-    internal static /*inline*/ void pdApiExit1 (uint fnc, int rc, uint t1, int s1, Object d1) {
-      UInt64 retVal = 0 ;
-      IfxTrace.PDExit1 (NMP_API_ID (fnc), rc, retVal, t1, s1, d1) ;
-      return ;
-    }
-    internal static /*inline*/ void pdApiExit2 (uint fnc, int rc, uint t1, int s1, Object d1, uint t2, int s2, Object d2) {
-      UInt64 retVal = 0 ;
-      IfxTrace.PDExit2 (NMP_API_ID (fnc), rc, retVal, t1, s1, d1, t2, s2, d2) ;
-      return ;
-    }
-    internal static /*inline*/ void pdApiExit3 (uint fnc, int rc, uint t1, int s1, Object d1, 
-                                         uint t2, int s2, Object d2, uint t3, int s3, Object d3) {
-      UInt64 retVal = 0 ;
-      IfxTrace.PDExit3 (NMP_API_ID (fnc), rc, retVal, t1, s1, d1, 
-                       t2, s2, d2, t3, s3, d3) ;
-      return ;
-    }
-    //
-    internal static /*inline*/ void pdApiData (uint fnc, uint probe) {
-      IfxTrace.PDData1 (NMP_API_ID (fnc), probe, PD_TYPE_STRING, 0, String.Empty) ;
-      return ;
-    }
-    internal static /*inline*/ void pdApiData1 (uint fnc, uint probe, uint t1, int s1, Object d1) {
-      IfxTrace.PDData1 (NMP_API_ID (fnc), probe, t1, s1, d1) ;
-      return ;
-    }
-    internal static /*inline*/ void pdApiData2 (uint fnc, uint probe, uint t1, int s1, Object d1, uint t2, int s2, Object d2) {
-      IfxTrace.PDData2 (NMP_API_ID (fnc), probe, t1, s1, d1, t2, s2, d2) ;
-      return ;
-    }
-    internal static /*inline*/ void pdApiData3 (uint fnc, uint probe, 
-                                         uint t1, int s1, Object d1, uint t2, int s2, Object d2, uint t3, int s3, Object d3) {
-      IfxTrace.PDData3 (NMP_API_ID (fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3) ;
-      return ;
-    }
-    internal static /*inline*/ void pdApiData4 (uint fnc, uint probe, uint t1, int s1, Object d1, uint t2, int s2, Object d2, 
-                                         uint t3, int s3, Object d3, uint t4, int s4, Object d4) {
-      IfxTrace.PDData4 (NMP_API_ID (fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4) ;
-      return ;
-    }
-    //
-    // Following prototypes are network part specific - variable component code
-    //
     internal static /*inline*/ void pdFncEntry (uint fnc) {
       IfxTrace.PDEntry (NMP_FNC_ID (fnc)) ;
       return ;
     }
     internal static /*inline*/ void pdFncEntry1 (uint fnc, uint t1, int s1, Object oData1) {
       IfxTrace.PDEntry1 (NMP_FNC_ID (fnc), t1, s1, oData1) ;
-      return ;
-    }
-    internal static /*inline*/ void pdFncEntry2 (uint fnc, uint t1, int s1, Object oData1, uint t2, int s2, Object oData2) {
-      IfxTrace.PDEntry2 (NMP_FNC_ID (fnc), t1, s1, oData1, t2, s2, oData2) ;
-      return ;
-    }
-    internal static /*inline*/ void pdFncEntry3 (uint fnc, uint t1, int s1, Object oData1, uint t2, int s2, 
-                                          Object oData2, uint t3, int s3, Object oData3) {
-      IfxTrace.PDEntry3 (NMP_FNC_ID (fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3) ;
-      return ;
-    }
-    internal static /*inline*/ void pdFncEntry4 (uint fnc, uint t1, int s1, Object oData1, uint t2, int s2, Object oData2, 
-                                          uint t3, int s3, Object oData3, uint t4, int s4, Object oData4) {
-      IfxTrace.PDEntry4 (NMP_FNC_ID (fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3, t4, s4, oData4) ;
-      return ;
-    }
-    internal static /*inline*/ void pdFncEntry5 (uint fnc, uint t1, int s1, Object oData1, uint t2, int s2, Object oData2, 
-                                          uint t3, int s3, Object oData3, uint t4, int s4, Object oData4, uint t5, int s5, Object oData5) {
-      IfxTrace.PDEntry5 (NMP_FNC_ID (fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3, t4, s4, oData4, t5, s5, oData5) ;
       return ;
     }
     //
@@ -576,57 +470,8 @@ namespace IBM.Data.Prireria
       IfxTrace.PDExit (NMP_FNC_ID (fnc), rc, retVal) ;
       return ;
     }
-    internal static /*inline*/ void pdFncExit1 (uint fnc, int rc, uint t1, int s1, Object d1) {
-      UInt64 retVal = 0 ;
-      IfxTrace.PDExit1 (NMP_FNC_ID (fnc), rc, retVal, t1, s1, d1) ;
-      return ;
-    }
-    internal static /*inline*/ void pdFncExit2 (uint fnc, int rc, uint t1, int s1, Object d1, uint t2, int s2, Object d2) {
-      UInt64 retVal = 0 ;
-      IfxTrace.PDExit2 (NMP_FNC_ID (fnc), rc, retVal, t1, s1, d1, t2, s2, d2) ;
-      return ;
-    }
-    internal static /*inline*/ void pdFncExit3 (uint fnc, int rc, uint t1, int s1, Object d1, 
-                                         uint t2, int s2, Object d2, uint t3, int s3, Object d3) {
-      UInt64 retVal = 0 ;
-      IfxTrace.PDExit3 (NMP_FNC_ID (fnc), rc, retVal, t1, s1, d1, 
-                       t2, s2, d2, t3, s3, d3) ;
-      return ;
-    }
-    //
-    internal static /*inline*/ void pdFncData (uint fnc, uint probe) {
-      IfxTrace.PDData1 (NMP_FNC_ID (fnc), probe, PD_TYPE_STRING, 0, "PROBE ONLY") ;
-      return ;
-    }
     internal static /*inline*/ void pdFncData1 (uint fnc, uint probe, uint t1, int s1, Object d1) {
       IfxTrace.PDData1 (NMP_FNC_ID (fnc), probe, t1, s1, d1) ;
-      return ;
-    }
-    internal static /*inline*/ void pdFncData2 (uint fnc, uint probe, uint t1, int s1, Object d1, uint t2, int s2, Object d2) {
-      IfxTrace.PDData2 (NMP_FNC_ID (fnc), probe, t1, s1, d1, t2, s2, d2) ;
-      return ;
-    }
-    internal static /*inline*/ void pdFncData3 (uint fnc, uint probe, 
-                                         uint t1, int s1, Object d1, uint t2, int s2, Object d2, uint t3, int s3, Object d3) {
-      IfxTrace.PDData3 (NMP_FNC_ID (fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3) ;
-      return ;
-    }
-    internal static /*inline*/ void pdFncData4 (uint fnc, uint probe, uint t1, int s1, Object d1, uint t2, int s2, Object d2, 
-                                         uint t3, int s3, Object d3, uint t4, int s4, Object d4) {
-      IfxTrace.PDData4 (NMP_FNC_ID (fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4) ;
-      return ;
-    }
-    internal static /*inline*/ void pdFncData5 (uint fnc, uint probe, 
-                                         uint t1, int s1, Object d1, uint t2, int s2, Object d2, uint t3, int s3, Object d3, 
-                                         uint t4, int s4, Object d4, uint t5, int s5, Object d5) {
-      IfxTrace.PDData5 (NMP_FNC_ID (fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4, t5, s5, d5) ;
-      return ;
-    }
-    //
-    // pdFncStackTrace - Stack Traces the caller
-    //
-    internal static /*inline*/ void pdFncStackTrace (uint fnc, uint probe) {
-      IfxTrace.PDStackTrace (NMP_API_ID (fnc), probe) ;
       return ;
     }
     #endregion
@@ -649,12 +494,7 @@ namespace IBM.Data.Prireria
 
     internal static uint PD_TYPE_BOOL = ((uint)34);
     internal static uint PD_TYPE_STRING = ((uint)6);
-    internal static uint PD_TYPE_SINT = ((uint)13);
-    internal static uint PD_TYPE_UINT = ((uint)3);
     internal static uint PD_TYPE_PTR = ((uint)1);
-    internal static uint PD_TYPE_HEXDUMP = ((uint)4);
-    internal static uint PD_TYPE_DECIMAL = ((uint)35);
-    internal static uint PD_TYPE_NMP_CONNECTIONSTRING = ((uint)178257923);
 
   }
 }

@@ -416,9 +416,6 @@ namespace IBM.Data.Prireria
         internal static uint PROD_ID = 3;
         internal static uint SQLT_NMP = 84;
 
-        internal static uint ECF_ID_CAT_SHIFT = 16;
-        internal static uint ECF_ID_COMP_SHIFT = 19;
-        internal static uint ECF_ID_PROD_SHIFT = 27;
 
         /// <summary>
         /// Packs the trace identifier. func occupies the low 16 bits, cat starts at bit 16, comp at
@@ -443,11 +440,6 @@ namespace IBM.Data.Prireria
         internal static uint PD_TYPE_BOOL          = 34;
         internal static uint PD_TYPE_STRING        = 6;
         internal static uint PD_TYPE_SINT          = 13;
-        internal static uint PD_TYPE_UINT          = 3;
-        internal static uint PD_TYPE_PTR           = 1;
-        internal static uint PD_TYPE_HEXDUMP       = 4;
-        internal static uint PD_TYPE_DECIMAL       = 35;
-        internal static uint PD_TYPE_NMP_CONNECTIONSTRING = 0xAA00003;
 
         /// <summary>
         /// Identifier used by the pdApi* tracers for public members. The number passed in must be
@@ -484,44 +476,6 @@ namespace IBM.Data.Prireria
           IfxTrace.PDEntry2 ( NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2);
         }
 
-        internal static void pdApiEntry3 ( uint fnc, uint t1, int s1, object d1,
-                                                     uint t2, int s2, object d2,
-                                                     uint t3, int s3, object d3 )
-        {
-          IfxTrace.PDEntry3 ( NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3);
-        }
-
-        internal static void pdApiEntry4 ( uint fnc, uint t1, int s1, object d1,
-                                                     uint t2, int s2, object d2,
-                                                     uint t3, int s3, object d3,
-                                                     uint t4, int s4, object d4 )
-        {
-          IfxTrace.PDEntry4 ( NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4,
-                              s4, d4);
-        }
-
-        internal static void pdApiEntry5 ( uint fnc, uint t1, int s1, object d1,
-                                                     uint t2, int s2, object d2,
-                                                     uint t3, int s3, object d3,
-                                                     uint t4, int s4, object d4,
-                                                     uint t5, int s5, object d5 )
-        {
-          IfxTrace.PDEntry5 ( NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3,
-                              t4, s4, d4, t5, s5, d5);
-        }
-
-        internal static void pdApiEntry7 ( uint fnc, uint t1, int s1, object d1,
-                                                     uint t2, int s2, object d2,
-                                                     uint t3, int s3, object d3,
-                                                     uint t4, int s4, object d4,
-                                                     uint t5, int s5, object d5,
-                                                     uint t6, int s6, object d6,
-                                                     uint t7, int s7, object d7 )
-        {
-          IfxTrace.PDEntry7(NMP_API_ID(fnc),  t1, s1, d1, t2, s2, d2, t3, s3, d3,
-                              t4, s4, d4, t5, s5, d5, t6, s6, d6, t7, s7, d7);
-        }
-
         /// <summary>
         /// The return code and the following field are both fixed at zero here. pdApiExitRC
         /// supplies a nonzero return code.
@@ -531,202 +485,12 @@ namespace IBM.Data.Prireria
           IfxTrace.PDExit   ( NMP_API_ID(fnc), 0, 0);
         }
 
-        internal static void pdApiExitRC ( uint fnc, int rc )
-        {
-          IfxTrace.PDExit   ( NMP_API_ID(fnc), rc, 0);
-        }
-
         internal static void pdApiExit1 ( uint fnc, int rc,
                                                      uint t1, int s1, object d1 )
         {
           IfxTrace.PDExit1   ( NMP_API_ID(fnc), rc, 0, t1, s1, d1);
         }
 
-        internal static void pdApiExit2 ( uint fnc, int rc,
-                                                     uint t1, int s1, object d1,
-                                                     uint t2, int s2, object d2 )
-        {
-          IfxTrace.PDExit2   ( NMP_API_ID(fnc), rc, 0, t1, s1, d1, t2, s2, d2);
-        }
 
-        internal static void pdApiExit3 ( uint fnc, int rc,
-                                                     uint t1, int s1, object d1,
-                                                     uint t2, int s2, object d2,
-                                                     uint t3, int s3, object d3 )
-        {
-          IfxTrace.PDExit3   ( NMP_API_ID(fnc), rc, 0, t1, s1, d1, t2, s2, d2, t3, s3, d3);
-        }
-
-        internal static void pdApiData ( uint fnc, uint probe )
-        {
-          IfxTrace.PDData1 ( NMP_API_ID(fnc), probe, PD_TYPE_STRING, 0, String.Empty );
-        }
-
-        internal static void pdApiData1 ( uint fnc, uint probe,
-                                                     uint t1, int s1, object d1 )
-        {
-          IfxTrace.PDData1 ( NMP_API_ID(fnc), probe, t1, s1, d1);
-        }
-
-        internal static void pdApiData2 ( uint fnc, uint probe,
-                                                     uint t1, int s1, object d1,
-                                                     uint t2, int s2, object d2)
-        {
-          IfxTrace.PDData2 ( NMP_API_ID(fnc), probe, t1, s1, d1, t2, s2, d2);
-        }
-
-        internal static void pdApiData3 ( uint fnc, uint probe,
-                                                     uint t1, int s1, object d1,
-                                                     uint t2, int s2, object d2,
-                                                     uint t3, int s3, object d3 )
-        {
-          IfxTrace.PDData3 ( NMP_API_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3);
-        }
-
-        internal static void pdApiData4 ( uint fnc, uint probe,
-                                                     uint t1, int s1, object d1,
-                                                     uint t2, int s2, object d2,
-                                                     uint t3, int s3, object d3,
-                                                     uint t4, int s4, object d4 )
-        {
-          IfxTrace.PDData4 ( NMP_API_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4,
-                              s4, d4);
-        }
-
-        internal static void pdFncEntry ( uint fnc )
-        {
-          IfxTrace.PDEntry ( NMP_FNC_ID(fnc) );
-        }
-
-        internal static void pdFncEntry1 ( uint fnc, uint t1, int s1, object oData1)
-        {
-          IfxTrace.PDEntry1 ( NMP_FNC_ID(fnc), t1, s1, oData1);
-        }
-
-        internal static void pdFncEntry2 ( uint fnc, uint t1, int s1, object oData1, 
-                                                                  uint t2, int s2, object oData2)
-        {
-          IfxTrace.PDEntry2 ( NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2);
-        }
-
-        internal static void pdFncEntry3 ( uint fnc, uint t1, int s1, object oData1,
-                                                                  uint t2, int s2, object oData2, 
-                                                                  uint t3, int s3, object oData3)
-        {
-          IfxTrace.PDEntry3 ( NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2, t3, s3,
-                              oData3);
-        }
-
-        internal static void pdFncEntry4 ( uint fnc, uint t1, int s1, object oData1,
-                                                                  uint t2, int s2, object oData2,
-                                                                  uint t3, int s3, object oData3, 
-                                                                  uint t4, int s4, object oData4)
-        {
-          IfxTrace.PDEntry4 ( NMP_FNC_ID(fnc),  t1, s1, oData1,
-                              t2, s2, oData2, t3, s3, oData3, t4, s4, oData4);
-        }
-
-        internal static void pdFncEntry5 ( uint fnc, uint t1, int s1, object oData1,
-                                                                  uint t2, int s2, object oData2,
-                                                                  uint t3, int s3, object oData3, 
-                                                                  uint t4, int s4, object oData4,                                                                   
-                                                                  uint t5, int s5, object oData5)
-        {
-          IfxTrace.PDEntry5 ( NMP_FNC_ID(fnc),  t1, s1, oData1,
-                              t2, s2, oData2, t3, s3, oData3, t4, s4, oData4, t5,
-                               s5, oData5);
-        }
-
-        internal static void pdFncExit ( uint fnc)
-        {
-          IfxTrace.PDExit   ( NMP_FNC_ID(fnc), 0, 0);
-        }
-
-        internal static void pdFncExitRC ( uint fnc, int rc )
-        {
-          IfxTrace.PDExit ( NMP_FNC_ID(fnc), rc, 0);
-        }
-
-        internal static void pdFncExit1 ( uint fnc, int rc,
-                                                    uint t1, int s1, object d1 )
-        {  
-          IfxTrace.PDExit1 ( NMP_FNC_ID(fnc), rc, 0, t1, s1, d1);
-        }
-
-        internal static void pdFncExit2 ( uint fnc, int rc,
-                                                    uint t1, int s1, object d1,
-                                                    uint t2, int s2, object d2 )
-        {
-          IfxTrace.PDExit2   ( NMP_FNC_ID(fnc), rc, 0, t1, s1, d1, t2, s2, d2);
-        }
-
-        internal static void pdFncExit3 ( uint fnc, int rc,
-                                                    uint t1, int s1, object d1,
-                                                    uint t2, int s2, object d2,
-                                                    uint t3, int s3, object d3 )
-        {
-          IfxTrace.PDExit3   ( NMP_FNC_ID(fnc), rc, 0, t1, s1, d1, t2, s2, d2, t3, s3, d3);
-        }
-
-        internal static void pdFncData ( uint fnc, uint probe )
-        {  
-          IfxTrace.PDData1 ( NMP_FNC_ID(fnc), probe, PD_TYPE_STRING, 0, "PROBE ONLY");
-        }
-
-        internal static void pdFncData1 ( uint fnc, uint probe,
-                                                    uint t1, int s1, object d1 )
-        {  
-          IfxTrace.PDData1 ( NMP_FNC_ID(fnc), probe, t1, s1, d1);
-        }
-
-        internal static void pdFncData2 ( uint fnc, uint probe,
-                                                    uint t1, int s1, object d1,
-                                                    uint t2, int s2, object d2)
-        {  
-          IfxTrace.PDData2 ( NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2);
-        }
-
-        internal static void pdFncData3 ( uint fnc, uint probe,
-                                                    uint t1, int s1, object d1,
-                                                    uint t2, int s2, object d2,
-                                                    uint t3, int s3, object d3 )
-        {  
-          IfxTrace.PDData3 ( NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3);
-        }
-
-        internal static void pdFncData4 ( uint fnc, uint probe,
-                                                    uint t1, int s1, object d1,
-                                                    uint t2, int s2, object d2,
-                                                    uint t3, int s3, object d3,
-                                                    uint t4, int s4, object d4 )
-        {  
-          IfxTrace.PDData4 ( NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4,
-                              s4, d4);
-        }
-
-        internal static void pdFncData5 ( uint fnc, uint probe,
-                                                    uint t1, int s1, object d1,                                                    
-                                                    uint t2, int s2, object d2,
-                                                    uint t3, int s3, object d3,
-                                                    uint t4, int s4, object d4,
-                                                    uint t5, int s5, object d5 )
-        {  
-          IfxTrace.PDData5 ( NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4,
-                              s4, d4, t5, s5, d5);
-        }
-
-
-  /// <summary>
-  /// Unlike the other pdFnc* helpers, this one builds its identifier with NMP_API_ID, so the stack
-  /// trace is filed under the external-API category.
-  /// </summary>
-  internal static void pdFncStackTrace ( uint fnc, uint probe )
-  {
-    IfxTrace.PDStackTrace  (NMP_API_ID(fnc), probe);
-  }
-
-        internal static void pdTraceCodePath ( uint nbit )
-        {
-        }
    }
 }

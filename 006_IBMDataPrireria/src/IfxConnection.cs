@@ -33,25 +33,15 @@ namespace IBM.Data.Prireria
 
         internal static uint SQLT_NMP = 84u;
 
-        internal static uint ECF_ID_CAT_SHIFT = 16u;
-
-        internal static uint ECF_ID_COMP_SHIFT = 19u;
-
-        internal static uint ECF_ID_PROD_SHIFT = 27u;
-
         internal static uint PD_TYPE_BOOL = 34u;
 
         internal static uint PD_TYPE_STRING = 6u;
 
         internal static uint PD_TYPE_SINT = 13u;
 
-        internal static uint PD_TYPE_UINT = 3u;
-
         internal static uint PD_TYPE_PTR = 1u;
 
         internal static uint PD_TYPE_HEXDUMP = 4u;
-
-        internal static uint PD_TYPE_DECIMAL = 35u;
 
         internal static uint PD_TYPE_NMP_CONNECTIONSTRING = 178257923u;
 
@@ -214,47 +204,6 @@ namespace IBM.Data.Prireria
             }
 
             pdApiExitRC(30u, 0);
-        }
-
-        public unsafe byte[] ARMCorrelator
-        {
-            [SecuritySafeCritical]
-            set
-            {
-                pdApiEntry1(1558u, PD_TYPE_HEXDUMP, 0, value);
-                // Arrays are compared by reference, so an array with the same contents but a new
-                // instance is still sent again. Setting null when a value was held clears the
-                // attribute on an open handle.
-                if ((value == null && _ARMCorrelator != null) || value != _ARMCorrelator)
-                {
-                    Ifx32.RETCODE retcode = Ifx32.RETCODE.SUCCESS;
-                    _ARMCorrelator = value;
-                    // With no handle yet, the value is only stored in _ARMCorrelator.
-                    if (_dbcWrapper._dbc != IntPtr.Zero)
-                    {
-                        if (_ARMCorrelator == null)
-                        {
-                            retcode = (Ifx32.RETCODE)UnsafeNativeMethods.Ifx32.SQLSetConnectAttrW(_dbcWrapper._dbc, 2554, IntPtr.Zero, 0);
-                        }
-                        else
-                        {
-                            // Pins the array so its address stays fixed for the duration of the
-                            // native call.
-                            fixed (byte* ptr = &_ARMCorrelator[0])
-                            {
-                                retcode = (Ifx32.RETCODE)UnsafeNativeMethods.Ifx32.SQLSetConnectAttrW(_dbcWrapper._dbc, 2554, (IntPtr)ptr, _ARMCorrelator.Length);
-                            }
-                        }
-
-                        if (retcode != 0)
-                        {
-                            HandleError(_dbcWrapper._dbc, Ifx32.SQL_HANDLE.DBC, retcode);
-                        }
-                    }
-                }
-
-                pdApiExit(1558u);
-            }
         }
 
         protected override DbProviderFactory DbProviderFactory
@@ -636,9 +585,6 @@ namespace IBM.Data.Prireria
             }
         }
 
-        // Code page of a U2 (UNIVERSE/UNIDATA) connection, as its client reports it.
-        internal Encoding UciEncoding => _dbcWrapper._mUciConnectionWrapper.UciEncoding;
-
         private string CurrentSchemaSqlString
         {
             get
@@ -802,33 +748,6 @@ namespace IBM.Data.Prireria
                 }
 
                 canChangeConnUnderCovers = false;
-            }
-        }
-
-        [DefaultValue("")]
-        [Browsable(true)]
-        [IfxDescription("IfxConnection_ClientAccountingInformation")]
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
-        public string ClientAccountingInformation
-        {
-            get
-            {
-                pdApiEntry(430u);
-                string internalClientAccountingInformation = InternalClientAccountingInformation;
-                pdApiExit1(430u, 0, PD_TYPE_STRING, 0, internalClientAccountingInformation);
-                return internalClientAccountingInformation;
-            }
-            set
-            {
-                pdApiEntry1(431u, PD_TYPE_STRING, 0, value);
-                try
-                {
-                    InternalClientAccountingInformation = value;
-                }
-                finally
-                {
-                    pdApiExit(431u);
-                }
             }
         }
 
@@ -2077,11 +1996,6 @@ namespace IBM.Data.Prireria
             EnlistDistributedTransaction2(txn);
         }
 
-        public void EnlistDistributedTransaction(Transaction iTxn)
-        {
-            EnlistDistributedTransaction2(iTxn);
-        }
-
         [SecuritySafeCritical]
         private void EnlistDistributedTransaction2(object iTxn)
         {
@@ -2860,26 +2774,6 @@ namespace IBM.Data.Prireria
             IfxTrace.PDEntry2(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2);
         }
 
-        internal static void pdApiEntry3(uint fnc, uint t1, int s1, object d1, uint t2, int s2, object d2, uint t3, int s3, object d3)
-        {
-            IfxTrace.PDEntry3(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3);
-        }
-
-        internal static void pdApiEntry4(uint fnc, uint t1, int s1, object d1, uint t2, int s2, object d2, uint t3, int s3, object d3, uint t4, int s4, object d4)
-        {
-            IfxTrace.PDEntry4(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4);
-        }
-
-        internal static void pdApiEntry5(uint fnc, uint t1, int s1, object d1, uint t2, int s2, object d2, uint t3, int s3, object d3, uint t4, int s4, object d4, uint t5, int s5, object d5)
-        {
-            IfxTrace.PDEntry5(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4, t5, s5, d5);
-        }
-
-        internal static void pdApiEntry7(uint fnc, uint t1, int s1, object d1, uint t2, int s2, object d2, uint t3, int s3, object d3, uint t4, int s4, object d4, uint t5, int s5, object d5, uint t6, int s6, object d6, uint t7, int s7, object d7)
-        {
-            IfxTrace.PDEntry7(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4, t5, s5, d5, t6, s6, d6, t7, s7, d7);
-        }
-
         internal static void pdApiExit(uint fnc)
         {
             IfxTrace.PDExit(NMP_API_ID(fnc), 0, 0uL);
@@ -2895,16 +2789,6 @@ namespace IBM.Data.Prireria
             IfxTrace.PDExit1(NMP_API_ID(fnc), rc, 0uL, t1, s1, d1);
         }
 
-        internal static void pdApiExit2(uint fnc, int rc, uint t1, int s1, object d1, uint t2, int s2, object d2)
-        {
-            IfxTrace.PDExit2(NMP_API_ID(fnc), rc, 0uL, t1, s1, d1, t2, s2, d2);
-        }
-
-        internal static void pdApiExit3(uint fnc, int rc, uint t1, int s1, object d1, uint t2, int s2, object d2, uint t3, int s3, object d3)
-        {
-            IfxTrace.PDExit3(NMP_API_ID(fnc), rc, 0uL, t1, s1, d1, t2, s2, d2, t3, s3, d3);
-        }
-
         internal static void pdApiData(uint fnc, uint probe)
         {
             IfxTrace.PDData1(NMP_API_ID(fnc), probe, PD_TYPE_STRING, 0, string.Empty);
@@ -2913,21 +2797,6 @@ namespace IBM.Data.Prireria
         internal static void pdApiData1(uint fnc, uint probe, uint t1, int s1, object d1)
         {
             IfxTrace.PDData1(NMP_API_ID(fnc), probe, t1, s1, d1);
-        }
-
-        internal static void pdApiData2(uint fnc, uint probe, uint t1, int s1, object d1, uint t2, int s2, object d2)
-        {
-            IfxTrace.PDData2(NMP_API_ID(fnc), probe, t1, s1, d1, t2, s2, d2);
-        }
-
-        internal static void pdApiData3(uint fnc, uint probe, uint t1, int s1, object d1, uint t2, int s2, object d2, uint t3, int s3, object d3)
-        {
-            IfxTrace.PDData3(NMP_API_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3);
-        }
-
-        internal static void pdApiData4(uint fnc, uint probe, uint t1, int s1, object d1, uint t2, int s2, object d2, uint t3, int s3, object d3, uint t4, int s4, object d4)
-        {
-            IfxTrace.PDData4(NMP_API_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4);
         }
 
         internal static void pdFncEntry(uint fnc)
@@ -2940,11 +2809,6 @@ namespace IBM.Data.Prireria
             IfxTrace.PDEntry1(NMP_FNC_ID(fnc), t1, s1, oData1);
         }
 
-        internal static void pdFncEntry2(uint fnc, uint t1, int s1, object oData1, uint t2, int s2, object oData2)
-        {
-            IfxTrace.PDEntry2(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2);
-        }
-
         internal static void pdFncEntry3(uint fnc, uint t1, int s1, object oData1, uint t2, int s2, object oData2, uint t3, int s3, object oData3)
         {
             IfxTrace.PDEntry3(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3);
@@ -2953,11 +2817,6 @@ namespace IBM.Data.Prireria
         internal static void pdFncEntry4(uint fnc, uint t1, int s1, object oData1, uint t2, int s2, object oData2, uint t3, int s3, object oData3, uint t4, int s4, object oData4)
         {
             IfxTrace.PDEntry4(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3, t4, s4, oData4);
-        }
-
-        internal static void pdFncEntry5(uint fnc, uint t1, int s1, object oData1, uint t2, int s2, object oData2, uint t3, int s3, object oData3, uint t4, int s4, object oData4, uint t5, int s5, object oData5)
-        {
-            IfxTrace.PDEntry5(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3, t4, s4, oData4, t5, s5, oData5);
         }
 
         internal static void pdFncExit(uint fnc)
@@ -2975,49 +2834,14 @@ namespace IBM.Data.Prireria
             IfxTrace.PDExit1(NMP_FNC_ID(fnc), rc, 0uL, t1, s1, d1);
         }
 
-        internal static void pdFncExit2(uint fnc, int rc, uint t1, int s1, object d1, uint t2, int s2, object d2)
-        {
-            IfxTrace.PDExit2(NMP_FNC_ID(fnc), rc, 0uL, t1, s1, d1, t2, s2, d2);
-        }
-
-        internal static void pdFncExit3(uint fnc, int rc, uint t1, int s1, object d1, uint t2, int s2, object d2, uint t3, int s3, object d3)
-        {
-            IfxTrace.PDExit3(NMP_FNC_ID(fnc), rc, 0uL, t1, s1, d1, t2, s2, d2, t3, s3, d3);
-        }
-
-        internal static void pdFncData(uint fnc, uint probe)
-        {
-            IfxTrace.PDData1(NMP_FNC_ID(fnc), probe, PD_TYPE_STRING, 0, "PROBE ONLY");
-        }
-
         internal static void pdFncData1(uint fnc, uint probe, uint t1, int s1, object d1)
         {
             IfxTrace.PDData1(NMP_FNC_ID(fnc), probe, t1, s1, d1);
         }
 
-        internal static void pdFncData2(uint fnc, uint probe, uint t1, int s1, object d1, uint t2, int s2, object d2)
-        {
-            IfxTrace.PDData2(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2);
-        }
-
         internal static void pdFncData3(uint fnc, uint probe, uint t1, int s1, object d1, uint t2, int s2, object d2, uint t3, int s3, object d3)
         {
             IfxTrace.PDData3(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3);
-        }
-
-        internal static void pdFncData4(uint fnc, uint probe, uint t1, int s1, object d1, uint t2, int s2, object d2, uint t3, int s3, object d3, uint t4, int s4, object d4)
-        {
-            IfxTrace.PDData4(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4);
-        }
-
-        internal static void pdFncData5(uint fnc, uint probe, uint t1, int s1, object d1, uint t2, int s2, object d2, uint t3, int s3, object d3, uint t4, int s4, object d4, uint t5, int s5, object d5)
-        {
-            IfxTrace.PDData5(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4, t5, s5, d5);
-        }
-
-        internal static void pdFncStackTrace(uint fnc, uint probe)
-        {
-            IfxTrace.PDStackTrace(NMP_API_ID(fnc), probe);
         }
 
         internal static void pdTraceCodePath(uint nbit)

@@ -82,11 +82,6 @@ namespace IBM.Data.Prireria
       internal const string collection = "collection";
       internal const string captureMode = "captureMode";
 
-      /// <summary>
-      /// This is kept by hand and must change whenever a keyword is added or removed.
-      /// </summary>
-      internal const int Count = 58;
-
     }; // KEYWORDS
 
     //

@@ -324,12 +324,6 @@ namespace IBM.Data.Prireria
             return fNotEOF;
         }
 
-        internal int RowSetSize
-        {
-            set { m_rowsetSize = value; }
-            get { return m_rowsetSize; }
-        }
-
         internal bool EndOfRowset()
         {
             return (m_rowsetSize == m_numRowsRead);
@@ -365,26 +359,6 @@ namespace IBM.Data.Prireria
         {
             set { m_cursorName = value; }
             get { return m_cursorName; }
-        }
-
-        internal bool UseCurrentInvariantCulture
-        {
-          get { return m_bUseCurrentInvariantCulture; }
-
-          set
-          {
-            if (value != m_bUseCurrentInvariantCulture)
-            {
-              m_bUseCurrentInvariantCulture = value;
-
-              decimalSeparator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator.ToCharArray();
-
-              if (value)
-                m_decimalSeperator = System.Globalization.CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator[0];
-              else
-                m_decimalSeperator = decimalSeparator[0];
-            }
-          }
         }
 
         internal bool FetchNext()
@@ -2628,159 +2602,6 @@ namespace IBM.Data.Prireria
         internal static uint PD_TYPE_DECIMAL = 0x23;
         internal static uint PD_TYPE_NMP_CONNECTIONSTRING = 0x0AA002C3;
 
-        internal static void pdApiEntry(uint fnc)
-        {
-          IfxTrace.PDEntry(NMP_API_ID(fnc));
-        }
-        internal static void pdApiEntry1(uint fnc,
-                        uint t1, int s1, object d1)
-        {
-          IfxTrace.PDEntry1(NMP_API_ID(fnc),
-                           t1, s1, d1);
-        }
-        internal static void pdApiEntry2(uint fnc,
-                        uint t1, int s1, object d1,
-                        uint t2, int s2, object d2)
-        {
-          IfxTrace.PDEntry2(NMP_API_ID(fnc),
-                           t1, s1, d1,
-                           t2, s2, d2);
-        }
-        internal static void pdApiEntry3(uint fnc,
-                        uint t1, int s1, object d1,
-                        uint t2, int s2, object d2,
-                        uint t3, int s3, object d3)
-        {
-          IfxTrace.PDEntry3(NMP_API_ID(fnc),
-                           t1, s1, d1,
-                           t2, s2, d2,
-                           t3, s3, d3);
-        }              
-        internal static void pdApiEntry4(uint fnc,
-                        uint t1, int s1, object d1,
-                        uint t2, int s2, object d2,
-                        uint t3, int s3, object d3,
-                        uint t4, int s4, object d4)
-        {
-          IfxTrace.PDEntry4(NMP_API_ID(fnc),
-                           t1, s1, d1,
-                           t2, s2, d2,
-                           t3, s3, d3,
-                           t4, s4, d4);
-        }              
-        internal static void pdApiEntry5(uint fnc,
-                        uint t1, int s1, object d1,
-                        uint t2, int s2, object d2,
-                        uint t3, int s3, object d3,
-                        uint t4, int s4, object d4,
-                        uint t5, int s5, object d5)
-        {
-          IfxTrace.PDEntry5(NMP_API_ID(fnc),
-                           t1, s1, d1,
-                           t2, s2, d2,
-                           t3, s3, d3,
-                           t4, s4, d4,
-                           t5, s5, d5);
-        }              
-        internal static void pdApiEntry7(uint fnc,
-                        uint t1, int s1, object d1,
-                        uint t2, int s2, object d2,
-                        uint t3, int s3, object d3,
-                        uint t4, int s4, object d4,
-                        uint t5, int s5, object d5,
-                        uint t6, int s6, object d6,
-                        uint t7, int s7, object d7)
-        {
-          IfxTrace.PDEntry7(NMP_API_ID(fnc),
-                           t1, s1, d1,
-                           t2, s2, d2,
-                           t3, s3, d3,
-                           t4, s4, d4,
-                           t5, s5, d5,
-                           t6, s6, d6,
-                           t7, s7, d7);
-        }              
-        internal static void pdApiExit(uint fnc)
-        {
-            UInt64 Token = 0;
-            IfxTrace.PDExit(NMP_API_ID(fnc), 0x00000000, Token);
-        }
-        internal static void pdApiExitRC(uint fnc, int rc)
-        {
-            UInt64 Token = 0;
-            IfxTrace.PDExit(NMP_API_ID(fnc), rc, Token);
-
-        }
-        internal static void pdApiExit1(uint fnc, int rc,
-                       uint t1, int s1, object d1)
-        {
-            UInt64 Token = 0;
-            IfxTrace.PDExit1(NMP_API_ID(fnc), rc, Token,
-                             t1, s1, d1);
-        }
-        internal static void pdApiExit2(uint fnc, int rc,
-                       uint t1, int s1, object d1,
-                       uint t2, int s2, object d2)
-        {
-            UInt64 Token = 0;
-            IfxTrace.PDExit2(NMP_API_ID(fnc), rc, Token,
-                             t1, s1, d1,
-                             t2, s2, d2);
-        }
-        internal static void pdApiExit3(uint fnc, int rc,
-                       uint t1, int s1, object d1,
-                       uint t2, int s2, object d2,
-                       uint t3, int s3, object d3)
-        {
-            UInt64 Token = 0;
-            IfxTrace.PDExit3(NMP_API_ID(fnc), rc, Token,
-                             t1, s1, d1,
-                             t2, s2, d2,
-                             t3, s3, d3);
-        }              
-        internal static void pdApiData(uint fnc, uint probe)
-        {
-			IfxTrace.PDData1(NMP_API_ID(fnc), probe, PD_TYPE_STRING, 0, "");
-		}   
-        internal static void pdApiData1(uint fnc, uint probe, uint t1, int s1, object d1)
-        {
-          IfxTrace.PDData1(NMP_API_ID(fnc),
-                           probe,
-                           t1, s1, d1);
-        }
-        internal static void pdApiData2(uint fnc, uint probe,
-                       uint t1, int s1, object d1,
-                       uint t2, int s2, object d2)
-        {
-          IfxTrace.PDData2(NMP_API_ID(fnc),
-                           probe,
-                           t1, s1, d1,
-                           t2, s2, d2);
-        }              
-        internal static void pdApiData3(uint fnc, uint probe,
-                       uint t1, int s1, object d1,
-                       uint t2, int s2, object d2,
-                       uint t3, int s3, object d3)
-        {
-          IfxTrace.PDData3(NMP_API_ID(fnc),
-                           probe,
-                           t1, s1, d1,
-                           t2, s2, d2,
-                           t3, s3, d3);
-        }              
-        internal static void pdApiData4(uint fnc, uint probe,
-                       uint t1, int s1, object d1,
-                       uint t2, int s2, object d2,
-                       uint t3, int s3, object d3,
-                       uint t4, int s4, object d4)
-        {
-          IfxTrace.PDData4(NMP_API_ID(fnc),
-                           probe,
-                           t1, s1, d1,
-                           t2, s2, d2,
-                           t3, s3, d3,
-                           t4, s4, d4);
-        }              
         internal static void pdFncEntry(uint fnc)
         {
           IfxTrace.PDEntry(NMP_FNC_ID(fnc));
@@ -2791,14 +2612,6 @@ namespace IBM.Data.Prireria
           IfxTrace.PDEntry1(NMP_FNC_ID(fnc),
                            t1, s1, oData1);
         }
-        internal static void pdFncEntry2(uint fnc,
-                        uint t1, int s1, object oData1,
-                        uint t2, int s2, object oData2)
-        {
-          IfxTrace.PDEntry2(NMP_FNC_ID(fnc),
-                           t1, s1, oData1,
-                           t2, s2, oData2);
-        }
         internal static void pdFncEntry3(uint fnc,
                         uint t1, int s1, object oData1,
                         uint t2, int s2, object oData2,
@@ -2808,32 +2621,6 @@ namespace IBM.Data.Prireria
                            t1, s1, oData1,
                            t2, s2, oData2,
                            t3, s3, oData3);
-        }              
-        internal static void pdFncEntry4(uint fnc,
-                        uint t1, int s1, object oData1,
-                        uint t2, int s2, object oData2,
-                        uint t3, int s3, object oData3,
-                        uint t4, int s4, object oData4)
-        {
-          IfxTrace.PDEntry4(NMP_FNC_ID(fnc),
-                           t1, s1, oData1,
-                           t2, s2, oData2,
-                           t3, s3, oData3,
-                           t4, s4, oData4);
-        }              
-        internal static void pdFncEntry5(uint fnc,
-                        uint t1, int s1, object oData1,
-                        uint t2, int s2, object oData2,
-                        uint t3, int s3, object oData3,
-                        uint t4, int s4, object oData4,
-                        uint t5, int s5, object oData5)
-        {
-          IfxTrace.PDEntry5(NMP_FNC_ID(fnc),
-                           t1, s1, oData1,
-                           t2, s2, oData2,
-                           t3, s3, oData3,
-                           t4, s4, oData4,
-                           t5, s5, oData5);
         }              
         internal static void pdFncExit(uint fnc)
         {
@@ -2853,45 +2640,12 @@ namespace IBM.Data.Prireria
             IfxTrace.PDExit1(NMP_FNC_ID(fnc), rc, Token,
                              t1, s1, d1);
         }
-        internal static void pdFncExit2(uint fnc, int rc,
-                       uint t1, int s1, object d1,
-                       uint t2, int s2, object d2)
-        {
-            UInt64 Token = 0;
-            IfxTrace.PDExit2(NMP_FNC_ID(fnc), rc, Token,
-                             t1, s1, d1,
-                             t2, s2, d2);
-        }
-        internal static void pdFncExit3(uint fnc, int rc,
-                       uint t1, int s1, object d1,
-                       uint t2, int s2, object d2,
-                       uint t3, int s3, object d3)
-        {
-            UInt64 Token = 0;
-            IfxTrace.PDExit3(NMP_FNC_ID(fnc), rc, Token,
-                             t1, s1, d1,
-                             t2, s2, d2,
-                             t3, s3, d3);
-        }              
-        internal static void pdFncData(uint fnc, uint probe)
-        {
-			IfxTrace.PDData1(NMP_FNC_ID(fnc), probe, PD_TYPE_STRING, 0, "PROBE ONLY");
-		}   
         internal static void pdFncData1(uint fnc, uint probe,
                        uint t1, int s1, object d1)
         {
           IfxTrace.PDData1(NMP_FNC_ID(fnc),
                            probe,
                            t1, s1, d1);
-        }              
-        internal static void pdFncData2(uint fnc, uint probe,
-                       uint t1, int s1, object d1,
-                       uint t2, int s2, object d2)
-        {
-          IfxTrace.PDData2(NMP_FNC_ID(fnc),
-                           probe,
-                           t1, s1, d1,
-                           t2, s2, d2);
         }              
         internal static void pdFncData3(uint fnc, uint probe,
                        uint t1, int s1, object d1,
@@ -2903,41 +2657,6 @@ namespace IBM.Data.Prireria
                            t1, s1, d1,
                            t2, s2, d2,
                            t3, s3, d3);
-        }              
-        internal static void pdFncData4(uint fnc, uint probe,
-                       uint t1, int s1, object d1,
-                       uint t2, int s2, object d2,
-                       uint t3, int s3, object d3,
-                       uint t4, int s4, object d4)
-        {
-          IfxTrace.PDData4(NMP_FNC_ID(fnc),
-                           probe,
-                           t1, s1, d1,
-                           t2, s2, d2,
-                           t3, s3, d3,
-                           t4, s4, d4);
-        }              
-        internal static void pdFncData5(uint fnc, uint probe,
-                       uint t1, int s1, object d1,
-                       uint t2, int s2, object d2,
-                       uint t3, int s3, object d3,
-                       uint t4, int s4, object d4,
-                       uint t5, int s5, object d5)
-        {
-          IfxTrace.PDData5(NMP_FNC_ID(fnc),
-                           probe,
-                           t1, s1, d1,
-                           t2, s2, d2,
-                           t3, s3, d3,
-                           t4, s4, d4,
-                           t5, s5, d5);
-        }              
-        internal static void pdFncStackTrace(uint fnc, uint probe)
-        {
-          IfxTrace.PDStackTrace(NMP_API_ID(fnc), probe);
-        }              
-        internal static void pdTraceCodePath(uint nbit)
-        {
         }              
     }
 }

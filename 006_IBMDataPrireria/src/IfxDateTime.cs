@@ -739,99 +739,6 @@ namespace IBM.Data.Prireria
 			return sRet;
 		}
 
-		// -----------------------------------------------------------
-		// CONSTRUCTORS
-		//------------------------------------------------------------
-		/// <summary>
-		/// Constructs a IfxDateTime from the given number of ticks. 
-		/// </summary>
-		/// <param name="ticks">The number of 100 nanoseconds that is passed in</param>
-		public IfxDateTime(long ticks)
-		{
-			m_InvalidData = false;
-			DateTime dt = new DateTime(ticks);
-			m_isTimeStamp = true;
-			m_is24hrFormat = false;
-			m_dtvalue_  =  dt;
-			m_value = null;
-			m_notNull = true;
-			startTU = IfxTimeUnit.Year;
-			endTU = IfxTimeUnit.Fraction5;
-			m_precision = 6;
-			// The tick, unit and Parse-shortcut paths set m_fraction to null or leave it without a
-			// fraction string. Code reading Fraction must allow for that.
-			m_fraction = null;
-			m_bWithTruncate = false;
-		}
-
-
-		/// <summary>
-		/// Constructs a IfxDateTime structure that has a single unit
-		/// </summary>
-		/// <param name="numUnits">number that corresponds to the TimeUnit</param>
-		/// <param name="unit">the unit of the numUnit parameter</param>
-		public IfxDateTime(int numUnits, IfxTimeUnit unit) 
-		{
-			m_InvalidData = false;
-			startTU = endTU = unit;
-			// Any fraction unit makes the value cover only the fraction. Plain Fraction is widened
-			// to end at Fraction3.
-			if (unit >= IfxTimeUnit.Fraction1 )
-			{
-				startTU = IfxTimeUnit.Fraction1;
-				if (unit == IfxTimeUnit.Fraction1)
-				{
-					endTU = IfxTimeUnit.Fraction3;
-				}
-			}
-
-			// This checks the start and end units against the full Year..Fraction5 span before any
-			// date is built.
-			IfxDateTimeQualifier.Validate(IfxTimeUnit.Year, IfxTimeUnit.Fraction5, startTU, endTU);
-
-			m_isTimeStamp = true;
-			m_is24hrFormat = false;
-			m_value = null;
-			m_notNull = true;
-
-			// The single number fills the one field between startTU and endTU. The other fields
-			// take CreateDateTime's defaults.
-			m_dtvalue_  = CreateDateTime(startTU, endTU, new object[] {numUnits});
-			m_precision = 6;
-			m_fraction = null;
-			m_bWithTruncate = false;
-		}
-
-		/// <summary>
-		/// Constructs a IfxDateTime structure that has two units
-		/// </summary>
-		/// <param name="numUnits1">number that corresponds to the first TimeUnit</param>
-		/// <param name="numUnits2">number that corresponds to the second TimeUnit</param>
-		/// <param name="end">the unit of the ending TimeUnit</param>
-		public IfxDateTime(int numUnits1, int numUnits2, IfxTimeUnit end) 
-		{
-			m_InvalidData = false;
-			endTU = end;
-			// Plain Fraction is treated as Fraction3, both for unit validation and for the tick
-			// scaling in CalculateTicks.
-			if (end == IfxTimeUnit.Fraction1)
-			{
-				endTU = IfxTimeUnit.Fraction3;
-			}
-            // The start unit is derived from the end unit and the count of values. The values fill
-            // consecutive fields ending at endTU.
-            startTU = IfxDateTimeQualifier.ValidateEndTUDetermineStartTU(IfxTimeUnit.Year, IfxTimeUnit.Fraction5, 2, endTU);
-
-			m_isTimeStamp = true;
-			m_is24hrFormat = false;
-			m_value = null;
-			m_notNull = true;
-
-			m_dtvalue_  = CreateDateTime(startTU, endTU, new object[] {numUnits1, numUnits2});
-			m_precision = 6;
-			m_fraction = null;
-			m_bWithTruncate = false;
-		}
 
 
 		/// <summary>
@@ -857,97 +764,6 @@ namespace IBM.Data.Prireria
 			m_notNull = true;
 
 			m_dtvalue_  = CreateDateTime(startTU, endTU, new object[] {numUnits1, numUnits2, numUnits3});
-			m_precision = 6;
-			m_fraction = null;
-			m_bWithTruncate = false;
-		}
-
-		/// <summary>
-		/// Constructs a IfxDateTime structure that has four units
-		/// </summary>
-		/// <param name="numUnits1">number that corresponds to the first TimeUnit</param>
-		/// <param name="numUnits2">number that corresponds to the second TimeUnit</param>
-		/// <param name="numUnits3">number that corresponds to the third TimeUnit</param>
-		/// <param name="numUnits4">number that corresponds to the fourth TimeUnit</param>
-		/// <param name="end">the unit of the ending TimeUnit</param>
-		public IfxDateTime(int numUnits1, int numUnits2, int numUnits3, int numUnits4, IfxTimeUnit end)
-		{
-			m_InvalidData = false;
-			endTU = end;
-			if (end == IfxTimeUnit.Fraction1)
-			{
-				endTU = IfxTimeUnit.Fraction3;
-			}
-            startTU = IfxDateTimeQualifier.ValidateEndTUDetermineStartTU(IfxTimeUnit.Year, IfxTimeUnit.Fraction5, 4, endTU);
-
-			m_isTimeStamp = true;
-			m_is24hrFormat = false;
-			m_value = null;
-			// Null should be false
-			m_notNull = true;
-
-			m_dtvalue_  = CreateDateTime(startTU, endTU, new object[] {numUnits1, numUnits2, numUnits3, numUnits4});
-			m_precision = 6;
-			m_fraction = null;
-			m_bWithTruncate = false;
-		}
-
-		/// <summary>
-		/// Constructs a IfxDateTime structure that has five units
-		/// </summary>
-		/// <param name="numUnits1">number that corresponds to the first TimeUnit</param>
-		/// <param name="numUnits2">number that corresponds to the second TimeUnit</param>
-		/// <param name="numUnits3">number that corresponds to the third TimeUnit</param>
-		/// <param name="numUnits4">number that corresponds to the fourth TimeUnit</param>
-		/// <param name="numUnits5">number that corresponds to the fifth TimeUnit</param>
-		/// <param name="end">the unit of the ending TimeUnit</param>
-		public IfxDateTime(int numUnits1, int numUnits2, int numUnits3, int numUnits4, int numUnits5, IfxTimeUnit end)
-		{
-			m_InvalidData = false;
-			endTU = end;
-			if (end == IfxTimeUnit.Fraction1)
-			{
-				endTU = IfxTimeUnit.Fraction3;
-			}
-            startTU = IfxDateTimeQualifier.ValidateEndTUDetermineStartTU(IfxTimeUnit.Year, IfxTimeUnit.Fraction5, 5, endTU);
-
-			m_isTimeStamp = true;
-			m_is24hrFormat = false;
-			m_value = null;
-			m_notNull = true;
-
-			m_dtvalue_  = CreateDateTime(startTU, endTU, new object[] {numUnits1, numUnits2, numUnits3, numUnits4, numUnits5});
-			m_precision = 6;
-			m_fraction = null;
-			m_bWithTruncate = false;
-		}
-
-		/// <summary>
-		/// Constructs a IfxDateTime structure that has six units
-		/// </summary>
-		/// <param name="numUnits1">number that corresponds to the first TimeUnit</param>
-		/// <param name="numUnits2">number that corresponds to the second TimeUnit</param>
-		/// <param name="numUnits3">number that corresponds to the third TimeUnit</param>
-		/// <param name="numUnits4">number that corresponds to the fourth TimeUnit</param>
-		/// <param name="numUnits5">number that corresponds to the fifth TimeUnit</param>
-		/// <param name="numUnits6">number that corresponds to the sixth TimeUnit</param>
-		/// <param name="end">the unit of the ending TimeUnit</param>
-		public IfxDateTime(int numUnits1, int numUnits2, int numUnits3, int numUnits4, int numUnits5, int numUnits6, IfxTimeUnit end)
-		{ 
-			m_InvalidData = false;
-			endTU = end;
-			if (end == IfxTimeUnit.Fraction1)
-			{
-				endTU = IfxTimeUnit.Fraction3;
-			}
-            startTU = IfxDateTimeQualifier.ValidateEndTUDetermineStartTU(IfxTimeUnit.Year, IfxTimeUnit.Fraction5, 6, endTU);
-
-			m_isTimeStamp = true;
-			m_is24hrFormat = false;
-			m_value = null;
-			m_notNull = true;
-
-			m_dtvalue_  = CreateDateTime(startTU, endTU, new object[] {numUnits1, numUnits2, numUnits3, numUnits4, numUnits5, numUnits6});
 			m_precision = 6;
 			m_fraction = null;
 			m_bWithTruncate = false;
@@ -989,135 +805,13 @@ namespace IBM.Data.Prireria
 		// PROPERTIES
 		//------------------------------------------------------------
 
-		/// <summary>
-		/// Gets the date in this instance with time set to midnight
-		/// </summary>
-		public IfxDateTime Date
-		{
-			get{
-				if (!m_notNull) throw new System.InvalidOperationException ();
-				// This builds a value whose units end at Day, so only the date fields are set.
-				return new IfxDateTime (m_dtvalue.Year, 
-										m_dtvalue.Month, 
-										m_dtvalue.Day,
-										IfxTimeUnit.Day);
-			}
-		}
+
+
+
 		
 
-		/// <summary>
-		/// Gets the day of the month in this instance
-		/// </summary>
-		public int Day
-		{
-			get
-			{
-				if (!m_notNull) throw new System.InvalidOperationException ();
-				return m_dtvalue.Day;
-			}
-		}
 
 
-		/// <summary>
-		/// Gets the end time unit of this instance
-		/// </summary>
-		public IfxTimeUnit EndTimeUnit
-		{
-			get
-			{
-				if (!m_notNull) throw new System.InvalidOperationException ();
-				return endTU;
-			}
-		}
-
-
-		/// <summary>
-		/// Gets the hour component of the time in this instance
-		/// </summary>
-		public int Hour
-		{
-			get
-			{
-				if (!m_notNull) throw new System.InvalidOperationException ();
-				return m_dtvalue.Hour;
-			}
-		}
-		
-		
-		/// <summary>
-		/// Gets the millisecond component of the time in this instance
-		/// </summary>
-		public int Millisecond
-		{
-			get
-			{
-				if (!m_notNull) throw new System.InvalidOperationException ();
-				return m_dtvalue.Millisecond;
-			}
-		}
-			
-
-		/// <summary>
-		/// Gets the minutes component of the time in this instance
-		/// </summary>
-		public int Minute
-		{
-			get
-			{
-				if (!m_notNull) throw new System.InvalidOperationException ();
-				return m_dtvalue.Minute;
-			}
-		}
-		
-
-		/// <summary>
-		/// Gets the month component of the date in this instance
-		/// </summary>
-		public int Month
-		{
-			get
-			{
-				if (!m_notNull) throw new System.InvalidOperationException ();
-				return m_dtvalue.Month;
-			}
-		}
-		
-		/// <summary>
-		/// Returns a value whose time and date are set to the current Year/Month/Day and Hour/Minute/Second
-		/// </summary>
-		public static IfxDateTime Now
-		{
-			get
-			{
-				return new IfxDateTime(System.DateTime.Now);
-			}
-		}
-
-
-		/// <summary>
-		/// Gets the seconds component of the time in this instance
-		/// </summary>
-		public int Second
-		{
-			get
-			{
-				if (!m_notNull) throw new System.InvalidOperationException ();
-				return m_dtvalue.Second;
-			}
-		}
-
-
-		/// <summary>
-		/// Gets the start time unit of this instance
-		/// </summary>
-		public IfxTimeUnit StartTimeUnit
-		{
-			get
-			{
-				if (!m_notNull) throw new System.InvalidOperationException ();
-				return startTU;
-			}
-		}
 
 
 		/// <summary>
@@ -1133,157 +827,18 @@ namespace IBM.Data.Prireria
 		}
 
 
-		/// <summary>
-		/// Gets the current date defined Year/Month/Day with hours and minutes equal to zero.
-		/// </summary>
-		public static IfxDateTime Today
-		{
-			get
-			{
-				DateTime dt = System.DateTime.Today;
-				// This uses DateTime.Today and keeps only year, month and day, through the
-				// three-unit constructor ending at Day.
-				return new IfxDateTime(dt.Year, dt.Month, dt.Day, IfxTimeUnit.Day);
-			}
-		}
-		
-		/// <summary>
-		/// Gets the year component of the date in this instance
-		/// </summary>
-		public int Year
-		{
-			get
-			{
-				if (!m_notNull) throw new System.InvalidOperationException ();
-				return m_dtvalue.Year;
-			}
-		}
-
 
 		// -----------------------------------------------------------
 		// PUBLIC METHODS
 		//------------------------------------------------------------
 
-		/// <summary>
-		/// Returns a new IfxDateTime structure that adds the given number of days to the value of this instance.
-		/// </summary>
-		/// <param name="days">A number of whole and fractional days. The days parameter can be negative.</param>
-		/// <returns>A new IfxDateTime structure that represents the value of this instance plus the value of days</returns>
-		public IfxDateTime AddDays(double days)
-		{
-			if (!m_notNull)	throw new System.InvalidOperationException();
-
-			// Every Add method returns a value at precision 6 from the plain DateTime result. Any
-			// finer precision, the 24-hour form and the unit range of this instance are not
-			// carried over.
-			return new IfxDateTime(m_dtvalue.AddDays(days));
-		}
 
 
-		/// <summary>
-		/// Returns a new IfxDateTime structure that  adds the specified number of hours to this instance
-		/// </summary>
-		/// <param name="hours">A number of whole and fractional hours. The hours parameter can be negative.</param>
-		/// <returns>A new IfxDateTime structure that represents the value of this instance plus the value of hours</returns>
-		public IfxDateTime AddHours(double hours)
-		{
-			if (!m_notNull)	throw new System.InvalidOperationException();
-		
-			return new IfxDateTime(m_dtvalue.AddHours(hours));
-		}
 
 
-		/// <summary>
-		/// Returns a new IfxDateTime structure that  adds the specified number of milliseconds to this instance
-		/// </summary>
-		/// <param name="milliseconds">A number of whole and fractional milliseconds. The milliseconds parameter can be negative.</param>
-		/// <returns>A new IfxDateTime that represents the value of this instance plus the value of milliseconds</returns>
-		public IfxDateTime AddMilliseconds(double milliseconds)
-		{
-			if (!m_notNull)	throw new System.InvalidOperationException();
-
-			return new IfxDateTime(m_dtvalue.AddMilliseconds(milliseconds));
-		}
 
 
-		/// <summary>
-		/// Returns a new IfxDateTime structure that  adds the specified number of minutes to this instance
-		/// </summary>
-		/// <param name="minutes">A number of whole and fractional minutes. The minutes parameter can be negative.</param>
-		/// <returns>A new IfxDateTime that represents the value of this instance plus the value of minutes</returns>
-		public IfxDateTime AddMinutes(double minutes)
-		{
-			if (!m_notNull)	throw new System.InvalidOperationException();
 
-			return new IfxDateTime(m_dtvalue.AddMinutes(minutes));
-		}
-
-
-		/// <summary>
-		/// Returns a new IfxDateTime structure that adds the specified number of months to the this instance
-		/// </summary>
-		/// <param name="months">A number of months. The months parameter can be negative.</param>
-		/// <returns>A new IfxDateTime structure that represents the value of this instance plus the value of months</returns>
-		public IfxDateTime AddMonths(int months)
-		{
-			if (!m_notNull)	throw new System.InvalidOperationException();
-
-			return new IfxDateTime(m_dtvalue.AddMonths(months));
-		}
-
-
-		/// <summary>
-		/// Returns a new IfxDateTime structure that  adds the specified number of seconds to this instance
-		/// </summary>
-		/// <param name="seconds">A number of whole and fractional seconds. The seconds parameter can be negative.</param>
-		/// <returns>A new IfxDateTime that represents the value of this instance plus the value of seconds</returns>
-		public IfxDateTime AddSeconds(double seconds)
-		{
-			if (!m_notNull)	throw new System.InvalidOperationException();
-
-			return new IfxDateTime(m_dtvalue.AddSeconds(seconds));
-		}
-
-
-		/// <summary>
-		/// Returns a new IfxDateTime structure that  adds the specified number of ticks to this instance
-		/// </summary>
-		/// <param name="ticks">A number of 100 nanosecond ticks. The ticks parameter can be negative</param>
-		/// <returns> A new IfxDateTime structure representing the value of this instance plus the value of ticks</returns>
-		public IfxDateTime AddTicks(long ticks)
-		{
-			if (!m_notNull)	throw new System.InvalidOperationException();
-
-			return new IfxDateTime(m_dtvalue.AddTicks(ticks));
-		}
-
-
-		/// <summary>
-		/// Returns a new IfxDateTime structure that represents the date and time represented by this instance with Year value adjusted by the number of years specified in value
-		/// </summary>
-		/// <param name="years">A number of years. The years parameter can be negative.</param>
-		/// <returns>A new IfxDateTime structure represents the date and time represented by this instance with Year value adjusted by the number of years specified in value</returns>
-		public IfxDateTime AddYears(int years)
-		{
-			if (!m_notNull)	throw new System.InvalidOperationException();
-
-			return new IfxDateTime(m_dtvalue.AddYears(years));
-		}
-
-
-		/// <summary>
-		/// Compares two IfxDateTime structures
-		/// </summary>
-		/// <param name="ifxDT1">The first IfxDateTime to compare</param>
-		/// <param name="ifxDT2">The second IfxDateTime to compare</param>
-		/// <returns>
-		/// An system.Int32 object that is less than zero, zero, or greater than zero, indicating whether this instance 
-		/// represents a time before, at the same as, or later than the valueparameter, respectively.
-		/// </returns>
-		public static int Compare (IfxDateTime ifxDT1, IfxDateTime ifxDT2)
-		{
-			return internalCompare(ifxDT1,ifxDT2);
-		}
 
 
 		/// <summary>
@@ -1309,17 +864,6 @@ namespace IBM.Data.Prireria
 		}
 
 
-		/// <summary>
-		/// Returns the number of days in the specified month and year
-		/// </summary>
-		/// <param name="year">The year</param>
-		/// <param name="month">The month (a number ranging from 1 to 12)</param>
-		/// <returns>The number of days in month for the specified year</returns>
-		public static int DaysInMonth (int year, int month)
-		{
-			return System.DateTime.DaysInMonth(year,month);
-		}
-       
 
 		/// <summary>
 		/// Overridden. Determines whether the specified IfxDateTime has the same value as the current IfxDateTime
@@ -1351,19 +895,6 @@ namespace IBM.Data.Prireria
 		}
 
 
-		/// <summary>
-		/// Determines whether the values of two specified IfxDateTime objects are equal
-		/// </summary>
-		/// <param name="ifxDT1">The first IfxDateTime value to Compare</param>
-		/// <param name="ifxDT2">The second IfxDateTime value to Compare</param>
-		/// <returns>true if the value of ifxDT1 is equal to the value of ifxDT2; otherwise, false</returns>
-		public static bool Equals(IfxDateTime ifxDT1, IfxDateTime ifxDT2)
-		{
-			if (internalCompare(ifxDT1,ifxDT2) != 0)
-				return false;
-			return true;
-		}
-
 
 		/// <summary>
 		/// Overridden. Returns the hash code for this instance.
@@ -1376,16 +907,6 @@ namespace IBM.Data.Prireria
 		}
 
 
-		/// <summary>
-		/// Converts the value of the current IfxDateTime value to its equivalent string representation using the specified format
-		/// </summary>
-		/// <param name="format">A single format specifier indicating how to format the value of this IfxDateTime</param>
-		/// <returns>A string representation value of the current IfxDateTime value as specified by format</returns>
-		public string ToString (string format)
-		{
-			throw new System.InvalidOperationException();
-		}
-		 
 		// OPERATORS
 		///<summary>
 		/// Compare if one IfxDateTime object is equal to another IfxDateTime object.
@@ -1734,64 +1255,8 @@ namespace IBM.Data.Prireria
 		}
 
 
-		internal static void pdApiEntry3( uint fnc , 
-            uint t1,  int s1, Object d1, 
-            uint t2,  int s2, Object d2,
-            uint t3,  int s3, Object d3 )  
-		{
-			IfxTrace.PDEntry3( NMP_API_ID(fnc) , 
-											t1, s1, d1,
-											t2, s2, d2,
-											t3, s3, d3 ) ;
-		}
-		internal static void pdApiEntry4( uint fnc , 
-            uint t1,  int s1,  Object d1, 
-            uint t2, int s2, Object d2, 
-            uint t3, int s3, Object d3,
-            uint t4, int s4, Object d4 )  
-		{
-			IfxTrace.PDEntry4( NMP_API_ID(fnc) , 
-											t1, s1, d1,
-											t2, s2, d2,
-											t3, s3, d3,
-											t4, s4, d4) ;
-		}
  
  
-		internal static void pdApiEntry5( uint fnc , 
-            uint t1,  int s1, Object d1, 
-            uint t2,  int s2, Object d2, 
-            uint t3,  int s3, Object d3,
-            uint t4,  int s4, Object d4,
-            uint t5,  int s5, Object d5 )  
-		{
-			IfxTrace.PDEntry5( NMP_API_ID(fnc) , 
-											t1,  s1, d1,
-											t2,  s2, d2,
-											t3,  s3, d3,
-											t4,  s4, d4,
-											t5,  s5, d5 ) ;
-		}
-
-
-		internal static void pdApiEntry7( uint fnc  , 
-            uint t1,  int s1, Object d1,
-            uint t2,  int s2, Object d2, 
-            uint t3,  int s3, Object d3, 
-            uint t4,  int s4, Object d4,
-            uint t5,  int s5, Object d5, 
-            uint t6,  int s6, Object d6, 
-            uint t7,  int s7, Object d7 )  
-		{
-			IfxTrace.PDEntry7( NMP_API_ID(fnc) , 
-											t1,  s1, d1,
-											t2,  s2, d2,
-											t3,  s3, d3,
-											t4,  s4, d4,
-											t5,  s5, d5,
-											t6,  s6, d6,
-											t7,  s7, d7 ) ;
-		}
 
 
 		// An trace Exit message
@@ -1816,249 +1281,24 @@ namespace IBM.Data.Prireria
 											rc,pSt,
 											t1, s1, d1 );
 		}
-		internal static void pdApiExit2( uint fnc,
-            int rc,
-            uint t1, int s1, Object d1,
-            uint t2, int s2, Object d2 ) 
-		{
-			ulong pSt = (ulong)(0);
-			IfxTrace.PDExit2( NMP_API_ID(fnc),
-											rc,pSt,
-											t1,s1,d1,
-											t2,s2,d2 ) ;
-		}
-		internal static void pdApiExit3( uint fnc,
-            int rc,
-            uint t1,  int s1, Object d1, 
-            uint t2,  int s2, Object d2,
-            uint t3,  int s3, Object d3 ) 
-		{
-			ulong pSt = (ulong)(0);
-			IfxTrace.PDExit3( NMP_API_ID(fnc),
-											rc,pSt,
-											t1,s1,d1,
-											t2,s2,d2,
-											t3,s3,d3 ) ;
-
-		}
 
 
-		internal static void pdApiData( uint fnc, uint probe ) {
-			// With no payload, the probe record carries an empty string of type PD_TYPE_STRING.
-			IfxTrace.PDData1(NMP_API_ID(fnc), probe,PD_TYPE_STRING,0,"") ;
-		}
-		internal static void pdApiData1( uint fnc, uint probe, 
-            uint t1, int s1, Object d1 ) 
-		{
-			IfxTrace.PDData1( NMP_API_ID(fnc), probe,t1,s1,d1) ;
-		}
-		internal static void pdApiData2( uint fnc, uint probe, 
-            uint t1, int s1, Object d1, 
-            uint t2, int s2, Object d2 ) 
-		{
-			IfxTrace.PDData2( NMP_API_ID(fnc), probe,t1,s1,d1,t2,s2,d2) ;
-		}
-		internal static void pdApiData3( uint fnc, uint probe, 
-            uint t1, int s1, Object d1, 
-            uint t2, int s2, Object d2, 
-            uint t3, int s3, Object d3 ) 
-		{
-			IfxTrace.PDData3( NMP_API_ID(fnc), 
-											probe,t1,s1,d1,t2,s2,d2,t3,s3,d3) ;
-		}
 
 
-		internal static void pdApiData4( uint fnc, uint probe, 
-            uint t1, int s1, Object d1, 
-            uint t2, int s2, Object d2, 
-            uint t3, int s3, Object d3, 
-            uint t4, int s4, Object d4 ) 
-		{
-			IfxTrace.PDData4( NMP_API_ID(fnc), 
-											probe,t1,s1,d1,
-											t2,s2,d2,
-											t3,s3,d3,
-											t4,s4,d4) ;
-		}    
 
-
-		internal static void pdFncEntry( uint fnc )  
-		{
-			IfxTrace.PDEntry( NMP_FNC_ID(fnc) );
-		}
-		
-		
-		internal static void pdFncEntry1( uint fnc , uint t1, int s1, Object oData1)  
-		{
-			IfxTrace.PDEntry1( NMP_FNC_ID(fnc) , t1, s1, oData1) ;
-		}
-
-
-		internal static void pdFncEntry2( uint fnc , uint t1, int s1, 
-            Object oData1, uint t2, int s2, Object oData2)  
-		{
-			IfxTrace.PDEntry2( NMP_FNC_ID(fnc) , t1, s1, oData1, t2, s2, 
-														oData2) ;
-		}
 		
 
-		internal static void pdFncEntry3( uint fnc ,
-            uint t1,  int s1, Object oData1, 
-            uint t2,  int s2, Object oData2, 
-            uint t3,  int s3, Object oData3)  
-		{
-			IfxTrace.PDEntry3( NMP_FNC_ID(fnc) , 
-							t1, s1, oData1,
-							t2, s2, oData2,
-							t3, s3, oData3 ) ;
-		}
 
 
-		internal static void pdFncEntry4( uint fnc ,
-            uint t1,  int s1, Object oData1, 
-            uint t2,  int s2, Object oData2, 
-            uint t3,  int s3, Object oData3,
-            uint t4,  int s4, Object oData4)  
-		{
-			IfxTrace.PDEntry4( NMP_FNC_ID(fnc) , 
-							t1, s1, oData1,
-							t2, s2, oData2,
-							t3, s3, oData3,
-							t4, s4, oData4) ;
-		}
- 
-
-		internal static void pdFncEntry5( uint fnc ,
-            uint t1, int s1, Object oData1, 
-            uint t2, int s2, Object oData2, 
-            uint t3, int s3, Object oData3,
-            uint t4, int s4, Object oData4, 
-            uint t5, int s5, Object oData5)  
-		{
-			IfxTrace.PDEntry5( NMP_FNC_ID(fnc) , 
-							t1, s1, oData1,
-							t2, s2, oData2,
-							t3, s3, oData3, 
-							t4, s4, oData4, 
-							t5, s5, oData5 ) ;
-		}
 
 
-		// An trace Exit message
-		internal static void pdFncExit( uint fnc ) 
-		{
-			ulong pSt = (ulong)(0);
-			IfxTrace.PDExit( NMP_FNC_ID(fnc),0,pSt) ;
-		}
-		internal static void pdFncExitRC( uint fnc , int rc ) 
-		{
-			ulong pSt = (ulong)(0);
-			IfxTrace.PDExit( NMP_FNC_ID(fnc),rc,pSt) ;
-		}
-		internal static void pdFncExit1( uint fnc, int rc, 
-            uint t1, int s1, Object d1 ) 
-		{
-			ulong pSt = (ulong)(0);
-			
-			IfxTrace.PDExit1( NMP_FNC_ID(fnc),
-											rc,pSt,
-											t1, s1, d1 );
-		}
-		internal static void pdFncExit2( uint fnc,
-            int rc,
-            uint t1, int s1, Object d1,
-            uint t2, int s2, Object d2 ) 
-		{
-			ulong pSt = (ulong)(0);
-			IfxTrace.PDExit2( NMP_FNC_ID(fnc),
-											rc,pSt,
-											t1,s1,d1,
-											t2,s2,d2 ) ;
-		}
-		internal static void pdFncExit3( uint fnc, 
-            int rc,
-            uint t1,  int s1, Object d1, 
-            uint t2,  int s2, Object d2,
-            uint t3,  int s3, Object d3 ) 
-		{
-			ulong pSt = (ulong)(0);
-			IfxTrace.PDExit3( NMP_FNC_ID(fnc),
-											rc,pSt,
-											t1,s1,d1,
-											t2,s2,d2,
-											t3,s3,d3 ) ;
-
-		}
 
 
-		internal static void pdFncData( uint fnc, uint probe )
-		{
-			IfxTrace.PDData1(NMP_FNC_ID(fnc), probe,PD_TYPE_STRING,0,"PROBE ONLY") ;
-		}
 
 
-		internal static void pdFncData1( uint fnc, uint probe, 
-            uint t1, int s1, Object d1 ) 
-		{
-			IfxTrace.PDData1( NMP_FNC_ID(fnc), probe,t1,s1,d1) ;
-		}
-		internal static void pdFncData2( uint fnc, uint probe, 
-            uint t1, int s1, Object d1, 
-            uint t2, int s2, Object d2 ) 
-		{
-			IfxTrace.PDData2( NMP_FNC_ID(fnc), probe,t1,s1,d1,t2,s2,d2) ;
-		}
-		internal static void pdFncData3( uint fnc, uint probe, 
-            uint t1, int s1, Object d1, 
-            uint t2, int s2, Object d2, 
-            uint t3, int s3, Object d3 ) 
-		{
-			IfxTrace.PDData3( NMP_FNC_ID(fnc), 
-											probe,t1,s1,d1,t2,s2,d2,t3,s3,d3) ;
-		}
 
 
-		internal static void pdFncData4( uint fnc, uint probe, 
-            uint t1,  int s1, Object d1, 
-            uint t2, int s2, Object d2, 
-            uint t3, int s3, Object d3, 
-            uint t4, int s4, Object d4 ) 
-		{
-			IfxTrace.PDData4( NMP_FNC_ID(fnc), 
-											probe,t1,s1,d1,
-											t2,s2,d2,
-											t3,s3,d3,
-											t4,s4,d4) ;
-		}
- 
-
-		internal static void pdFncData5( uint fnc, uint probe, 
-            uint t1, int s1, Object d1, 
-            uint t2, int s2, Object d2, 
-            uint t3, int s3, Object d3, 
-            uint t4, int s4, Object d4, 
-            uint t5, int s5, Object d5 ) 
-		{
-			IfxTrace.PDData5( NMP_FNC_ID(fnc), 
-											probe,t1,s1,d1,
-											t2,s2,d2,
-											t3,s3,d3,
-											t4,s4,d4,
-											t5,s5,d5) ;
-		}
- 
-
-		internal static void pdFncStackTrace( uint fnc, uint probe )
-		{
-			// This stack trace uses the external API id, unlike the other pdFnc wrappers, which
-			// use NMP_FNC_ID.
-			IfxTrace.PDStackTrace( NMP_API_ID(fnc), probe) ;
-		}
 
 
-		internal static void pdTraceCodePath(uint nbit)
-		{
-		}
-       
 	}
 }

@@ -52,19 +52,6 @@ namespace IBM.Data.Prireria
     }
 
     /// <summary>
-    /// Gets the date and time precision
-    /// </summary>
-    public int Precision
-    {
-      get {
-        pdApiEntry(1675);/* trcpt */
-        int Value = m_TimeStampPart.Precision;
-        pdApiExit1(1675,0,PD_TYPE_SINT,0,Value/* trcpt*/);
-        return Value;
-      }
-    }
-    
-    /// <summary>
     /// Gets the time difference between the local time zone and the UTC.
     /// </summary>
     public TimeSpan TimeZoneOffset
@@ -149,131 +136,6 @@ namespace IBM.Data.Prireria
       pdApiExit(1678);/* trcpt */
     }
 
-    /// <summary> <para> Initializes a new instance of the <see cref="IfxDateTimeOffset">IBM.Data.Prireria.IfxDateTimeOffset</see> structure.</para>
-    /// </summary>
-    public IfxDateTimeOffset(DateTimeOffset value, int precision)
-    {
-      pdApiEntry2(1679,PD_TYPE_STRING,0,value,PD_TYPE_SINT,0,precision/* trcpt*/);
-      // The precision is handed to IfxDateTime together with the clock time; the offset is not
-      // affected by it.
-      this.m_TimeStampPart = new IfxDateTime(value.DateTime, precision);
-      this.m_Offset = value.Offset;
-      m_notNull = true;
-      pdApiExit(1679);/* trcpt */
-    }
-
-    /// <summary>
-    /// Initializes a new instance of the <see cref="IfxDateTimeOffset">IBM.Data.Prireria.IfxDateTimeOffset</see> for the specified
-    /// year, month, day, hour, minute, second, microsecond and offset.
-    /// </summary>
-    /// <param name="year"></param>
-    /// <param name="month"></param>
-    /// <param name="day"></param>
-    /// <param name="hour"></param>
-    /// <param name="minute"></param>
-    /// <param name="second"></param>
-    /// <param name="microsecond"></param>
-    /// <param name="timezoneOffset"></param>
-    public IfxDateTimeOffset(int year, int month, int day, int hour, int minute, int second, int microsecond, TimeSpan timezoneOffset)
-    {
-      pdApiEntry7(1680,PD_TYPE_SINT,0,year,PD_TYPE_SINT,0,month,PD_TYPE_SINT,0,day,PD_TYPE_SINT,0,hour,PD_TYPE_SINT,0,minute,PD_TYPE_SINT,0,second,PD_TYPE_SINT,0,microsecond/* trcpt*/);
-      // The entry trace point carries only seven values, so the offset is recorded as a separate
-      // data probe (10) under the same function id.
-      pdApiData1(1680,10,PD_TYPE_STRING,0,timezoneOffset/* trcpt*/);
-      this.m_TimeStampPart = new IfxDateTime( year, month, day, hour, minute, second, microsecond);
-      this.m_Offset = timezoneOffset;
-      m_notNull = true;
-      pdApiExit(1680);/* trcpt */
-    }
-
-    /// <summary>
-    /// Initializes a new instance of the <see cref="IfxDateTimeOffset">IBM.Data.Prireria.IfxDateTimeOffset</see> for the specified
-    /// year, month, day, hour, minute, second, picosecond and offset.
-    /// </summary>
-    /// <param name="year"></param>
-    /// <param name="month"></param>
-    /// <param name="day"></param>
-    /// <param name="hour"></param>
-    /// <param name="minute"></param>
-    /// <param name="second"></param>
-    /// <param name="picosecond"></param>
-    /// <param name="timezoneOffset"></param>
-    public IfxDateTimeOffset(int year, int month, int day, int hour, int minute, int second, long picosecond, TimeSpan timezoneOffset)
-    {
-      // An int argument binds to the microsecond overload above; only a long picosecond count
-      // reaches this one.
-      pdApiEntry7(1681,PD_TYPE_SINT,0,year,PD_TYPE_SINT,0,month,PD_TYPE_SINT,0,day,PD_TYPE_SINT,0,hour,PD_TYPE_SINT,0,minute,PD_TYPE_SINT,0,second,PD_TYPE_SINT,0,picosecond/* trcpt*/);
-      pdApiData1(1681,10,PD_TYPE_STRING,0,timezoneOffset/* trcpt*/);
-      this.m_TimeStampPart = new IfxDateTime( year, month, day, hour, minute, second, picosecond);
-      this.m_Offset = timezoneOffset;
-      m_notNull = true;
-      pdApiExit(1681);/* trcpt */
-    }
-
-    /// <summary>
-    /// Initializes a new instance of the <see cref="IfxDateTimeOffset">IBM.Data.Prireria.IfxDateTimeOffset</see> for the specified
-    /// year, month, day, hour, minute, second, picosecond, precision and offset.
-    /// </summary>
-    /// <param name="year"></param>
-    /// <param name="month"></param>
-    /// <param name="day"></param>
-    /// <param name="hour"></param>
-    /// <param name="minute"></param>
-    /// <param name="second"></param>
-    /// <param name="picosecond"></param>
-    /// <param name="precision"></param>
-    /// <param name="timezoneOffset"></param>
-    public IfxDateTimeOffset(int year, int month, int day, int hour, int minute, int second, long picosecond, int precision, TimeSpan timezoneOffset)
-    {
-      pdApiEntry7(1682,PD_TYPE_SINT,0,year,PD_TYPE_SINT,0,month,PD_TYPE_SINT,0,day,PD_TYPE_SINT,0,hour,PD_TYPE_SINT,0,minute,PD_TYPE_SINT,0,second,PD_TYPE_SINT,0,picosecond/* trcpt*/);
-      // Precision and offset do not fit in the seven-value entry point, so both go into data probe
-      // 10.
-      pdApiData2(1682,10,PD_TYPE_SINT,0,precision,PD_TYPE_STRING,0,timezoneOffset/* trcpt*/);
-      this.m_TimeStampPart = new IfxDateTime( year, month, day, hour, minute, second, picosecond, precision);
-      this.m_Offset = timezoneOffset;
-      m_notNull = true;
-      pdApiExit(1682);/* trcpt */
-    }
-
-
-    /// <summary>Converts the string representation of a Tiestamp Zone with UTC offset to its IfxDateTimeOffset equivalent.</summary>
-    /// <param name="value">A string containing time zone with UTC offset to convert.</param>
-    /// <returns>A new IfxDateTimeOffset structure.</returns>
-    public static IfxDateTimeOffset Parse(string value)
-    {
-      pdApiEntry1(1683,PD_TYPE_STRING,0,value/* trcpt*/);
-      int StrLength = value.Length;
-
-      // The last six characters are taken as the offset in +hh:mm or -hh:mm form, and everything
-      // before them as the timestamp. For "...-05:30" the offset part is "-05:30". A string
-      // shorter than six characters makes Substring throw ArgumentOutOfRangeException, and a null
-      // string throws at value.Length.
-      string TimeStampPart = value.Substring(0, StrLength - 6);
-      TimeSpan Offset = TimeZoneOffset2TimeSpan(value.Substring(StrLength - 6));
-
-      IfxDateTimeOffset Result =  new IfxDateTimeOffset(IfxDateTime.Parse(TimeStampPart), Offset);
-
-      pdApiExit1(1683,0,PD_TYPE_STRING,0,Result/* trcpt*/);
-      return Result;
-    }
-
-    /// <summary>Converts the string representation of a Tiestamp Zone with UTC offset to its IfxDateTimeOffset equivalent.</summary>
-    /// <param name="value">A string containing time zone with UTC offset to convert.</param>
-    /// <param name="precision">date and time precision</param>
-    /// <returns>A new IfxDateTimeOffset structure.</returns>    
-    public static IfxDateTimeOffset Parse(string value, int precision)
-    {
-      pdApiEntry2(1684,PD_TYPE_STRING,0,value,PD_TYPE_SINT,0,precision/* trcpt*/);
-      int StrLength = value.Length;
-
-      string TimeStampPart = value.Substring(0, StrLength - 6);
-      TimeSpan Offset = TimeZoneOffset2TimeSpan(value.Substring(StrLength - 6));
-      // Splits the string the same way as Parse above; the precision only affects the timestamp
-      // part.
-      IfxDateTimeOffset Result = new IfxDateTimeOffset(IfxDateTime.Parse(TimeStampPart, precision), Offset);
-      pdApiExit1(1684,0,PD_TYPE_STRING,0,Result/* trcpt*/);
-      return Result;
-    }
 
 
 
@@ -369,35 +231,6 @@ namespace IBM.Data.Prireria
       lock(rgxOffsetFmt)
       {
         bOk = rgxOffsetFmt.IsMatch(szTZoneOffsetPart);
-      }
-      return bOk;
-    }
-    /// <summary>
-    /// Parses the same way as TimeZoneOffset2TimeSpan, but reports failure as false instead of
-    /// throwing.
-    /// </summary>
-    internal static bool IsValidOffset(string szTZoneOffsetPart) //timezone format is [+|-]dd:mm
-    {
-      bool bOk = true;
-
-
-      if(!(IsValidOffsetFormat(szTZoneOffsetPart)))
-      {
-         bOk = false;
-      }
-      else
-      {
-            int Sign = 1;
-
-            if(szTZoneOffsetPart.Substring(0, 1) == "-") 
-            {
-                              Sign = - 1;
-            }
-
-            int tzoneHour = int.Parse(szTZoneOffsetPart.Substring(1, 2));
-            int tzoneMinute= int.Parse(szTZoneOffsetPart.Substring(4, 2));
-
-            bOk = IsValidOffsetValues(Sign, (uint)tzoneHour, (uint)tzoneMinute);
       }
       return bOk;
     }
@@ -590,21 +423,6 @@ namespace IBM.Data.Prireria
     IfxTrace.PDEntry2 (NMP_API_ID (fnc),t1,s1,d1,t2,s2,d2)/* trcpt */;
   }
   
-  internal static void pdApiEntry3 (uint fnc,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2,uint t3,int s3,System.Object d3)
-  {
-    IfxTrace.PDEntry3 (NMP_API_ID (fnc),t1,s1,d1,t2,s2,d2,t3,s3,d3)/* trcpt */;
-  }
-  
-  internal static void pdApiEntry4 (uint fnc,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2,uint t3,int s3,System.Object d3,uint t4,int s4,System.Object d4)
-  {
-    IfxTrace.PDEntry4 (NMP_API_ID (fnc),t1,s1,d1,t2,s2,d2,t3,s3,d3,t4,s4,d4)/* trcpt */;
-  }
-  
-  internal static void pdApiEntry5 (uint fnc,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2,uint t3,int s3,System.Object d3,uint t4,int s4,System.Object d4,uint t5,int s5,System.Object d5)
-  {
-    IfxTrace.PDEntry5 (NMP_API_ID (fnc),t1,s1,d1,t2,s2,d2,t3,s3,d3,t4,s4,d4,t5,s5,d5)/* trcpt */;
-  }
-  
   internal static void pdApiEntry7 (uint fnc,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2,uint t3,int s3,System.Object d3,uint t4,int s4,System.Object d4,uint t5,int s5,System.Object d5,uint t6,int s6,System.Object d6,uint t7,int s7,System.Object d7)
   {
     IfxTrace.PDEntry7 (NMP_API_ID (fnc),t1,s1,d1,t2,s2,d2,t3,s3,d3,t4,s4,d4,t5,s5,d5,t6,s6,d6,t7,s7,d7)/* trcpt */;
@@ -618,37 +436,11 @@ namespace IBM.Data.Prireria
             IfxTrace.PDExit (NMP_API_ID (fnc), 0, pAddr)/* trcpt */;
   }
   
-  internal static void pdApiExitRC (uint fnc,int rc)
-  {
-            ulong pAddr = 0;
-
-            IfxTrace.PDExit (NMP_API_ID (fnc), rc, pAddr)/* trcpt */;
-  }
-  
   internal static void pdApiExit1 (uint fnc,int rc,uint t1,int s1,System.Object d1)
   {
             ulong pAddr = 0;
 
             IfxTrace.PDExit1 (NMP_API_ID (fnc), rc, pAddr, t1, s1, d1)/* trcpt */;
-  }
-  
-  internal static void pdApiExit2 (uint fnc,int rc,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2)
-  {
-            ulong pAddr = 0;
-
-            IfxTrace.PDExit2 (NMP_API_ID (fnc), rc, pAddr, t1, s1, d1, t2, s2, d2)/* trcpt */;
-  }
-  
-  internal static void pdApiExit3 (uint fnc,int rc,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2,uint t3,int s3,System.Object d3)
-  {
-            ulong pAddr = 0;
-
-            IfxTrace.PDExit3 (NMP_API_ID (fnc), rc, pAddr, t1, s1, d1, t2, s2, d2, t3, s3, d3)/* trcpt */;
-  }
-  
-  internal static void pdApiData (uint fnc,uint probe)
-  {
-    IfxTrace.PDData1 (NMP_API_ID (fnc), probe, PD_TYPE_STRING, 0, string.Empty)/* trcpt */;
   }
   
   internal static void pdApiData1 (uint fnc,uint probe,uint t1,int s1,System.Object d1)
@@ -661,119 +453,5 @@ namespace IBM.Data.Prireria
     IfxTrace.PDData2 (NMP_API_ID (fnc), probe, t1, s1, d1, t2, s2, d2)/* trcpt */;
   }
   
-  internal static void pdApiData3 (uint fnc,uint probe,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2,uint t3,int s3,System.Object d3)
-  {
-    IfxTrace.PDData3 (NMP_API_ID (fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3)/* trcpt */;
-  }
-  
-  internal static void pdApiData4 (uint fnc,uint probe,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2,uint t3,int s3,System.Object d3,uint t4,int s4,System.Object d4)
-  {
-    IfxTrace.PDData4 (NMP_API_ID (fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4)/* trcpt */;
-  }
-  
-  internal static void pdFncEntry (uint fnc)
-  {
-    IfxTrace.PDEntry (NMP_FNC_ID (fnc))/* trcpt */;
-  }
-  
-  internal static void pdFncEntry1 (uint fnc,uint t1,int s1,System.Object oData1)
-  {
-    IfxTrace.PDEntry1 (NMP_FNC_ID (fnc), t1, s1, oData1)/* trcpt */;
-  }
-  
-  internal static void pdFncEntry2 (uint fnc,uint t1,int s1,System.Object oData1,uint t2,int s2,System.Object oData2)
-  {
-    IfxTrace.PDEntry2 (NMP_FNC_ID (fnc), t1, s1, oData1, t2, s2, oData2)/* trcpt */;
-  }
-  
-  internal static void pdFncEntry3 (uint fnc,uint t1,int s1,System.Object oData1,uint t2,int s2,System.Object oData2,uint t3,int s3,System.Object oData3)
-  {
-    IfxTrace.PDEntry3 (NMP_FNC_ID (fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3)/* trcpt */;
-  }
-  
-  internal static void pdFncEntry4 (uint fnc,uint t1,int s1,System.Object oData1,uint t2,int s2,System.Object oData2,uint t3,int s3,System.Object oData3,uint t4,int s4,System.Object oData4)
-  {
-    IfxTrace.PDEntry4 (NMP_FNC_ID (fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3, t4, s4, oData4)/* trcpt */;
-  }
-  
-  internal static void pdFncEntry5 (uint fnc,uint t1,int s1,System.Object oData1,uint t2,int s2,System.Object oData2,uint t3,int s3,System.Object oData3,uint t4,int s4,System.Object oData4,uint t5,int s5,System.Object oData5)
-  {
-    IfxTrace.PDEntry5 (NMP_FNC_ID (fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3, t4, s4, oData4, t5, s5, oData5)/* trcpt */;
-  }
-  
-  internal static void pdFncExit (uint fnc)
-  {
-            ulong pAddr = 0;
-
-            IfxTrace.PDExit (NMP_FNC_ID (fnc), 0, pAddr)/* trcpt */;
-  }
-  
-  internal static void pdFncExitRC (uint fnc,int rc)
-  {
-            ulong pAddr = 0;
-
-            IfxTrace.PDExit (NMP_FNC_ID (fnc), rc, pAddr)/* trcpt */;
-  }
-  
-  internal static void pdFncExit1 (uint fnc,int rc,uint t1,int s1,System.Object d1)
-  {
-            ulong pAddr = 0;
-
-            IfxTrace.PDExit1 (NMP_FNC_ID (fnc), rc, pAddr, t1, s1, d1)/* trcpt */;
-  }
-  
-  internal static void pdFncExit2 (uint fnc,int rc,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2)
-  {
-            ulong pAddr = 0;
-
-            IfxTrace.PDExit2 (NMP_FNC_ID (fnc), rc, pAddr, t1, s1, d1, t2, s2, d2)/* trcpt */;
-  }
-  
-  internal static void pdFncExit3 (uint fnc,int rc,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2,uint t3,int s3,System.Object d3)
-  {
-            ulong pAddr = 0;
-
-            IfxTrace.PDExit3 (NMP_FNC_ID (fnc), rc, pAddr, t1, s1, d1, t2, s2, d2, t3, s3, d3)/* trcpt */;
-  }
-  
-  internal static void pdFncData (uint fnc,uint probe)
-  {
-    // The fixed text marks a trace record that carries a probe number and no data.
-    IfxTrace.PDData1 (NMP_FNC_ID (fnc), probe, PD_TYPE_STRING, 0, "PROBE ONLY")/* trcpt */;
-  }
-  
-  internal static void pdFncData1 (uint fnc,uint probe,uint t1,int s1,System.Object d1)
-  {
-    IfxTrace.PDData1 (NMP_FNC_ID (fnc), probe, t1, s1, d1)/* trcpt */;
-  }
-  
-  internal static void pdFncData2 (uint fnc,uint probe,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2)
-  {
-    IfxTrace.PDData2 (NMP_FNC_ID (fnc), probe, t1, s1, d1, t2, s2, d2)/* trcpt */;
-  }
-  
-  internal static void pdFncData3 (uint fnc,uint probe,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2,uint t3,int s3,System.Object d3)
-  {
-    IfxTrace.PDData3 (NMP_FNC_ID (fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3)/* trcpt */;
-  }
-  
-  internal static void pdFncData4 (uint fnc,uint probe,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2,uint t3,int s3,System.Object d3,uint t4,int s4,System.Object d4)
-  {
-    IfxTrace.PDData4 (NMP_FNC_ID (fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4)/* trcpt */;
-  }
-  
-  internal static void pdFncData5 (uint fnc,uint probe,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2,uint t3,int s3,System.Object d3,uint t4,int s4,System.Object d4,uint t5,int s5,System.Object d5)
-  {
-    IfxTrace.PDData5 (NMP_FNC_ID (fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4, t5, s5, d5)/* trcpt */;
-  }
-  
-  internal static void pdFncStackTrace (uint fnc,uint probe)
-  {
-    IfxTrace.PDStackTrace (NMP_API_ID (fnc), probe)/* trcpt */;
-  }
-  
-  internal static void pdTraceCodePath (uint nbit)
-  {
-  }
   }
 }

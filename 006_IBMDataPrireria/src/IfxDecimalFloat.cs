@@ -280,33 +280,6 @@ namespace IBM.Data.Prireria
             return df;
         }
 
-        //
-        // factory static method constructor - creates an instance of DecFloat
-        // Constructor  takes string and rounding mode as input and creates 
-        // a DecimalFloat instance.
-        // if string value represent "Null" then this method returns Null value.
-        /// <summary>
-        /// Creates a DecimalFloat instance from a string representation
-        /// of a value and a rounding mode.
-        /// </summary>
-        /// <param name="value">A string representation of a decimal floating-point value</param>
-        /// <param name="roundMode"> A IfxRoundingMode enumeration value</param>
-        /// <returns>A DecimalFloat instance.</returns>
-        public static IfxDecimalFloat Parse(String value, IfxRoundingMode roundMode)
-        {
-            pdApiEntry2(
-                PD_STRUCT_IfxDECFLOAT_STRINGROUND,
-                PD_TYPE_STRING, 0, value,
-                PD_TYPE_STRING, 0, roundMode);
-            DecimalContext context = DecimalContext.DecFloat34;
-            // The rounding mode is set before the parse, since rounding happens while the string
-            // is read into DecimalNumber.
-            context.m_round = (IBM.Data.DB2Types.DB2RoundingMode)roundMode; // same members in the same order
-            IfxDecimalFloat df = Parse(value, context);
-            pdApiExit(PD_STRUCT_IfxDECFLOAT_STRINGROUND);
-            return df;
-        }
-
 		//
         // method to convert DecimalFloat object to string value.
         /// <summary>
@@ -385,60 +358,6 @@ namespace IBM.Data.Prireria
         }
 
         //
-        // Properties to get precision and scale
-        //
-        /// <summary>
-        /// Returns the maximum number of digits of DecimalFloat
-        /// instance. (Read Only)
-        /// </summary>
-        public static readonly byte MaxPrecision = DecimalContext.DecFloat34.m_digits;
-
-        /// <summary>
-        /// Returns the actual number of digits of DecimalFloat
-        /// instance. (Read Only)</summary>
-        public byte Precision
-        {
-            get
-            {
-                pdApiEntry(PD_STRUCT_IfxDECFLOAT_PRECISION);
-                // Null is tested before special values, so Null always gives
-                // IfxNullValueException. NaN and the infinities give InvalidOperationException.
-                if (m_isNull)
-                    throw new IfxNullValueException();
-                if (m_decNumVal.IsSpecial)
-                    throw new InvalidOperationException();
-                // Precision counts significant digits. For example, 123.45 has precision 5.
-                byte precision = m_decNumVal.Precision;
-                pdApiExit1(
-                    PD_STRUCT_IfxDECFLOAT_PRECISION, 0,
-                    PD_TYPE_STRING, 0, precision);
-                return precision;
-            }
-        }
-
-        /// <summary>
-        /// Returns scale of this instance.
-        /// </summary>
-        /// <returns>The scale of this instance.</returns>
-        public short Scale
-        {
-            get
-            {
-                pdApiEntry(PD_STRUCT_IfxDECFLOAT_SCALE);
-                if (m_isNull)
-                    throw new IfxNullValueException();
-                if (m_decNumVal.IsSpecial)
-                    throw new InvalidOperationException();
-                // Scale counts digits after the point. For example, 123.45 has scale 2.
-                short scale = m_decNumVal.Scale;
-                pdApiExit1(
-                    PD_STRUCT_IfxDECFLOAT_SCALE, 0,
-                    PD_TYPE_SINT, 0, scale);
-                return scale;
-            }
-        }
-
-        //
         // Property to get the exact decimal value for this DecFloat instance.
         //
         /// <summary>
@@ -456,103 +375,6 @@ namespace IBM.Data.Prireria
                 decimal val = (decimal)this;
                 pdApiExit1(
                     PD_STRUCT_IfxDECFLOAT_VALUE,
-                    0,
-                    PD_TYPE_DECIMAL, 0, val);
-                return val;
-            }
-        }
-
-        //
-        // Gets approximated decimal value for this DecFloat instance.
-        //
-        /// <summary>
-        /// Gets an approximated value of this DecimalFloat instance,
-        /// in the decimal data type.
-        /// </summary>
-        public decimal ValueApproximate
-        {
-            get
-            {
-                pdApiEntry(PD_STRUCT_IfxDECFLOAT_VALUEAPPROX);
-
-                decimal val;
-
-                // Null and special values go through Value, which throws for Null and fails the
-                // decimal parse for specials.
-                if (m_isNull || m_decNumVal.IsSpecial)
-                    val = Value;
-
-                // Precision minus Scale is the count of digits left of the point. For example,
-                // 123.45 gives 5 - 2 = 3. More than 28 means the integer part cannot fit in
-                // decimal, so this path is sent to Value.
-                if ((m_decNumVal.Precision - m_decNumVal.Scale) > 28)
-                    val = Value;
-                else if ((m_decNumVal.Precision - m_decNumVal.Scale) < -27)
-                    val = 0.0M;
-                else
-                {
-                    string strMaxVal;
-                    // scale amount of decimal point separator string
-                    int scaleLength = 0;
-                    int signLength;
-                    // decimal.MaxValue has 29 digits, so up to 29 digits are kept. The limit drops
-                    // to 28 when the leading digits would exceed that maximum.
-                    int size = 29;
-                    if (m_decNumVal.IsNegative)
-                    {
-                        // The length of the culture's minus sign is counted so that the digit
-                        // limit applies to digits only.
-                        signLength = System.Threading.Thread.CurrentThread.CurrentCulture.NumberFormat.NegativeSign.Length;
-                        // All 96 mantissa bits set with scale 0 gives decimal.MinValue here and
-                        // decimal.MaxValue below. Its culture text is used for the length and
-                        // order comparison.
-                        strMaxVal = new Decimal(-1, -1, -1, true, 0).ToString();
-                    }
-                    else
-                    {
-                        signLength = 0;
-                        strMaxVal = new Decimal(-1, -1, -1, false, 0).ToString();
-                    }
-                    // Separator and sign come from the current culture, matching the text that
-                    // Decimal.Parse reads below.
-                    string decPoint = System.Threading.Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator;
-                    string numInput = m_decNumVal.ToDecimalString();
-                    String subsInput = numInput;
-                    // The decimal separator may be more than 1 char in length.
-                    int decimalIndex = numInput.IndexOf(decPoint);
-                    if (decimalIndex > 0)
-                    {
-                        scaleLength = decPoint.Length;
-                        // The separator is removed before the comparison, so only digit strings of
-                        // equal form are compared against the maximum.
-                        subsInput = numInput.Remove(decimalIndex, scaleLength);
-                    }
-                    if (subsInput.Length >= strMaxVal.Length)
-                    {
-                        // This if condition is added to avoid the comparison in
-                        // cases where there are significant leading zeroes e.g.
-                        // 000000096454591990000000000e6001)
-                        // compareTo seems to handle overflow cases even in
-                        // such cases because of which we are adding this extra
-                        // if condition.
-                        if (subsInput.CompareTo(strMaxVal) > 0)
-                        {
-                            size = 28;
-                        }
-                    }
-                    // Computing the new size of valStr and extracting the substring
-                    if ((numInput.Length - (signLength + scaleLength)) > size)
-                    {
-                        // Keeps size digits plus the sign and separator characters. For example,
-                        // "-1.23456…" with size 29, a sign length of 1 and a separator length of 1
-                        // keeps 31 characters. The digits after that are dropped, not rounded.
-                        numInput = numInput.Substring(0, size + signLength + scaleLength);
-                    }
-                    // rounding will be done if necessary by the conversion
-                    val = System.Decimal.Parse(numInput);
-                }
-                pdApiExit1(
-                    PD_STRUCT_IfxDECFLOAT_VALUEAPPROX,
                     0,
                     PD_TYPE_DECIMAL, 0, val);
                 return val;
@@ -701,35 +523,10 @@ namespace IBM.Data.Prireria
             return decVal;
         }
 
-        //
-        // Different Constants used. 
-        //
-        /// <summary>
-        /// A constant representing zero.
-        /// </summary>
-        public static readonly IfxDecimalFloat Zero = new IfxDecimalFloat(0L);
-
-        /// <summary>
-        /// A constant representing the largest possible value of
-        /// a DecimalFloat. This field is read-only.
-        /// </summary>
-        public static readonly IfxDecimalFloat MaxValue = Parse("9" + System.Threading.Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator + "999999999999999999999999999999999e6144");
-
-        /// <summary>
-        /// A constant representing the smallest possible value of
-        /// a DecimalFloat. This field is read-only.
-        /// </summary>
-        public static readonly IfxDecimalFloat MinValue = Parse("-9" + System.Threading.Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator + "999999999999999999999999999999999e6144");
-
         /// <summary>
         /// Represents NaN. This field is constant.
         /// </summary>
         public static readonly IfxDecimalFloat NaN = new IfxDecimalFloat(DecimalNumber.Indicators.NaN, DecimalContext.DecFloat34);
-
-        /// <summary>
-        /// Represents a signalling NaN. This field is constant.
-        /// </summary>
-        public static readonly IfxDecimalFloat sNaN = new IfxDecimalFloat(DecimalNumber.Indicators.sNaN, DecimalContext.DecFloat34);
 
         /// <summary>
         /// Represents negative infinity. This field is constant.
@@ -761,11 +558,7 @@ namespace IBM.Data.Prireria
         internal static uint PD_TYPE_BOOL = 34;
         internal static uint PD_TYPE_STRING = 6;
         internal static uint PD_TYPE_SINT = 13;
-        internal static uint PD_TYPE_UINT = 3;
-        internal static uint PD_TYPE_PTR = 1;
-        internal static uint PD_TYPE_HEXDUMP = 4;
         internal static uint PD_TYPE_DECIMAL = 35;
-        internal static uint PD_TYPE_NMP_CONNECTIONSTRING = 178257923;
 
         #region Trace Constants
         /// <summary>
@@ -906,54 +699,11 @@ namespace IBM.Data.Prireria
         {
             IfxTrace.PDEntry2(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2);
         }
-        internal static void pdApiEntry3(uint fnc,
-                                       uint t1, int s1, object d1,
-                                       uint t2, int s2, object d2,
-                                       uint t3, int s3, object d3)
-        {
-            IfxTrace.PDEntry3(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3);
-        }
-        internal static void pdApiEntry4(uint fnc,
-                                       uint t1, int s1, object d1,
-                                       uint t2, int s2, object d2,
-                                       uint t3, int s3, object d3,
-                                       uint t4, int s4, object d4)
-        {
-            IfxTrace.PDEntry4(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4);
-        }
-        internal static void pdApiEntry5(uint fnc,
-                                       uint t1, int s1, object d1,
-                                       uint t2, int s2, object d2,
-                                       uint t3, int s3, object d3,
-                                       uint t4, int s4, object d4,
-                                       uint t5, int s5, object d5)
-        {
-            IfxTrace.PDEntry5(NMP_API_ID(fnc),
-                            t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4, t5, s5, d5);
-        }
-        internal static void pdApiEntry7(uint fnc,
-                                       uint t1, int s1, object d1,
-                                       uint t2, int s2, object d2,
-                                       uint t3, int s3, object d3,
-                                       uint t4, int s4, object d4,
-                                       uint t5, int s5, object d5,
-                                       uint t6, int s6, object d6,
-                                       uint t7, int s7, object d7)
-        {
-            IfxTrace.PDEntry7(NMP_API_ID(fnc),
-                            t1, s1, d1, t2, s2, d2, t3, s3, d3,
-                            t4, s4, d4, t5, s5, d5, t6, s6, d6,
-                            t7, s7, d7);
-        }
 
         internal static void pdApiExit(uint fnc)
         {
             // Exit records return code 0. Use pdApiExitRC when a code needs to be logged.
             IfxTrace.PDExit(NMP_API_ID(fnc), 0, 0);
-        }
-        internal static void pdApiExitRC(uint fnc, int rc)
-        {
-            IfxTrace.PDExit(NMP_API_ID(fnc), rc, 0);
         }
         internal static void pdApiExit1(uint fnc, int rc,
                                       uint t1, int s1, object d1)
@@ -961,71 +711,11 @@ namespace IBM.Data.Prireria
             IfxTrace.PDExit1(NMP_API_ID(fnc),
                            rc, 0, t1, s1, d1);
         }
-        internal static void pdApiExit2(uint fnc, int rc,
-                                      uint t1, int s1, object d1,
-                                      uint t2, int s2, object d2)
-        {
-            IfxTrace.PDExit2(NMP_API_ID(fnc),
-                          rc, 0, t1, s1, d1, t2, s2, d2);
-        }
-        internal static void pdApiExit3(uint fnc, int rc,
-                                      uint t1, int s1, object d1,
-                                      uint t2, int s2, object d2,
-                                      uint t3, int s3, object d3)
-        {
-            IfxTrace.PDExit3(NMP_API_ID(fnc),
-                          rc, 0, t1, s1, d1, t2, s2, d2, t3, s3, d3);
-        }
-        internal static void pdApiData(uint fnc, uint probe)
-        {
-            // A probe without data still sends an empty string as its single data item.
-            IfxTrace.PDData1(NMP_API_ID(fnc),
-                          probe, PD_TYPE_STRING, 0, String.Empty);
-        }
-        internal static void pdApiData1(uint fnc, uint probe,
-                                      uint t1, int s1, object d1)
-        {
-            IfxTrace.PDData1(NMP_API_ID(fnc),
-                          probe, t1, s1, d1);
-        }
-        internal static void pdApiData2(uint fnc, uint probe,
-                                      uint t1, int s1, object d1,
-                                      uint t2, int s2, object d2)
-        {
-            IfxTrace.PDData2(NMP_API_ID(fnc),
-                          probe, t1, s1, d1, t2, s2, d2);
-        }
-        internal static void pdApiData3(uint fnc, uint probe,
-                                      uint t1, int s1, object d1,
-                                      uint t2, int s2, object d2,
-                                      uint t3, int s3, object d3)
-        {
-            IfxTrace.PDData3(NMP_API_ID(fnc),
-                          probe, t1, s1, d1, t2, s2, d2, t3, s3, d3);
-        }
-        internal static void pdApiData4(uint fnc, uint probe,
-                                      uint t1, int s1, object d1,
-                                      uint t2, int s2, object d2,
-                                      uint t3, int s3, object d3,
-                                      uint t4, int s4, object d4)
-        {
-            IfxTrace.PDData4(NMP_API_ID(fnc),
-                          probe,
-                          t1, s1, d1,
-                          t2, s2, d2,
-                          t3, s3, d3,
-                          t4, s4, d4);
-        }
         #endregion 
         #region Internal API
         internal static void pdFncEntry(uint fnc)
         {
             IfxTrace.PDEntry(NMP_FNC_ID(fnc));
-        }
-        internal static void pdFncEntry1(uint fnc,
-                                       uint t1, int s1, object oData1)
-        {
-            IfxTrace.PDEntry1(NMP_FNC_ID(fnc), t1, s1, oData1);
         }
         internal static void pdFncEntry2(uint fnc,
                                        uint t1, int s1, object oData1,
@@ -1040,123 +730,12 @@ namespace IBM.Data.Prireria
         {
             IfxTrace.PDEntry3(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3);
         }
-        internal static void pdFncEntry4(uint fnc,
-                                       uint t1, int s1, object oData1,
-                                       uint t2, int s2, object oData2,
-                                       uint t3, int s3, object oData3,
-                                       uint t4, int s4, object oData4)
-        {
-            IfxTrace.PDEntry4(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3, t4, s4, oData4);
-        }
-        internal static void pdFncEntry5(uint fnc,
-                                       uint t1, int s1, object oData1,
-                                       uint t2, int s2, object oData2,
-                                       uint t3, int s3, object oData3,
-                                       uint t4, int s4, object oData4,
-                                       uint t5, int s5, object oData5)
-        {
-            IfxTrace.PDEntry5(NMP_FNC_ID(fnc),
-                            t1, s1, oData1,
-                            t2, s2, oData2,
-                            t3, s3, oData3,
-                            t4, s4, oData4,
-                            t5, s5, oData5);
-        }
         internal static void pdFncExit(uint fnc)
         {
             IfxTrace.PDExit(NMP_FNC_ID(fnc), 0, 0);
         }
-        internal static void pdFncExitRC(uint fnc, int rc)
-        {
-            IfxTrace.PDExit(NMP_FNC_ID(fnc), rc, 0);
-        }
-        internal static void pdFncExit1(uint fnc, int rc,
-                                      uint t1, int s1, object d1)
-        {
-            IfxTrace.PDExit1(NMP_FNC_ID(fnc),
-                           rc, 0, t1, s1, d1);
-        }
-        internal static void pdFncExit2(uint fnc, int rc,
-                                      uint t1, int s1, object d1,
-                                      uint t2, int s2, object d2)
-        {
-            IfxTrace.PDExit2(NMP_FNC_ID(fnc),
-                          rc, 0, t1, s1, d1, t2, s2, d2);
-        }
-        internal static void pdFncExit3(uint fnc, int rc,
-                                      uint t1, int s1, object d1,
-                                      uint t2, int s2, object d2,
-                                      uint t3, int s3, object d3)
-        {
-            IfxTrace.PDExit3(NMP_FNC_ID(fnc),
-                          rc, 0, t1, s1, d1, t2, s2, d2, t3, s3, d3);
-        }
 
-        internal static void pdFncData(uint fnc, uint probe)
-        {
-            // An internal probe without data is marked by the literal "PROBE ONLY".
-            IfxTrace.PDData1(NMP_FNC_ID(fnc),
-                          probe, PD_TYPE_STRING, 0, "PROBE ONLY");
-        }
-        internal static void pdFncData1(uint fnc, uint probe,
-                                      uint t1, int s1, object d1)
-        {
-            IfxTrace.PDData1(NMP_FNC_ID(fnc),
-                          probe, t1, s1, d1);
-        }
-        internal static void pdFncData2(uint fnc, uint probe,
-                                      uint t1, int s1, object d1,
-                                      uint t2, int s2, object d2)
-        {
-            IfxTrace.PDData2(NMP_FNC_ID(fnc),
-                          probe, t1, s1, d1,
-                          t2, s2, d2);
-        }
-        internal static void pdFncData3(uint fnc, uint probe,
-                                       uint t1, int s1, object d1,
-                                       uint t2, int s2, object d2,
-                                       uint t3, int s3, object d3)
-        {
-            IfxTrace.PDData3(NMP_FNC_ID(fnc),
-                           probe, t1, s1, d1,
-                           t2, s2, d2, t3, s3, d3);
-        }
-        internal static void pdFncData4(uint fnc, uint probe,
-                                       uint t1, int s1, object d1,
-                                       uint t2, int s2, object d2,
-                                       uint t3, int s3, object d3,
-                                       uint t4, int s4, object d4)
-        {
-            IfxTrace.PDData4(NMP_FNC_ID(fnc),
-                           probe,
-                           t1, s1, d1,
-                           t2, s2, d2,
-                           t3, s3, d3,
-                           t4, s4, d4);
-        }
-        internal static void pdFncData5(uint fnc, uint probe,
-                                       uint t1, int s1, object d1,
-                                       uint t2, int s2, object d2,
-                                       uint t3, int s3, object d3,
-                                       uint t4, int s4, object d4,
-                                       uint t5, int s5, object d5)
-        {
-            IfxTrace.PDData5(NMP_FNC_ID(fnc),
-                           probe,
-                           t1, s1, d1,
-                           t2, s2, d2,
-                           t3, s3, d3,
-                           t4, s4, d4,
-                           t5, s5, d5);
-        }
-        internal static void pdFncStackTrace(uint fnc, uint probe)
-        {
-            IfxTrace.PDStackTrace(NMP_API_ID(fnc), probe);
-        }
 
-        internal static void pdTraceCodePath( uint nbit) 
-        { 
-        }
         #endregion 
         #endregion
         #endregion

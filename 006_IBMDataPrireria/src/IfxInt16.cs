@@ -13,62 +13,6 @@ namespace IBM.Data.Prireria
         private Int16 m_value;
         private bool m_notNull;
 
-        /// <summary>
-        /// Parses the string value into an IfxInt16.
-        /// </summary>
-        /// <returns>An IfxInt16.</returns>
-        public static IfxInt16 Parse(string szInt16)
-        {
-            // The entry record is written before the null check, so a null argument still leaves
-            // an entry record in the trace, matched by the exit record below.
-            pdApiEntry1(1579, PD_TYPE_STRING, 0, szInt16);
-            // The null check must come before Int16.Parse, which would otherwise throw
-            // ArgumentNullException inside the try block. That exception would fall into the
-            // generic branch and be reported with return code -2 instead of -3.
-            if (szInt16 == null)
-            {
-                // Every path out of Parse writes exactly one exit record before it returns or
-                // throws. Return code -3 marks a null argument, -1 a format error and -2 any other
-                // parse failure.
-                pdApiExitRC(1579, -3);
-                throw ADP.ArgumentNull("szInt16");
-            }
-            try
-            {
-                // Int16.Parse uses the current culture and accepts surrounding white space. Text
-                // outside -32768..32767, such as "40000", raises OverflowException and reaches the
-                // last branch below.
-                IfxInt16 result = new IfxInt16(Int16.Parse(szInt16));
-                pdApiExit1(1579, 0, PD_TYPE_STRING, 0, result);
-                return result;
-            }
-            catch (Exception ex)
-            {
-                // The literal "Null" is only tested after numeric parsing fails, so valid numbers
-                // never pay for the comparison. The == comparison is ordinal and case-sensitive,
-                // so "null" or " Null" is not accepted. This text is what ToString returns for a
-                // null instance, so ToString and Parse round-trip.
-                if (szInt16 == "Null")
-                {
-                    // The Null instance is returned rather than thrown, so Parse("Null").IsNull is
-                    // true and the exit record carries return code 0.
-                    IfxInt16 result = Null;
-                    pdApiExit1(1579, 0, PD_TYPE_STRING, 0, result);
-                    return result;
-                }
-                else if (ex is FormatException)
-                {
-                    pdApiExitRC(1579, -1);
-                    throw ADP.TraceException(new IfxFormatException());
-                }
-                else
-                {
-                    pdApiExitRC(1579, -2);
-                    throw ADP.TraceException(ex);
-                }
-            }
-        }
-
 
         /// <summary>The Null property returns a IfxInt16 object set to null.</summary>
         public static readonly IfxInt16 Null = new IfxInt16();
@@ -273,119 +217,18 @@ namespace IBM.Data.Prireria
         /************************************
           API Entry:  2 parameters
          ************************************/
-        internal static void pdApiEntry2(uint fnc,
-                       uint t1, // type
-                       int s1, // size
-                       Object d1, // value
-                       uint t2, // type
-                       int s2, // size
-                       Object d2) // value
-        {
-            IfxTrace.PDEntry2(NMP_API_ID(fnc), t1, s1, d1,
-                 t2, s2, d2);
-        }
         /************************************
           API Entry:  3 parameters
          ************************************/
-        internal static void pdApiEntry3(uint fnc,
-                       uint t1, // type
-                       int s1, // size
-                       Object d1, // value
-                       uint t2, // type
-                       int s2, // size
-                       Object d2, // value
-                       uint t3, // type
-                       int s3, // size
-                       Object d3) // value
-        {
-            IfxTrace.PDEntry3(NMP_API_ID(fnc), t1, s1, d1,
-                  t2, s2, d2,
-                  t3, s3, d3);
-        }
         /************************************
           API Entry:  4 parameters
          ************************************/
-        internal static void pdApiEntry4(uint fnc,
-                       uint t1, // type
-                       int s1, // size
-                       Object d1, // value
-                       uint t2, // type
-                       int s2, // size
-                       Object d2, // value
-                       uint t3, // type
-                       int s3, // size
-                       Object d3, // value
-                       uint t4, // type
-                       int s4, // size
-                       Object d4) // value
-        {
-            IfxTrace.PDEntry4(NMP_API_ID(fnc), t1, s1, d1,
-                  t2, s2, d2,
-                  t3, s3, d3,
-                  t4, s4, d4);
-
-        }
         /************************************
           API Entry:  5 parameters
          ************************************/
-        internal static void pdApiEntry5(uint fnc,
-                       uint t1, // type
-                       int s1, // size
-                       Object d1, // value
-                       uint t2, // type
-                       int s2, // size
-                       Object d2, // value
-                       uint t3, // type
-                       int s3, // size
-                       Object d3, // value
-                       uint t4, // type
-                       int s4, // size
-                       Object d4, // value
-                       uint t5, // type
-                       int s5, // size
-                       Object d5) // value
-        {
-            IfxTrace.PDEntry5(NMP_API_ID(fnc), t1, s1, d1,
-                  t2, s2, d2,
-                  t3, s3, d3,
-                  t4, s4, d4,
-                  t5, s5, d5);
-
-        }
         /************************************
           API Entry:  7 parameters
          ************************************/
-        internal static void pdApiEntry7(uint fnc,
-                       uint t1, // type
-                       int s1, // size
-                       Object d1, // value
-                       uint t2, // type
-                       int s2, // size
-                       Object d2, // value
-                       uint t3, // type
-                       int s3, // size
-                       Object d3, // value
-                       uint t4, // type
-                       int s4, // size
-                       Object d4, // value
-                       uint t5, // type
-                       int s5, // size
-                       Object d5, // value
-                       uint t6, // type
-                       int s6, // size
-                       Object d6, // value
-                       uint t7, // type
-                       int s7, // size
-                       Object d7) // value
-        {
-            IfxTrace.PDEntry7(NMP_API_ID(fnc), t1, s1, d1,
-                  t2, s2, d2,
-                  t3, s3, d3,
-                  t4, s4, d4,
-                  t5, s5, d5,
-                  t6, s6, d6,
-                  t7, s7, d7);
-        }
 
         /************************************
           API Exit: no parameters
@@ -433,428 +276,87 @@ namespace IBM.Data.Prireria
           API Exit: rc, internalcmpRC, t1, s1, d1, t2, s2, d2
          ************************************/
 
-        internal static void pdApiExit2(uint fnc,
-                      int rc,
-                      uint t1,
-                      int s1,
-                      Object d1,
-                      uint t2,
-                      int s2,
-                      Object d2)
-        {
-            ulong internal_cmpcode = 0;
-            IfxTrace.PDExit2(NMP_API_ID(fnc),
-                 rc,
-                 internal_cmpcode,
-                 t1, s1, d1,
-                 t2, s2, d2);
-        }
         /************************************
           API Exit: rc, internalcmpRC, t1, s1, d1, t2, s2, d2, t3, s3, d3
          ************************************/
-        internal static void pdApiExit3(uint fnc,
-                      int rc,
-                      uint t1,
-                      int s1,
-                      Object d1,
-                      uint t2,
-                      int s2,
-                      Object d2,
-                      uint t3,
-                      int s3,
-                      Object d3)
-        {
-            ulong internal_cmpcode = 0;
-            IfxTrace.PDExit3(NMP_API_ID(fnc),
-                 rc,
-                 internal_cmpcode,
-                 t1, s1, d1,
-                 t2, s2, d2,
-                 t3, s3, d3);
-        }
         /************************************
           API Data: no parameters
          ************************************/
-        internal static void pdApiData(uint fnc,
-                     uint probe)
-        {
-
-            // A probe with no data is recorded as an empty string typed as string, so the trace
-            // always receives one data item.
-            IfxTrace.PDData1(NMP_API_ID(fnc), 
-                      probe,
-                      PD_TYPE_STRING, 0, string.Empty);
-        }
 
         /************************************
           API Data:  1 parameters
          ************************************/
 
-        internal static void pdApiData1(uint fnc,
-                      uint probe,
-                      uint t1, // type
-                      int s1, // size
-                      Object d1) // value
-        {
-            IfxTrace.PDData1(NMP_API_ID(fnc), probe, t1, s1, d1);
-        }
         /************************************
           API Data:  2 parameters
          ************************************/
-        internal static void pdApiData2(uint fnc,
-                      uint probe,
-                      uint t1, // type
-                      int s1, // size
-                      Object d1, // value
-                      uint t2, // type
-                      int s2, // size
-                      Object d2) // value
-        {
-            IfxTrace.PDData2(NMP_API_ID(fnc), probe,
-                 t1, s1, d1,
-                 t2, s2, d2);
-        }
         /************************************
           API Data:  3 parameters
          ************************************/
-        internal static void pdApiData3(uint fnc,
-                      uint probe,
-                      uint t1, // type
-                      int s1, // size
-                      Object d1, // value
-                      uint t2, // type
-                      int s2, // size
-                      Object d2, // value
-                      uint t3, // type
-                      int s3, // size
-                      Object d3) // value
-        {
-            IfxTrace.PDData3(NMP_API_ID(fnc), probe,
-                 t1, s1, d1,
-                 t2, s2, d2,
-                 t3, s3, d3);
-        }
         /************************************
           API Data:  4 parameters
          ************************************/
-        internal static void pdApiData4(uint fnc,
-                      uint probe,
-                      uint t1, // type
-                      int s1, // size
-                      Object d1, // value
-                      uint t2, // type
-                      int s2, // size
-                      Object d2, // value
-                      uint t3, // type
-                      int s3, // size
-                      Object d3, // value
-                      uint t4, // type
-                      int s4, // size
-                      Object d4) // value
-        {
-            IfxTrace.PDData4(NMP_API_ID(fnc), probe,
-                 t1, s1, d1,
-                 t2, s2, d2,
-                 t3, s3, d3,
-                 t4, s4, d4);
-        }
 
         /************************************
           Function Entry:  no parameters
          ************************************/
-        internal static void pdFncEntry(uint fnc)
-        {
-            IfxTrace.PDEntry(NMP_FNC_ID(fnc));
-        }
 
         /************************************
           Function Entry:  1 parameter
          ************************************/
-        internal static void pdFncEntry1(uint fnc,
-                      uint t1,
-                      int s1,
-                      Object oData1)
-        {
-            IfxTrace.PDEntry1(NMP_FNC_ID(fnc),
-                  t1, s1, oData1);
-        }
 
         /************************************
           Function Entry:  2 parameters
          ************************************/
-        internal static void pdFncEntry2(uint fnc,
-                      uint t1,
-                      int s1,
-                      Object oData1,
-                      uint t2,
-                      int s2,
-                      Object oData2)
-        {
-            IfxTrace.PDEntry2(NMP_FNC_ID(fnc),
-                  t1, s1, oData1,
-                  t2, s2, oData2);
-        }
         /************************************
           Function Entry:  3 parameters
          ************************************/
-        internal static void pdFncEntry3(uint fnc,
-                      uint t1,
-                      int s1,
-                      Object oData1,
-                      uint t2,
-                      int s2,
-                      Object oData2,
-                      uint t3,
-                      int s3,
-                      Object oData3)
-        {
-            IfxTrace.PDEntry3(NMP_FNC_ID(fnc),
-                  t1, s1, oData1,
-                  t2, s2, oData2,
-                  t3, s3, oData3);
-        }
         /************************************
           Function Entry:  4 parameters
          ************************************/
-        internal static void pdFncEntry4(uint fnc,
-                      uint t1,
-                      int s1,
-                      Object oData1,
-                      uint t2,
-                      int s2,
-                      Object oData2,
-                      uint t3,
-                      int s3,
-                      Object oData3,
-                      uint t4,
-                      int s4,
-                      Object oData4)
-        {
-            IfxTrace.PDEntry4(NMP_FNC_ID(fnc),
-                  t1, s1, oData1,
-                  t2, s2, oData2,
-                  t3, s3, oData3,
-                  t4, s4, oData4);
-        }
 
         /************************************
           Function Entry:  5 parameters
          ************************************/
-        internal static void pdFncEntry5(uint fnc,
-                      uint t1,
-                      int s1,
-                      Object oData1,
-                      uint t2,
-                      int s2,
-                      Object oData2,
-                      uint t3,
-                      int s3,
-                      Object oData3,
-                      uint t4,
-                      int s4,
-                      Object oData4,
-                      uint t5,
-                      int s5,
-                      Object oData5)
-        {
-            IfxTrace.PDEntry5(NMP_FNC_ID(fnc),
-                  t1, s1, oData1,
-                  t2, s2, oData2,
-                  t3, s3, oData3,
-                  t4, s4, oData4,
-                  t5, s5, oData5);
-        }
 
         /************************************
           Function Exit: no parameters
          ************************************/
-        internal static void pdFncExit(uint fnc)
-        {
-            ulong internal_cmpcode = 0;
-
-            IfxTrace.PDExit(NMP_FNC_ID(fnc),
-                0,
-                internal_cmpcode);
-        }
         /************************************
           Function Exit: rc
          ************************************/
-        internal static void pdFncExitRC(uint fnc, int rc)
-        {
-            ulong internal_cmpcode = 0;
-
-            IfxTrace.PDExit(NMP_FNC_ID(fnc),
-                rc,
-                internal_cmpcode);
-        }
         /************************************
           Function Exit: 1 parameter
          ************************************/
-        internal static void pdFncExit1(uint fnc,
-                      int rc,
-                      uint t1, int s1, Object d1)
-        {
-            ulong internal_cmpcode = 0;
-
-            IfxTrace.PDExit1(NMP_FNC_ID(fnc),
-                 rc,
-                 internal_cmpcode,
-                 t1, s1, d1);
-        }
         /************************************
           Function Exit: 2 parameters
          ************************************/
-        internal static void pdFncExit2(uint fnc,
-                      int rc,
-                      uint t1, int s1, Object d1,
-                      uint t2, int s2, Object d2)
-        {
-            ulong internal_cmpcode = 0;
-            IfxTrace.PDExit2(NMP_FNC_ID(fnc),
-                 rc, internal_cmpcode,
-                 t1, s1, d1, t2, s2, d2);
-        }
         /************************************
           Function Exit: 3 paramters
          ************************************/
-        internal static void pdFncExit3(uint fnc,
-                      int rc,
-                      uint t1, int s1, Object d1,
-                      uint t2, int s2, Object d2,
-                      uint t3, int s3, Object d3)
-        {
-            ulong internal_cmpcode = 0;
-            IfxTrace.PDExit3(NMP_FNC_ID(fnc),
-                 rc, internal_cmpcode,
-                 t1, s1, d1, t2, s2, d2, t3, s3, d3);
-        }
         /************************************
         Function Data: no parameters
        ************************************/
-        internal static void pdFncData(uint fnc,
-                     uint probe)
-        {
-            // The function-level probe with no data records a fixed marker text instead of an
-            // empty string.
-            IfxTrace.PDData1(NMP_FNC_ID(fnc),
-                    probe,
-                    PD_TYPE_STRING, 0, "PROBE ONLY");
-        }
         /************************************
           Function Data:  1 parameter
          ************************************/
-        internal static void pdFncData1(uint fnc,
-                      uint probe,
-                      uint t1,
-                      int s1,
-                      Object d1)
-        {
-            IfxTrace.PDData1(NMP_FNC_ID(fnc), probe,
-                    t1, s1, d1);
-        }
         /************************************
           Function Data:  2 parameters
          ************************************/
-        internal static void pdFncData2(uint fnc,
-                      uint probe,
-                      uint t1,
-                      int s1,
-                      Object d1,
-                      uint t2,
-                      int s2,
-                      Object d2)
-        {
-            IfxTrace.PDData2(NMP_FNC_ID(fnc), probe,
-                    t1, s1, d1,
-                    t2, s2, d2);
-        }
         /************************************
           Function Data:  3 parameters
          ************************************/
-        internal static void pdFncData3(uint fnc,
-                      uint probe,
-                      uint t1,
-                      int s1,
-                      Object d1,
-                      uint t2,
-                      int s2,
-                      Object d2,
-                      uint t3,
-                      int s3,
-                      Object d3)
-        {
-            IfxTrace.PDData3(NMP_FNC_ID(fnc), probe,
-                    t1, s1, d1,
-                    t2, s2, d2,
-                    t3, s3, d3);
-        }
         /************************************
           Function Data:  4 parameters
          ************************************/
-        internal static void pdFncData4(uint fnc,
-                      uint probe,
-                      uint t1,
-                      int s1,
-                      Object d1,
-                      uint t2,
-                      int s2,
-                      Object d2,
-                      uint t3,
-                      int s3,
-                      Object d3,
-                      uint t4,
-                      int s4,
-                      Object d4)
-        {
-            IfxTrace.PDData4(NMP_FNC_ID(fnc), probe,
-                    t1, s1, d1,
-                    t2, s2, d2,
-                    t3, s3, d3,
-                    t4, s4, d4);
-        }
 
         /************************************
           Function Data:  5 parameters
          ************************************/
-        internal static void pdFncData5(uint fnc,
-                      uint probe,
-                      uint t1,
-                      int s1,
-                      Object d1,
-                      uint t2,
-                      int s2,
-                      Object d2,
-                      uint t3,
-                      int s3,
-                      Object d3,
-                      uint t4,
-                      int s4,
-                      Object d4,
-                      uint t5,
-                      int s5,
-                      Object d5)
-        {
-            IfxTrace.PDData5(NMP_FNC_ID(fnc), probe,
-                    t1, s1, d1,
-                    t2, s2, d2,
-                    t3, s3, d3,
-                    t4, s4, d4,
-                    t5, s5, d5);
-        }
 
         /************************************
           Function Stack: no parameters
          ************************************/
-        internal static void pdFncStackTrace(uint fnc,
-                           uint probe)
-        {
-            // The stack trace uses the API id, not the function id, even though it sits among the
-            // function wrappers.
-            IfxTrace.PDStackTrace(NMP_API_ID(fnc), probe);
-        }
 
-        internal static void pdTraceCodePath(uint nbit)
-        {
-        }
     }
 }

@@ -1337,7 +1337,6 @@ namespace IBM.Data.Prireria
 
 		private static void pdFncEntry(uint fnc) { IfxTrace.PDEntry(NMP_FNC_ID(fnc)); }
 		private static void pdFncEntry1(uint fnc, uint t1, int s1, object d1) { IfxTrace.PDEntry1(NMP_FNC_ID(fnc), t1, s1, d1); }
-		private static void pdFncEntry2(uint fnc, uint t1, int s1, object d1, uint t2, int s2, object d2) { IfxTrace.PDEntry2(NMP_FNC_ID(fnc), t1, s1, d1, t2, s2, d2); }
 		private static void pdFncExit(uint fnc) { IfxTrace.PDExit(NMP_FNC_ID(fnc), 0, 0ul); }
 		private static void pdFncData1(uint fnc, uint probe, uint t1, int s1, object d1) { IfxTrace.PDData1(NMP_FNC_ID(fnc), probe, t1, s1, d1); }
 		private static void pdFncData2(uint fnc, uint probe, uint t1, int s1, object d1, uint t2, int s2, object d2) { IfxTrace.PDData2(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2); }

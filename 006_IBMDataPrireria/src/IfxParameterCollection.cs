@@ -530,46 +530,6 @@ namespace IBM.Data.Prireria
       return this.Add(new IfxParameter(parameterName, ifxType));
     }
 
-    /// <summary>
-    /// Adds an instance of the IfxParameter class with the parameter name, the
-    /// value of the enumerated type, and the size to the IfxParameterCollection.
-    /// </summary>
-    /// <overloads>
-    /// Overloaded. Adds a IfxParameter to the collection taking the IfxType and
-    /// the size of the parameter value.
-    /// </overloads>
-    /// <param name="parameterName">The name of parameter.</param>
-    /// <param name="ifxType">One of the <see cref="IfxType"/>
-    /// values.</param>
-    /// <param name="size">The length of the parameter.</param>
-    /// <returns>The new IfxParameter object.</returns>
-    /// <seealso cref="IfxType"/>
-    public IfxParameter Add(string parameterName, IfxType ifxType, int size)
-    {
-      return this.Add(new IfxParameter(parameterName, ifxType, size));
-    }
-
-    /// <summary>
-    /// Adds an instance of the IfxParameter class with the parameter name, the
-    /// value of the enumerated type , the size, and the source column name to the
-    /// IfxParameterCollection.
-    /// </summary>
-    /// <overloads>
-    /// Overloaded. Adds a IfxParameter to the collection taking the IfxType, the
-    /// size of the parameter value, and source column name.
-    /// </overloads>
-    /// <param name="parameterName">The name of parameter.</param>
-    /// <param name="ifxType">One of the <see cref="IfxType"/>
-    /// values.</param>
-    /// <param name="size">The length of the parameter.</param>
-    /// <param name="sourceColumn">The source column.</param>
-    /// <returns>The new IfxParameter object.</returns>
-    /// <seealso cref="IfxType"/>
-    public IfxParameter Add(string parameterName, IfxType ifxType, int size, string sourceColumn)
-    {
-      return this.Add(new IfxParameter(parameterName, ifxType, size, sourceColumn));
-    }
-
     private void AddWithoutEvents(IfxParameter value)
     {
       Validate(-1, value);
@@ -1108,11 +1068,6 @@ namespace IBM.Data.Prireria
     internal static uint PD_TYPE_BOOL = 34;
     internal static uint PD_TYPE_STRING = 6;
     internal static uint PD_TYPE_SINT = 13;
-    internal static uint PD_TYPE_UINT = 3;
-    internal static uint PD_TYPE_PTR = 1;
-    internal static uint PD_TYPE_HEXDUMP = 4;
-    internal static uint PD_TYPE_DECIMAL = 35;
-    internal static uint PD_TYPE_NMP_CONNECTIONSTRING = 0xAA00003;
 
     /// <summary>
     /// Packs a trace identifier into one 32-bit value. The function number sits in the low bits,
@@ -1154,34 +1109,6 @@ namespace IBM.Data.Prireria
       IfxTrace.PDEntry2(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2);
     }
 
-    internal static void pdApiEntry3(uint fnc, uint t1, int s1, object d1,
-      uint t2, int s2, object d2, uint t3, int s3, object d3)
-    {
-      IfxTrace.PDEntry3(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3);
-    }
-
-    internal static void pdApiEntry4(uint fnc, uint t1, int s1, object d1,
-      uint t2, int s2, object d2, uint t3, int s3, object d3, uint t4, int s4, object d4)
-    {
-      IfxTrace.PDEntry4(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4);
-    }
-
-    internal static void pdApiEntry5(uint fnc, uint t1, int s1, object d1,
-      uint t2, int s2, object d2, uint t3, int s3, object d3, uint t4, int s4, object d4,
-      uint t5, int s5, object d5)
-    {
-      IfxTrace.PDEntry5(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4,
-        t5, s5, d5);
-    }
-
-    internal static void pdApiEntry7(uint fnc, uint t1, int s1, object d1,
-      uint t2, int s2, object d2, uint t3, int s3, object d3, uint t4, int s4, object d4,
-      uint t5, int s5, object d5, uint t6, int s6, object d6, uint t7, int s7, object d7)
-    {
-      IfxTrace.PDEntry7(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4,
-        t5, s5, d5, t6, s6, d6, t7, s7, d7);
-    }
-
     internal static void pdApiExit(uint fnc)
     {
       // These trace exits pass no driver handle.
@@ -1201,49 +1128,6 @@ namespace IBM.Data.Prireria
       IfxTrace.PDExit1(NMP_API_ID(fnc), (int)rc, hDrvr, t1, s1, d1);
     }
 
-    internal static void pdApiExit2(uint fnc, int rc, uint t1, int s1, object d1,
-      uint t2, int s2, object d2)
-    {
-      ulong hDrvr = 0;
-      IfxTrace.PDExit2(NMP_API_ID(fnc), (int)rc, hDrvr, t1, s1, d1, t2, s2, d2);
-    }
-
-    internal static void pdApiExit3(uint fnc, int rc, uint t1, int s1, object d1,
-      uint t2, int s2, object d2, uint t3, int s3, object d3)
-    {
-      ulong hDrvr = 0;
-      IfxTrace.PDExit3(NMP_API_ID(fnc), (int)rc, hDrvr, t1, s1, d1, t2, s2, d2, t3, s3, d3);
-    }
-
-    internal static void pdApiData(uint fnc, uint probe)
-    {
-      IfxTrace.PDData1(NMP_API_ID(fnc), (uint)probe, PD_TYPE_STRING, 0, string.Empty);
-    }
-
-    internal static void pdApiData1(uint fnc, uint probe, uint t1, int s1, object d1)
-    {
-      IfxTrace.PDData1(NMP_API_ID(fnc), (uint)probe, t1, s1, d1);
-    }
-
-    internal static void pdApiData2(uint fnc, uint probe, uint t1, int s1, object d1,
-      uint t2, int s2, object d2)
-    {
-      IfxTrace.PDData2(NMP_API_ID(fnc), (uint)probe, t1, s1, d1, t2, s2, d2);
-    }
-
-    internal static void pdApiData3(uint fnc, uint probe, uint t1, int s1, object d1,
-      uint t2, int s2, object d2, uint t3, int s3, object d3)
-    {
-      IfxTrace.PDData3(NMP_API_ID(fnc), (uint)probe, t1, s1, d1, t2, s2, d2, t3, s3, d3);
-    }
-
-    internal static void pdApiData4(uint fnc, uint probe, uint t1, int s1, object d1,
-      uint t2, int s2, object d2, uint t3, int s3, object d3, uint t4, int s4, object d4)
-    {
-      IfxTrace.PDData4(NMP_API_ID(fnc), (uint)probe, t1, s1, d1, t2, s2, d2, t3, s3, d3,
-        t4, s4, d4);
-    }
-
     internal static void pdFncEntry(uint fnc)
     {
       IfxTrace.PDEntry(NMP_FNC_ID(fnc));
@@ -1256,68 +1140,10 @@ namespace IBM.Data.Prireria
       IfxTrace.PDEntry1(NMP_FNC_ID(fnc), t1, s1, oData1);
     }
 
-    internal static void pdFncEntry2(uint fnc, uint t1, int s1, object oData1,
-      uint t2, int s2, object oData2)
-    {
-      IfxTrace.PDEntry2(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2);
-    }
-
-    internal static void pdFncEntry3(uint fnc, uint t1, int s1, object oData1,
-      uint t2, int s2, object oData2, uint t3, int s3, object oData3)
-    {
-      IfxTrace.PDEntry3(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3);
-    }
-
-    internal static void pdFncEntry4(uint fnc, uint t1, int s1, object oData1, uint t2,
-      int s2, object oData2, uint t3, int s3, object oData3, uint t4, int s4, object oData4)
-    {
-      IfxTrace.PDEntry4(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3,
-        t4, s4, oData4);
-    }
-
-    internal static void pdFncEntry5(uint fnc, uint t1, int s1, object oData1,
-      uint t2, int s2, object oData2, uint t3, int s3, object oData3,
-      uint t4, int s4, object oData4, uint t5, int s5, object oData5)
-    {
-      IfxTrace.PDEntry5(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3,
-        t4, s4, oData4, t5, s5, oData5);
-    }
-
     internal static void pdFncExit(uint fnc)
     {
       ulong hDrvr = 0;
       IfxTrace.PDExit(NMP_FNC_ID(fnc), (int)0, hDrvr);
-    }
-
-    internal static void pdFncExitRC(uint fnc, int rc)
-    {
-      ulong hDrvr = 0;
-      IfxTrace.PDExit(NMP_FNC_ID(fnc), rc, hDrvr);
-    }
-
-    internal static void pdFncExit1(uint fnc, int rc, uint t1, int s1, object d1)
-    {
-      ulong hDrvr = 0;
-      IfxTrace.PDExit1(NMP_FNC_ID(fnc), (int)rc, hDrvr, t1, s1, d1);
-    }
-
-    internal static void pdFncExit2(uint fnc, int rc, uint t1, int s1, object d1,
-      uint t2, int s2, object d2)
-    {
-      ulong hDrvr = 0;
-      IfxTrace.PDExit2(NMP_FNC_ID(fnc), (int)rc, hDrvr, t1, s1, d1, t2, s2, d2);
-    }
-
-    internal static void pdFncExit3(uint fnc, int rc, uint t1, int s1, object d1,
-      uint t2, int s2, object d2, uint t3, int s3, object d3)
-    {
-      ulong hDrvr = 0;
-      IfxTrace.PDExit3(NMP_FNC_ID(fnc), (int)rc, hDrvr, t1, s1, d1, t2, s2, d2, t3, s3, d3);
-    }
-
-    internal static void pdFncData(uint fnc, uint probe)
-    {
-      IfxTrace.PDData1(NMP_FNC_ID(fnc), (uint)probe, PD_TYPE_STRING, 0, "PROBE ONLY");
     }
 
     internal static void pdFncData1(uint fnc, uint probe, uint t1, int s1, object d1)
@@ -1325,42 +1151,6 @@ namespace IBM.Data.Prireria
       IfxTrace.PDData1(NMP_FNC_ID(fnc), (uint)probe, t1, s1, d1);
     }
 
-    internal static void pdFncData2(uint fnc, uint probe, uint t1, int s1, object d1, uint t2,
-      int s2, object d2)
-    {
-      IfxTrace.PDData2(NMP_FNC_ID(fnc), (uint)probe, t1, s1, d1, t2, s2, d2);
-    }
-
-    internal static void pdFncData3(uint fnc, uint probe, uint t1, int s1, object d1,
-      uint t2, int s2, object d2, uint t3, int s3, object d3)
-    {
-      IfxTrace.PDData3(NMP_FNC_ID(fnc), (uint)probe, t1, s1, d1, t2, s2, d2, t3, s3, d3);
-    }
-
-    internal static void pdFncData4(uint fnc, uint probe, uint t1, int s1, object d1,
-      uint t2, int s2, object d2, uint t3, int s3, object d3, uint t4, int s4, object d4)
-    {
-      IfxTrace.PDData4(NMP_FNC_ID(fnc), (uint)probe, t1, s1, d1, t2, s2, d2, t3, s3, d3,
-        t4, s4, d4);
-    }
-
-    internal static void pdFncData5(uint fnc, uint probe, uint t1, int s1, object d1, uint t2,
-      int s2, object d2, uint t3, int s3, object d3, uint t4, int s4, object d4,
-      uint t5, int s5, object d5)
-    {
-      IfxTrace.PDData5(NMP_FNC_ID(fnc), (uint)probe, t1, s1, d1, t2, s2, d2, t3, s3, d3,
-        t4, s4, d4, t5, s5, d5);
-    }
-
-    internal static void pdFncStackTrace(uint fnc, uint probe)
-    {
-      // This uses the external-API identifier even though the helper is in the Fnc group.
-      IfxTrace.PDStackTrace(NMP_API_ID(fnc), (uint)probe);
-    }
-
-    internal static void pdTraceCodePath(uint nbit)
-    {
-    }
     #endregion
   }
 }

@@ -156,60 +156,17 @@ namespace IBM.Data.Prireria
         internal static uint ECF_ID_PROD_SHIFT = 27;
         internal static uint PD_TYPE_BOOL = 0x22;
         internal static uint PD_TYPE_STRING = 0x06;
-        internal static uint PD_TYPE_SINT = 0x0D;
-        internal static uint PD_TYPE_UINT = 0x03;
-        internal static uint PD_TYPE_PTR = 0x01;
-        internal static uint PD_TYPE_HEXDUMP = 0x04;
-        internal static uint PD_TYPE_DECIMAL = 0x23;
-        internal static uint PD_TYPE_NMP_CONNECTIONSTRING = 0xAA00003;
         /// <summary>
         /// API and internal function IDs differ only in the category field, 3 versus 2, so the same
         /// function number can be traced in both groups.
         /// </summary>
         internal static uint NMP_API_ID(uint fnc) { return ECF_ID_PACK(PROD_ID, SQLT_NMP, ECF_ID_CAT_EXTERNAL_API, fnc); }
         internal static uint NMP_FNC_ID(uint fnc) { return ECF_ID_PACK(PROD_ID, SQLT_NMP, ECF_ID_CAT_INTERNAL_API, fnc); }
-        internal static void pdApiEntry(uint fnc) { IfxTrace.PDEntry(NMP_API_ID(fnc)); }
-        internal static void pdApiEntry1(uint fnc, uint t1, int s1, Object d1) { IfxTrace.PDEntry1(NMP_API_ID(fnc), t1, (int)s1, d1); }
-        internal static void pdApiEntry2(uint fnc, uint t1, int s1, Object d1, uint t2, int s2, Object d2) { IfxTrace.PDEntry2(NMP_API_ID(fnc), t1, (int)s1, d1, t2, (int)s2, d2); }
-        internal static void pdApiEntry3(uint fnc, uint t1, int s1, Object d1, uint t2, int s2, Object d2, uint t3, int s3, Object d3) { IfxTrace.PDEntry3(NMP_API_ID(fnc), t1, (int)s1, d1, t2, (int)s2, d2, t3, (int)s3, d3); }
-        internal static void pdApiEntry4(uint fnc, uint t1, int s1, Object d1, uint t2, int s2, Object d2, uint t3, int s3, Object d3, uint t4, int s4, Object d4) { IfxTrace.PDEntry4(NMP_API_ID(fnc), t1, (int)s1, d1, t2, (int)s2, d2, t3, (int)s3, d3, t4, (int)s4, d4); }
-        internal static void pdApiEntry5(uint fnc, uint t1, int s1, Object d1, uint t2, int s2, Object d2, uint t3, int s3, Object d3, uint t4, int s4, Object d4, uint t5, int s5, Object d5) { IfxTrace.PDEntry5(NMP_API_ID(fnc), t1, (int)s1, d1, t2, (int)s2, d2, t3, (int)s3, d3, t4, (int)s4, d4, t5, (int)s5, d5); }
-        internal static void pdApiEntry7(uint fnc, uint t1, int s1, Object d1, uint t2, int s2, Object d2, uint t3, int s3, Object d3, uint t4, int s4, Object d4, uint t5, int s5, Object d5, uint t6, int s6, Object d6, uint t7, int s7, Object d7) { IfxTrace.PDEntry7(NMP_API_ID(fnc), t1, (int)s1, d1, t2, (int)s2, d2, t3, (int)s3, d3, t4, (int)s4, d4, t5, (int)s5, d5, t6, (int)s6, d6, t7, (int)s7, d7); }
-        internal static void pdApiExit(uint fnc) { ulong t = 0; IfxTrace.PDExit(NMP_API_ID(fnc), 0, t); }
-        internal static void pdApiExitRC(uint fnc, int rc) { ulong t = 0; IfxTrace.PDExit(NMP_API_ID(fnc), rc, t); }
-        internal static void pdApiExit1(uint fnc, int rc, uint t1, int s1, Object d1) { ulong t = 0; IfxTrace.PDExit1(NMP_API_ID(fnc), rc, t, t1, (int)s1, d1); }
-        internal static void pdApiExit2(uint fnc, int rc, uint t1, int s1, Object d1, uint t2, int s2, Object d2) { ulong t = 0; IfxTrace.PDExit2(NMP_API_ID(fnc), rc, t, t1, (int)s1, d1, t2, (int)s2, d2); }
-        internal static void pdApiExit3(uint fnc, int rc, uint t1, int s1, Object d1, uint t2, int s2, Object d2, uint t3, int s3, Object d3) { ulong t = 0; IfxTrace.PDExit3(NMP_API_ID(fnc), rc, t, t1, (int)s1, d1, t2, (int)s2, d2, t3, (int)s3, d3); }
-        internal static void pdApiData(uint fnc, uint probe) { IfxTrace.PDData1(NMP_API_ID(fnc), probe, PD_TYPE_STRING, 0, string.Empty); }
-        internal static void pdApiData1(uint fnc, uint probe, uint t1, int s1, Object d1) { IfxTrace.PDData1(NMP_API_ID(fnc), probe, t1, (int)s1, d1); }
-        internal static void pdApiData2(uint fnc, uint probe, uint t1, int s1, Object d1, uint t2, int s2, Object d2) { IfxTrace.PDData2(NMP_API_ID(fnc), probe, t1, (int)s1, d1, t2, (int)s2, d2); }
-        internal static void pdApiData3(uint fnc, uint probe, uint t1, int s1, Object d1, uint t2, int s2, Object d2, uint t3, int s3, Object d3) { IfxTrace.PDData3(NMP_API_ID(fnc), probe, t1, (int)s1, d1, t2, (int)s2, d2, t3, (int)s3, d3); }
-        internal static void pdApiData4(uint fnc, uint probe, uint t1, int s1, Object d1, uint t2, int s2, Object d2, uint t3, int s3, Object d3, uint t4, int s4, Object d4) { IfxTrace.PDData4(NMP_API_ID(fnc), probe, t1, (int)s1, d1, t2, (int)s2, d2, t3, (int)s3, d3, t4, (int)s4, d4); }
-        internal static void pdFncEntry(uint fnc) { IfxTrace.PDEntry(NMP_FNC_ID(fnc)); }
         internal static void pdFncEntry1(uint fnc, uint t1, int s1, Object oData1) { IfxTrace.PDEntry1(NMP_FNC_ID(fnc), t1, (int)s1, oData1); }
-        internal static void pdFncEntry2(uint fnc, uint t1, int s1, Object oData1, uint t2, int s2, Object oData2) { IfxTrace.PDEntry2(NMP_FNC_ID(fnc), t1, (int)s1, oData1, t2, (int)s2, oData2); }
-        internal static void pdFncEntry3(uint fnc, uint t1, int s1, Object oData1, uint t2, int s2, Object oData2, uint t3, int s3, Object oData3) { IfxTrace.PDEntry3(NMP_FNC_ID(fnc), t1, (int)s1, oData1, t2, (int)s2, oData2, t3, (int)s3, oData3); }
-        internal static void pdFncEntry4(uint fnc, uint t1, int s1, Object oData1, uint t2, int s2, Object oData2, uint t3, int s3, Object oData3, uint t4, int s4, Object oData4) { IfxTrace.PDEntry4(NMP_FNC_ID(fnc), t1, (int)s1, oData1, t2, (int)s2, oData2, t3, (int)s3, oData3, t4, (int)s4, oData4); }
-        internal static void pdFncEntry5(uint fnc, uint t1, int s1, Object oData1, uint t2, int s2, Object oData2, uint t3, int s3, Object oData3, uint t4, int s4, Object oData4, uint t5, int s5, Object oData5) { IfxTrace.PDEntry5(NMP_FNC_ID(fnc), t1, (int)s1, oData1, t2, (int)s2, oData2, t3, (int)s3, oData3, t4, (int)s4, oData4, t5, (int)s5, oData5); }
         /// <summary>
         /// Exit traces always pass a zero value as the third argument.
         /// </summary>
         internal static void pdFncExit(uint fnc) { ulong t = 0; IfxTrace.PDExit(NMP_FNC_ID(fnc), 0, t); }
-        internal static void pdFncExitRC(uint fnc, int rc) { ulong t = 0; IfxTrace.PDExit(NMP_FNC_ID(fnc), rc, t); }
         internal static void pdFncExit1(uint fnc, int rc, uint t1, int s1, Object d1) { ulong t = 0; IfxTrace.PDExit1(NMP_FNC_ID(fnc), rc, t, t1, (int)s1, d1); }
-        internal static void pdFncExit2(uint fnc, int rc, uint t1, int s1, Object d1, uint t2, int s2, Object d2) { ulong t = 0; IfxTrace.PDExit2(NMP_FNC_ID(fnc), rc, t, t1, (int)s1, d1, t2, (int)s2, d2); }
-        internal static void pdFncExit3(uint fnc, int rc, uint t1, int s1, Object d1, uint t2, int s2, Object d2, uint t3, int s3, Object d3) { ulong t = 0; IfxTrace.PDExit3(NMP_FNC_ID(fnc), rc, t, t1, (int)s1, d1, t2, (int)s2, d2, t3, (int)s3, d3); }
-        internal static void pdFncData(uint fnc, uint probe) { IfxTrace.PDData1(NMP_FNC_ID(fnc), probe, PD_TYPE_STRING, 0, "PROBE ONLY"); }
-        internal static void pdFncData1(uint fnc, uint probe, uint t1, int s1, Object d1) { IfxTrace.PDData1(NMP_FNC_ID(fnc), probe, t1, (int)s1, d1); }
-        internal static void pdFncData2(uint fnc, uint probe, uint t1, int s1, Object d1, uint t2, int s2, Object d2) { IfxTrace.PDData2(NMP_FNC_ID(fnc), probe, t1, (int)s1, d1, t2, (int)s2, d2); }
-        internal static void pdFncData3(uint fnc, uint probe, uint t1, int s1, Object d1, uint t2, int s2, Object d2, uint t3, int s3, Object d3) { IfxTrace.PDData3(NMP_FNC_ID(fnc), probe, t1, (int)s1, d1, t2, (int)s2, d2, t3, (int)s3, d3); }
-        internal static void pdFncData4(uint fnc, uint probe, uint t1, int s1, Object d1, uint t2, int s2, Object d2, uint t3, int s3, Object d3, uint t4, int s4, Object d4) { IfxTrace.PDData4(NMP_FNC_ID(fnc), probe, t1, (int)s1, d1, t2, (int)s2, d2, t3, (int)s3, d3, t4, (int)s4, d4); }
-        internal static void pdFncData5(uint fnc, uint probe, uint t1, int s1, Object d1, uint t2, int s2, Object d2, uint t3, int s3, Object d3, uint t4, int s4, Object d4, uint t5, int s5, Object d5) { IfxTrace.PDData5(NMP_FNC_ID(fnc), probe, t1, (int)s1, d1, t2, (int)s2, d2, t3, (int)s3, d3, t4, (int)s4, d4, t5, (int)s5, d5); }
-        /// <summary>
-        /// The stack trace uses the API category even though the name says function, so its ID
-        /// differs from pdFncEntry for the same number.
-        /// </summary>
-        internal static void pdFncStackTrace(uint fnc, uint probe) { IfxTrace.PDStackTrace(NMP_API_ID(fnc), probe); }
-        internal static void pdTraceCodePath(uint nbit) { }
     }
 }

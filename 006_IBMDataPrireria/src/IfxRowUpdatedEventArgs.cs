@@ -26,44 +26,6 @@ namespace IBM.Data.Prireria
       pdApiExit(1151);
     }
 
-    /// <include file='AssemblyDoc.xml'    path='docs/ifxrowupdatedeventargs/command/*'/>
-    public new IfxCommand Command 
-    {
-      // Only a getter is declared here. Assigning a command must go through the base class's
-      // Command property.
-      get
-      {
-        // This throws InvalidCastException if the base command is not a IfxCommand, and returns
-        // null for a null command.
-        return (IfxCommand) base.Command;
-      }
-    }
-
-    /// <include file='AssemblyDoc.xml'    path='docs/ifxrowupdatedeventargs/ifxerrors/*'/>
-    public IfxErrorCollection IfxErrors
-    {
-      // The returned collection is the one held by the IfxException; it is not copied.
-      get
-      {
-        // Entry and exit (function code 1152) are both written before any work is done. Because of
-        // that, the trace records the call even if the cast below throws.
-        pdApiEntry (1152);
-      	pdApiExit (1152);
-        // Errors is null when the row update raised no exception, and the property then returns
-        // null. If Errors holds an exception that is not a IfxException, the cast throws
-        // InvalidCastException instead.
-        if (Errors != null && ((IfxException) Errors).Errors != null)
-        {
-          // The cast is repeated here. It cannot fail, because the check above has already cast
-          // the same object.
-          return ((IfxException)Errors).Errors;
-        }
-        // Null is returned both when there is no exception and when the IfxException has no error
-        // list, so callers must check for null.
-        return null;
-      }
-    }
-
     // helper functions
     internal static UInt32 ECF_ID_PACK (UInt32 prod, UInt32 comp, UInt32 cat, UInt32 func)
     {
@@ -97,36 +59,6 @@ namespace IBM.Data.Prireria
       IfxTrace.PDEntry (NMP_API_ID (fnc));
     }
 
-    internal static void pdApiEntry1 (UInt32 fnc, UInt32 t1, Int32 s1, Object d1)
-    {
-      IfxTrace.PDEntry1 (NMP_API_ID (fnc), t1, s1, d1);
-    }
-
-    internal static void pdApiEntry2 (UInt32 fnc, UInt32 t1, Int32 s1, Object d1, UInt32 t2, Int32 s2, Object d2)
-    {
-      IfxTrace.PDEntry2 (NMP_API_ID (fnc), t1, s1, d1, t2, s2, d2);
-    }
-
-    internal static void pdApiEntry3 (UInt32 fnc, UInt32 t1, Int32 s1, Object d1, UInt32 t2, Int32 s2, Object d2, UInt32 t3, Int32 s3, Object d3)
-    {
-      IfxTrace.PDEntry3 (NMP_API_ID (fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3);
-    }
-
-    internal static void pdApiEntry4 (UInt32 fnc, UInt32 t1, Int32 s1, Object d1, UInt32 t2, Int32 s2, Object d2, UInt32 t3, Int32 s3, Object d3, UInt32 t4, Int32 s4, Object d4)
-    {
-      IfxTrace.PDEntry4 (NMP_API_ID (fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4);
-    }
-
-    internal static void pdApiEntry5 (UInt32 fnc, UInt32 t1, Int32 s1, Object d1, UInt32 t2, Int32 s2, Object d2, UInt32 t3, Int32 s3, Object d3, UInt32 t4, Int32 s4, Object d4, UInt32 t5, Int32 s5, Object d5)
-    {
-      IfxTrace.PDEntry5 (NMP_API_ID (fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4, t5, s5, d5);
-    }
-
-    internal static void pdApiEntry7 (UInt32 fnc, UInt32 t1, Int32 s1, Object d1, UInt32 t2, Int32 s2, Object d2, UInt32 t3, Int32 s3, Object d3, UInt32 t4, Int32 s4, Object d4, UInt32 t5, Int32 s5, Object d5, UInt32 t6, Int32 s6, Object d6, UInt32 t7, Int32 s7, Object d7)
-    {
-      IfxTrace.PDEntry7 (NMP_API_ID (fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4, t5, s5, d5, t6, s6, d6, t7, s7, d7);
-    }
-
     /// <summary>
     /// Return code 0 and a zero UInt64 are always recorded, so a failure cannot show up in this
     /// exit record.
@@ -135,172 +67,6 @@ namespace IBM.Data.Prireria
     {
       UInt64 e = 0;
       IfxTrace.PDExit (NMP_API_ID (fnc), 0, e);
-    }
-
-    /// <summary>
-    /// Use this variant when the exit must carry a real return code.
-    /// </summary>
-    internal static void pdApiExitRC (UInt32 fnc, Int32 rc)
-    {
-      UInt64 e = 0;
-      IfxTrace.PDExit (NMP_API_ID (fnc), rc, e);
-    }
-
-    internal static void pdApiExit1 (UInt32 fnc, Int32 rc, UInt32 t1, Int32 s1, Object d1)
-    {
-      UInt64 e = 0;
-      IfxTrace.PDExit1 (NMP_API_ID (fnc), rc, e, t1, s1, d1);
-    }
-
-    internal static void pdApiExit2 (UInt32 fnc, Int32 rc, UInt32 t1, Int32 s1, Object d1, UInt32 t2, Int32 s2, Object d2)
-    {
-      UInt64 e = 0;
-      IfxTrace.PDExit2 (NMP_API_ID (fnc), rc, e, t1, s1, d1, t2, s2, d2);
-    }
-
-    internal static void pdApiExit3 (UInt32 fnc, Int32 rc, UInt32 t1, Int32 s1, Object d1, UInt32 t2, Int32 s2, Object d2, UInt32 t3, Int32 s3, Object d3)
-    {
-      UInt64 e = 0;
-      IfxTrace.PDExit3 (NMP_API_ID (fnc), rc, e, t1, s1, d1, t2, s2, d2, t3, s3, d3);
-    }
-
-    /// <summary>
-    /// A probe with an empty string of size 0 records only the ID and the probe number.
-    /// </summary>
-    internal static void pdApiData (UInt32 fnc, UInt32 probe)
-    {
-      IfxTrace.PDData1 (NMP_API_ID (fnc), probe, PD_TYPE_STRING, 0, String.Empty);
-    }
-
-    internal static void pdApiData1 (UInt32 fnc, UInt32 probe, UInt32 t1, Int32 s1, Object d1)
-    {
-      IfxTrace.PDData1 (NMP_API_ID (fnc), probe, t1, s1, d1);
-    }
-
-    internal static void pdApiData2 (UInt32 fnc, UInt32 probe, UInt32 t1, Int32 s1, Object d1, UInt32 t2, Int32 s2, Object d2)
-    {
-      IfxTrace.PDData2 (NMP_API_ID (fnc), probe, t1, s1, d1, t2, s2, d2);
-    }
-
-    internal static void pdApiData3 (UInt32 fnc, UInt32 probe, UInt32 t1, Int32 s1, Object d1, UInt32 t2, Int32 s2, Object d2, UInt32 t3, Int32 s3, Object d3)
-    {
-      IfxTrace.PDData3 (NMP_API_ID (fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3);
-    }
-
-    internal static void pdApiData4 (UInt32 fnc, UInt32 probe, UInt32 t1, Int32 s1, Object d1, UInt32 t2, Int32 s2, Object d2, UInt32 t3, Int32 s3, Object d3, UInt32 t4, Int32 s4, Object d4)
-    {
-      IfxTrace.PDData4 (NMP_API_ID (fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4);
-    }
-
-    /// <summary>
-    /// These records fall in the internal category and never share an ID with the API records.
-    /// </summary>
-    internal static void pdFncEntry (UInt32 fnc)
-    {
-      IfxTrace.PDEntry (NMP_FNC_ID (fnc));
-    }
-
-    internal static void pdFncEntry1 (UInt32 fnc, UInt32 t1, Int32 s1, Object oData1)
-    {
-      IfxTrace.PDEntry1 (NMP_FNC_ID (fnc), t1, s1, oData1);
-    }
-
-    internal static void pdFncEntry2 (UInt32 fnc, UInt32 t1, Int32 s1, Object oData1, UInt32 t2, Int32 s2, Object oData2)
-    {
-      IfxTrace.PDEntry2 (NMP_FNC_ID (fnc), t1, s1, oData1, t2, s2, oData2);
-    }
-
-    internal static void pdFncEntry3 (UInt32 fnc, UInt32 t1, Int32 s1, Object oData1, UInt32 t2, Int32 s2, Object oData2, UInt32 t3, Int32 s3, Object oData3)
-    {
-      IfxTrace.PDEntry3 (NMP_FNC_ID (fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3);
-    }
-
-    internal static void pdFncEntry4 (UInt32 fnc, UInt32 t1, Int32 s1, Object oData1, UInt32 t2, Int32 s2, Object oData2, UInt32 t3, Int32 s3, Object oData3, UInt32 t4, Int32 s4, Object oData4)
-    {
-      IfxTrace.PDEntry4 (NMP_FNC_ID (fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3, t4, s4, oData4);
-    }
-
-    internal static void pdFncEntry5 (UInt32 fnc, UInt32 t1, Int32 s1, Object oData1, UInt32 t2, Int32 s2, Object oData2, UInt32 t3, Int32 s3, Object oData3, UInt32 t4, Int32 s4, Object oData4, UInt32 t5, Int32 s5, Object oData5)
-    {
-      IfxTrace.PDEntry5 (NMP_FNC_ID (fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3, t4, s4, oData4, t5, s5, oData5);
-    }
-
-    /// <summary>
-    /// Pair this with the pdFncEntry* call for the same fnc. It records return code 0.
-    /// </summary>
-    internal static void pdFncExit (UInt32 fnc)
-    {
-      UInt64 e = 0;
-      IfxTrace.PDExit (NMP_FNC_ID (fnc), 0, e);
-    }
-
-    internal static void pdFncExitRC (UInt32 fnc, Int32 rc)
-    {
-      UInt64 e = 0;
-      IfxTrace.PDExit (NMP_FNC_ID (fnc), rc, e);
-    }
-
-    internal static void pdFncExit1 (UInt32 fnc, Int32 rc, UInt32 t1, Int32 s1, Object d1)
-    {
-      UInt64 e = 0;
-      IfxTrace.PDExit1 (NMP_FNC_ID (fnc), rc, e, t1, s1, d1);
-    }
-
-    internal static void pdFncExit2 (UInt32 fnc, Int32 rc, UInt32 t1, Int32 s1, Object d1, UInt32 t2, Int32 s2, Object d2)
-    {
-      UInt64 e = 0;
-      IfxTrace.PDExit2 (NMP_FNC_ID (fnc), rc, e, t1, s1, d1, t2, s2, d2);
-    }
-
-    internal static void pdFncExit3 (UInt32 fnc, Int32 rc, UInt32 t1, Int32 s1, Object d1, UInt32 t2, Int32 s2, Object d2, UInt32 t3, Int32 s3, Object d3)
-    {
-      UInt64 e = 0;
-      IfxTrace.PDExit3 (NMP_FNC_ID (fnc), rc, e, t1, s1, d1, t2, s2, d2, t3, s3, d3);
-    }
-
-    /// <summary>
-    /// This writes the fixed marker "PROBE ONLY" with size 0 in place of real data.
-    /// </summary>
-    internal static void pdFncData (UInt32 fnc, UInt32 probe)
-    {
-      IfxTrace.PDData1 (NMP_FNC_ID (fnc), probe, PD_TYPE_STRING, 0, "PROBE ONLY");
-    }
-
-    internal static void pdFncData1 (UInt32 fnc, UInt32 probe, UInt32 t1, Int32 s1, Object d1)
-    {
-      IfxTrace.PDData1 (NMP_FNC_ID (fnc), probe, t1, s1, d1);
-    }
-
-    internal static void pdFncData2 (UInt32 fnc, UInt32 probe, UInt32 t1, Int32 s1, Object d1, UInt32 t2, Int32 s2, Object d2)
-    {
-      IfxTrace.PDData2 (NMP_FNC_ID (fnc), probe, t1, s1, d1, t2, s2, d2);
-    }
-
-    internal static void pdFncData3 (UInt32 fnc, UInt32 probe, UInt32 t1, Int32 s1, Object d1, UInt32 t2, Int32 s2, Object d2, UInt32 t3, Int32 s3, Object d3)
-    {
-      IfxTrace.PDData3 (NMP_FNC_ID (fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3);
-    }
-
-    internal static void pdFncData4 (UInt32 fnc, UInt32 probe, UInt32 t1, Int32 s1, Object d1, UInt32 t2, Int32 s2, Object d2, UInt32 t3, Int32 s3, Object d3, UInt32 t4, Int32 s4, Object d4)
-    {
-      IfxTrace.PDData4 (NMP_FNC_ID (fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4);
-    }
-
-    internal static void pdFncData5 (UInt32 fnc, UInt32 probe, UInt32 t1, Int32 s1, Object d1, UInt32 t2, Int32 s2, Object d2, UInt32 t3, Int32 s3, Object d3, UInt32 t4, Int32 s4, Object d4, UInt32 t5, Int32 s5, Object d5)
-    {
-      IfxTrace.PDData5 (NMP_FNC_ID (fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4, t5, s5, d5);
-    }
-
-    /// <summary>
-    /// The stack trace is tagged with the external-API ID for fnc.
-    /// </summary>
-    internal static void pdFncStackTrace (UInt32 fnc, UInt32 probe)
-    {
-      IfxTrace.PDStackTrace (NMP_API_ID (fnc), probe);
-    }
-
-    internal static void pdTraceCodePath (UInt32 nbit)
-    {
     }
 
     // global variables
@@ -314,10 +80,6 @@ namespace IBM.Data.Prireria
     /// 84 fits in the 8-bit component field at bits 19-26.
     /// </summary>
     internal static UInt32 SQLT_NMP = 84;
-    /// <summary>
-    /// These must agree with the literal shifts used in ECF_ID_PACK.
-    /// </summary>
-    internal static UInt32 ECF_ID_CAT_SHIFT = 16, ECF_ID_COMP_SHIFT = 19, ECF_ID_PROD_SHIFT = 27;
     // Data Types
     internal static UInt32 PD_TYPE_BOOL = 34,
       PD_TYPE_STRING = 6,

@@ -32,7 +32,6 @@ namespace IBM.Data.DB2.iSeries
     internal static class NamingMode
     {
         internal const iDB2NamingConvention Sql = iDB2NamingConvention.SQL;
-        internal const iDB2NamingConvention System = iDB2NamingConvention.System;
     }
 
     internal enum iDB2NamingConversion

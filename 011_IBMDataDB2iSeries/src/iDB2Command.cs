@@ -249,11 +249,6 @@ namespace IBM.Data.DB2.iSeries
             return (iDB2DataReader)ExecuteDbDataReader(CommandBehavior.Default);
         }
 
-        public new iDB2DataReader ExecuteReader(CommandBehavior behavior)
-        {
-            return (iDB2DataReader)ExecuteDbDataReader(behavior);
-        }
-
         /// <summary>
         /// Opens a cursor over the statement's result; a statement without one runs and gives a
         /// reader of no rows that reports the rows affected.

@@ -171,11 +171,6 @@ namespace IBM.Data.DB2.iSeries
             return (iDB2Transaction)BeginDbTransaction(IsolationLevel.Unspecified);
         }
 
-        public new iDB2Transaction BeginTransaction(IsolationLevel isolationLevel)
-        {
-            return (iDB2Transaction)BeginDbTransaction(isolationLevel);
-        }
-
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
         {
             MethodInvalidIfClosed();

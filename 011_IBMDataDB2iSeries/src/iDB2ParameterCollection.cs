@@ -46,11 +46,6 @@ namespace IBM.Data.DB2.iSeries
             return value;
         }
 
-        public iDB2Parameter Add(string parameterName, iDB2DbType type)
-        {
-            return Add(new iDB2Parameter(parameterName, type));
-        }
-
         public iDB2Parameter Add(string parameterName, object value)
         {
             return Add(new iDB2Parameter(parameterName, value));
