@@ -436,13 +436,6 @@ namespace IBM.Data.Prireria
                       ((comp) << (int)ECF_ID_COMP_SHIFT) |
                       ((prod) << (int)ECF_ID_PROD_SHIFT)));
     }
-    /// <summary>
-    /// External API ids differ from internal function ids only in the category field, 3 versus 2.
-    /// </summary>
-    internal static /*inline*/ uint NMP_API_ID (uint fnc) {
-      // for external unique identiers ECF_ID_PACK(prodId,compId,CACHE_ID_CAT_EXTERNAL_API,(FNC_ID)) is used
-      return (ECF_ID_PACK (PROD_ID, SQLT_NMP, ECF_ID_CAT_EXTERNAL_API, (fnc))) ;
-    }
     //
     internal static /*inline*/ uint NMP_FNC_ID (uint fnc) {
       // for internal unique identiers ECF_ID_PACK(prodId,compId,UNIQUE_ID_CAT_INTERNAL,(FNC_ID)) is used
@@ -493,7 +486,6 @@ namespace IBM.Data.Prireria
 
 
     internal static uint PD_TYPE_BOOL = ((uint)34);
-    internal static uint PD_TYPE_STRING = ((uint)6);
     internal static uint PD_TYPE_PTR = ((uint)1);
 
   }

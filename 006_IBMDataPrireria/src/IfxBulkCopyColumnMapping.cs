@@ -28,92 +28,6 @@ namespace IBM.Data.Prireria
           pdApiExit  (706u);
         }
 
-        public IfxBulkCopyColumnMapping (
-                          int source,
-                          int destination)
-        {
-          pdApiEntry2 (707u,
-                       PD_TYPE_SINT, 0, source,
-                       PD_TYPE_SINT, 0, destination);
-
-          // The argument is checked here as well as in the setter, so the exception names the
-          // constructor parameter rather than "value".
-          if (source < 0)
-            throw ADP.ArgumentOutOfRange ("source");
-
-          if (destination < 0)
-            throw ADP.ArgumentOutOfRange ("destination");
-
-          SourceOrdinal = source;
-          DestinationOrdinal = destination;
-
-          pdApiExit  (707u);
-        }
-
-        public IfxBulkCopyColumnMapping (
-                          int source,
-                          string destination)
-        {
-          pdApiEntry2 (708u,
-                       PD_TYPE_SINT, 0, source,
-                       PD_TYPE_STRING, 0, destination);
-
-          if (source < 0)
-            throw ADP.ArgumentOutOfRange ("source");
-
-          // A null destination is rejected here, although the DestinationColumn setter itself
-          // accepts null.
-          if (destination == null)
-            throw ADP.ArgumentNull ("destination");
-
-          SourceOrdinal = source;
-          DestinationColumn  = destination;
-
-          // Equals ignores the destination when the sources already match, so the recorded
-          // matching property reports the source even if the destinations are also equal.
-          pdApiExit  (708u);
-        }
-
-        public IfxBulkCopyColumnMapping (
-                          string source,
-                          string destination)
-        {
-          pdApiEntry2 (709u,
-                       PD_TYPE_STRING, 0, source,
-                       PD_TYPE_STRING, 0, destination);
-
-          if (source == null)
-            throw ADP.ArgumentNull ("source");
-
-          if (destination == null)
-            throw ADP.ArgumentNull ("destination");
-
-          SourceColumn      = source;
-          DestinationColumn = destination;
-
-          pdApiExit  (709u);
-        }
-
-        public IfxBulkCopyColumnMapping (
-                          string source,
-                          int destination)
-        {
-          pdApiEntry2 (710u,
-                       PD_TYPE_STRING, 0, source,
-                       PD_TYPE_SINT, 0, destination);
-
-          if (source == null)
-            throw ADP.ArgumentNull ("source");
-
-          if (destination < 0)
-            throw ADP.ArgumentOutOfRange ("destination");
-
-          SourceColumn = source;
-          DestinationOrdinal = destination;
-
-          pdApiExit  (710u);
-        }
-
         /// <summary>
         /// Quoted names keep their case and lose only the outer quotes, for example "\"MyCol\""
         /// becomes MyCol. Any other name is upper-cased, for example myCol becomes MYCOL. Null
@@ -396,15 +310,6 @@ namespace IBM.Data.Prireria
           return retVal;
         }
 
-        /// <summary>
-        /// MemberwiseClone copies every field, including the matching property and value left by
-        /// the last comparison.
-        /// </summary>
-        internal IfxBulkCopyColumnMapping ShallowCopy ()
-        {
-          return (IfxBulkCopyColumnMapping) MemberwiseClone ();
-        }
-
 
         /// <summary>
         /// Selects the category field in the packed identifier: 2 for the internal-function tracers
@@ -448,15 +353,6 @@ namespace IBM.Data.Prireria
         internal static uint NMP_API_ID ( uint fnc )
         {
           return ECF_ID_PACK ( PROD_ID, SQLT_NMP, ECF_ID_CAT_EXTERNAL_API, fnc);
-        }
-
-        /// <summary>
-        /// Identifier used by the pdFnc* tracers. It differs from NMP_API_ID only in the category
-        /// field, so the same function number does not collide between the two.
-        /// </summary>
-        internal static uint NMP_FNC_ID ( uint fnc )
-        {
-          return ECF_ID_PACK ( PROD_ID, SQLT_NMP, ECF_ID_CAT_INTERNAL_API, fnc);
         }
 
 

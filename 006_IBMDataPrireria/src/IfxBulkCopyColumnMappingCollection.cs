@@ -141,7 +141,6 @@ namespace IBM.Data.Prireria
     internal static uint ECF_ID_CAT_SHIFT = 16;
     internal static uint ECF_ID_COMP_SHIFT = 19;
     internal static uint ECF_ID_PROD_SHIFT = 27;
-    internal static uint PD_TYPE_BOOL = 34;
     internal static uint PD_TYPE_STRING = 6;
     internal static uint PD_TYPE_SINT = 13;
     //
@@ -175,18 +174,6 @@ namespace IBM.Data.Prireria
       // Category 3 marks an external API. Its correlators differ from the internal ones only in
       // the cat bits.
       return ECF_ID_PACK(PROD_ID, SQLT_NMP, ECF_ID_CAT_EXTERNAL_API, fnc);
-    }
-
-    //
-    // Generates the ECF correlator for internal APIs.
-    //
-    [SuppressMessage("Style", "IDE1006:Naming Styles",
-      Justification = "pdFnc is an abbreviation referring to PMR code.")]
-    internal static uint NMP_FNC_ID(uint fnc)
-    {
-      // Category 2 marks an internal API. This gives the same function number a correlator
-      // distinct from NMP_API_ID.
-      return ECF_ID_PACK(PROD_ID, SQLT_NMP, ECF_ID_CAT_INTERNAL_API, fnc);
     }
 
     //
@@ -235,14 +222,6 @@ namespace IBM.Data.Prireria
       ulong time = 0;
 
       IfxTrace.PDExit1(NMP_API_ID(fnc), rc, time, t1, s1, d1);
-    }
-
-    [SuppressMessage("Style", "IDE1006:Naming Styles",
-      Justification = "This is an abstraction used for tracing.")]
-    internal static void pdApiData1(uint fnc, uint probe,
-      uint t1, int s1, object d1)
-    {
-      IfxTrace.PDData1(NMP_API_ID(fnc), probe, t1, s1, d1);
     }
 
   }

@@ -41,8 +41,6 @@ namespace IBM.Data.Prireria
 
         internal static uint PD_TYPE_PTR = 1u;
 
-        internal static uint PD_TYPE_HEXDUMP = 4u;
-
         internal static uint PD_TYPE_NMP_CONNECTIONSTRING = 178257923u;
 
         internal string connectionString;
@@ -745,55 +743,6 @@ namespace IBM.Data.Prireria
                 {
                     _ClientWorkStation = value;
                     SetiInfoSet(Ifx32.SQL_ATTR.INFO_WRKSTNNAME, _ClientWorkStation, IfxNmpSetiInfoSettings.WRKSTNNAME);
-                }
-
-                canChangeConnUnderCovers = false;
-            }
-        }
-
-        [Browsable(false)]
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public string InternalClientAccountingInformation
-        {
-            [SecuritySafeCritical]
-            get
-            {
-                string result = string.Empty;
-                if (_ClientAccountingInformation.Length > 0)
-                {
-                    // The accounting string follows the same local-first, then driver rule as
-                    // ClientUser.
-                    result = _ClientAccountingInformation;
-                }
-                else
-                {
-                    Ifx32.RETCODE retcode;
-                    int outputLength = 0;
-                    if (_dbcWrapper._dbc != IntPtr.Zero)
-                    {
-                        try
-                        {
-                            retcode = (Ifx32.RETCODE)UnsafeNativeMethods.Ifx32.SQLGetConnectAttrW(_dbcWrapper._dbc, 1284, _buffer.Ptr, _buffer.Length, out outputLength);
-                            if (retcode == Ifx32.RETCODE.SUCCESS || retcode == Ifx32.RETCODE.SUCCESS_WITH_INFO)
-                            {
-                                result = Marshal.PtrToStringUni(_buffer.Ptr, outputLength / 2);
-                            }
-                        }
-                        catch (Exception value)
-                        {
-                            ADP.TraceException(value);
-                        }
-                    }
-                }
-
-                return result;
-            }
-            set
-            {
-                if (_ClientAccountingInformation != value)
-                {
-                    _ClientAccountingInformation = value;
-                    SetiInfoSet(Ifx32.SQL_ATTR.INFO_ACCTSTR, _ClientAccountingInformation, IfxNmpSetiInfoSettings.ACCTSTR);
                 }
 
                 canChangeConnUnderCovers = false;

@@ -54,7 +54,6 @@ namespace IBM.Data.Prireria
         private int m_rowsetSize = 1;
         private int m_numRowsRead;
         private int m_iBlockForNRows = -1;
-        private bool m_bUseCurrentInvariantCulture = false;
         private IfxConnection m_connection = null;
         private char[] decimalSeparator;
         private char m_decimalSeperator;
@@ -2569,13 +2568,6 @@ namespace IBM.Data.Prireria
                     ((comp) << (int)ECF_ID_COMP_SHIFT) |
                     ((cat) << (int)ECF_ID_CAT_SHIFT) |
                     (func));
-        }
-
-        internal static uint NMP_API_ID(uint fnc)
-        {
-            return (ECF_ID_PACK(PROD_ID, SQLT_NMP,
-                                ECF_ID_CAT_EXTERNAL_API,
-                                fnc));
         }
 
         internal static uint NMP_FNC_ID(uint fnc)

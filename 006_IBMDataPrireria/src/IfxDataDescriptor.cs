@@ -657,8 +657,6 @@ namespace IBM.Data.Prireria
     internal static UInt32 SQLT_NMP = 84;
 
 
-    internal static UInt32 PD_TYPE_STRING = 6;
-
 
     #endregion ECF definitions
 
@@ -681,14 +679,6 @@ namespace IBM.Data.Prireria
           );
 
       return id;
-    }
-    /// <summary>
-    /// API ids use category 3 and function ids use category 2, so the same fnc number gives
-    /// distinct trace ids for the two kinds.
-    /// </summary>
-    internal static uint NMP_API_ID(UInt32 fnc)
-    {
-      return ECF_ID_PACK(PROD_ID, SQLT_NMP, ECF_ID_CAT_EXTERNAL_API, fnc);
     }
 
     internal static uint NMP_FNC_ID(UInt32 fnc)

@@ -236,17 +236,6 @@ namespace IBM.Data.Prireria
 		  }
 		}
         
-		/// <summary>
-		/// Parse a String containing date and time and return a IfxDateTime structure
-		/// </summary>
-		/// <param name="szTimestamp">The date time string that needs to be parsed</param>
-		/// <returns>An instance of IfxDateTime structure that has the equivalent value as the String</returns>
-		/// <remarks>The string must be in the form yyyy-mm-dd hh:mm:ss.ffffff</remarks>
-		public static IfxDateTime Parse( string szTimestamp )
-		{
-			return Parse(szTimestamp, 6);
-		}
-
 
 		/// <summary>
 		/// Constructor that creates a IfxDateTime structure with the specified year, month, day, hour, minute, second and microsecond values
@@ -407,25 +396,6 @@ namespace IBM.Data.Prireria
 				// needed.
 				m_value = null;
 			}
-		}
-
-		/// <summary>
-		/// Constructor used to create IfxDateTime with the maximum precision
-		/// </summary>
-		/// <param name="year">An integer that indicates the Year</param>
-		/// <param name="month">An integer that indicates the Month</param>
-		/// <param name="day">An integer that indicates the Day</param>
-		/// <param name="hour">An integer that indicates the Hour</param>
-		/// <param name="minute">An integer that indicates the Minute</param>
-		/// <param name="second">An integer that indicates the Second</param>
-		/// <param name="picosecond">A long datatype to indicate the picosecond</param>
-		public IfxDateTime(int year, int month, int day, int hour, int minute, int second, long picosecond)
-		{
-			// Precision 12 makes the picosecond value the fraction itself, so any value from 0 to
-			// 999999999999 fits. bTException is false, so an impossible date gives an invalid-data
-			// value instead of an exception.
-			this = new IfxDateTime(year, month, day, hour, minute, second, 
-				picosecond,12,false,false);
 		}
 
 
@@ -740,34 +710,6 @@ namespace IBM.Data.Prireria
 		}
 
 
-
-		/// <summary>
-		/// Constructs a IfxDateTime structure that has three units
-		/// </summary>
-		/// <param name="numUnits1">number that corresponds to the first TimeUnit</param>
-		/// <param name="numUnits2">number that corresponds to the second TimeUnit</param>
-		/// <param name="numUnits3">number that corresponds to the third TimeUnit</param>
-		/// <param name="end">the unit of the ending TimeUnit</param>
-		public IfxDateTime(int numUnits1, int numUnits2, int numUnits3, IfxTimeUnit end)
-		{
-			m_InvalidData = false;
-			endTU = end;
-			if (end == IfxTimeUnit.Fraction1)
-			{
-				endTU = IfxTimeUnit.Fraction3;
-			}
-			startTU = IfxDateTimeQualifier.ValidateEndTUDetermineStartTU(IfxTimeUnit.Year, IfxTimeUnit.Fraction5, 3, endTU);
-
-			m_isTimeStamp = true;
-			m_is24hrFormat = false;
-			m_value = null;
-			m_notNull = true;
-
-			m_dtvalue_  = CreateDateTime(startTU, endTU, new object[] {numUnits1, numUnits2, numUnits3});
-			m_precision = 6;
-			m_fraction = null;
-			m_bWithTruncate = false;
-		}
 
 		/// <summary>
 		/// Constructs a IfxDateTime structure that has seven units
@@ -1226,12 +1168,6 @@ namespace IBM.Data.Prireria
 			return ECF_ID_PACK( PROD_ID, SQLT_NMP, ECF_ID_CAT_EXTERNAL_API, fnc ) ;
 		}
 		 
-
-		//For internal API's
-		internal static uint NMP_FNC_ID(uint fnc) 
-		{
-			return ECF_ID_PACK( PROD_ID, SQLT_NMP, ECF_ID_CAT_INTERNAL_API, fnc ) ; 
-		}
 
 
 		internal static void pdApiEntry( uint fnc )  

@@ -191,35 +191,6 @@ namespace IBM.Data.Prireria
       }
     }
 
-    private static TimeSpan TimeZoneOffset2TimeSpan(string szTZoneOffsetPart) //timezone format is [+|-]dd:mm
-    {
-      // The pattern is not anchored, but it is exactly six characters long. On the six-character
-      // string Parse passes in, a match therefore covers the whole string.
-      if(!(IsValidOffsetFormat(szTZoneOffsetPart)))
-      {
-              throw(ADP.TraceException(new IfxFormatException()));
-      }
-      int Sign = 1;
-
-      if(szTZoneOffsetPart.Substring(0, 1) == "-") 
-      {
-              Sign = - 1;
-      }
-
-      // The format check guarantees digits at positions 1-2 and 4-5 and the colon at 3, so
-      // int.Parse always gets two digits here.
-      int tzoneHour = int.Parse(szTZoneOffsetPart.Substring(1, 2));
-      int tzoneMinute= int.Parse(szTZoneOffsetPart.Substring(4, 2));
-
-      if(!(IsValidOffsetValues(Sign, (uint)tzoneHour, (uint)tzoneMinute)))
-      {
-              throw(ADP.ArgumentOutOfRange(szTZoneOffsetPart));
-      }
-      // The sign goes on both parts: "-05:30" becomes TimeSpan(-5, -30, 0), that is -5.5 hours.
-      return new TimeSpan(tzoneHour * Sign, tzoneMinute * Sign, 0);
-
-    }
-
     internal static System.Text.RegularExpressions.Regex rgxOffsetFmt = new System.Text.RegularExpressions.Regex("[\\+\\-]\\d{2}\\:\\d{2}");
 
     private static bool IsValidOffsetFormat(string szTZoneOffsetPart) //timezone format is [+|-]dd:mm
@@ -399,15 +370,6 @@ namespace IBM.Data.Prireria
     return ECF_ID_PACK (PROD_ID,SQLT_NMP,ECF_ID_CAT_EXTERNAL_API,fnc)/* trcpt */;
   }
   
-  /// <summary>
-  /// Uses the same packing as NMP_API_ID but with the internal category, so internal and external
-  /// ids for the same fnc differ only in the category bits.
-  /// </summary>
-  internal static uint NMP_FNC_ID (uint fnc)
-  {
-    return ECF_ID_PACK (PROD_ID,SQLT_NMP,ECF_ID_CAT_INTERNAL_API,fnc)/* trcpt */;
-  }
-  
   internal static void pdApiEntry (uint fnc)
   {
     IfxTrace.PDEntry (NMP_API_ID (fnc))/* trcpt */;
@@ -416,16 +378,6 @@ namespace IBM.Data.Prireria
   internal static void pdApiEntry1 (uint fnc,uint t1,int s1,System.Object d1)
   {
     IfxTrace.PDEntry1 (NMP_API_ID (fnc),t1,s1,d1)/* trcpt */;
-  }
-  
-  internal static void pdApiEntry2 (uint fnc,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2)
-  {
-    IfxTrace.PDEntry2 (NMP_API_ID (fnc),t1,s1,d1,t2,s2,d2)/* trcpt */;
-  }
-  
-  internal static void pdApiEntry7 (uint fnc,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2,uint t3,int s3,System.Object d3,uint t4,int s4,System.Object d4,uint t5,int s5,System.Object d5,uint t6,int s6,System.Object d6,uint t7,int s7,System.Object d7)
-  {
-    IfxTrace.PDEntry7 (NMP_API_ID (fnc),t1,s1,d1,t2,s2,d2,t3,s3,d3,t4,s4,d4,t5,s5,d5,t6,s6,d6,t7,s7,d7)/* trcpt */;
   }
   
   internal static void pdApiExit (uint fnc)
@@ -441,16 +393,6 @@ namespace IBM.Data.Prireria
             ulong pAddr = 0;
 
             IfxTrace.PDExit1 (NMP_API_ID (fnc), rc, pAddr, t1, s1, d1)/* trcpt */;
-  }
-  
-  internal static void pdApiData1 (uint fnc,uint probe,uint t1,int s1,System.Object d1)
-  {
-    IfxTrace.PDData1 (NMP_API_ID (fnc), probe, t1, s1, d1)/* trcpt */;
-  }
-  
-  internal static void pdApiData2 (uint fnc,uint probe,uint t1,int s1,System.Object d1,uint t2,int s2,System.Object d2)
-  {
-    IfxTrace.PDData2 (NMP_API_ID (fnc), probe, t1, s1, d1, t2, s2, d2)/* trcpt */;
   }
   
   }

@@ -26,16 +26,6 @@ namespace IBM.Data.Prireria
     }
 
     /// <summary>
-    /// Throws unless start..end is a span of units inside min..max, start not after end.
-    /// </summary>
-    internal static void Validate(IfxTimeUnit min, IfxTimeUnit max, IfxTimeUnit start, IfxTimeUnit end)
-    {
-      short s = Offset(start), e = Offset(end);
-      if (s > e || s < Offset(min) || e > Offset(max))
-        throw new ArgumentOutOfRangeException("start");
-    }
-
-    /// <summary>
     /// The unit that starts a span of count fields ending at end, checked against min..max. For
     /// example, 3 fields ending at Second start at Hour.
     /// </summary>

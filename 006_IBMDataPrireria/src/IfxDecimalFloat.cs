@@ -93,33 +93,6 @@ namespace IBM.Data.Prireria
         // constructor - creates an instance of DecFloat
         // Constructor takes long as input and creates double and decimal value state.
 
-        /// <summary>
-        /// Initializes a new instance of the DecimalFloat structure
-        /// using the specified value.
-        /// </summary>
-        /// <param name="value">The long local variable to 
-        /// initialize the DecimalFloat instance.</param>
-        public IfxDecimalFloat(long value)
-        {
-            pdApiEntry1(
-                PD_STRUCT_IfxDECFLOAT_LONG,
-                PD_TYPE_STRING, 0, value);
-            m_bWithTruncate = false;
-            m_stringVal = null;
-            m_isNull = false;
-            m_isDoubleValSet = true;
-            // A long fits exactly in decimal, so both caches are set up front. Past 2^53 the
-            // double cache holds the nearest double, not the exact long.
-            m_doubleVal = (double)value;
-            m_isDecimalValSet = true;
-            m_decimalVal = (decimal)value;
-            m_context = DecimalContext.DecFloat34;
-            // Built from the integer with a scale of 0, so no text round trip is involved. For
-            // example, 1234 gives precision 4 and scale 0.
-            m_decNumVal = new DecimalNumber(value, 0);
-            pdApiExit(PD_STRUCT_IfxDECFLOAT_LONG);
-        }
-
         //
         // constructor - creates an instance of DecFloat
         // Constructor creates a DecimalFloat instance with specified value.
@@ -257,26 +230,6 @@ namespace IBM.Data.Prireria
                 df.m_stringVal = null;
             }
             pdFncExit(PD_STRUCT_IfxDECFLOAT_NULLPARSE);
-            return df;
-        }
-
-        //
-        // factory static method constructor - creates an instance of DecFloat
-        // Constructor takes string as input and creates a DecimalFloat instance.
-        // if string value represent "Null" then this method returns Null value.
-        /// <summary>
-        /// Creates a DecimalFloat instance from a string representation of a value.
-        /// </summary>
-        /// <param name="value">A string representation of a decimal floating-point value</param>
-        /// <returns>A DecimalFloat instance.</returns>
-        public static IfxDecimalFloat Parse(String value)
-        {
-            pdApiEntry1(
-                PD_STRUCT_IfxDECFLOAT_STRING,
-                PD_TYPE_STRING, 0, value);
-            DecimalContext context = DecimalContext.DecFloat34; // Defaults to DecFloat34
-            IfxDecimalFloat df = Parse(value, context);
-            pdApiExit(PD_STRUCT_IfxDECFLOAT_STRING);
             return df;
         }
 
@@ -557,7 +510,6 @@ namespace IBM.Data.Prireria
         internal static uint ECF_ID_PROD_SHIFT = 27;
         internal static uint PD_TYPE_BOOL = 34;
         internal static uint PD_TYPE_STRING = 6;
-        internal static uint PD_TYPE_SINT = 13;
         internal static uint PD_TYPE_DECIMAL = 35;
 
         #region Trace Constants
@@ -573,14 +525,10 @@ namespace IBM.Data.Prireria
         internal static uint PD_STRUCT_IfxDECFLOAT_BOOL = 1192;
         internal static uint PD_STRUCT_IfxDECFLOAT_NULLPARSE = 1194;
         internal static uint PD_STRUCT_IfxDECFLOAT_STRING = 1193;
-        internal static uint PD_STRUCT_IfxDECFLOAT_STRINGROUND = 1195;
         internal static uint PD_STRUCT_IfxDECFLOAT_TOSTRING = 1196;
         internal static uint PD_STRUCT_IfxDECFLOAT_RAWVALUEGET = 1203;
         internal static uint PD_STRUCT_IfxDECFLOAT_ISNULL = 1201;
-        internal static uint PD_STRUCT_IfxDECFLOAT_PRECISION = 1202;
-        internal static uint PD_STRUCT_IfxDECFLOAT_SCALE = 1204;
         internal static uint PD_STRUCT_IfxDECFLOAT_VALUE = 1205;
-        internal static uint PD_STRUCT_IfxDECFLOAT_VALUEAPPROX = 1206;
         internal static uint PD_STRUCT_IfxDECFLOAT_DOUBLE2DDF = 1197;
         internal static uint PD_STRUCT_IfxDECFLOAT_DDF2DOUBLE = 1198;
         internal static uint PD_STRUCT_IfxDECFLOAT_DECIMAL2DDF = 1199;
@@ -692,12 +640,6 @@ namespace IBM.Data.Prireria
                                        uint t1, int s1, object d1)
         {
             IfxTrace.PDEntry1(NMP_API_ID(fnc), t1, s1, d1);
-        }
-        internal static void pdApiEntry2(uint fnc,
-                                       uint t1, int s1, object d1,
-                                       uint t2, int s2, object d2)
-        {
-            IfxTrace.PDEntry2(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2);
         }
 
         internal static void pdApiExit(uint fnc)

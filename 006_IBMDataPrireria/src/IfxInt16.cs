@@ -191,10 +191,6 @@ namespace IBM.Data.Prireria
             // families.
             return ECF_ID_PACK(PROD_ID, SQLT_NMP, ECF_ID_CAT_EXTERNAL_API, fnc);
         }
-        internal static uint NMP_FNC_ID(uint fnc)
-        {
-            return ECF_ID_PACK(PROD_ID, SQLT_NMP, ECF_ID_CAT_INTERNAL_API, fnc);
-        }
         /************************************
           API Entry:  no parameters
          ***********************************/
@@ -248,14 +244,6 @@ namespace IBM.Data.Prireria
           API Exit: rc, internalcmpRC
          ************************************/
 
-        internal static void pdApiExitRC(uint fnc, int rc)
-        {
-            ulong internal_cmpcode = 0;
-
-            IfxTrace.PDExit(NMP_API_ID(fnc),
-                rc,
-                internal_cmpcode);
-        }
         /************************************
           API Exit: rc, internalcmpRC, t1, s1, d1
          ************************************/

@@ -156,11 +156,6 @@ namespace IBM.Data.Prireria
         internal static uint ECF_ID_PROD_SHIFT = 27;
         internal static uint PD_TYPE_BOOL = 0x22;
         internal static uint PD_TYPE_STRING = 0x06;
-        /// <summary>
-        /// API and internal function IDs differ only in the category field, 3 versus 2, so the same
-        /// function number can be traced in both groups.
-        /// </summary>
-        internal static uint NMP_API_ID(uint fnc) { return ECF_ID_PACK(PROD_ID, SQLT_NMP, ECF_ID_CAT_EXTERNAL_API, fnc); }
         internal static uint NMP_FNC_ID(uint fnc) { return ECF_ID_PACK(PROD_ID, SQLT_NMP, ECF_ID_CAT_INTERNAL_API, fnc); }
         internal static void pdFncEntry1(uint fnc, uint t1, int s1, Object oData1) { IfxTrace.PDEntry1(NMP_FNC_ID(fnc), t1, (int)s1, oData1); }
         /// <summary>

@@ -43,14 +43,6 @@ namespace IBM.Data.Prireria
       return ECF_ID_PACK (PROD_ID, SQLT_NMP, ECF_ID_CAT_EXTERNAL_API, fnc);
     }
 
-    // obtain a function trace ID given function code
-    internal static UInt32 NMP_FNC_ID (UInt32 fnc)
-    {
-      // The internal category (2) gives an ID exactly 65536 below the API ID for the same function
-      // code.
-      return ECF_ID_PACK (PROD_ID, SQLT_NMP, ECF_ID_CAT_INTERNAL_API, fnc);
-    }
-
     /// <summary>
     /// The matching pdApiExit* call must use the same fnc so the two records pair up.
     /// </summary>
@@ -80,14 +72,5 @@ namespace IBM.Data.Prireria
     /// 84 fits in the 8-bit component field at bits 19-26.
     /// </summary>
     internal static UInt32 SQLT_NMP = 84;
-    // Data Types
-    internal static UInt32 PD_TYPE_BOOL = 34,
-      PD_TYPE_STRING = 6,
-      PD_TYPE_SINT = 13,
-      PD_TYPE_UINT = 3,
-      PD_TYPE_PTR = 1,
-      PD_TYPE_HEXDUMP = 4,
-      PD_TYPE_DECIMAL = 35,
-      PD_TYPE_NMP_CONNECTIONSTRING = 178257923;
   }
 }

@@ -35,14 +35,6 @@ namespace IBM.Data.Prireria
       return ECF_ID_PACK (PROD_ID, SQLT_NMP, ECF_ID_CAT_EXTERNAL_API, fnc);
     }
 
-    // obtain a function trace ID given function code
-    internal static UInt32 NMP_FNC_ID (UInt32 fnc)
-    {
-      // The internal category (2) differs from the API ID only in bits 16-18. For the same
-      // function code the two IDs differ by 65536.
-      return ECF_ID_PACK (PROD_ID, SQLT_NMP, ECF_ID_CAT_INTERNAL_API, fnc);
-    }
-
     /// <summary>
     /// Every API entry record should be paired with a pdApiExit* call that uses the same fnc, so
     /// both records carry the same ID.
@@ -73,14 +65,5 @@ namespace IBM.Data.Prireria
     /// 84 needs 7 bits and sits in the 8-bit component field at bits 19-26.
     /// </summary>
     internal static UInt32 SQLT_NMP = 84;
-    // Data Types
-    internal static UInt32 PD_TYPE_BOOL = 34,
-      PD_TYPE_STRING = 6,
-      PD_TYPE_SINT = 13,
-      PD_TYPE_UINT = 3,
-      PD_TYPE_PTR = 1,
-      PD_TYPE_HEXDUMP = 4,
-      PD_TYPE_DECIMAL = 35,
-      PD_TYPE_NMP_CONNECTIONSTRING = 178257923;
   }
 }

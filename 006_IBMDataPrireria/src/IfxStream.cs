@@ -561,18 +561,11 @@ namespace IBM.Data.Prireria
              comp << 19 |
              prod << 27 ;
     }
-    internal static uint NMP_API_ID(uint fnc)
-    {
-      // API entry points use category 3 and internal functions category 2, so the same function
-      // number yields different trace IDs.
-      return ECF_ID_PACK ( PROD_ID, SQLT_NMP, ECF_ID_CAT_EXTERNAL_API, fnc );
-    }
     internal static uint NMP_FNC_ID(uint fnc)
     {
       return ECF_ID_PACK ( PROD_ID, SQLT_NMP, ECF_ID_CAT_INTERNAL_API, fnc );
     }
     internal static uint PD_TYPE_BOOL = 34;
-    internal static uint PD_TYPE_STRING = 6;
     internal static uint PD_TYPE_SINT = 13;
     internal static uint PD_TYPE_PTR = 1;
     internal
