@@ -477,7 +477,6 @@ namespace IBM.Data.Prireria
     }
 
     internal static uint ECF_ID_CAT_INTERNAL_API = ((uint)2);
-    internal static uint ECF_ID_CAT_EXTERNAL_API = ((uint)3);
     internal static uint PROD_ID = ((uint)3);
     internal static uint SQLT_NMP= ((uint)84);
     internal static uint ECF_ID_CAT_SHIFT = ((uint)16);

@@ -311,11 +311,6 @@ namespace IBM.Data.Prireria
         }
 
 
-        /// <summary>
-        /// Selects the category field in the packed identifier: 2 for the internal-function tracers
-        /// and 3 for the public-API tracers.
-        /// </summary>
-        internal static uint ECF_ID_CAT_INTERNAL_API = 2;
         internal static uint ECF_ID_CAT_EXTERNAL_API = 3;
 
         internal static uint PROD_ID = 3;
@@ -364,12 +359,6 @@ namespace IBM.Data.Prireria
         internal static void pdApiEntry1 ( uint fnc, uint t1, int s1, object d1 )
         {
           IfxTrace.PDEntry1 ( NMP_API_ID(fnc), t1, s1, d1 );
-        }
-
-        internal static void pdApiEntry2 ( uint fnc, uint t1, int s1, object d1,
-                                                     uint t2, int s2, object d2 )
-        {
-          IfxTrace.PDEntry2 ( NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2);
         }
 
         /// <summary>

@@ -127,10 +127,6 @@ namespace IBM.Data.Prireria
     // Collection class.
     //
 
-    //
-    // Start of `NATIVE CLIENT PROVIDER' PD_PKG_SCOPE
-    //
-    internal static uint ECF_ID_CAT_INTERNAL_API = 2;
     /// <summary>
     /// These are mutable statics, not constants. Changing any of them changes every correlator this
     /// class emits from then on.

@@ -651,7 +651,6 @@ namespace IBM.Data.Prireria
 
     #region ECF definitions
     internal static UInt32 ECF_ID_CAT_INTERNAL_API = 2;
-    internal static UInt32 ECF_ID_CAT_EXTERNAL_API = 3;
 
     internal static UInt32 PROD_ID = 3;
     internal static UInt32 SQLT_NMP = 84;

@@ -193,19 +193,6 @@ namespace IBM.Data.Prireria
 
     internal static System.Text.RegularExpressions.Regex rgxOffsetFmt = new System.Text.RegularExpressions.Regex("[\\+\\-]\\d{2}\\:\\d{2}");
 
-    private static bool IsValidOffsetFormat(string szTZoneOffsetPart) //timezone format is [+|-]dd:mm
-    {
-      bool bOk = false;
-
-
-      // All callers share one static Regex, and this lock serialises IsMatch on it across threads.
-      lock(rgxOffsetFmt)
-      {
-        bOk = rgxOffsetFmt.IsMatch(szTZoneOffsetPart);
-      }
-      return bOk;
-    }
-
 
     /// <summary>
     /// Checks a TimeSpan against the same hour and minute limits as the string form.

@@ -205,34 +205,6 @@ namespace IBM.Data.Prireria
         // Constructor takes string as input and creates a DecimalFloat instance.
         // if string value represent "Null" then this method returns Null value.
 
-        internal static IfxDecimalFloat Parse(String value, DecimalContext context)
-        {
-            pdFncEntry(PD_STRUCT_IfxDECFLOAT_NULLPARSE);
-            // Starts from Null so that m_bWithTruncate and the remaining fields already hold
-            // defaults. The else branch then overwrites every field that Null set differently.
-            IfxDecimalFloat df = Null;
-            // The match ignores case and surrounding white space, so " NULL " also yields Null. A
-            // null string throws from Trim before anything else runs.
-            if (value.Trim().ToLowerInvariant().Equals("null"))
-                df = Null;
-            else
-            {
-                df.m_isNull = false;
-                df.m_isDoubleValSet = false;
-                df.m_doubleVal = Double.Epsilon;
-                df.m_isDecimalValSet = false;
-                df.m_decimalVal = 0.0M;
-                df.m_context = context;
-                // The text is parsed under the given context, which sets the digit count and
-                // rounding for any excess digits. Invalid text is rejected here by DecimalNumber.
-                df.m_decNumVal = new DecimalNumber(value, context);
-                // The cache is cleared because the string copied from Null still holds "Null".
-                df.m_stringVal = null;
-            }
-            pdFncExit(PD_STRUCT_IfxDECFLOAT_NULLPARSE);
-            return df;
-        }
-
 		//
         // method to convert DecimalFloat object to string value.
         /// <summary>
@@ -518,13 +490,11 @@ namespace IBM.Data.Prireria
         /// The numbers must stay unique, and they fit in the low 16 bits of the packed id.
         /// </summary>
         internal static uint PD_STRUCT_IfxDECFLOAT_DOUBLE = 1187;
-        internal static uint PD_STRUCT_IfxDECFLOAT_LONG = 1188;
         internal static uint PD_STRUCT_IfxDECFLOAT_DECIMAL = 1189;
         internal static uint PD_STRUCT_IfxDECFLOAT_INDICATOR = 1190;
         internal static uint PD_STRUCT_IfxDECFLOAT_DECDEC34 = 1191;
         internal static uint PD_STRUCT_IfxDECFLOAT_BOOL = 1192;
         internal static uint PD_STRUCT_IfxDECFLOAT_NULLPARSE = 1194;
-        internal static uint PD_STRUCT_IfxDECFLOAT_STRING = 1193;
         internal static uint PD_STRUCT_IfxDECFLOAT_TOSTRING = 1196;
         internal static uint PD_STRUCT_IfxDECFLOAT_RAWVALUEGET = 1203;
         internal static uint PD_STRUCT_IfxDECFLOAT_ISNULL = 1201;

@@ -148,7 +148,6 @@ namespace IBM.Data.Prireria
         /// </summary>
         internal static uint ECF_ID_PACK(uint prod, uint comp, uint cat, uint func) { return (func | (cat << (int)ECF_ID_CAT_SHIFT) | (comp << (int)ECF_ID_COMP_SHIFT) | (prod << (int)ECF_ID_PROD_SHIFT)); }
         internal static uint ECF_ID_CAT_INTERNAL_API = 0x02;
-        internal static uint ECF_ID_CAT_EXTERNAL_API = 0x03;
         internal static uint PROD_ID = 0x03;
         internal static uint SQLT_NMP = 0x54;
         internal static uint ECF_ID_CAT_SHIFT = 16;

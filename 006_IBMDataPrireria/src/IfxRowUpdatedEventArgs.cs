@@ -62,7 +62,7 @@ namespace IBM.Data.Prireria
     }
 
     // global variables
-    internal static UInt32 ECF_ID_CAT_INTERNAL_API = 2, ECF_ID_CAT_EXTERNAL_API = 3;
+    internal static UInt32 ECF_ID_CAT_EXTERNAL_API = 3;
     /// <summary>
     /// These constants are mutable statics read by every ID computation. Changing one alters all
     /// trace IDs emitted afterwards.

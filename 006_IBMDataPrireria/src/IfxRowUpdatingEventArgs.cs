@@ -55,7 +55,7 @@ namespace IBM.Data.Prireria
     }
 
     // global variables
-    internal static UInt32 ECF_ID_CAT_INTERNAL_API = 2, ECF_ID_CAT_EXTERNAL_API = 3;
+    internal static UInt32 ECF_ID_CAT_EXTERNAL_API = 3;
     /// <summary>
     /// These are mutable statics that every ID computation reads. Changing one changes every trace
     /// ID this class emits after that point.

@@ -547,7 +547,6 @@ namespace IBM.Data.Prireria
     }
 
     internal static uint ECF_ID_CAT_INTERNAL_API = 2;
-    internal static uint ECF_ID_CAT_EXTERNAL_API = 3;
     internal static uint PROD_ID = 3;
     internal static uint SQLT_NMP = 84;
     internal static uint ECF_ID_PACK(uint prod, uint comp, uint cat, uint func)
