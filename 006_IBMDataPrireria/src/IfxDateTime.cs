@@ -1010,13 +1010,6 @@ namespace IBM.Data.Prireria
  
 
 
-		// An trace Exit message
-		internal static void pdApiExit( uint fnc ) 
-		{
-			// Every exit record here passes 0 for the pSt argument of IfxTrace.PDExit.
-			ulong pSt = (ulong)(0);
-			IfxTrace.PDExit( NMP_API_ID(fnc),0,pSt) ;
-		}
 		internal static void pdApiExitRC( uint fnc ,
             int rc ) 
 		{

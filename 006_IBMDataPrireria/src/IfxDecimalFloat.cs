@@ -494,7 +494,6 @@ namespace IBM.Data.Prireria
         internal static uint PD_STRUCT_IfxDECFLOAT_INDICATOR = 1190;
         internal static uint PD_STRUCT_IfxDECFLOAT_DECDEC34 = 1191;
         internal static uint PD_STRUCT_IfxDECFLOAT_BOOL = 1192;
-        internal static uint PD_STRUCT_IfxDECFLOAT_NULLPARSE = 1194;
         internal static uint PD_STRUCT_IfxDECFLOAT_TOSTRING = 1196;
         internal static uint PD_STRUCT_IfxDECFLOAT_RAWVALUEGET = 1203;
         internal static uint PD_STRUCT_IfxDECFLOAT_ISNULL = 1201;
