@@ -44,7 +44,6 @@ namespace IBM.Data
         CLI_C_BLOB_FILE             = 36,
         CLI_C_CLOB_FILE             = 37,
         CLI_C_DBCLOB_FILE           = 38,
-        CLI_C_XML_FILE              = 39,
         CLI_C_TYPE_TIMESTAMP_EXT    = 40,
         CLI_C_TYPE_TIMESTAMP_EXT_TZ = 41,
         CLI_C_BINARYXML             = 42,

@@ -140,8 +140,6 @@ namespace IBM.Data.Prireria
 
         // Type codes IfxParameter tests for; numbered after the last code of the model's DDTypes.
         SQLDD_DATETIME = 136,
-        SQLDD_NDATETIME = 137,
-        SQLDD_DBSPECIFIC = 138,
-        SQLDD_NDBSPECIFIC = 139
+        SQLDD_DBSPECIFIC = 138
     }
 }

@@ -2578,7 +2578,6 @@ namespace IBM.Data.Prireria
         }
 
         internal static uint ECF_ID_CAT_INTERNAL_API = 0x0002;
-        internal static uint ECF_ID_CAT_EXTERNAL_API = 0x0003;
         internal static uint PROD_ID = 0x03;
         internal static uint SQLT_NMP = 0x54;
         internal static uint ECF_ID_CAT_SHIFT = 16;
@@ -2588,11 +2587,6 @@ namespace IBM.Data.Prireria
         internal static uint PD_TYPE_BOOL = 0x22;
         internal static uint PD_TYPE_STRING = 0x06;
         internal static uint PD_TYPE_SINT = 0x0D;
-        internal static uint PD_TYPE_UINT = 0x03;
-        internal static uint PD_TYPE_PTR = 0x01;
-        internal static uint PD_TYPE_HEXDUMP = 0x04;
-        internal static uint PD_TYPE_DECIMAL = 0x23;
-        internal static uint PD_TYPE_NMP_CONNECTIONSTRING = 0x0AA002C3;
 
         internal static void pdFncEntry(uint fnc)
         {

@@ -939,12 +939,6 @@ namespace IBM.Data.Prireria
 		}
 
 
-		// -----------------------------------------------------------
-		// 
-		// Trace API Methods
-		//
-		// -----------------------------------------------------------
-		internal static uint ECF_ID_CAT_INTERNAL_API = 2 ;
 		internal static uint ECF_ID_CAT_EXTERNAL_API = 3 ;
 		internal static uint PROD_ID = 3 ;
 		internal static uint SQLT_NMP = 84 ;
@@ -954,11 +948,6 @@ namespace IBM.Data.Prireria
 		internal static uint PD_TYPE_BOOL = 34 ;
 		internal static uint PD_TYPE_STRING = 6 ;
 		internal static uint PD_TYPE_SINT = 13 ;
-		internal static uint PD_TYPE_UINT = 3 ;
-		internal static uint PD_TYPE_PTR = 1 ;
-		internal static uint PD_TYPE_HEXDUMP = 4 ;
-		internal static uint PD_TYPE_DECIMAL = 35 ;
-		internal static uint PD_TYPE_NMP_CONNECTIONSTRING = 0xAA00000 + 3 ;
 
 		/// <summary>
 		/// This packs a trace id: func in the low bits, cat shifted left 16, comp shifted left 19

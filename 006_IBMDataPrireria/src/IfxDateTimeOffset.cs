@@ -191,8 +191,6 @@ namespace IBM.Data.Prireria
       }
     }
 
-    internal static System.Text.RegularExpressions.Regex rgxOffsetFmt = new System.Text.RegularExpressions.Regex("[\\+\\-]\\d{2}\\:\\d{2}");
-
 
     /// <summary>
     /// Checks a TimeSpan against the same hour and minute limits as the string form.
@@ -312,17 +310,6 @@ namespace IBM.Data.Prireria
       return string.Format("{0}{1:00}:{2:00}", Sign == 1 ? "+" : "-", tzoneHour, tzoneMinute);
     }
 
-    /// <summary>
-    /// The maximum value of the internal timestamp part and the iternal Offset to UTC represented by a IfxDateTimeOffset
-    /// </summary>
-    public static readonly IfxDateTimeOffset MaxValue = new IfxDateTimeOffset(IfxDateTime.MaxValue, TimeSpan.Zero);
-
-    /// <summary>
-    /// The minimum value of the internal timestamp part and the iternal Offset to UTC represented by a IfxDateTimeOffset
-    /// </summary>
-    public static readonly IfxDateTimeOffset MinValue = new IfxDateTimeOffset(IfxDateTime.MinValue, TimeSpan.Zero);
-
-  internal static uint ECF_ID_CAT_INTERNAL_API =2/* trcpt */;
   internal static uint ECF_ID_CAT_EXTERNAL_API =3/* trcpt */;
   internal static uint PROD_ID =3/* trcpt */;
   internal static uint SQLT_NMP =84/* trcpt */;
@@ -335,12 +322,6 @@ namespace IBM.Data.Prireria
   internal static uint ECF_ID_PROD_SHIFT =ECF_ID_COMP_SHIFT+8/* trcpt */;
   internal static uint PD_TYPE_BOOL =34/* trcpt */;
   internal static uint PD_TYPE_STRING =6/* trcpt */;
-  internal static uint PD_TYPE_SINT =13/* trcpt */;
-  internal static uint PD_TYPE_UINT =3/* trcpt */;
-  internal static uint PD_TYPE_PTR =1/* trcpt */;
-  internal static uint PD_TYPE_HEXDUMP =4/* trcpt */;
-  internal static uint PD_TYPE_DECIMAL =35/* trcpt */;
-  internal static uint PD_TYPE_NMP_CONNECTIONSTRING =178257923/* trcpt */;
 
   /// <summary>
   /// Packs a trace id with func in the low bits, cat from bit 16, comp from bit 19 and prod from

@@ -16,12 +16,6 @@ namespace IBM.Data.Prireria
 
         /// <summary>The Null property returns a IfxInt16 object set to null.</summary>
         public static readonly IfxInt16 Null = new IfxInt16();
-        /// <summary>The Zero property returns a IfxInt16 object set to zero.</summary>
-        public static readonly IfxInt16 Zero = new IfxInt16(0);
-        /// <summary>The MaxValue property returns a IfxInt16 object set to the maximum value it can hold.</summary>
-        public static readonly IfxInt16 MaxValue = new IfxInt16(32767);
-        /// <summary>The MinValue property returns a IfxInt16 object set to the minimum value it can hold.</summary>
-        public static readonly IfxInt16 MinValue = new IfxInt16(-32768);
 
         #region Constructors
 
@@ -151,24 +145,12 @@ namespace IBM.Data.Prireria
 
         #endregion
 
-        //
-        // Trace infrastructure
-        //
-        internal static uint ECF_ID_CAT_INTERNAL_API = (UInt32)2;
         internal static uint ECF_ID_CAT_EXTERNAL_API = (UInt32)3;
         internal static uint PROD_ID = (UInt32)3;
         internal static uint SQLT_NMP = (UInt32)84;
-        internal static uint ECF_ID_CAT_SHIFT = (UInt32)16;
-        internal static uint ECF_ID_COMP_SHIFT = (UInt32)19;
-        internal static uint ECF_ID_PROD_SHIFT = (UInt32)27;
         internal static uint PD_TYPE_BOOL = (UInt32)34;
         internal static uint PD_TYPE_STRING = (UInt32)6;
         internal static uint PD_TYPE_SINT = (UInt32)13;
-        internal static uint PD_TYPE_UINT = (UInt32)3;
-        internal static uint PD_TYPE_PTR = (UInt32)1;
-        internal static uint PD_TYPE_HEXDUMP = (UInt32)4;
-        internal static uint PD_TYPE_DECIMAL = (UInt32)35;
-        internal static uint PD_TYPE_NMP_CONNECTIONSTRING = (UInt32)178257923;
         /// <summary>
         /// The fields are packed into one trace id: func in the low 16 bits, cat from bit 16, comp
         /// from bit 19 and prod from bit 27. cat must fit in 3 bits and comp in 8 bits, or they

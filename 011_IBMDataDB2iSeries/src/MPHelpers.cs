@@ -36,8 +36,7 @@ namespace IBM.Data.DB2.iSeries
 
     internal enum iDB2NamingConversion
     {
-        SQL = iDB2NamingConvention.SQL,
-        System = iDB2NamingConvention.System
+        SQL = iDB2NamingConvention.SQL
     }
 
     internal static class iDB2Parse

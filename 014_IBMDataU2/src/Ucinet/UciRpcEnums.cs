@@ -16,17 +16,7 @@ namespace IBM.Data.U2.Ucinet {
         SQL_TIME = 10,
         SQL_TIMESTAMP = 11,
         SQL_VARCHAR = 12,
-        SQL_STRING = 13,
-        SQL_LONGVARCHAR = -1,
-        SQL_BINARY = -2,
         SQL_VARBINARY = -3,
-        SQL_LONGVARBINARY = -4,
-        SQL_BIGINT = -5,
-        SQL_TINYINT = -6,
-        SQL_BIT = -7,
-        SQL_WCHAR = -8,
-        SQL_WVARCHAR = -9,
-        SQL_WLONGVARCHAR = -10,
     }
 
     /// <summary>

@@ -9,8 +9,6 @@ namespace IBM.Data.DB2
   internal enum DB2CmdProperty
   {
     ExecNonQuery = 1,
-    ExecReader = 2,
-    Prepared = 4,
     AbortOnOptValueChg = 8
   }
 }
