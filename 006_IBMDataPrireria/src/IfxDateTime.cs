@@ -41,16 +41,6 @@ namespace IBM.Data.Prireria
 		/// </summary>
 		public static readonly IfxDateTime Null = new IfxDateTime();
 
-		/// <summary>
-		/// A value indicating the maximum value of IfxDateTime
-		/// </summary>
-		public static readonly IfxDateTime MaxValue = new IfxDateTime(9999, 12, 31, 23, 59, 59, 99999, IfxTimeUnit.Fraction5);
-
-		/// <summary>
-		/// A value indicating the minimum value of IfxDateTime
-		/// </summary>
-		public static readonly IfxDateTime MinValue = new IfxDateTime(1, 1, 1, 0, 0, 0, (long)0, 12);
-		
 
 		/// <summary>
 		/// Constructor that creates a IfxDateTime structure with the specified year, month, day, hour, minute, second and microsecond values
