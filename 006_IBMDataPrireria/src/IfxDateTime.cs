@@ -205,41 +205,6 @@ namespace IBM.Data.Prireria
 
 
 		/// <summary>
-		/// Constructor used to create IfxDateTime with specified year,month,day,hour,minute,seconds and precision
-		/// </summary>
-		/// <param name="year">An integer that indicates the Year</param>
-		/// <param name="month">An integer that indicates the Month</param>
-		/// <param name="day">An integer that indicates the Day</param>
-		/// <param name="hour">An integer that indicates the Hour</param>
-		/// <param name="minute">An integer that indicates the Minute</param>
-		/// <param name="second">An integer that indicates the Second</param>
-		/// <param name="picosecond">A long datatype to indicate the picosecond</param>
-		/// <param name="precision">An integer that need to be change to long number</param>
-		public IfxDateTime(int year, int month, int day, int hour, int minute, int second, long picosecond, int precision)
-		{
-			// The picosecond value must be in 0..999999999999 and must have nothing below the
-			// requested precision. For example, precision 6 with 123456000000 gives fraction
-			// 123456, but 123456000500 is rejected.
-			if (!((picosecond < 0 || picosecond > 999999999999)))
-			{
-				if(picosecond %tsPOW[(12-precision)] == 0)
-				{
-					long fraction = (long)(picosecond/tsPOW[(12-precision)]);
-					this = new IfxDateTime(year,month,day,hour,minute,second,fraction,precision ,false,false);
-				}
-				else
-				{
-					throw new ArgumentOutOfRangeException();
-				}
-
-			}
-			else
-			{
-				throw new ArgumentOutOfRangeException();
-			}
-		}
-
-		/// <summary>
 		/// Constructor is used to create a IfxDateTime object with a .NET DateTime value
 		/// </summary>
 		/// <param name="dtvalue">A DateTime value to be used to set the value of this instance</param>
@@ -515,38 +480,6 @@ namespace IBM.Data.Prireria
 		}
 
 
-
-		/// <summary>
-		/// Constructs a IfxDateTime structure that has seven units
-		/// </summary>
-		/// <param name="numUnits1">number that corresponds to the first TimeUnit</param>
-		/// <param name="numUnits2">number that corresponds to the second TimeUnit</param>
-		/// <param name="numUnits3">number that corresponds to the third TimeUnit</param>
-		/// <param name="numUnits4">number that corresponds to the fourth TimeUnit</param>
-		/// <param name="numUnits5">number that corresponds to the fifth TimeUnit</param>
-		/// <param name="numUnits6">number that corresponds to the sixth TimeUnit</param>
-		/// <param name="numUnits7">number that corresponds to the seventh TimeUnit</param>
-		/// <param name="end">the unit of the ending TimeUnit</param>
-		public IfxDateTime(int numUnits1, int numUnits2, int numUnits3, int numUnits4, int numUnits5, int numUnits6, int numUnits7, IfxTimeUnit end)
-		{
-			m_InvalidData = false;
-			endTU = end;
-			if (end == IfxTimeUnit.Fraction1)
-			{
-				endTU = IfxTimeUnit.Fraction3;
-			}
-            startTU = IfxDateTimeQualifier.ValidateEndTUDetermineStartTU(IfxTimeUnit.Year, IfxTimeUnit.Fraction5, 7, endTU);
-
-			m_isTimeStamp = true;
-			m_is24hrFormat = false;
-			m_value = null;
-			m_notNull = true;
-
-			m_dtvalue_  = CreateDateTime(startTU, endTU, new object[] {numUnits1, numUnits2, numUnits3, numUnits4, numUnits5, numUnits6, numUnits7});
-			m_precision = 6;
-			m_fraction = null;
-			m_bWithTruncate = false;
-		}
 
 		// -----------------------------------------------------------
 		// PROPERTIES
