@@ -25,16 +25,5 @@ namespace IBM.Data.Prireria
       return TimeUnitToOffset[i];
     }
 
-    /// <summary>
-    /// The unit that starts a span of count fields ending at end, checked against min..max. For
-    /// example, 3 fields ending at Second start at Hour.
-    /// </summary>
-    internal static IfxTimeUnit ValidateEndTUDetermineStartTU(IfxTimeUnit min, IfxTimeUnit max, int count, IfxTimeUnit end)
-    {
-      int s = Offset(end) - (count - 1);
-      if (count < 1 || s < Offset(min) || Offset(end) > Offset(max))
-        throw new ArgumentOutOfRangeException("end");
-      return OffsetToTimeUnit[s];
-    }
   }
 }
