@@ -713,44 +713,6 @@ namespace IBM.Data.Prireria
 		}
 
 
-		/// <summary>
-		/// This converts a fraction expressed in the end unit into 100 ns ticks. For example,
-		/// Fraction3 with value 5 gives 50000 ticks (5 ms), and Fraction5 with value 5 gives 5000
-		/// ticks. Fraction3 and Fraction4 share one scale.
-		/// </summary>
-		private static int CalculateTicks(int Fraction_, IfxTimeUnit endTU_)
-		{
-			int fraction = 0;
-			switch((short)endTU_)
-			{
-				case (short)IfxTimeUnit.Fraction1 :
-					fraction = Fraction_ * 1000000;
-					break;
-
-				case (short)IfxTimeUnit.Fraction2 :
-					fraction = Fraction_ * 100000;
-					break;
-
-				case (short)IfxTimeUnit.Fraction3 :
-				case (short)IfxTimeUnit.Fraction4:
-					fraction = Fraction_ * 10000;
-					break;
-
-				case (short)IfxTimeUnit.Fraction5:
-					fraction = Fraction_ * 1000;
-					break;
-
-				case (short)IfxTimeUnit.Fraction:
-					fraction = Fraction_ * 100 ;
-					break;
-
-				// Other units add no ticks, so their fraction value is ignored.
-				default:
-					break;
-			}
-			return fraction;
-		}
-
 
 		private static int internalCompare (IfxDateTime idt1, IfxDateTime idt2)
 		{

@@ -17,13 +17,5 @@ namespace IBM.Data.Prireria
       IfxTimeUnit.Minute, IfxTimeUnit.Second, IfxTimeUnit.Fraction1
     };
 
-    private static short Offset(IfxTimeUnit unit)
-    {
-      int i = (int)unit;
-      if (i < 0 || i >= TimeUnitToOffset.Length || TimeUnitToOffset[i] < 0)
-        throw new ArgumentOutOfRangeException("unit");
-      return TimeUnitToOffset[i];
-    }
-
   }
 }
