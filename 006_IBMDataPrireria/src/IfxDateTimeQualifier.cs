@@ -8,8 +8,6 @@ namespace IBM.Data.Prireria
   /// </summary>
   internal static class IfxDateTimeQualifier
   {
-    /// <summary>Field slot of each IfxTimeUnit value; -1 where no unit has that value.</summary>
-    internal static readonly short[] TimeUnitToOffset = { 0, -1, 1, -1, 2, -1, 3, -1, 4, -1, 5, 6, 6, 6, 6, 6, 6 };
 
     private static readonly IfxTimeUnit[] OffsetToTimeUnit =
     {
