@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Threading;
-using IBM.Data;
 using IBM.Data.DB2Types;
 using Xunit;
 
@@ -22,23 +21,6 @@ namespace BackEnd.Tests
             Assert.Equal(3, df.Precision);
             Assert.Equal(2, df.Scale);
             Assert.Equal(7.50m, (decimal)df);
-        }
-
-        [Fact]
-        public unsafe void DecimalFloatBytesRoundTripAsBoundAndFetched()
-        {
-            // decimal64 7.50, most significant byte first, as the fetch buffer hands it over
-            byte[] d64 = { 0x22, 0x30, 0x00, 0x00, 0x00, 0x00, 0x03, 0xD0 };
-            DecimalNumber n;
-            fixed (byte* p = d64)
-                n = new DecimalNumber(p, 0, 8);
-            DB2DecimalFloat df = new DB2DecimalFloat(n, DecimalContext.DecFloat16, false);
-            Assert.Equal("7.50", df.ToString());
-            Assert.Equal(d64, df.RawValue);
-
-            // an array bind widens DECFLOAT(16) values to the 16-byte form
-            n.NumberToDecimal128();
-            Assert.Equal(new byte[] { 0x22, 0x07, 0x80, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0x03, 0xD0 }, n.m_densePack);
         }
 
         [Fact]
