@@ -18,7 +18,6 @@ namespace IBM.Data.Prireria
         // decribes the output
         internal IfxDataDescriptor m_outputDD;				// pointer to data descriptor structure,
         private bool m_BOF = true;					// flag indicating the cursor is before the first row
-        private const int CLIENT_CONV_SMALL_SCRATCH_SIZE = 256;
         private const int CLIENT_CONV_BIG_SCRATCH_SIZE = 65536;
         private Sqlocvcbx* m_pConvCB = null;
         private byte* m_pScratchBuffer = null;
@@ -55,7 +54,6 @@ namespace IBM.Data.Prireria
         private int m_rowsetSize = 1;
         private int m_numRowsRead;
         private int m_iBlockForNRows = -1;
-        private bool m_bUseCurrentInvariantCulture = false;
         private IfxConnection m_connection = null;
         private char[] decimalSeparator;
         private char m_decimalSeperator;
@@ -325,12 +323,6 @@ namespace IBM.Data.Prireria
             return fNotEOF;
         }
 
-        internal int RowSetSize
-        {
-            set { m_rowsetSize = value; }
-            get { return m_rowsetSize; }
-        }
-
         internal bool EndOfRowset()
         {
             return (m_rowsetSize == m_numRowsRead);
@@ -366,26 +358,6 @@ namespace IBM.Data.Prireria
         {
             set { m_cursorName = value; }
             get { return m_cursorName; }
-        }
-
-        internal bool UseCurrentInvariantCulture
-        {
-          get { return m_bUseCurrentInvariantCulture; }
-
-          set
-          {
-            if (value != m_bUseCurrentInvariantCulture)
-            {
-              m_bUseCurrentInvariantCulture = value;
-
-              decimalSeparator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator.ToCharArray();
-
-              if (value)
-                m_decimalSeperator = System.Globalization.CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator[0];
-              else
-                m_decimalSeperator = decimalSeparator[0];
-            }
-          }
         }
 
         internal bool FetchNext()
@@ -2598,13 +2570,6 @@ namespace IBM.Data.Prireria
                     (func));
         }
 
-        internal static uint NMP_API_ID(uint fnc)
-        {
-            return (ECF_ID_PACK(PROD_ID, SQLT_NMP,
-                                ECF_ID_CAT_EXTERNAL_API,
-                                fnc));
-        }
-
         internal static uint NMP_FNC_ID(uint fnc)
         {
             return (ECF_ID_PACK(PROD_ID, SQLT_NMP,
@@ -2613,7 +2578,6 @@ namespace IBM.Data.Prireria
         }
 
         internal static uint ECF_ID_CAT_INTERNAL_API = 0x0002;
-        internal static uint ECF_ID_CAT_EXTERNAL_API = 0x0003;
         internal static uint PROD_ID = 0x03;
         internal static uint SQLT_NMP = 0x54;
         internal static uint ECF_ID_CAT_SHIFT = 16;
@@ -2623,165 +2587,7 @@ namespace IBM.Data.Prireria
         internal static uint PD_TYPE_BOOL = 0x22;
         internal static uint PD_TYPE_STRING = 0x06;
         internal static uint PD_TYPE_SINT = 0x0D;
-        internal static uint PD_TYPE_UINT = 0x03;
-        internal static uint PD_TYPE_PTR = 0x01;
-        internal static uint PD_TYPE_HEXDUMP = 0x04;
-        internal static uint PD_TYPE_DECIMAL = 0x23;
-        internal static uint PD_TYPE_NMP_CONNECTIONSTRING = 0x0AA002C3;
 
-        internal static void pdApiEntry(uint fnc)
-        {
-          IfxTrace.PDEntry(NMP_API_ID(fnc));
-        }
-        internal static void pdApiEntry1(uint fnc,
-                        uint t1, int s1, object d1)
-        {
-          IfxTrace.PDEntry1(NMP_API_ID(fnc),
-                           t1, s1, d1);
-        }
-        internal static void pdApiEntry2(uint fnc,
-                        uint t1, int s1, object d1,
-                        uint t2, int s2, object d2)
-        {
-          IfxTrace.PDEntry2(NMP_API_ID(fnc),
-                           t1, s1, d1,
-                           t2, s2, d2);
-        }
-        internal static void pdApiEntry3(uint fnc,
-                        uint t1, int s1, object d1,
-                        uint t2, int s2, object d2,
-                        uint t3, int s3, object d3)
-        {
-          IfxTrace.PDEntry3(NMP_API_ID(fnc),
-                           t1, s1, d1,
-                           t2, s2, d2,
-                           t3, s3, d3);
-        }              
-        internal static void pdApiEntry4(uint fnc,
-                        uint t1, int s1, object d1,
-                        uint t2, int s2, object d2,
-                        uint t3, int s3, object d3,
-                        uint t4, int s4, object d4)
-        {
-          IfxTrace.PDEntry4(NMP_API_ID(fnc),
-                           t1, s1, d1,
-                           t2, s2, d2,
-                           t3, s3, d3,
-                           t4, s4, d4);
-        }              
-        internal static void pdApiEntry5(uint fnc,
-                        uint t1, int s1, object d1,
-                        uint t2, int s2, object d2,
-                        uint t3, int s3, object d3,
-                        uint t4, int s4, object d4,
-                        uint t5, int s5, object d5)
-        {
-          IfxTrace.PDEntry5(NMP_API_ID(fnc),
-                           t1, s1, d1,
-                           t2, s2, d2,
-                           t3, s3, d3,
-                           t4, s4, d4,
-                           t5, s5, d5);
-        }              
-        internal static void pdApiEntry7(uint fnc,
-                        uint t1, int s1, object d1,
-                        uint t2, int s2, object d2,
-                        uint t3, int s3, object d3,
-                        uint t4, int s4, object d4,
-                        uint t5, int s5, object d5,
-                        uint t6, int s6, object d6,
-                        uint t7, int s7, object d7)
-        {
-          IfxTrace.PDEntry7(NMP_API_ID(fnc),
-                           t1, s1, d1,
-                           t2, s2, d2,
-                           t3, s3, d3,
-                           t4, s4, d4,
-                           t5, s5, d5,
-                           t6, s6, d6,
-                           t7, s7, d7);
-        }              
-        internal static void pdApiExit(uint fnc)
-        {
-            UInt64 Token = 0;
-            IfxTrace.PDExit(NMP_API_ID(fnc), 0x00000000, Token);
-        }
-        internal static void pdApiExitRC(uint fnc, int rc)
-        {
-            UInt64 Token = 0;
-            IfxTrace.PDExit(NMP_API_ID(fnc), rc, Token);
-
-        }
-        internal static void pdApiExit1(uint fnc, int rc,
-                       uint t1, int s1, object d1)
-        {
-            UInt64 Token = 0;
-            IfxTrace.PDExit1(NMP_API_ID(fnc), rc, Token,
-                             t1, s1, d1);
-        }
-        internal static void pdApiExit2(uint fnc, int rc,
-                       uint t1, int s1, object d1,
-                       uint t2, int s2, object d2)
-        {
-            UInt64 Token = 0;
-            IfxTrace.PDExit2(NMP_API_ID(fnc), rc, Token,
-                             t1, s1, d1,
-                             t2, s2, d2);
-        }
-        internal static void pdApiExit3(uint fnc, int rc,
-                       uint t1, int s1, object d1,
-                       uint t2, int s2, object d2,
-                       uint t3, int s3, object d3)
-        {
-            UInt64 Token = 0;
-            IfxTrace.PDExit3(NMP_API_ID(fnc), rc, Token,
-                             t1, s1, d1,
-                             t2, s2, d2,
-                             t3, s3, d3);
-        }              
-        internal static void pdApiData(uint fnc, uint probe)
-        {
-			IfxTrace.PDData1(NMP_API_ID(fnc), probe, PD_TYPE_STRING, 0, "");
-		}   
-        internal static void pdApiData1(uint fnc, uint probe, uint t1, int s1, object d1)
-        {
-          IfxTrace.PDData1(NMP_API_ID(fnc),
-                           probe,
-                           t1, s1, d1);
-        }
-        internal static void pdApiData2(uint fnc, uint probe,
-                       uint t1, int s1, object d1,
-                       uint t2, int s2, object d2)
-        {
-          IfxTrace.PDData2(NMP_API_ID(fnc),
-                           probe,
-                           t1, s1, d1,
-                           t2, s2, d2);
-        }              
-        internal static void pdApiData3(uint fnc, uint probe,
-                       uint t1, int s1, object d1,
-                       uint t2, int s2, object d2,
-                       uint t3, int s3, object d3)
-        {
-          IfxTrace.PDData3(NMP_API_ID(fnc),
-                           probe,
-                           t1, s1, d1,
-                           t2, s2, d2,
-                           t3, s3, d3);
-        }              
-        internal static void pdApiData4(uint fnc, uint probe,
-                       uint t1, int s1, object d1,
-                       uint t2, int s2, object d2,
-                       uint t3, int s3, object d3,
-                       uint t4, int s4, object d4)
-        {
-          IfxTrace.PDData4(NMP_API_ID(fnc),
-                           probe,
-                           t1, s1, d1,
-                           t2, s2, d2,
-                           t3, s3, d3,
-                           t4, s4, d4);
-        }              
         internal static void pdFncEntry(uint fnc)
         {
           IfxTrace.PDEntry(NMP_FNC_ID(fnc));
@@ -2792,14 +2598,6 @@ namespace IBM.Data.Prireria
           IfxTrace.PDEntry1(NMP_FNC_ID(fnc),
                            t1, s1, oData1);
         }
-        internal static void pdFncEntry2(uint fnc,
-                        uint t1, int s1, object oData1,
-                        uint t2, int s2, object oData2)
-        {
-          IfxTrace.PDEntry2(NMP_FNC_ID(fnc),
-                           t1, s1, oData1,
-                           t2, s2, oData2);
-        }
         internal static void pdFncEntry3(uint fnc,
                         uint t1, int s1, object oData1,
                         uint t2, int s2, object oData2,
@@ -2809,32 +2607,6 @@ namespace IBM.Data.Prireria
                            t1, s1, oData1,
                            t2, s2, oData2,
                            t3, s3, oData3);
-        }              
-        internal static void pdFncEntry4(uint fnc,
-                        uint t1, int s1, object oData1,
-                        uint t2, int s2, object oData2,
-                        uint t3, int s3, object oData3,
-                        uint t4, int s4, object oData4)
-        {
-          IfxTrace.PDEntry4(NMP_FNC_ID(fnc),
-                           t1, s1, oData1,
-                           t2, s2, oData2,
-                           t3, s3, oData3,
-                           t4, s4, oData4);
-        }              
-        internal static void pdFncEntry5(uint fnc,
-                        uint t1, int s1, object oData1,
-                        uint t2, int s2, object oData2,
-                        uint t3, int s3, object oData3,
-                        uint t4, int s4, object oData4,
-                        uint t5, int s5, object oData5)
-        {
-          IfxTrace.PDEntry5(NMP_FNC_ID(fnc),
-                           t1, s1, oData1,
-                           t2, s2, oData2,
-                           t3, s3, oData3,
-                           t4, s4, oData4,
-                           t5, s5, oData5);
         }              
         internal static void pdFncExit(uint fnc)
         {
@@ -2854,45 +2626,12 @@ namespace IBM.Data.Prireria
             IfxTrace.PDExit1(NMP_FNC_ID(fnc), rc, Token,
                              t1, s1, d1);
         }
-        internal static void pdFncExit2(uint fnc, int rc,
-                       uint t1, int s1, object d1,
-                       uint t2, int s2, object d2)
-        {
-            UInt64 Token = 0;
-            IfxTrace.PDExit2(NMP_FNC_ID(fnc), rc, Token,
-                             t1, s1, d1,
-                             t2, s2, d2);
-        }
-        internal static void pdFncExit3(uint fnc, int rc,
-                       uint t1, int s1, object d1,
-                       uint t2, int s2, object d2,
-                       uint t3, int s3, object d3)
-        {
-            UInt64 Token = 0;
-            IfxTrace.PDExit3(NMP_FNC_ID(fnc), rc, Token,
-                             t1, s1, d1,
-                             t2, s2, d2,
-                             t3, s3, d3);
-        }              
-        internal static void pdFncData(uint fnc, uint probe)
-        {
-			IfxTrace.PDData1(NMP_FNC_ID(fnc), probe, PD_TYPE_STRING, 0, "PROBE ONLY");
-		}   
         internal static void pdFncData1(uint fnc, uint probe,
                        uint t1, int s1, object d1)
         {
           IfxTrace.PDData1(NMP_FNC_ID(fnc),
                            probe,
                            t1, s1, d1);
-        }              
-        internal static void pdFncData2(uint fnc, uint probe,
-                       uint t1, int s1, object d1,
-                       uint t2, int s2, object d2)
-        {
-          IfxTrace.PDData2(NMP_FNC_ID(fnc),
-                           probe,
-                           t1, s1, d1,
-                           t2, s2, d2);
         }              
         internal static void pdFncData3(uint fnc, uint probe,
                        uint t1, int s1, object d1,
@@ -2904,41 +2643,6 @@ namespace IBM.Data.Prireria
                            t1, s1, d1,
                            t2, s2, d2,
                            t3, s3, d3);
-        }              
-        internal static void pdFncData4(uint fnc, uint probe,
-                       uint t1, int s1, object d1,
-                       uint t2, int s2, object d2,
-                       uint t3, int s3, object d3,
-                       uint t4, int s4, object d4)
-        {
-          IfxTrace.PDData4(NMP_FNC_ID(fnc),
-                           probe,
-                           t1, s1, d1,
-                           t2, s2, d2,
-                           t3, s3, d3,
-                           t4, s4, d4);
-        }              
-        internal static void pdFncData5(uint fnc, uint probe,
-                       uint t1, int s1, object d1,
-                       uint t2, int s2, object d2,
-                       uint t3, int s3, object d3,
-                       uint t4, int s4, object d4,
-                       uint t5, int s5, object d5)
-        {
-          IfxTrace.PDData5(NMP_FNC_ID(fnc),
-                           probe,
-                           t1, s1, d1,
-                           t2, s2, d2,
-                           t3, s3, d3,
-                           t4, s4, d4,
-                           t5, s5, d5);
-        }              
-        internal static void pdFncStackTrace(uint fnc, uint probe)
-        {
-          IfxTrace.PDStackTrace(NMP_API_ID(fnc), probe);
-        }              
-        internal static void pdTraceCodePath(uint nbit)
-        {
         }              
     }
 }

@@ -63,25 +63,6 @@ namespace IBM.Data.Prireria
 
     #region NumKeys
 
-    internal int NumKeys
-    {
-      get
-      {
-        // Counts entries flagged as key members only when the extension header reports a key type,
-        // so a stray member flag under key type zero gives zero.
-        int numKeys = 0;
-        if (KeyType != 0)
-        {
-          // we have keys, so loop through them to find out how many
-          for (int i = 0; i < m_header.numVals; i++)
-          {
-            if (m_rgEntries[i].KeyMember) numKeys++;
-          }
-        }
-        return numKeys;
-      }
-    }
-
     #endregion NumKeys
 
     #region KeyType
@@ -131,14 +112,6 @@ namespace IBM.Data.Prireria
     #endregion numVals
 
     #region typDefNam
-
-    internal uint typDefNam
-    {
-      get
-      {
-        return m_header.typDefNam;
-      }
-    }
 
     #endregion typDefNam
 
@@ -424,11 +397,6 @@ namespace IBM.Data.Prireria
 
     #endregion Private methods
 
-    private bool dummyddentryref(DDEntry ddEntry)
-    {
-      return ddEntry.Unnamed;
-    }
-    
     #region ReadDDExtDataArea
 
     /// <summary>
@@ -683,23 +651,10 @@ namespace IBM.Data.Prireria
 
     #region ECF definitions
     internal static UInt32 ECF_ID_CAT_INTERNAL_API = 2;
-    internal static UInt32 ECF_ID_CAT_EXTERNAL_API = 3;
 
     internal static UInt32 PROD_ID = 3;
     internal static UInt32 SQLT_NMP = 84;
 
-    internal static UInt32 ECF_ID_CAT_SHIFT = 16;
-    internal static UInt32 ECF_ID_COMP_SHIFT = 19;
-    internal static UInt32 ECF_ID_PROD_SHIFT = 27;
-
-    internal static UInt32 PD_TYPE_BOOL = 34;
-    internal static UInt32 PD_TYPE_STRING = 6;
-    internal static UInt32 PD_TYPE_SINT = (10 + 3);
-    internal static UInt32 PD_TYPE_UINT = 3;
-    internal static UInt32 PD_TYPE_PTR = 1;
-    internal static UInt32 PD_TYPE_HEXDUMP = (0 + 4);
-    internal static UInt32 PD_TYPE_DECIMAL = 35;
-    internal static UInt32 PD_TYPE_NMP_CONNECTIONSTRING = 178257923;
 
 
     #endregion ECF definitions
@@ -724,232 +679,10 @@ namespace IBM.Data.Prireria
 
       return id;
     }
-    /// <summary>
-    /// API ids use category 3 and function ids use category 2, so the same fnc number gives
-    /// distinct trace ids for the two kinds.
-    /// </summary>
-    internal static uint NMP_API_ID(UInt32 fnc)
-    {
-      return ECF_ID_PACK(PROD_ID, SQLT_NMP, ECF_ID_CAT_EXTERNAL_API, fnc);
-    }
 
     internal static uint NMP_FNC_ID(UInt32 fnc)
     {
       return ECF_ID_PACK(PROD_ID, SQLT_NMP, ECF_ID_CAT_INTERNAL_API, fnc);
-    }
-
-    internal static void pdApiEntry(UInt32 fnc)
-    {
-      IfxTrace.PDEntry(NMP_API_ID(fnc));
-    }
-
-    internal static void pdApiEntry1(UInt32 fnc,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object d1)
-    {
-      IfxTrace.PDEntry1(NMP_API_ID(fnc), t1, s1, d1);
-    }
-
-    internal static void pdApiEntry2(UInt32 fnc,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object d1,
-                                  UInt32 t2,
-                                  Int32 s2,
-                                  object d2)
-    {
-      IfxTrace.PDEntry2(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2);
-    }
-
-    internal static void pdApiEntry3(UInt32 fnc,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object d1,
-                                  UInt32 t2,
-                                  Int32 s2,
-                                  object d2,
-                                  UInt32 t3,
-                                  Int32 s3,
-                                  object d3)
-    {
-      IfxTrace.PDEntry3(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3);
-    }
-
-    internal static void pdApiEntry4(UInt32 fnc,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object d1,
-                                  UInt32 t2,
-                                  Int32 s2,
-                                  object d2,
-                                  UInt32 t3,
-                                  Int32 s3,
-                                  object d3,
-                                  UInt32 t4,
-                                  Int32 s4,
-                                  object d4)
-    {
-      IfxTrace.PDEntry4(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4);
-    }
-
-    internal static void pdApiEntry5(UInt32 fnc,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object d1,
-                                  UInt32 t2,
-                                  Int32 s2,
-                                  object d2,
-                                  UInt32 t3,
-                                  Int32 s3,
-                                  object d3,
-                                  UInt32 t4,
-                                  Int32 s4,
-                                  object d4,
-                                  UInt32 t5,
-                                  Int32 s5,
-                                  object d5)
-    {
-      IfxTrace.PDEntry5(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4, t5, s5, d5);
-    }
-
-    internal static void pdApiEntry7(UInt32 fnc,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object d1,
-                                  UInt32 t2,
-                                  Int32 s2,
-                                  object d2,
-                                  UInt32 t3,
-                                  Int32 s3,
-                                  object d3,
-                                  UInt32 t4,
-                                  Int32 s4,
-                                  object d4,
-                                  UInt32 t5,
-                                  Int32 s5,
-                                  object d5,
-                                  UInt32 t6,
-                                  Int32 s6,
-                                  object d6,
-                                  UInt32 t7,
-                                  Int32 s7,
-                                  object d7)
-    {
-      IfxTrace.PDEntry7(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4, t5, s5, d5,
-        t6, s6, d6, t7, s7, d7);
-    }
-
-    internal static void pdApiExit(UInt32 fnc)
-    {
-      UInt32 offset = 0;
-      IfxTrace.PDExit(NMP_API_ID(fnc), 0, offset);
-    }
-
-    internal static void pdApiExitRC(UInt32 fnc, Int32 rc)
-    {
-      UInt32 offset = 0;
-      IfxTrace.PDExit(NMP_API_ID(fnc), rc, offset);
-    }
-
-    internal static void pdApiExit1(UInt32 fnc,
-                                  Int32 rc,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object d1)
-    {
-      UInt32 offset = 0;
-      IfxTrace.PDExit1(NMP_API_ID(fnc), rc, offset, t1, s1, d1);
-    }
-
-    internal static void pdApiExit2(UInt32 fnc,
-                                  Int32 rc,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object d1,
-                                  UInt32 t2,
-                                  Int32 s2,
-                                  object d2)
-    {
-      UInt32 offset = 0;
-      IfxTrace.PDExit2(NMP_API_ID(fnc), rc, offset, t1, s1, d1, t2, s2, d2);
-    }
-
-    internal static void pdApiExit3(UInt32 fnc,
-                                  Int32 rc,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object d1,
-                                  UInt32 t2,
-                                  Int32 s2,
-                                  object d2,
-                                  UInt32 t3,
-                                  Int32 s3,
-                                  object d3)
-    {
-      UInt32 offset = 0;
-      IfxTrace.PDExit3(NMP_API_ID(fnc), rc, offset, t1, s1, d1, t2, s2, d2, t3, s3, d3);
-    }
-
-    internal static void pdApiData(UInt32 fnc, UInt32 probe)
-    {
-      // An empty string is passed only to mark the probe point; its length argument is zero.
-      IfxTrace.PDData1(NMP_API_ID(fnc), probe,
-                     PD_TYPE_STRING, 0, String.Empty); //ignore length
-    }
-
-    internal static void pdApiData1(UInt32 fnc,
-                                  UInt32 probe,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object d1)
-    {
-      IfxTrace.PDData1(NMP_API_ID(fnc), probe, t1, s1, d1);
-    }
-
-    internal static void pdApiData2(UInt32 fnc,
-                                  UInt32 probe,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object d1,
-                                  UInt32 t2,
-                                  Int32 s2,
-                                  object d2)
-    {
-      IfxTrace.PDData2(NMP_API_ID(fnc), probe, t1, s1, d1, t2, s2, d2);
-    }
-
-    internal static void pdApiData3(UInt32 fnc,
-                                  UInt32 probe,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object d1,
-                                  UInt32 t2,
-                                  Int32 s2,
-                                  object d2,
-                                  UInt32 t3,
-                                  Int32 s3,
-                                  object d3)
-    {
-      IfxTrace.PDData3(NMP_API_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3);
-    }
-
-    internal static void pdApiData4(UInt32 fnc,
-                                  UInt32 probe,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object d1,
-                                  UInt32 t2,
-                                  Int32 s2,
-                                  object d2,
-                                  UInt32 t3,
-                                  Int32 s3,
-                                  object d3,
-                                  UInt32 t4,
-                                  Int32 s4,
-                                  object d4)
-    {
-      IfxTrace.PDData4(NMP_API_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4);
     }
 
     internal static void pdFncEntry(UInt32 fnc)
@@ -957,221 +690,11 @@ namespace IBM.Data.Prireria
       IfxTrace.PDEntry(NMP_FNC_ID(fnc));
     }
 
-    internal static void pdFncEntry1(UInt32 fnc,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object oData1)
-    {
-      IfxTrace.PDEntry1(NMP_FNC_ID(fnc), t1, s1, oData1);
-    }
-
-    internal static void pdFncEntry2(UInt32 fnc,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object oData1,
-                                  UInt32 t2,
-                                  Int32 s2,
-                                  object oData2)
-    {
-      IfxTrace.PDEntry2(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2);
-    }
-
-    internal static void pdFncEntry3(UInt32 fnc,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object oData1,
-                                  UInt32 t2,
-                                  Int32 s2,
-                                  object oData2,
-                                  UInt32 t3,
-                                  Int32 s3,
-                                  object oData3)
-    {
-      IfxTrace.PDEntry3(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3);
-    }
-
-    internal static void pdFncEntry4(UInt32 fnc,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object oData1,
-                                  UInt32 t2,
-                                  Int32 s2,
-                                  object oData2,
-                                  UInt32 t3,
-                                  Int32 s3,
-                                  object oData3,
-                                  UInt32 t4,
-                                  Int32 s4,
-                                  object oData4)
-    {
-      IfxTrace.PDEntry4(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3, t4, s4, oData4);
-    }
-
-    internal static void pdFncEntry5(UInt32 fnc,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object oData1,
-                                  UInt32 t2,
-                                  Int32 s2,
-                                  object oData2,
-                                  UInt32 t3,
-                                  Int32 s3,
-                                  object oData3,
-                                  UInt32 t4,
-                                  Int32 s4,
-                                  object oData4,
-                                  UInt32 t5,
-                                  Int32 s5,
-                                  object oData5)
-    {
-      IfxTrace.PDEntry5(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3, t4, s4, oData4, t5, s5, oData5);
-    }
-
     internal static void pdFncExit(UInt32 fnc)
     {
       UInt32 offset = 0;
       IfxTrace.PDExit(NMP_FNC_ID(fnc), 0, offset);
     }
-
-    internal static void pdFncExitRC(UInt32 fnc, Int32 rc)
-    {
-      UInt32 offset = 0;
-      IfxTrace.PDExit(NMP_FNC_ID(fnc), rc, offset);
-    }
-
-    internal static void pdFncExit1(UInt32 fnc,
-                                  Int32 rc,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object d1)
-    {
-      UInt32 offset = 0;
-      IfxTrace.PDExit1(NMP_FNC_ID(fnc), rc, offset, t1, s1, d1);
-    }
-
-    internal static void pdFncExit2(UInt32 fnc,
-                                  Int32 rc,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object d1,
-                                  UInt32 t2,
-                                  Int32 s2,
-                                  object d2)
-    {
-      UInt32 offset = 0;
-      IfxTrace.PDExit2(NMP_FNC_ID(fnc), rc, offset, t1, s1, d1, t2, s2, d2);
-    }
-
-    internal static void pdFncExit3(UInt32 fnc,
-                                  Int32 rc,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object d1,
-                                  UInt32 t2,
-                                  Int32 s2,
-                                  object d2,
-                                  UInt32 t3,
-                                  Int32 s3,
-                                  object d3)
-    {
-      UInt32 offset = 0;
-      IfxTrace.PDExit3(NMP_FNC_ID(fnc), rc, offset, t1, s1, d1, t2, s2, d2, t3, s3, d3);
-    }
-
-    internal static void pdFncData(UInt32 fnc, UInt32 probe)
-    {
-      // The fixed text marks a record that carries no data, only the probe number.
-      String s1 = "PROBE ONLY";
-      IfxTrace.PDData1(NMP_FNC_ID(fnc), probe, PD_TYPE_STRING, 0, s1);
-    }
-
-    internal static void pdFncData1(UInt32 fnc,
-                                  UInt32 probe,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object d1)
-    {
-      IfxTrace.PDData1(NMP_FNC_ID(fnc), probe, t1, s1, d1);
-    }
-
-    internal static void pdFncData2(UInt32 fnc,
-                                  UInt32 probe,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object d1,
-                                  UInt32 t2,
-                                  Int32 s2,
-                                  object d2)
-    {
-      IfxTrace.PDData2(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2);
-    }
-
-    internal static void pdFncData3(UInt32 fnc,
-                                  UInt32 probe,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object d1,
-                                  UInt32 t2,
-                                  Int32 s2,
-                                  object d2,
-                                  UInt32 t3,
-                                  Int32 s3,
-                                  object d3)
-    {
-      IfxTrace.PDData3(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3);
-    }
-
-    internal static void pdFncData4(UInt32 fnc,
-                                  UInt32 probe,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object d1,
-                                  UInt32 t2,
-                                  Int32 s2,
-                                  object d2,
-                                  UInt32 t3,
-                                  Int32 s3,
-                                  object d3,
-                                  UInt32 t4,
-                                  Int32 s4,
-                                  object d4)
-    {
-      IfxTrace.PDData4(NMP_FNC_ID(fnc), probe, t1, s1, d1,
-                     t2, s2, d2, t3, s3, d3, t4, s4, d4);
-    }
-
-    internal static void pdFncData5(UInt32 fnc,
-                                  UInt32 probe,
-                                  UInt32 t1,
-                                  Int32 s1,
-                                  object d1,
-                                  UInt32 t2,
-                                  Int32 s2,
-                                  object d2,
-                                  UInt32 t3,
-                                  Int32 s3,
-                                  object d3,
-                                  UInt32 t4,
-                                  Int32 s4,
-                                  object d4,
-                                  UInt32 t5,
-                                  Int32 s5,
-                                  object d5)
-    {
-      IfxTrace.PDData5(NMP_FNC_ID(fnc), probe, t1, s1, d1,
-                     t2, s2, d2, t3, s3, d3, t4, s4, d4, t5, s5, d5);
-    }
-
-    /// <summary>
-    /// This uses the API id, not the function id, even though the name begins with pdFnc.
-    /// </summary>
-    internal static void pdFncStackTrace(UInt32 fnc, UInt32 probe)
-    {
-      IfxTrace.PDStackTrace(NMP_API_ID(fnc), probe);
-    }
-
-    internal static void pdTraceCodePath(UInt32 nbit)
-    {}
 
     #endregion PD_TRACE
 
@@ -1199,18 +722,8 @@ namespace IBM.Data.Prireria
     const uint SQLDDEXT_MASK1_OPT_LCK_RID = 0x00080000;
     const uint SQLDDEXT_MASK1_TYPEMODULE = 0x00400000;
     const uint SQLDDEXT_MASK1_MODULE = 0x00800000;
-    const uint SQLDDEXT_MASK1_MASK2EXISTS = 0x80000000;
 
-    const UInt16 SQLDDEXT_UDT_TYPE_NONE = 0;
-    const UInt16 SQLDDEXT_UDT_TYPE_DISTINCT = 1;
-    const UInt16 SQLDDEXT_UDT_TYPE_STRUCTURED = 2;
-    const UInt16 SQLDDEXT_UDT_TYPE_REFERENCE = 3;
-
-    internal const UInt16 SQLDDEXT_GENERATED_NONE = 0;
     internal const UInt16 SQLDDEXT_GENERATED_EXPRESSION = 1;
-    internal const UInt16 SQLDDEXT_GENERATED_IDENTITY = 2;
-    const UInt16 SQLDDEXT_GENERATED_ROWID = 3;
-    internal const UInt16 SQLDDEXT_GENERATED_IDENTITY_DFT = 4;
 
     const UInt16 SQLDDEXT_PARAMETER_NONE = 0;
     const UInt16 SQLDDEXT_PARAMETER_INPUT = 1;
@@ -1228,10 +741,7 @@ namespace IBM.Data.Prireria
     private DDHeader m_header;
     private DDExtHeader m_extHeader;
     private DDEntry[] m_rgEntries;
-    private const int iScratchBufferSize = 256;
     private IfxConnection conn;
-    private unsafe byte[] m_convCB = new byte[sizeof(Sqlocvcbx)];
-    private byte[] m_scratchBuffer = new byte[iScratchBufferSize];
 
     #endregion Private fields
 

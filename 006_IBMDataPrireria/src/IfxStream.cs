@@ -7,25 +7,6 @@ using System.Text;
 
 namespace IBM.Data.Prireria
 {
-   sealed class nmpBit
-  {
-    // Static Methods
-    internal static Boolean nmpBitTest ( ref uint _bitmask, uint _bit ) 
-    { 
-      // True only when every bit of _bit is set, so a zero _bit always tests true.
-      return ( _bitmask & _bit ) == _bit ;
-    } // nmpBitTest
-
-    internal static void nmpBitSet ( ref uint _bitmask, uint _bit ) 
-    { 
-      _bitmask = _bitmask | _bit ;
-    } // nmpBitSet
-
-    internal static void nmpBitClear ( ref uint _bitmask, uint _bit ) 
-    { 
-      _bitmask = _bitmask & ~_bit ;
-    } // nmpBitClear
-  }; // nmpBit
 
     sealed class IfxStream : Stream
   {
@@ -566,12 +547,8 @@ namespace IBM.Data.Prireria
     }
 
     internal static uint ECF_ID_CAT_INTERNAL_API = 2;
-    internal static uint ECF_ID_CAT_EXTERNAL_API = 3;
     internal static uint PROD_ID = 3;
     internal static uint SQLT_NMP = 84;
-    internal static uint ECF_ID_CAT_SHIFT = 16;
-    internal static uint ECF_ID_COMP_SHIFT = 19;
-    internal static uint ECF_ID_PROD_SHIFT = 27;
     internal static uint ECF_ID_PACK(uint prod, uint comp, uint cat, uint func)
     { 
       // In C#, << binds tighter than |, so each field is shifted before the OR. func takes bits
@@ -583,290 +560,13 @@ namespace IBM.Data.Prireria
              comp << 19 |
              prod << 27 ;
     }
-    internal static uint NMP_API_ID(uint fnc)
-    {
-      // API entry points use category 3 and internal functions category 2, so the same function
-      // number yields different trace IDs.
-      return ECF_ID_PACK ( PROD_ID, SQLT_NMP, ECF_ID_CAT_EXTERNAL_API, fnc );
-    }
     internal static uint NMP_FNC_ID(uint fnc)
     {
       return ECF_ID_PACK ( PROD_ID, SQLT_NMP, ECF_ID_CAT_INTERNAL_API, fnc );
     }
     internal static uint PD_TYPE_BOOL = 34;
-    internal static uint PD_TYPE_STRING = 6;
     internal static uint PD_TYPE_SINT = 13;
-    internal static uint PD_TYPE_UINT = 3;
     internal static uint PD_TYPE_PTR = 1;
-    internal static uint PD_TYPE_HEXDUMP = 4;
-    internal static uint PD_TYPE_DECIMAL = 35;
-    internal static uint PD_TYPE_NMP_CONNECTIONSTRING = 178257923;
-    internal static void pdApiEntry(uint fnc)
-    {
-      IfxTrace.PDEntry ( NMP_API_ID ( fnc ) ) ;
-    }
-    internal static void pdApiEntry1(
-      uint fnc,
-      uint t1,
-      int  s1,
-      object d1
-      )
-    {
-      IfxTrace.PDEntry1 ( NMP_API_ID ( fnc ),
-                                          t1, s1, d1 ) ;
-    }
-    internal static void pdApiEntry2(
-      uint fnc,
-      uint t1,
-      int  s1,
-      object d1,
-      uint t2,
-      int  s2,
-      object d2
-      )
-    {
-      IfxTrace.PDEntry2 ( NMP_API_ID ( fnc ),
-                                          t1, s1, d1,
-                                          t2, s2, d2 ) ;
-    }
-    internal static void pdApiEntry3(
-      uint fnc,
-      uint t1,
-      int  s1,
-      object d1,
-      uint t2,
-      int  s2,
-      object d2,
-      uint t3,
-      int  s3,
-      object d3
-      )
-    {
-      IfxTrace.PDEntry3 ( NMP_API_ID ( fnc ),
-                                          t1, s1, d1,
-                                          t2, s2, d2,
-                                          t3, s3, d3 ) ;
-    }
-    internal static void pdApiEntry4(
-      uint fnc,
-      uint t1,
-      int  s1,
-      object d1,
-      uint t2,
-      int  s2,
-      object d2,
-      uint t3,
-      int  s3,
-      object d3,
-      uint t4,
-      int  s4,
-      object d4
-      )
-    {
-      IfxTrace.PDEntry4 ( NMP_API_ID ( fnc ),
-                                          t1, s1, d1,
-                                          t2, s2, d2,
-                                          t3, s3, d3,
-                                          t4, s4, d4 ) ;
-    }
-    internal static void pdApiEntry5(
-      uint fnc,
-      uint t1,
-      int  s1,
-      object d1,
-      uint t2,
-      int  s2,
-      object d2,
-      uint t3,
-      int  s3,
-      object d3,
-      uint t4,
-      int  s4,
-      object d4,
-      uint t5,
-      int  s5,
-      object d5
-      )
-    {
-      IfxTrace.PDEntry5 ( NMP_API_ID ( fnc ),
-                                          t1, s1, d1,
-                                          t2, s2, d2,
-                                          t3, s3, d3,
-                                          t4, s4, d4,
-                                          t5, s5, d5 ) ;
-    }
-    internal static void pdApiEntry7(
-      uint fnc,
-      uint t1,
-      int  s1,
-      object d1,
-      uint t2,
-      int  s2,
-      object d2,
-      uint t3,
-      int  s3,
-      object d3,
-      uint t4,
-      int  s4,
-      object d4,
-      uint t5,
-      int  s5,
-      object d5,
-      uint t6,
-      int  s6,
-      object d6,
-      uint t7,
-      int  s7,
-      object d7
-      )
-    {
-      IfxTrace.PDEntry7 ( NMP_API_ID ( fnc ),
-                                          t1, s1, d1,
-                                          t2, s2, d2,
-                                          t3, s3, d3,
-                                          t4, s4, d4,
-                                          t5, s5, d5,
-                                          t6, s6, d6,
-                                          t7, s7, d7 ) ;
-    }
-    internal static void pdApiExit ( uint fnc )
-    {
-      ulong feid = 0 ;
-      IfxTrace.PDExit ( NMP_API_ID ( fnc ), 0, feid ) ;
-    }
-    internal static void pdApiExitRC ( uint fnc,
-                                                       int  rc )
-    {
-      ulong feid = 0 ;
-      IfxTrace.PDExit ( NMP_API_ID ( fnc ), rc, feid ) ;
-    }
-    internal static void pdApiExit1(
-      uint fnc,
-      int  rc,
-      uint t1,
-      int  s1,
-      object d1
-      )
-    {
-      ulong feid = 0 ;
-      IfxTrace.PDExit1 ( NMP_API_ID ( fnc ),
-                                         rc, feid,
-                                         t1, s1, d1 ) ;
-    }
-    internal static void pdApiExit2(
-      uint fnc,
-      int  rc,
-      uint t1,
-      int  s1,
-      object d1,
-      uint t2,
-      int  s2,
-      object d2
-      )
-    {
-      ulong feid = 0 ;
-      IfxTrace.PDExit2 ( NMP_API_ID ( fnc ),
-                                         rc, feid,
-                                         t1, s1, d1,
-                                         t2, s2, d2 ) ;
-    }
-    internal static void pdApiExit3(
-      uint fnc,
-      int  rc,
-      uint t1,
-      int  s1,
-      object d1,
-      uint t2,
-      int  s2,
-      object d2,
-      uint t3,
-      int  s3,
-      object d3
-      )
-    {
-      ulong feid = 0 ;
-      IfxTrace.PDExit3 ( NMP_API_ID ( fnc ),
-                                         rc, feid,
-                                         t1, s1, d1,
-                                         t2, s2, d2,
-                                         t3, s3, d3 ) ;
-    }
-    internal static void pdApiData(
-      uint fnc,
-      uint probe
-      )
-    {
-      IfxTrace.PDData1 ( NMP_API_ID ( fnc ), probe,
-                                         PD_TYPE_STRING, 0, "" ) ;
-    }
-    internal static void pdApiData1(
-      uint fnc,
-      uint probe,
-      uint t1,
-      int  s1,
-      object d1
-      )
-    {
-      IfxTrace.PDData1 ( NMP_API_ID ( fnc ), probe,
-                                         t1, s1, d1 ) ;
-    }
-    internal static void pdApiData2(
-      uint fnc,
-      uint probe,
-      uint t1,
-      int  s1,
-      object d1,
-      uint t2,
-      int  s2,
-      object d2
-      )
-    {
-      IfxTrace.PDData2 ( NMP_API_ID ( fnc ), probe,
-                                         t1, s1, d1,
-                                         t2, s2, d2 ) ;
-    }
-    internal static void pdApiData3(
-      uint fnc,
-      uint probe,
-      uint t1,
-      int  s1,
-      object d1,
-      uint t2,
-      int  s2,
-      object d2,
-      uint t3,
-      int  s3,
-      object d3
-      )
-    {
-      IfxTrace.PDData3 ( NMP_API_ID ( fnc ), probe,
-                                         t1, s1, d1,
-                                         t2, s2, d2,
-                                         t3, s3, d3 ) ;
-    }
-    internal static void pdApiData4(
-      uint fnc,
-      uint probe,
-      uint t1,
-      int  s1,
-      object d1,
-      uint t2,
-      int  s2,
-      object d2,
-      uint t3,
-      int  s3,
-      object d3,
-      uint t4,
-      int  s4,
-      object d4
-      )
-    {
-      IfxTrace.PDData4 ( NMP_API_ID ( fnc ), probe,
-                                         t1, s1, d1,
-                                         t2, s2, d2,
-                                         t3, s3, d3,
-                                         t4, s4, d4 ) ;
-    }
     internal
       static void pdFncEntry ( uint fnc )
     {    
@@ -902,26 +602,6 @@ namespace IBM.Data.Prireria
     }
 
     internal
-      static void pdFncEntry3(
-        uint   fnc,
-        uint   t1,
-        int    s1,
-        object oData1,
-        uint   t2,
-        int    s2,
-        object oData2, 
-        uint   t3,
-        int    s3,
-        object oData3 
-        )
-    {
-      IfxTrace.PDEntry3 ( NMP_FNC_ID ( fnc ),
-                                          t1, s1, oData1,
-                                          t2, s2, oData2,
-                                          t3, s3, oData3 ) ;
-    }
-
-    internal
       static void pdFncEntry4(
         uint   fnc,
         uint   t1,
@@ -943,34 +623,6 @@ namespace IBM.Data.Prireria
                                           t2, s2, oData2,
                                           t3, s3, oData3,
                                           t4, s4, oData4 ) ;
-    }
-
-    internal
-      static void pdFncEntry5(
-        uint   fnc,
-        uint   t1,
-        int    s1,
-        object oData1,
-        uint   t2,
-        int    s2,
-        object oData2, 
-        uint   t3,
-        int    s3,
-        object oData3, 
-        uint   t4,
-        int    s4,
-        object oData4,
-        uint   t5,
-        int    s5,
-        object oData5
-      )
-    {
-      IfxTrace.PDEntry5 ( NMP_FNC_ID ( fnc ),
-                                          t1, s1, oData1,
-                                          t2, s2, oData2,
-                                          t3, s3, oData3,
-                                          t4, s4, oData4,
-                                          t5, s5, oData5 ) ;
     }
 
     internal
@@ -1000,54 +652,6 @@ namespace IBM.Data.Prireria
       IfxTrace.PDExit1 ( NMP_FNC_ID ( fnc ), rc, feid,
                          t1, s1, d1 ) ;
     }
-    internal
-      static void pdFncExit2(
-      uint   fnc, 
-      int    rc,
-      uint   t1,
-      int    s1,
-      object d1,
-      uint   t2,
-      int    s2,
-      object d2
-      )
-    {    
-      ulong feid = 0 ;
-      IfxTrace.PDExit2 ( NMP_FNC_ID ( fnc ), rc, feid,
-                         t1, s1, d1,
-                         t2, s2, d2 ) ;
-    }
-    internal
-      static void pdFncExit3(
-      uint   fnc, 
-      int    rc,
-      uint   t1,
-      int    s1,
-      object d1,
-      uint   t2,
-      int    s2,
-      object d2,
-      uint   t3,
-      int    s3,
-      object d3
-      )
-    {    
-      ulong feid = 0 ;
-      IfxTrace.PDExit3 ( NMP_FNC_ID ( fnc ), rc, feid,
-                         t1, s1, d1,
-                         t2, s2, d2,
-                         t3, s3, d3 ) ;
-    }
-
-    internal
-       static void pdFncData (
-         uint fnc,
-         uint probe
-       )
-    {
-      IfxTrace.PDData1 ( NMP_FNC_ID ( fnc ), probe,
-                         PD_TYPE_STRING, 0, "PROBE ONLY" ) ;
-    }
 
     internal
       static void pdFncData1 (
@@ -1060,102 +664,6 @@ namespace IBM.Data.Prireria
     {
       IfxTrace.PDData1 ( NMP_FNC_ID ( fnc ), probe,
                          t1, s1, d1 ) ;
-    }
-    internal
-      static void pdFncData2 (
-      uint   fnc,
-      uint   probe,
-      uint   t1,
-      int    s1,
-      object d1,
-      uint   t2,
-      int    s2,
-      object d2
-      )
-    {
-      IfxTrace.PDData2 ( NMP_FNC_ID ( fnc ), probe,
-                         t1, s1, d1,
-                         t2, s2, d2 ) ;
-    }
-    internal
-      static void pdFncData3 (
-      uint   fnc,
-      uint   probe,
-      uint   t1,
-      int    s1,
-      object d1,
-      uint   t2,
-      int    s2,
-      object d2,
-      uint   t3,
-      int    s3,
-      object d3
-      )
-    {
-      IfxTrace.PDData3 ( NMP_FNC_ID ( fnc ), probe,
-                         t1, s1, d1,
-                         t2, s2, d2,
-                         t3, s3, d3 ) ;
-    }
-    internal
-      static void pdFncData4 (
-      uint   fnc,
-      uint   probe,
-      uint   t1,
-      int    s1,
-      object d1,
-      uint   t2,
-      int    s2,
-      object d2,
-      uint   t3,
-      int    s3,
-      object d3,
-      uint   t4,
-      int    s4,
-      object d4
-      )
-    {
-      IfxTrace.PDData4 ( NMP_FNC_ID ( fnc ), probe,
-                         t1, s1, d1,
-                         t2, s2, d2,
-                         t3, s3, d3,
-                         t4, s4, d4 ) ;
-    }
-    internal
-      static void pdFncData5 (
-      uint   fnc,
-      uint   probe,
-      uint   t1,
-      int    s1,
-      object d1,
-      uint   t2,
-      int    s2, 
-      object d2,
-      uint   t3,
-      int    s3, 
-      object d3,
-      uint   t4,
-      int    s4, 
-      object d4,
-      uint   t5,
-      int    s5,
-      object d5
-      )
-    {
-      IfxTrace.PDData5 ( NMP_FNC_ID ( fnc ), probe,
-                         t1, s1, d1,
-                         t2, s2, d2,
-                         t3, s3, d3,
-                         t4, s4, d4,
-                         t5, s5, d5 ) ;
-    }
-    internal
-      static void pdFncStackTrace (
-      uint   fnc,
-      uint   probe
-      )
-    {
-      IfxTrace.PDStackTrace ( NMP_API_ID ( fnc ), probe ) ;
     }
 
     /// <summary>

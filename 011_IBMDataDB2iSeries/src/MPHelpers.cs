@@ -32,13 +32,11 @@ namespace IBM.Data.DB2.iSeries
     internal static class NamingMode
     {
         internal const iDB2NamingConvention Sql = iDB2NamingConvention.SQL;
-        internal const iDB2NamingConvention System = iDB2NamingConvention.System;
     }
 
     internal enum iDB2NamingConversion
     {
-        SQL = iDB2NamingConvention.SQL,
-        System = iDB2NamingConvention.System
+        SQL = iDB2NamingConvention.SQL
     }
 
     internal static class iDB2Parse
