@@ -183,4 +183,71 @@ public class DB2Tests : IDisposable
         DataRow row = Assert.Single(tables.Select("TABLE_NAME = 'fruit'"));
         Assert.Equal("TABLE", row["TABLE_TYPE"]);
     }
+
+    [Fact]
+    public void BulkCopyWritesTheRowsOfADataTable()
+    {
+        DataTable source = new DataTable();
+        source.Columns.Add("id", typeof(int));
+        source.Columns.Add("name", typeof(string));
+        source.Columns.Add("price", typeof(double));
+        source.Columns.Add("stock", typeof(long));
+        source.Rows.Add(1, "apple", 0.5, 10L);
+        source.Rows.Add(2, null, 0.75, 20L);
+        source.Rows.Add(3, "plum", 1.25, 5000000000L);
+        using (DB2BulkCopy bulk = new DB2BulkCopy(conn))
+        {
+            bulk.DestinationTableName = "fruit";
+            bulk.WriteToServer(source);
+        }
+        using (DB2Command cmd = new DB2Command("SELECT COUNT(*), COUNT(name), SUM(price), SUM(stock) FROM fruit", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal(3L, reader.GetInt64(0));
+            Assert.Equal(2L, reader.GetInt64(1));
+            Assert.Equal(2.5, reader.GetDouble(2));
+            Assert.Equal(5000000030L, reader.GetInt64(3));
+        }
+    }
+
+    [Fact]
+    public void BulkCopyFromAReaderFillsTheColumnsItsMappingsName()
+    {
+        Run("CREATE TABLE basket (qty BIGINT, note VARCHAR(10), label VARCHAR(20))");
+        string other = file + ".src";
+        try
+        {
+            using (DB2Connection source = new DB2Connection("Database=" + other))
+            using (DB2BulkCopy bulk = new DB2BulkCopy(conn))
+            {
+                source.Open();
+                using (DB2Command cmd = new DB2Command("CREATE TABLE fruit (id INTEGER, name VARCHAR(20), stock BIGINT)", source))
+                    cmd.ExecuteNonQuery();
+                using (DB2Command cmd = new DB2Command("INSERT INTO fruit VALUES (1, 'apple', 10), (2, 'pear', 20)", source))
+                    cmd.ExecuteNonQuery();
+                bulk.DestinationTableName = "basket";
+                bulk.ColumnMappings.Add("name", "label");
+                bulk.ColumnMappings.Add("stock", "qty");
+                using (DB2Command cmd = new DB2Command("SELECT id, name, stock FROM fruit", source))
+                using (DB2DataReader reader = cmd.ExecuteReader())
+                    bulk.WriteToServer(reader);
+            }
+        }
+        finally
+        {
+            File.Delete(other);
+        }
+        using (DB2Command cmd = new DB2Command("SELECT label, qty, note FROM basket ORDER BY qty", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal("apple", reader.GetString(0));
+            Assert.Equal(10L, reader.GetInt64(1));
+            Assert.True(reader.IsDBNull(2));
+            Assert.True(reader.Read());
+            Assert.Equal("pear", reader.GetString(0));
+            Assert.False(reader.Read());
+        }
+    }
 }

@@ -10,7 +10,8 @@
  * switches, SQLInitializeADONET, nmpAllocMem/nmpFreeMem), Open (SQLConnectADONET, connection
  * attributes, SQLGetDiagRecADONET; with ATTACH=TRUE and no database, to the "instance", where
  * SQLCreateDb/SQLDropDb create and delete a database file), commands (statement handles, prepare, execute, descriptors,
- * fetch, next data buffer, more results) and SQLEndTran/SQLDisconnect/SQLFreeHandle.
+ * fetch, next data buffer, more results), bulk copy (first row, one row, stop) and
+ * SQLEndTran/SQLDisconnect/SQLFreeHandle.
  *
  * Layouts are the ones the managed readers read: a descriptor is a DDHeader, one 24-byte entry per
  * column and an extension block (DB2DataDescriptor.FillDDInfo/ReadDDExtDataArea); a row in a data
@@ -576,6 +577,38 @@ short SQLExecDirectADONET(execdirect *p)
     p->iRowsAffected = s->rows;
     p->cursorType = 0; p->bfFlags = 0;
     return rc;
+}
+
+/* Bulk copy (DB2BulkCopyFirstRowParameters, DB2BulkCopyOneRowParameters as declared in 009): the
+   first row of a batch prepares the insert text, each row binds its values and inserts at once, in
+   the connection's commit mode; the stop call ends the statement (no timeout to restore, nothing
+   held back to commit). */
+typedef struct { int32_t iSize, bDisableTimeout, iOrgCommandTimeout, iNumParams; stmt *hStmt; u16 *pInsertStmt; unsigned char *pParamInfo; } bulkfirst;
+typedef struct { int32_t iSize, iNumParams; stmt *hStmt; unsigned char *pParamInfo; } bulkrow;
+
+static short bulkinsert(stmt *s, int n, unsigned char *info)
+{
+    s->h.ndiag = 0;
+    if (!s->st) { diag(&s->h, "HY010", -99999, "no statement prepared"); return ERR; }
+    sqlite3_reset(s->st);
+    sqlite3_clear_bindings(s->st);
+    if (n > 0 && info && bindparams(s, n, info) != OK) return ERR;
+    return execute(s);
+}
+
+short SQLBulkCopyFirstRowADONET(bulkfirst *p)
+{
+    if (prepare(p->hStmt, p->pInsertStmt) != OK) return ERR;
+    return bulkinsert(p->hStmt, p->iNumParams, p->pParamInfo);
+}
+
+short SQLBulkCopyOneRowADONET(bulkrow *p) { return bulkinsert(p->hStmt, p->iNumParams, p->pParamInfo); }
+
+short SQLStopBulkCopyADONET(stmt *s, int32_t timeout, int32_t wantCommit)
+{
+    (void)timeout; (void)wantCommit;
+    closecursor(s);
+    return OK;
 }
 
 short SQLLatchStmtAndGetDDsADONET(stmt *s, int flags, void **info, void **out, void **colinfo, void **param, char **cursor)
