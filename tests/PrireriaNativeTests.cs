@@ -134,4 +134,31 @@ public class PrireriaNativeTests : IDisposable
         using (IfxCommand cmd = new IfxCommand("SELECT SUM(price) FROM fruit", conn))
             Assert.Equal(1.35, Convert.ToDouble(cmd.ExecuteScalar()), 6);
     }
+
+    [Fact]
+    public void BulkCopyWritesTheRowsOfADataTable()
+    {
+        DataTable source = new DataTable();
+        source.Columns.Add("id", typeof(int));
+        source.Columns.Add("name", typeof(string));
+        source.Columns.Add("price", typeof(double));
+        source.Columns.Add("stock", typeof(long));
+        source.Rows.Add(1, "apple", 0.5, 10L);
+        source.Rows.Add(2, null, 0.75, 20L);
+        source.Rows.Add(3, "plum", 1.25, 5000000000L);
+        using (IfxBulkCopy bulk = new IfxBulkCopy(conn))
+        {
+            bulk.DestinationTableName = "fruit";
+            bulk.WriteToServer(source);
+        }
+        using (IfxCommand cmd = new IfxCommand("SELECT COUNT(*), COUNT(name), SUM(price), SUM(stock) FROM fruit", conn))
+        using (IfxDataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal(3L, reader.GetInt64(0));
+            Assert.Equal(2L, reader.GetInt64(1));
+            Assert.Equal(2.5, reader.GetDouble(2));
+            Assert.Equal(5000000030L, reader.GetInt64(3));
+        }
+    }
 }

@@ -579,7 +579,7 @@ short SQLExecDirectADONET(execdirect *p)
     return rc;
 }
 
-/* Bulk copy (DB2BulkCopyFirstRowParameters, DB2BulkCopyOneRowParameters as declared in 009): the
+/* Bulk copy (009 DB2BulkCopyFirstRow/OneRowParameters, their 006 Ifx twins, one layout): the
    first row of a batch prepares the insert text, each row binds its values and inserts at once, in
    the connection's commit mode; the stop call ends the statement (no timeout to restore, nothing
    held back to commit). */
