@@ -17,7 +17,10 @@
  * column and an extension block (DB2DataDescriptor.FillDDInfo/ReadDDExtDataArea); a row in a data
  * buffer is the SQLCA marker 0xFF, the row marker 0x00, then per column a null indicator and the
  * value (DB2DataBuffer.GetRowData): INTEGER/BIGINT/SMALLINT/DOUBLE little-endian, strings as
- * UTF-16 big-endian (code page 1200) after a 2-byte big-endian byte count, bytes likewise.
+ * UTF-16 big-endian (code page 1200) after a 2-byte big-endian byte count, bytes likewise;
+ * columns declared DATE, TIME, TIMESTAMP(p) as their ISO characters (code page 1208), DECIMAL(p,s)
+ * and NUMERIC packed. Date and time parameters are stored as SQLite's date/time text, decimals as
+ * their digits (SQLite's NUMERIC affinity keeps them as doubles where they look like numbers).
  * Statement text and UTF-16 arguments are 16-bit units, not wchar_t.
  * The Prireria provider asks for its own environment (iEnableIfxEnv): it gets its interface level
  * and its descriptor layout (a 64-byte DDHeader, 16-byte entries); the rest is shared.
@@ -81,7 +84,8 @@ typedef struct {
 } paraminfo;
 
 /* DD type codes (nullable forms) and C type codes the provider uses */
-enum { DD_INT2 = 9, DD_INT4 = 5, DD_INT8 = 47, DD_DOUBLE = 25, DD_VARBYTES = 65, DD_VARCHAR = 87 };
+enum { DD_INT2 = 9, DD_INT4 = 5, DD_INT8 = 47, DD_DOUBLE = 25, DD_VARBYTES = 65, DD_VARCHAR = 87,
+       DD_DECIMAL = 33, DD_DATE = 57, DD_TIME = 59, DD_TIMESTAMP = 61 };
 enum { C_CHAR = 1, C_BINARY = 2, C_WCHAR = 3, C_SHORT = 5, C_USHORT = 6, C_LONG = 7, C_ULONG = 8,
        C_BIGINT = 9, C_UBIGINT = 10, C_TINYINT = 11, C_UTINYINT = 12, C_BIT = 13, C_FLOAT = 14,
        C_DOUBLE = 15, C_DATE = 17, C_TIME = 18, C_TIMESTAMP = 19, C_DECIMAL_OLEDB = 26 };
@@ -437,10 +441,15 @@ static int bindparams(stmt *s, int n, unsigned char *info)
             rc = sqlite3_bind_text(s->st, at, buf, -1, SQLITE_TRANSIENT);
             break;
         }
-        case C_DECIMAL_OLEDB: {        /* System.Decimal: flags, hi, lo, mid */
-            uint32_t *w = d; long double v = ((long double)w[1] * 4294967296.0L + w[3]) * 4294967296.0L + w[2];
-            for (int k = (w[0] >> 16) & 0xff; k > 0; k--) v /= 10;
-            rc = sqlite3_bind_double(s->st, at, (double)((w[0] >> 31) ? -v : v));
+        case C_DECIMAL_OLEDB: {        /* System.Decimal: flags, hi, lo, mid; kept as its digits */
+            uint32_t *w = d;
+            unsigned __int128 v = ((unsigned __int128)w[1] << 64) | ((uint64_t)w[3] << 32) | w[2];
+            char buf[48], *e = buf + sizeof buf - 1;
+            int sc = (w[0] >> 16) & 0xff;
+            *e = 0;
+            for (int k = 0; v || k <= sc; k++, v /= 10) { if (k == sc && sc) *--e = '.'; *--e = '0' + (int)(v % 10); }
+            if (w[0] >> 31) *--e = '-';
+            rc = sqlite3_bind_text(s->st, at, e, -1, SQLITE_TRANSIENT);
             break;
         }
         default:
@@ -453,14 +462,29 @@ static int bindparams(stmt *s, int n, unsigned char *info)
     return OK;
 }
 
-/* DD type of a result column: its declared type, else the type of its first value */
-static u16 coltype(sqlite3_stmt *st, int i, int hasrow)
+/* DD type of a result column: its declared type, else the type of its first value; *len is the
+   descriptor length: DECIMAL(p,s) (DB2's default 5,0) puts p in byte 2 and s in byte 3, a
+   TIMESTAMP(p) (default 6) is 20 + p characters (19 without a fraction) */
+static u16 coltype(sqlite3_stmt *st, int i, int hasrow, uint32_t *len)
 {
     const char *d = sqlite3_column_decltype(st, i);
+    *len = 32672;
     if (d) {
-        char u[64]; int n = 0;
+        char u[64]; int n = 0, p = -1, sc = 0;
         for (; d[n] && n < 63; n++) u[n] = d[n] >= 'a' && d[n] <= 'z' ? d[n] - 32 : d[n];
         u[n] = 0;
+        const char *w = strchr(u, '(');
+        if (w) sscanf(w, "(%d ,%d", &p, &sc);
+        n = strspn(u, "ABCDEFGHIJKLMNOPQRSTUVWXYZ");
+#define IS(name) (n == (int)strlen(name) && !strncmp(u, name, n))
+        if (IS("DATE")) return *len = 10, DD_DATE;
+        if (IS("TIME")) return *len = 8, DD_TIME;
+        if (IS("TIMESTAMP")) return *len = p < 0 ? 26 : p ? 20 + (p > 12 ? 12 : p) : 19, DD_TIMESTAMP;
+        if (IS("DECIMAL") || IS("DEC") || IS("NUMERIC") || IS("NUM")) {
+            p = p < 1 ? 5 : p > 31 ? 31 : p;
+            return *len = (uint32_t)p << 16 | (uint32_t)(sc < 0 ? 0 : sc > p ? p : sc) << 24, DD_DECIMAL;
+        }
+#undef IS
         if (strstr(u, "BIGINT")) return DD_INT8;
         if (strstr(u, "SMALLINT")) return DD_INT2;
         if (strstr(u, "INT")) return DD_INT4;
@@ -504,11 +528,12 @@ static void describe(stmt *s)
     uint32_t rowsize = 0;
     x->pDataArea = a;
     for (int i = 0; i < n; i++, e += esz) {
-        u16 t = s->types[i] = coltype(s->st, i, s->rc == SQLITE_ROW);
-        uint32_t len = t == DD_INT2 ? 2 : t == DD_INT4 ? 4 : t == DD_INT8 || t == DD_DOUBLE ? 8 : 32672;
-        u16 cp = t == DD_VARCHAR ? 1200 : 0;
+        uint32_t len;
+        u16 t = s->types[i] = coltype(s->st, i, s->rc == SQLITE_ROW, &len);
+        if (t == DD_INT2 || t == DD_INT4 || t == DD_INT8 || t == DD_DOUBLE) len = t == DD_INT2 ? 2 : t == DD_INT4 ? 4 : 8;
+        u16 cp = t == DD_VARCHAR ? 1200 : t == DD_DATE || t == DD_TIME || t == DD_TIMESTAMP ? 1208 : 0;
         memcpy(e + 4, &len, 4); memcpy(e + 8, &t, 2); memcpy(e + 10, &cp, 2);
-        rowsize += 3 + len;
+        rowsize += 3 + (t == DD_DECIMAL ? (len >> 16 & 0xff) / 2 + 1 : len);
         const char *col = sqlite3_column_origin_name(s->st, i), *tab = sqlite3_column_table_name(s->st, i);
         uint32_t mask = 0x1;                                               /* NAME */
         int pk = 0;
@@ -622,12 +647,57 @@ short SQLLatchStmtAndGetDDsADONET(stmt *s, int flags, void **info, void **out, v
 
 short SQLUnlatchStmtADONET(void *info) { (void)info; return OK; }
 
+/* descriptor length of column i */
+static uint32_t ddlen(stmt *s, int i)
+{
+    uint32_t v;
+    memcpy(&v, s->dd + (s->c->h.ifx ? sizeof(ifxheader) + 16 * (size_t)i : sizeof(ddheader) + 24 * (size_t)i) + 4, 4);
+    return v;
+}
+
+/* a date, time or timestamp as the server sends it, len characters: YYYY-MM-DD, HH.MM.SS,
+   YYYY-MM-DD-HH.MM.SS.ffffff; the stored text may be SQLite's form (YYYY-MM-DD HH:MM:SS.fff) */
+static unsigned char *puttime(unsigned char *q, const char *v, u16 t, uint32_t len)
+{
+    int f[7] = { 0 }, k = 0, lens[7] = { 0 };
+    char frac[16] = "", out[48];
+    for (const char *c = v; c && *c && k < 7;) {
+        if (*c < '0' || *c > '9') { c++; continue; }
+        if (k == 6) snprintf(frac, sizeof frac, "%.*s", (int)strspn(c, "0123456789"), c);
+        for (; *c >= '0' && *c <= '9'; c++, lens[k]++) f[k] = f[k] * 10 + *c - '0';
+        k++;
+    }
+    if (t == DD_DATE) snprintf(out, sizeof out, "%04d-%02d-%02d", f[0], f[1], f[2]);
+    else if (t == DD_TIME) { int o = lens[0] == 4 ? 3 : 0; snprintf(out, sizeof out, "%02d.%02d.%02d", f[o], f[o + 1], f[o + 2]); }
+    else snprintf(out, sizeof out, "%04d-%02d-%02d-%02d.%02d.%02d.%-12s", f[0], f[1], f[2], f[3], f[4], f[5], frac);
+    for (char *c = out + 20; *c; c++) if (*c == ' ') *c = '0';
+    memcpy(q, out, len);
+    return q + len;
+}
+
+/* a DECIMAL(p,s) value packed: p/2+1 bytes of digit nibbles, the last low nibble the sign (C, D) */
+static unsigned char *putpacked(unsigned char *q, sqlite3_stmt *st, int i, uint32_t len)
+{
+    int p = len >> 16 & 0xff, sc = len >> 24, nb = p / 2 + 1, nd = 2 * nb - 1;
+    char buf[400], dig[64];
+    const char *v = (const char *)sqlite3_column_text(st, i);
+    if (sqlite3_column_type(st, i) == SQLITE_FLOAT || strpbrk(v, "eE")) snprintf(buf, sizeof buf, "%.*f", sc, sqlite3_column_double(st, i));
+    else snprintf(buf, sizeof buf, "%s", v);
+    char *c = buf + strspn(buf, " +-"), *dot = strchr(c, '.');
+    int neg = strchr(buf, '-') != NULL, ni = dot ? (int)(dot - c) : (int)strspn(c, "0123456789");
+    memset(dig, '0', nd);
+    for (int k = 0; k < ni && k < nd - sc; k++) dig[nd - sc - 1 - k] = c[ni - 1 - k];
+    for (int k = 0; dot && k < sc && dot[1 + k] >= '0' && dot[1 + k] <= '9'; k++) dig[nd - sc + k] = dot[1 + k];
+    for (int k = 0; k < nb; k++) q[k] = (dig[2 * k] - '0') << 4 | (k < nb - 1 ? dig[2 * k + 1] - '0' : neg ? 0xD : 0xC);
+    return q + nb;
+}
+
 /* the current row into the row buffer, then step to the next one */
 static int encoderow(stmt *s, int32_t *size, unsigned char **buf)
 {
     s->fetched++;
     size_t need = 2;
-    for (int i = 0; i < s->ncols; i++) need += 3 + 8 + (size_t)sqlite3_column_bytes16(s->st, i) + sqlite3_column_bytes(s->st, i);
+    for (int i = 0; i < s->ncols; i++) need += 3 + 40 + (size_t)sqlite3_column_bytes16(s->st, i) + sqlite3_column_bytes(s->st, i);
     if (need > s->rowcap) { free(s->row); s->row = malloc(s->rowcap = need); }
     unsigned char *q = s->row;
     *q++ = 0xFF; *q++ = 0x00;                  /* no SQLCA, a row */
@@ -639,6 +709,10 @@ static int encoderow(stmt *s, int32_t *size, unsigned char **buf)
         case DD_INT4: { int32_t v = sqlite3_column_int(s->st, i); memcpy(q, &v, 4); q += 4; break; }
         case DD_INT8: { int64_t v = sqlite3_column_int64(s->st, i); memcpy(q, &v, 8); q += 8; break; }
         case DD_DOUBLE: { double v = sqlite3_column_double(s->st, i); memcpy(q, &v, 8); q += 8; break; }
+        case DD_DECIMAL: q = putpacked(q, s->st, i, ddlen(s, i)); break;
+        case DD_DATE: case DD_TIME: case DD_TIMESTAMP:
+            q = puttime(q, (const char *)sqlite3_column_text(s->st, i), s->types[i], ddlen(s, i));
+            break;
         case DD_VARBYTES: {
             const unsigned char *v = sqlite3_column_blob(s->st, i);
             int n = sqlite3_column_bytes(s->st, i);
