@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using IBM.Data.DB2;
+using IBM.Data.DB2Types;
 using Xunit;
 
 // The DB2 family's jobs through its public classes, against the call-level library stand-in
@@ -120,6 +121,28 @@ public class DB2Tests : IDisposable
             Assert.Equal(typeof(string), schema.Rows[1]["DataType"]);
             Assert.Equal(typeof(double), schema.Rows[2]["DataType"]);
             Assert.Equal(typeof(long), schema.Rows[3]["DataType"]);
+        }
+    }
+
+    [Fact]
+    public void DatesTimesAndDecimalsGoInAndComeBackAsTheirTypes()
+    {
+        Run("CREATE TABLE sale (day DATE, at TIME, stamp TIMESTAMP, amount DECIMAL(9,2))");
+        DateTime day = new DateTime(2024, 2, 29), stamp = new DateTime(2024, 2, 29, 13, 45, 30, 250);
+        Run("INSERT INTO sale VALUES (?, ?, ?, ?)", new DB2Date(day), new DB2Time(new TimeSpan(13, 45, 30)), stamp, -1234567.89m);
+        using (DB2Command cmd = new DB2Command("SELECT day, at, stamp, amount FROM sale", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal(day, reader.GetDateTime(0));
+            Assert.Equal(day, reader.GetDB2Date(0).Value);
+            Assert.Equal(new TimeSpan(13, 45, 30), reader.GetDB2Time(1).Value);
+            Assert.Equal(stamp, reader.GetDateTime(2));
+            Assert.Equal(stamp, reader.GetDB2TimeStamp(2).Value);
+            Assert.Equal(-1234567.89m, reader.GetDecimal(3));
+            Assert.Equal(-1234567.89m, reader.GetDB2Decimal(3).Value);
+            Assert.Equal(typeof(DateTime), reader.GetFieldType(0));
+            Assert.Equal(typeof(decimal), reader.GetSchemaTable().Rows[3]["DataType"]);
         }
     }
 
