@@ -9,13 +9,19 @@
  * SQLite's (?, @name). The stand-in reports itself as a V5R4 server with job CCSID 1208.
  *
  * Only what the provider's open, execute, fetch, describe, commit/rollback and close call is
- * here; a function number not served answers CWBDC_SERVER_FUNCTION_NOT_AVAILABLE. Not here: LOB
- * and XML locators, cwbcore.dll (code page conversion, system lists), distributed transactions,
- * library lists, the decimal float helpers (#508), cancel.
+ * here; a function number not served answers CWBDC_SERVER_FUNCTION_NOT_AVAILABLE. Not here:
+ * distributed transactions, library lists, the decimal float helpers (#508), cancel; cwbcore.dll's
+ * code page conversion is cwbcore.c beside this file.
  *
  * Values cross in MpDcData by C type: whole numbers and floats in the value fields, binary data
  * as bytes at `pointer`, everything else (text, decimals, dates) as UTF-16 text at `pointer`.
- * Built by Provider.iSeries.csproj (gcc -shared ... -lsqlite3) into libcwbdc.so;
+ * BLOB, CLOB, DBCLOB and XML columns and markers cross as locators: numbers naming a value the
+ * request holds (a column's until the next block is fetched, a marker's until it is bound), read
+ * and written by the locator calls in units of bytes, of UTF-16 characters for a CLOB (CCSID
+ * 1208), of UTF-8 bytes for XML (CCSID 1208); DBCLOB is UTF-16 (CCSID 1200). CHAR and VARCHAR
+ * FOR BIT DATA (SQLite takes them as `CHAR FOR BIT DATA(n)`) are character types of CCSID 65535,
+ * sent as bytes.
+ * Built by Provider.iSeries.csproj (gcc -shared ... -lsqlite3) with cwbcore.c into libcwbdc.so;
  * IBM.Data.DB2.iSeries.dll.config maps the ordinals to the names below (Mono's dllentry).
  */
 #include <sqlite3.h>
@@ -93,6 +99,13 @@ typedef struct { uint32_t numberOfParameters; int32_t queryTimeout; uint32_t blo
 typedef struct { void *resultData; uint32_t rowsFetched; } MpDcFetch;
 typedef struct { uint32_t row, column; } MpDcRowCol;
 typedef struct { uint32_t row, rowCount, columnCount; } MpDcRowCount;
+typedef struct { uint32_t length, offset, columnNumber, lobLocator; uint16_t sqlType; uint8_t allowUnsupportedChar;
+                 void *data; uint32_t dataLength, amountRead, actualSize; } MpDcReadLob;
+typedef struct { uint32_t lobLocator; uint16_t sqlType, ccsid; uint32_t offset, length; const void *data; uint32_t writeLen; } MpDcWriteLob;
+typedef struct { uint32_t length, offset, columnNumber, xmlLocator; uint16_t sourceCcsid, destCcsid; uint8_t xmlIsDoubleByte;
+                 void *data; uint32_t dataLength, amountRead, actualSize; uint8_t allowUnsupportedChar; } MpDcReadXml;
+uint32_t cwbNL_ConvertCodePagesEx(uint32_t, uint32_t, uint32_t, uint32_t, const void *, void *, uint32_t *, uint32_t *,
+                                  uint32_t *, void *);                                     /* cwbcore.c */
 
 /* C types of MpDcData (DcPcTypes) */
 enum { PC_WCHAR = 2, PC_BIT = 3, PC_UTINYINT = 5, PC_TINYINT, PC_USHORT, PC_SHORT, PC_ULONG, PC_LONG,
@@ -101,7 +114,7 @@ enum { PC_WCHAR = 2, PC_BIT = 3, PC_UTINYINT = 5, PC_TINYINT, PC_USHORT, PC_SHOR
 
 /* The SQL types the stand-in describes, from a column's declared type */
 enum { K_VARCHAR, K_CHAR, K_SMALL, K_INT, K_BIG, K_DEC, K_REAL, K_DOUBLE, K_DATE, K_TIME, K_TS,
-       K_BIN, K_BOOL };
+       K_BIN, K_BOOL, K_CHARBIT, K_VARCHARBIT, K_BLOB, K_CLOB, K_DBCLOB, K_XML };
 static const struct { int16_t sqlType; uint32_t length; uint16_t precision, ccsid; int16_t pc; } KT[] = {
     [K_VARCHAR] = { 448, 32739, 0, 1208, PC_WCHAR },  [K_CHAR] = { 452, 1, 0, 1208, PC_WCHAR },
     [K_SMALL] = { 500, 2, 5, 0, PC_SHORT },           [K_INT] = { 496, 4, 10, 0, PC_LONG },
@@ -109,11 +122,16 @@ static const struct { int16_t sqlType; uint32_t length; uint16_t precision, ccsi
     [K_REAL] = { 480, 4, 24, 0, PC_FLOAT },           [K_DOUBLE] = { 480, 8, 53, 0, PC_DOUBLE },
     [K_DATE] = { 384, 10, 0, 0, PC_WCHAR },           [K_TIME] = { 388, 8, 0, 0, PC_WCHAR },
     [K_TS] = { 392, 26, 0, 0, PC_WCHAR },             [K_BIN] = { 908, 32739, 0, 65535, PC_BINARY },
-    [K_BOOL] = { 2436, 1, 1, 0, PC_BOOLEAN } };
+    [K_BOOL] = { 2436, 1, 1, 0, PC_BOOLEAN },         [K_CHARBIT] = { 452, 1, 0, 65535, PC_BINARY },
+    [K_VARCHARBIT] = { 448, 32739, 0, 65535, PC_BINARY }, [K_BLOB] = { 960, 1 << 20, 0, 65535, PC_LONG },
+    [K_CLOB] = { 964, 1 << 20, 0, 1208, PC_LONG },    [K_DBCLOB] = { 968, 1 << 20, 0, 1200, PC_LONG },
+    [K_XML] = { 2452, 1 << 20, 0, 1208, PC_LONG } };                       /* LOBs: 1M when not declared */
+enum { LOC_BLOB = 960, LOC_CLOB = 964, LOC_DBCLOB = 968, LOC_XML = 2452 };
 
 typedef struct { int rc, type, cls, code; char id[16], state[6], text[480]; } err_t;
 typedef struct req req_t;
-typedef struct { sqlite3 *db; err_t err; req_t *reqs; } conn_t;
+typedef struct { sqlite3 *db; err_t err; req_t *reqs; uint32_t lastLocator; } conn_t;
+typedef struct { uint32_t id; int16_t type; uint8_t marker; uint8_t *b; size_t n; } loc_t;   /* a locator's value */
 typedef struct { uint8_t kind; uint32_t scale; } col_t;
 struct req {
     conn_t *c; req_t *next; sqlite3_stmt *st; err_t err;
@@ -121,6 +139,8 @@ struct req {
     col_t *cols, *pars;
     MpDcHostColumnInfo *info;                   /* column descriptions; names in names[] */
     WCH **names; int nnames;
+    loc_t *locs; int nlocs;                     /* locators of markers and of the block's columns */
+    void *lobData;                              /* the last locator read, until freed */
 };
 typedef struct { uint32_t rows, cols; MpDcData *cells; } rd_t;
 
@@ -225,7 +245,12 @@ static int kind_of(const char *decl, int valueType, uint32_t *n, uint32_t *s)
     if (strstr(u, "TIMESTAMP") || strstr(u, "DATETIME")) return K_TS;
     if (strstr(u, "DATE")) return K_DATE;
     if (strstr(u, "TIME")) return K_TIME;
-    if (strstr(u, "BIN") || strstr(u, "BLOB") || strstr(u, "BIT DATA")) return K_BIN;
+    if (strstr(u, "XML")) return K_XML;
+    if (strstr(u, "DBCLOB")) return K_DBCLOB;
+    if (strstr(u, "CLOB")) return K_CLOB;
+    if (strstr(u, "BLOB")) return K_BLOB;
+    if (strstr(u, "BIT DATA")) return strstr(u, "VAR") ? K_VARCHARBIT : K_CHARBIT;
+    if (strstr(u, "BIN")) return K_BIN;
     if (!strstr(u, "VAR") && (!strncmp(u, "CHAR", 4) || !strncmp(u, "GRAPHIC", 7))) return K_CHAR;
     return K_VARCHAR;
 }
@@ -237,9 +262,94 @@ static void fill_type(MpDcHostColumnInfo *ci, col_t *col, int kind, uint32_t n, 
     ci->precision = KT[kind].precision;
     ci->ccsid = ci->convCcsid = KT[kind].ccsid;
     if (kind == K_DEC) { ci->length = ci->precision = n ? n : 5; ci->scale = s; }
-    else if ((kind == K_VARCHAR || kind == K_CHAR || kind == K_BIN) && n) ci->length = n;
+    else if ((kind == K_VARCHAR || kind == K_CHAR || kind == K_BIN || kind >= K_CHARBIT) && n) ci->length = n;
+    if (kind >= K_BLOB) ci->maxLobSize = ci->length;
     col->kind = kind;
     col->scale = ci->scale;
+}
+
+/* ---------------------------------------------------------------- locators */
+
+static loc_t *new_locator(req_t *r, int kind, int marker)
+{
+    r->locs = realloc(r->locs, (r->nlocs + 1) * sizeof *r->locs);
+    loc_t *l = &r->locs[r->nlocs++];
+    *l = (loc_t){ ++r->c->lastLocator, KT[kind].sqlType, (uint8_t)marker, NULL, 0 };
+    return l;
+}
+
+static loc_t *locator(req_t *r, uint32_t id)
+{
+    for (int i = 0; i < r->nlocs; i++) if (r->locs[i].id == id) return &r->locs[i];
+    fail(&r->err, RC_SQL_ERROR, T_HOST, -423, "0F001", "Locator value not valid.");
+    return NULL;
+}
+
+/* The columns' locators go with their block (markers = 1 keeps the markers'), or all of them. */
+static void free_locators(req_t *r, int markers)
+{
+    int k = 0;
+    for (int i = 0; i < r->nlocs; i++)
+        if (markers && r->locs[i].marker) r->locs[k++] = r->locs[i];
+        else free(r->locs[i].b);
+    r->nlocs = k;
+    free(r->lobData); r->lobData = NULL;
+}
+
+static void put(loc_t *l, size_t at, const void *p, size_t n)       /* a write ends the value */
+{
+    l->b = realloc(l->b, at + n + 1);
+    if (at > l->n) memset(l->b + l->n, 0, at - l->n);
+    memcpy(l->b + at, p, n);
+    l->n = at + n;
+}
+
+/* #503 18: a block of a marker's value; CLOB offsets count UTF-16 characters, text for XML comes
+   as UTF-16 through a DBCLOB-typed write (the marker's xmlLocatorType) and is kept in UTF-8. */
+static int write_lob(req_t *r, MpDcWriteLob *w)
+{
+    loc_t *l = locator(r, w->lobLocator);
+    if (!l) return r->err.rc;
+    int u = l->type == LOC_CLOB ? 2 : 1;
+    if (l->type == LOC_XML && (w->sqlType & ~1) == LOC_DBCLOB) {
+        uint32_t e, f, n = 0;
+        uint8_t *t = malloc(w->length * 2 + 1);
+        if (cwbNL_ConvertCodePagesEx(1202, 1208, w->length, w->length * 2, w->data, t, &e, &f, &n, NULL)) {
+            free(t);
+            return fail(&r->err, 32400, T_LOCAL, 32400, "22021", "Character not convertible.");
+        }
+        put(l, w->offset, t, n);
+        free(t);
+        w->writeLen = n;
+        return 0;
+    }
+    put(l, (size_t)w->offset * u, w->data, w->length);
+    w->writeLen = w->length / u;
+    return 0;
+}
+
+/* #503 19 and 22: a piece of a locator's value. XML converts to destCcsid (0: as kept), whole
+   UTF-8 characters only; amountRead and actualSize count the units the value is kept in. */
+static int read_lob(req_t *r, uint32_t id, uint32_t offset, uint32_t length, uint16_t dest,
+                    void **data, uint32_t *dataLength, uint32_t *amountRead, uint32_t *actualSize)
+{
+    loc_t *l = locator(r, id);
+    if (!l) return r->err.rc;
+    size_t u = l->type == LOC_CLOB ? 2 : 1, total = l->n / u, at = offset < total ? offset : total, n = total - at;
+    if (length < n) n = length;
+    free(r->lobData);
+    r->lobData = malloc(n * u * 2 + 2);
+    *dataLength = (uint32_t)(n * u);
+    if (l->type == LOC_XML && dest && dest != 1208) {
+        uint32_t e, f;
+        while (n && at + n < total && (l->b[at + n] & 0xC0) == 0x80) n--;
+        if (cwbNL_ConvertCodePagesEx(1208, dest, (uint32_t)n, (uint32_t)n * 2 + 2, l->b + at, r->lobData, &e, &f, dataLength, NULL))
+            return fail(&r->err, 32400, T_LOCAL, 32400, "22021", "Character not convertible.");
+    } else if (n) memcpy(r->lobData, l->b + at * u, n * u);
+    *data = r->lobData;
+    *amountRead = (uint32_t)n;
+    *actualSize = (uint32_t)total;
+    return 0;
 }
 
 static void free_names(req_t *r)
@@ -437,6 +547,8 @@ static void describe_parameters(req_t *r, MpDcHostColumnInfo *out)
         fill_type(&out[i], &r->pars[i], kinds[i + 1] < 0 ? K_VARCHAR : kinds[i + 1], lens[i + 1], scales[i + 1]);
         out[i].isNullable = 1;
         out[i].pmType = 240;                                     /* input */
+        if (r->pars[i].kind >= K_BLOB) out[i].lobLocator = new_locator(r, r->pars[i].kind, 1)->id;
+        if (r->pars[i].kind == K_XML) out[i].xmlLocatorType = LOC_DBCLOB;
     }
     free(t); free(kinds); free(lens); free(scales);
 }
@@ -448,6 +560,7 @@ static void unprepare(req_t *r)
     sqlite3_finalize(r->st);
     r->st = NULL;
     free(r->cols); free(r->pars); free(r->info);
+    free_locators(r, 0);
     r->cols = r->pars = NULL; r->info = NULL;
     r->ncols = r->npar = r->pending = r->done = 0;
     free_names(r);
@@ -461,7 +574,16 @@ static int bind(req_t *r, const MpDcData *v, uint32_t count)
     for (uint32_t i = 0; v && i < count && (int)i < r->npar; i++) {
         const MpDcData *d = &v[i];
         int p = (int)i + 1, rc;
+        int t = d->hostType & ~1, isLoc = d->pcType == PC_LONG && (t == LOC_BLOB || t == LOC_CLOB || t == LOC_DBCLOB || t == LOC_XML);
+        loc_t *l = d->indicator >= 0 && isLoc ? locator(r, d->v.u32) : NULL;
         if (d->indicator < 0) rc = sqlite3_bind_null(r->st, p);
+        else if (l) {                                           /* the value written to the locator */
+            rc = l->type == LOC_BLOB ? sqlite3_bind_blob(r->st, p, l->b ? (void *)l->b : "", (int)l->n, SQLITE_TRANSIENT)
+               : l->type == LOC_XML ? sqlite3_bind_text(r->st, p, l->b ? (char *)l->b : "", (int)l->n, SQLITE_TRANSIENT)
+               : sqlite3_bind_text16(r->st, p, l->b ? (void *)l->b : t_none, (int)l->n, SQLITE_TRANSIENT);
+            l->n = 0;                                           /* the next execute writes anew */
+        }
+        else if (isLoc) return r->err.rc;                       /* not a locator of this request */
         else switch (d->pcType) {
             case PC_SHORT: rc = sqlite3_bind_int(r->st, p, d->v.i16); break;
             case PC_USHORT: rc = sqlite3_bind_int(r->st, p, d->v.u16); break;
@@ -503,6 +625,14 @@ static void cell(req_t *r, int j, MpDcData *d)
     d->pcType = KT[kind].pc;
     d->hostType = KT[kind].sqlType;
     if (vt == SQLITE_NULL) { d->indicator = -1; return; }
+    if (kind >= K_BLOB) {                                       /* the value behind a new locator */
+        loc_t *l = new_locator(r, kind, 0);
+        const void *v = kind == K_BLOB ? sqlite3_column_blob(st, j) : kind == K_XML ? (const void *)sqlite3_column_text(st, j)
+                      : sqlite3_column_text16(st, j);
+        put(l, 0, v ? v : "", (size_t)(kind == K_BLOB || kind == K_XML ? sqlite3_column_bytes(st, j) : sqlite3_column_bytes16(st, j)));
+        d->v.u32 = l->id;
+        return;
+    }
     switch (d->pcType) {
     case PC_SHORT: case PC_BOOLEAN: d->v.i16 = (int16_t)sqlite3_column_int(st, j); break;
     case PC_LONG: d->v.i32 = sqlite3_column_int(st, j); break;
@@ -547,6 +677,7 @@ static int fetch(req_t *r, MpDcFetch *f)
 {
     rd_t *rd = f->resultData;
     release(rd);
+    free_locators(r, 1);
     rd->cols = (uint32_t)r->ncols;
     rd->cells = calloc((size_t)r->rowsPerBlock * r->ncols + 1, sizeof(MpDcData));
     f->rowsFetched = 0;
@@ -710,6 +841,12 @@ int DcDnRequest(int fn, req_t *r, void *p1, void *p2)
     case 14: return transact(r, "COMMIT", p1);
     case 15: return transact(r, "ROLLBACK", p1);
     case 17: ((MpDcGetParameterCount *)p1)->count = (uint32_t)r->npar; return 0;
+    case 18: return write_lob(r, p1);
+    case 19: { MpDcReadLob *l = p1;
+        return read_lob(r, l->lobLocator, l->offset, l->length, 0, &l->data, &l->dataLength, &l->amountRead, &l->actualSize); }
+    case 20: free(r->lobData); r->lobData = NULL; return 0;
+    case 22: { MpDcReadXml *x = p1;
+        return read_lob(r, x->xmlLocator, x->offset, x->length, x->destCcsid, &x->data, &x->dataLength, &x->amountRead, &x->actualSize); }
     }
     return fail(&r->err, RC_NOT_AVAILABLE, T_LOCAL, RC_NOT_AVAILABLE, "HY000", "Function not available in the stand-in.");
 }
