@@ -185,6 +185,80 @@ public class iSeriesJobsTests : IDisposable
         }
     }
 
+    private static iDB2Connection OpenDocs(string database, string options, string columns)
+    {
+        iDB2Connection cn = Open(database, options);
+        new iDB2Command("CREATE TABLE DOCS (ID INTEGER PRIMARY KEY, " + columns + ")", cn).ExecuteNonQuery();
+        return cn;
+    }
+
+    private static iDB2DataReader InsertAndRead(iDB2Connection cn, object value)
+    {
+        iDB2Command insert = new iDB2Command("INSERT INTO DOCS (ID, DOC) VALUES (1, @doc)", cn);
+        insert.Parameters.Add("@doc", value);
+        Assert.Equal(1, insert.ExecuteNonQuery());
+        iDB2DataReader r = new iDB2Command("SELECT DOC FROM DOCS", cn).ExecuteReader();
+        Assert.True(r.Read());
+        return r;
+    }
+
+    [Fact]
+    public void BlobWrittenAndReadInBlocksThroughItsLocator()
+    {
+        byte[] picture = new byte[5000];
+        new Random(7).NextBytes(picture);
+        using (iDB2Connection cn = OpenDocs("BLOB", ";LobBlockSize=1", "DOC BLOB"))
+        using (iDB2DataReader r = InsertAndRead(cn, new iDB2Blob(picture)))
+        {
+            Assert.Equal(typeof(byte[]), r.GetFieldType(0));
+            Assert.Equal(picture, (byte[])r.GetValue(0));
+            byte[] part = new byte[100];
+            Assert.Equal(5000L, r.GetBytes(0, 0, null, 0, 0));
+            Assert.Equal(100L, r.GetBytes(0, 4900, part, 0, 100));
+            Assert.Equal(picture[4950], part[50]);
+        }
+    }
+
+    [Fact]
+    public void ClobWrittenAndReadInBlocksThroughItsLocator()
+    {
+        string text = new string('x', 2000) + "\u00e9t\u00e9 \u65e5\u672c" + new string('y', 1000);
+        using (iDB2Connection cn = OpenDocs("CLOB", ";LobBlockSize=1", "DOC CLOB"))
+        using (iDB2DataReader r = InsertAndRead(cn, new iDB2Clob(text)))
+        {
+            Assert.Equal(text, r.GetString(0));
+            char[] part = new char[6];
+            Assert.Equal(6L, r.GetChars(0, 2000, part, 0, 6));
+            Assert.Equal("\u00e9t\u00e9 \u65e5\u672c", new string(part));
+        }
+    }
+
+    [Fact]
+    public void XmlWrittenAndReadThroughItsLocator()
+    {
+        using (iDB2Connection cn = OpenDocs("XML", "", "DOC XML"))
+        using (iDB2DataReader r = InsertAndRead(cn, new iDB2Xml("<staff id=\"10\">Sanders \u00e9</staff>")))
+            Assert.Equal("<staff id=\"10\">Sanders \u00e9</staff>", r.GetString(0));
+    }
+
+    [Fact]
+    public void BitDataReadAsTextInItsCcsid()
+    {
+        using (iDB2Connection cn = OpenDocs("BITREAD", ";CharBitDataAsString=true;CharBitDataCcsid=37", "DOC CHAR FOR BIT DATA(5)"))
+        using (iDB2DataReader r = InsertAndRead(cn, new byte[] { 0xC8, 0xC5, 0xD3, 0xD3, 0xD6 }))
+            Assert.Equal("HELLO", r.GetString(0));
+    }
+
+    [Fact]
+    public void TextSentToBitDataIsConvertedToItsCcsid()
+    {
+        using (iDB2Connection cn = OpenDocs("BITWRITE", ";CharBitDataAsString=true;CharBitDataCcsid=500", "DOC VARCHAR FOR BIT DATA(10)"))
+        {
+            InsertAndRead(cn, "[HI]").Close();
+            Assert.Equal("4AC8C95A", new iDB2Command("SELECT hex(DOC) FROM DOCS", cn).ExecuteScalar());
+        }
+    }
+
     [Fact]
     public void StatementErrorIsAnSqlError()
     {
