@@ -393,7 +393,7 @@ static void describe_columns(req_t *r)
         ci->isNullable = 1;
         ci->colName = ci->labelName = keep(r, sqlite3_column_name16(st, j));
         ci->updateable = 240;                                   /* read only */
-        ci->searchable = r->cols[j].kind == K_BIN ? 242 : 243;  /* all but LIKE : always */
+        ci->searchable = kind >= K_BLOB ? 240 : kind == K_BIN ? 242 : 243;  /* LOBs never compared */
         ci->identity = ci->partOfAnyIndex = ci->loneUniqueIndex = ci->partOfUniqueIndex = 1;
         const char *db = sqlite3_column_database_name(st, j), *tb = sqlite3_column_table_name(st, j),
                    *origin = sqlite3_column_origin_name(st, j);
