@@ -234,11 +234,12 @@ public class iSeriesJobsTests : IDisposable
     }
 
     [Fact]
-    public void XmlWrittenAndReadThroughItsLocator()
+    public void XmlWrittenAndReadInBlocksThroughItsLocator()
     {
-        using (iDB2Connection cn = OpenDocs("XML", "", "DOC XML"))
-        using (iDB2DataReader r = InsertAndRead(cn, new iDB2Xml("<staff id=\"10\">Sanders \u00e9</staff>")))
-            Assert.Equal("<staff id=\"10\">Sanders \u00e9</staff>", r.GetString(0));
+        string xml = "<staff id=\"10\">Sanders" + new string('x', 3000) + "</staff>";
+        using (iDB2Connection cn = OpenDocs("XML", ";LobBlockSize=1", "DOC XML"))
+        using (iDB2DataReader r = InsertAndRead(cn, new iDB2Xml(xml)))
+            Assert.Equal(xml, r.GetString(0));
     }
 
     [Fact]

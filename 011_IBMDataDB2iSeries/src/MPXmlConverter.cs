@@ -839,8 +839,9 @@ namespace IBM.Data.DB2.iSeries
 					cmd.reportDCError(rc);
 				}
 
-				// copy the data from the unmanaged pointer into the char array.
-				Marshal.Copy(dcData.data, charArray, (int)charBufferOffset, (int)dcData.dataLength / charByteSize);
+				// copy the data from the unmanaged pointer into the char array (converted to UCS-2,
+				// so two bytes a char whatever the source width).
+				Marshal.Copy(dcData.data, charArray, (int)charBufferOffset, (int)dcData.dataLength / 2);
 
 				// setup for next iteration.
 				bufferOffset += xmlBlockSize;
