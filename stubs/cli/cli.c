@@ -463,7 +463,7 @@ static int bindparams(stmt *s, int n, unsigned char *info)
 }
 
 /* DD type of a result column: its declared type, else the type of its first value; *len is the
-   descriptor length: DECIMAL(p,s) (DB2's default 5,0) puts p in byte 2 and s in byte 3, a
+   descriptor length: DECIMAL(p,s) (default 5,0) puts p in byte 2 and s in byte 3, a
    TIMESTAMP(p) (default 6) is 20 + p characters (19 without a fraction) */
 static u16 coltype(sqlite3_stmt *st, int i, int hasrow, uint32_t *len)
 {
@@ -614,10 +614,9 @@ typedef struct { int32_t iSize, iNumParams; stmt *hStmt; unsigned char *pParamIn
 static short bulkinsert(stmt *s, int n, unsigned char *info)
 {
     s->h.ndiag = 0;
-    if (!s->st) { diag(&s->h, "HY010", -99999, "no statement prepared"); return ERR; }
     sqlite3_reset(s->st);
     sqlite3_clear_bindings(s->st);
-    if (n > 0 && info && bindparams(s, n, info) != OK) return ERR;
+    if (bindparams(s, n, info) != OK) return ERR;
     return execute(s);
 }
 
