@@ -5,7 +5,7 @@
  *
  * A CCSID names its code page: 1200 (the client Unicode code page cwbdc.c's constants report) and
  * 1202 are UTF-16 little-endian, the client's order; 1208 is UTF-8; 65535 is binary (bytes copied);
- * any other n is iconv's IBM<n> (EBCDIC and PC code pages: 37, 273, 500, 850, 1047 ...), else CP<n>.
+ * any other n is iconv's name for code page n (EBCDIC and PC code pages: 37, 273, 500, 850, 1047 ...).
  * Not here: the system list and host version entry points (#1, #2, #3, #101, #109).
  */
 #include <iconv.h>
@@ -22,7 +22,7 @@ static iconv_t open_cp(uint32_t from, uint32_t to)
     for (int i = 0; i < 2; i++)
         snprintf(n[i], 16, cp[i] == 1200 || cp[i] == 1202 ? "UTF-16LE" : cp[i] == 1208 ? "UTF-8" : "IBM%03u", cp[i]);
     iconv_t cd = iconv_open(n[0], n[1]);
-    for (int i = 0; cd == (iconv_t)-1 && i < 2; i++)        /* not an IBM name: a CP one */
+    for (int i = 0; cd == (iconv_t)-1 && i < 2; i++)        /* iconv lacks that name: CP<n> */
         if (!strncmp(n[i], "IBM", 3)) { snprintf(n[i], 16, "CP%u", cp[i]); cd = iconv_open(n[0], n[1]); }
     return cd;
 }
