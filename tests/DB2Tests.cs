@@ -247,8 +247,12 @@ public class DB2Tests : IDisposable
                 source.Open();
                 using (DB2Command cmd = new DB2Command("CREATE TABLE fruit (id INTEGER, name VARCHAR(20), stock BIGINT)", source))
                     cmd.ExecuteNonQuery();
-                using (DB2Command cmd = new DB2Command("INSERT INTO fruit VALUES (1, 'apple', 10), (2, 'pear', 20)", source))
+                using (DB2Command cmd = new DB2Command("INSERT INTO fruit VALUES (?, ?, ?), (?, ?, ?)", source))
+                {
+                    foreach (object value in new object[] { 1, "apple", 10L, 2, "pear", 20L })
+                        cmd.Parameters.Add(new DB2Parameter("p" + cmd.Parameters.Count, value));
                     cmd.ExecuteNonQuery();
+                }
                 bulk.DestinationTableName = "basket";
                 bulk.ColumnMappings.Add("name", "label");
                 bulk.ColumnMappings.Add("stock", "qty");

@@ -68,10 +68,10 @@ public class PrireriaNativeTests : IDisposable
     [Fact]
     public void AFailingStatementThrowsIfxExceptionAndTheConnectionGoesOn()
     {
-        Run("INSERT INTO fruit (id) VALUES (1)");
-        IfxException e = Assert.Throws<IfxException>(() => Run("INSERT INTO fruit (id) VALUES (1)"));
+        Run("INSERT INTO fruit (id) VALUES (?)", 1);
+        IfxException e = Assert.Throws<IfxException>(() => Run("INSERT INTO fruit (id) VALUES (?)", 1));
         Assert.Equal("23505", e.Errors[0].SQLState);
-        Assert.Equal(1, Run("INSERT INTO fruit (id) VALUES (2)"));
+        Assert.Equal(1, Run("INSERT INTO fruit (id) VALUES (?)", 2));
     }
 
     [Fact]
@@ -99,14 +99,22 @@ public class PrireriaNativeTests : IDisposable
     {
         using (IfxTransaction tx = conn.BeginTransaction())
         {
-            using (IfxCommand cmd = new IfxCommand("INSERT INTO fruit (id, name) VALUES (1, 'kept')", conn, tx))
+            using (IfxCommand cmd = new IfxCommand("INSERT INTO fruit (id, name) VALUES (?, ?)", conn, tx))
+            {
+                cmd.Parameters.Add(new IfxParameter("p0", 1));
+                cmd.Parameters.Add(new IfxParameter("p1", "kept"));
                 cmd.ExecuteNonQuery();
+            }
             tx.Commit();
         }
         using (IfxTransaction tx = conn.BeginTransaction())
         {
-            using (IfxCommand cmd = new IfxCommand("INSERT INTO fruit (id, name) VALUES (2, 'undone')", conn, tx))
+            using (IfxCommand cmd = new IfxCommand("INSERT INTO fruit (id, name) VALUES (?, ?)", conn, tx))
+            {
+                cmd.Parameters.Add(new IfxParameter("p0", 2));
+                cmd.Parameters.Add(new IfxParameter("p1", "undone"));
                 cmd.ExecuteNonQuery();
+            }
             tx.Rollback();
         }
         using (IfxCommand cmd = new IfxCommand("SELECT name FROM fruit", conn))
@@ -121,7 +129,7 @@ public class PrireriaNativeTests : IDisposable
     [Fact]
     public void DataAdapterFillsAndUpdatesThroughCommandBuilder()
     {
-        Run("INSERT INTO fruit VALUES (1, 'apple', 0.5, 10)");
+        Run("INSERT INTO fruit VALUES (?, ?, ?, ?)", 1, "apple", 0.5, 10L);
         using (IfxDataAdapter adapter = new IfxDataAdapter("SELECT id, name, price, stock FROM fruit", conn))
         using (IfxCommandBuilder builder = new IfxCommandBuilder(adapter))
         {
