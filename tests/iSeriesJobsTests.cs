@@ -270,4 +270,16 @@ public class iSeriesJobsTests : IDisposable
             Assert.Equal("23505", e.SqlState);
         }
     }
+    [Fact]
+    public void NamedMarkersBindByName()
+    {
+        using (iDB2Connection cn = Open("NAMED"))
+        {
+            iDB2Command cmd = new iDB2Command("INSERT INTO STAFF (ID, NAME) VALUES (@id, @name)", cn);
+            cmd.Parameters.Add("@name", "Sanders");
+            cmd.Parameters.Add("@id", 10);
+            cmd.ExecuteNonQuery();
+            Assert.Equal("Sanders", new iDB2Command("SELECT NAME FROM STAFF WHERE ID = 10", cn).ExecuteScalar());
+        }
+    }
 }

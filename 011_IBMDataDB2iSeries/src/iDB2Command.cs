@@ -9,7 +9,8 @@ namespace IBM.Data.DB2.iSeries
 
     /// <summary>
     /// A statement run on the server. The statement is prepared in a native request of the
-    /// connection; parameter values are bound by position through MPParamConverter.
+    /// connection; parameter values are bound by name to @name markers, else by position, through
+    /// MPParamConverter.
     /// </summary>
     public sealed class iDB2Command : DbCommand, ICloneable
     {
@@ -26,6 +27,7 @@ namespace IBM.Data.DB2.iSeries
         private string m_preparedText;              // host text of the prepared statement
         private uint m_numberOfColumns;
         private IntPtr m_requestConnection;         // connection handle the request belongs to
+        private string[] m_markerNames;             // the @name of each marker sent as '?' (null: by position)
 
         internal IntPtr m_dcRequest = IntPtr.Zero;  // native request of this command
         internal MPHostCol[] m_paramColInfo = new MPHostCol[0];
@@ -379,7 +381,7 @@ namespace IBM.Data.DB2.iSeries
                 return;
             }
             MpDcPrepare prep = new MpDcPrepare();
-            prep.statement = text;
+            prep.statement = NamedMarkersToPositional(text, out m_markerNames);
             prep.useOptimisticUpdateColumns = m_useOptimisticUpdateColumns;
             int prc = CwbDc.Prepare(m_dcRequest, ref prep);
             if (prc != 0)
@@ -406,7 +408,7 @@ namespace IBM.Data.DB2.iSeries
         /// <summary>The values of the parameter markers, in marker order.</summary>
         private MpDcData[] BindParameters()
         {
-            if (m_parameters.Count < m_paramColInfo.Length)
+            if (m_markerNames == null && m_parameters.Count < m_paramColInfo.Length)
                 throw new InvalidOperationException(MPResourceManager.ParameterOutOfRange);
             MpDcData[] values = new MpDcData[m_paramColInfo.Length];
             UInt16 jobccsid = m_connection.JobCCSID;
@@ -416,7 +418,7 @@ namespace IBM.Data.DB2.iSeries
                 for (int i = 0; i < values.Length; i++)
                 {
                     MPHostCol col = m_paramColInfo[i];
-                    iDB2Parameter p = m_parameters[i];
+                    iDB2Parameter p = ParameterOfMarker(i);
                     values[i].hostType = col.m_sqlType;
                     values[i].pcType = iDB2DbTypeUtility.MapSQLTypeToDCPCType(col.m_sqlType, col.m_ccsid, col.m_length);
                     if (p.Direction == ParameterDirection.Output || p.Direction == ParameterDirection.ReturnValue)
@@ -444,6 +446,57 @@ namespace IBM.Data.DB2.iSeries
                 throw;
             }
             return values;
+        }
+
+        /// <summary>
+        /// The text with each @name marker (outside strings and quoted names) sent as '?'; names
+        /// gets the name of each marker in order, or null when the text has none.
+        /// </summary>
+        private static string NamedMarkersToPositional(string text, out string[] names)
+        {
+            System.Collections.Generic.List<string> found = new System.Collections.Generic.List<string>();
+            StringBuilder sb = new StringBuilder(text.Length);
+            bool named = false;
+            for (int i = 0; i < text.Length; i++)
+            {
+                char c = text[i];
+                if (c == '\'' || c == '"')
+                {
+                    int end = text.IndexOf(c, i + 1);
+                    end = end < 0 ? text.Length - 1 : end;
+                    sb.Append(text, i, end - i + 1);
+                    i = end;
+                }
+                else if (c == '?')
+                {
+                    found.Add(null);
+                    sb.Append(c);
+                }
+                else if (c == '@' && i + 1 < text.Length && (Char.IsLetter(text[i + 1]) || text[i + 1] == '_')
+                         && (i == 0 || !(Char.IsLetterOrDigit(text[i - 1]) || "_$#@".IndexOf(text[i - 1]) >= 0)))
+                {
+                    int end = i + 1;
+                    while (end < text.Length && (Char.IsLetterOrDigit(text[end]) || "_$#".IndexOf(text[end]) >= 0))
+                        end++;
+                    found.Add(text.Substring(i, end - i));
+                    named = true;
+                    sb.Append('?');
+                    i = end - 1;
+                }
+                else
+                    sb.Append(c);
+            }
+            names = named ? found.ToArray() : null;
+            return named ? sb.ToString() : text;
+        }
+
+        /// <summary>The parameter bound to marker i: the one of the marker's name, else the i-th.</summary>
+        private iDB2Parameter ParameterOfMarker(int i)
+        {
+            if (m_markerNames == null || m_markerNames[i] == null)
+                return m_parameters[i];
+            int k = m_parameters.IndexOf(m_markerNames[i]);
+            return k >= 0 ? m_parameters[k] : m_parameters[m_markerNames[i].Substring(1)];
         }
 
         private void SetValue(int i, iDB2Parameter p, object v, ref MpDcData ds, UInt16 jobccsid, uint lobBlockSize)

@@ -7,7 +7,8 @@ namespace IBM.Data.DB2.iSeries
     using System.Data.Common;
 
     /// <summary>
-    /// The parameters of an iDB2Command; they are bound to the parameter markers by position.
+    /// The parameters of an iDB2Command; they are bound to @name markers by name, to ? markers by
+    /// position.
     /// </summary>
     [ListBindable(false)]
     public sealed class iDB2ParameterCollection : DbParameterCollection
