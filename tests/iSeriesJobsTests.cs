@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using IBM.Data.DB2.iSeries;
 using Xunit;
 
@@ -280,6 +281,17 @@ public class iSeriesJobsTests : IDisposable
             cmd.Parameters.Add("@id", 10);
             cmd.ExecuteNonQuery();
             Assert.Equal("Sanders", new iDB2Command("SELECT NAME FROM STAFF WHERE ID = 10", cn).ExecuteScalar());
+        }
+    }
+
+    [Fact]
+    public void GetSchemaOfTheStandardCollections()
+    {
+        using (iDB2Connection cn = Open("STDSCHEMA"))
+        {
+            Assert.Contains(cn.GetSchema().Rows.Cast<DataRow>(), r => (string)r[0] == "DataTypes");
+            foreach (string name in new[] { "DataSourceInformation", "DataTypes", "Restrictions", "ReservedWords" })
+                Assert.NotEqual(0, cn.GetSchema(name).Rows.Count);
         }
     }
 }

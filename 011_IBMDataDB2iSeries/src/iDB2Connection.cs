@@ -217,6 +217,17 @@ namespace IBM.Data.DB2.iSeries
         public override DataTable GetSchema(string collectionName, string[] restrictionValues)
         {
             MethodInvalidIfClosed();
+            // The standard collections are answered here, the driver's by iDB2Schemas.GetSchema.
+            if (0 == string.Compare(collectionName, DbMetaDataCollectionNames.MetaDataCollections, true))
+                return iDB2Schemas.MetaDataCollections();
+            if (0 == string.Compare(collectionName, DbMetaDataCollectionNames.DataSourceInformation, true))
+                return iDB2Schemas.DataSourceInformation(this);
+            if (0 == string.Compare(collectionName, DbMetaDataCollectionNames.DataTypes, true))
+                return iDB2Schemas.DataTypes(this);
+            if (0 == string.Compare(collectionName, DbMetaDataCollectionNames.Restrictions, true))
+                return iDB2Schemas.Restrictions(this);
+            if (0 == string.Compare(collectionName, DbMetaDataCollectionNames.ReservedWords, true))
+                return iDB2Schemas.ReservedWords(this);
             return iDB2Schemas.GetSchema(collectionName, restrictionValues, this);
         }
 
