@@ -294,4 +294,29 @@ public class iSeriesJobsTests : IDisposable
                 Assert.NotEqual(0, cn.GetSchema(name).Rows.Count);
         }
     }
+    [Fact]
+    public void ProviderTypedGetters()
+    {
+        using (iDB2Connection cn = OpenDocs("GETIDB2", "", "AMOUNT DECIMAL(9,2), DAY DATE, AT TIMESTAMP, DOC CLOB, PIC BLOB, X XML"))
+        {
+            iDB2Command insert = new iDB2Command("INSERT INTO DOCS VALUES (1, 12.50, '2001-05-14', '2001-05-14-10.30.00.000001', ?, ?, ?)", cn);
+            insert.Parameters.Add("DOC", new iDB2Clob("text"));
+            insert.Parameters.Add("PIC", new iDB2Blob(new byte[] { 1, 2 }));
+            insert.Parameters.Add("X", new iDB2Xml("<a/>"));
+            insert.ExecuteNonQuery();
+            using (iDB2DataReader r = new iDB2Command("SELECT AMOUNT, DAY, AT, DOC, PIC, X FROM DOCS", cn).ExecuteReader())
+            {
+                Assert.True(r.Read());
+                Assert.Equal(12.50m, r.GetiDB2Decimal(0).Value);
+                Assert.Equal(new DateTime(2001, 5, 14), r.GetiDB2Date(1).Value);
+                Assert.Equal(1, r.GetiDB2TimeStamp(2).Microsecond);
+                Assert.Equal("text", r.GetiDB2Clob(3).Value);
+                Assert.Equal("text", r.GetiDB2VarChar(3).Value);
+                Assert.Equal(new byte[] { 1, 2 }, r.GetiDB2Blob(4).Value);
+                Assert.Contains("<a/>", r.GetiDB2Xml(5).ToString());
+                Assert.IsType<iDB2Decimal>(r.GetProviderSpecificValue(0));
+                Assert.Equal(typeof(iDB2Clob), r.GetProviderSpecificFieldType(3));
+            }
+        }
+    }
 }

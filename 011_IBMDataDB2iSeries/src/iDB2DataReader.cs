@@ -261,6 +261,89 @@ namespace IBM.Data.DB2.iSeries
             }
         }
 
+        public override Type GetProviderSpecificFieldType(int ordinal)
+        {
+            MPHostCol c = Column(ordinal);
+            return iDB2DbTypeUtility.MapSQLTypeToType(c.m_sqlType, c.m_ccsid, c.m_length);
+        }
+
+        public override object GetProviderSpecificValue(int ordinal)
+        {
+            return Typed(ordinal, GetProviderSpecificFieldType(ordinal),
+                (int i, iDB2Command m, MPHostCol h, ref MpDcData d) => MPLobConverter.getiDB2Object(i, m, h, ref d, m_connection.LobBlockSize, m_connection.AllowUnsupportedChar),
+                (int i, iDB2Command m, MPHostCol h, ref MpDcData d) => MPXmlConverter.getiDB2Object(i, m, h, ref d, m_connection.LobBlockSize));
+        }
+
+        // The field as the provider type t: a LOB or XML locator read by its converter, a null
+        // as t's Null, any other value built from what the driver delivered.
+        private delegate object LocatorGetter(int ordinal, iDB2Command cmd, MPHostCol col, ref MpDcData ds);
+
+        private object Typed(int ordinal, Type t, LocatorGetter lob, LocatorGetter xml)
+        {
+            MPHostCol c = Column(ordinal);
+            MpDcData ds = Field(ordinal);
+            DcSqlTypes sqlType = iDB2DbTypeUtility.NormalizeSqlType(c.m_sqlType);
+            if (sqlType == DcSqlTypes.CWBDC_SQLXMLLocator && xml != null)
+                return xml(ordinal, m_command, c, ref ds);
+            if ((sqlType == DcSqlTypes.CWBDC_SQLBLOBLocator || sqlType == DcSqlTypes.CWBDC_SQLCLOBLocator
+                 || sqlType == DcSqlTypes.CWBDC_SQLDBCLOBLocator) && lob != null)
+                return lob(ordinal, m_command, c, ref ds);
+            if (ds.indicator == DataFieldDescriptor.INDICATOR_NULL)
+                return t.GetField("Null").GetValue(null);
+            return Activator.CreateInstance(t, GetProviderSpecificRaw(ordinal, ref ds));
+        }
+
+        // What the provider types are built from: the delivered value, a locator's as .NET value.
+        private object GetProviderSpecificRaw(int ordinal, ref MpDcData ds)
+        {
+            DcSqlTypes sqlType = iDB2DbTypeUtility.NormalizeSqlType(m_cols[ordinal].m_sqlType);
+            bool locator = sqlType == DcSqlTypes.CWBDC_SQLBLOBLocator || sqlType == DcSqlTypes.CWBDC_SQLCLOBLocator
+                           || sqlType == DcSqlTypes.CWBDC_SQLDBCLOBLocator || sqlType == DcSqlTypes.CWBDC_SQLXMLLocator;
+            return locator ? GetValue(ordinal) : RawValue(ref ds);
+        }
+
+        public iDB2Binary GetiDB2Binary(int i) { return (iDB2Binary)Typed(i, typeof(iDB2Binary),
+            (int o, iDB2Command m, MPHostCol h, ref MpDcData d) => MPLobConverter.getiDB2Binary(o, m, h, ref d, m_connection.LobBlockSize),
+            (int o, iDB2Command m, MPHostCol h, ref MpDcData d) => MPXmlConverter.getiDB2Binary(o, m, h, ref d, m_connection.LobBlockSize)); }
+        public iDB2VarBinary GetiDB2VarBinary(int i) { return (iDB2VarBinary)Typed(i, typeof(iDB2VarBinary),
+            (int o, iDB2Command m, MPHostCol h, ref MpDcData d) => MPLobConverter.getiDB2VarBinary(o, m, h, ref d, m_connection.LobBlockSize),
+            (int o, iDB2Command m, MPHostCol h, ref MpDcData d) => MPXmlConverter.getiDB2VarBinary(o, m, h, ref d, m_connection.LobBlockSize)); }
+        public iDB2Graphic GetiDB2Graphic(int i) { return (iDB2Graphic)Typed(i, typeof(iDB2Graphic),
+            (int o, iDB2Command m, MPHostCol h, ref MpDcData d) => MPLobConverter.getiDB2Graphic(o, m, h, ref d, m_connection.LobBlockSize, m_connection.AllowUnsupportedChar),
+            (int o, iDB2Command m, MPHostCol h, ref MpDcData d) => MPXmlConverter.getiDB2Graphic(o, m, h, ref d, m_connection.LobBlockSize, m_connection.AllowUnsupportedChar)); }
+        public iDB2VarGraphic GetiDB2VarGraphic(int i) { return (iDB2VarGraphic)Typed(i, typeof(iDB2VarGraphic),
+            (int o, iDB2Command m, MPHostCol h, ref MpDcData d) => MPLobConverter.getiDB2VarGraphic(o, m, h, ref d, m_connection.LobBlockSize, m_connection.AllowUnsupportedChar),
+            (int o, iDB2Command m, MPHostCol h, ref MpDcData d) => MPXmlConverter.getiDB2VarGraphic(o, m, h, ref d, m_connection.LobBlockSize, m_connection.AllowUnsupportedChar)); }
+        public iDB2Char GetiDB2Char(int i) { return (iDB2Char)Typed(i, typeof(iDB2Char),
+            (int o, iDB2Command m, MPHostCol h, ref MpDcData d) => MPLobConverter.getiDB2Char(o, m, h, ref d, m_connection.LobBlockSize, m_connection.AllowUnsupportedChar),
+            (int o, iDB2Command m, MPHostCol h, ref MpDcData d) => MPXmlConverter.getiDB2Char(o, m, h, ref d, m_connection.LobBlockSize, m_connection.AllowUnsupportedChar)); }
+        public iDB2VarChar GetiDB2VarChar(int i) { return (iDB2VarChar)Typed(i, typeof(iDB2VarChar),
+            (int o, iDB2Command m, MPHostCol h, ref MpDcData d) => MPLobConverter.getiDB2VarChar(o, m, h, ref d, m_connection.LobBlockSize, m_connection.AllowUnsupportedChar),
+            (int o, iDB2Command m, MPHostCol h, ref MpDcData d) => MPXmlConverter.getiDB2VarChar(o, m, h, ref d, m_connection.LobBlockSize, m_connection.AllowUnsupportedChar)); }
+        public iDB2DataLink GetiDB2DataLink(int i) { return (iDB2DataLink)Typed(i, typeof(iDB2DataLink),
+            (int o, iDB2Command m, MPHostCol h, ref MpDcData d) => MPLobConverter.getiDB2DataLink(o, m, h, ref d, m_connection.LobBlockSize, m_connection.AllowUnsupportedChar),
+            (int o, iDB2Command m, MPHostCol h, ref MpDcData d) => MPXmlConverter.getiDB2DataLink(o, m, h, ref d, m_connection.LobBlockSize, m_connection.AllowUnsupportedChar)); }
+        public iDB2CharBitData GetiDB2CharBitData(int i) { return (iDB2CharBitData)Typed(i, typeof(iDB2CharBitData),
+            (int o, iDB2Command m, MPHostCol h, ref MpDcData d) => MPLobConverter.getiDB2CharBitData(o, m, h, ref d, m_connection.LobBlockSize, m_connection.AllowUnsupportedChar),
+            (int o, iDB2Command m, MPHostCol h, ref MpDcData d) => MPXmlConverter.getiDB2CharBitData(o, m, h, ref d, m_connection.LobBlockSize)); }
+        public iDB2VarCharBitData GetiDB2VarCharBitData(int i) { return (iDB2VarCharBitData)Typed(i, typeof(iDB2VarCharBitData),
+            (int o, iDB2Command m, MPHostCol h, ref MpDcData d) => MPLobConverter.getiDB2VarCharBitData(o, m, h, ref d, m_connection.LobBlockSize, m_connection.AllowUnsupportedChar),
+            (int o, iDB2Command m, MPHostCol h, ref MpDcData d) => MPXmlConverter.getiDB2VarCharBitData(o, m, h, ref d, m_connection.LobBlockSize)); }
+        public iDB2Blob GetiDB2Blob(int i) { return (iDB2Blob)Typed(i, typeof(iDB2Blob),
+            (int o, iDB2Command m, MPHostCol h, ref MpDcData d) => MPLobConverter.getiDB2Blob(o, m, h, ref d, m_connection.LobBlockSize),
+            (int o, iDB2Command m, MPHostCol h, ref MpDcData d) => MPXmlConverter.getiDB2Blob(o, m, h, ref d, m_connection.LobBlockSize)); }
+        public iDB2Clob GetiDB2Clob(int i) { return (iDB2Clob)Typed(i, typeof(iDB2Clob),
+            (int o, iDB2Command m, MPHostCol h, ref MpDcData d) => MPLobConverter.getiDB2Clob(o, m, h, ref d, m_connection.LobBlockSize, m_connection.AllowUnsupportedChar),
+            (int o, iDB2Command m, MPHostCol h, ref MpDcData d) => MPXmlConverter.getiDB2Clob(o, m, h, ref d, m_connection.LobBlockSize, m_connection.AllowUnsupportedChar)); }
+        public iDB2DbClob GetiDB2DbClob(int i) { return (iDB2DbClob)Typed(i, typeof(iDB2DbClob),
+            (int o, iDB2Command m, MPHostCol h, ref MpDcData d) => MPLobConverter.getiDB2DbClob(o, m, h, ref d, m_connection.LobBlockSize, m_connection.AllowUnsupportedChar),
+            (int o, iDB2Command m, MPHostCol h, ref MpDcData d) => MPXmlConverter.getiDB2DbClob(o, m, h, ref d, m_connection.LobBlockSize, m_connection.AllowUnsupportedChar)); }
+        public iDB2Xml GetiDB2Xml(int i) { return (iDB2Xml)Typed(i, typeof(iDB2Xml), null,
+            (int o, iDB2Command m, MPHostCol h, ref MpDcData d) => MPXmlConverter.getiDB2Object(o, m, h, ref d, m_connection.LobBlockSize)); }
+        public iDB2Decimal GetiDB2Decimal(int i) { return (iDB2Decimal)Typed(i, typeof(iDB2Decimal), null, null); }
+        public iDB2Date GetiDB2Date(int i) { return (iDB2Date)Typed(i, typeof(iDB2Date), null, null); }
+        public iDB2TimeStamp GetiDB2TimeStamp(int i) { return (iDB2TimeStamp)Typed(i, typeof(iDB2TimeStamp), null, null); }
+
         public override int GetValues(object[] values)
         {
             int n = Math.Min(values.Length, m_cols.Length);
