@@ -319,4 +319,23 @@ public class iSeriesJobsTests : IDisposable
             }
         }
     }
+    [Fact]
+    public void DecFloatFromText()
+    {
+        Assert.Equal(1234567890.123457m, new iDB2DecFloat16("1234567890.12345678").Value);
+        Assert.True(new iDB2DecFloat34("1.5").CompareTo(new iDB2DecFloat34("1.49")) > 0);
+        using (iDB2Connection cn = OpenDocs("DECFLOAT", "", "DOC DECFLOAT(16)"))
+        using (iDB2DataReader r = InsertAndRead(cn, new iDB2DecFloat16("12.5")))
+            Assert.Equal(new iDB2DecFloat16("12.5"), r.GetProviderSpecificValue(0));
+    }
+
+    [Fact]
+    public void DataSourceEnumeratorListsTheSystems()
+    {
+        Environment.SetEnvironmentVariable("CWBDC_SYSTEMS", "SYSTEMA");
+        DataTable t = iDB2DataSourceEnumerator.Instance.GetDataSources();
+        Environment.SetEnvironmentVariable("CWBDC_SYSTEMS", null);
+        Assert.Contains(t.Rows.Cast<DataRow>(), r => (string)r["ServerName"] == "localhost" && (string)r["Version"] == "V5R4M0");
+        Assert.Contains(t.Rows.Cast<DataRow>(), r => (string)r["ServerName"] == "SYSTEMA");
+    }
 }

@@ -6,11 +6,15 @@
  * A CCSID names its code page: 1200 (the client Unicode code page cwbdc.c's constants report) and
  * 1202 are UTF-16 little-endian, the client's order; 1208 is UTF-8; 65535 is binary (bytes copied);
  * any other n is iconv's name for code page n (EBCDIC and PC code pages: 37, 273, 500, 850, 1047 ...).
- * Not here: the system list and host version entry points (#1, #2, #3, #101, #109).
+ * The system list (#1, #2, #3, #101) and host version (#109) entry points answer from the
+ * stand-in's own systems: this machine's loopback names (localhost, 127.0.0.1, ::1) and the names
+ * $CWBDC_SYSTEMS adds (comma-separated); cwbdc.c connects to these and no other. Each reports V5R4.
  */
 #include <iconv.h>
 #include <stdint.h>
 #include <stdio.h>
+#include <stdlib.h>
+#include <strings.h>
 #include <string.h>
 
 enum { CNV_ERR = 6100 };            /* CWBNL_ERR_CNV_ERR_STATUS as cwbdc.c's #507 gives it */
@@ -50,5 +54,77 @@ uint32_t cwbNL_ConvertCodePagesEx(uint32_t from, uint32_t to, uint32_t srcLen, u
     }
     *requiredLen = (uint32_t)(out - (char *)dst);
     if (r == (size_t)-1) { *errors = 1; *firstError = (uint32_t)(in - (char *)src); return CNV_ERR; }
+    return 0;
+}
+
+/* ---------------------------------------------------------------- the stand-in's systems */
+
+typedef uint16_t WCH;
+typedef struct { char names[1024]; size_t at; } syslist_t;   /* names NUL-separated, ends with "" */
+
+static size_t systems(char *o, size_t max)
+{
+    const char *extra = getenv("CWBDC_SYSTEMS");
+    size_t n = 0;
+    char all[1024];
+    snprintf(all, sizeof all, "localhost,127.0.0.1,::1%s%s", extra && *extra ? "," : "", extra ? extra : "");
+    for (char *t = strtok(all, ", "); t && n + strlen(t) + 2 < max; t = strtok(NULL, ", "))
+        n += (size_t)snprintf(o + n, max - n, "%s", t) + 1;
+    o[n] = 0;
+    return n;
+}
+
+/* Whether host (UTF-8) is one of the stand-in's systems. */
+__attribute__((visibility("hidden"))) int cwbdc_is_system(const char *host)
+{
+    char list[1024];
+    systems(list, sizeof list);
+    for (const char *p = list; *p; p += strlen(p) + 1)
+        if (!strcasecmp(p, host)) return 1;
+    return 0;
+}
+
+/* #1, #2, #3, #101 */
+uint32_t cwbCO_CreateSysListHandle(syslist_t **h, void *err)
+{
+    (void)err;
+    *h = calloc(1, sizeof **h);
+    systems((*h)->names, sizeof (*h)->names);
+    return 0;
+}
+
+uint32_t cwbCO_DeleteSysListHandle(syslist_t *h) { free(h); return 0; }
+
+uint32_t cwbCO_GetSysListSize(syslist_t *h, uint32_t *size)
+{
+    *size = 0;
+    for (const char *p = h->names; *p; p += strlen(p) + 1) (*size)++;
+    return 0;
+}
+
+enum { CWB_BUFFER_OVERFLOW = 111, CWBCO_END_OF_LIST = 6001, CWBCO_SYSTEM_NOT_CONFIGURED = 6004 };
+
+/* The next name as UTF-16 into bufferSize bytes at name; bytesNeeded when they are too few. */
+uint32_t cwbCO_GetNextSysName(syslist_t *h, WCH *name, uint32_t bufferSize, uint32_t *bytesNeeded)
+{
+    const char *p = h->names + h->at;
+    size_t n = strlen(p);
+    if (!n) return CWBCO_END_OF_LIST;
+    *bytesNeeded = (uint32_t)(n + 1) * sizeof(WCH);
+    if (*bytesNeeded > bufferSize) return CWB_BUFFER_OVERFLOW;
+    for (size_t i = 0; i <= n; i++) name[i] = (unsigned char)p[i];
+    h->at += n + 1;
+    return 0;
+}
+
+/* #109 */
+uint32_t cwbCO_GetHostVersion(const WCH *system, uint32_t *version, uint32_t *release)
+{
+    char host[256];
+    size_t i = 0;
+    for (; system && system[i] && i + 1 < sizeof host; i++) host[i] = (char)system[i];
+    host[i] = 0;
+    if (!cwbdc_is_system(host)) return CWBCO_SYSTEM_NOT_CONFIGURED;
+    *version = 5; *release = 4;
     return 0;
 }

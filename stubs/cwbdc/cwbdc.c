@@ -2,16 +2,18 @@
  * Stands in for the native data access library that part 011 (IBM.Data.DB2.iSeries) calls:
  * cwbdc.dll's ordinal entry points #500-#507 as 011's CwbDc.cs declares them, in C over SQLite.
  *
- * The "server" is a SQLite database file on this machine. DataSource must name this machine
- * (127.0.0.1, localhost or ::1; any other host is reported as a communication error), and the
+ * The "server" is a SQLite database file on this machine. DataSource must name one of the stand-in's
+ * systems (127.0.0.1, localhost, ::1 and those $CWBDC_SYSTEMS adds, cwbcore.c; any other host is
+ * reported as a communication error), and the
  * connection's Database (LOCAL when empty) names the file <dir>/<Database>.db, where <dir> is
  * $CWBDC_DATA, else $TMPDIR, else /tmp. Statements run for real in SQLite; parameter markers are
  * SQLite's (?, @name). The stand-in reports itself as a V5R4 server with job CCSID 1208.
  *
  * Only what the provider's open, execute, fetch, describe, commit/rollback and close call is
  * here; a function number not served answers CWBDC_SERVER_FUNCTION_NOT_AVAILABLE. Not here:
- * distributed transactions, library lists, the decimal float helpers (#508), cancel; cwbcore.dll's
- * code page conversion is cwbcore.c beside this file.
+ * distributed transactions, library lists; cwbcore.dll's code page conversion and system list are
+ * cwbcore.c beside this file. #508 normalizes and compares decimal float text (DECFLOAT(16) or
+ * (34): rounded half-even, exponents clamped); DECFLOAT columns are kept by SQLite as REAL.
  *
  * Values cross in MpDcData by C type: whole numbers and floats in the value fields, binary data
  * as bytes at `pointer`, everything else (text, decimals, dates) as UTF-16 text at `pointer`.
@@ -104,6 +106,7 @@ typedef struct { uint32_t length, offset, columnNumber, lobLocator; uint16_t sql
 typedef struct { uint32_t lobLocator; uint16_t sqlType, ccsid; uint32_t offset, length; const void *data; uint32_t writeLen; } MpDcWriteLob;
 typedef struct { uint32_t length, offset, columnNumber, xmlLocator; uint16_t sourceCcsid, destCcsid; uint8_t xmlIsDoubleByte;
                  void *data; uint32_t dataLength, amountRead, actualSize; uint8_t allowUnsupportedChar; } MpDcReadXml;
+__attribute__((visibility("hidden"))) int cwbdc_is_system(const char *host);             /* cwbcore.c */
 uint32_t cwbNL_ConvertCodePagesEx(uint32_t, uint32_t, uint32_t, uint32_t, const void *, void *, uint32_t *, uint32_t *,
                                   uint32_t *, void *);                                     /* cwbcore.c */
 
@@ -114,7 +117,7 @@ enum { PC_WCHAR = 2, PC_BIT = 3, PC_UTINYINT = 5, PC_TINYINT, PC_USHORT, PC_SHOR
 
 /* The SQL types the stand-in describes, from a column's declared type */
 enum { K_VARCHAR, K_CHAR, K_SMALL, K_INT, K_BIG, K_DEC, K_REAL, K_DOUBLE, K_DATE, K_TIME, K_TS,
-       K_BIN, K_BOOL, K_CHARBIT, K_VARCHARBIT, K_BLOB, K_CLOB, K_DBCLOB, K_XML };
+       K_BIN, K_BOOL, K_DECFLOAT, K_ROWID, K_CHARBIT, K_VARCHARBIT, K_BLOB, K_CLOB, K_DBCLOB, K_XML };
 static const struct { int16_t sqlType; uint32_t length; uint16_t precision, ccsid; int16_t pc; } KT[] = {
     [K_VARCHAR] = { 448, 32739, 0, 1208, PC_WCHAR },  [K_CHAR] = { 452, 1, 0, 1208, PC_WCHAR },
     [K_SMALL] = { 500, 2, 5, 0, PC_SHORT },           [K_INT] = { 496, 4, 10, 0, PC_LONG },
@@ -123,6 +126,7 @@ static const struct { int16_t sqlType; uint32_t length; uint16_t precision, ccsi
     [K_DATE] = { 384, 10, 0, 0, PC_WCHAR },           [K_TIME] = { 388, 8, 0, 0, PC_WCHAR },
     [K_TS] = { 392, 26, 0, 0, PC_WCHAR },             [K_BIN] = { 908, 32739, 0, 65535, PC_BINARY },
     [K_BOOL] = { 2436, 1, 1, 0, PC_BOOLEAN },         [K_CHARBIT] = { 452, 1, 0, 65535, PC_BINARY },
+    [K_DECFLOAT] = { 996, 8, 16, 0, PC_WCHAR },       [K_ROWID] = { 904, 40, 0, 65535, PC_BINARY },
     [K_VARCHARBIT] = { 448, 32739, 0, 65535, PC_BINARY }, [K_BLOB] = { 960, 1 << 20, 0, 65535, PC_LONG },
     [K_CLOB] = { 964, 1 << 20, 0, 1208, PC_LONG },    [K_DBCLOB] = { 968, 1 << 20, 0, 1200, PC_LONG },
     [K_XML] = { 2452, 1 << 20, 0, 1208, PC_LONG } };                       /* LOBs: 1M when not declared */
@@ -239,6 +243,7 @@ static int kind_of(const char *decl, int valueType, uint32_t *n, uint32_t *s)
     if (strstr(u, "BIGINT")) return K_BIG;
     if (strstr(u, "SMALLINT")) return K_SMALL;
     if (strstr(u, "INT")) return K_INT;
+    if (strstr(u, "DECFLOAT")) return K_DECFLOAT;
     if (strstr(u, "DEC") || strstr(u, "NUMERIC")) return K_DEC;
     if (strstr(u, "REAL")) return K_REAL;
     if (strstr(u, "DOUB") || strstr(u, "FLOA")) return K_DOUBLE;
@@ -249,6 +254,7 @@ static int kind_of(const char *decl, int valueType, uint32_t *n, uint32_t *s)
     if (strstr(u, "DBCLOB")) return K_DBCLOB;
     if (strstr(u, "CLOB")) return K_CLOB;
     if (strstr(u, "BLOB")) return K_BLOB;
+    if (strstr(u, "ROWID")) return K_ROWID;
     if (strstr(u, "BIT DATA")) return strstr(u, "VAR") ? K_VARCHARBIT : K_CHARBIT;
     if (strstr(u, "BIN")) return K_BIN;
     if (!strstr(u, "VAR") && (!strncmp(u, "CHAR", 4) || !strncmp(u, "GRAPHIC", 7))) return K_CHAR;
@@ -262,6 +268,8 @@ static void fill_type(MpDcHostColumnInfo *ci, col_t *col, int kind, uint32_t n, 
     ci->precision = KT[kind].precision;
     ci->ccsid = ci->convCcsid = KT[kind].ccsid;
     if (kind == K_DEC) { ci->length = ci->precision = n ? n : 5; ci->scale = s; }
+    else if (kind == K_DECFLOAT && n == 16) { ci->length = 8; ci->precision = 16; }
+    else if (kind == K_DECFLOAT) { ci->length = 16; ci->precision = 34; }
     else if ((kind == K_VARCHAR || kind == K_CHAR || kind == K_BIN || kind >= K_CHARBIT) && n) ci->length = n;
     if (kind >= K_BLOB) ci->maxLobSize = ci->length;
     col->kind = kind;
@@ -647,9 +655,11 @@ static void cell(req_t *r, int j, MpDcData *d)
         break;
     }
     default:
-        if (kind == K_DEC && vt != SQLITE_TEXT) {               /* a decimal in its scale */
+        if ((kind == K_DEC || kind == K_DECFLOAT) && vt != SQLITE_TEXT) {   /* a decimal in its scale */
             char b[64]; WCH w[64];
-            if (vt == SQLITE_INTEGER)
+            if (kind == K_DECFLOAT && vt == SQLITE_FLOAT)       /* the digits a double holds */
+                snprintf(b, sizeof b, "%.16g", sqlite3_column_double(st, j));
+            else if (vt == SQLITE_INTEGER)
                 snprintf(b, sizeof b, "%lld%s%.*s", (long long)sqlite3_column_int64(st, j),
                          r->cols[j].scale ? "." : "", (int)r->cols[j].scale, "0000000000000000000000000000000");
             else
@@ -747,8 +757,8 @@ int DcDnConnect(int fn, conn_t *c, void *parms)
         const char *dir = getenv("CWBDC_DATA");
         to8(p->DataSource, host, sizeof host);
         to8(p->Database, rdb, sizeof rdb);
-        if (strcasecmp(host, "127.0.0.1") && strcasecmp(host, "localhost") && strcmp(host, "::1")) {
-            snprintf(msg, sizeof msg, "Host '%s' not reached: this stand-in serves 127.0.0.1 (localhost) only.", host);
+        if (!cwbdc_is_system(host)) {
+            snprintf(msg, sizeof msg, "Host '%s' not reached: this stand-in serves 127.0.0.1 (localhost) and $CWBDC_SYSTEMS only.", host);
             return fail(&c->err, RC_COMM_ERROR, T_COMM, 8002, "08001", msg);
         }
         if (!dir || !*dir) dir = getenv("TMPDIR");
@@ -839,6 +849,7 @@ int DcDnRequest(int fn, req_t *r, void *p1, void *p2)
         return 0;
     }
     case 14: return transact(r, "COMMIT", p1);
+    case 23: sqlite3_interrupt(r->c->db); return 0;             /* cancel: the running statement stops */
     case 15: return transact(r, "ROLLBACK", p1);
     case 17: ((MpDcGetParameterCount *)p1)->count = (uint32_t)r->npar; return 0;
     case 18: return write_lob(r, p1);
@@ -874,6 +885,147 @@ int DcDnResultData(int fn, rd_t *rd, void *p1, void *p2)
         memcpy(p2, &rd->cells[rc->row * rd->cols], (size_t)rc->rowCount * rd->cols * sizeof(MpDcData));
         return 0;
     }
+    }
+    return RC_NOT_AVAILABLE;
+}
+
+/* ---------------------------------------------------------------- #508: decimal float text */
+
+typedef struct { const WCH *source; WCH *dest; int32_t lendest, decfloatDataType; } MpDcNormalize;
+typedef struct { const WCH *decfloat1, *decfloat2; } MpDcCompareDecFloat;
+enum { DF_INV_CONVERSION = 6101, DF_OVERFLOW = 6103, DF_TRUNCATED = 6104, DF_CLAMPED = 6107,
+       DF_UNDERFLOW = 6109, DF_SUBNORMAL = 6111 };                   /* as #507 gives them */
+
+typedef struct { int neg, n; long exp; char d[160]; } dec_t;          /* (-1)^neg * d * 10^exp */
+
+/* [sign] digits [. digits] [E [sign] digits]; the digits past 158 only decide the rounding. */
+static int dec_parse(const WCH *s, dec_t *x)
+{
+    int digits = 0, frac = 0, dot = 0, sticky = 0;
+    long e = 0;
+    memset(x, 0, sizeof *x);
+    if (*s == '+' || *s == '-') x->neg = *s++ == '-';
+    for (; (*s >= '0' && *s <= '9') || (*s == '.' && !dot); s++) {
+        if (*s == '.') { dot = 1; continue; }
+        digits++;
+        frac += dot;
+        if (x->n == 0 && *s == '0') continue;                     /* leading zeros */
+        if (x->n < 158) x->d[x->n++] = (char)*s;
+        else { frac--; sticky |= *s != '0'; }                     /* kept as the exponent */
+    }
+    if (!digits) return DF_INV_CONVERSION;
+    if (*s == 'e' || *s == 'E') {
+        int en = 1, ed = 0;
+        s++;
+        if (*s == '+' || *s == '-') en = *s++ == '-' ? -1 : 1;
+        for (; *s >= '0' && *s <= '9'; s++, ed++) if (e < 100000000) e = e * 10 + (*s - '0');
+        if (!ed) return DF_INV_CONVERSION;
+        e *= en;
+    }
+    if (*s) return DF_INV_CONVERSION;
+    if (!x->n) x->d[x->n++] = '0';
+    x->exp = e - frac;
+    if (sticky && x->n == 158) x->d[x->n++] = '1';                /* below the last kept digit */
+    return 0;
+}
+
+/* Rounds away the last k digits, half to even. */
+static void dec_drop(dec_t *x, int k)
+{
+    if (k <= 0) return;
+    int keep = x->n - k, up = 0;
+    if (keep < 0) { x->n = 1; x->d[0] = '0'; x->exp += k; return; }
+    char first = x->d[keep];
+    int rest = 0;
+    for (int i = keep + 1; i < x->n; i++) rest |= x->d[i] != '0';
+    up = first > '5' || (first == '5' && (rest || (keep > 0 && (x->d[keep - 1] - '0') % 2)));
+    x->n = keep; x->exp += k;
+    if (!x->n) { x->d[x->n++] = up ? '1' : '0'; return; }
+    for (int i = x->n - 1; up && i >= 0; i--) {
+        if (x->d[i] == '9') x->d[i] = '0';
+        else { x->d[i]++; up = 0; }
+    }
+    if (up) { memmove(x->d + 1, x->d, x->n); x->d[0] = '1'; x->n++; }
+}
+
+/* Fits x into DECFLOAT(p): p digits, exponents Emin - (p-1) .. Emax - (p-1); the code tells how. */
+static int dec_fit(dec_t *x, int p)
+{
+    long emax = p == 16 ? 384 : 6144, emin = 1 - emax, etiny = emin - (p - 1), etop = emax - (p - 1);
+    int rc = 0;
+    while (x->n > 1 && x->d[0] == '0') { memmove(x->d, x->d + 1, --x->n); }
+    if (x->n > p) { dec_drop(x, x->n - p); rc = DF_TRUNCATED; }
+    if (x->n > p) dec_drop(x, 1);                                  /* 99..9 rounded up */
+    int zero = x->n == 1 && x->d[0] == '0';
+    if (!zero && x->exp + x->n - 1 > emax) return DF_OVERFLOW;
+    if (x->exp > etop) {                                           /* coefficient padded with zeros */
+        if (!zero) { memset(x->d + x->n, '0', x->exp - etop); x->n += (int)(x->exp - etop); }
+        x->exp = etop;
+        rc = DF_CLAMPED;
+    }
+    if (!zero && x->exp + x->n - 1 < emin) {
+        if (x->exp < etiny) dec_drop(x, (int)(etiny - x->exp));
+        if (x->n == 1 && x->d[0] == '0') return DF_UNDERFLOW;
+        rc = DF_SUBNORMAL;
+    } else if (x->exp < etiny) { x->exp = etiny; }
+    return rc;
+}
+
+/* Scientific string form: plain when the exponent is <= 0 and the adjusted one >= -6. */
+static void dec_text(const dec_t *x, char *o)
+{
+    long adj = x->exp + x->n - 1;
+    int k = 0;
+    if (x->neg) o[k++] = '-';
+    if (x->exp <= 0 && adj >= -6) {
+        if (x->exp == 0) k += sprintf(o + k, "%.*s", x->n, x->d);
+        else if (x->n > -x->exp) k += sprintf(o + k, "%.*s.%.*s", (int)(x->n + x->exp), x->d, (int)-x->exp, x->d + x->n + x->exp);
+        else {
+            int z = (int)(-x->exp - x->n);
+            k += sprintf(o + k, "0.%.*s%.*s", z, "000000", x->n, x->d);
+        }
+    } else
+        k += sprintf(o + k, "%c%s%.*sE%c%ld", x->d[0], x->n > 1 ? "." : "", x->n - 1, x->d + 1, adj < 0 ? '-' : '+', adj < 0 ? -adj : adj);
+    o[k] = 0;
+}
+
+static int dec_cmp(const dec_t *a, const dec_t *b)
+{
+    int za = a->d[0] == '0', zb = b->d[0] == '0';
+    if (za && zb) return 0;
+    if (za || zb || a->neg != b->neg) return za ? (b->neg ? 1 : -1) : zb ? (a->neg ? -1 : 1) : (a->neg ? -1 : 1);
+    long ea = a->exp + a->n, eb = b->exp + b->n;
+    int c = ea < eb ? -1 : ea > eb ? 1 : 0;
+    for (int i = 0; !c && (i < a->n || i < b->n); i++) {
+        char da = i < a->n ? a->d[i] : '0', db = i < b->n ? b->d[i] : '0';
+        c = da < db ? -1 : da > db ? 1 : 0;
+    }
+    return a->neg ? -c : c;
+}
+
+int DcDnDecimalUtility(int fn, void *parms, void *unused)
+{
+    (void)unused;
+    if (fn == 0) {                                                 /* normalize decimal string */
+        MpDcNormalize *p = parms;
+        dec_t x;
+        char t[128];
+        int rc = dec_parse(p->source, &x);
+        if (rc) return rc;
+        rc = dec_fit(&x, p->decfloatDataType ? 34 : 16);
+        if (rc == DF_OVERFLOW || rc == DF_UNDERFLOW) return rc;
+        dec_text(&x, t);
+        if ((int)strlen(t) >= p->lendest) return DF_OVERFLOW;
+        to16(t, p->dest, (size_t)p->lendest + 1);
+        return rc;
+    }
+    if (fn == 1) {                                                 /* compare: -1, 0, 1 */
+        MpDcCompareDecFloat *c = parms;
+        dec_t a, b;
+        if (dec_parse(c->decfloat1, &a) || dec_parse(c->decfloat2, &b)) return DF_INV_CONVERSION;
+        while (a.n > 1 && a.d[0] == '0') memmove(a.d, a.d + 1, --a.n);
+        while (b.n > 1 && b.d[0] == '0') memmove(b.d, b.d + 1, --b.n);
+        return dec_cmp(&a, &b);
     }
     return RC_NOT_AVAILABLE;
 }
