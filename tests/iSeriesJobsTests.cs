@@ -338,4 +338,18 @@ public class iSeriesJobsTests : IDisposable
         Assert.Contains(t.Rows.Cast<DataRow>(), r => (string)r["ServerName"] == "localhost" && (string)r["Version"] == "V5R4M0");
         Assert.Contains(t.Rows.Cast<DataRow>(), r => (string)r["ServerName"] == "SYSTEMA");
     }
+    [Fact]
+    public void GetSchemaOfTheCatalogCollections()
+    {
+        using (iDB2Connection cn = Open("CATSCHEMA"))
+        {
+            new iDB2Command("CREATE VIEW RICH AS SELECT ID, NAME FROM STAFF WHERE SALARY > 1000", cn).ExecuteNonQuery();
+            Assert.Equal(new[] { "RICH|VIEW", "STAFF|TABLE" }, cn.GetSchema("Tables").Rows.Cast<DataRow>().Select(r => r["TABLE_NAME"] + "|" + r["TABLE_TYPE"]));
+            DataRow salary = cn.GetSchema("Columns", new[] { null, "STAFF", "SALARY" }).Rows[0];
+            Assert.Equal("DECIMAL", salary["DATA_TYPE"]);
+            Assert.Equal(2, salary["NUMERIC_SCALE"]);
+            Assert.Equal("ID", cn.GetSchema("IndexColumns").Rows[0]["COLUMN_NAME"]);
+            Assert.Equal(2, cn.GetSchema("ViewColumns", new[] { null, "RICH" }).Rows.Count);
+        }
+    }
 }

@@ -107,6 +107,7 @@ typedef struct { uint32_t lobLocator; uint16_t sqlType, ccsid; uint32_t offset, 
 typedef struct { uint32_t length, offset, columnNumber, xmlLocator; uint16_t sourceCcsid, destCcsid; uint8_t xmlIsDoubleByte;
                  void *data; uint32_t dataLength, amountRead, actualSize; uint8_t allowUnsupportedChar; } MpDcReadXml;
 __attribute__((visibility("hidden"))) int cwbdc_is_system(const char *host);             /* cwbcore.c */
+__attribute__((visibility("hidden"))) int cwbdc_catalog(sqlite3 *db, const char *name);  /* catalog.c */
 uint32_t cwbNL_ConvertCodePagesEx(uint32_t, uint32_t, uint32_t, uint32_t, const void *, void *, uint32_t *, uint32_t *,
                                   uint32_t *, void *);                                     /* cwbcore.c */
 
@@ -134,7 +135,7 @@ enum { LOC_BLOB = 960, LOC_CLOB = 964, LOC_DBCLOB = 968, LOC_XML = 2452 };
 
 typedef struct { int rc, type, cls, code; char id[16], state[6], text[480]; } err_t;
 typedef struct req req_t;
-typedef struct { sqlite3 *db; err_t err; req_t *reqs; uint32_t lastLocator; } conn_t;
+typedef struct { sqlite3 *db; err_t err; req_t *reqs; uint32_t lastLocator; char rdb[64]; } conn_t;
 typedef struct { uint32_t id; int16_t type; uint8_t marker; uint8_t *b; size_t n; } loc_t;   /* a locator's value */
 typedef struct { uint8_t kind; uint32_t scale; } col_t;
 struct req {
@@ -274,6 +275,31 @@ static void fill_type(MpDcHostColumnInfo *ci, col_t *col, int kind, uint32_t n, 
     if (kind >= K_BLOB) ci->maxLobSize = ci->length;
     col->kind = kind;
     col->scale = ci->scale;
+}
+
+/* SQL function cwbdc_coltype(declared type, field) for the catalog (catalog.c): 0 the catalog's
+   type name, 1 the length of a character, binary or LOB type, 2 the precision of a number, 3 its
+   radix, 4 its scale, 5 the CCSID of a character type. */
+static void coltype(sqlite3_context *cx, int argc, sqlite3_value **v)
+{
+    static const char *const NAMES[] = { "VARCHAR", "CHAR", "SMALLINT", "INTEGER", "BIGINT", "DECIMAL", "FLOAT",
+        "FLOAT", "DATE", "TIME", "TIMESTMP", "VARBIN", "BOOLEAN", "DECFLOAT", "ROWID", "CHAR", "VARCHAR", "BLOB",
+        "CLOB", "DBCLOB", "XML" };
+    MpDcHostColumnInfo ci;
+    col_t col;
+    uint32_t n, sc;
+    int kind = kind_of((const char *)sqlite3_value_text(v[0]), SQLITE_NULL, &n, &sc), f = sqlite3_value_int(v[1]);
+    int number = (kind >= K_SMALL && kind <= K_DOUBLE) || kind == K_DECFLOAT;
+    (void)argc;
+    memset(&ci, 0, sizeof ci);
+    fill_type(&ci, &col, kind, n, sc);
+    if (f == 0) sqlite3_result_text(cx, NAMES[kind], -1, SQLITE_STATIC);
+    else if (f == 1 && !number && kind != K_BOOL && (kind < K_DATE || kind > K_TS)) sqlite3_result_int(cx, (int)ci.length);
+    else if (f == 2 && number) sqlite3_result_int(cx, ci.precision);
+    else if (f == 3 && number) sqlite3_result_int(cx, kind == K_REAL || kind == K_DOUBLE ? 2 : 10);
+    else if (f == 4 && number) sqlite3_result_int(cx, ci.scale);
+    else if (f == 5 && ci.ccsid) sqlite3_result_int(cx, ci.ccsid);
+    else sqlite3_result_null(cx);
 }
 
 /* ---------------------------------------------------------------- locators */
@@ -561,6 +587,50 @@ static void describe_parameters(req_t *r, MpDcHostColumnInfo *out)
     free(t); free(kinds); free(lens); free(scales);
 }
 
+/* This family's catalog SQL for SQLite: QSYS2.<view> and SYSIBM.<view> (or with '/') become the
+   temporary tables catalog.c fills, CURRENT_SERVER the relational database's name, and FOR FETCH
+   ONLY / FOR READ ONLY are dropped. NULL when the text has none of them. */
+static char *translate(conn_t *c, const char *q)
+{
+    tok_t *t;
+    int n = tokenize(q, &t), changed = 0;
+    size_t cap = strlen(q) + 64 * (size_t)n + 1, len = 0;
+    char *o = malloc(cap);
+    const char *prev = q;
+    for (int k = 0; k < n; k++) {
+        const tok_t *a = &t[k];
+        len += (size_t)snprintf(o + len, cap - len, "%.*s", (int)(a->s - prev), prev);
+        prev = a->s + a->n;
+        if ((is_word(a, "QSYS2") || is_word(a, "SYSIBM")) && k + 2 < n && (is_op(&t[k + 1], ".") || is_op(&t[k + 1], "/"))
+            && t[k + 2].k == 'i' && t[k + 2].s[-1] != '"') {
+            char name[160];
+            snprintf(name, sizeof name, "%.*s_%.*s", a->n, a->s, t[k + 2].n, t[k + 2].s);
+            for (char *p = name; *p; p++) *p = (char)toupper((unsigned char)*p);
+            if (cwbdc_catalog(c->db, name)) {
+                len += (size_t)snprintf(o + len, cap - len, "temp.%s", name);
+                prev = t[k + 2].s + t[k + 2].n;
+                k += 2; changed = 1;
+                continue;
+            }
+        }
+        else if (is_word(a, "CURRENT_SERVER")) {
+            len += (size_t)snprintf(o + len, cap - len, "'%s'", c->rdb);
+            changed = 1;
+            continue;
+        }
+        else if (is_word(a, "FOR") && k + 2 < n && (is_word(&t[k + 1], "FETCH") || is_word(&t[k + 1], "READ")) && is_word(&t[k + 2], "ONLY")) {
+            prev = t[k + 2].s + t[k + 2].n;
+            k += 2; changed = 1;
+            continue;
+        }
+        len += (size_t)snprintf(o + len, cap - len, "%.*s", a->n, a->s);
+    }
+    snprintf(o + len, cap - len, "%s", prev);
+    free(t);
+    if (!changed) { free(o); return NULL; }
+    return o;
+}
+
 /* ---------------------------------------------------------------- running */
 
 static void unprepare(req_t *r)
@@ -770,6 +840,8 @@ int DcDnConnect(int fn, conn_t *c, void *parms)
             return fail(&c->err, RC_SQL_ERROR, T_HOST, -30061, "08004", msg);
         }
         sqlite3_busy_timeout(c->db, 5000);
+        sqlite3_create_function(c->db, "cwbdc_coltype", 2, SQLITE_UTF8 | SQLITE_DETERMINISTIC, NULL, coltype, NULL, NULL);
+        for (int i = 0; i < 63 && (c->rdb[i] = (char)toupper((unsigned char)(*rdb ? rdb : "LOCAL")[i])); i++) ;
         p->ServerVersion = 0x050400;
         p->JobCCSID = 1208;
         return 0;
@@ -809,7 +881,13 @@ int DcDnRequest(int fn, req_t *r, void *p1, void *p2)
     case 1: {                                                   /* prepare */
         MpDcPrepare *p = p1;
         unprepare(r);
-        if (sqlite3_prepare16_v2(r->c->db, p->statement, -1, &r->st, NULL) != SQLITE_OK)
+        size_t n8 = u16len(p->statement) * 3 + 8;
+        char *q = malloc(n8), *tr;
+        to8(p->statement, q, n8);
+        tr = translate(r->c, q);
+        int rc = tr ? sqlite3_prepare_v2(r->c->db, tr, -1, &r->st, NULL) : sqlite3_prepare16_v2(r->c->db, p->statement, -1, &r->st, NULL);
+        free(q); free(tr);
+        if (rc != SQLITE_OK)
             return sql_fail(&r->err, r->c->db);
         if (!r->st) return fail(&r->err, RC_SQL_ERROR, T_HOST, -198, "42617", "The statement is empty.");
         r->ncols = sqlite3_column_count(r->st);
