@@ -111,6 +111,9 @@ namespace IBM.Data.DB2.iSeries
             m_serverVersion = parms.ServerVersion;
             m_jobCCSID = parms.JobCCSID;
             m_needsRecycle = false;
+            // The connection block has no place for the Trace options; they go to the provider's trace.
+            if (iDB2Trace.Tracing && b.Trace != iDB2TraceOptions.Default)
+                iDB2Trace.Trace(this, "Connected with Trace options: " + b.Trace.ToString());
         }
 
         internal bool IsAlive()
