@@ -24,7 +24,7 @@
  * Statement text and UTF-16 arguments are 16-bit units, not wchar_t.
  * The Prireria provider asks for its own environment (iEnableIfxEnv): it gets its interface level
  * and its descriptor layout (a 64-byte DDHeader, 16-byte entries); the rest is shared.
- * The catalog procedure CALL SYSIBM.SQLTABLES(?,?,?,?,?) is answered from sqlite_master.
+ * The catalog procedures that GetSchema calls (CALL SYSIBM.SQLTABLES ...) are answered in catalog.c.
  * The stand-in is split by area into the .c files of this folder (cli.h declares what they share),
  * built together into one library.
  */

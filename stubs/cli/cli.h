@@ -1,6 +1,6 @@
 /*
  * Declarations shared by the files of the call-level library stand-in (cli.c: start-up, connect,
- * transactions; stmt.c: statements, descriptors, fetch, bulk copy). See cli.c for what it stands in for.
+ * transactions; stmt.c: statements, descriptors, fetch, bulk copy; catalog.c: the catalog). See cli.c for what it stands in for.
  */
 #ifndef CLI_H
 #define CLI_H
@@ -84,6 +84,8 @@ int step(stmt *s);
 int execute(stmt *s);
 uint32_t ddlen(stmt *s, int i);
 int encoderow(stmt *s, int32_t *size, unsigned char **buf);
+int catalog(stmt *s, const char *name);
+const char *catalogdecl(sqlite3_stmt *st, int i);
 #pragma GCC visibility pop
 short SQLFreeStmt(stmt *s, short option);
 

@@ -34,16 +34,8 @@ int prepare(stmt *s, const u16 *text)
     for (; n < 31 && p[n]; n++) head[n] = p[n] < 128 ? p[n] : '?';
     head[n] = 0;
     int rc;
-    if (!strncasecmp(head, "CALL SYSIBM.SQLTABLES", 21)) {
-        /* catalog procedure (catalog, schema, table, table types, options) over sqlite_master */
-        rc = sqlite3_prepare_v2(s->c->db,
-            "SELECT NULL AS TABLE_CAT, NULL AS TABLE_SCHEM, name AS TABLE_NAME, upper(type) AS TABLE_TYPE,"
-            " NULL AS REMARKS FROM sqlite_master WHERE type IN ('table','view') AND name NOT LIKE 'sqlite!_%' ESCAPE '!'"
-            " AND name LIKE ifnull(?1,'%') AND (?2 IS NULL OR instr(upper(?2), '''' || upper(type) || '''') > 0)"
-            " ORDER BY 4, 3", -1, &s->st, NULL);
-        int map[5] = { 0, 0, 1, 2, 0 };
-        memcpy(s->pmap, map, sizeof map); s->npmap = 5;
-    } else rc = sqlite3_prepare16_v2(s->c->db, text, -1, &s->st, NULL);
+    if (strncasecmp(head, "CALL SYSIBM.", 12) || (rc = catalog(s, head + 12)) < 0)    /* catalog procedures: catalog.c */
+        rc = sqlite3_prepare16_v2(s->c->db, text, -1, &s->st, NULL);
     if (rc != SQLITE_OK) return sqlerr(&s->h, s->c->db, rc);
     s->rc = SQLITE_DONE;
     describe(s);                /* a prepared statement already describes its result */
@@ -115,6 +107,7 @@ int bindparams(stmt *s, int n, unsigned char *info)
 u16 coltype(sqlite3_stmt *st, int i, int hasrow, uint32_t *len)
 {
     const char *d = sqlite3_column_decltype(st, i);
+    if (!d) d = catalogdecl(st, i);
     *len = 32672;
     if (d) {
         char u[64]; int n = 0, p = -1, sc = 0;

@@ -1,0 +1,200 @@
+/*
+ * Call-level library stand-in (see cli.c): the catalog. The catalog procedures that GetSchema calls
+ * (CALL SYSIBM.SQLTABLES, SQLCOLUMNS, SQLPRIMARYKEYS, SQLFOREIGNKEYS, SQLSTATISTICS, SQLGETTYPEINFO,
+ * SQLTABLEPRIVILEGES, SQLCOLPRIVILEGES; the schema list is SQLTABLES with catalog '', schema '%' and
+ * table '') are answered from SQLite's own catalog (pragma_table_list, pragma_table_info,
+ * pragma_index_list, pragma_index_xinfo, pragma_foreign_key_list, pragma_database_list); the schema is
+ * SQLite's (main), there is no catalog name. Their result columns have the types the providers read
+ * (DATA_TYPE SMALLINT ...). A column's data type is the one the stand-in describes it with (coltype).
+ * SQLite has no users or grants: whoever opens the file holds every privilege, granted to PUBLIC
+ * (SELECT only where the file is read-only).
+ */
+#include "cli.h"
+
+/* what the stand-in describes a declared type as: SQL type code, name, size, digits, radix */
+typedef struct { int sqltype; const char *name; int size, digits, radix; } typeinfo;
+
+static typeinfo declinfo(const char *d)
+{
+    char u[64]; int n = 0, p = -1, sc = 0;
+    for (; d && d[n] && n < 63; n++) u[n] = toupper((unsigned char)d[n]);
+    u[n] = 0;
+    const char *w = strchr(u, '(');
+    if (w) sscanf(w, "(%d ,%d", &p, &sc);
+    n = strspn(u, "ABCDEFGHIJKLMNOPQRSTUVWXYZ");
+#define IS(name) (n == (int)strlen(name) && !strncmp(u, name, n))
+    if (IS("DATE")) return (typeinfo){ 91, "DATE", 10, -1, -1 };
+    if (IS("TIME")) return (typeinfo){ 92, "TIME", 8, 0, -1 };
+    if (IS("TIMESTAMP")) { p = p < 0 ? 6 : p > 12 ? 12 : p; return (typeinfo){ 93, "TIMESTAMP", p ? 20 + p : 19, p, -1 }; }
+    if (IS("DECIMAL") || IS("DEC") || IS("NUMERIC") || IS("NUM")) {
+        p = p < 1 ? 5 : p > 31 ? 31 : p;
+        return (typeinfo){ 3, "DECIMAL", p, sc < 0 ? 0 : sc > p ? p : sc, 10 };
+    }
+#undef IS
+    if (strstr(u, "BIGINT")) return (typeinfo){ -5, "BIGINT", 19, 0, 10 };
+    if (strstr(u, "SMALLINT")) return (typeinfo){ 5, "SMALLINT", 5, 0, 10 };
+    if (strstr(u, "INT")) return (typeinfo){ 4, "INTEGER", 10, 0, 10 };
+    if (strstr(u, "BLOB") || strstr(u, "BINARY")) return (typeinfo){ -3, "VARBINARY", p > 0 ? p : 32672, -1, -1 };
+    if (strstr(u, "REAL")) return (typeinfo){ 7, "REAL", 24, -1, 2 };
+    if (strstr(u, "FLOA") || strstr(u, "DOUB") || strstr(u, "DEC") || strstr(u, "NUM")) return (typeinfo){ 8, "DOUBLE", 53, -1, 2 };
+    return (typeinfo){ 12, "VARCHAR", p > 0 ? p : 32672, -1, -1 };
+}
+
+/* catalog_type(declared type, field): 0 DATA_TYPE, 1 TYPE_NAME, 2 COLUMN_SIZE, 3 BUFFER_LENGTH,
+   4 DECIMAL_DIGITS, 5 NUM_PREC_RADIX, 6 SQL_DATA_TYPE, 7 SQL_DATETIME_SUB, 8 CHAR_OCTET_LENGTH */
+static void catalogtype(sqlite3_context *cx, int argc, sqlite3_value **v)
+{
+    (void)argc;
+    typeinfo t = declinfo((const char *)sqlite3_value_text(v[0]));
+    int dt = t.sqltype >= 91 && t.sqltype <= 93, chars = t.sqltype == 12 || t.sqltype == -3, r = -1;
+    switch (sqlite3_value_int(v[1])) {
+    case 0: r = t.sqltype; break;
+    case 1: sqlite3_result_text(cx, t.name, -1, SQLITE_STATIC); return;
+    case 2: r = t.size; break;
+    case 3: r = chars ? t.size : t.sqltype == 5 ? 2 : t.sqltype == 4 || t.sqltype == 7 ? 4 : t.sqltype == 3 ? t.size / 2 + 1 : dt ? t.size : 8; break;
+    case 4: r = t.digits; break;
+    case 5: r = t.radix; break;
+    case 6: r = dt ? 9 : t.sqltype; break;
+    case 7: r = dt ? t.sqltype - 90 : -1; break;
+    case 8: r = chars ? t.size : -1; break;
+    }
+    if (r == -1 && sqlite3_value_int(v[1]) != 0) sqlite3_result_null(cx);
+    else sqlite3_result_int(cx, r);
+}
+
+/* catalog_notnull(schema, table, column): NOT NULL declared, or a primary key column that SQLite
+   keeps from NULL (the rowid's INTEGER PRIMARY KEY, a key of a WITHOUT ROWID table) */
+static int notnull(sqlite3 *db, const char *schema, const char *tab, const char *col)
+{
+    const char *decl = NULL;
+    int nn = 0, pk = 0, r = 0;
+    if (sqlite3_table_column_metadata(db, schema, tab, col, &decl, NULL, &nn, &pk, NULL) != SQLITE_OK) return 0;
+    if (nn || !pk) return nn;
+    sqlite3_stmt *q;
+    if (sqlite3_prepare_v2(db, "SELECT t.wr OR (upper(?3) = 'INTEGER' AND (SELECT count(*) FROM pragma_table_info(?2, ?1) WHERE pk) = 1)"
+                           " FROM pragma_table_list(?2) t WHERE t.schema = ?1", -1, &q, NULL) != SQLITE_OK) return 0;
+    sqlite3_bind_text(q, 1, schema ? schema : "main", -1, SQLITE_STATIC);
+    sqlite3_bind_text(q, 2, tab, -1, SQLITE_STATIC);
+    sqlite3_bind_text(q, 3, decl, -1, SQLITE_STATIC);
+    if (sqlite3_step(q) == SQLITE_ROW) r = sqlite3_column_int(q, 0);
+    sqlite3_finalize(q);
+    return r;
+}
+
+static void catalognotnull(sqlite3_context *cx, int argc, sqlite3_value **v)
+{
+    (void)argc;
+    sqlite3_result_int(cx, notnull(sqlite3_context_db_handle(cx), (const char *)sqlite3_value_text(v[0]),
+                                   (const char *)sqlite3_value_text(v[1]), (const char *)sqlite3_value_text(v[2])));
+}
+
+static void catalogreadonly(sqlite3_context *cx, int argc, sqlite3_value **v)
+{
+    (void)argc;
+    sqlite3_result_int(cx, sqlite3_db_readonly(sqlite3_context_db_handle(cx), (const char *)sqlite3_value_text(v[0])) == 1);
+}
+
+/* the tables and views of the database, restricted by schema (?S) and table (?T) patterns */
+#define TABLES(S, T, JOINS) " FROM pragma_table_list t" JOINS " WHERE t.schema <> 'temp' AND t.type IN ('table','view')" \
+    " AND t.name NOT LIKE 'sqlite!_%' ESCAPE '!' AND t.schema LIKE ifnull(nullif(" S ",''),'%') AND t.name LIKE ifnull(" T ",'%')"
+#define RULE(x) "CASE " x " WHEN 'CASCADE' THEN 0 WHEN 'RESTRICT' THEN 1 WHEN 'SET NULL' THEN 2 WHEN 'SET DEFAULT' THEN 4 ELSE 3 END"
+#define PRIVILEGES(list) " CROSS JOIN (VALUES " list ") p"
+#define WRITABLE " AND (p.column1 = 'SELECT' OR NOT catalog_readonly(t.schema))"
+
+/* each catalog procedure: its name, its query (argument k is ?k; the options argument is not used)
+   and the declared types of the result columns */
+static const struct { const char *name, *sql, *types; } calls[] = {
+    { "SQLTABLES",
+      "SELECT NULL AS TABLE_CAT, t.schema AS TABLE_SCHEM, t.name AS TABLE_NAME, upper(t.type) AS TABLE_TYPE, NULL AS REMARKS"
+      TABLES("?2", "?3", "") " AND (?4 IS NULL OR instr(upper(?4), '''' || upper(t.type) || '''') > 0)"
+      " UNION ALL SELECT NULL, name, NULL, NULL, NULL FROM pragma_database_list WHERE ?1 = '' AND ?2 = '%' AND ?3 = '' AND name <> 'temp'"
+      " ORDER BY 4, 2, 3",
+      "VARCHAR(128) VARCHAR(128) VARCHAR(128) VARCHAR(128) VARCHAR(254)" },
+    { "SQLCOLUMNS",
+      "SELECT NULL AS TABLE_CAT, t.schema AS TABLE_SCHEM, t.name AS TABLE_NAME, c.name AS COLUMN_NAME,"
+      " catalog_type(c.type, 0) AS DATA_TYPE, catalog_type(c.type, 1) AS TYPE_NAME, catalog_type(c.type, 2) AS COLUMN_SIZE,"
+      " catalog_type(c.type, 3) AS BUFFER_LENGTH, catalog_type(c.type, 4) AS DECIMAL_DIGITS, catalog_type(c.type, 5) AS NUM_PREC_RADIX,"
+      " 1 - catalog_notnull(t.schema, t.name, c.name) AS NULLABLE, NULL AS REMARKS, c.dflt_value AS COLUMN_DEF,"
+      " catalog_type(c.type, 6) AS SQL_DATA_TYPE, catalog_type(c.type, 7) AS SQL_DATETIME_SUB, catalog_type(c.type, 8) AS CHAR_OCTET_LENGTH,"
+      " c.cid + 1 AS ORDINAL_POSITION, CASE catalog_notnull(t.schema, t.name, c.name) WHEN 1 THEN 'NO' ELSE 'YES' END AS IS_NULLABLE"
+      TABLES("?2", "?3", " CROSS JOIN pragma_table_info(t.name, t.schema) c") " AND c.name LIKE ifnull(?4,'%') ORDER BY 2, 3, 17",
+      "VARCHAR(128) VARCHAR(128) VARCHAR(128) VARCHAR(128) SMALLINT VARCHAR(128) INTEGER INTEGER SMALLINT SMALLINT SMALLINT"
+      " VARCHAR(254) VARCHAR(254) SMALLINT SMALLINT INTEGER INTEGER VARCHAR(254)" },
+    { "SQLPRIMARYKEYS",
+      "SELECT NULL AS TABLE_CAT, t.schema AS TABLE_SCHEM, t.name AS TABLE_NAME, c.name AS COLUMN_NAME, c.pk AS KEY_SEQ, NULL AS PK_NAME"
+      TABLES("?2", "?3", " CROSS JOIN pragma_table_info(t.name, t.schema) c") " AND c.pk > 0 ORDER BY 2, 3, 5",
+      "VARCHAR(128) VARCHAR(128) VARCHAR(128) VARCHAR(128) SMALLINT VARCHAR(128)" },
+    { "SQLFOREIGNKEYS",
+      "SELECT NULL AS PKTABLE_CAT, t.schema AS PKTABLE_SCHEM, f.\"table\" AS PKTABLE_NAME,"
+      " ifnull(f.\"to\", (SELECT name FROM pragma_table_info(f.\"table\", t.schema) WHERE pk = f.seq + 1)) AS PKCOLUMN_NAME,"
+      " NULL AS FKTABLE_CAT, t.schema AS FKTABLE_SCHEM, t.name AS FKTABLE_NAME, f.\"from\" AS FKCOLUMN_NAME, f.seq + 1 AS KEY_SEQ,"
+      " " RULE("f.on_update") " AS UPDATE_RULE, " RULE("f.on_delete") " AS DELETE_RULE, NULL AS FK_NAME, NULL AS PK_NAME, 7 AS DEFERRABILITY"
+      TABLES("?5", "?6", " CROSS JOIN pragma_foreign_key_list(t.name, t.schema) f") " AND t.schema LIKE ifnull(nullif(?2,''),'%')"
+      " AND f.\"table\" LIKE ifnull(?3,'%') ORDER BY 2, 3, 6, 7, 9",
+      "VARCHAR(128) VARCHAR(128) VARCHAR(128) VARCHAR(128) VARCHAR(128) VARCHAR(128) VARCHAR(128) VARCHAR(128)"
+      " SMALLINT SMALLINT SMALLINT VARCHAR(128) VARCHAR(128) SMALLINT" },
+    { "SQLSTATISTICS",      /* ?4: 0 unique indexes only, 1 all */
+      "SELECT NULL AS TABLE_CAT, t.schema AS TABLE_SCHEM, t.name AS TABLE_NAME, 1 - i.\"unique\" AS NON_UNIQUE,"
+      " t.schema AS INDEX_QUALIFIER, i.name AS INDEX_NAME, 3 AS TYPE, x.seqno + 1 AS ORDINAL_POSITION, x.name AS COLUMN_NAME,"
+      " CASE x.\"desc\" WHEN 1 THEN 'D' ELSE 'A' END AS ASC_OR_DESC, NULL AS CARDINALITY, NULL AS PAGES, NULL AS FILTER_CONDITION"
+      TABLES("?2", "?3", " CROSS JOIN pragma_index_list(t.name, t.schema) i CROSS JOIN pragma_index_xinfo(i.name, t.schema) x")
+      " AND x.\"key\" AND (?4 <> 0 OR i.\"unique\") ORDER BY 4, 6, 8",
+      "VARCHAR(128) VARCHAR(128) VARCHAR(128) SMALLINT VARCHAR(128) VARCHAR(128) SMALLINT SMALLINT VARCHAR(128) CHAR(1) INTEGER INTEGER VARCHAR(128)" },
+    { "SQLGETTYPEINFO",     /* the declared types the stand-in describes by their type; ?1: a DATA_TYPE, 0 all */
+      "SELECT catalog_type(column1, 1) AS TYPE_NAME, catalog_type(column1, 0) AS DATA_TYPE, catalog_type(column1, 2) AS COLUMN_SIZE,"
+      " CASE WHEN catalog_type(column1, 8) IS NOT NULL OR catalog_type(column1, 6) = 9 THEN '''' END AS LITERAL_PREFIX,"
+      " CASE WHEN catalog_type(column1, 8) IS NOT NULL OR catalog_type(column1, 6) = 9 THEN '''' END AS LITERAL_SUFFIX,"
+      " CASE catalog_type(column1, 0) WHEN 3 THEN 'PRECISION,SCALE' WHEN 12 THEN 'LENGTH' WHEN -3 THEN 'LENGTH' END AS CREATE_PARAMS,"
+      " 1 AS NULLABLE, catalog_type(column1, 0) = 12 AS CASE_SENSITIVE, 3 AS SEARCHABLE,"
+      " CASE WHEN catalog_type(column1, 5) IS NOT NULL THEN 0 END AS UNSIGNED_ATTRIBUTE, 0 AS FIXED_PREC_SCALE,"
+      " CASE WHEN catalog_type(column1, 5) = 10 THEN 0 END AS AUTO_UNIQUE_VALUE, NULL AS LOCAL_TYPE_NAME,"
+      " CASE WHEN catalog_type(column1, 4) IS NOT NULL THEN 0 END AS MINIMUM_SCALE, catalog_type(column1, 4) AS MAXIMUM_SCALE, catalog_type(column1, 6) AS SQL_DATA_TYPE,"
+      " catalog_type(column1, 7) AS SQL_DATETIME_SUB, catalog_type(column1, 5) AS NUM_PREC_RADIX, NULL AS INTERVAL_PRECISION"
+      " FROM (VALUES ('BIGINT'),('VARBINARY'),('VARCHAR'),('DECIMAL(31,31)'),('INTEGER'),('SMALLINT'),('REAL'),('DOUBLE'),"
+      "('DATE'),('TIME'),('TIMESTAMP(12)')) WHERE ifnull(?1, 0) IN (0, catalog_type(column1, 0)) ORDER BY 2",
+      "VARCHAR(128) SMALLINT INTEGER VARCHAR(128) VARCHAR(128) VARCHAR(128) SMALLINT SMALLINT SMALLINT SMALLINT SMALLINT SMALLINT"
+      " VARCHAR(128) SMALLINT SMALLINT SMALLINT SMALLINT INTEGER SMALLINT" },
+    { "SQLTABLEPRIVILEGES",
+      "SELECT NULL AS TABLE_CAT, t.schema AS TABLE_SCHEM, t.name AS TABLE_NAME, NULL AS GRANTOR, 'PUBLIC' AS GRANTEE,"
+      " p.column1 AS PRIVILEGE, 'YES' AS IS_GRANTABLE"
+      TABLES("?2", "?3", PRIVILEGES("('ALTER'),('DELETE'),('INDEX'),('INSERT'),('REFERENCES'),('SELECT'),('UPDATE')")) WRITABLE " ORDER BY 2, 3, 6",
+      "VARCHAR(128) VARCHAR(128) VARCHAR(128) VARCHAR(128) VARCHAR(128) VARCHAR(128) VARCHAR(3)" },
+    { "SQLCOLPRIVILEGES",
+      "SELECT NULL AS TABLE_CAT, t.schema AS TABLE_SCHEM, t.name AS TABLE_NAME, c.name AS COLUMN_NAME, NULL AS GRANTOR,"
+      " 'PUBLIC' AS GRANTEE, p.column1 AS PRIVILEGE, 'YES' AS IS_GRANTABLE"
+      TABLES("?2", "?3", " CROSS JOIN pragma_table_info(t.name, t.schema) c" PRIVILEGES("('INSERT'),('REFERENCES'),('SELECT'),('UPDATE')"))
+      " AND c.name LIKE ifnull(?4,'%')" WRITABLE " ORDER BY 2, 3, 4, 7",
+      "VARCHAR(128) VARCHAR(128) VARCHAR(128) VARCHAR(128) VARCHAR(128) VARCHAR(128) VARCHAR(128) VARCHAR(3)" },
+};
+
+/* prepares the catalog procedure named at the start of name; -1 when it is not one of these */
+int catalog(stmt *s, const char *name)
+{
+    size_t n = strcspn(name, "( ");
+    for (size_t k = 0; k < sizeof calls / sizeof *calls; k++)
+        if (strlen(calls[k].name) == n && !strncasecmp(name, calls[k].name, n)) {
+            sqlite3 *db = s->c->db;
+            sqlite3_create_function(db, "catalog_type", 2, SQLITE_UTF8 | SQLITE_DETERMINISTIC, NULL, catalogtype, NULL, NULL);
+            sqlite3_create_function(db, "catalog_notnull", 3, SQLITE_UTF8, NULL, catalognotnull, NULL, NULL);
+            sqlite3_create_function(db, "catalog_readonly", 1, SQLITE_UTF8, NULL, catalogreadonly, NULL, NULL);
+            return sqlite3_prepare_v2(db, calls[k].sql, -1, &s->st, NULL);
+        }
+    return -1;
+}
+
+/* declared type of result column i of a catalog procedure's statement (NULL for other statements) */
+const char *catalogdecl(sqlite3_stmt *st, int i)
+{
+    static __thread char buf[32];
+    const char *sql = sqlite3_sql(st);
+    for (size_t k = 0; sql && k < sizeof calls / sizeof *calls; k++)
+        if (!strcmp(sql, calls[k].sql)) {
+            const char *p = calls[k].types;
+            for (; i > 0 && p; i--) if ((p = strchr(p, ' '))) p++;
+            if (!p) return NULL;
+            snprintf(buf, sizeof buf, "%.*s", (int)strcspn(p, " "), p);
+            return buf;
+        }
+    return NULL;
+}
+
