@@ -295,4 +295,17 @@ public class DB2Tests : IDisposable
         Assert.Equal(4, conn.GetSchema("ColumnPrivileges", new[] { null, null, "basket", "qty" }).Select("COLUMN_NAME = 'qty'").Length);
         Assert.Single(conn.GetSchema("Schemas").Select("TABLE_SCHEMA = 'main'"));
     }
+
+    [Fact]
+    public void GetSchemaTableWithKeyInfoDescribesAnExpressionColumn()
+    {
+        using (DB2Command cmd = new DB2Command("SELECT id, name || '!' AS shout FROM fruit", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader(CommandBehavior.KeyInfo))
+        {
+            DataTable schema = reader.GetSchemaTable();
+            Assert.Equal(true, schema.Rows[0]["IsKey"]);
+            Assert.Equal("shout", schema.Rows[1]["ColumnName"]);
+            Assert.Equal(DBNull.Value, schema.Rows[1]["BaseColumnName"]);
+        }
+    }
 }

@@ -154,6 +154,11 @@ static const struct { const char *name, *sql, *types; } calls[] = {
       "('DATE'),('TIME'),('TIMESTAMP(12)')) WHERE ifnull(?1, 0) IN (0, catalog_type(column1, 0)) ORDER BY 2",
       "VARCHAR(128) SMALLINT INTEGER VARCHAR(128) VARCHAR(128) VARCHAR(128) SMALLINT SMALLINT SMALLINT SMALLINT SMALLINT SMALLINT"
       " VARCHAR(128) SMALLINT SMALLINT SMALLINT SMALLINT INTEGER SMALLINT" },
+    { "SQLSPECIALCOLUMNS",  /* ?4: 1 the columns that identify a row (the key), 2 those a change updates (none in SQLite) */
+      "SELECT 2 AS SCOPE, c.name AS COLUMN_NAME, catalog_type(c.type, 0) AS DATA_TYPE, catalog_type(c.type, 1) AS TYPE_NAME,"
+      " catalog_type(c.type, 2) AS COLUMN_SIZE, catalog_type(c.type, 3) AS BUFFER_LENGTH, catalog_type(c.type, 4) AS DECIMAL_DIGITS,"
+      " 1 AS PSEUDO_COLUMN" TABLES("?2", "?3", " CROSS JOIN pragma_table_info(t.name, t.schema) c") " AND ?4 = 1 AND c.pk > 0 ORDER BY c.pk",
+      "SMALLINT VARCHAR(128) SMALLINT VARCHAR(128) INTEGER INTEGER SMALLINT SMALLINT" },
     { "SQLTABLEPRIVILEGES",
       "SELECT NULL AS TABLE_CAT, t.schema AS TABLE_SCHEM, t.name AS TABLE_NAME, NULL AS GRANTOR, 'PUBLIC' AS GRANTEE,"
       " p.column1 AS PRIVILEGE, 'YES' AS IS_GRANTABLE"
@@ -198,3 +203,110 @@ const char *catalogdecl(sqlite3_stmt *st, int i)
     return NULL;
 }
 
+/* ---- the ODBC-style calls of the readers' key lookup (KeyInfo, command builders): the same queries
+   on a statement handle, their rows read through SQLBindCol/SQLFetch ---- */
+
+static short odbccall(stmt *s, const char *name, int n, const u16 *const *args, const short *lens, int extra)
+{
+    u16 text[64];
+    char call[64];
+    int k = snprintf(call, sizeof call, "CALL SYSIBM.%s", name);
+    for (int i = 0; i <= k; i++) text[i] = (unsigned char)call[i];
+    memset(s->bound, 0, sizeof s->bound);
+    if (prepare(s, text) != OK) return ERR;
+    for (int i = 0; i < n; i++) {
+        char *v = utf8(args[i], lens[i] < 0 ? -1 : lens[i]);
+        sqlite3_bind_text(s->st, i + 1, v, -1, free);
+    }
+    if (extra >= 0) sqlite3_bind_int(s->st, n + 1, extra);
+    return execute(s);
+}
+
+short SQLPrimaryKeysW(stmt *s, const u16 *cat, short n1, const u16 *schema, short n2, const u16 *table, short n3)
+{
+    const u16 *args[] = { cat, schema, table };
+    const short lens[] = { n1, n2, n3 };
+    return odbccall(s, "SQLPRIMARYKEYS", 3, args, lens, -1);
+}
+
+short SQLStatisticsW(stmt *s, const u16 *cat, short n1, const u16 *schema, short n2, const u16 *table, short n3, short unique, short reserved)
+{
+    (void)reserved;
+    const u16 *args[] = { cat, schema, table };
+    const short lens[] = { n1, n2, n3 };
+    return odbccall(s, "SQLSTATISTICS", 3, args, lens, unique);
+}
+
+short SQLSpecialColumnsW(stmt *s, short type, const u16 *cat, short n1, const u16 *schema, short n2, const u16 *table, short n3,
+                         short scope, short nullable)
+{
+    (void)scope; (void)nullable;
+    const u16 *args[] = { cat, schema, table };
+    const short lens[] = { n1, n2, n3 };
+    return odbccall(s, "SQLSPECIALCOLUMNS", 3, args, lens, type);
+}
+
+short SQLBindCol(stmt *s, short col, short type, void *buf, int32_t max, int64_t *len)
+{
+    s->h.ndiag = 0;
+    if (col < 1 || col > (short)(sizeof s->bound / sizeof *s->bound)) { diag(&s->h, "07009", -99999, "column number out of range"); return ERR; }
+    s->bound[col - 1] = (colbind){ type, buf, max, len };
+    return OK;
+}
+
+/* the current row into the bound buffers (wide or narrow characters, short or long integers), then
+   on to the next row */
+short SQLFetch(stmt *s)
+{
+    s->h.ndiag = 0;
+    if (!s->st || s->rc != SQLITE_ROW) return NODATA;
+    for (int i = 0; i < s->ncols && i < (int)(sizeof s->bound / sizeof *s->bound); i++) {
+        colbind *b = &s->bound[i];
+        if (!b->buf && !b->len) continue;
+        int64_t n = -1;
+        if (sqlite3_column_type(s->st, i) != SQLITE_NULL) switch (b->type) {
+        case -8: {                                  /* SQL_C_WCHAR */
+            const u16 *v = sqlite3_column_text16(s->st, i);
+            n = sqlite3_column_bytes16(s->st, i);
+            int64_t m = b->max >= 2 ? (n < b->max - 2 ? n : (b->max - 2) & ~1) : 0;
+            if (b->buf && b->max >= 2) { memcpy(b->buf, v, m); ((u16 *)b->buf)[m / 2] = 0; }
+            break;
+        }
+        case 1: {                                   /* SQL_C_CHAR */
+            const unsigned char *v = sqlite3_column_text(s->st, i);
+            n = sqlite3_column_bytes(s->st, i);
+            if (b->buf && b->max >= 1) snprintf(b->buf, b->max, "%s", v);
+            break;
+        }
+        case 5: case -15: case -17:                 /* SQL_C_SHORT, SSHORT, USHORT */
+            if (b->buf) *(int16_t *)b->buf = sqlite3_column_int(s->st, i);
+            n = 2; break;
+        default:                                    /* SQL_C_LONG, SLONG, ULONG */
+            if (b->buf) *(int32_t *)b->buf = sqlite3_column_int(s->st, i);
+            n = 4;
+        }
+        if (b->len) *b->len = n;
+    }
+    return step(s) == OK ? OK : ERR;
+}
+
+/* a column's name, base column, table, schema or catalog (an expression has no base column or table) */
+short SQLColAttributeW(stmt *s, short col, short field, u16 *buf, short max, short *len, int32_t *num)
+{
+    s->h.ndiag = 0;
+    if (!s->st || col < 1 || col > s->ncols) { diag(&s->h, "07009", -99999, "column number out of range"); return ERR; }
+    const char *v = NULL;
+    switch (field) {
+    case 1: case 18: case 1011: v = sqlite3_column_name(s->st, col - 1); break;     /* COLUMN_NAME, LABEL, NAME */
+    case 22: v = sqlite3_column_origin_name(s->st, col - 1); break;                 /* BASE_COLUMN_NAME */
+    case 15: case 23: v = sqlite3_column_table_name(s->st, col - 1); break;         /* TABLE_NAME, BASE_TABLE_NAME */
+    case 16: v = sqlite3_column_table_name(s->st, col - 1) ? sqlite3_column_database_name(s->st, col - 1) : NULL; break;
+    case 17: break;                                                                  /* CATALOG_NAME: none */
+    default: if (num) *num = 0; if (len) *len = 0; return OK;
+    }
+    int k = 0;
+    for (; v && v[k] && (k + 1) * 2 < max; k++) buf[k] = (unsigned char)v[k];
+    if (max >= 2) buf[k] = 0;
+    if (len) *len = k * 2;
+    return OK;
+}

@@ -23,10 +23,12 @@ enum { H_ENV = 1, H_DBC = 2, H_STMT = 3 };
 /* ifx: the handle belongs to the Prireria provider's environment (its own interface level) */
 typedef struct { int type; int ndiag; char state[6]; int native; char msg[512]; int ifx; } handle;
 typedef struct { handle h; sqlite3 *db; int autocommit, isolation; char xadone; } dbc;
+typedef struct { short type; void *buf; int64_t max, *len; } colbind;     /* a column bound by SQLBindCol */
 typedef struct {
     handle h; dbc *c; sqlite3_stmt *st; int rc, ncols, rows, pmap[8], npmap, maxrows, fetched;
     u16 *types; unsigned char *dd, *row; size_t rowcap;
     unsigned char aux[4][512], convcb[64], scratch[256], big[65536];
+    colbind bound[20];
 } stmt;
 
 /* DDHeader and the DDExtHeader that the managed side marshals (sequential, natural alignment) */

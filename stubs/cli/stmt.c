@@ -407,6 +407,7 @@ short SQLFreeStmt(stmt *s, short option)
     if (option == 0) closecursor(s);               /* SQL_CLOSE */
     else if (option == 1) {                        /* SQL_DROP */
         sqlite3_finalize(s->st); free(s->dd); free(s->types); free(s->row); free(s);
-    } else if (option == 3 && s->st) sqlite3_clear_bindings(s->st);
+    } else if (option == 2) memset(s->bound, 0, sizeof s->bound);              /* SQL_UNBIND */
+    else if (option == 3 && s->st) sqlite3_clear_bindings(s->st);
     return OK;
 }
