@@ -308,4 +308,15 @@ public class DB2Tests : IDisposable
             Assert.Equal(DBNull.Value, schema.Rows[1]["BaseColumnName"]);
         }
     }
+
+    [Fact]
+    public void FillSchemaSetsThePrimaryKey()
+    {
+        using (DB2DataAdapter adapter = new DB2DataAdapter("SELECT id, name FROM fruit", conn))
+        {
+            DataTable table = new DataTable();
+            adapter.FillSchema(table, SchemaType.Source);
+            Assert.Equal("id", Assert.Single(table.PrimaryKey).ColumnName);
+        }
+    }
 }

@@ -187,4 +187,16 @@ public class PrireriaNativeTests : IDisposable
         Assert.Equal(4, conn.GetSchema("ColumnPrivileges", new[] { null, null, "basket", "qty" }).Select("COLUMN_NAME = 'qty'").Length);
         Assert.Single(conn.GetSchema("Schemas").Select("TABLE_SCHEMA = 'main'"));
     }
+
+    [Fact]
+    public void FillSchemaFindsTheKeyOfATableThroughItsUniqueIndex()
+    {
+        Run("CREATE TABLE tag (code VARCHAR(5) NOT NULL UNIQUE, label VARCHAR(9))");
+        using (IfxDataAdapter adapter = new IfxDataAdapter("SELECT code, label || '!' AS shout FROM tag", conn))
+        {
+            DataTable table = new DataTable();
+            adapter.FillSchema(table, SchemaType.Source);
+            Assert.Equal("code", Assert.Single(table.PrimaryKey).ColumnName);
+        }
+    }
 }

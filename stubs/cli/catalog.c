@@ -9,6 +9,7 @@
  * SQLite has no users or grants: whoever opens the file holds every privilege, granted to PUBLIC
  * (SELECT only where the file is read-only).
  */
+#define _GNU_SOURCE
 #include "cli.h"
 
 /* what the stand-in describes a declared type as: SQL type code, name, size, digits, radix */
@@ -79,6 +80,15 @@ static int notnull(sqlite3 *db, const char *schema, const char *tab, const char 
     if (sqlite3_step(q) == SQLITE_ROW) r = sqlite3_column_int(q, 0);
     sqlite3_finalize(q);
     return r;
+}
+
+/* result column i is described NOT NULL: its base column is, and no outer join can leave it empty */
+int notnullcol(sqlite3_stmt *st, int i)
+{
+    const char *sql = sqlite3_sql(st);
+    if (strcasestr(sql, "JOIN") && (strcasestr(sql, "LEFT") || strcasestr(sql, "RIGHT") || strcasestr(sql, "FULL"))) return 0;
+    return notnull(sqlite3_db_handle(st), sqlite3_column_database_name(st, i), sqlite3_column_table_name(st, i),
+                   sqlite3_column_origin_name(st, i));
 }
 
 static void catalognotnull(sqlite3_context *cx, int argc, sqlite3_value **v)

@@ -88,6 +88,7 @@ uint32_t ddlen(stmt *s, int i);
 int encoderow(stmt *s, int32_t *size, unsigned char **buf);
 int catalog(stmt *s, const char *name);
 const char *catalogdecl(sqlite3_stmt *st, int i);
+int notnullcol(sqlite3_stmt *st, int i);
 #pragma GCC visibility pop
 short SQLFreeStmt(stmt *s, short option);
 

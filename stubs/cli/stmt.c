@@ -184,6 +184,7 @@ void describe(stmt *s)
                 x->keyType = 1;
             }
         }
+        if (col && tab && notnullcol(s->st, i)) { s->types[i] = t & ~1; memcpy(e + 8, &s->types[i], 2); }   /* NOT NULL: even type */
         x->offsets[i] = (int32_t)(q - a);
         memcpy(q, &mask, 4); q += 4;
         q = putstr(q, sqlite3_column_name(s->st, i));
@@ -341,9 +342,10 @@ int encoderow(stmt *s, int32_t *size, unsigned char **buf)
     unsigned char *q = s->row;
     *q++ = 0xFF; *q++ = 0x00;                  /* no SQLCA, a row */
     for (int i = 0; i < s->ncols; i++) {
-        if (sqlite3_column_type(s->st, i) == SQLITE_NULL) { *q++ = 0xFF; continue; }
-        *q++ = 0;
-        switch (s->types[i]) {
+        if (!(s->types[i] & 1)) ;                  /* NOT NULL: no null indicator */
+        else if (sqlite3_column_type(s->st, i) == SQLITE_NULL) { *q++ = 0xFF; continue; }
+        else *q++ = 0;
+        switch (s->types[i] | 1) {
         case DD_INT2: { int16_t v = sqlite3_column_int(s->st, i); memcpy(q, &v, 2); q += 2; break; }
         case DD_INT4: { int32_t v = sqlite3_column_int(s->st, i); memcpy(q, &v, 4); q += 4; break; }
         case DD_INT8: { int64_t v = sqlite3_column_int64(s->st, i); memcpy(q, &v, 8); q += 8; break; }
