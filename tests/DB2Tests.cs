@@ -319,4 +319,18 @@ public class DB2Tests : IDisposable
             Assert.Equal("id", Assert.Single(table.PrimaryKey).ColumnName);
         }
     }
+
+    [Fact]
+    public void ARealColumnReadsAsFloat()
+    {
+        Run("CREATE TABLE gauge (level REAL)");
+        Run("INSERT INTO gauge VALUES (?)", 1.5f);
+        using (DB2Command cmd = new DB2Command("SELECT level FROM gauge", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal(1.5f, reader.GetFloat(0));
+            Assert.Equal(1.5f, reader.GetDB2Real(0).Value);
+        }
+    }
 }

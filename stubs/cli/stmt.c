@@ -130,7 +130,8 @@ u16 coltype(sqlite3_stmt *st, int i, int hasrow, uint32_t *len)
         if (strstr(u, "INT")) return DD_INT4;
         if (strstr(u, "CHAR") || strstr(u, "CLOB") || strstr(u, "TEXT")) return DD_VARCHAR;
         if (strstr(u, "BLOB") || strstr(u, "BINARY")) return DD_VARBYTES;
-        if (strstr(u, "REAL") || strstr(u, "FLOA") || strstr(u, "DOUB") || strstr(u, "DEC") || strstr(u, "NUM")) return DD_DOUBLE;
+        if (strstr(u, "REAL")) return DD_REAL;
+        if (strstr(u, "FLOA") || strstr(u, "DOUB") || strstr(u, "DEC") || strstr(u, "NUM")) return DD_DOUBLE;
     }
     switch (hasrow ? sqlite3_column_type(st, i) : SQLITE_NULL) {
     case SQLITE_INTEGER: return DD_INT8;
@@ -170,7 +171,7 @@ void describe(stmt *s)
     for (int i = 0; i < n; i++, e += esz) {
         uint32_t len;
         u16 t = s->types[i] = coltype(s->st, i, s->rc == SQLITE_ROW, &len);
-        if (t == DD_INT2 || t == DD_INT4 || t == DD_INT8 || t == DD_DOUBLE) len = t == DD_INT2 ? 2 : t == DD_INT4 ? 4 : 8;
+        if (t == DD_INT2 || t == DD_INT4 || t == DD_INT8 || t == DD_DOUBLE || t == DD_REAL) len = t == DD_INT2 ? 2 : t == DD_INT4 || t == DD_REAL ? 4 : 8;
         u16 cp = t == DD_VARCHAR ? 1200 : t == DD_DATE || t == DD_TIME || t == DD_TIMESTAMP ? 1208 : 0;
         memcpy(e + 4, &len, 4); memcpy(e + 8, &t, 2); memcpy(e + 10, &cp, 2);
         rowsize += 3 + (t == DD_DECIMAL ? (len >> 16 & 0xff) / 2 + 1 : len);
@@ -350,6 +351,7 @@ int encoderow(stmt *s, int32_t *size, unsigned char **buf)
         case DD_INT4: { int32_t v = sqlite3_column_int(s->st, i); memcpy(q, &v, 4); q += 4; break; }
         case DD_INT8: { int64_t v = sqlite3_column_int64(s->st, i); memcpy(q, &v, 8); q += 8; break; }
         case DD_DOUBLE: { double v = sqlite3_column_double(s->st, i); memcpy(q, &v, 8); q += 8; break; }
+        case DD_REAL: { float v = sqlite3_column_double(s->st, i); memcpy(q, &v, 4); q += 4; break; }
         case DD_DECIMAL: q = putpacked(q, s->st, i, ddlen(s, i)); break;
         case DD_DATE: case DD_TIME: case DD_TIMESTAMP:
             q = puttime(q, (const char *)sqlite3_column_text(s->st, i), s->types[i], ddlen(s, i));
