@@ -333,4 +333,19 @@ public class DB2Tests : IDisposable
             Assert.Equal(1.5f, reader.GetDB2Real(0).Value);
         }
     }
+
+    [Fact]
+    public void CommandBuilderUpdatesARowWithADateColumn()
+    {
+        Run("CREATE TABLE visit (id INTEGER PRIMARY KEY, day DATE, note VARCHAR(9))");
+        Run("INSERT INTO visit VALUES (?, ?, ?)", 1, new DateTime(2024, 5, 6), "a");
+        using (DB2DataAdapter adapter = new DB2DataAdapter("SELECT id, day, note FROM visit", conn))
+        using (DB2CommandBuilder builder = new DB2CommandBuilder(adapter))
+        {
+            DataTable table = new DataTable();
+            adapter.Fill(table);
+            table.Rows[0]["note"] = "b";
+            Assert.Equal(1, adapter.Update(table));
+        }
+    }
 }

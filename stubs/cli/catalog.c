@@ -7,7 +7,10 @@
  * SQLite's (main), there is no catalog name. Their result columns have the types the providers read
  * (DATA_TYPE SMALLINT ...). A column's data type is the one the stand-in describes it with (coltype).
  * SQLite has no users or grants: whoever opens the file holds every privilege, granted to PUBLIC
- * (SELECT only where the file is read-only).
+ * (SELECT only where the file is read-only). The readers' key lookup calls the same queries through
+ * SQLPrimaryKeysW, SQLStatisticsW, SQLSpecialColumnsW, SQLBindCol and SQLFetch, and SQLColAttributeW.
+ * Also here: which result columns are NOT NULL (describe), and the casts to DATE, TIME and TIMESTAMP
+ * that the command builders write (prepare).
  */
 #define _GNU_SOURCE
 #include "cli.h"
@@ -319,4 +322,89 @@ short SQLColAttributeW(stmt *s, short col, short field, u16 *buf, short max, sho
     if (max >= 2) buf[k] = 0;
     if (len) *len = k * 2;
     return OK;
+}
+
+/* ---- casts ---- */
+
+static int word(const u16 *p, const char *w)    /* p starts with the word w (any case), not followed by a name character */
+{
+    size_t k = 0;
+    for (; w[k]; k++) if (!p[k] || toupper(p[k] < 128 ? p[k] : 0) != w[k]) return 0;
+    return !(p[k] < 128 && (isalnum(p[k]) || p[k] == '_'));
+}
+
+/* cast_date(x), cast_time(x), cast_timestamp(x): a date, time or timestamp in any of the forms the
+   stand-in stores or the family writes (YYYY-MM-DD, HH:MM:SS, HH.MM.SS, YYYY-MM-DD HH:MM:SS.ffffff,
+   YYYY-MM-DD-HH.MM.SS.ffffff) as the text the stand-in stores it as (see bindparams) */
+static void casttime(sqlite3_context *cx, int argc, sqlite3_value **v)
+{
+    (void)argc;
+    int kind = *(int *)sqlite3_user_data(cx), f[6] = { 0 }, k = 0, lens[7] = { 0 };
+    char frac[16] = "", out[48];
+    const char *c = (const char *)sqlite3_value_text(v[0]);
+    if (!c) { sqlite3_result_null(cx); return; }
+    while (*c && k < 7) {
+        if (*c < '0' || *c > '9') { c++; continue; }
+        if (k == 6) snprintf(frac, sizeof frac, "%.*s", (int)strspn(c, "0123456789"), c);
+        for (; *c >= '0' && *c <= '9'; c++, lens[k]++) if (k < 6) f[k] = f[k] * 10 + *c - '0';
+        k++;
+    }
+    int o = lens[0] == 4 ? 3 : 0;                  /* a time after a date */
+    if (!k || (kind == 0 && !o)) { sqlite3_result_null(cx); return; }
+    if (kind == 0) snprintf(out, sizeof out, "%04d-%02d-%02d", f[0], f[1], f[2]);
+    else if (kind == 1) snprintf(out, sizeof out, "%02d:%02d:%02d", f[o], f[o + 1], f[o + 2]);
+    else snprintf(out, sizeof out, "%04d-%02d-%02d %02d:%02d:%02d.%-6s", o ? f[0] : 0, o ? f[1] : 0, o ? f[2] : 0,
+                  f[o], f[o + 1], f[o + 2], frac);
+    for (char *p = out + 20; kind == 2 && *p; p++) if (*p == ' ') *p = '0';
+    sqlite3_result_text(cx, out, -1, SQLITE_TRANSIENT);
+}
+
+/* CAST(x AS DATE), AS TIME, AS TIMESTAMP(p), as the command builders write them, where SQLite would
+   make a number of the text: cast_date(x) ... Returns a copy of the text with those casts so, or NULL
+   when it has none. */
+u16 *casts(sqlite3 *db, const u16 *text)
+{
+    static int kinds[3] = { 0, 1, 2 };
+    static const char *const names[3] = { "cast_date", "cast_time", "cast_timestamp" };
+    struct { size_t from, to; int kind; } op[128];    /* spans replaced by a function name (kind) or dropped (-1) */
+    size_t n = 0, nop = 0;
+    while (text[n]) n++;
+    for (size_t i = 0; i < n && nop < 126; i++) {
+        if (text[i] == '\'' || text[i] == '"') {                           /* a literal or a quoted name */
+            u16 q = text[i];
+            for (i++; i < n && text[i] != q; i++);
+            continue;
+        }
+        if ((i && text[i - 1] < 128 && (isalnum(text[i - 1]) || text[i - 1] == '_')) || !word(text + i, "AS")) continue;
+        size_t t = i + 2, r, b = i, d = 0;
+        int kind;
+        while (text[t] == ' ' || text[t] == '\t' || text[t] == '\n' || text[t] == '\r') t++;
+        if (word(text + t, "TIMESTAMP")) kind = 2, r = t + 9;
+        else if (word(text + t, "DATE") || word(text + t, "TIME")) kind = toupper(text[t + 1]) == 'I', r = t + 4;
+        else continue;
+        while (text[r] == ' ') r++;
+        if (text[r] == '(') { while (text[r] && text[r] != ')') r++; if (text[r]) r++; while (text[r] == ' ') r++; }
+        if (text[r] != ')') continue;
+        while (b-- > 0 && (text[b] != '(' || d)) d += text[b] == ')' ? 1 : text[b] == '(' && d ? (size_t)-1 : 0;
+        if (b == (size_t)-1) continue;                                     /* back to the ( that opens the cast */
+        while (b > 0 && text[b - 1] == ' ') b--;
+        if (b < 4 || !word(text + b - 4, "CAST") || (b > 4 && text[b - 5] < 128 && (isalnum(text[b - 5]) || text[b - 5] == '_'))) continue;
+        op[nop].from = b - 4; op[nop].to = b; op[nop++].kind = kind;
+        op[nop].from = i; op[nop].to = r; op[nop++].kind = -1;
+        i = r - 1;
+    }
+    if (!nop) return NULL;
+    for (int k = 0; k < 3; k++) sqlite3_create_function(db, names[k], 1, SQLITE_UTF16 | SQLITE_DETERMINISTIC, &kinds[k], casttime, NULL, NULL);
+    u16 *out = malloc((n + 16 * nop + 1) * sizeof *out);
+    size_t o = 0, at = 0;
+    while (1) {
+        size_t next = 0;
+        for (size_t k = 1; k < nop; k++) if (op[k].from < op[next].from) next = k;
+        if (op[next].from == (size_t)-1) break;
+        while (at < op[next].from) out[o++] = text[at++];
+        for (const char *nm = op[next].kind >= 0 ? names[op[next].kind] : ""; *nm; nm++) out[o++] = (unsigned char)*nm;
+        at = op[next].to; op[next].from = (size_t)-1;
+    }
+    while (at <= n) out[o++] = text[at++];
+    return out;
 }

@@ -89,6 +89,7 @@ int encoderow(stmt *s, int32_t *size, unsigned char **buf);
 int catalog(stmt *s, const char *name);
 const char *catalogdecl(sqlite3_stmt *st, int i);
 int notnullcol(sqlite3_stmt *st, int i);
+u16 *casts(sqlite3 *db, const u16 *text);
 #pragma GCC visibility pop
 short SQLFreeStmt(stmt *s, short option);
 

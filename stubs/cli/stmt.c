@@ -34,8 +34,11 @@ int prepare(stmt *s, const u16 *text)
     for (; n < 31 && p[n]; n++) head[n] = p[n] < 128 ? p[n] : '?';
     head[n] = 0;
     int rc;
-    if (strncasecmp(head, "CALL SYSIBM.", 12) || (rc = catalog(s, head + 12)) < 0)    /* catalog procedures: catalog.c */
-        rc = sqlite3_prepare16_v2(s->c->db, text, -1, &s->st, NULL);
+    if (strncasecmp(head, "CALL SYSIBM.", 12) || (rc = catalog(s, head + 12)) < 0) {  /* catalog procedures: catalog.c */
+        u16 *cast = casts(s->c->db, text);                                                       /* CAST(? AS DATE) ... */
+        rc = sqlite3_prepare16_v2(s->c->db, cast ? cast : text, -1, &s->st, NULL);
+        free(cast);
+    }
     if (rc != SQLITE_OK) return sqlerr(&s->h, s->c->db, rc);
     s->rc = SQLITE_DONE;
     describe(s);                /* a prepared statement already describes its result */
