@@ -348,4 +348,34 @@ public class DB2Tests : IDisposable
             Assert.Equal(1, adapter.Update(table));
         }
     }
+
+    const string Endless = "WITH RECURSIVE c(x) AS (SELECT 1 UNION ALL SELECT x + 1 FROM c WHERE x < 2000000000) SELECT COUNT(*) FROM c";
+
+    [Fact]
+    public void AStatementRunningPastItsTimeoutIsCancelled()
+    {
+        using (DB2Command cmd = new DB2Command(Endless, conn) { CommandTimeout = 1 })
+            Assert.Equal("57014", Assert.Throws<DB2Exception>(() => cmd.ExecuteScalar()).Errors[0].SQLState);
+    }
+
+    [Fact]
+    public void CancelStopsARunningCommand()
+    {
+        using (DB2Command cmd = new DB2Command(Endless, conn))
+        {
+            System.Threading.Tasks.Task<object> run = System.Threading.Tasks.Task.Run(() => cmd.ExecuteScalar());
+            while (!run.IsCompleted) { cmd.Cancel(); System.Threading.Thread.Sleep(100); }
+            Assert.Equal("57014", Assert.IsType<DB2Exception>(run.Exception.InnerException).Errors[0].SQLState);
+        }
+    }
+
+    [Fact]
+    public void ConnectionTimeoutIsTheOneTheConnectionStringSets()
+    {
+        using (DB2Connection other = new DB2Connection("Database=" + file + ";Connect Timeout=11"))
+        {
+            other.Open();
+            Assert.Equal(11, other.ConnectionTimeout);
+        }
+    }
 }

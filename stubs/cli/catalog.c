@@ -10,10 +10,11 @@
  * (SELECT only where the file is read-only). The readers' key lookup calls the same queries through
  * SQLPrimaryKeysW, SQLStatisticsW, SQLSpecialColumnsW, SQLBindCol and SQLFetch, and SQLColAttributeW.
  * Also here: which result columns are NOT NULL (describe), and the casts to DATE, TIME and TIMESTAMP
- * that the command builders write (prepare).
+ * that the command builders write (prepare); SQLCancel and the statements' timeout (execute).
  */
 #define _GNU_SOURCE
 #include "cli.h"
+#include <time.h>
 
 /* what the stand-in describes a declared type as: SQL type code, name, size, digits, radix */
 typedef struct { int sqltype; const char *name; int size, digits, radix; } typeinfo;
@@ -407,4 +408,31 @@ u16 *casts(sqlite3 *db, const u16 *text)
     }
     while (at <= n) out[o++] = text[at++];
     return out;
+}
+
+/* ---- cancel and timeout ---- */
+
+/* SQLCancel: the statement running on the connection stops with SQLSTATE 57014 */
+short SQLCancel(stmt *s)
+{
+    if (s && s->c && s->c->db) sqlite3_interrupt(s->c->db);
+    return OK;
+}
+
+static double now(void)
+{
+    struct timespec t;
+    clock_gettime(CLOCK_MONOTONIC, &t);
+    return t.tv_sec + t.tv_nsec / 1e9;
+}
+
+static int expired(void *p) { return now() > ((stmt *)p)->deadline; }
+
+/* the statement's timeout (CommandTimeout, seconds) watched while it runs (on), then no more: past
+   it, the statement stops as SQLCancel stops it */
+void watch(stmt *s, int on)
+{
+    if (s->timeout <= 0) return;
+    s->deadline = now() + s->timeout;
+    sqlite3_progress_handler(s->c->db, on ? 1000 : 0, on ? expired : NULL, s);
 }

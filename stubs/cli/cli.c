@@ -44,6 +44,7 @@ int sqlerr(handle *h, sqlite3 *db, int rc)
     if (prim == SQLITE_CONSTRAINT) diag(h, "23505", -803, m);
     else if (prim == SQLITE_CANTOPEN) diag(h, "08001", -1031, m);
     else if (prim == SQLITE_MISMATCH) diag(h, "42821", -408, m);
+    else if (prim == SQLITE_INTERRUPT) diag(h, "57014", -952, "processing was cancelled due to an interrupt (SQLCancel or the statement's timeout)");
     else if (strstr(m, "no such table")) diag(h, "42704", -204, m);
     else if (strstr(m, "no such column")) diag(h, "42703", -206, m);
     else if (strstr(m, "syntax error")) diag(h, "42601", -104, m);
@@ -173,8 +174,11 @@ short SQLConnectADONET(void *henv, void **phdbc, void *seti, char **xadone, conn
     c->h.type = H_DBC; c->h.ifx = ((handle *)henv)->ifx; c->autocommit = 1; c->isolation = 2;
     *phdbc = c; *xadone = &c->xadone;
     p->iDB2Trace = 0;                          /* the driver's trace is off */
-    char *cs = utf8(p->pszConnStrIn, -1), *file = keyword(cs, dbnames), *att = keyword(cs, attach);
+    static const char *const timeouts[] = { "ConnectTimeout", "Connect Timeout", "Connection Timeout", "Timeout", NULL };
+    char *cs = utf8(p->pszConnStrIn, -1), *file = keyword(cs, dbnames), *att = keyword(cs, attach), *ct = keyword(cs, timeouts);
     free(cs);
+    if (ct) p->iConnectTimeout = atoi(ct);     /* the connect timeout in force, as the string sets it */
+    free(ct);
     int attached = att && !strcasecmp(att, "TRUE");
     free(att);
     if ((!file || !*file) && !attached) { free(file); diag(&c->h, "08001", -1013, "no database named in the connection string"); return ERR; }

@@ -29,6 +29,7 @@ typedef struct {
     u16 *types; unsigned char *dd, *row; size_t rowcap;
     unsigned char aux[4][512], convcb[64], scratch[256], big[65536];
     colbind bound[20];
+    int timeout; double deadline;                 /* seconds a statement may run (0: no limit), until when */
 } stmt;
 
 /* DDHeader and the DDExtHeader that the managed side marshals (sequential, natural alignment) */
@@ -90,6 +91,7 @@ int catalog(stmt *s, const char *name);
 const char *catalogdecl(sqlite3_stmt *st, int i);
 int notnullcol(sqlite3_stmt *st, int i);
 u16 *casts(sqlite3 *db, const u16 *text);
+void watch(stmt *s, int on);
 #pragma GCC visibility pop
 short SQLFreeStmt(stmt *s, short option);
 

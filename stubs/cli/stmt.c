@@ -47,7 +47,8 @@ int prepare(stmt *s, const u16 *text)
 
 short SQLPrepareADONET(stmt *s, const u16 *text, int behavior, int timeout)
 {
-    (void)behavior; (void)timeout;
+    (void)behavior;
+    s->timeout = timeout;
     return prepare(s, text);
 }
 
@@ -214,7 +215,10 @@ int execute(stmt *s)
     if (!c->autocommit && sqlite3_get_autocommit(c->db) && !sqlite3_stmt_readonly(s->st))
         if (sqlite3_exec(c->db, "BEGIN", 0, 0, 0) != SQLITE_OK) return sqlerr(&s->h, c->db, sqlite3_errcode(c->db));
     int before = sqlite3_total_changes(c->db);
-    if (step(s) != OK) { sqlite3_reset(s->st); return ERR; }
+    watch(s, 1);                                   /* CommandTimeout: catalog.c */
+    int failed = step(s) != OK;
+    watch(s, 0);
+    if (failed) { sqlite3_reset(s->st); return ERR; }
     free(s->dd); s->dd = NULL; free(s->types); s->types = NULL;
     describe(s);
     s->rows = s->ncols ? -1 : sqlite3_stmt_readonly(s->st) ? -1 : sqlite3_total_changes(c->db) - before;
@@ -237,6 +241,7 @@ short SQLExecDirectADONET(execdirect *p)
 {
     stmt *s = p->hStmt;
     s->h.ndiag = 0;
+    s->timeout = p->timeout;
     if (p->pszText) { if (prepare(s, p->pszText) != OK) return ERR; }
     else if (!s->st) { diag(&s->h, "HY010", -99999, "no statement prepared"); return ERR; }
     sqlite3_reset(s->st);
