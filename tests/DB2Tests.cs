@@ -378,4 +378,11 @@ public class DB2Tests : IDisposable
             Assert.Equal(11, other.ConnectionTimeout);
         }
     }
+
+    [Fact]
+    public void AStatementWithMoreMarkersThanValuesFailsWith07002()
+    {
+        DB2Exception e = Assert.Throws<DB2Exception>(() => Run("INSERT INTO fruit (id, name) VALUES (?, ?)", 1));
+        Assert.Equal("07002", e.Errors[0].SQLState);
+    }
 }

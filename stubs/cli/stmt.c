@@ -246,6 +246,10 @@ short SQLExecDirectADONET(execdirect *p)
     else if (!s->st) { diag(&s->h, "HY010", -99999, "no statement prepared"); return ERR; }
     sqlite3_reset(s->st);
     sqlite3_clear_bindings(s->st);
+    if (!s->npmap && p->iNumParams < sqlite3_bind_parameter_count(s->st)) {
+        diag(&s->h, "07002", -99999, "the statement has more parameter markers than values");
+        return ERR;
+    }
     if (p->iNumParams > 0 && bindparams(s, p->iNumParams, p->pParamInfo) != OK) return ERR;
     int rc = execute(s);
     s->maxrows = p->iMaxRows; s->fetched = 0;      /* the cursor stops after iMaxRows rows (0: all) */
