@@ -385,4 +385,14 @@ public class DB2Tests : IDisposable
         DB2Exception e = Assert.Throws<DB2Exception>(() => Run("INSERT INTO fruit (id, name) VALUES (?, ?)", 1));
         Assert.Equal("07002", e.Errors[0].SQLState);
     }
+
+    [Fact]
+    public void DeriveParametersDescribesTheMarkersOfATextCommand()
+    {
+        using (DB2Command cmd = new DB2Command("UPDATE fruit SET price = ? WHERE name = ? AND stock > ?", conn))
+        {
+            DB2CommandBuilder.DeriveParameters(cmd);
+            Assert.Equal(new[] { "Double", "VarChar", "BigInt" }, cmd.Parameters.Cast<DB2Parameter>().Select(p => p.DB2Type.ToString()));
+        }
+    }
 }

@@ -10,7 +10,8 @@
  * (SELECT only where the file is read-only). The readers' key lookup calls the same queries through
  * SQLPrimaryKeysW, SQLStatisticsW, SQLSpecialColumnsW, SQLBindCol and SQLFetch, and SQLColAttributeW.
  * Also here: which result columns are NOT NULL (describe), and the casts to DATE, TIME and TIMESTAMP
- * that the command builders write (prepare); SQLCancel and the statements' timeout (execute).
+ * that the command builders write (prepare); SQLCancel and the statements' timeout (execute); the
+ * description of a statement's parameter markers (SQLLatchStmtAndGetDDsADONET, DeriveParameters).
  */
 #define _GNU_SOURCE
 #include "cli.h"
@@ -435,4 +436,128 @@ void watch(stmt *s, int on)
     if (s->timeout <= 0) return;
     s->deadline = now() + s->timeout;
     sqlite3_progress_handler(s->c->db, on ? 1000 : 0, on ? expired : NULL, s);
+}
+
+/* ---- parameter descriptions (SQLLatchStmtAndGetDDsADONET; DeriveParameters) ---- */
+
+/* the DD type and length the stand-in uses for a declared type (as coltype describes such a column) */
+static u16 ddof(const char *decl, uint32_t *len)
+{
+    typeinfo t = declinfo(decl);
+    *len = t.size;
+    switch (t.sqltype) {
+    case 5: *len = 2; return DD_INT2;
+    case 4: *len = 4; return DD_INT4;
+    case -5: *len = 8; return DD_INT8;
+    case 7: *len = 4; return DD_REAL;
+    case 8: *len = 8; return DD_DOUBLE;
+    case 3: *len = (uint32_t)t.size << 16 | (uint32_t)t.digits << 24; return DD_DECIMAL;
+    case 91: return DD_DATE;
+    case 92: return DD_TIME;
+    case 93: return DD_TIMESTAMP;
+    case -3: return DD_VARBYTES;
+    default: return DD_VARCHAR;
+    }
+}
+
+/* declared type of column col (a name, n bytes) of the first of the statement's tables that has it */
+static const char *coldecl(sqlite3 *db, char **tabs, int ntabs, const char *col, int n)
+{
+    char name[256];
+    const char *decl;
+    snprintf(name, sizeof name, "%.*s", n, col);
+    for (int k = 0; k < ntabs; k++)
+        if (sqlite3_table_column_metadata(db, NULL, tabs[k], name, &decl, NULL, NULL, NULL, NULL) == SQLITE_OK) return decl;
+    return NULL;
+}
+
+/* the parameter markers of the prepared statement (SQLite's count), each typed after the column it
+   is compared with or assigned to (col = ?, ? < col, SET col = ?, INSERT INTO t (cols) VALUES (?, ...)),
+   or the type it is cast to; VARCHAR where the text tells nothing */
+unsigned char *describeparams(stmt *s)
+{
+    int n = sqlite3_bind_parameter_count(s->st), nt = 0, ntabs = 0, m = 0;
+    if (!n) return NULL;
+    const char *sql = sqlite3_sql(s->st);
+    size_t L = strlen(sql);
+    struct { const char *p; int n; char kind; } *tk = calloc(L + 1, sizeof *tk);   /* kind: a name, ? a marker, ' a literal, else the character */
+    for (const char *p = sql; *p;) {
+        if (isspace((unsigned char)*p)) { p++; continue; }
+        const char *b = p;
+        char kind = *p;
+        if (isalpha((unsigned char)*p) || *p == '_' || (unsigned char)*p >= 0x80) { while (isalnum((unsigned char)*p) || *p == '_' || (unsigned char)*p >= 0x80) p++; kind = 'a'; }
+        else if (*p == '"') { for (p++; *p && *p != '"'; p++); kind = 'a'; b++; }
+        else if (*p == '\'') { for (p++; *p && *p != '\''; p++); if (*p) p++; }
+        else if (*p == '?') { p++; while (isdigit((unsigned char)*p)) p++; }
+        else if (strchr("<>!=", *p)) { while (*p && strchr("<>!=", *p)) p++; kind = '='; }
+        else p++;
+        tk[nt].p = b; tk[nt].n = (int)(p - b) - (kind == 'a' && b > sql && b[-1] == '"'); tk[nt++].kind = kind;
+        if (kind == 'a' && b > sql && b[-1] == '"' && *p == '"') p++;
+    }
+    char **tabs = calloc(nt + 1, sizeof *tabs), name[256];
+    for (int k = 0; k < nt; k++)                   /* the tables the statement names */
+        if (tk[k].kind == 'a' && snprintf(name, sizeof name, "%.*s", tk[k].n, tk[k].p) &&
+            sqlite3_table_column_metadata(s->c->db, NULL, name, NULL, NULL, NULL, NULL, NULL, NULL) == SQLITE_OK) tabs[ntabs++] = strdup(name);
+#define IS(k, w) ((k) >= 0 && (k) < nt && tk[k].kind == 'a' && tk[k].n == (int)strlen(w) && !strncasecmp(tk[k].p, w, tk[k].n))
+    u16 *types = calloc(n, sizeof *types);
+    uint32_t *lens = calloc(n, sizeof *lens);
+    int ins = IS(0, "INSERT") ? 1 : -1, cols = -1, vals = -1;
+    while (ins > 0 && ins < nt && !IS(ins, "VALUES") && tk[ins].kind != '(') ins++;
+    if (ins > 0 && ins < nt && tk[ins].kind == '(') cols = ins;                   /* the column list */
+    for (int k = 0; ins > 0 && k < nt; k++) if (IS(k, "VALUES") && k + 1 < nt && tk[k + 1].kind == '(') { vals = k + 2; break; }
+    for (int k = 0; k < nt && m < n; k++) {
+        if (tk[k].kind != '?') continue;
+        const char *d = NULL;
+        if (vals >= 0 && k >= vals) {                                              /* the j-th value of the VALUES list */
+            int j = 0, depth = 0;
+            for (int i = vals; i < k; i++) depth += tk[i].kind == '(' ? 1 : tk[i].kind == ')' ? -1 : 0, j += !depth && tk[i].kind == ',';
+            if (cols >= 0) {
+                for (int i = cols + 1; i < nt && tk[i].kind != ')'; i++)
+                    if (tk[i].kind == 'a' && !j--) { d = coldecl(s->c->db, tabs, ntabs, tk[i].p, tk[i].n); break; }
+            } else if (ntabs) {
+                sqlite3_stmt *q;
+                if (sqlite3_prepare_v2(s->c->db, "SELECT type FROM pragma_table_info(?1) WHERE cid = ?2", -1, &q, NULL) == SQLITE_OK) {
+                    sqlite3_bind_text(q, 1, tabs[0], -1, SQLITE_STATIC);
+                    sqlite3_bind_int(q, 2, j);
+                    if (sqlite3_step(q) == SQLITE_ROW) d = sqlite3_mprintf("%s", sqlite3_column_text(q, 0));
+                    sqlite3_finalize(q);
+                    if (d) { snprintf(name, sizeof name, "%s", d); sqlite3_free((void *)d); d = name; }
+                }
+            }
+        } else if (tk[k - 1].kind == '(' && k + 2 < nt && IS(k + 1, "AS")) d = tk[k + 2].p;   /* CAST(? AS type) */
+        else if (k >= 2 && tk[k - 1].kind == '(' && (IS(k - 2, "cast_date") || IS(k - 2, "cast_time") || IS(k - 2, "cast_timestamp")))
+            d = tk[k - 2].p + 5;
+        else if (k >= 2 && (tk[k - 1].kind == '=' || IS(k - 1, "LIKE")) && tk[k - 2].kind == 'a') d = coldecl(s->c->db, tabs, ntabs, tk[k - 2].p, tk[k - 2].n);
+        else if (k + 2 < nt && tk[k + 1].kind == '=' && tk[k + 2].kind == 'a') {
+            int c = k + 2 + 2 < nt && tk[k + 3].kind == '.' ? k + 4 : k + 2;     /* t.col */
+            d = coldecl(s->c->db, tabs, ntabs, tk[c].p, tk[c].n);
+        }
+        types[m] = ddof(d, &lens[m]);
+        m++;
+    }
+    for (; m < n; m++) types[m] = ddof(NULL, &lens[m]);                              /* ?NNN beyond the markers seen */
+    for (int k = 0; k < ntabs; k++) free(tabs[k]);
+    free(tabs); free(tk);
+    /* the descriptor, laid out as describe lays out a result's: header, entries, extension (no attributes) */
+    int ifx = s->c->h.ifx;
+    size_t hsz = ifx ? sizeof(ifxheader) : sizeof(ddheader), esz = ifx ? 16 : 24;
+    size_t fixed = hsz + esz * (size_t)n, exthdr = (offsetof(ddext, offsets) + 4 * (size_t)n + 7) & ~7;
+    unsigned char *dd = calloc(1, fixed + exthdr + 4 * (size_t)n), *e = dd + hsz;
+    ddext *x = (ddext *)(dd + fixed);
+    uint32_t rowsize = 0;
+    x->pDataArea = (unsigned char *)x + exthdr;
+    for (int i = 0; i < n; i++, e += esz) {
+        u16 cp = types[i] == DD_VARCHAR ? 1200 : types[i] == DD_DATE || types[i] == DD_TIME || types[i] == DD_TIMESTAMP ? 1208 : 0;
+        memcpy(e + 4, &lens[i], 4); memcpy(e + 8, &types[i], 2); memcpy(e + 10, &cp, 2);
+        rowsize += 3 + (types[i] == DD_DECIMAL ? (lens[i] >> 16 & 0xff) / 2 + 1 : lens[i]);
+        x->offsets[i] = 4 * i;
+    }
+#define FILL(h) do { memcpy(h->eye, "SQLDD   ", 8); h->pExt = x; h->numAlloc = h->numVals = n; h->maxRowSize = rowsize; \
+        h->cp = 1200; h->sbcp = 1208; h->dbcp = 1200; h->xmlcp = 1208; } while (0)
+    if (ifx) { ifxheader *h = (ifxheader *)dd; FILL(h); }
+    else { ddheader *h = (ddheader *)dd; FILL(h); }
+#undef FILL
+    free(types); free(lens);
+#undef IS
+    return dd;
 }

@@ -30,6 +30,7 @@ typedef struct {
     unsigned char aux[4][512], convcb[64], scratch[256], big[65536];
     colbind bound[20];
     int timeout; double deadline;                 /* seconds a statement may run (0: no limit), until when */
+    unsigned char *pdd;                           /* the parameters' descriptor */
 } stmt;
 
 /* DDHeader and the DDExtHeader that the managed side marshals (sequential, natural alignment) */
@@ -92,6 +93,7 @@ const char *catalogdecl(sqlite3_stmt *st, int i);
 int notnullcol(sqlite3_stmt *st, int i);
 u16 *casts(sqlite3 *db, const u16 *text);
 void watch(stmt *s, int on);
+unsigned char *describeparams(stmt *s);
 #pragma GCC visibility pop
 short SQLFreeStmt(stmt *s, short option);
 

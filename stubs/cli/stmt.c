@@ -294,7 +294,8 @@ short SQLLatchStmtAndGetDDsADONET(stmt *s, int flags, void **info, void **out, v
     *info = s;
     *out = (flags & 1) && s->ncols ? s->dd : NULL;
     *colinfo = (flags & 2) && s->ncols ? s->dd : NULL;
-    *param = NULL; *cursor = NULL;
+    if (flags & 4) { free(s->pdd); s->pdd = s->st ? describeparams(s) : NULL; }   /* the parameters: catalog.c */
+    *param = flags & 4 ? s->pdd : NULL; *cursor = NULL;
     return OK;
 }
 
@@ -422,7 +423,7 @@ short SQLFreeStmt(stmt *s, short option)
 {
     if (option == 0) closecursor(s);               /* SQL_CLOSE */
     else if (option == 1) {                        /* SQL_DROP */
-        sqlite3_finalize(s->st); free(s->dd); free(s->types); free(s->row); free(s);
+        sqlite3_finalize(s->st); free(s->dd); free(s->pdd); free(s->types); free(s->row); free(s);
     } else if (option == 2) memset(s->bound, 0, sizeof s->bound);              /* SQL_UNBIND */
     else if (option == 3 && s->st) sqlite3_clear_bindings(s->st);
     return OK;
