@@ -15,9 +15,10 @@
  *
  * Layouts are the ones the managed readers read: a descriptor is a DDHeader, one 24-byte entry per
  * column and an extension block (DB2DataDescriptor.FillDDInfo/ReadDDExtDataArea); a row in a data
- * buffer is the SQLCA marker 0xFF, the row marker 0x00, then per column a null indicator (nullable ones) and the
- * value (DB2DataBuffer.GetRowData): INTEGER/BIGINT/SMALLINT/REAL/DOUBLE little-endian, strings as
- * UTF-16 big-endian (code page 1200) after a 2-byte big-endian byte count, bytes likewise;
+ * buffer is the SQLCA marker 0xFF, the row marker 0x00, then per column a null indicator (a nullable
+ * column's) and the value (DB2DataBuffer.GetRowData): INTEGER/BIGINT/SMALLINT/REAL/DOUBLE
+ * little-endian, strings as UTF-16 big-endian (code page 1200) after a 2-byte big-endian byte count,
+ * bytes likewise;
  * columns declared DATE, TIME, TIMESTAMP(p) as their ISO characters (code page 1208), DECIMAL(p,s)
  * and NUMERIC packed. Date and time parameters are stored as SQLite's date/time text, decimals as
  * their digits (SQLite's NUMERIC affinity keeps them as doubles where they look like numbers).
