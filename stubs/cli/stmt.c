@@ -58,6 +58,7 @@ short SQLPrepareADONET(stmt *s, const u16 *text, int behavior, int timeout)
 
 int bindparams(stmt *s, int n, unsigned char *info)
 {
+    lob_reset(s);
     for (int i = 0; i < n; i++) {
         paraminfo *p = (paraminfo *)(info + (size_t)i * ((paraminfo *)info)->size);
         int at = s->npmap ? (i < s->npmap ? s->pmap[i] : 0) : i + 1;
@@ -65,6 +66,7 @@ int bindparams(stmt *s, int n, unsigned char *info)
         if (p->dir == 4 || p->dir == 5) continue;                      /* output, return value */
         int len = p->pLen ? *p->pLen : 0, rc;
         void *d = p->pData;
+        if (lob_bind(s, at, p, &rc)) goto done;
         if (!d || (p->pInd && *p->pInd < 0)) { rc = sqlite3_bind_null(s->st, at); goto done; }
         switch (p->cType) {
         case C_SHORT: rc = sqlite3_bind_int(s->st, at, *(int16_t *)d); break;
@@ -244,6 +246,7 @@ short SQLExecDirectADONET(execdirect *p)
     sqlite3_reset(s->st);
     sqlite3_clear_bindings(s->st);
     if (p->iNumParams > 0 && bindparams(s, p->iNumParams, p->pParamInfo) != OK) return ERR;
+    if (lob_needdata(s)) { s->maxrows = p->iMaxRows; s->fetched = 0; p->iRowsAffected = -1; return 99; }   /* SQL_NEED_DATA */
     int rc = execute(s);
     s->maxrows = p->iMaxRows; s->fetched = 0;      /* the cursor stops after iMaxRows rows (0: all) */
     p->iRowsAffected = s->rows;
@@ -413,7 +416,7 @@ short SQLFreeStmt(stmt *s, short option)
 {
     if (option == 0) closecursor(s);               /* SQL_CLOSE */
     else if (option == 1) {                        /* SQL_DROP */
-        sqlite3_finalize(s->st); free(s->dd); free(s->types); free(s->row); free(s);
+        sqlite3_finalize(s->st); free(s->dd); free(s->types); free(s->row); lob_free(s); free(s);
     } else if (option == 3 && s->st) sqlite3_clear_bindings(s->st);
     return OK;
 }
