@@ -6,14 +6,21 @@
  * not bound at once; the execute answers SQL_NEED_DATA, SQLParamDataADONET hands out each such
  * parameter's number (the int the provider left in its buffer), SQLPutData appends its pieces, and
  * the last SQLParamDataADONET binds them and runs the statement.
+ * Columns declared CLOB(n), BLOB(n) and DBCLOB(n) are described by their type with a 9-byte
+ * length (a data-type byte, then 8 bytes big-endian; DB2DataBuffer.ReadLobOrXml): the value follows
+ * inline (type 1; CLOB and DBCLOB as UTF-16 big-endian, code page 1200, a DBCLOB length counting
+ * characters; BLOB as its bytes). The data info list where the reader registers these values is
+ * allocated here.
  */
 #include "cli.h"
 
 enum { NEED_DATA = 99 };
+enum { INFO_HEAD = 48, INFO_REC = 512 };       /* db2UCDataInfoList: chain pointers and counts, then records */
 
 typedef struct { int at, ctype; int32_t token; unsigned char *buf; size_t n, cap; } dae;
 struct lobstate {
     dae *dae; int ndae, cur;            /* parameters sent at execute; cur: the one SQLPutData fills */
+    unsigned char *info; int ninfo;     /* the data info list */
 };
 
 static struct lobstate *state(stmt *s)
@@ -27,7 +34,7 @@ void lob_free(stmt *s)
     struct lobstate *l = s->lob;
     if (!l) return;
     lob_reset(s);
-    free(l->dae); free(l);
+    free(l->dae); free(l->info); free(l);
     s->lob = NULL;
 }
 
@@ -91,4 +98,71 @@ short SQLParamDataADONET(stmt *s, void **value, int32_t *rows, int32_t *cursorTy
     int rc = execute(s);
     *rows = s->rows;
     return rc;
+}
+
+/* ---- columns ---- */
+
+/* DD type of a column declared as one of this file's types (u: the declared type in upper case), or 0 */
+u16 lob_coltype(const char *u, uint32_t *len)
+{
+    int n = strspn(u, "ABCDEFGHIJKLMNOPQRSTUVWXYZ"), p = -1;
+    const char *w = strchr(u, '(');
+    if (w) sscanf(w, "(%d", &p);
+#define IS(name) (n == (int)strlen(name) && !strncmp(u, name, n))
+    if (IS("BLOB") || IS("CLOB") || IS("DBCLOB")) {
+        *len = p > 0 ? (uint32_t)p : 1048576;
+        return IS("BLOB") ? DD_BLOB : IS("CLOB") ? DD_CLOB : DD_DBCLOB;
+    }
+#undef IS
+    return 0;
+}
+
+/* a descriptor entry's code page and length-prefix size for these types */
+void lob_describe(u16 t, unsigned char *e)
+{
+    u16 cp = t == DD_CLOB || t == DD_DBCLOB ? 1200 : 0, ext = 9;
+    if (cp) memcpy(e + 10, &cp, 2);
+    memcpy(e + 12, &ext, 2);
+}
+
+static unsigned char *put8be(unsigned char *q, uint64_t v)
+{
+    for (int k = 7; k >= 0; k--) *q++ = v >> (8 * k);
+    return q;
+}
+
+/* the value of column i (not null) of the current row into the row buffer: CLOB, DBCLOB (UTF-16),
+   BLOB (bytes) */
+unsigned char *lob_put(stmt *s, int i, unsigned char *q)
+{
+    sqlite3_stmt *st = s->st;
+    u16 t = s->types[i];
+    int wide = t == DD_CLOB || t == DD_DBCLOB;
+    const unsigned char *v = wide ? sqlite3_column_text16(st, i) : sqlite3_column_blob(st, i);
+    size_t n = wide ? sqlite3_column_bytes16(st, i) : sqlite3_column_bytes(st, i);
+    *q++ = 1;
+    q = put8be(q, t == DD_DBCLOB ? n / 2 : n);
+    if (wide) for (size_t k = 0; k < n; k += 2) { *q++ = v[k + 1]; *q++ = v[k]; }
+    else { memcpy(q, v, n); q += n; }
+    return q;
+}
+
+/* the data info list (db2UCDataInfoList): a record for each column of the result */
+void *lob_datainfo(stmt *s)
+{
+    struct lobstate *l = state(s);
+    if (!l->info || l->ninfo < s->ncols) {
+        free(l->info);
+        l->ninfo = s->ncols;
+        l->info = calloc(1, INFO_HEAD + (size_t)l->ninfo * INFO_REC);
+    }
+    memcpy(l->info + 32, &l->ninfo, 4);            /* iAllocated */
+    return l->info;
+}
+
+short SQLClearDataInfoListADONET(stmt *s)
+{
+    struct lobstate *l = s->lob;
+    if (l && l->info) { memset(l->info, 0, 32); memset(l->info + 36, 0, 8); }     /* chains, iUsed, iCurrent */
+    return OK;
 }

@@ -125,6 +125,8 @@ u16 coltype(sqlite3_stmt *st, int i, int hasrow, uint32_t *len)
         const char *w = strchr(u, '(');
         if (w) sscanf(w, "(%d ,%d", &p, &sc);
         n = strspn(u, "ABCDEFGHIJKLMNOPQRSTUVWXYZ");
+        u16 t = lob_coltype(u, len);
+        if (t) return t;
 #define IS(name) (n == (int)strlen(name) && !strncmp(u, name, n))
         if (IS("DATE")) return *len = 10, DD_DATE;
         if (IS("TIME")) return *len = 8, DD_TIME;
@@ -182,6 +184,7 @@ void describe(stmt *s)
         if (t == DD_INT2 || t == DD_INT4 || t == DD_INT8 || t == DD_DOUBLE) len = t == DD_INT2 ? 2 : t == DD_INT4 ? 4 : 8;
         u16 cp = t == DD_VARCHAR ? 1200 : t == DD_DATE || t == DD_TIME || t == DD_TIMESTAMP ? 1208 : 0;
         memcpy(e + 4, &len, 4); memcpy(e + 8, &t, 2); memcpy(e + 10, &cp, 2);
+        lob_describe(t, e);
         rowsize += 3 + (t == DD_DECIMAL ? (len >> 16 & 0xff) / 2 + 1 : len);
         const char *col = sqlite3_column_origin_name(s->st, i), *tab = sqlite3_column_table_name(s->st, i);
         uint32_t mask = 0x1;                                               /* NAME */
@@ -359,6 +362,7 @@ int encoderow(stmt *s, int32_t *size, unsigned char **buf)
         case DD_INT8: { int64_t v = sqlite3_column_int64(s->st, i); memcpy(q, &v, 8); q += 8; break; }
         case DD_DOUBLE: { double v = sqlite3_column_double(s->st, i); memcpy(q, &v, 8); q += 8; break; }
         case DD_DECIMAL: q = putpacked(q, s->st, i, ddlen(s, i)); break;
+        case DD_BLOB: case DD_DBCLOB: case DD_CLOB: q = lob_put(s, i, q); break;
         case DD_DATE: case DD_TIME: case DD_TIMESTAMP:
             q = puttime(q, (const char *)sqlite3_column_text(s->st, i), s->types[i], ddlen(s, i));
             break;
@@ -385,7 +389,7 @@ short SQLFetchADONET(stmt *s, void **getdata, void **locators, void **colmask, v
 {
     (void)blockRows;
     s->h.ndiag = 0;
-    *getdata = s->aux[0]; *locators = s->aux[1]; *colmask = s->aux[2]; *datainfo = s->aux[3];
+    *getdata = s->aux[0]; *locators = s->aux[1]; *colmask = s->aux[2]; *datainfo = lob_datainfo(s);
     *convcb = s->convcb; *scratch = s->scratch; *big = s->big;
     *size = 0; *buf = NULL;
     if (s->rc != SQLITE_ROW || (s->maxrows > 0 && s->fetched >= s->maxrows)) return NODATA;
@@ -399,8 +403,6 @@ short SQLGetNextDataBufferADONET(stmt *s, int rowsRead, int32_t *size, unsigned 
     if (s->rc != SQLITE_ROW || (s->maxrows > 0 && s->fetched >= s->maxrows)) return NODATA;
     return encoderow(s, size, buf);
 }
-
-short SQLClearDataInfoListADONET(stmt *s) { (void)s; return OK; }
 
 short SQLMoreResultsADONET(stmt *s, int behavior, int maxRows, int32_t *rows, int32_t *cursorType, int32_t *flags)
 {
