@@ -277,4 +277,39 @@ public class DB2Tests : IDisposable
             Assert.False(reader.Read());
         }
     }
+
+    [Fact]
+    public void LargeLobsGoInAtExecuteAndAreReadThroughLocatorsInPiecesAndWhole()
+    {
+        string text = new string('\u00e9', 60000) + new string('x', 50000);
+        byte[] bytes = new byte[150000];
+        new Random(1).NextBytes(bytes);
+        Run("CREATE TABLE doc (body CLOB(1000000), data BLOB(1000000))");
+        Assert.Equal(1, Run("INSERT INTO doc VALUES (?, ?)", text, bytes));
+        using (DB2Command cmd = new DB2Command("SELECT body, data FROM doc", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal("CLOB", reader.GetDataTypeName(0));
+            DB2Clob clob = reader.GetDB2Clob(0);
+            char[] chars = new char[7000];
+            System.Text.StringBuilder read = new System.Text.StringBuilder();
+            for (long n; (n = clob.GetChars(read.Length, chars, 0, chars.Length)) > 0;)
+                read.Append(chars, 0, (int)n);
+            Assert.Equal(text, read.ToString());
+            DB2Blob blob = reader.GetDB2Blob(1);
+            byte[] piece = new byte[9000];
+            MemoryStream got = new MemoryStream();
+            for (long n; (n = blob.Read(piece)) > 0;)
+                got.Write(piece, 0, (int)n);
+            Assert.Equal(bytes, got.ToArray());
+        }
+        using (DB2Command cmd = new DB2Command("SELECT body, data FROM doc", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal(text, reader.GetString(0));
+            Assert.Equal(bytes, (byte[])reader.GetValue(1));
+        }
+    }
 }

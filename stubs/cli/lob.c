@@ -7,19 +7,24 @@
  * parameter's number (the int the provider left in its buffer), SQLPutData appends its pieces, and
  * the last SQLParamDataADONET binds them and runs the statement.
  * Columns declared CLOB(n), BLOB(n) and DBCLOB(n) are described by their type with a 9-byte
- * length (a data-type byte, then 8 bytes big-endian; DB2DataBuffer.ReadLobOrXml): the value follows
- * inline (type 1; CLOB and DBCLOB as UTF-16 big-endian, code page 1200, a DBCLOB length counting
- * characters; BLOB as its bytes). The data info list where the reader registers these values is
- * allocated here.
+ * length (a data-type byte, then 8 bytes big-endian; DB2DataBuffer.ReadLobOrXml): a value of up to
+ * 32,767 bytes follows inline (type 1; CLOB and DBCLOB as UTF-16 big-endian, code page 1200, a DBCLOB
+ * length counting characters; BLOB as its bytes), a longer one as a locator (type 3,
+ * 8 bytes: the locator number, little-endian) that points at a copy of the value, which SQLGetData
+ * on the column then reads in pieces (UTF-16 for SQL_C_WCHAR, bytes for SQL_C_BINARY) until the next
+ * row replaces it. The data info list where the reader registers these values is allocated here.
  */
 #include "cli.h"
 
-enum { NEED_DATA = 99 };
+enum { NEED_DATA = 99, INLINE_MAX = 32767 };
 enum { INFO_HEAD = 48, INFO_REC = 512 };       /* db2UCDataInfoList: chain pointers and counts, then records */
 
 typedef struct { int at, ctype; int32_t token; unsigned char *buf; size_t n, cap; } dae;
+typedef struct { unsigned char *data; size_t n, pos; } locator;
 struct lobstate {
     dae *dae; int ndae, cur;            /* parameters sent at execute; cur: the one SQLPutData fills */
+    locator *loc; int nloc;             /* per column: the value its current locator points at */
+    int32_t next;                       /* last locator number handed out */
     unsigned char *info; int ninfo;     /* the data info list */
 };
 
@@ -34,7 +39,8 @@ void lob_free(stmt *s)
     struct lobstate *l = s->lob;
     if (!l) return;
     lob_reset(s);
-    free(l->dae); free(l->info); free(l);
+    for (int i = 0; i < l->nloc; i++) free(l->loc[i].data);
+    free(l->dae); free(l->loc); free(l->info); free(l);
     s->lob = NULL;
 }
 
@@ -140,12 +146,48 @@ unsigned char *lob_put(stmt *s, int i, unsigned char *q)
     int wide = t == DD_CLOB || t == DD_DBCLOB;
     const unsigned char *v = wide ? sqlite3_column_text16(st, i) : sqlite3_column_blob(st, i);
     size_t n = wide ? sqlite3_column_bytes16(st, i) : sqlite3_column_bytes(st, i);
-    *q++ = 1;
+    if (n <= INLINE_MAX) {
+        *q++ = 1;
+        q = put8be(q, t == DD_DBCLOB ? n / 2 : n);
+        if (wide) for (size_t k = 0; k < n; k += 2) { *q++ = v[k + 1]; *q++ = v[k]; }
+        else { memcpy(q, v, n); q += n; }
+        return q;
+    }
+    struct lobstate *l = state(s);
+    if (i >= l->nloc) {
+        l->loc = realloc(l->loc, (i + 1) * sizeof *l->loc);
+        memset(l->loc + l->nloc, 0, (i + 1 - l->nloc) * sizeof *l->loc);
+        l->nloc = i + 1;
+    }
+    locator *k = &l->loc[i];                       /* the previous row's locator of the column ends */
+    free(k->data);
+    k->data = malloc(n); memcpy(k->data, v, n); k->n = n; k->pos = 0;
+    int32_t id = ++l->next;
+    *q++ = 3;
     q = put8be(q, t == DD_DBCLOB ? n / 2 : n);
-    if (wide) for (size_t k = 0; k < n; k += 2) { *q++ = v[k + 1]; *q++ = v[k]; }
-    else { memcpy(q, v, n); q += n; }
-    return q;
+    memcpy(q, &id, 4); memset(q + 4, 0, 4);
+    return q + 8;
 }
+
+/* the value a column's locator points at, in pieces: each call goes on where the last stopped */
+short SQLGetData(stmt *s, short col, short ctype, void *buf, int32_t max, int32_t *len)
+{
+    (void)ctype;
+    struct lobstate *l = s->lob;
+    s->h.ndiag = 0;
+    locator *k = l && col >= 1 && col <= l->nloc ? &l->loc[col - 1] : NULL;
+    if (!k || !k->data) { diag(&s->h, "0F001", -423, "the column holds no locator"); return ERR; }
+    if (k->pos >= k->n) return NODATA;
+    size_t left = k->n - k->pos, m = max > 0 && left > (size_t)max ? (size_t)max : left;
+    if (buf) memcpy(buf, k->data + k->pos, m);
+    if (len) *len = (int32_t)left;
+    k->pos += m;
+    if (m < left) { diag(&s->h, "01004", 0, "data truncated"); return 1; }
+    return OK;
+}
+
+/* values that came as locators need nothing more fetched */
+short SQLFetchLobsADONET(stmt *s, uint32_t count) { (void)count; s->h.ndiag = 0; return OK; }
 
 /* the data info list (db2UCDataInfoList): a record for each column of the result */
 void *lob_datainfo(stmt *s)
