@@ -312,4 +312,22 @@ public class DB2Tests : IDisposable
             Assert.Equal(bytes, (byte[])reader.GetValue(1));
         }
     }
+
+    [Fact]
+    public void AnXmlColumnIsReadThroughGetDB2Xml()
+    {
+        Run("CREATE TABLE feed (doc XML)");
+        using (DB2Command cmd = new DB2Command("INSERT INTO feed VALUES (?)", conn))
+        {
+            cmd.Parameters.Add("doc", DB2Type.Xml).Value = "<item id=\"1\">pear</item>";
+            cmd.ExecuteNonQuery();
+        }
+        using (DB2Command cmd = new DB2Command("SELECT doc FROM feed", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal("XML", reader.GetDataTypeName(0));
+            Assert.EndsWith("<item id=\"1\">pear</item>", reader.GetDB2Xml(0).GetString());
+        }
+    }
 }

@@ -187,6 +187,7 @@ short SQLConnectADONET(void *henv, void **phdbc, void *seti, char **xadone, conn
     }
     free(file);
     p->iServerCP = 1208;
+    p->iServerSupportBitMask1 |= 1 << 1;       /* XML columns (lob.c) */
     p->iIsolationLevel = c->isolation;
     p->pszDBMS = "SQLITE";
     p->pDbName = NULL;

@@ -6,20 +6,21 @@
  * not bound at once; the execute answers SQL_NEED_DATA, SQLParamDataADONET hands out each such
  * parameter's number (the int the provider left in its buffer), SQLPutData appends its pieces, and
  * the last SQLParamDataADONET binds them and runs the statement.
- * Columns declared CLOB(n), BLOB(n) and DBCLOB(n) are described by their type with a 9-byte
+ * Columns declared CLOB(n), BLOB(n), DBCLOB(n) and XML are described by their type with a 9-byte
  * length (a data-type byte, then 8 bytes big-endian; DB2DataBuffer.ReadLobOrXml): a value of up to
  * 32,767 bytes follows inline (type 1; CLOB and DBCLOB as UTF-16 big-endian, code page 1200, a DBCLOB
- * length counting characters; BLOB as its bytes), a longer one as a locator (type 3,
+ * length counting characters; BLOB as its bytes; XML as UTF-8), a longer one as a locator (type 3,
  * 8 bytes: the locator number, little-endian) that points at a copy of the value, which SQLGetData
  * on the column then reads in pieces (UTF-16 for SQL_C_WCHAR, bytes for SQL_C_BINARY) until the next
  * row replaces it. The data info list where the reader registers these values is allocated here.
+ * An XML parameter is stored as its UTF-8 text.
  */
 #include "cli.h"
 
 enum { NEED_DATA = 99, INLINE_MAX = 32767 };
 enum { INFO_HEAD = 48, INFO_REC = 512 };       /* db2UCDataInfoList: chain pointers and counts, then records */
 
-typedef struct { int at, ctype; int32_t token; unsigned char *buf; size_t n, cap; } dae;
+typedef struct { int at, ctype, dd; int32_t token; unsigned char *buf; size_t n, cap; } dae;
 typedef struct { unsigned char *data; size_t n, pos; } locator;
 struct lobstate {
     dae *dae; int ndae, cur;            /* parameters sent at execute; cur: the one SQLPutData fills */
@@ -54,18 +55,29 @@ void lob_reset(stmt *s)
     l->ndae = 0; l->cur = -1;
 }
 
-/* a parameter sent at execute: 1 when it is one (*rc the bind's result), else 0 */
+static int bindxml(stmt *s, int at, const unsigned char *v, size_t n)
+{
+    if (n >= 3 && !memcmp(v, "\xEF\xBB\xBF", 3)) { v += 3; n -= 3; }       /* the byte order mark of UTF-8 */
+    return sqlite3_bind_text(s->st, at, n ? (const char *)v : "", (int)n, SQLITE_TRANSIENT);
+}
+
+/* a parameter this file serves: data at execute, XML;
+   1 when it is one (*rc the bind's result), else 0 */
 int lob_bind(stmt *s, int at, paraminfo *p, int *rc)
 {
+    int xml = (p->ddType & ~1) == 112 || (p->ddType & ~1) == 114;
+    void *d = p->pData;
     *rc = SQLITE_OK;
     if (p->pInd && *p->pInd == -2) {                     /* SQL_DATA_AT_EXEC */
         struct lobstate *l = state(s);
         l->dae = realloc(l->dae, (l->ndae + 1) * sizeof *l->dae);
         dae *x = &l->dae[l->ndae++];
         memset(x, 0, sizeof *x);
-        x->at = at; x->ctype = p->cType; x->token = *(int32_t *)p->pData;
+        x->at = at; x->ctype = p->cType; x->dd = xml; x->token = *(int32_t *)d;
         return 1;
     }
+    if (!d || (p->pInd && *p->pInd < 0)) return 0;
+    if (xml && p->cType == C_BINARY) { *rc = bindxml(s, at, d, p->pLen ? *p->pLen : 0); return 1; }
     return 0;
 }
 
@@ -94,7 +106,8 @@ short SQLParamDataADONET(stmt *s, void **value, int32_t *rows, int32_t *cursorTy
     if (l->cur >= 0) {
         dae *x = &l->dae[l->cur];
         const void *v = x->buf ? (const void *)x->buf : "";
-        int rc = x->ctype == C_WCHAR ? sqlite3_bind_text16(s->st, x->at, v, (int)x->n, SQLITE_TRANSIENT)
+        int rc = x->dd ? bindxml(s, x->at, v, x->n)
+               : x->ctype == C_WCHAR ? sqlite3_bind_text16(s->st, x->at, v, (int)x->n, SQLITE_TRANSIENT)
                : x->ctype == C_CHAR ? sqlite3_bind_text(s->st, x->at, v, (int)x->n, SQLITE_TRANSIENT)
                : sqlite3_bind_blob(s->st, x->at, v, (int)x->n, SQLITE_TRANSIENT);
         if (rc != SQLITE_OK) { lob_reset(s); return sqlerr(&s->h, s->c->db, rc); }
@@ -119,6 +132,7 @@ u16 lob_coltype(const char *u, uint32_t *len)
         *len = p > 0 ? (uint32_t)p : 1048576;
         return IS("BLOB") ? DD_BLOB : IS("CLOB") ? DD_CLOB : DD_DBCLOB;
     }
+    if (IS("XML")) return *len = 0, DD_XML;
 #undef IS
     return 0;
 }
@@ -126,9 +140,9 @@ u16 lob_coltype(const char *u, uint32_t *len)
 /* a descriptor entry's code page and length-prefix size for these types */
 void lob_describe(u16 t, unsigned char *e)
 {
-    u16 cp = t == DD_CLOB || t == DD_DBCLOB ? 1200 : 0, ext = 9;
+    u16 cp = t == DD_CLOB || t == DD_DBCLOB ? 1200 : t == DD_XML ? 1208 : 0, ext = 9;
     if (cp) memcpy(e + 10, &cp, 2);
-    memcpy(e + 12, &ext, 2);
+    if (t == DD_BLOB || t == DD_CLOB || t == DD_DBCLOB || t == DD_XML) memcpy(e + 12, &ext, 2);
 }
 
 static unsigned char *put8be(unsigned char *q, uint64_t v)
@@ -138,13 +152,13 @@ static unsigned char *put8be(unsigned char *q, uint64_t v)
 }
 
 /* the value of column i (not null) of the current row into the row buffer: CLOB, DBCLOB (UTF-16),
-   BLOB (bytes) */
+   BLOB (bytes), XML (UTF-8) */
 unsigned char *lob_put(stmt *s, int i, unsigned char *q)
 {
     sqlite3_stmt *st = s->st;
     u16 t = s->types[i];
     int wide = t == DD_CLOB || t == DD_DBCLOB;
-    const unsigned char *v = wide ? sqlite3_column_text16(st, i) : sqlite3_column_blob(st, i);
+    const unsigned char *v = wide ? sqlite3_column_text16(st, i) : t == DD_XML ? sqlite3_column_text(st, i) : sqlite3_column_blob(st, i);
     size_t n = wide ? sqlite3_column_bytes16(st, i) : sqlite3_column_bytes(st, i);
     if (n <= INLINE_MAX) {
         *q++ = 1;
