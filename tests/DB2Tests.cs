@@ -330,4 +330,27 @@ public class DB2Tests : IDisposable
             Assert.EndsWith("<item id=\"1\">pear</item>", reader.GetDB2Xml(0).GetString());
         }
     }
+
+    [Fact]
+    public void DecFloatTimeStampOffsetAndRowIdGoInAndComeBackAsTheirTypes()
+    {
+        Run("CREATE TABLE reading (id INTEGER, amount DECFLOAT(34), at TIMESTAMP WITH TIME ZONE, rid ROWID DEFAULT X'00FF10')");
+        DateTimeOffset at = new DateTimeOffset(2024, 2, 29, 13, 45, 30, 250, TimeSpan.FromHours(-5));
+        Run("INSERT INTO reading (id, amount, at) VALUES (?, ?, ?)", 1, new DB2DecimalFloat(-1234567.891m), new DB2TimeStampOffset(at));
+        DB2RowId rid;
+        using (DB2Command cmd = new DB2Command("SELECT amount, at, rid FROM reading", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal(-1234567.891m, reader.GetDB2DecimalFloat(0).Value);
+            Assert.Equal(at, reader.GetDB2TimeStampOffset(1).Value);
+            rid = reader.GetDB2RowId(2);
+            Assert.Equal(new byte[] { 0x00, 0xFF, 0x10 }, rid.Value);
+        }
+        using (DB2Command cmd = new DB2Command("SELECT id FROM reading WHERE rid = ?", conn))
+        {
+            cmd.Parameters.Add(new DB2Parameter("rid", rid));
+            Assert.Equal(1, cmd.ExecuteScalar());
+        }
+    }
 }

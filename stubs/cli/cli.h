@@ -68,8 +68,8 @@ enum { DD_INT2 = 9, DD_INT4 = 5, DD_INT8 = 47, DD_DOUBLE = 25, DD_VARBYTES = 65,
 enum { C_CHAR = 1, C_BINARY = 2, C_WCHAR = 3, C_SHORT = 5, C_USHORT = 6, C_LONG = 7, C_ULONG = 8,
        C_BIGINT = 9, C_UBIGINT = 10, C_TINYINT = 11, C_UTINYINT = 12, C_BIT = 13, C_FLOAT = 14,
        C_DOUBLE = 15, C_DATE = 17, C_TIME = 18, C_TIMESTAMP = 19, C_DECIMAL_OLEDB = 26 };
-/* lob.c's types: BLOB, DBCLOB, CLOB (mixed), XML (external encoding) */
-enum { DD_BLOB = 103, DD_DBCLOB = 107, DD_CLOB = 109, DD_XML = 115 };
+/* lob.c's types: ROWID, BLOB, DBCLOB, CLOB (mixed), XML (external encoding), DECFLOAT, TIMESTAMP WITH TIME ZONE */
+enum { DD_ROWID = 55, DD_BLOB = 103, DD_DBCLOB = 107, DD_CLOB = 109, DD_XML = 115, DD_DECFLOAT = 117, DD_TSTZ = 133 };
 
 /* shared between the files, not exported (a name such as step or execute must not meet another library's) */
 #pragma GCC visibility push(hidden)

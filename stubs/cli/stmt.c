@@ -362,7 +362,7 @@ int encoderow(stmt *s, int32_t *size, unsigned char **buf)
         case DD_INT8: { int64_t v = sqlite3_column_int64(s->st, i); memcpy(q, &v, 8); q += 8; break; }
         case DD_DOUBLE: { double v = sqlite3_column_double(s->st, i); memcpy(q, &v, 8); q += 8; break; }
         case DD_DECIMAL: q = putpacked(q, s->st, i, ddlen(s, i)); break;
-        case DD_BLOB: case DD_DBCLOB: case DD_CLOB: case DD_XML: q = lob_put(s, i, q); break;
+        case DD_ROWID: case DD_BLOB: case DD_DBCLOB: case DD_CLOB: case DD_XML: case DD_DECFLOAT: case DD_TSTZ: q = lob_put(s, i, q); break;
         case DD_DATE: case DD_TIME: case DD_TIMESTAMP:
             q = puttime(q, (const char *)sqlite3_column_text(s->st, i), s->types[i], ddlen(s, i));
             break;
