@@ -294,7 +294,7 @@ public class DB2Tests : IDisposable
             DB2Clob clob = reader.GetDB2Clob(0);
             char[] chars = new char[7000];
             System.Text.StringBuilder read = new System.Text.StringBuilder();
-            for (long n; (n = clob.GetChars(read.Length, chars, 0, chars.Length)) > 0;)
+            for (long n; (n = clob.Read(chars)) > 0;)
                 read.Append(chars, 0, (int)n);
             Assert.Equal(text, read.ToString());
             DB2Blob blob = reader.GetDB2Blob(1);

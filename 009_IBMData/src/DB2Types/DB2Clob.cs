@@ -644,10 +644,9 @@ namespace IBM.Data.DB2Types
 		/// <returns>The number of characters read.</returns>
 		public long Read(char[] buff)
 		{
-			// The count subtracts m_iLastPos from the buffer length. For example, a 100-character
-			// buffer with m_iLastPos at -1 gives min(100, 101) = 100; with m_iLastPos at 40 it
-			// gives 60.
-			long count = Math.Min(buff.Length, buff.Length - m_iLastPos);
+			// Asks for no more characters than remain after the current position. For example, with a
+			// 100-character clob, m_iLastPos at 40 and a 256-character buffer, it reads 60.
+			long count = Math.Min(buff.Length, this.Length - (m_iLastPos == -1 ? 0 : m_iLastPos));
 			// A position of -1 means nothing has been read yet, so reading starts at 0.
 			return GetChars(m_iLastPos == -1 ? 0 : m_iLastPos, buff, 0, (int)count);
 		}
