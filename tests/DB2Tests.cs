@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.Common;
 using System.IO;
 using IBM.Data.DB2;
 using IBM.Data.DB2Types;
@@ -276,5 +277,18 @@ public class DB2Tests : IDisposable
             Assert.Equal("pear", reader.GetString(0));
             Assert.False(reader.Read());
         }
+    }
+
+    [Fact]
+    public void DbConnectionBeginTransactionKeepsTheLevelAndCommits()
+    {
+        using (DbTransaction tx = ((DbConnection)conn).BeginTransaction())
+        {
+            using (DB2Command cmd = new DB2Command("INSERT INTO fruit (id) VALUES (1)", conn, (DB2Transaction)tx))
+                cmd.ExecuteNonQuery();
+            tx.Commit();
+        }
+        using (DB2Command cmd = new DB2Command("SELECT COUNT(*) FROM fruit", conn))
+            Assert.Equal(1L, Convert.ToInt64(cmd.ExecuteScalar()));
     }
 }

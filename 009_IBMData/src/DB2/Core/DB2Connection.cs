@@ -1997,8 +1997,8 @@ namespace IBM.Data.DB2
                 throw ADP.ParallelTransactionsNotSupported(this);
             }
 
-            // Unspecified (0) leaves the current isolation level as it is.
-            if (isolevel != 0)
+            // Unspecified leaves the current isolation level as it is.
+            if (isolevel != IsolationLevel.Unspecified)
             {
                 SetIsolationLevel(isolevel);
             }
@@ -3187,13 +3187,13 @@ namespace IBM.Data.DB2
                 IntPtr value = ((hDbc == IntPtr.Zero) ? _dbcWrapper._dbc : hDbc);
                 pdFncData3(440u, 10u, PD_TYPE_STRING, 0, "Desired Isolevel=" + isolevel.ToString(), PD_TYPE_STRING, 0, "Current Isolevel=" + _current_isolevel.ToString(), PD_TYPE_PTR, 0, value);
                 // When both the current and the requested level are Unspecified, the default is
-                // applied. Any other Unspecified request (value 0) is skipped by the next check.
+                // applied. Any other Unspecified request is skipped by the next check.
                 if (_current_isolevel == IsolationLevel.Unspecified && isolevel == IsolationLevel.Unspecified)
                 {
                     isolevel = _default_isolevel;
                 }
 
-                if (isolevel != _current_isolevel && isolevel != 0)
+                if (isolevel != _current_isolevel && isolevel != IsolationLevel.Unspecified)
                 {
                     DB232.SQL_ISOLATION sqlIsolation;
                     switch (isolevel)
