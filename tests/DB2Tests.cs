@@ -291,4 +291,18 @@ public class DB2Tests : IDisposable
         using (DB2Command cmd = new DB2Command("SELECT COUNT(*) FROM fruit", conn))
             Assert.Equal(1L, Convert.ToInt64(cmd.ExecuteScalar()));
     }
+
+    [Fact]
+    public void AClonedParameterSendsItsValue()
+    {
+        DB2Parameter name = new DB2Parameter("name", "apple");
+        Assert.Equal(DbType.String, name.DbType);
+        using (DB2Command cmd = new DB2Command("INSERT INTO fruit (id, name) VALUES (1, ?)", conn))
+        {
+            cmd.Parameters.Add((DB2Parameter)((ICloneable)name).Clone());
+            cmd.ExecuteNonQuery();
+        }
+        using (DB2Command cmd = new DB2Command("SELECT name FROM fruit", conn))
+            Assert.Equal("apple", cmd.ExecuteScalar());
+    }
 }

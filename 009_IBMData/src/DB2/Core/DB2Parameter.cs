@@ -4917,6 +4917,7 @@ namespace IBM.Data.DB2
 			// TypeMap instances are shared between the copies.
 			destination.m_explicitType = m_explicitType;
 			destination.m_inferredType = m_inferredType;
+			destination.m_iValueByteLength = m_iValueByteLength;
 			destination.m_dbTypeObject = m_dbTypeObject;
 			destination.m_bEnablePutData = m_bEnablePutData;
 			destination.m_bUserSpecifiedSize = m_bUserSpecifiedSize;
