@@ -213,7 +213,7 @@ namespace IBM.Data.DB2
                 // Aliases are read without trimming, so any padding stays in the returned strings.
                 while (iRowsFetched > 0)
                 {
-                    alias = Marshal.PtrToStringAnsi((IntPtr)(((int)ptrBuf.Ptr) + i), SQL_ALIAS_SZ);
+                    alias = Marshal.PtrToStringAnsi(ptrBuf.Ptr + i, SQL_ALIAS_SZ);
                     DB2Trace.FncData(FUNC_ENUM_DBS, 20, alias);
                     arr.Add(alias);
 
@@ -527,7 +527,7 @@ namespace IBM.Data.DB2
                 {
                     // Reading starts at the current record with the remaining byte count, so the
                     // NUL search finds the end of this record.
-                    info = Marshal.PtrToStringAnsi((IntPtr)(((int)ptrBuf.Ptr) + i), iBufLen);
+                    info = Marshal.PtrToStringAnsi(ptrBuf.Ptr + i, iBufLen);
                     DB2Trace.FncData(FUNC_ENUM_DBS_WITHOUT_PDZ, 20, info);
                     DB2Trace.FncData(FUNC_ENUM_DBS_WITHOUT_PDZ, 21, info.Length);
 
@@ -621,7 +621,7 @@ namespace IBM.Data.DB2
             {
                 try
                 {
-                    instance = Marshal.PtrToStringAnsi((IntPtr)(((int)ptrBuf.Ptr) + i), iBufLen);
+                    instance = Marshal.PtrToStringAnsi(ptrBuf.Ptr + i, iBufLen);
                     DB2Trace.FncData(FUNC_ENUM_INSTANCES, 20, instance);
                     DB2Trace.FncData(FUNC_ENUM_INSTANCES, 21, instance.Length);
                     int nullpos = instance.IndexOf('\0');
