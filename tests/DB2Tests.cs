@@ -305,4 +305,15 @@ public class DB2Tests : IDisposable
         using (DB2Command cmd = new DB2Command("SELECT name FROM fruit", conn))
             Assert.Equal("apple", cmd.ExecuteScalar());
     }
+
+    [Fact]
+    public void CancelOfAnIdleCommandLeavesItsNextExecuteAlone()
+    {
+        Run("INSERT INTO fruit (id) VALUES (1)");
+        using (DB2Command cmd = new DB2Command("SELECT COUNT(*) FROM fruit", conn))
+        {
+            cmd.Cancel();
+            Assert.Equal(1L, Convert.ToInt64(cmd.ExecuteScalar()));
+        }
+    }
 }

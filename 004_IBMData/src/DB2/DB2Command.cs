@@ -840,9 +840,9 @@ namespace IBM.Data.DB2
 			if (ConnectionState.Open != _connection.State)
 				throw ADP.OpenConnectionRequired("Cancel", _connection.State);
 
-			this._canceling = true;
 			if (this._cmdWrapper != null && this._cmdWrapper._stmt != (IntPtr)0)
 			{
+				this._canceling = true;
 				UnsafeNativeMethods.DB232.SQLCancel(this._cmdWrapper._stmt);
 			}
 
