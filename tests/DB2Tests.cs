@@ -316,4 +316,36 @@ public class DB2Tests : IDisposable
             Assert.Equal(1L, Convert.ToInt64(cmd.ExecuteScalar()));
         }
     }
+
+    [Fact]
+    public void TraceWritesTheCallsAfterStartUp()
+    {
+        string trace = file + ".trace";
+        Environment.SetEnvironmentVariable("DB2NMPTRACE", "true");
+        Environment.SetEnvironmentVariable("DB2NMPCONSOLE", trace);
+        AppDomain domain = AppDomain.CreateDomain("trace", null, AppDomain.CurrentDomain.SetupInformation);
+        try
+        {
+            domain.SetData("file", file);
+            domain.DoCallBack(TraceJob);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("DB2NMPTRACE", null);
+            Environment.SetEnvironmentVariable("DB2NMPCONSOLE", null);
+            AppDomain.Unload(domain);
+        }
+        Assert.Contains("SELECT COUNT(*) FROM fruit", File.ReadAllText(trace));
+        File.Delete(trace);
+    }
+
+    static void TraceJob()
+    {
+        using (DB2Connection other = new DB2Connection("Database=" + AppDomain.CurrentDomain.GetData("file")))
+        using (DB2Command cmd = new DB2Command("SELECT COUNT(*) FROM fruit", other))
+        {
+            other.Open();
+            cmd.ExecuteScalar();
+        }
+    }
 }

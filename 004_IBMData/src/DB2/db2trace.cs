@@ -102,8 +102,9 @@ namespace IBM.Data.DB2
       }
       #endregion Console Settings
 #endif
-      // 009's trace flags (DB2Trace.cs) drive the Fnc* methods kept here
-      private static bool bAnyTrace => bAnyNMPTrace;
+      // 009's trace flags (DB2Trace.cs) drive the Fnc* methods kept here; they write nothing once
+      // the process shuts down (Mono closes Console.Out before the pool's finalizers run)
+      private static bool bAnyTrace => bAnyNMPTrace && !Environment.HasShutdownStarted;
       private static bool bDB2Trace => bNMPTrace;
 
       //----------------------------------------------------------------------------------

@@ -33,8 +33,6 @@ namespace IBM.Data.DB2
 
     private static TraceSwitch MSTraceSwitch = new TraceSwitch("DB2NMPTRACE", "System.Diagnostics.Trace switch", TraceLevel.Off.ToString());
 
-    private static DB2ConnPool _gConnPool = new DB2ConnPool();
-
     //Logging
     private static bool bNMPTrace = false;
     private static bool bVSAITrace = false;
@@ -79,6 +77,9 @@ namespace IBM.Data.DB2
 
     internal static uint PD_TYPE_DECIMAL = 35;
     internal static uint PD_TYPE_NMP_CONNECTIONSTRING = 178257923;
+
+    // Created after the fields above: the pool's start switches tracing on, and their initializers must not switch it off again.
+    private static DB2ConnPool _gConnPool = new DB2ConnPool();
 
     internal static DB2StringBuilderTS space
     {
