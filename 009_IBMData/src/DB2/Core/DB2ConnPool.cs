@@ -46,6 +46,7 @@ namespace IBM.Data.DB2
       if (!ppSettings._bconStrHasUID)
       {
         DB2ConnPool.pdTraceCodePath((uint) 3);
+        osUserid = System.Security.Principal.WindowsIdentity.GetCurrent().Name;
         DB2ConnPool.pdFncData1((uint) 84, (uint) 33, DB2ConnPool.PD_TYPE_STRING, 0U, osUserid);
         connection._UserId = osUserid;
       }
