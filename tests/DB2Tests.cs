@@ -348,4 +348,13 @@ public class DB2Tests : IDisposable
             cmd.ExecuteScalar();
         }
     }
+
+    [Fact]
+    public void ANullTimeStampOffsetParameterStoresNull()
+    {
+        Run("CREATE TABLE visit (id INTEGER, at TIMESTAMP)");
+        Run("INSERT INTO visit VALUES (?, ?)", 1, DB2TimeStampOffset.Null);
+        using (DB2Command cmd = new DB2Command("SELECT at FROM visit", conn))
+            Assert.Equal(DBNull.Value, cmd.ExecuteScalar());
+    }
 }

@@ -789,6 +789,13 @@ namespace IBM.Data.DB2
 
             if (valueType == typeof (System.DateTimeOffset) || valueType == typeof (IBM.Data.DB2Types.DB2TimeStampOffset))
             {
+              if (iArrayLength == 0 && !bMultiRowCmd)
+                if (oValue is IBM.Data.DB2Types.DB2TimeStampOffset && ((IBM.Data.DB2Types.DB2TimeStampOffset) oValue).IsNull)
+                {
+                  iByteLength = -1;
+                  r_typeMap = _TimestampOffset;
+                  break;
+                }
               iByteLength = 24;
               r_typeMap = _TimestampOffset;
               break;
