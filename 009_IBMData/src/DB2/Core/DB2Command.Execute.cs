@@ -14,12 +14,15 @@ namespace IBM.Data.DB2
 		internal DB2DataReader ExecuteReaderObject(CommandBehavior behavior, string method, DB2CursorType cursorType,
 			bool abortOnOptValueChg, bool skipDeleted, bool isResultSet, int maxRows)
 		{
-			int iRowsAffected;
+			int iRowsAffected, iCursorType, bfFlags;
 			DB2DataReader dataReader = null;
 			try
 			{
-				IntPtr stmt = Execute(behavior, method, cursorType, abortOnOptValueChg, maxRows, out iRowsAffected);
-				dataReader = new DB2DataReader(stmt, IntPtr.Zero, this, behavior, _cmdWrapper, cursorType, skipDeleted, isResultSet);
+				IntPtr stmt = Execute(behavior, method, cursorType, abortOnOptValueChg, maxRows, out iRowsAffected, out iCursorType, out bfFlags);
+				// The cursor the statement got (the server may give another type than asked for),
+				// and bit 2 of its flags marks it updatable, as NextResult sets them for later results.
+				dataReader = new DB2DataReader(stmt, IntPtr.Zero, this, behavior, _cmdWrapper, (DB2CursorType)iCursorType, skipDeleted, isResultSet);
+				dataReader.Updatable = (bfFlags & 2) == 2;
 				dataReader.MaxRows = maxRows;
 				// The command builder reads the columns of the first result from here, as NextResult
 				// sets them for the later ones.
@@ -49,7 +52,7 @@ namespace IBM.Data.DB2
 			int iRowsAffected;
 			try
 			{
-				IntPtr stmt = Execute(CommandBehavior.Default, "ExecuteNonQuery", DB2CursorType.ForwardOnly, false, 0, out iRowsAffected);
+				IntPtr stmt = Execute(CommandBehavior.Default, "ExecuteNonQuery", DB2CursorType.ForwardOnly, false, 0, out iRowsAffected, out _, out _);
 				UnsafeNativeMethods.DB232.SQLFreeStmt(stmt, (short)DB232.STMT.CLOSE);
 			}
 			finally
@@ -66,7 +69,7 @@ namespace IBM.Data.DB2
 		/// driver asks for (SQL_NEED_DATA) are streamed; output parameters are read back.
 		/// </summary>
 		private unsafe IntPtr Execute(CommandBehavior behavior, string method, DB2CursorType cursorType,
-			bool abortOnOptValueChg, int maxRows, out int iRowsAffected)
+			bool abortOnOptValueChg, int maxRows, out int iRowsAffected, out int iCursorType, out int bfFlags)
 		{
 			DB2Connection.DB2Permission.Demand();
 			ValidateConnectionAndTransaction(method);
@@ -77,6 +80,8 @@ namespace IBM.Data.DB2
 
 			DB232.RETCODE rc;
 			iRowsAffected = -1;
+			iCursorType = (int)cursorType;
+			bfFlags = 0;
 			if ((behavior & CommandBehavior.SchemaOnly) != 0)
 			{
 				rc = (DB232.RETCODE)UnsafeNativeMethods.DB232.SQLPrepareADONET(stmt, text, (int)behavior, CommandTimeout);
@@ -110,7 +115,8 @@ namespace IBM.Data.DB2
 				rc = (DB232.RETCODE)UnsafeNativeMethods.DB232.SQLExecDirectADONET(&exec);
 			}
 
-			int iCursorType = exec.cursorType, bfFlags = exec.bfFlags;
+			iCursorType = exec.cursorType;
+			bfFlags = exec.bfFlags;
 			iRowsAffected = exec.iRowsAffected;
 			if (rc == DB232.RETCODE.SQL_NEED_DATA)
 				StreamInputParameters(behavior, false, (_cmdProperty & DB2CmdProperty.ExecNonQuery) != 0, ref iRowsAffected, ref iCursorType, ref bfFlags);
