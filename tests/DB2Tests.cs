@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.Common;
 using System.IO;
+using System.Xml.XPath;
 using IBM.Data.DB2;
 using IBM.Data.DB2Types;
 using Xunit;
@@ -356,5 +357,15 @@ public class DB2Tests : IDisposable
         Run("INSERT INTO visit VALUES (?, ?)", 1, DB2TimeStampOffset.Null);
         using (DB2Command cmd = new DB2Command("SELECT at FROM visit", conn))
             Assert.Equal(DBNull.Value, cmd.ExecuteScalar());
+    }
+
+    [Fact]
+    public void XmlAdapterFillsADocumentFromForXmlAuto()
+    {
+        Run("INSERT INTO fruit (id, name) VALUES (1, 'apple')");
+        Run("INSERT INTO fruit (id, name) VALUES (2, 'pear')");
+        XPathNavigator doc = new DB2XmlAdapter(conn).FillSQL("SELECT id, name FROM fruit FOR XML AUTO").CreateNavigator();
+        Assert.Equal(2.0, doc.Evaluate("count(/FRUIT)"));
+        Assert.Equal("pear", doc.SelectSingleNode("/FRUIT[@id='2']/@name").Value);
     }
 }

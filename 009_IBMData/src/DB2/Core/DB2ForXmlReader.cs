@@ -129,6 +129,11 @@ namespace IBM.Data.DB2
       }
     }
 
+    public override bool IsEmptyElement
+    {
+      get { return _readState == ReadState.Interactive && !_bInSchema; }
+    }
+
     /// <summary>
     /// Gets the number of attributes on the current node.
     /// </summary>

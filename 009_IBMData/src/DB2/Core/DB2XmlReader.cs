@@ -67,18 +67,18 @@ namespace IBM.Data.DB2
 
     public override XmlNameTable NameTable
     {
-      // NameTable and every namespace-qualified overload throw NotImplementedException, so callers
-      // that need namespaces must use a subclass that overrides them.
-      get { throw new NotImplementedException(); }
+      // It holds the local names; the namespace-qualified overloads throw NotImplementedException.
+      get { return _nameTable; }
     }
+    XmlNameTable _nameTable = new NameTable();
 
     /// <summary>
-    /// The local name is the same as Name, which this base class returns as null. Subclasses that
-    /// override Name also change LocalName.
+    /// The local name is the same as Name (atomized in NameTable), which this base class returns as
+    /// null. Subclasses that override Name also change LocalName.
     /// </summary>
     public override string LocalName
     {
-      get { return Name; }
+      get { return Name == null ? null : _nameTable.Add(Name); }
     }
 
     public override bool IsEmptyElement
