@@ -281,6 +281,82 @@ public class DB2Tests : IDisposable
     }
 
     [Fact]
+    public void LargeLobsGoInAtExecuteAndAreReadThroughLocatorsInPiecesAndWhole()
+    {
+        string text = new string('\u00e9', 60000) + new string('x', 50000);
+        byte[] bytes = new byte[150000];
+        new Random(1).NextBytes(bytes);
+        Run("CREATE TABLE doc (body CLOB(1000000), data BLOB(1000000))");
+        Assert.Equal(1, Run("INSERT INTO doc VALUES (?, ?)", text, bytes));
+        using (DB2Command cmd = new DB2Command("SELECT body, data FROM doc", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal("CLOB", reader.GetDataTypeName(0));
+            DB2Clob clob = reader.GetDB2Clob(0);
+            char[] chars = new char[7000];
+            System.Text.StringBuilder read = new System.Text.StringBuilder();
+            for (long n; (n = clob.GetChars(read.Length, chars, 0, chars.Length)) > 0;)
+                read.Append(chars, 0, (int)n);
+            Assert.Equal(text, read.ToString());
+            DB2Blob blob = reader.GetDB2Blob(1);
+            byte[] piece = new byte[9000];
+            MemoryStream got = new MemoryStream();
+            for (long n; (n = blob.Read(piece)) > 0;)
+                got.Write(piece, 0, (int)n);
+            Assert.Equal(bytes, got.ToArray());
+        }
+        using (DB2Command cmd = new DB2Command("SELECT body, data FROM doc", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal(text, reader.GetString(0));
+            Assert.Equal(bytes, (byte[])reader.GetValue(1));
+        }
+    }
+
+    [Fact]
+    public void AnXmlColumnIsReadThroughGetDB2Xml()
+    {
+        Run("CREATE TABLE feed (doc XML)");
+        using (DB2Command cmd = new DB2Command("INSERT INTO feed VALUES (?)", conn))
+        {
+            cmd.Parameters.Add("doc", DB2Type.Xml).Value = "<item id=\"1\">pear</item>";
+            cmd.ExecuteNonQuery();
+        }
+        using (DB2Command cmd = new DB2Command("SELECT doc FROM feed", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal("XML", reader.GetDataTypeName(0));
+            Assert.EndsWith("<item id=\"1\">pear</item>", reader.GetDB2Xml(0).GetString());
+        }
+    }
+
+    [Fact]
+    public void DecFloatTimeStampOffsetAndRowIdGoInAndComeBackAsTheirTypes()
+    {
+        Run("CREATE TABLE reading (id INTEGER, amount DECFLOAT(34), at TIMESTAMP WITH TIME ZONE, rid ROWID DEFAULT X'00FF10')");
+        DateTimeOffset at = new DateTimeOffset(2024, 2, 29, 13, 45, 30, 250, TimeSpan.FromHours(-5));
+        Run("INSERT INTO reading (id, amount, at) VALUES (?, ?, ?)", 1, new DB2DecimalFloat(-1234567.891m), new DB2TimeStampOffset(at));
+        DB2RowId rid;
+        using (DB2Command cmd = new DB2Command("SELECT amount, at, rid FROM reading", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal(-1234567.891m, reader.GetDB2DecimalFloat(0).Value);
+            Assert.Equal(at, reader.GetDB2TimeStampOffset(1).Value);
+            rid = reader.GetDB2RowId(2);
+            Assert.Equal(new byte[] { 0x00, 0xFF, 0x10 }, rid.Value);
+        }
+        using (DB2Command cmd = new DB2Command("SELECT id FROM reading WHERE rid = ?", conn))
+        {
+            cmd.Parameters.Add(new DB2Parameter("rid", rid));
+            Assert.Equal(1, cmd.ExecuteScalar());
+        }
+    }
+
+    [Fact]
     public void DbConnectionBeginTransactionKeepsTheLevelAndCommits()
     {
         using (DbTransaction tx = ((DbConnection)conn).BeginTransaction())
