@@ -1,6 +1,8 @@
 using System;
 using System.Data;
+using System.Data.Common;
 using System.IO;
+using System.Xml.XPath;
 using IBM.Data.DB2;
 using IBM.Data.DB2Types;
 using Xunit;
@@ -352,5 +354,94 @@ public class DB2Tests : IDisposable
             cmd.Parameters.Add(new DB2Parameter("rid", rid));
             Assert.Equal(1, cmd.ExecuteScalar());
         }
+    }
+
+    [Fact]
+    public void DbConnectionBeginTransactionKeepsTheLevelAndCommits()
+    {
+        using (DbTransaction tx = ((DbConnection)conn).BeginTransaction())
+        {
+            using (DB2Command cmd = new DB2Command("INSERT INTO fruit (id) VALUES (1)", conn, (DB2Transaction)tx))
+                cmd.ExecuteNonQuery();
+            tx.Commit();
+        }
+        using (DB2Command cmd = new DB2Command("SELECT COUNT(*) FROM fruit", conn))
+            Assert.Equal(1L, Convert.ToInt64(cmd.ExecuteScalar()));
+    }
+
+    [Fact]
+    public void AClonedParameterSendsItsValue()
+    {
+        DB2Parameter name = new DB2Parameter("name", "apple");
+        Assert.Equal(DbType.String, name.DbType);
+        using (DB2Command cmd = new DB2Command("INSERT INTO fruit (id, name) VALUES (1, ?)", conn))
+        {
+            cmd.Parameters.Add((DB2Parameter)((ICloneable)name).Clone());
+            cmd.ExecuteNonQuery();
+        }
+        using (DB2Command cmd = new DB2Command("SELECT name FROM fruit", conn))
+            Assert.Equal("apple", cmd.ExecuteScalar());
+    }
+
+    [Fact]
+    public void CancelOfAnIdleCommandLeavesItsNextExecuteAlone()
+    {
+        Run("INSERT INTO fruit (id) VALUES (1)");
+        using (DB2Command cmd = new DB2Command("SELECT COUNT(*) FROM fruit", conn))
+        {
+            cmd.Cancel();
+            Assert.Equal(1L, Convert.ToInt64(cmd.ExecuteScalar()));
+        }
+    }
+
+    [Fact]
+    public void TraceWritesTheCallsAfterStartUp()
+    {
+        string trace = file + ".trace";
+        Environment.SetEnvironmentVariable("DB2NMPTRACE", "true");
+        Environment.SetEnvironmentVariable("DB2NMPCONSOLE", trace);
+        AppDomain domain = AppDomain.CreateDomain("trace", null, AppDomain.CurrentDomain.SetupInformation);
+        try
+        {
+            domain.SetData("file", file);
+            domain.DoCallBack(TraceJob);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("DB2NMPTRACE", null);
+            Environment.SetEnvironmentVariable("DB2NMPCONSOLE", null);
+            AppDomain.Unload(domain);
+        }
+        Assert.Contains("SELECT COUNT(*) FROM fruit", File.ReadAllText(trace));
+        File.Delete(trace);
+    }
+
+    static void TraceJob()
+    {
+        using (DB2Connection other = new DB2Connection("Database=" + AppDomain.CurrentDomain.GetData("file")))
+        using (DB2Command cmd = new DB2Command("SELECT COUNT(*) FROM fruit", other))
+        {
+            other.Open();
+            cmd.ExecuteScalar();
+        }
+    }
+
+    [Fact]
+    public void ANullTimeStampOffsetParameterStoresNull()
+    {
+        Run("CREATE TABLE visit (id INTEGER, at TIMESTAMP)");
+        Run("INSERT INTO visit VALUES (?, ?)", 1, DB2TimeStampOffset.Null);
+        using (DB2Command cmd = new DB2Command("SELECT at FROM visit", conn))
+            Assert.Equal(DBNull.Value, cmd.ExecuteScalar());
+    }
+
+    [Fact]
+    public void XmlAdapterFillsADocumentFromForXmlAuto()
+    {
+        Run("INSERT INTO fruit (id, name) VALUES (1, 'apple')");
+        Run("INSERT INTO fruit (id, name) VALUES (2, 'pear')");
+        XPathNavigator doc = new DB2XmlAdapter(conn).FillSQL("SELECT id, name FROM fruit FOR XML AUTO").CreateNavigator();
+        Assert.Equal(2.0, doc.Evaluate("count(/FRUIT)"));
+        Assert.Equal("pear", doc.SelectSingleNode("/FRUIT[@id='2']/@name").Value);
     }
 }
