@@ -1,7 +1,9 @@
 using System;
 using System.Data;
+using System.Data.Common;
 using System.IO;
 using System.Linq;
+using System.Xml.XPath;
 using IBM.Data.DB2;
 using IBM.Data.DB2Types;
 using Xunit;
@@ -277,6 +279,171 @@ public class DB2Tests : IDisposable
             Assert.Equal("pear", reader.GetString(0));
             Assert.False(reader.Read());
         }
+    }
+
+    [Fact]
+    public void LargeLobsGoInAtExecuteAndAreReadThroughLocatorsInPiecesAndWhole()
+    {
+        string text = new string('\u00e9', 60000) + new string('x', 50000);
+        byte[] bytes = new byte[150000];
+        new Random(1).NextBytes(bytes);
+        Run("CREATE TABLE doc (body CLOB(1000000), data BLOB(1000000))");
+        Assert.Equal(1, Run("INSERT INTO doc VALUES (?, ?)", text, bytes));
+        using (DB2Command cmd = new DB2Command("SELECT body, data FROM doc", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal("CLOB", reader.GetDataTypeName(0));
+            DB2Clob clob = reader.GetDB2Clob(0);
+            char[] chars = new char[7000];
+            System.Text.StringBuilder read = new System.Text.StringBuilder();
+            for (long n; (n = clob.Read(chars)) > 0;)
+                read.Append(chars, 0, (int)n);
+            Assert.Equal(text, read.ToString());
+            DB2Blob blob = reader.GetDB2Blob(1);
+            byte[] piece = new byte[9000];
+            MemoryStream got = new MemoryStream();
+            for (long n; (n = blob.Read(piece)) > 0;)
+                got.Write(piece, 0, (int)n);
+            Assert.Equal(bytes, got.ToArray());
+        }
+        using (DB2Command cmd = new DB2Command("SELECT body, data FROM doc", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal(text, reader.GetString(0));
+            Assert.Equal(bytes, (byte[])reader.GetValue(1));
+        }
+    }
+
+    [Fact]
+    public void AnXmlColumnIsReadThroughGetDB2Xml()
+    {
+        Run("CREATE TABLE feed (doc XML)");
+        using (DB2Command cmd = new DB2Command("INSERT INTO feed VALUES (?)", conn))
+        {
+            cmd.Parameters.Add("doc", DB2Type.Xml).Value = "<item id=\"1\">pear</item>";
+            cmd.ExecuteNonQuery();
+        }
+        using (DB2Command cmd = new DB2Command("SELECT doc FROM feed", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal("XML", reader.GetDataTypeName(0));
+            Assert.EndsWith("<item id=\"1\">pear</item>", reader.GetDB2Xml(0).GetString());
+        }
+    }
+
+    [Fact]
+    public void DecFloatTimeStampOffsetAndRowIdGoInAndComeBackAsTheirTypes()
+    {
+        Run("CREATE TABLE reading (id INTEGER, amount DECFLOAT(34), at TIMESTAMP WITH TIME ZONE, rid ROWID DEFAULT X'00FF10')");
+        DateTimeOffset at = new DateTimeOffset(2024, 2, 29, 13, 45, 30, 250, TimeSpan.FromHours(-5));
+        Run("INSERT INTO reading (id, amount, at) VALUES (?, ?, ?)", 1, new DB2DecimalFloat(-1234567.891m), new DB2TimeStampOffset(at));
+        DB2RowId rid;
+        using (DB2Command cmd = new DB2Command("SELECT amount, at, rid FROM reading", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal(-1234567.891m, reader.GetDB2DecimalFloat(0).Value);
+            Assert.Equal(at, reader.GetDB2TimeStampOffset(1).Value);
+            rid = reader.GetDB2RowId(2);
+            Assert.Equal(new byte[] { 0x00, 0xFF, 0x10 }, rid.Value);
+        }
+        using (DB2Command cmd = new DB2Command("SELECT id FROM reading WHERE rid = ?", conn))
+        {
+            cmd.Parameters.Add(new DB2Parameter("rid", rid));
+            Assert.Equal(1, cmd.ExecuteScalar());
+        }
+    }
+
+    [Fact]
+    public void DbConnectionBeginTransactionKeepsTheLevelAndCommits()
+    {
+        using (DbTransaction tx = ((DbConnection)conn).BeginTransaction())
+        {
+            using (DB2Command cmd = new DB2Command("INSERT INTO fruit (id) VALUES (1)", conn, (DB2Transaction)tx))
+                cmd.ExecuteNonQuery();
+            tx.Commit();
+        }
+        using (DB2Command cmd = new DB2Command("SELECT COUNT(*) FROM fruit", conn))
+            Assert.Equal(1L, Convert.ToInt64(cmd.ExecuteScalar()));
+    }
+
+    [Fact]
+    public void AClonedParameterSendsItsValue()
+    {
+        DB2Parameter name = new DB2Parameter("name", "apple");
+        Assert.Equal(DbType.String, name.DbType);
+        using (DB2Command cmd = new DB2Command("INSERT INTO fruit (id, name) VALUES (1, ?)", conn))
+        {
+            cmd.Parameters.Add((DB2Parameter)((ICloneable)name).Clone());
+            cmd.ExecuteNonQuery();
+        }
+        using (DB2Command cmd = new DB2Command("SELECT name FROM fruit", conn))
+            Assert.Equal("apple", cmd.ExecuteScalar());
+    }
+
+    [Fact]
+    public void CancelOfAnIdleCommandLeavesItsNextExecuteAlone()
+    {
+        Run("INSERT INTO fruit (id) VALUES (1)");
+        using (DB2Command cmd = new DB2Command("SELECT COUNT(*) FROM fruit", conn))
+        {
+            cmd.Cancel();
+            Assert.Equal(1L, Convert.ToInt64(cmd.ExecuteScalar()));
+        }
+    }
+
+    [Fact]
+    public void TraceWritesTheCallsAfterStartUp()
+    {
+        string trace = file + ".trace";
+        Environment.SetEnvironmentVariable("DB2NMPTRACE", "true");
+        Environment.SetEnvironmentVariable("DB2NMPCONSOLE", trace);
+        AppDomain domain = AppDomain.CreateDomain("trace", null, AppDomain.CurrentDomain.SetupInformation);
+        try
+        {
+            domain.SetData("file", file);
+            domain.DoCallBack(TraceJob);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("DB2NMPTRACE", null);
+            Environment.SetEnvironmentVariable("DB2NMPCONSOLE", null);
+            AppDomain.Unload(domain);
+        }
+        Assert.Contains("SELECT COUNT(*) FROM fruit", File.ReadAllText(trace));
+        File.Delete(trace);
+    }
+
+    static void TraceJob()
+    {
+        using (DB2Connection other = new DB2Connection("Database=" + AppDomain.CurrentDomain.GetData("file")))
+        using (DB2Command cmd = new DB2Command("SELECT COUNT(*) FROM fruit", other))
+        {
+            other.Open();
+            cmd.ExecuteScalar();
+        }
+    }
+
+    [Fact]
+    public void ANullTimeStampOffsetParameterStoresNull()
+    {
+        Run("CREATE TABLE visit (id INTEGER, at TIMESTAMP)");
+        Run("INSERT INTO visit VALUES (?, ?)", 1, DB2TimeStampOffset.Null);
+        using (DB2Command cmd = new DB2Command("SELECT at FROM visit", conn))
+            Assert.Equal(DBNull.Value, cmd.ExecuteScalar());
+    }
+
+    [Fact]
+    public void XmlAdapterFillsADocumentFromForXmlAuto()
+    {
+        Run("INSERT INTO fruit (id, name) VALUES (1, 'apple')");
+        Run("INSERT INTO fruit (id, name) VALUES (2, 'pear')");
+        XPathNavigator doc = new DB2XmlAdapter(conn).FillSQL("SELECT id, name FROM fruit FOR XML AUTO").CreateNavigator();
+        Assert.Equal(2.0, doc.Evaluate("count(/FRUIT)"));
+        Assert.Equal("pear", doc.SelectSingleNode("/FRUIT[@id='2']/@name").Value);
     }
 
     [Fact]
