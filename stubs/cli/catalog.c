@@ -36,6 +36,10 @@ static typeinfo declinfo(const char *d)
         p = p < 1 ? 5 : p > 31 ? 31 : p;
         return (typeinfo){ 3, "DECIMAL", p, sc < 0 ? 0 : sc > p ? p : sc, 10 };
     }
+    if (IS("BLOB") || IS("CLOB") || IS("DBCLOB"))                 /* lob.c's types */
+        return (typeinfo){ IS("BLOB") ? -98 : IS("CLOB") ? -99 : -350, IS("BLOB") ? "BLOB" : IS("CLOB") ? "CLOB" : "DBCLOB", p > 0 ? p : 1048576, -1, -1 };
+    if (IS("XML")) return (typeinfo){ -370, "XML", 0, -1, -1 };
+    if (IS("DECFLOAT")) return (typeinfo){ -360, "DECFLOAT", p == 16 ? 16 : 34, -1, 10 };
 #undef IS
     if (strstr(u, "BIGINT")) return (typeinfo){ -5, "BIGINT", 19, 0, 10 };
     if (strstr(u, "SMALLINT")) return (typeinfo){ 5, "SMALLINT", 5, 0, 10 };
@@ -52,7 +56,7 @@ static void catalogtype(sqlite3_context *cx, int argc, sqlite3_value **v)
 {
     (void)argc;
     typeinfo t = declinfo((const char *)sqlite3_value_text(v[0]));
-    int dt = t.sqltype >= 91 && t.sqltype <= 93, chars = t.sqltype == 12 || t.sqltype == -3, r = -1;
+    int dt = t.sqltype >= 91 && t.sqltype <= 93, chars = t.sqltype == 12 || t.sqltype == -3 || t.sqltype == -98 || t.sqltype == -99 || t.sqltype == -350, r = -1;
     switch (sqlite3_value_int(v[1])) {
     case 0: r = t.sqltype; break;
     case 1: sqlite3_result_text(cx, t.name, -1, SQLITE_STATIC); return;
@@ -166,7 +170,7 @@ static const struct { const char *name, *sql, *types; } calls[] = {
       " CASE WHEN catalog_type(column1, 4) IS NOT NULL THEN 0 END AS MINIMUM_SCALE, catalog_type(column1, 4) AS MAXIMUM_SCALE, catalog_type(column1, 6) AS SQL_DATA_TYPE,"
       " catalog_type(column1, 7) AS SQL_DATETIME_SUB, catalog_type(column1, 5) AS NUM_PREC_RADIX, NULL AS INTERVAL_PRECISION"
       " FROM (VALUES ('BIGINT'),('VARBINARY'),('VARCHAR'),('DECIMAL(31,31)'),('INTEGER'),('SMALLINT'),('REAL'),('DOUBLE'),"
-      "('DATE'),('TIME'),('TIMESTAMP(12)')) WHERE ifnull(?1, 0) IN (0, catalog_type(column1, 0)) ORDER BY 2",
+      "('DATE'),('TIME'),('TIMESTAMP(12)'),('BLOB'),('CLOB'),('DBCLOB'),('XML'),('DECFLOAT')) WHERE ifnull(?1, 0) IN (0, catalog_type(column1, 0)) ORDER BY 2",
       "VARCHAR(128) SMALLINT INTEGER VARCHAR(128) VARCHAR(128) VARCHAR(128) SMALLINT SMALLINT SMALLINT SMALLINT SMALLINT SMALLINT"
       " VARCHAR(128) SMALLINT SMALLINT SMALLINT SMALLINT INTEGER SMALLINT" },
     { "SQLSPECIALCOLUMNS",  /* ?4: 1 the columns that identify a row (the key), 2 those a change updates (none in SQLite) */
@@ -455,7 +459,7 @@ static u16 ddof(const char *decl, uint32_t *len)
     case 91: return DD_DATE;
     case 92: return DD_TIME;
     case 93: return DD_TIMESTAMP;
-    case -3: return DD_VARBYTES;
+    case -3: case -98: return DD_VARBYTES;
     default: return DD_VARCHAR;
     }
 }
