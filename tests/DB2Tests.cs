@@ -227,8 +227,8 @@ public class DB2Tests : IDisposable
         using (DB2DataReader reader = cmd.ExecuteReader())
         {
             Assert.True(reader.Read());
-            Assert.Equal(3L, reader.GetInt64(0));
-            Assert.Equal(2L, reader.GetInt64(1));
+            Assert.Equal(3, reader.GetInt32(0));
+            Assert.Equal(2, reader.GetInt32(1));
             Assert.Equal(2.5, reader.GetDouble(2));
             Assert.Equal(5000000030L, reader.GetInt64(3));
         }

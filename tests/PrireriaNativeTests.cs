@@ -163,8 +163,8 @@ public class PrireriaNativeTests : IDisposable
         using (IfxDataReader reader = cmd.ExecuteReader())
         {
             Assert.True(reader.Read());
-            Assert.Equal(3L, reader.GetInt64(0));
-            Assert.Equal(2L, reader.GetInt64(1));
+            Assert.Equal(3, reader.GetInt32(0));
+            Assert.Equal(2, reader.GetInt32(1));
             Assert.Equal(2.5, reader.GetDouble(2));
             Assert.Equal(5000000030L, reader.GetInt64(3));
         }

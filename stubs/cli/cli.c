@@ -25,6 +25,9 @@
  * The Prireria provider asks for its own environment (iEnableIfxEnv): it gets its interface level
  * and its descriptor layout (a 64-byte DDHeader, 16-byte entries); the rest is shared.
  * The catalog procedure CALL SYSIBM.SQLTABLES(?,?,?,?,?) is answered from sqlite_master.
+ * With a host named (Server=...), the stand-in is that server: a connection to a database it does not
+ * hold is refused (SQL1013N), as the EF provider expects before it creates one; discover.c serves
+ * discovery and enumeration of the databases, translate.c turns the family's SQL into SQLite's.
  * The stand-in is split by area into the .c files of this folder (cli.h declares what they share),
  * built together into one library.
  */
@@ -64,14 +67,13 @@ int nmpTraceOn(void) { return 0; }
 int vsaiTraceOn(void) { return 0; }
 int entityTraceOn(void) { return 0; }
 
-/* info type 2569: the functions this driver has (the provider's DB2_PROV_FUNC bits): it connects
-   straight to a database (DIRECTCONNECT, 8); it has no local catalog to enumerate, discover or
-   create databases in. */
+/* info type 2569: the functions this driver has (the provider's DB2_PROV_FUNC bits): enumeration,
+   discovery, database creation and direct connect (15, a full client; discover.c serves the first two). */
 short SQLGetInfo(void *hdbc, short type, int32_t *value, short max, short *len)
 {
     (void)hdbc; (void)max;
     if (type != 2569) return ERR;
-    *value = 8; *len = 4;
+    *value = 15; *len = 4;
     return OK;
 }
 
@@ -168,22 +170,27 @@ char *resolve(const char *name)
 short SQLConnectADONET(void *henv, void **phdbc, void *seti, char **xadone, connparams *p)
 {
     (void)henv; (void)seti;
-    static const char *const dbnames[] = { "Database", "DB", "DBALIAS", NULL }, *const attach[] = { "ATTACH", NULL };
+    /* the database: its name, alias or (the Prireria provider with a full client) data source name */
+    static const char *const dbnames[] = { "Database", "DB", "DBALIAS", "DSN", NULL }, *const attach[] = { "ATTACH", NULL },
+        *const hosts[] = { "HOSTNAME", NULL };
     dbc *c = calloc(1, sizeof *c);
     c->h.type = H_DBC; c->h.ifx = ((handle *)henv)->ifx; c->autocommit = 1; c->isolation = 2;
     *phdbc = c; *xadone = &c->xadone;
     p->iDB2Trace = 0;                          /* the driver's trace is off */
-    char *cs = utf8(p->pszConnStrIn, -1), *file = keyword(cs, dbnames), *att = keyword(cs, attach);
+    char *cs = utf8(p->pszConnStrIn, -1), *file = keyword(cs, dbnames), *att = keyword(cs, attach), *host = keyword(cs, hosts);
     free(cs);
-    int attached = att && !strcasecmp(att, "TRUE");
-    free(att);
+    int attached = att && !strcasecmp(att, "TRUE"), hosted = host != NULL;
+    free(att); free(host);
     if ((!file || !*file) && !attached) { free(file); diag(&c->h, "08001", -1013, "no database named in the connection string"); return ERR; }
     if (file && *file) {                       /* else attached to the instance: no database */
         char *path = resolve(file);
-        int rc = sqlite3_open_v2(path, &c->db, SQLITE_OPEN_READWRITE | SQLITE_OPEN_CREATE, NULL);
+        /* a server (a host named) refuses a database it does not hold; without one the file is made */
+        int rc = hosted && access(path, F_OK) ? SQLITE_CANTOPEN : sqlite3_open_v2(path, &c->db, SQLITE_OPEN_READWRITE | SQLITE_OPEN_CREATE, NULL);
         free(path);
+        if (rc == SQLITE_CANTOPEN && !c->db) { free(file); diag(&c->h, "08001", -1013, "the database does not exist"); return ERR; }
         if (rc != SQLITE_OK) { free(file); diag(&c->h, "08001", -1031, sqlite3_errmsg(c->db)); sqlite3_close(c->db); c->db = NULL; return ERR; }
         sqlite3_busy_timeout(c->db, 5000);
+        translate_open(c->db);
     }
     free(file);
     p->iServerCP = 1208;
@@ -219,6 +226,7 @@ short SQLDropDb(dbc *c, const char *name, int32_t n)
     snprintf(buf, sizeof buf, "%.*s", (int)n, name);
     char *path = resolve(buf);
     int rc = unlink(path);
+    if (rc == 0) translate_drop(path);
     free(path);
     c->h.ndiag = 0;
     if (rc != 0) { diag(&c->h, "08001", -1013, "the database does not exist"); return ERR; }

@@ -84,6 +84,9 @@ int step(stmt *s);
 int execute(stmt *s);
 uint32_t ddlen(stmt *s, int i);
 int encoderow(stmt *s, int32_t *size, unsigned char **buf);
+void translate_open(sqlite3 *db);
+void translate_drop(const char *path);
+int translate(sqlite3 *db, const u16 *text, sqlite3_stmt **st);
 #pragma GCC visibility pop
 short SQLFreeStmt(stmt *s, short option);
 

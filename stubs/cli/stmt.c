@@ -43,7 +43,7 @@ int prepare(stmt *s, const u16 *text)
             " ORDER BY 4, 3", -1, &s->st, NULL);
         int map[5] = { 0, 0, 1, 2, 0 };
         memcpy(s->pmap, map, sizeof map); s->npmap = 5;
-    } else rc = sqlite3_prepare16_v2(s->c->db, text, -1, &s->st, NULL);
+    } else rc = translate(s->c->db, text, &s->st);
     if (rc != SQLITE_OK) return sqlerr(&s->h, s->c->db, rc);
     s->rc = SQLITE_DONE;
     describe(s);                /* a prepared statement already describes its result */
@@ -109,7 +109,8 @@ int bindparams(stmt *s, int n, unsigned char *info)
     return OK;
 }
 
-/* DD type of a result column: its declared type, else the type of its first value; *len is the
+/* DD type of a result column: its declared type, else the type of its first value (an integer as
+   INTEGER where it fits, else BIGINT); *len is the
    descriptor length: DECIMAL(p,s) (default 5,0) puts p in byte 2 and s in byte 3, a
    TIMESTAMP(p) (default 6) is 20 + p characters (19 without a fraction) */
 u16 coltype(sqlite3_stmt *st, int i, int hasrow, uint32_t *len)
@@ -140,7 +141,7 @@ u16 coltype(sqlite3_stmt *st, int i, int hasrow, uint32_t *len)
         if (strstr(u, "REAL") || strstr(u, "FLOA") || strstr(u, "DOUB") || strstr(u, "DEC") || strstr(u, "NUM")) return DD_DOUBLE;
     }
     switch (hasrow ? sqlite3_column_type(st, i) : SQLITE_NULL) {
-    case SQLITE_INTEGER: return DD_INT8;
+    case SQLITE_INTEGER: return sqlite3_column_int64(st, i) == (int32_t)sqlite3_column_int64(st, i) ? DD_INT4 : DD_INT8;
     case SQLITE_FLOAT: return DD_DOUBLE;
     case SQLITE_BLOB: return DD_VARBYTES;
     default: return DD_VARCHAR;
