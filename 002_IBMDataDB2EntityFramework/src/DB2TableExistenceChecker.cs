@@ -19,13 +19,13 @@ namespace IBM.Data.DB2.EntityFramework
             IEnumerable<EntitySet> modelTables, string edmMetadataContextTableName)
         {
             HashSet<string> tables = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-            bool ids = ((DB2Connection)connection).ServerType != null && ((DB2Connection)connection).ServerType.StartsWith("IDS");
             bool opened = false;
             if (connection.State != ConnectionState.Open)
             {
                 connection.Open();
                 opened = true;
             }
+            bool ids = ((DB2Connection)connection).ServerType != null && ((DB2Connection)connection).ServerType.StartsWith("IDS");
             try
             {
                 using (DbCommand command = connection.CreateCommand())

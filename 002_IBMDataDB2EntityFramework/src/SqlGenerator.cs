@@ -1226,7 +1226,36 @@ namespace IBM.Data.DB2.EntityFramework
             {
                 return VisitNewInstanceExpression(e);
             }
+            if (e.ResultType.EdmType.BuiltInTypeKind == BuiltInTypeKind.CollectionType)
+            {
+                return VisitCollectionConstructor(e);
+            }
             throw new NotSupportedException("Only row types can be constructed in a query.");
+        }
+
+        /// <summary>
+        /// A collection of values (such as the single-row table of Any and All): one row a value, in
+        /// column X; no row for an empty collection.
+        /// </summary>
+        private ISqlFragment VisitCollectionConstructor(DbNewInstanceExpression e)
+        {
+            SqlBuilder result = new SqlBuilder();
+            string dummy = m_manifest.m_bIDS ? " FROM systables WHERE tabid = 1" : " FROM SYSIBM.SYSDUMMY1";
+            if (e.Arguments.Count == 0)
+            {
+                result.Append("SELECT CAST(NULL AS " + CastType(((CollectionType)e.ResultType.EdmType).TypeUsage) + ") AS X" + dummy
+                    + (m_manifest.m_bIDS ? " AND " : " WHERE ") + "1 = 0");
+            }
+            string separator = "";
+            foreach (DbExpression argument in e.Arguments)
+            {
+                result.Append(separator);
+                result.Append("SELECT ");
+                result.Append(argument.Accept(this));
+                result.Append(" AS X" + dummy);
+                separator = " UNION ALL ";
+            }
+            return result;
         }
 
         private ISqlFragment VisitNewInstanceExpression(DbNewInstanceExpression e)

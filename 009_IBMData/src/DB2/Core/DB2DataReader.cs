@@ -117,6 +117,7 @@ namespace IBM.Data.DB2
 			pdFncEntry1(251, PD_TYPE_PTR, 0, command);
 			m_dataWrappers = new DB2DataWrapperCollection(command._connection);
 			Command = command;
+			m_overrideColumnReturnTypes = command.OverrideColumnReturnTypes;
 			commandBehavior = commandbehavior;
 			_stmt = stmt;
 			_keyinfostmt = keyinfostmt;
