@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
 using System.Data.Common;
 using System.Data.Entity;
 using System.Data.Entity.Core.Common;
@@ -8,10 +9,15 @@ using System.Data.Entity.Core.Common.CommandTrees.ExpressionBuilder;
 using System.Data.Entity.Core.Metadata.Edm;
 using System.Data.Entity.Infrastructure;
 using System.Data.Entity.Infrastructure.Interception;
+using System.Data.Entity.Migrations;
+using System.Data.Entity.Migrations.Infrastructure;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
+using System.Xml;
 using IBM.Data.DB2;
 using IBM.Data.DB2.EntityFramework;
+using BackEnd.Tests.Migrations;
 using Xunit;
 
 namespace BackEnd.Tests
@@ -50,8 +56,38 @@ namespace BackEnd.Tests
 
         private class TokenResolver : IManifestTokenResolver
         {
-            public string ResolveManifestToken(DbConnection connection) { return Token; }
+            public string ResolveManifestToken(DbConnection connection)
+            {
+                return connection.ConnectionString.Contains("BLOGS") ? Token : new DefaultManifestTokenResolver().ResolveManifestToken(connection);
+            }
         }
+    }
+
+    public class EFAuthor
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public DateTime Born { get; set; }
+        public List<EFBook> Books { get; set; }
+    }
+
+    public class EFBook
+    {
+        public int Id { get; set; }
+        public string Title { get; set; }
+        public decimal Price { get; set; }
+        [ConcurrencyCheck]
+        public int Stock { get; set; }
+        public int AuthorId { get; set; }
+        public EFAuthor Author { get; set; }
+    }
+
+    [DbConfigurationType(typeof(EFTestConfiguration))]
+    public class EFLibraryContext : DbContext
+    {
+        public EFLibraryContext(string database) : base(new DB2Connection("Server=127.0.0.1:50000;Database=" + database), true) { }
+        public DbSet<EFAuthor> Authors { get; set; }
+        public DbSet<EFBook> Books { get; set; }
     }
 
     [DbConfigurationType(typeof(EFTestConfiguration))]
@@ -170,6 +206,100 @@ namespace BackEnd.Tests
         }
 
         /// <summary>
+        /// A code-first context's life on the stand-in: the default initializer creates the
+        /// database and its tables, a graph goes in with its keys read back, queries give what
+        /// LINQ to Objects gives, a stale update is refused, a delete removes (the server cascades to
+        /// the books), a migration applies, and the database is found and dropped. The database is a
+        /// file in the working directory.
+        /// </summary>
+        [Fact]
+        public void CodeFirstContextLivesOnTheServer()
+        {
+            string name = "eflife" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            try
+            {
+                var log = new List<string>();
+                using (var db = new EFLibraryContext(name))
+                {
+                    db.Database.Log = log.Add;
+                    Assert.False(db.Database.Exists());
+                    var authors = new[]
+                    {
+                        new EFAuthor { Name = "Ursula", Born = new DateTime(1929, 10, 21), Books = new List<EFBook>
+                            { new EFBook { Title = "Earthsea", Price = 12.5m, Stock = 3 }, new EFBook { Title = "The Dispossessed", Price = 9.99m, Stock = 1 } } },
+                        new EFAuthor { Name = "Stanislaw", Born = new DateTime(1921, 9, 12), Books = new List<EFBook>
+                            { new EFBook { Title = "Solaris", Price = 8m, Stock = 0 } } },
+                    };
+                    db.Authors.AddRange(authors);
+                    db.SaveChanges();
+                    Assert.True(db.Database.Exists());
+                    Assert.All(authors.SelectMany(a => a.Books), b => Assert.True(b.Id > 0 && b.AuthorId == b.Author.Id));
+                    Assert.Contains(log, s => s.Contains("FROM FINAL TABLE (INSERT INTO \"dbo\".\"EFBooks\""));
+                }
+                using (var db = new EFLibraryContext(name))
+                {
+                    List<EFBook> books = db.Books.Include(b => b.Author).AsNoTracking().ToList();
+                    Assert.Equal(books.Where(b => b.Price > 9m).OrderBy(b => b.Title).Select(b => b.Title),
+                        db.Books.Where(b => b.Price > 9m).OrderBy(b => b.Title).Select(b => b.Title));
+                    Assert.Equal(books.OrderBy(b => b.Title).Select(b => b.Author.Name + ": " + b.Title.ToUpper()),
+                        db.Books.Join(db.Authors, b => b.AuthorId, a => a.Id, (b, a) => new { b.Title, Line = a.Name + ": " + b.Title.ToUpper() }).OrderBy(x => x.Title).Select(x => x.Line));
+                    Assert.Equal(books.Where(b => b.Title.StartsWith("Sol") || b.Title.Substring(1, 3).EndsWith("art")).Select(b => b.Id),
+                        db.Books.Where(b => b.Title.StartsWith("Sol") || b.Title.Substring(1, 3).EndsWith("art")).Select(b => b.Id));
+                    Assert.Equal(2, db.Authors.Include(a => a.Books).Single(a => a.Name == "Ursula").Books.Count);
+                    Assert.Equal(books.Count(b => b.Stock > 0), db.Books.Count(b => b.Stock > 0));
+                    Assert.Equal(books.Sum(b => b.Stock), db.Books.Sum(b => b.Stock));
+                    Assert.True(db.Books.Any(b => b.Title.IndexOf("ari") > 0) && !db.Books.All(b => b.Stock > 0));
+                    Assert.Equal(books.OrderBy(b => b.Price).Skip(1).Take(1).Single().Title, db.Books.OrderBy(b => b.Price).Skip(1).Take(1).Single().Title);
+                    Assert.Equal("Stanislaw", db.Authors.Where(a => a.Born.Year < 1925 && a.Born.Month == 9).OrderBy(a => a.Name).First().Name);
+                    Assert.Equal(books.Single(b => b.Title == "Solaris").Id, db.Books.Find(books.Single(b => b.Title == "Solaris").Id).Id);
+                }
+                using (var db = new EFLibraryContext(name))
+                using (var other = new EFLibraryContext(name))
+                {
+                    EFBook mine = db.Books.Single(b => b.Title == "Solaris"), theirs = other.Books.Single(b => b.Title == "Solaris");
+                    theirs.Stock = 5;
+                    other.SaveChanges();
+                    mine.Stock = 7;
+                    Assert.Throws<DbUpdateConcurrencyException>(() => db.SaveChanges());
+                    other.Entry(theirs).State = EntityState.Detached;
+                    other.Authors.Remove(other.Authors.Single(a => a.Name == "Stanislaw"));
+                    other.SaveChanges();
+                    Assert.Equal(2, other.Books.Count());
+                    EFTitleIndex.Model = ModelOf(other);
+                }
+                var migrator = new DbMigrator(new DbMigrationsConfiguration<EFLibraryContext>
+                    { MigrationsAssembly = typeof(EFTitleIndex).Assembly, MigrationsNamespace = typeof(EFTitleIndex).Namespace },
+                    new EFLibraryContext(name));
+                migrator.Update();
+                Assert.Equal(new[] { "999912312359599_TitleIndex" }, migrator.GetDatabaseMigrations().Take(1));
+                using (var db = new EFLibraryContext(name))
+                {
+                    Assert.True(db.Database.Delete());
+                    Assert.False(db.Database.Exists());
+                }
+            }
+            finally
+            {
+                foreach (string file in Directory.GetFiles(".", "*" + name + "*"))
+                {
+                    File.Delete(file);
+                }
+            }
+        }
+
+        /// <summary>The model as a migration's metadata carries it: the EDMX, gzipped, in base 64.</summary>
+        private static string ModelOf(DbContext context)
+        {
+            var compressed = new MemoryStream();
+            using (var gzip = new GZipStream(compressed, CompressionMode.Compress))
+            using (XmlWriter writer = XmlWriter.Create(gzip, new XmlWriterSettings { Indent = true }))
+            {
+                EdmxWriter.WriteEdmx(context, writer);
+            }
+            return Convert.ToBase64String(compressed.ToArray());
+        }
+
+        /// <summary>
         /// Keeps the store command tree EF builds for a query of the given context.
         /// </summary>
         private class SpaceTreeCapture : IDbCommandTreeInterceptor
@@ -187,5 +317,19 @@ namespace BackEnd.Tests
                 }
             }
         }
+    }
+}
+
+namespace BackEnd.Tests.Migrations
+{
+    /// <summary>A hand-written migration: an index on the books' titles (its own namespace, so that
+    /// the initializer's migrations do not take it).</summary>
+    public class EFTitleIndex : DbMigration, IMigrationMetadata
+    {
+        public static string Model;
+        public string Id { get { return "999912312359599_TitleIndex"; } }
+        public string Source { get { return null; } }
+        public string Target { get { return Model; } }
+        public override void Up() { CreateIndex("dbo.EFBooks", "Title"); }
     }
 }
