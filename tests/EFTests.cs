@@ -250,7 +250,7 @@ namespace BackEnd.Tests
                     Assert.Equal(books.Sum(b => b.Stock), db.Books.Sum(b => b.Stock));
                     Assert.True(db.Books.Any(b => b.Title.IndexOf("ari") > 0) && !db.Books.All(b => b.Stock > 0));
                     Assert.Equal(books.OrderBy(b => b.Price).Skip(1).Take(1).Single().Title, db.Books.OrderBy(b => b.Price).Skip(1).Take(1).Single().Title);
-                    Assert.Equal("Stanislaw", db.Authors.Where(a => a.Born.Year < 1925 && a.Born.Month == 9).OrderBy(a => a.Name).First().Name);
+                    Assert.Equal("Stanislaw", db.Authors.Where(a => a.Born.Year < 1925 && DbFunctions.AddDays(a.Born, 20).Value.Month == 10).OrderBy(a => a.Name).First().Name);
                     Assert.Equal(books.Single(b => b.Title == "Solaris").Id, db.Books.Find(books.Single(b => b.Title == "Solaris").Id).Id);
                 }
                 using (var db = new EFLibraryContext(name))

@@ -9,6 +9,7 @@
  *   CREATE INDEX s.i ON s.t, REFERENCES s.t        -> the table unqualified (SQLite keeps both in s)
  *   ALTER TABLE s.t ADD CONSTRAINT ... FOREIGN KEY -> the constraint written into the table's schema
  *   NOT NULL WITH DEFAULT, RENAME TABLE t TO n     -> NOT NULL DEFAULT the type's value, ALTER TABLE t RENAME TO n
+ *   (a + n DAYS) and YEARS ... SECONDS             -> TIMESTAMP(strftime(..., a, n || ' days'))
  *   COUNT_BIG, CURRENT TIMESTAMP                   -> COUNT, the local time
  *   LEFT(s, n), RIGHT(s, n)                        -> LEFTCHARS, RIGHTCHARS (LEFT, RIGHT are join words)
  *   SYSIBM.SYSDUMMY1, SYSCAT.TABLES                -> a row, a query of the schemas' tables
@@ -356,6 +357,27 @@ static char *rewrite(sqlite3 *db, char *s)
         char *o = sqlite3_mprintf("ALTER TABLE %.*s RENAME TO%s", (int)(p - e), e, x);
         sqlite3_free(s); s = o;
     }
+    /* (a + n DAYS) and the other units, as the generator writes AddDays ...: SQLite's date modifiers */
+    static const char *const units[] = { "YEARS", "MONTHS", "DAYS", "HOURS", "MINUTES", "SECONDS" };
+    for (int k = 0; k < 6; k++)
+        for (const char *at = s; (p = find((char *)at, units[k], &e)); at = p + 1) {
+            const char *n = p, *open = p;
+            while (n > s && isspace((unsigned char)n[-1])) n--;
+            const char *b = n;
+            while (b > s && (wordch(b[-1]) || b[-1] == '?' || b[-1] == '@' || b[-1] == '.' || b[-1] == '-')) b--;
+            if (*e != ')' || b == n || b - s < 4 || strncmp(b - 3, " + ", 3)) continue;
+            for (int depth = 0; open > s; open--) {
+                if (*open == ')') depth++;
+                else if (*open == '(' && depth-- == 0) break;
+            }
+            if (*open != '(') continue;
+            char *r = sqlite3_mprintf("TIMESTAMP(strftime('%%Y-%%m-%%d %%H:%%M:%%f', %.*s, (%.*s) || ' %.*s'))",
+                                      (int)(b - 3 - open - 1), open + 1, (int)(n - b), b, (int)(strlen(units[k]) - 1), units[k]);
+            size_t o = open - s;
+            s = splice(s, open, e + 1, r);
+            sqlite3_free(r);
+            p = s + o;
+        }
     while ((p = find(s, "COUNT_BIG", &e))) s = splice(s, p, e, "COUNT");
     /* LEFT and RIGHT are words of SQLite's joins: the functions go by other names */
     for (int k = 0; k < 2; k++)
