@@ -112,7 +112,7 @@ int bindparams(stmt *s, int n, unsigned char *info)
 }
 
 /* DD type of a result column: its declared type, else the type of its first value (an integer as
-   INTEGER where it fits, else BIGINT); *len is the
+   INTEGER where it fits, else BIGINT; text in the stored timestamp form as TIMESTAMP); *len is the
    descriptor length: DECIMAL(p,s) (default 5,0) puts p in byte 2 and s in byte 3, a
    TIMESTAMP(p) (default 6) is 20 + p characters (19 without a fraction) */
 u16 coltype(sqlite3_stmt *st, int i, int hasrow, uint32_t *len)
@@ -148,6 +148,13 @@ u16 coltype(sqlite3_stmt *st, int i, int hasrow, uint32_t *len)
     case SQLITE_INTEGER: return sqlite3_column_int64(st, i) == (int32_t)sqlite3_column_int64(st, i) ? DD_INT4 : DD_INT8;
     case SQLITE_FLOAT: return DD_DOUBLE;
     case SQLITE_BLOB: return DD_VARBYTES;
+    case SQLITE_TEXT: {                /* a timestamp in the form the stand-in stores one (MAX of a TIMESTAMP ...) */
+        const char *v = (const char *)sqlite3_column_text(st, i), *f = "0000-00-00 00:00:00.000000";
+        int k = 0;
+        for (; f[k] && v[k] && (f[k] == '0' ? isdigit((unsigned char)v[k]) : v[k] == f[k]); k++);
+        if (!f[k] && !v[k]) return *len = 26, DD_TIMESTAMP;
+        return DD_VARCHAR;
+    }
     default: return DD_VARCHAR;
     }
 }
