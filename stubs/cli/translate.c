@@ -343,7 +343,8 @@ static char *rewrite(sqlite3 *db, char *s)
     }
     /* NOT NULL WITH DEFAULT (a column added): the type's default value */
     while ((p = find(s, "WITH DEFAULT", &e))) {
-        const char *c = find(s, "ADD COLUMN", &c) ? c : s;
+        const char *c;
+        if (!find(s, "ADD COLUMN", &c)) c = s;
         char *def = sqlite3_mprintf("%.*s", (int)(p - c), c);
         for (char *k = def; *k; k++) *k = toupper((unsigned char)*k);
         const char *v = strstr(def, "BLOB") || strstr(def, "BINARY") || strstr(def, "BIT DATA") ? "DEFAULT X''"
