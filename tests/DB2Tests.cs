@@ -562,4 +562,21 @@ public class DB2Tests : IDisposable
             Assert.Equal(new[] { "Double", "VarChar", "BigInt" }, cmd.Parameters.Cast<DB2Parameter>().Select(p => p.DB2Type.ToString()));
         }
     }
+
+    [Fact]
+    public void DiscoveryListsTheDatabasesOfAServer()
+    {
+        string name = "db2tests-" + Guid.NewGuid().ToString("N") + ".db";
+        using (DB2Connection other = new DB2Connection("Database=" + name))
+            other.Open();
+        try
+        {
+            DataTable found = DB2DataSourceEnumerator.Instance.GetDataSources("localhost", null, null, null);
+            Assert.Contains(name, found.Select().Select(row => (string)row["DatabaseName"]));
+        }
+        finally
+        {
+            File.Delete(name);
+        }
+    }
 }
