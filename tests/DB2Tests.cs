@@ -579,4 +579,17 @@ public class DB2Tests : IDisposable
             File.Delete(name);
         }
     }
+
+    [Fact]
+    public void DataSetReadsTheXmlReaderOfForXmlAuto()
+    {
+        Run("INSERT INTO fruit (id, name) VALUES (1, 'apple')");
+        Run("INSERT INTO fruit (id, name) VALUES (2, 'pear')");
+        DataSet ds = new DataSet();
+        using (DB2Command cmd = new DB2Command("SELECT id, name FROM fruit FOR XML AUTO", conn))
+            ds.ReadXml(cmd.ExecuteXmlReader());
+        Assert.Equal(new object[] { "apple", "pear" }, ds.Tables["FRUIT"].Select().Select(row => row["name"]));
+        XPathNavigator doc = new DB2XmlAdapter(conn).FillSQL("SELECT id, name FROM fruit FOR XML AUTO, XMLDATA").CreateNavigator();
+        Assert.Equal(2.0, doc.Evaluate("count(//FRUIT)"));
+    }
 }

@@ -140,13 +140,14 @@ namespace IBM.Data.DB2
     public override
       int AttributeCount
     {
-      // Always the column count of the current row, even in schema mode or while on a schema node,
-      // and regardless of how many fields are null.
+      // The column count of the current row, also on a schema node other than the root (which has
+      // no attributes), and regardless of how many fields are null.
       get
       {
         pdApiEntry(337u);
-        pdApiExit1(337u, 0, PD_TYPE_SINT, 0, _dataReader.FieldCount);
-        return _dataReader.FieldCount;
+        int iRet = (_bInSchema && _currentSchemaPos == 0) ? 0 : _dataReader.FieldCount;
+        pdApiExit1(337u, 0, PD_TYPE_SINT, 0, iRet);
+        return iRet;
       }
     }
 
@@ -208,7 +209,7 @@ namespace IBM.Data.DB2
         String sRet = "";
 
         if ((_readState == ReadState.Interactive) &&
-          (NodeType == XmlNodeType.Attribute))
+          (NodeType != XmlNodeType.Element))
         {
           if (!_bInSchema)
           {
@@ -273,6 +274,7 @@ namespace IBM.Data.DB2
 
       pdApiEntry(325u);
 
+      _onAttributeValue = false;
       if (_bInSchema)
       {
         // The schema pass ends after position _schemaRows+1. With 3 columns, positions 0 to 4 are
@@ -306,22 +308,18 @@ namespace IBM.Data.DB2
       }
       else // _bInSchema is true
       {
-        if (_currentSchemaPos == 0)
+        if (_currentSchemaPos == -1)
         {
-          // The schema table is fetched only once, on the first Read in schema mode. Later schema
-          // steps depend on _schemaRows being set here.
+          // The schema table is fetched only once, on the first Read in schema mode (the root).
+          // Later schema steps depend on _schemaRows being set here.
           _schemaTb = _dataReader.GetSchemaTable();
           _schemaRows = _schemaTb.Rows.Count;
           pdApiData1(325u, 20u, PD_TYPE_SINT, 0, _schemaRows);
         }
 
         ++_currentSchemaPos;
-        if (_currentSchemaPos > 1)
-        {
-          // Column entries restart attribute scanning at 0. Position 1 keeps the index from the
-          // previous state, and MoveToNextAttribute expects it to be below 0.
-          _currentAttributeIndex = 0; // start scanning schema from beginning
-        }
+        // Each schema node is read on its element; MoveToNextAttribute then starts at index 0.
+        _currentAttributeIndex = -1;
         pdApiData1(325u, 5u, PD_TYPE_SINT, 0, _currentSchemaPos);
         bRet = true;
         // Schema steps always report success, so a Read in schema mode never signals end of file.
@@ -361,6 +359,7 @@ namespace IBM.Data.DB2
 
       bool bRet = false;
 
+      _onAttributeValue = false;
       if (!_bInSchema)
       {
         // The first attribute of a row, when a schema is present, is the pending schema attribute.
@@ -408,6 +407,7 @@ namespace IBM.Data.DB2
 
       bool bRet = false;
 
+      _onAttributeValue = false;
       if (_readState == ReadState.Interactive)
       {
         if (!_bInSchema)
@@ -436,7 +436,11 @@ namespace IBM.Data.DB2
         }
         else // in schema
         {
-          if (_currentSchemaPos == 1)
+          if (_currentSchemaPos == 0)
+          {
+            // The root has no attributes.
+          }
+          else if (_currentSchemaPos == 1)
           {
             // Position 1 has exactly one attribute. A second call returns false.
             if (_currentAttributeIndex < 0)

@@ -22,6 +22,7 @@ namespace IBM.Data.DB2
     //-------------------------------------------------------------------------
     internal ReadState _readState;
     internal int _currentAttributeIndex;
+    internal bool _onAttributeValue;
     /// <summary>
     /// The reader starts in ReadState.Initial, and the attribute index -1 means it is positioned on
     /// the element, not on an attribute.
@@ -102,8 +103,17 @@ namespace IBM.Data.DB2
       {
         XmlNodeType nt;
         // An index of -1 means the element itself. Any other value, set by MoveToAttribute(Int32),
-        // reports an attribute node.
-        if (_currentAttributeIndex == -1)
+        // reports an attribute node, or its text once ReadAttributeValue has moved onto it. Before
+        // the first and after the last row there is no node.
+        if (_readState != ReadState.Interactive)
+        {
+          nt = XmlNodeType.None;
+        }
+        else if (_onAttributeValue)
+        {
+          nt = XmlNodeType.Text;
+        }
+        else if (_currentAttributeIndex == -1)
         {
           // no attribute specified
           nt = XmlNodeType.Element;
@@ -256,6 +266,7 @@ namespace IBM.Data.DB2
       if (_readState == ReadState.Interactive)
       {
         _currentAttributeIndex = i;
+        _onAttributeValue = false;
       }
     }
 
@@ -279,6 +290,7 @@ namespace IBM.Data.DB2
       if (_readState == ReadState.Interactive)
       {
         _currentAttributeIndex = -1;
+        _onAttributeValue = false;
         moveSuccessful = true;
       }
       return moveSuccessful;
@@ -338,10 +350,10 @@ namespace IBM.Data.DB2
     public override bool ReadAttributeValue()
     {
       bool readSuccessful = false;
-      // Succeeds after any MoveToAttribute with a non-negative index, whatever the read state. No
-      // value node is actually produced.
-      if (_currentAttributeIndex >= 0)
+      // On an attribute, moves once onto its value: a text node whose Value is the attribute's.
+      if (_currentAttributeIndex >= 0 && !_onAttributeValue)
       {
+        _onAttributeValue = true;
         readSuccessful = true;
       }
       return readSuccessful;
