@@ -1793,9 +1793,8 @@ namespace IBM.Data.Prireria
 			if (myTrace) IfxTrace.PDEntry ( 0x1AA302D5 );
 			IfxConnection.IfxPermission.Demand();
 			try {
-				// ExecuteRow needs an existing statement wrapper. On a fresh command it returns
-				// null, and on U2 it is not supported.
-				if (null != _cmdWrapper && !_cmdWrapper._connection._connSettings._bIsU2ServerType) {
+				// ExecuteRow is not supported on U2.
+				if (null == _connection || !_connection._connSettings._bIsU2ServerType) {
 					IfxRecord record = null;
 					IfxDataReader dataReader = ExecuteReaderObject(CommandBehavior.SingleRow, "ExecuteRow");
 					dataReader.CacheData = true;
@@ -1809,10 +1808,7 @@ namespace IBM.Data.Prireria
 					}
 					return record;
 				}
-				else if (null != _cmdWrapper) {
-					throw ADP.NotSupported();
-				}
-				return null;
+				throw ADP.NotSupported();
 			}
 			finally {
 				if (myTrace) IfxTrace.PDExit ( 0x1AA302D5, 0, traceData );
