@@ -370,7 +370,11 @@ namespace IBM.Data.Prireria
             {
                 pdApiEntry(35u);
                 string text = string.Empty;
-                if (IsOpen)
+                if (IsOpen && _dbcWrapper._mUciConnectionWrapper != null)
+                {
+                    text = _dbcWrapper._mUciConnectionWrapper.AccountName;
+                }
+                else if (IsOpen)
                 {
                     int info = GetInfo(Ifx32.SQL_INFO.DATABASE_NAME);
                     text = Marshal.PtrToStringUni(_buffer.Ptr, info / 2);
