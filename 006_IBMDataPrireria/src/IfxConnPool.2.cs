@@ -76,6 +76,11 @@ namespace IBM.Data.Prireria
 						{
 							// Do Interop Init
 							UnsafeNativeMethods.IfxInterop.Init();
+
+							if (UnsafeNativeMethods.IfxInterop.bIfxctc)
+								IfxConnPool._eProviderFunction = IFX_PROV_FUNC.NONE;
+							else
+								IfxConnPool._eProviderFunction = (IFX_PROV_FUNC)UnsafeNativeMethods.IfxInterop.iMask;
 												
 							// loading connection driver
 							IfxSQLInitializeADONETParams oIfxSQLInitializeADONETParams = new IfxSQLInitializeADONETParams();

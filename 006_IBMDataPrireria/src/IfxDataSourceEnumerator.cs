@@ -220,8 +220,7 @@ namespace IBM.Data.Prireria
                     this._DefaultInstName = Marshal.PtrToStringAnsi((IntPtr)pDbmCfg, 8);
 
                     p += 8+1;
-                    // The pointer is cast to int, so this arithmetic assumes a 32-bit process.
-                    this._DefaultInstSvcename = Marshal.PtrToStringAnsi((IntPtr)(((int)pDbmCfg) + p), 14);
+                    this._DefaultInstSvcename = Marshal.PtrToStringAnsi((IntPtr)((byte*)pDbmCfg + p), 14);
                     if (this._DefaultInstName != null)
                         this._DefaultInstName = StripPadding(this._DefaultInstName);
                     if (this._DefaultInstSvcename != null)
@@ -233,13 +232,13 @@ namespace IBM.Data.Prireria
                 // entry starts at offset 2 * 25 = 50.
                 while (numDbsEntries > 0 && (IntPtr)pDbDirBuffer != IntPtr.Zero)
                 {
-                    string alias = Marshal.PtrToStringAnsi((IntPtr)((int)pDbDirBuffer + p), 8);
+                    string alias = Marshal.PtrToStringAnsi((IntPtr)((byte*)pDbDirBuffer + p), 8);
                     p += 8;
-                    string dbname = Marshal.PtrToStringAnsi((IntPtr)((int)pDbDirBuffer + p), 8);
+                    string dbname = Marshal.PtrToStringAnsi((IntPtr)((byte*)pDbDirBuffer + p), 8);
                     p += 8;
-                    string nodename = Marshal.PtrToStringAnsi((IntPtr)((int)pDbDirBuffer + p), 8);
+                    string nodename = Marshal.PtrToStringAnsi((IntPtr)((byte*)pDbDirBuffer + p), 8);
                     p += 8;	
-                    byte type = Marshal.ReadByte((IntPtr)((int)pDbDirBuffer + p));
+                    byte type = Marshal.ReadByte((IntPtr)((byte*)pDbDirBuffer + p));
                     p += 1; // The catalog type
                     numDbsEntries--;
 					
@@ -274,16 +273,16 @@ namespace IBM.Data.Prireria
                 // Each node entry takes 285 bytes: node 8, host 255, service 14, instance 8.
                 while (numNodeEntries > 0 && (IntPtr)pNodeDirBuffer != IntPtr.Zero)
                 {
-                    string node = Marshal.PtrToStringAnsi((IntPtr)((int)pNodeDirBuffer + p), 8);
+                    string node = Marshal.PtrToStringAnsi((IntPtr)((byte*)pNodeDirBuffer + p), 8);
                     p += 8;
 					
-                    string hostname = Marshal.PtrToStringAnsi((IntPtr)((int)pNodeDirBuffer + p), 255);
+                    string hostname = Marshal.PtrToStringAnsi((IntPtr)((byte*)pNodeDirBuffer + p), 255);
                     p += 255;
 
-                    string service_name = Marshal.PtrToStringAnsi((IntPtr)((int)pNodeDirBuffer + p), 14);
+                    string service_name = Marshal.PtrToStringAnsi((IntPtr)((byte*)pNodeDirBuffer + p), 14);
                     p += 14;
 
-                    string remote_instname = Marshal.PtrToStringAnsi((IntPtr)((int)pNodeDirBuffer + p), 8);
+                    string remote_instname = Marshal.PtrToStringAnsi((IntPtr)((byte*)pNodeDirBuffer + p), 8);
                     p += 8;
 
                     numNodeEntries--;
