@@ -43,9 +43,9 @@ namespace IBM.Data.Prireria{
         /// <include file='doc\IfxDecimal.uex' path='docs/doc[@for="IfxDecimal.Zero"]/*' />
         public static readonly IfxDecimal Zero = new IfxDecimal(0M);
         /// <include file='doc\IfxDecimal.uex' path='docs/doc[@for="IfxDecimal.Pi"]/*' />
-        public static readonly IfxDecimal Pi = new IfxDecimal(0M);
+        public static readonly IfxDecimal Pi = new IfxDecimal(Convert.ToDecimal(3.1415926535897932));
         /// <include file='doc\IfxDecimal.uex' path='docs/doc[@for="IfxDecimal.E"]/*' />
-        public static readonly IfxDecimal E = new IfxDecimal(0M);
+        public static readonly IfxDecimal E = new IfxDecimal(Convert.ToDecimal(2.7182818284590452));
 		/// <include file='doc\IfxDecimal.uex' path='docs/doc[@for="IfxDecimal.IfxDecimal"]/*' />
 		public IfxDecimal(decimal value) {
 			// The trace entry and exit calls only log; they do not alter the computed fields.
