@@ -169,4 +169,19 @@ public class PrireriaNativeTests : IDisposable
             Assert.Equal(5000000030L, reader.GetInt64(3));
         }
     }
+
+    [Fact]
+    public void ExecuteRowOnANewCommandReturnsTheRow()
+    {
+        Run("INSERT INTO fruit (id, name) VALUES (?, ?)", 1, "apple");
+        using (IfxCommand cmd = new IfxCommand("SELECT name FROM fruit", conn))
+            Assert.Equal("apple", cmd.ExecuteRow().GetString(0));
+    }
+
+    [Fact]
+    public void DataSourceEnumeratorAnswersWithItsTable()
+    {
+        DataTable sources = IfxDataSourceEnumerator.Instance.GetDataSources();
+        Assert.Equal("DatabaseName", sources.Columns[1].ColumnName);
+    }
 }

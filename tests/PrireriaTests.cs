@@ -15,6 +15,13 @@ namespace BackEnd.Tests
             Assert.Equal(new TimeSpan(1, 2, 10, 0), IfxTimeSpanParser.Parse("26:10"));
             Assert.Throws<InvalidCastException>(() => IfxTimeSpanParser.Parse("1020"));
         }
+
+        [Fact]
+        public void DecimalPiAndEHoldTheirValues()
+        {
+            Assert.Equal(Math.PI, (double)IfxDecimal.Pi.Value, 12);
+            Assert.Equal(Math.E, (double)IfxDecimal.E.Value, 12);
+        }
     }
 
     public class PrireriaU2Tests : IClassFixture<U2ServerFixture>
@@ -93,6 +100,16 @@ namespace BackEnd.Tests
                 IfxException ex = Assert.Throws<IfxException>(() => cmd.ExecuteReader());
                 Assert.Contains("no such table", ex.Message);
                 Assert.Equal(ConnectionState.Open, conn.State);
+            }
+        }
+
+        [Fact]
+        public void DatabaseAndDataSourceNameTheAccount()
+        {
+            using (IfxConnection conn = Open("ifxname"))
+            {
+                Assert.Equal("ifxname", conn.Database);
+                Assert.Equal("ifxname", conn.DataSource);
             }
         }
     }
