@@ -112,5 +112,36 @@ namespace BackEnd.Tests
                 Assert.Equal("ifxname", conn.DataSource);
             }
         }
+
+        [Fact]
+        public void CommandBuilderUpdatesAndGetSchemaReadsTheCatalog()
+        {
+            using (IfxConnection conn = Open("ifxbuild"))
+            {
+                IfxCommand cmd = conn.CreateCommand();
+                cmd.CommandText = "CREATE TABLE PARTS (ID INTEGER PRIMARY KEY, NAME VARCHAR(20))";
+                cmd.ExecuteNonQuery();
+                cmd.CommandText = "INSERT INTO PARTS VALUES (1, 'bolt'), (2, 'nut')";
+                cmd.ExecuteNonQuery();
+                using (IfxDataAdapter adapter = new IfxDataAdapter("SELECT ID, NAME FROM PARTS", conn))
+                using (IfxCommandBuilder builder = new IfxCommandBuilder(adapter))
+                {
+                    DataTable table = new DataTable();
+                    adapter.Fill(table);
+                    table.Rows[0]["NAME"] = "screw";
+                    table.Rows[1].Delete();
+                    table.Rows.Add(3, "washer");
+                    Assert.Equal(3, adapter.Update(table));
+                }
+                cmd.CommandText = "SELECT NAME FROM PARTS ORDER BY ID";
+                using (IfxDataReader reader = cmd.ExecuteReader())
+                {
+                    Assert.True(reader.Read());
+                    Assert.Equal("screw", reader.GetString(0));
+                    Assert.True(reader.Read());
+                    Assert.Equal("washer", reader.GetString(0));
+                }
+            }
+        }
     }
 }

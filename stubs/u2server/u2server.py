@@ -44,7 +44,7 @@ for name, res, argt in [
         ("sqlite3_step", I, [P]), ("sqlite3_reset", I, [P]), ("sqlite3_column_count", I, [P]),
         ("sqlite3_column_name", S, [P, I]), ("sqlite3_column_decltype", S, [P, I]),
         ("sqlite3_column_type", I, [P, I]), ("sqlite3_column_bytes", I, [P, I]),
-        ("sqlite3_column_blob", P, [P, I])]:
+        ("sqlite3_column_blob", P, [P, I]), ("sqlite3_column_table_name", S, [P, I])]:
     fn = getattr(lib, name); fn.restype, fn.argtypes = res, argt
 TRANSIENT = P(-1)
 ROW, DONE = 100, 101
@@ -234,8 +234,9 @@ class Session(socketserver.StreamRequestHandler):
             prec = int(m.group(2))
         scale = int(m.group(3)) if m and m.group(3) else 0
         name = (lib.sqlite3_column_name(stmt, i) or b"")
-        ints = [i + 1, code, prec, scale, prec, 1, code, 0, prec, 0] + ([0] if self.kind == "UV" else [])
-        strs = [name, name, b"", b"", b""]       # label, name, table, format, conversion
+        table = lib.sqlite3_column_table_name(stmt, i) or b""   # a column of a table can be updated
+        ints = [i + 1, code, prec, scale, prec, 1, code, 0, prec, 1 if table else 0] + ([0] if self.kind == "UV" else [])
+        strs = [name, name, table, b"", b""]     # label, name, table, format, conversion
         return struct.pack(">%di" % (len(ints) + 5), *(ints + [len(s) for s in strs])) + b"".join(strs) + b"\0"
 
     def cursor_6(self, c, a):                    # parameter definition: types are not needed
