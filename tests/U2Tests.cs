@@ -207,5 +207,18 @@ namespace BackEnd.Tests
             Assert.Contains("Login failed", ex.Message);
             env.Close();
         }
+
+        [Fact]
+        public void PrimaryKeysComeFromTheCatalog()
+        {
+            UciEnv env = new UciEnv();
+            UciConnection conn = env.CreateConnection(_server.ConnectionString("keys"));
+            Run(conn, "CREATE TABLE PAIRS (A INTEGER, B VARCHAR(5), C INTEGER, PRIMARY KEY (C, A))");
+            DataTable keys = conn.GetPrimaryKeyDataTable("PAIRS");
+            Assert.Equal(2, keys.Rows.Count);
+            Assert.Equal("A", keys.Rows[1]["COLUMN_NAME"]);
+            Assert.Equal((short)2, keys.Rows[1]["KEY_SEQ"]);
+            env.Close();
+        }
     }
 }

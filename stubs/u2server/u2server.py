@@ -32,6 +32,31 @@ TYPES = {"CHAR": (1, 254), "CHARACTER": (1, 254), "NUMERIC": (2, 15), "DECIMAL":
          "TIMESTAMP": (11, 23), "DATETIME": (11, 23), "VARCHAR": (12, 254), "TEXT": (12, 254),
          "BLOB": (-3, 8000), "VARBINARY": (-3, 8000)}
 
+# catalog result columns whose type the server gives (their values are expressions, with no declared type)
+CATALOG_TYPES = {b"DATA_TYPE": "INTEGER", b"COLUMN_SIZE": "INTEGER", b"BUFFER_LENGTH": "INTEGER",
+                 b"DECIMAL_DIGITS": "SMALLINT", b"NUM_PREC_RADIX": "SMALLINT", b"NULLABLE": "SMALLINT",
+                 b"SQL_DATA_TYPE": "INTEGER", b"SQL_DATETIME_SUB": "SMALLINT", b"CHAR_OCTET_LENGTH": "INTEGER",
+                 b"ORDINAL_POSITION": "INTEGER", b"KEY_SEQ": "SMALLINT"}
+OLEDBINFO = re.compile(rb"^\s*call\s+\*HS\.OLEDBINFO\s*\((.*)\)\s*;?\s*$", re.I | re.S)
+XTOOLSUB = re.compile(rb"^\s*call\s+\*?XTOOLSUB\s*\(", re.I)
+ARG = re.compile(rb"'(?:[^']|'')*'|\?|[^,\s]+")
+
+
+def sql_text(s):
+    return "'" + s.replace("'", "''") + "'"
+
+
+def sql_type(col):
+    """SQL over a declared type (pragma_table_info's type): its base name, code, size and scale."""
+    base = "upper(trim(CASE WHEN instr(%s, '(') THEN substr(%s, 1, instr(%s, '(') - 1) ELSE %s END))" % ((col,) * 4)
+    code = "CASE %s %s ELSE %d END" % (base, " ".join("WHEN '%s' THEN %d" % (k, v[0]) for k, v in TYPES.items()),
+                                       TYPES["VARCHAR"][0])
+    size = "CASE WHEN instr(%s, '(') THEN CAST(substr(%s, instr(%s, '(') + 1) AS INTEGER) ELSE CASE %s %s ELSE %d END END" % (
+        col, col, col, base, " ".join("WHEN '%s' THEN %d" % (k, v[1]) for k, v in TYPES.items()), TYPES["VARCHAR"][1])
+    scale = "CASE WHEN instr(%s, ',') THEN CAST(substr(%s, instr(%s, ',') + 1) AS INTEGER) ELSE 0 END" % (col, col, col)
+    return "CASE WHEN %s = '' THEN 'VARCHAR' ELSE %s END" % (base, base), code, size, scale
+
+
 lib = ctypes.CDLL(ctypes.util.find_library("sqlite3") or "libsqlite3.so.0")
 P, I, S = ctypes.c_void_p, ctypes.c_int, ctypes.c_char_p
 for name, res, argt in [
@@ -91,7 +116,7 @@ def packet(*args):
 
 class Cursor:
     def __init__(self):
-        self.stmt, self.sql, self.params, self.done = None, b"", {}, True
+        self.stmt, self.sql, self.params, self.done, self.types, self.outs = None, b"", {}, True, {}, None
 
 
 class Session(socketserver.StreamRequestHandler):
@@ -144,7 +169,7 @@ class Session(socketserver.StreamRequestHandler):
         db = P()
         if lib.sqlite3_open_v2(os.path.join(CONFIG.data, account + ".db").encode(), ctypes.byref(db), 6, None):
             return self.fail(0, ERR_LOGIN, "Cannot open account " + account)
-        self.db = db
+        self.db, self.account = db, account
         lib.sqlite3_busy_timeout(db, 5000)
         # LogNum, NF1, server version, middleware version, name, null mark, NLS, LC mode, handle
         return (0, 0, self.lognum, 1, 0x1130, 4, 0, SQL_NULL[0], 1, 1, 0)
@@ -208,25 +233,83 @@ class Session(socketserver.StreamRequestHandler):
             rc = self.exec("RELEASE L%d" % lvl if commit else "ROLLBACK TO L%d; RELEASE L%d" % (lvl, lvl))
         return (self.sql_fail() if rc else (0, 0)) + (self.iso,)
 
+    # ---- catalog ----
+    def accounts(self):
+        """The accounts under --data (a database file each), this session's first."""
+        names = sorted(f[:-3] for f in os.listdir(CONFIG.data) if f.endswith(".db") and f[:-3] != self.account)
+        return [self.account] + names
+
+    def catalog(self, sql):
+        """The SQLite query that answers a catalog call (*HS.OLEDBINFO), from SQLite's own catalog of
+        the account's file; the call's arguments stay where they were, ? as numbered parameters."""
+        m = OLEDBINFO.match(sql)
+        if not m:
+            return None
+        args, n = [], 0
+        for t in ARG.findall(m.group(1)):
+            if t == b"?":
+                n += 1; t = b"?%d" % n
+            args.append(t.decode())
+        what = args[0].strip("'").upper()
+        acct = sql_text(self.account)
+
+        def like(col, arg):                      # an empty or missing restriction matches all
+            return "(%s IS NULL OR %s = '' OR %s LIKE %s)" % (arg, arg, col, arg)
+        objs = "sqlite_master m WHERE m.type IN ('table', 'view') AND m.name NOT LIKE 'sqlite!_%' ESCAPE '!'"
+        if what == "ACCTS":
+            return " UNION ALL ".join("SELECT %s AS TABLE_SCHEM" % sql_text(a) for a in self.accounts())
+        if what == "TABS":
+            return ("SELECT '' AS TABLE_CAT, %s AS TABLE_SCHEM, m.name AS TABLE_NAME, upper(m.type) AS TABLE_TYPE, "
+                    "'' AS REMARKS FROM %s AND %s AND %s AND (%s IS NULL OR %s = '' OR instr(upper(%s), upper(m.type)))"
+                    " ORDER BY 4, 3" % (acct, objs, like(acct, args[1]), like("m.name", args[2]), args[4], args[4], args[4]))
+        cols = objs.replace("WHERE", "JOIN pragma_table_info(m.name) p WHERE")
+        if what == "COLS":
+            name, code, size, scale = sql_type("p.type")
+            return ("SELECT '' AS TABLE_CAT, %s AS TABLE_SCHEM, m.name AS TABLE_NAME, p.name AS COLUMN_NAME, "
+                    "%s AS DATA_TYPE, %s AS TYPE_NAME, %s AS COLUMN_SIZE, %s AS BUFFER_LENGTH, %s AS DECIMAL_DIGITS, "
+                    "10 AS NUM_PREC_RADIX, 1 - p.\"notnull\" AS NULLABLE, '' AS REMARKS, p.dflt_value AS COLUMN_DEF, "
+                    "%s AS SQL_DATA_TYPE, NULL AS SQL_DATETIME_SUB, %s AS CHAR_OCTET_LENGTH, p.cid + 1 AS ORDINAL_POSITION, "
+                    "CASE p.\"notnull\" WHEN 1 THEN 'NO' ELSE 'YES' END AS IS_NULLABLE FROM %s AND %s AND %s AND %s "
+                    "ORDER BY 3, 17" % (acct, code, name, size, size, scale, code, size, cols, like(acct, args[1]),
+                                        like("m.name", args[2]), like("p.name", args[3])))
+        if what == "KEYS":
+            return ("SELECT '' AS TABLE_CAT, %s AS TABLE_SCHEM, m.name AS TABLE_NAME, p.name AS COLUMN_NAME, "
+                    "p.pk AS KEY_SEQ, NULL AS PK_NAME FROM %s AND p.pk > 0 AND %s AND %s ORDER BY 3, 5"
+                    % (acct, cols, like(acct, args[1]), like("m.name", args[2])))
+        return ""
+
     # ---- statements ----
     def cursor_0(self, c, a):                    # associate: prepare the text
         if c.stmt:
             lib.sqlite3_finalize(c.stmt); c.stmt = None
-        stmt = P()
-        if lib.sqlite3_prepare_v2(self.db, a[1], -1, ctypes.byref(stmt), None) or not stmt:
-            return self.sql_fail() + (0, 0)
-        c.stmt, c.sql, c.params, c.done = stmt, a[1], {}, True
+        c.sql, c.params, c.done, c.types, c.outs = a[1], {}, True, {}, None
         word = (a[1].split() or [b""])[0].upper()
         kind = 1 if word in (b"SELECT", b"WITH", b"VALUES") else 2 if word in (
             b"INSERT", b"UPDATE", b"DELETE", b"REPLACE") else 3 if word == b"CALL" else 0
+        if XTOOLSUB.match(a[1]):                 # the database list: four in/out arguments, the third the list
+            c.outs = [b"", b"", b"\xfe".join(b"%s\xfd%s" % (n.encode(), os.path.join(CONFIG.data, n + ".db").encode())
+                                              for n in self.accounts()), b""]
+            return (0, 0, 4, kind)
+        sql = self.catalog(a[1])
+        if sql is None:                          # the account's own schema is SQLite's main
+            sql = re.sub(rb'(?<![\w."])"?%s"?\.(?=\s*["\w])' % re.escape(self.account.encode()), b"main.", a[1],
+                         flags=re.I).decode(errors="surrogateescape")
+        elif sql == "":
+            return self.fail(0, ERR_SQL, "HS.OLEDBINFO: no such catalog") + (0, 0)
+        else:
+            c.types = CATALOG_TYPES
+        stmt = P()
+        if lib.sqlite3_prepare_v2(self.db, sql.encode(errors="surrogateescape"), -1, ctypes.byref(stmt), None) or not stmt:
+            return self.sql_fail() + (0, 0)
+        c.stmt = stmt
         return (0, 0, lib.sqlite3_bind_parameter_count(stmt), kind)
 
     def cursor_16(self, c, a):                   # describe the result columns
         n = lib.sqlite3_column_count(c.stmt) if c.stmt else 0
-        return (0, 0, n) + tuple(self.describe(c.stmt, i) for i in range(n))
+        return (0, 0, n) + tuple(self.describe(c.stmt, i, c.types) for i in range(n))
 
-    def describe(self, stmt, i):
-        decl = (lib.sqlite3_column_decltype(stmt, i) or b"").decode().upper()
+    def describe(self, stmt, i, types):
+        decl = (lib.sqlite3_column_decltype(stmt, i) or types.get(lib.sqlite3_column_name(stmt, i), "").encode()).decode().upper()
         m = re.match(r"^\s*([A-Z ]*?)\s*(?:\(\s*(\d+)\s*(?:,\s*(\d+)\s*)?\))?\s*$", decl)
         base = m.group(1) if m else decl
         code, prec = TYPES.get(base, TYPES["VARCHAR"])
@@ -247,6 +330,9 @@ class Session(socketserver.StreamRequestHandler):
         return (0, 0)
 
     def cursor_9(self, c, a):                    # execute
+        if c.outs is not None:                   # XTOOLSUB: its arguments come back by cursor_17
+            c.outs[0] = c.params.get(1, b"")
+            return (0, 0, self.iso, 0)
         if not c.stmt:
             return self.fail(0, ERR_SQL, "Statement not prepared") + (self.iso, 0)
         lib.sqlite3_reset(c.stmt); lib.sqlite3_clear_bindings(c.stmt)
@@ -294,7 +380,7 @@ class Session(socketserver.StreamRequestHandler):
         return (0, 0, len(rows), head, data, self.iso)
 
     def cursor_17(self, c, a):                   # output parameters: SQLite statements have none
-        return (0, 0, 0)
+        return (0, 0, len(c.outs)) + tuple(c.outs) if c.outs else (0, 0, 0)
 
     def cursor_2(self, c, a):                    # cancel
         if c.stmt:

@@ -798,13 +798,13 @@ namespace IBM.Data.U2.Ucinet
 							cmd = string.Format("call *HS.OLEDBINFO('KEYS', '{0}', '{1}', '', '', '1', '', 0, 1)",EscapeSqlLiteral(m_SchemaCollection[0]),EscapeSqlLiteral(pTableName));
 						stmt.ExecuteDirect(cmd);
 						UciResult	result = stmt.CreateResultSet();
-						while(result.Fetch())
+						for (int rowNumber = 0; result.Fetch(); rowNumber++)
 						{
 							int fieldCount = result.FieldCount;
 							DataRow row = pkeyInfoTable.NewRow();
 							for (int count = 0; count < fieldCount; count++)
 							{
-								row[count] = result.GetUciData(0, count);
+								row[count] = result.GetUciData(rowNumber, count);
 							}
 							pkeyInfoTable.Rows.Add(row);
 						}
@@ -839,15 +839,15 @@ namespace IBM.Data.U2.Ucinet
 						stmt.ExecuteDirect(cmd);
 						UciResult	result = stmt.CreateResultSet();
 						int fieldCount = result.FieldCount;
-						while(result.Fetch())
+						for (int rowNumber = 0; result.Fetch(); rowNumber++)
 						{
 							DataRow row = pkeyInfoTable.NewRow();
 							row["TABLE_CATALOG"] = string.Empty;
-							row["TABLE_SCHEMA"] = result.GetUciData(0, 2);
-							row["TABLE_NAME"] = result.GetUciData(0, 3);
-							row["COLUMN_NAME"] = result.GetUciData(0, 4);
-							row["KEY_SEQ"] = result.GetUciData(0, 18);
-							row["PK_NAME"] = result.GetUciData(0, 19);
+							row["TABLE_SCHEMA"] = result.GetUciData(rowNumber, 2);
+							row["TABLE_NAME"] = result.GetUciData(rowNumber, 3);
+							row["COLUMN_NAME"] = result.GetUciData(rowNumber, 4);
+							row["KEY_SEQ"] = result.GetUciData(rowNumber, 18);
+							row["PK_NAME"] = result.GetUciData(rowNumber, 19);
 							pkeyInfoTable.Rows.Add(row);
 						}
 						stmt.Close();
@@ -902,13 +902,13 @@ namespace IBM.Data.U2.Ucinet
 							cmd = string.Format("call *HS.OLEDBINFO('KEYS', '{0}', '{1}', '', '', '1', '', 0, 1)", EscapeSqlLiteral(m_AccountName), string.Empty);
 						stmt.ExecuteDirect(cmd);
 						UciResult	result = stmt.CreateResultSet();
-						while(result.Fetch())
+						for (int rowNumber = 0; result.Fetch(); rowNumber++)
 						{
 							int fieldCount = result.FieldCount;
 							DataRow row = m_PrimaryKeyDataTable.NewRow();
 							for (int count = 0; count < fieldCount; count++)
 							{
-								row[count] = result.GetUciData(0, count);
+								row[count] = result.GetUciData(rowNumber, count);
 
 							}
 							m_PrimaryKeyDataTable.Rows.Add(row);
@@ -939,15 +939,15 @@ namespace IBM.Data.U2.Ucinet
 						stmt.ExecuteDirect(cmd);
 						UciResult	result = stmt.CreateResultSet();
 						int fieldCount = result.FieldCount;
-						while(result.Fetch())
+						for (int rowNumber = 0; result.Fetch(); rowNumber++)
 						{
 							DataRow row = m_PrimaryKeyDataTable.NewRow();
 							row["TABLE_CATALOG"] = string.Empty;
-							row["TABLE_SCHEMA"] = result.GetUciData(0, 2);
-							row["TABLE_NAME"] = result.GetUciData(0, 3);
-							row["COLUMN_NAME"] = result.GetUciData(0, 4);
-							row["KEY_SEQ"] = result.GetUciData(0, 18);
-							row["PK_NAME"] = result.GetUciData(0, 19);
+							row["TABLE_SCHEMA"] = result.GetUciData(rowNumber, 2);
+							row["TABLE_NAME"] = result.GetUciData(rowNumber, 3);
+							row["COLUMN_NAME"] = result.GetUciData(rowNumber, 4);
+							row["KEY_SEQ"] = result.GetUciData(rowNumber, 18);
+							row["PK_NAME"] = result.GetUciData(rowNumber, 19);
 							m_PrimaryKeyDataTable.Rows.Add(row);
 						}
 						stmt.Close();
@@ -978,9 +978,9 @@ namespace IBM.Data.U2.Ucinet
 					string cmd = string.Format("call *HS.OLEDBINFO('ACCTS', '', '', '', '', '1', '', 0, 1)");
 					stmt.ExecuteDirect(cmd);
 					UciResult	result = stmt.CreateResultSet();
-					while(result.Fetch())
+					for (int rowNumber = 0; result.Fetch(); rowNumber++)
 					{
-						string schemaName = (string) result.GetUciData(0, 0);
+						string schemaName = (string) result.GetUciData(rowNumber, 0);
 						m_SchemaCollection.Add(schemaName);
 					}
 					stmt.Close();
@@ -991,9 +991,9 @@ namespace IBM.Data.U2.Ucinet
 					string cmd = "SELECT DISTINCT TABLE_OWNER FROM SQLTables;";
 					stmt.ExecuteDirect(cmd);
 					UciResult	result = stmt.CreateResultSet();
-					while(result.Fetch())
+					for (int rowNumber = 0; result.Fetch(); rowNumber++)
 					{
-						string schemaName = (string) result.GetUciData(0, 0);
+						string schemaName = (string) result.GetUciData(rowNumber, 0);
 						m_SchemaCollection.Add(schemaName);
 					}
 					stmt.Close();
@@ -1895,9 +1895,9 @@ namespace IBM.Data.U2.Ucinet
 						stmt.ExecuteDirect(cmd);
 						UciResult	result = stmt.CreateResultSet();
 						char[] delimiters = { ',' };
-						while(result.Fetch())
+						for (int rowNumber = 0; result.Fetch(); rowNumber++)
 						{
-							string value = (string) result.GetUciData(0, 0);
+							string value = (string) result.GetUciData(rowNumber, 0);
 							string [] values = value.Split(delimiters);
 							DataRow row = m_HSFILEINFODataTable.NewRow();
 							row[0] = System.Text.RegularExpressions.Regex.Replace(values[0], "'", "");
