@@ -33,10 +33,10 @@ namespace BackEnd.Tests
             _server = server;
         }
 
-        private IfxConnection Open(string database)
+        private IfxConnection Open(string database, string serverType = "UNIVERSE")
         {
             IfxConnection conn = new IfxConnection("Server=127.0.0.1:" + _server.Port + ";Database=" + database + ";UID=" +
-                U2ServerFixture.User + ";PWD=" + U2ServerFixture.Password + ";ServerType=UNIVERSE");
+                U2ServerFixture.User + ";PWD=" + U2ServerFixture.Password + ";ServerType=" + serverType);
             conn.Open();
             return conn;
         }
@@ -113,10 +113,12 @@ namespace BackEnd.Tests
             }
         }
 
-        [Fact]
-        public void CommandBuilderUpdatesAndGetSchemaReadsTheCatalog()
+        [Theory]
+        [InlineData("UNIVERSE")]
+        [InlineData("UNIDATA")]
+        public void CommandBuilderUpdatesAndGetSchemaReadsTheCatalog(string serverType)
         {
-            using (IfxConnection conn = Open("ifxbuild"))
+            using (IfxConnection conn = Open("ifxbuild" + serverType, serverType))
             {
                 IfxCommand cmd = conn.CreateCommand();
                 cmd.CommandText = "CREATE TABLE PARTS (ID INTEGER PRIMARY KEY, NAME VARCHAR(20))";
@@ -146,6 +148,7 @@ namespace BackEnd.Tests
                 DataTable columns = conn.GetSchema("Columns", new[] { null, null, "PARTS" });
                 Assert.Equal("NAME", columns.Rows[1]["COLUMN_NAME"]);
                 Assert.Equal("INTEGER", columns.Rows[0]["DATA_TYPE_NAME"]);
+                Assert.Equal("ID", conn.GetSchema("PrimaryKeys").Rows[0]["COLUMN_NAME"]);
             }
         }
     }

@@ -8,7 +8,12 @@ answers the calls the client makes: the service open, login, connection options,
 error message, statement open/associate/describe/define/bind/execute/fetch/cancel/close,
 transaction begin/commit/rollback and disconnect. Function codes are the ones the client sends
 (UciConstant.UVSRV_* and UciRpcEnums.cs). Statements run for real in SQLite (libsqlite3 through
-ctypes), one database file per account under --data.
+ctypes), one database file per account under --data; a column is described with its table, and as
+updatable when it has one. The catalog calls the client makes are answered from SQLite's catalog
+and the accounts under --data: *HS.OLEDBINFO('ACCTS'|'TABS'|'COLS'|'KEYS', ...) (UniVerse), the
+SQLTables/SQLColumns/SQLSpecialColumns tables with DECODE (UniData, made afresh in the session's
+temp schema when a statement names them) and *XTOOLSUB's list of accounts (third argument,
+name<VM>file records split by FM). The account's own schema qualifier reads as SQLite's main.
 
     python3 u2server.py --data DIR --user U --password P [--port N]
 
@@ -39,6 +44,8 @@ CATALOG_TYPES = {b"DATA_TYPE": "INTEGER", b"COLUMN_SIZE": "INTEGER", b"BUFFER_LE
                  b"ORDINAL_POSITION": "INTEGER", b"KEY_SEQ": "SMALLINT"}
 OLEDBINFO = re.compile(rb"^\s*call\s+\*HS\.OLEDBINFO\s*\((.*)\)\s*;?\s*$", re.I | re.S)
 XTOOLSUB = re.compile(rb"^\s*call\s+\*?XTOOLSUB\s*\(", re.I)
+UD_CATALOG = re.compile(rb"\bSQL(Tables|Columns|SpecialColumns)\b", re.I)
+DECODE = re.compile(rb"\bDECODE\s*\(([^()]*)\)", re.I)
 ARG = re.compile(rb"'(?:[^']|'')*'|\?|[^,\s]+")
 
 
@@ -278,6 +285,35 @@ class Session(socketserver.StreamRequestHandler):
                     % (acct, cols, like(acct, args[1]), like("m.name", args[2])))
         return ""
 
+    @staticmethod
+    def decode_case(args):
+        """DECODE(x, a, r, b, s, default) as SQLite's CASE x WHEN a THEN r WHEN b THEN s ELSE default END."""
+        x = [t.strip() for t in re.findall(rb"\s*((?:'(?:[^']|'')*'|[^,'])+)", args)]
+        whens = b" ".join(b"WHEN %s THEN %s" % (x[i], x[i + 1]) for i in range(1, len(x) - 1, 2))
+        return b"CASE %s %s%s END" % (x[0], whens, b" ELSE " + x[-1] if len(x) % 2 == 0 else b"")
+
+    def ud_catalog(self, which):
+        """UniData's catalog tables, made afresh in the session's temp schema from SQLite's catalog."""
+        acct = sql_text(self.account)
+        objs = "sqlite_master m WHERE m.type IN ('table', 'view') AND m.name NOT LIKE 'sqlite!_%' ESCAPE '!'"
+        cols = objs.replace("WHERE", "JOIN pragma_table_info(m.name) p WHERE")
+        name, code, size, scale = sql_type("p.type")
+        col = ("%s AS TABLE_OWNER, m.name AS TABLE_NAME, p.name AS COLUMN_NAME, CAST(%s AS INTEGER) AS DATA_TYPE, "
+               "%s AS TYPE_NAME, CAST(%s AS INTEGER) AS LENGTH, CAST(%s AS INTEGER) AS SCALE, CAST(10 AS INTEGER) AS RADIX, "
+               "CAST(1 - p.\"notnull\" AS INTEGER) AS NULLABLE, '' AS REMARKS, p.dflt_value AS COLUMN_DEFAULT, "
+               "CAST(%s AS INTEGER) AS CHAR_OCTET_LENGTH, CAST(p.cid + 1 AS INTEGER) AS COLUMN_POSITION"
+               % (acct, code, name, size, scale, size))
+        body = {"TABLES": "SELECT %s AS TABLE_OWNER, m.name AS TABLE_NAME, upper(m.type) AS TABLE_TYPE, '' AS REMARKS "
+                          "FROM %s" % (acct, objs),
+                "COLUMNS": "SELECT %s FROM %s" % (col, cols),
+                # the key columns: the column's description, then its place in the key and the key's name
+                "SPECIALCOLUMNS": "SELECT CAST(2 AS INTEGER) AS SCOPE, '' AS TABLE_QUALIFIER, %s, "
+                                  "CASE p.\"notnull\" WHEN 1 THEN 'NO' ELSE 'YES' END AS IS_NULLABLE, "
+                                  "CAST(1 AS INTEGER) AS PSEUDO_COLUMN, CAST(%s AS INTEGER) AS PRECISION, "
+                                  "CAST(p.pk AS INTEGER) AS KEY_SEQ, "
+                                  "NULL AS PK_NAME FROM %s AND p.pk > 0" % (col, size, cols)}[which.upper()]
+        self.exec("DROP TABLE IF EXISTS temp.SQL%s; CREATE TEMP TABLE SQL%s AS %s" % (which, which, body))
+
     # ---- statements ----
     def cursor_0(self, c, a):                    # associate: prepare the text
         if c.stmt:
@@ -291,6 +327,10 @@ class Session(socketserver.StreamRequestHandler):
                                               for n in self.accounts()), b""]
             return (0, 0, 4, kind)
         sql = self.catalog(a[1])
+        if sql is None and self.kind == "UD":    # UniData's catalog tables and DECODE
+            for which in {m.decode() for m in UD_CATALOG.findall(a[1])}:
+                self.ud_catalog(which)
+            a[1] = DECODE.sub(lambda m: self.decode_case(m.group(1)), a[1])
         if sql is None:                          # the account's own schema is SQLite's main
             sql = re.sub(rb'(?<![\w."])"?%s"?\.(?=\s*["\w])' % re.escape(self.account.encode()), b"main.", a[1],
                          flags=re.I).decode(errors="surrogateescape")
@@ -316,8 +356,10 @@ class Session(socketserver.StreamRequestHandler):
         if m and m.group(2):
             prec = int(m.group(2))
         scale = int(m.group(3)) if m and m.group(3) else 0
-        name = (lib.sqlite3_column_name(stmt, i) or b"")
         table = lib.sqlite3_column_table_name(stmt, i) or b""   # a column of a table can be updated
+        name = lib.sqlite3_column_name(stmt, i) or b""
+        if not table and self.kind == "UD":     # UniData names its expressions Column1, Column2 ...
+            name = b"Column%d" % sum(1 for j in range(i + 1) if not lib.sqlite3_column_table_name(stmt, j))
         ints = [i + 1, code, prec, scale, prec, 1, code, 0, prec, 1 if table else 0] + ([0] if self.kind == "UV" else [])
         strs = [name, name, table, b"", b""]     # label, name, table, format, conversion
         return struct.pack(">%di" % (len(ints) + 5), *(ints + [len(s) for s in strs])) + b"".join(strs) + b"\0"
