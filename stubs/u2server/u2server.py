@@ -47,6 +47,9 @@ XTOOLSUB = re.compile(rb"^\s*call\s+\*?XTOOLSUB\s*\(", re.I)
 UD_CATALOG = re.compile(rb"\bSQL(Tables|Columns|SpecialColumns)\b", re.I)
 DECODE = re.compile(rb"\bDECODE\s*\(([^()]*)\)", re.I)
 ARG = re.compile(rb"'(?:[^']|'')*'|\?|[^,\s]+")
+# the account's tables and views (m), and their columns (p), in SQLite's catalog
+OBJECTS = "sqlite_master m WHERE m.type IN ('table', 'view') AND m.name NOT LIKE 'sqlite!_%' ESCAPE '!'"
+COLUMNS = OBJECTS.replace("WHERE", "JOIN pragma_table_info(m.name) p WHERE")
 
 
 def sql_text(s):
@@ -262,14 +265,13 @@ class Session(socketserver.StreamRequestHandler):
 
         def like(col, arg):                      # an empty or missing restriction matches all
             return "(%s IS NULL OR %s = '' OR %s LIKE %s)" % (arg, arg, col, arg)
-        objs = "sqlite_master m WHERE m.type IN ('table', 'view') AND m.name NOT LIKE 'sqlite!_%' ESCAPE '!'"
+        objs, cols = OBJECTS, COLUMNS
         if what == "ACCTS":
             return " UNION ALL ".join("SELECT %s AS TABLE_SCHEM" % sql_text(a) for a in self.accounts())
         if what == "TABS":
             return ("SELECT '' AS TABLE_CAT, %s AS TABLE_SCHEM, m.name AS TABLE_NAME, upper(m.type) AS TABLE_TYPE, "
                     "'' AS REMARKS FROM %s AND %s AND %s AND (%s IS NULL OR %s = '' OR instr(upper(%s), upper(m.type)))"
                     " ORDER BY 4, 3" % (acct, objs, like(acct, args[1]), like("m.name", args[2]), args[4], args[4], args[4]))
-        cols = objs.replace("WHERE", "JOIN pragma_table_info(m.name) p WHERE")
         if what == "COLS":
             name, code, size, scale = sql_type("p.type")
             return ("SELECT '' AS TABLE_CAT, %s AS TABLE_SCHEM, m.name AS TABLE_NAME, p.name AS COLUMN_NAME, "
@@ -294,9 +296,7 @@ class Session(socketserver.StreamRequestHandler):
 
     def ud_catalog(self, which):
         """UniData's catalog tables, made afresh in the session's temp schema from SQLite's catalog."""
-        acct = sql_text(self.account)
-        objs = "sqlite_master m WHERE m.type IN ('table', 'view') AND m.name NOT LIKE 'sqlite!_%' ESCAPE '!'"
-        cols = objs.replace("WHERE", "JOIN pragma_table_info(m.name) p WHERE")
+        acct, objs, cols = sql_text(self.account), OBJECTS, COLUMNS
         name, code, size, scale = sql_type("p.type")
         col = ("%s AS TABLE_OWNER, m.name AS TABLE_NAME, p.name AS COLUMN_NAME, CAST(%s AS INTEGER) AS DATA_TYPE, "
                "%s AS TYPE_NAME, CAST(%s AS INTEGER) AS LENGTH, CAST(%s AS INTEGER) AS SCALE, CAST(10 AS INTEGER) AS RADIX, "
