@@ -34,16 +34,11 @@ int prepare(stmt *s, const u16 *text)
     for (; n < 31 && p[n]; n++) head[n] = p[n] < 128 ? p[n] : '?';
     head[n] = 0;
     int rc;
-    if (!strncasecmp(head, "CALL SYSIBM.SQLTABLES", 21)) {
-        /* catalog procedure (catalog, schema, table, table types, options) over sqlite_master */
-        rc = sqlite3_prepare_v2(s->c->db,
-            "SELECT NULL AS TABLE_CAT, NULL AS TABLE_SCHEM, name AS TABLE_NAME, upper(type) AS TABLE_TYPE,"
-            " NULL AS REMARKS FROM sqlite_master WHERE type IN ('table','view') AND name NOT LIKE 'sqlite!_%' ESCAPE '!'"
-            " AND name LIKE ifnull(?1,'%') AND (?2 IS NULL OR instr(upper(?2), '''' || upper(type) || '''') > 0)"
-            " ORDER BY 4, 3", -1, &s->st, NULL);
-        int map[5] = { 0, 0, 1, 2, 0 };
-        memcpy(s->pmap, map, sizeof map); s->npmap = 5;
-    } else rc = sqlite3_prepare16_v2(s->c->db, text, -1, &s->st, NULL);
+    if (strncasecmp(head, "CALL SYSIBM.", 12) || (rc = catalog(s, head + 12)) < 0) {  /* catalog procedures: catalog.c */
+        u16 *cast = casts(s->c->db, text);                                                       /* CAST(? AS DATE) ... */
+        rc = translate(s->c->db, cast ? cast : text, &s->st);                                   /* the family's SQL: translate.c */
+        free(cast);
+    }
     if (rc != SQLITE_OK) return sqlerr(&s->h, s->c->db, rc);
     s->rc = SQLITE_DONE;
     describe(s);                /* a prepared statement already describes its result */
@@ -52,12 +47,14 @@ int prepare(stmt *s, const u16 *text)
 
 short SQLPrepareADONET(stmt *s, const u16 *text, int behavior, int timeout)
 {
-    (void)behavior; (void)timeout;
+    (void)behavior;
+    s->timeout = timeout;
     return prepare(s, text);
 }
 
 int bindparams(stmt *s, int n, unsigned char *info)
 {
+    lob_reset(s);
     for (int i = 0; i < n; i++) {
         paraminfo *p = (paraminfo *)(info + (size_t)i * ((paraminfo *)info)->size);
         int at = s->npmap ? (i < s->npmap ? s->pmap[i] : 0) : i + 1;
@@ -65,6 +62,7 @@ int bindparams(stmt *s, int n, unsigned char *info)
         if (p->dir == 4 || p->dir == 5) continue;                      /* output, return value */
         int len = p->pLen ? *p->pLen : 0, rc;
         void *d = p->pData;
+        if (lob_bind(s, at, p, &rc)) goto done;
         if (!d || (p->pInd && *p->pInd < 0)) { rc = sqlite3_bind_null(s->st, at); goto done; }
         switch (p->cType) {
         case C_SHORT: rc = sqlite3_bind_int(s->st, at, *(int16_t *)d); break;
@@ -109,12 +107,14 @@ int bindparams(stmt *s, int n, unsigned char *info)
     return OK;
 }
 
-/* DD type of a result column: its declared type, else the type of its first value; *len is the
+/* DD type of a result column: its declared type, else the type of its first value (an integer as
+   INTEGER where it fits, else BIGINT; text in the stored timestamp form as TIMESTAMP); *len is the
    descriptor length: DECIMAL(p,s) (default 5,0) puts p in byte 2 and s in byte 3, a
    TIMESTAMP(p) (default 6) is 20 + p characters (19 without a fraction) */
 u16 coltype(sqlite3_stmt *st, int i, int hasrow, uint32_t *len)
 {
     const char *d = sqlite3_column_decltype(st, i);
+    if (!d) d = catalogdecl(st, i);
     *len = 32672;
     if (d) {
         char u[64]; int n = 0, p = -1, sc = 0;
@@ -123,6 +123,8 @@ u16 coltype(sqlite3_stmt *st, int i, int hasrow, uint32_t *len)
         const char *w = strchr(u, '(');
         if (w) sscanf(w, "(%d ,%d", &p, &sc);
         n = strspn(u, "ABCDEFGHIJKLMNOPQRSTUVWXYZ");
+        u16 t = lob_coltype(u, len);
+        if (t) return t;
 #define IS(name) (n == (int)strlen(name) && !strncmp(u, name, n))
         if (IS("DATE")) return *len = 10, DD_DATE;
         if (IS("TIME")) return *len = 8, DD_TIME;
@@ -137,12 +139,20 @@ u16 coltype(sqlite3_stmt *st, int i, int hasrow, uint32_t *len)
         if (strstr(u, "INT")) return DD_INT4;
         if (strstr(u, "CHAR") || strstr(u, "CLOB") || strstr(u, "TEXT")) return DD_VARCHAR;
         if (strstr(u, "BLOB") || strstr(u, "BINARY")) return DD_VARBYTES;
-        if (strstr(u, "REAL") || strstr(u, "FLOA") || strstr(u, "DOUB") || strstr(u, "DEC") || strstr(u, "NUM")) return DD_DOUBLE;
+        if (strstr(u, "REAL")) return DD_REAL;
+        if (strstr(u, "FLOA") || strstr(u, "DOUB") || strstr(u, "DEC") || strstr(u, "NUM")) return DD_DOUBLE;
     }
     switch (hasrow ? sqlite3_column_type(st, i) : SQLITE_NULL) {
-    case SQLITE_INTEGER: return DD_INT8;
+    case SQLITE_INTEGER: return sqlite3_column_int64(st, i) == (int32_t)sqlite3_column_int64(st, i) ? DD_INT4 : DD_INT8;
     case SQLITE_FLOAT: return DD_DOUBLE;
     case SQLITE_BLOB: return DD_VARBYTES;
+    case SQLITE_TEXT: {                /* a timestamp in the form the stand-in stores one (MAX of a TIMESTAMP ...) */
+        const char *v = (const char *)sqlite3_column_text(st, i), *f = "0000-00-00 00:00:00.000000";
+        int k = 0;
+        for (; f[k] && v[k] && (f[k] == '0' ? isdigit((unsigned char)v[k]) : v[k] == f[k]); k++);
+        if (!f[k] && !v[k]) return *len = 26, DD_TIMESTAMP;
+        return DD_VARCHAR;
+    }
     default: return DD_VARCHAR;
     }
 }
@@ -177,9 +187,10 @@ void describe(stmt *s)
     for (int i = 0; i < n; i++, e += esz) {
         uint32_t len;
         u16 t = s->types[i] = coltype(s->st, i, s->rc == SQLITE_ROW, &len);
-        if (t == DD_INT2 || t == DD_INT4 || t == DD_INT8 || t == DD_DOUBLE) len = t == DD_INT2 ? 2 : t == DD_INT4 ? 4 : 8;
+        if (t == DD_INT2 || t == DD_INT4 || t == DD_INT8 || t == DD_DOUBLE || t == DD_REAL) len = t == DD_INT2 ? 2 : t == DD_INT4 || t == DD_REAL ? 4 : 8;
         u16 cp = t == DD_VARCHAR ? 1200 : t == DD_DATE || t == DD_TIME || t == DD_TIMESTAMP ? 1208 : 0;
         memcpy(e + 4, &len, 4); memcpy(e + 8, &t, 2); memcpy(e + 10, &cp, 2);
+        lob_describe(t, e);
         rowsize += 3 + (t == DD_DECIMAL ? (len >> 16 & 0xff) / 2 + 1 : len);
         const char *col = sqlite3_column_origin_name(s->st, i), *tab = sqlite3_column_table_name(s->st, i);
         uint32_t mask = 0x1;                                               /* NAME */
@@ -191,6 +202,7 @@ void describe(stmt *s)
                 x->keyType = 1;
             }
         }
+        if (col && tab && notnullcol(s->st, i)) { u16 nt = t & ~1; memcpy(e + 8, &nt, 2); }   /* NOT NULL: the even type */
         x->offsets[i] = (int32_t)(q - a);
         memcpy(q, &mask, 4); q += 4;
         q = putstr(q, sqlite3_column_name(s->st, i));
@@ -216,7 +228,10 @@ int execute(stmt *s)
     if (!c->autocommit && sqlite3_get_autocommit(c->db) && !sqlite3_stmt_readonly(s->st))
         if (sqlite3_exec(c->db, "BEGIN", 0, 0, 0) != SQLITE_OK) return sqlerr(&s->h, c->db, sqlite3_errcode(c->db));
     int before = sqlite3_total_changes(c->db);
-    if (step(s) != OK) { sqlite3_reset(s->st); return ERR; }
+    watch(s, 1);                                   /* CommandTimeout: catalog.c */
+    int failed = step(s) != OK;
+    watch(s, 0);
+    if (failed) { sqlite3_reset(s->st); return ERR; }
     free(s->dd); s->dd = NULL; free(s->types); s->types = NULL;
     describe(s);
     s->rows = s->ncols ? -1 : sqlite3_stmt_readonly(s->st) ? -1 : sqlite3_total_changes(c->db) - before;
@@ -239,11 +254,17 @@ short SQLExecDirectADONET(execdirect *p)
 {
     stmt *s = p->hStmt;
     s->h.ndiag = 0;
+    s->timeout = p->timeout;
     if (p->pszText) { if (prepare(s, p->pszText) != OK) return ERR; }
     else if (!s->st) { diag(&s->h, "HY010", -99999, "no statement prepared"); return ERR; }
     sqlite3_reset(s->st);
     sqlite3_clear_bindings(s->st);
+    if (!s->npmap && p->iNumParams < sqlite3_bind_parameter_count(s->st)) {
+        diag(&s->h, "07002", -99999, "the statement has more parameter markers than values");
+        return ERR;
+    }
     if (p->iNumParams > 0 && bindparams(s, p->iNumParams, p->pParamInfo) != OK) return ERR;
+    if (lob_needdata(s)) { s->maxrows = p->iMaxRows; s->fetched = 0; p->iRowsAffected = -1; return 99; }   /* SQL_NEED_DATA */
     int rc = execute(s);
     s->maxrows = p->iMaxRows; s->fetched = 0;      /* the cursor stops after iMaxRows rows (0: all) */
     p->iRowsAffected = s->rows;
@@ -287,7 +308,8 @@ short SQLLatchStmtAndGetDDsADONET(stmt *s, int flags, void **info, void **out, v
     *info = s;
     *out = (flags & 1) && s->ncols ? s->dd : NULL;
     *colinfo = (flags & 2) && s->ncols ? s->dd : NULL;
-    *param = NULL; *cursor = NULL;
+    if (flags & 4) { free(s->pdd); s->pdd = s->st ? describeparams(s) : NULL; }   /* the parameters: catalog.c */
+    *param = flags & 4 ? s->pdd : NULL; *cursor = NULL;
     return OK;
 }
 
@@ -348,14 +370,19 @@ int encoderow(stmt *s, int32_t *size, unsigned char **buf)
     unsigned char *q = s->row;
     *q++ = 0xFF; *q++ = 0x00;                  /* no SQLCA, a row */
     for (int i = 0; i < s->ncols; i++) {
-        if (sqlite3_column_type(s->st, i) == SQLITE_NULL) { *q++ = 0xFF; continue; }
-        *q++ = 0;
+        u16 dt;                                    /* described NOT NULL (an even type): no null indicator */
+        memcpy(&dt, s->dd + (s->c->h.ifx ? sizeof(ifxheader) + 16 * (size_t)i : sizeof(ddheader) + 24 * (size_t)i) + 8, 2);
+        if (!(dt & 1)) ;
+        else if (sqlite3_column_type(s->st, i) == SQLITE_NULL) { *q++ = 0xFF; continue; }
+        else *q++ = 0;
         switch (s->types[i]) {
         case DD_INT2: { int16_t v = sqlite3_column_int(s->st, i); memcpy(q, &v, 2); q += 2; break; }
         case DD_INT4: { int32_t v = sqlite3_column_int(s->st, i); memcpy(q, &v, 4); q += 4; break; }
         case DD_INT8: { int64_t v = sqlite3_column_int64(s->st, i); memcpy(q, &v, 8); q += 8; break; }
         case DD_DOUBLE: { double v = sqlite3_column_double(s->st, i); memcpy(q, &v, 8); q += 8; break; }
+        case DD_REAL: { float v = sqlite3_column_double(s->st, i); memcpy(q, &v, 4); q += 4; break; }
         case DD_DECIMAL: q = putpacked(q, s->st, i, ddlen(s, i)); break;
+        case DD_ROWID: case DD_BLOB: case DD_DBCLOB: case DD_CLOB: case DD_XML: case DD_DECFLOAT: case DD_TSTZ: q = lob_put(s, i, q); break;
         case DD_DATE: case DD_TIME: case DD_TIMESTAMP:
             q = puttime(q, (const char *)sqlite3_column_text(s->st, i), s->types[i], ddlen(s, i));
             break;
@@ -382,7 +409,7 @@ short SQLFetchADONET(stmt *s, void **getdata, void **locators, void **colmask, v
 {
     (void)blockRows;
     s->h.ndiag = 0;
-    *getdata = s->aux[0]; *locators = s->aux[1]; *colmask = s->aux[2]; *datainfo = s->aux[3];
+    *getdata = s->aux[0]; *locators = s->aux[1]; *colmask = s->aux[2]; *datainfo = lob_datainfo(s);
     *convcb = s->convcb; *scratch = s->scratch; *big = s->big;
     *size = 0; *buf = NULL;
     if (s->rc != SQLITE_ROW || (s->maxrows > 0 && s->fetched >= s->maxrows)) return NODATA;
@@ -396,8 +423,6 @@ short SQLGetNextDataBufferADONET(stmt *s, int rowsRead, int32_t *size, unsigned 
     if (s->rc != SQLITE_ROW || (s->maxrows > 0 && s->fetched >= s->maxrows)) return NODATA;
     return encoderow(s, size, buf);
 }
-
-short SQLClearDataInfoListADONET(stmt *s) { (void)s; return OK; }
 
 short SQLMoreResultsADONET(stmt *s, int behavior, int maxRows, int32_t *rows, int32_t *cursorType, int32_t *flags)
 {
@@ -413,7 +438,8 @@ short SQLFreeStmt(stmt *s, short option)
 {
     if (option == 0) closecursor(s);               /* SQL_CLOSE */
     else if (option == 1) {                        /* SQL_DROP */
-        sqlite3_finalize(s->st); free(s->dd); free(s->types); free(s->row); free(s);
-    } else if (option == 3 && s->st) sqlite3_clear_bindings(s->st);
+        sqlite3_finalize(s->st); free(s->dd); free(s->pdd); free(s->types); free(s->row); lob_free(s); free(s);
+    } else if (option == 2) memset(s->bound, 0, sizeof s->bound);              /* SQL_UNBIND */
+    else if (option == 3 && s->st) sqlite3_clear_bindings(s->st);
     return OK;
 }
