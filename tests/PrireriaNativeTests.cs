@@ -209,9 +209,19 @@ public class PrireriaNativeTests : IDisposable
     }
 
     [Fact]
-    public void DataSourceEnumeratorAnswersWithItsTable()
+    public void DataSourceEnumeratorListsTheLocalDatabases()
     {
-        DataTable sources = IfxDataSourceEnumerator.Instance.GetDataSources();
-        Assert.Equal("DatabaseName", sources.Columns[1].ColumnName);
+        string name = "ifx" + Guid.NewGuid().ToString("N").Substring(0, 5);
+        using (IfxConnection other = new IfxConnection("Database=" + name))
+            other.Open();
+        try
+        {
+            DataTable sources = IfxDataSourceEnumerator.Instance.GetDataSources();
+            Assert.Contains(name.ToUpperInvariant(), sources.Select().Select(row => (string)row["DatabaseName"]));
+        }
+        finally
+        {
+            File.Delete(name);
+        }
     }
 }
