@@ -199,4 +199,29 @@ public class PrireriaNativeTests : IDisposable
             Assert.Equal("code", Assert.Single(table.PrimaryKey).ColumnName);
         }
     }
+
+    [Fact]
+    public void ExecuteRowOnANewCommandReturnsTheRow()
+    {
+        Run("INSERT INTO fruit (id, name) VALUES (?, ?)", 1, "apple");
+        using (IfxCommand cmd = new IfxCommand("SELECT name FROM fruit", conn))
+            Assert.Equal("apple", cmd.ExecuteRow().GetString(0));
+    }
+
+    [Fact]
+    public void DataSourceEnumeratorListsTheLocalDatabases()
+    {
+        string name = "ifx" + Guid.NewGuid().ToString("N").Substring(0, 5);
+        using (IfxConnection other = new IfxConnection("Database=" + name))
+            other.Open();
+        try
+        {
+            DataTable sources = IfxDataSourceEnumerator.Instance.GetDataSources();
+            Assert.Contains(name.ToUpperInvariant(), sources.Select().Select(row => (string)row["DatabaseName"]));
+        }
+        finally
+        {
+            File.Delete(name);
+        }
+    }
 }
