@@ -277,4 +277,35 @@ public class DB2Tests : IDisposable
             Assert.False(reader.Read());
         }
     }
+    [Fact]
+    public void AScrollableResultSetMovesBothWaysAndAPageReaderSkipsToItsPage()
+    {
+        for (int i = 1; i <= 5; i++)
+            Run("INSERT INTO fruit (id, name) VALUES (?, ?)", i, "f" + i);
+        using (DB2Command cmd = new DB2Command("SELECT id FROM fruit ORDER BY id", conn))
+        {
+            using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable))
+            {
+                Assert.True(rs.ReadLast());
+                Assert.Equal(5, rs.GetInt32(0));
+                Assert.True(rs.ReadPrevious());
+                Assert.Equal(4, rs.GetInt32(0));
+                Assert.True(rs.ReadAbsolute(2));
+                Assert.Equal(2, rs.GetInt32(0));
+                Assert.True(rs.ReadRelative(2));
+                Assert.Equal(4, rs.GetInt32(0));
+                Assert.True(rs.ReadFirst());
+                Assert.Equal(1, rs.GetInt32(0));
+                Assert.False(rs.ReadRelative(9));
+            }
+            using (DB2DataReader page = cmd.ExecutePageReader(3, 2))
+            {
+                Assert.True(page.Read());
+                Assert.Equal(3, page.GetInt32(0));
+                Assert.True(page.Read());
+                Assert.Equal(4, page.GetInt32(0));
+                Assert.False(page.Read());
+            }
+        }
+    }
 }

@@ -27,6 +27,7 @@ typedef struct {
     handle h; dbc *c; sqlite3_stmt *st; int rc, ncols, rows, pmap[8], npmap, maxrows, fetched;
     u16 *types; unsigned char *dd, *row; size_t rowcap;
     unsigned char aux[4][512], convcb[64], scratch[256], big[65536];
+    void *cur;                  /* the rows a scrollable cursor keeps (cursor.c) */
 } stmt;
 
 /* DDHeader and the DDExtHeader that the managed side marshals (sequential, natural alignment) */
@@ -84,6 +85,8 @@ int step(stmt *s);
 int execute(stmt *s);
 uint32_t ddlen(stmt *s, int i);
 int encoderow(stmt *s, int32_t *size, unsigned char **buf);
+void curfree(stmt *s);
+int curtype(stmt *s, int asked, int32_t *flags);
 #pragma GCC visibility pop
 short SQLFreeStmt(stmt *s, short option);
 

@@ -20,6 +20,7 @@ void closecursor(stmt *s)
 {
     if (s->st) sqlite3_reset(s->st);
     s->rc = SQLITE_DONE;
+    curfree(s);
 }
 
 int prepare(stmt *s, const u16 *text)
@@ -216,6 +217,7 @@ int execute(stmt *s)
     if (!c->autocommit && sqlite3_get_autocommit(c->db) && !sqlite3_stmt_readonly(s->st))
         if (sqlite3_exec(c->db, "BEGIN", 0, 0, 0) != SQLITE_OK) return sqlerr(&s->h, c->db, sqlite3_errcode(c->db));
     int before = sqlite3_total_changes(c->db);
+    curfree(s);
     if (step(s) != OK) { sqlite3_reset(s->st); return ERR; }
     free(s->dd); s->dd = NULL; free(s->types); s->types = NULL;
     describe(s);
@@ -247,7 +249,7 @@ short SQLExecDirectADONET(execdirect *p)
     int rc = execute(s);
     s->maxrows = p->iMaxRows; s->fetched = 0;      /* the cursor stops after iMaxRows rows (0: all) */
     p->iRowsAffected = s->rows;
-    p->cursorType = 0; p->bfFlags = 0;
+    p->cursorType = curtype(s, p->cursorType, &p->bfFlags);
     return rc;
 }
 
@@ -413,7 +415,7 @@ short SQLFreeStmt(stmt *s, short option)
 {
     if (option == 0) closecursor(s);               /* SQL_CLOSE */
     else if (option == 1) {                        /* SQL_DROP */
-        sqlite3_finalize(s->st); free(s->dd); free(s->types); free(s->row); free(s);
+        curfree(s); sqlite3_finalize(s->st); free(s->dd); free(s->types); free(s->row); free(s);
     } else if (option == 3 && s->st) sqlite3_clear_bindings(s->st);
     return OK;
 }

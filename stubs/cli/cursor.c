@@ -1,0 +1,232 @@
+/*
+ * Call-level library stand-in (see cli.c): scrollable and updatable cursors. A statement run with a
+ * static or keyset cursor (DB2CursorType 3, 1; dynamic is served as keyset) keeps its rows once the
+ * first scrolling fetch asks for them: SQLFetchScrollADONET hands out a rowset from any position
+ * (first, last, absolute, relative, as DB2DataBuffer.FetchScroll asks), SQLGetWorkingDataSetADONET
+ * the buffers and the cursor name that go with it. Through a keyset cursor over one table,
+ * SQLExecResultSetADONET runs the updates, inserts and deletes a DB2ResultSet builds (a positioned
+ * "WHERE CURRENT OF" names the current row by its key columns, else by all its columns) and
+ * SQLDeleteWcoADONET deletes the current row, which then reads as deleted.
+ */
+#include "cli.h"
+
+typedef struct {
+    int n, cap, pos, ncols; unsigned char **rows; int32_t *sizes; sqlite3_value ***vals;
+    char **cols, *table; int *key; unsigned char *buf; size_t bufcap; char name[24];
+} cursor;
+
+/* CLI_FetchInfo and DB2FetchScrollParameters as 009 declares them */
+typedef struct {
+    void *rgRowHandles; uint8_t fIsScrollable, fLastCSMPositionRemembered; int32_t uiRowsFetched, bfFlags;
+    int64_t iRowsLastRequested; int32_t eLastFetchedBy, uiRowsFetchByGetRowsAt, uiRowsObtained, bfRowStatus;
+} fetchinfo;
+typedef struct {
+    int32_t iSize; uint8_t bSkipDeleted; int16_t sFetchType; int32_t iRowsToFetch; uint64_t iDataBufferSize;
+    stmt *hStmt; unsigned char *pDataBuffer; void *hRow; int64_t lRowsOffset; fetchinfo fetchInfo;
+} fetchscroll;
+typedef struct {
+    int32_t iSize; stmt *hStmt; void *pStmtInfoOut, *pOutputDD; const char *pszCursorName;
+    void *pGetDataInfo, *pLocatorInfo, *pGetDataColMask, *pDataInfoList, *pConvCB, *pScratchBuffer, *pBigScratchBuffer;
+} workingset;
+typedef struct { int32_t iSize; uint8_t fRebuildStmt; int32_t iCommandTimeout; stmt *hStmt; void *hRow; } deletewco;
+typedef struct {
+    int32_t iSize; int16_t sStmtType; int32_t iCommandTimeout, iNumParams, iRowsAffected, bfCommandBehavior;
+    stmt *hStmt; void *hRow; u16 *pszSqlStrIn; unsigned char *rgParamInfo;
+} execresultset;
+
+void curfree(stmt *s)
+{
+    cursor *k = s->cur;
+    if (!k) return;
+    for (int r = 0; r < k->n; r++) {
+        for (int i = 0; i < k->ncols; i++) sqlite3_value_free(k->vals[r][i]);
+        free(k->vals[r]); free(k->rows[r]);
+    }
+    for (int i = 0; i < k->ncols; i++) free(k->cols[i]);
+    free(k->cols); free(k->key); free(k->table); free(k->rows); free(k->sizes); free(k->vals); free(k->buf); free(k);
+    s->cur = NULL;
+}
+
+/* the cursor type a statement gets: forward-only stays, dynamic is served as keyset; flags bit 2:
+   updatable (a keyset cursor whose columns come from one table) */
+int curtype(stmt *s, int asked, int32_t *flags)
+{
+    *flags = 0;
+    if (!s->ncols || !asked) return 0;
+    if (asked == 2) asked = 1;
+    const char *t = NULL;
+    int one = 1;
+    for (int i = 0; i < s->ncols; i++) {
+        const char *ti = sqlite3_column_table_name(s->st, i);
+        if (!ti || (t && strcmp(t, ti))) one = 0;
+        t = ti ? ti : t;
+    }
+    if (asked == 1 && one) *flags = 2;
+    return asked;
+}
+
+/* keeps the rest of the statement's rows (up to its row limit), their encoded form and values */
+static cursor *load(stmt *s)
+{
+    if (s->cur) return s->cur;
+    cursor *k = s->cur = calloc(1, sizeof *k);
+    snprintf(k->name, sizeof k->name, "SQLCUR%lx", (unsigned long)(uintptr_t)s & 0xffffff);
+    k->ncols = s->ncols;
+    k->cols = calloc(s->ncols + 1, sizeof *k->cols); k->key = calloc(s->ncols + 1, sizeof *k->key);
+    for (int i = 0; i < s->ncols; i++) {
+        const char *c = sqlite3_column_origin_name(s->st, i), *t = sqlite3_column_table_name(s->st, i);
+        if (!c || !t) continue;
+        if (!k->table) k->table = strdup(t);
+        k->cols[i] = strdup(c);
+        sqlite3_table_column_metadata(s->c->db, sqlite3_column_database_name(s->st, i), t, c, 0, 0, 0, &k->key[i], 0);
+    }
+    while (s->rc == SQLITE_ROW && !(s->maxrows > 0 && s->fetched >= s->maxrows)) {
+        if (k->n == k->cap) {
+            k->cap = k->cap ? 2 * k->cap : 16;
+            k->rows = realloc(k->rows, k->cap * sizeof *k->rows); k->sizes = realloc(k->sizes, k->cap * sizeof *k->sizes);
+            k->vals = realloc(k->vals, k->cap * sizeof *k->vals);
+        }
+        sqlite3_value **v = k->vals[k->n] = calloc(s->ncols + 1, sizeof *v);
+        for (int i = 0; i < s->ncols; i++) v[i] = sqlite3_value_dup(sqlite3_column_value(s->st, i));
+        int32_t size; unsigned char *buf;
+        int rc = encoderow(s, &size, &buf);
+        k->rows[k->n] = malloc(size); memcpy(k->rows[k->n], buf, size); k->sizes[k->n++] = size;
+        if (rc != OK) break;
+    }
+    if (s->st) sqlite3_reset(s->st);
+    return k;
+}
+
+short SQLFetchScrollADONET(fetchscroll *p)
+{
+    stmt *s = p->hStmt;
+    s->h.ndiag = 0;
+    cursor *k = load(s);
+    int64_t n = k->n, want = p->iRowsToFetch > 0 ? p->iRowsToFetch : 1, start;
+    switch (p->sFetchType) {
+    case 2: start = 0; break;                                                   /* first */
+    case 3: start = n - want; if (start < 0) start = 0; break;                  /* last */
+    case 5: start = p->lRowsOffset >= 0 ? p->lRowsOffset : n + p->lRowsOffset + 1; break;   /* absolute */
+    default: start = k->pos + p->lRowsOffset; break;                            /* relative, from after the rowset */
+    }
+    p->iDataBufferSize = 0; p->pDataBuffer = NULL; p->hRow = NULL;
+    p->fetchInfo.uiRowsObtained = p->fetchInfo.uiRowsFetched = 0; p->fetchInfo.bfRowStatus = 0;
+    if (start < 0) { k->pos = 0; return NODATA; }
+    if (start >= n) { k->pos = (int)n; return NODATA; }
+    int64_t got = start + want > n ? n - start : want;
+    size_t total = 0;
+    for (int64_t r = start; r < start + got; r++) total += k->sizes[r];
+    if (total > k->bufcap) { free(k->buf); k->buf = malloc(k->bufcap = total); }
+    total = 0;
+    for (int64_t r = start; r < start + got; r++) { memcpy(k->buf + total, k->rows[r], k->sizes[r]); total += k->sizes[r]; }
+    k->pos = (int)(start + got);
+    p->pDataBuffer = k->buf; p->iDataBufferSize = total;
+    p->hRow = (void *)(intptr_t)(start + 1);
+    p->fetchInfo.uiRowsObtained = p->fetchInfo.uiRowsFetched = (int32_t)got;
+    p->fetchInfo.iRowsLastRequested = want;
+    return OK;
+}
+
+short SQLGetWorkingDataSetADONET(workingset *p)
+{
+    stmt *s = p->hStmt;
+    cursor *k = load(s);
+    p->pStmtInfoOut = NULL; p->pOutputDD = s->dd; p->pszCursorName = k->name;
+    p->pGetDataInfo = s->aux[0]; p->pLocatorInfo = s->aux[1]; p->pGetDataColMask = s->aux[2]; p->pDataInfoList = s->aux[3];
+    p->pConvCB = s->convcb; p->pScratchBuffer = s->scratch; p->pBigScratchBuffer = s->big;
+    return OK;
+}
+
+/* a column that names the current row: a key column of the cursor's table, else any of its columns */
+static int usecol(cursor *k, int i)
+{
+    int keys = 0;
+    for (int j = 0; j < k->ncols; j++) keys |= k->cols[j] && k->key[j];
+    return k->cols[i] && (!keys || k->key[i]);
+}
+
+/* runs a change in the connection's commit mode; the statement's own text and parameters, then the
+   values of the current row for its added WHERE terms */
+static int change(stmt *s, const char *sql, int nparams, unsigned char *info, cursor *k, int row, int32_t *rows)
+{
+    dbc *c = s->c;
+    sqlite3_stmt *st;
+    int rc = sqlite3_prepare_v2(c->db, sql, -1, &st, NULL);
+    if (rc != SQLITE_OK) return sqlerr(&s->h, c->db, rc);
+    sqlite3_stmt *keep = s->st; int npmap = s->npmap;
+    s->st = st; s->npmap = 0;
+    rc = nparams > 0 ? bindparams(s, nparams, info) : OK;
+    s->st = keep; s->npmap = npmap;
+    if (rc == OK && k) {
+        int at = nparams;
+        for (int i = 0; i < k->ncols; i++)
+            if (usecol(k, i)) sqlite3_bind_value(st, ++at, k->vals[row][i]);
+    }
+    if (rc == OK && !c->autocommit && sqlite3_get_autocommit(c->db) && sqlite3_exec(c->db, "BEGIN", 0, 0, 0) != SQLITE_OK)
+        rc = sqlerr(&s->h, c->db, sqlite3_errcode(c->db));
+    if (rc == OK && (rc = sqlite3_step(st)) != SQLITE_DONE && rc != SQLITE_ROW) rc = sqlerr(&s->h, c->db, rc);
+    else if (rc != ERR) rc = OK;
+    if (rows) *rows = sqlite3_changes(c->db);
+    sqlite3_finalize(st);
+    return rc;
+}
+
+/* " WHERE col IS ? AND ..." over the columns that name the current row */
+static char *whereterms(cursor *k)
+{
+    size_t len = 16;
+    for (int i = 0; i < k->ncols; i++) if (k->cols[i]) len += strlen(k->cols[i]) + 16;
+    char *w = malloc(len), *q = w;
+    q += sprintf(q, " WHERE ");
+    for (int i = 0, first = 1; i < k->ncols; i++)
+        if (usecol(k, i)) { q += sprintf(q, "%s\"%s\" IS ?", first ? "" : " AND ", k->cols[i]); first = 0; }
+    return w;
+}
+
+static int currow(stmt *s, void *hrow)
+{
+    cursor *k = s->cur;
+    int row = (int)(intptr_t)hrow - 1;
+    if (!k || row < 0 || row >= k->n || k->sizes[row] == 2 || !k->table) {
+        diag(&s->h, "24504", -508, "the cursor is not positioned on a row it can change");
+        return -1;
+    }
+    return row;
+}
+
+short SQLExecResultSetADONET(execresultset *p)
+{
+    stmt *s = p->hStmt;
+    s->h.ndiag = 0;
+    char *sql = utf8(p->pszSqlStrIn, -1), *at = NULL;
+    for (char *c = sql; *c && !at; c++) if (!strncasecmp(c, " WHERE CURRENT OF ", 18)) at = c;
+    int rc, row = -1;
+    if (at) {                                      /* positioned: the current row by its values */
+        if ((row = currow(s, p->hRow)) < 0) { free(sql); return ERR; }
+        *at = 0;
+        char *w = whereterms(s->cur), *full = malloc(strlen(sql) + strlen(w) + 1);
+        sprintf(full, "%s%s", sql, w);
+        free(w); free(sql); sql = full;
+    }
+    rc = change(s, sql, p->iNumParams, p->rgParamInfo, row >= 0 ? s->cur : NULL, row, &p->iRowsAffected);
+    free(sql);
+    if (rc == OK && !p->iRowsAffected && p->sStmtType != 15) return NODATA;
+    return rc;
+}
+
+short SQLDeleteWcoADONET(deletewco *p)
+{
+    stmt *s = p->hStmt;
+    s->h.ndiag = 0;
+    int row = currow(s, p->hRow);
+    if (row < 0) return ERR;
+    cursor *k = s->cur;
+    char *w = whereterms(k), *sql = malloc(strlen(k->table) + strlen(w) + 32);
+    sprintf(sql, "DELETE FROM \"%s\"%s", k->table, w);
+    int32_t n = 0;
+    int rc = change(s, sql, 0, NULL, k, row, &n);
+    free(w); free(sql);
+    if (rc != OK) return ERR;
+    k->rows[row][1] = 0xFF; k->sizes[row] = 2;          /* the row now reads as deleted */
+    return OK;
+}
