@@ -308,4 +308,58 @@ public class DB2Tests : IDisposable
             }
         }
     }
+    const string StockProcedure = "CREATE PROCEDURE stock (IN lo DOUBLE, OUT n INTEGER, INOUT label VARCHAR(40))"
+        + " DYNAMIC RESULT SETS 2 LANGUAGE SQL BEGIN"
+        + " DECLARE c1 CURSOR WITH RETURN FOR SELECT name FROM fruit WHERE price > lo ORDER BY id;"
+        + " DECLARE c2 CURSOR WITH RETURN FOR SELECT COUNT(*) FROM fruit;"
+        + " SET n = (SELECT COUNT(*) FROM fruit WHERE price > lo); SET label = label || '!';"
+        + " OPEN c1; OPEN c2; RETURN n * 10; END";
+
+    [Fact]
+    public void AStoredProcedureGivesBackItsOutputsItsReturnValueAndTwoResultSets()
+    {
+        Run("INSERT INTO fruit (id, name, price) VALUES (?, ?, ?), (?, ?, ?)", 1, "apple", 0.5, 2, "pear", 0.75);
+        Run(StockProcedure);
+        using (DB2Command cmd = new DB2Command("stock", conn) { CommandType = CommandType.StoredProcedure })
+        {
+            DB2Parameter ret = cmd.Parameters.Add("ret", DB2Type.Integer);
+            ret.Direction = ParameterDirection.ReturnValue;
+            cmd.Parameters.Add("lo", 0.6);
+            DB2Parameter n = cmd.Parameters.Add("n", DB2Type.Integer);
+            n.Direction = ParameterDirection.Output;
+            DB2Parameter label = cmd.Parameters.Add("label", DB2Type.VarChar, 40);
+            label.Direction = ParameterDirection.InputOutput;
+            label.Value = "hi";
+            using (DB2DataReader reader = cmd.ExecuteReader())
+            {
+                Assert.True(reader.Read());
+                Assert.Equal("pear", reader.GetString(0));
+                Assert.False(reader.Read());
+                Assert.True(reader.NextResult());
+                Assert.True(reader.Read());
+                Assert.Equal(2L, reader.GetInt64(0));
+                Assert.False(reader.NextResult());
+            }
+            Assert.Equal(10, ret.Value);
+            Assert.Equal(1, n.Value);
+            Assert.Equal("hi!", label.Value);
+        }
+    }
+
+    [Fact]
+    public void DeriveParametersListsTheParametersOfAStoredProcedure()
+    {
+        Run(StockProcedure);
+        using (DB2Command cmd = new DB2Command("stock", conn) { CommandType = CommandType.StoredProcedure })
+        {
+            DB2CommandBuilder.DeriveParameters(cmd);
+            Assert.Equal(4, cmd.Parameters.Count);
+            Assert.Equal(ParameterDirection.ReturnValue, cmd.Parameters[0].Direction);
+            Assert.Equal("LO", cmd.Parameters[1].ParameterName);
+            Assert.Equal(DB2Type.Double, cmd.Parameters[1].DB2Type);
+            Assert.Equal(ParameterDirection.Output, cmd.Parameters[2].Direction);
+            Assert.Equal(ParameterDirection.InputOutput, cmd.Parameters[3].Direction);
+            Assert.Equal(40, cmd.Parameters[3].Size);
+        }
+    }
 }

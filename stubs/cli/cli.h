@@ -28,6 +28,7 @@ typedef struct {
     u16 *types; unsigned char *dd, *row; size_t rowcap;
     unsigned char aux[4][512], convcb[64], scratch[256], big[65536];
     void *cur;                  /* the rows a scrollable cursor keeps (cursor.c) */
+    void *call;                 /* a procedure statement and its result sets (call.c) */
 } stmt;
 
 /* DDHeader and the DDExtHeader that the managed side marshals (sequential, natural alignment) */
@@ -87,6 +88,10 @@ uint32_t ddlen(stmt *s, int i);
 int encoderow(stmt *s, int32_t *size, unsigned char **buf);
 void curfree(stmt *s);
 int curtype(stmt *s, int asked, int32_t *flags);
+int callprepare(stmt *s, const u16 *text);
+int callexec(stmt *s, execdirect *p);
+int callnext(stmt *s);
+void callfree(stmt *s);
 #pragma GCC visibility pop
 short SQLFreeStmt(stmt *s, short option);
 

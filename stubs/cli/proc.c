@@ -155,7 +155,16 @@ static int sqltype(const char *t, int *len, int *scale)
     return *len = p < 0 ? 0 : p, 12;
 }
 
-static int exec1(sqlite3 *db, const char *sql) { return sqlite3_exec(db, sql, 0, 0, 0); }
+int proc_tables(sqlite3 *db)
+{
+    int rc = sqlite3_exec(db, "CREATE TABLE IF NOT EXISTS " PROC_TABLE " (PROCSCHEMA VARCHAR(128), PROCNAME VARCHAR(128) PRIMARY KEY,"
+                          " RESULT_SETS SMALLINT, PARM_COUNT SMALLINT, PROCTYPE SMALLINT, TEXT CLOB)", 0, 0, 0);
+    if (rc == SQLITE_OK)
+        rc = sqlite3_exec(db, "CREATE TABLE IF NOT EXISTS " PROC_PARMS " (PROCSCHEMA VARCHAR(128), PROCNAME VARCHAR(128), PARMNAME VARCHAR(128),"
+                          " ORDINAL INTEGER, ROWTYPE SMALLINT, DATA_TYPE SMALLINT, TYPENAME VARCHAR(128), LENGTH INTEGER, SCALE SMALLINT,"
+                          " NULLS SMALLINT)", 0, 0, 0);
+    return rc;
+}
 
 int proc_ddl(sqlite3 *db, const char *sql, char **err, int *sqlcode)
 {
@@ -176,13 +185,9 @@ int proc_ddl(sqlite3 *db, const char *sql, char **err, int *sqlcode)
     }
     proc pr;
     if (!parse(sql, &pr)) { freeproc(&pr); return fail(err, sqlcode, -104, SQLITE_ERROR, "syntax error in CREATE PROCEDURE"); }
-    int rc = exec1(db, "CREATE TABLE IF NOT EXISTS " PROC_TABLE " (PROCSCHEMA VARCHAR(128), PROCNAME VARCHAR(128) PRIMARY KEY,"
-                       " RESULT_SETS SMALLINT, PARM_COUNT SMALLINT, TEXT CLOB)");
-    if (rc == SQLITE_OK)
-        rc = exec1(db, "CREATE TABLE IF NOT EXISTS " PROC_PARMS " (PROCSCHEMA VARCHAR(128), PROCNAME VARCHAR(128), PARMNAME VARCHAR(128),"
-                       " ORDINAL INTEGER, ROWTYPE SMALLINT, DATA_TYPE SMALLINT, TYPENAME VARCHAR(128), LENGTH INTEGER, SCALE SMALLINT, NULLS SMALLINT)");
+    int rc = proc_tables(db);
     sqlite3_stmt *st = NULL;
-    if (rc == SQLITE_OK) rc = sqlite3_prepare_v2(db, "INSERT INTO " PROC_TABLE " VALUES ('MAIN', ?, ?, ?, ?)", -1, &st, NULL);
+    if (rc == SQLITE_OK) rc = sqlite3_prepare_v2(db, "INSERT INTO " PROC_TABLE " VALUES ('MAIN', ?, ?, ?, 1, ?)", -1, &st, NULL);
     if (rc == SQLITE_OK) {
         sqlite3_bind_text(st, 1, pr.name, -1, SQLITE_TRANSIENT); sqlite3_bind_int(st, 2, pr.nsets);
         sqlite3_bind_int(st, 3, pr.nparms); sqlite3_bind_text(st, 4, sql, -1, SQLITE_TRANSIENT);

@@ -16,11 +16,15 @@
 #include <sqlite3.h>
 
 /* the tables a database keeps its procedures in (created by the first CREATE PROCEDURE):
-   SYSPROCEDURES (PROCSCHEMA, PROCNAME, RESULT_SETS, PARM_COUNT, TEXT) and SYSPROCPARMS (PROCSCHEMA,
+   SYSPROCEDURES (PROCSCHEMA, PROCNAME, RESULT_SETS, PARM_COUNT, PROCTYPE 1, TEXT) and SYSPROCPARMS (PROCSCHEMA,
    PROCNAME, PARMNAME, ORDINAL from 1, ROWTYPE 1 IN / 2 INOUT / 4 OUT as the ODBC catalog counts them,
    DATA_TYPE the ODBC SQL type, TYPENAME, LENGTH, SCALE, NULLS 1) */
 #define PROC_TABLE "SYSPROCEDURES"
 #define PROC_PARMS "SYSPROCPARMS"
+
+/* creates the two tables where they are missing (a catalog query may read them before any
+   procedure is created); an SQLite result code */
+int proc_tables(sqlite3 *db);
 
 /* a value: type SQLITE_INTEGER (i), SQLITE_FLOAT (f), SQLITE_TEXT (p: UTF-8, n bytes), SQLITE_BLOB
    (p, n bytes) or SQLITE_NULL; 0 in a result: no value written there */

@@ -29,6 +29,7 @@ int prepare(stmt *s, const u16 *text)
     if (s->st) { sqlite3_finalize(s->st); s->st = NULL; }
     free(s->dd); s->dd = NULL; free(s->types); s->types = NULL; s->ncols = 0; s->npmap = 0;
     if (!s->c->db) { diag(&s->h, "08003", -900, "the connection is closed"); return ERR; }
+    if (callprepare(s, text)) return s->h.ndiag ? ERR : OK;
     const u16 *p = text;
     while (*p == ' ' || *p == '\t' || *p == '\n' || *p == '\r') p++;
     char head[32]; int n = 0;
@@ -242,7 +243,8 @@ short SQLExecDirectADONET(execdirect *p)
     stmt *s = p->hStmt;
     s->h.ndiag = 0;
     if (p->pszText) { if (prepare(s, p->pszText) != OK) return ERR; }
-    else if (!s->st) { diag(&s->h, "HY010", -99999, "no statement prepared"); return ERR; }
+    else if (!s->st && !s->call) { diag(&s->h, "HY010", -99999, "no statement prepared"); return ERR; }
+    if (s->call) return callexec(s, p);
     sqlite3_reset(s->st);
     sqlite3_clear_bindings(s->st);
     if (p->iNumParams > 0 && bindparams(s, p->iNumParams, p->pParamInfo) != OK) return ERR;
@@ -404,6 +406,7 @@ short SQLClearDataInfoListADONET(stmt *s) { (void)s; return OK; }
 short SQLMoreResultsADONET(stmt *s, int behavior, int maxRows, int32_t *rows, int32_t *cursorType, int32_t *flags)
 {
     (void)behavior; (void)maxRows;
+    if (callnext(s) == OK) { *rows = -1; *cursorType = 0; *flags = 0; return OK; }
     closecursor(s);
     *rows = -1; *cursorType = 0; *flags = 0;
     return NODATA;
@@ -415,7 +418,7 @@ short SQLFreeStmt(stmt *s, short option)
 {
     if (option == 0) closecursor(s);               /* SQL_CLOSE */
     else if (option == 1) {                        /* SQL_DROP */
-        curfree(s); sqlite3_finalize(s->st); free(s->dd); free(s->types); free(s->row); free(s);
+        curfree(s); callfree(s); sqlite3_finalize(s->st); free(s->dd); free(s->types); free(s->row); free(s);
     } else if (option == 3 && s->st) sqlite3_clear_bindings(s->st);
     return OK;
 }
