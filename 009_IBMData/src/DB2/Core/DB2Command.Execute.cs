@@ -51,6 +51,7 @@ namespace IBM.Data.DB2
 			{
 				IntPtr stmt = Execute(CommandBehavior.Default, "ExecuteNonQuery", DB2CursorType.ForwardOnly, false, 0, out iRowsAffected);
 				UnsafeNativeMethods.DB232.SQLFreeStmt(stmt, (short)DB232.STMT.CLOSE);
+				m_iRowsAffected = iRowsAffected;
 			}
 			finally
 			{
