@@ -362,4 +362,20 @@ public class DB2Tests : IDisposable
             Assert.Equal(40, cmd.Parameters[3].Size);
         }
     }
+    [Fact]
+    public void ABatchedAdapterUpdateWritesItsRowsThroughAChain()
+    {
+        DataTable table = new DataTable();
+        using (DB2DataAdapter adapter = new DB2DataAdapter("SELECT id, name FROM fruit", conn))
+        using (DB2CommandBuilder builder = new DB2CommandBuilder(adapter))
+        {
+            adapter.UpdateBatchSize = 3;
+            adapter.Fill(table);
+            for (int i = 1; i <= 4; i++)
+                table.Rows.Add(i, "f" + i);
+            Assert.Equal(4, adapter.Update(table));
+        }
+        using (DB2Command cmd = new DB2Command("SELECT group_concat(name, ',') FROM (SELECT name FROM fruit ORDER BY id)", conn))
+            Assert.Equal("f1,f2,f3,f4", cmd.ExecuteScalar());
+    }
 }

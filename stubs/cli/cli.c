@@ -187,6 +187,7 @@ short SQLConnectADONET(void *henv, void **phdbc, void *seti, char **xadone, conn
     }
     free(file);
     p->iServerCP = 1208;
+    p->iServerSupportBitMask1 |= 1 << 3;       /* chaining (chain.c) */
     p->iIsolationLevel = c->isolation;
     p->pszDBMS = "SQLITE";
     p->pDbName = NULL;
@@ -311,6 +312,7 @@ short SQLEndTran(short type, dbc *c, short completion)
 short SQLDisconnect(dbc *c)
 {
     c->h.ndiag = 0;
+    chainfree(c);
     if (c->db) { sqlite3_close_v2(c->db); c->db = NULL; }
     return OK;
 }

@@ -22,13 +22,14 @@ enum { H_ENV = 1, H_DBC = 2, H_STMT = 3 };
 
 /* ifx: the handle belongs to the Prireria provider's environment (its own interface level) */
 typedef struct { int type; int ndiag; char state[6]; int native; char msg[512]; int ifx; } handle;
-typedef struct { handle h; sqlite3 *db; int autocommit, isolation; char xadone; } dbc;
+typedef struct { handle h; sqlite3 *db; int autocommit, isolation; char xadone; void *chain; } dbc;   /* chain: chain.c */
 typedef struct {
     handle h; dbc *c; sqlite3_stmt *st; int rc, ncols, rows, pmap[8], npmap, maxrows, fetched;
     u16 *types; unsigned char *dd, *row; size_t rowcap;
     unsigned char aux[4][512], convcb[64], scratch[256], big[65536];
     void *cur;                  /* the rows a scrollable cursor keeps (cursor.c) */
     void *call;                 /* a procedure statement and its result sets (call.c) */
+    int compound;               /* BEGIN (1) or END (2) COMPOUND (chain.c) */
 } stmt;
 
 /* DDHeader and the DDExtHeader that the managed side marshals (sequential, natural alignment) */
@@ -92,6 +93,10 @@ int callprepare(stmt *s, const u16 *text);
 int callexec(stmt *s, execdirect *p);
 int callnext(stmt *s);
 void callfree(stmt *s);
+int chainprepare(stmt *s, const u16 *text);
+int chained(stmt *s);
+int chainexec(stmt *s, execdirect *p);
+void chainfree(dbc *c);
 #pragma GCC visibility pop
 short SQLFreeStmt(stmt *s, short option);
 

@@ -29,7 +29,7 @@ int prepare(stmt *s, const u16 *text)
     if (s->st) { sqlite3_finalize(s->st); s->st = NULL; }
     free(s->dd); s->dd = NULL; free(s->types); s->types = NULL; s->ncols = 0; s->npmap = 0;
     if (!s->c->db) { diag(&s->h, "08003", -900, "the connection is closed"); return ERR; }
-    if (callprepare(s, text)) return s->h.ndiag ? ERR : OK;
+    if (callprepare(s, text) || chainprepare(s, text)) return s->h.ndiag ? ERR : OK;
     const u16 *p = text;
     while (*p == ' ' || *p == '\t' || *p == '\n' || *p == '\r') p++;
     char head[32]; int n = 0;
@@ -243,8 +243,9 @@ short SQLExecDirectADONET(execdirect *p)
     stmt *s = p->hStmt;
     s->h.ndiag = 0;
     if (p->pszText) { if (prepare(s, p->pszText) != OK) return ERR; }
-    else if (!s->st && !s->call) { diag(&s->h, "HY010", -99999, "no statement prepared"); return ERR; }
+    else if (!s->st && !s->call && !s->compound) { diag(&s->h, "HY010", -99999, "no statement prepared"); return ERR; }
     if (s->call) return callexec(s, p);
+    if (chained(s)) return chainexec(s, p);
     sqlite3_reset(s->st);
     sqlite3_clear_bindings(s->st);
     if (p->iNumParams > 0 && bindparams(s, p->iNumParams, p->pParamInfo) != OK) return ERR;
