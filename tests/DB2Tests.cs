@@ -378,4 +378,24 @@ public class DB2Tests : IDisposable
         using (DB2Command cmd = new DB2Command("SELECT group_concat(name, ',') FROM (SELECT name FROM fruit ORDER BY id)", conn))
             Assert.Equal("f1,f2,f3,f4", cmd.ExecuteScalar());
     }
+    [Fact]
+    public void AContextCommandReachesTheDatabaseTheStandInNames()
+    {
+        Run("INSERT INTO fruit (id, name) VALUES (?, ?)", 1, "apple");
+        IntPtr thread = new IntPtr(15);
+        Environment.SetEnvironmentVariable("DB2APP_CONTEXT_DATABASE", file);
+        DB2Context.SetupInternalContext(thread, false);
+        try
+        {
+            DB2Command cmd = DB2Context.GetCommand();
+            cmd.CommandText = "SELECT name FROM fruit";
+            Assert.Equal("apple", cmd.ExecuteScalar());
+        }
+        finally
+        {
+            DB2Context.ClearManagedInternalContext();
+            DB2Context.DestroyInternalContext(thread);
+            Environment.SetEnvironmentVariable("DB2APP_CONTEXT_DATABASE", null);
+        }
+    }
 }

@@ -9,7 +9,9 @@
  * Only the entry points the provider's jobs call are here: start-up (SQLGetInfo 2569, the trace
  * switches, SQLInitializeADONET, nmpAllocMem/nmpFreeMem), Open (SQLConnectADONET, connection
  * attributes, SQLGetDiagRecADONET; with ATTACH=TRUE and no database, to the "instance", where
- * SQLCreateDb/SQLDropDb create and delete a database file), commands (statement handles, prepare, execute, descriptors,
+ * SQLCreateDb/SQLDropDb create and delete a database file; with no connection string, the connection
+ * of a routine's context (DB2Context), to the database $DB2APP_CONTEXT_DATABASE names),
+ * commands (statement handles, prepare, execute, descriptors,
  * fetch, next data buffer, more results), bulk copy (first row, one row, stop) and
  * SQLEndTran/SQLDisconnect/SQLFreeHandle.
  *
@@ -175,6 +177,7 @@ short SQLConnectADONET(void *henv, void **phdbc, void *seti, char **xadone, conn
     p->iDB2Trace = 0;                          /* the driver's trace is off */
     char *cs = utf8(p->pszConnStrIn, -1), *file = keyword(cs, dbnames), *att = keyword(cs, attach);
     free(cs);
+    if (!p->pszConnStrIn && getenv("DB2APP_CONTEXT_DATABASE")) file = strdup(getenv("DB2APP_CONTEXT_DATABASE"));   /* a routine's context */
     int attached = att && !strcasecmp(att, "TRUE");
     free(att);
     if ((!file || !*file) && !attached) { free(file); diag(&c->h, "08001", -1013, "no database named in the connection string"); return ERR; }
