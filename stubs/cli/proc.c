@@ -444,7 +444,7 @@ int proc_call(sqlite3 *db, const char *sql, int nvals, const procval *vals, proc
             p = ws(*e == ',' ? e + 1 : e);
         }
     }
-    if (rc == SQLITE_OK && nargs != pr.nparms) { r.err = sqlite3_mprintf("the procedure takes %d arguments, not %d", pr.nparms, nargs); rc = SQLITE_ERROR; *sqlcode = -440; }
+    if (rc == SQLITE_OK && nargs != pr.nparms) { r.err = sqlite3_mprintf("the procedure takes %d arguments, not %d", pr.nparms, nargs); rc = SQLITE_ERROR; if (sqlcode) *sqlcode = -440; }
     else if (sqlcode) *sqlcode = -1;
     sqlite3_value *ret = NULL;
     if (rc == SQLITE_OK) rc = body(&r, res, &ret);
