@@ -592,4 +592,126 @@ public class DB2Tests : IDisposable
         XPathNavigator doc = new DB2XmlAdapter(conn).FillSQL("SELECT id, name FROM fruit FOR XML AUTO, XMLDATA").CreateNavigator();
         Assert.Equal(2.0, doc.Evaluate("count(//FRUIT)"));
     }
+
+    [Fact]
+    public void AScrollableResultSetMovesBothWaysAndAPageReaderSkipsToItsPage()
+    {
+        for (int i = 1; i <= 5; i++)
+            Run("INSERT INTO fruit (id, name) VALUES (?, ?)", i, "f" + i);
+        using (DB2Command cmd = new DB2Command("SELECT id FROM fruit ORDER BY id", conn))
+        {
+            using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable))
+            {
+                Assert.True(rs.ReadLast());
+                Assert.Equal(5, rs.GetInt32(0));
+                Assert.True(rs.ReadPrevious());
+                Assert.Equal(4, rs.GetInt32(0));
+                Assert.True(rs.ReadAbsolute(2));
+                Assert.Equal(2, rs.GetInt32(0));
+                Assert.True(rs.ReadRelative(2));
+                Assert.Equal(4, rs.GetInt32(0));
+                Assert.True(rs.ReadFirst());
+                Assert.Equal(1, rs.GetInt32(0));
+                Assert.False(rs.ReadRelative(9));
+            }
+            using (DB2DataReader page = cmd.ExecutePageReader(3, 2))
+            {
+                Assert.True(page.Read());
+                Assert.Equal(3, page.GetInt32(0));
+                Assert.True(page.Read());
+                Assert.Equal(4, page.GetInt32(0));
+                Assert.False(page.Read());
+            }
+        }
+    }
+    const string StockProcedure = "CREATE PROCEDURE stock (IN lo DOUBLE, OUT n INTEGER, INOUT label VARCHAR(40))"
+        + " DYNAMIC RESULT SETS 2 LANGUAGE SQL BEGIN"
+        + " DECLARE c1 CURSOR WITH RETURN FOR SELECT name FROM fruit WHERE price > lo ORDER BY id;"
+        + " DECLARE c2 CURSOR WITH RETURN FOR SELECT COUNT(*) FROM fruit;"
+        + " SET n = (SELECT COUNT(*) FROM fruit WHERE price > lo); SET label = label || '!';"
+        + " OPEN c1; OPEN c2; RETURN n * 10; END";
+
+    [Fact]
+    public void AStoredProcedureGivesBackItsOutputsItsReturnValueAndTwoResultSets()
+    {
+        Run("INSERT INTO fruit (id, name, price) VALUES (?, ?, ?), (?, ?, ?)", 1, "apple", 0.5, 2, "pear", 0.75);
+        Run(StockProcedure);
+        using (DB2Command cmd = new DB2Command("stock", conn) { CommandType = CommandType.StoredProcedure })
+        {
+            DB2Parameter ret = cmd.Parameters.Add("ret", DB2Type.Integer);
+            ret.Direction = ParameterDirection.ReturnValue;
+            cmd.Parameters.Add("lo", 0.6);
+            DB2Parameter n = cmd.Parameters.Add("n", DB2Type.Integer);
+            n.Direction = ParameterDirection.Output;
+            DB2Parameter label = cmd.Parameters.Add("label", DB2Type.VarChar, 40);
+            label.Direction = ParameterDirection.InputOutput;
+            label.Value = "hi";
+            using (DB2DataReader reader = cmd.ExecuteReader())
+            {
+                Assert.True(reader.Read());
+                Assert.Equal("pear", reader.GetString(0));
+                Assert.False(reader.Read());
+                Assert.True(reader.NextResult());
+                Assert.True(reader.Read());
+                Assert.Equal(2, reader.GetInt32(0));
+                Assert.False(reader.NextResult());
+            }
+            Assert.Equal(10, ret.Value);
+            Assert.Equal(1, n.Value);
+            Assert.Equal("hi!", label.Value);
+        }
+    }
+
+    [Fact]
+    public void DeriveParametersListsTheParametersOfAStoredProcedure()
+    {
+        Run(StockProcedure);
+        using (DB2Command cmd = new DB2Command("stock", conn) { CommandType = CommandType.StoredProcedure })
+        {
+            DB2CommandBuilder.DeriveParameters(cmd);
+            Assert.Equal(4, cmd.Parameters.Count);
+            Assert.Equal(ParameterDirection.ReturnValue, cmd.Parameters[0].Direction);
+            Assert.Equal("LO", cmd.Parameters[1].ParameterName);
+            Assert.Equal(DB2Type.Double, cmd.Parameters[1].DB2Type);
+            Assert.Equal(ParameterDirection.Output, cmd.Parameters[2].Direction);
+            Assert.Equal(ParameterDirection.InputOutput, cmd.Parameters[3].Direction);
+            Assert.Equal(40, cmd.Parameters[3].Size);
+        }
+    }
+    [Fact]
+    public void ABatchedAdapterUpdateWritesItsRowsThroughAChain()
+    {
+        DataTable table = new DataTable();
+        using (DB2DataAdapter adapter = new DB2DataAdapter("SELECT id, name FROM fruit", conn))
+        using (DB2CommandBuilder builder = new DB2CommandBuilder(adapter))
+        {
+            adapter.UpdateBatchSize = 3;
+            adapter.Fill(table);
+            for (int i = 1; i <= 4; i++)
+                table.Rows.Add(i, "f" + i);
+            Assert.Equal(4, adapter.Update(table));
+        }
+        using (DB2Command cmd = new DB2Command("SELECT group_concat(name, ',') FROM (SELECT name FROM fruit ORDER BY id)", conn))
+            Assert.Equal("f1,f2,f3,f4", cmd.ExecuteScalar());
+    }
+    [Fact]
+    public void AContextCommandReachesTheDatabaseTheStandInNames()
+    {
+        Run("INSERT INTO fruit (id, name) VALUES (?, ?)", 1, "apple");
+        IntPtr thread = new IntPtr(15);
+        Environment.SetEnvironmentVariable("DB2APP_CONTEXT_DATABASE", file);
+        DB2Context.SetupInternalContext(thread, false);
+        try
+        {
+            DB2Command cmd = DB2Context.GetCommand();
+            cmd.CommandText = "SELECT name FROM fruit";
+            Assert.Equal("apple", cmd.ExecuteScalar());
+        }
+        finally
+        {
+            DB2Context.ClearManagedInternalContext();
+            DB2Context.DestroyInternalContext(thread);
+            Environment.SetEnvironmentVariable("DB2APP_CONTEXT_DATABASE", null);
+        }
+    }
 }

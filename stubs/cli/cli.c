@@ -9,7 +9,9 @@
  * Only the entry points the provider's jobs call are here: start-up (SQLGetInfo 2569, the trace
  * switches, SQLInitializeADONET, nmpAllocMem/nmpFreeMem), Open (SQLConnectADONET, connection
  * attributes, SQLGetDiagRecADONET; with ATTACH=TRUE and no database, to the "instance", where
- * SQLCreateDb/SQLDropDb create and delete a database file), commands (statement handles, prepare, execute, descriptors,
+ * SQLCreateDb/SQLDropDb create and delete a database file; with no connection string, the connection
+ * of a routine's context (DB2Context), to the database $DB2APP_CONTEXT_DATABASE names),
+ * commands (statement handles, prepare, execute, descriptors,
  * fetch, next data buffer, more results), bulk copy (first row, one row, stop) and
  * SQLEndTran/SQLDisconnect/SQLFreeHandle.
  *
@@ -185,6 +187,7 @@ short SQLConnectADONET(void *henv, void **phdbc, void *seti, char **xadone, conn
     free(cs);
     if (ct) p->iConnectTimeout = atoi(ct);     /* the connect timeout in force, as the string sets it */
     free(ct);
+    if (!p->pszConnStrIn && getenv("DB2APP_CONTEXT_DATABASE")) file = strdup(getenv("DB2APP_CONTEXT_DATABASE"));   /* a routine's context */
     int attached = att && !strcasecmp(att, "TRUE"), hosted = host != NULL;
     free(att); free(host);
     if ((!file || !*file) && !attached) { free(file); diag(&c->h, "08001", -1013, "no database named in the connection string"); return ERR; }
@@ -201,6 +204,7 @@ short SQLConnectADONET(void *henv, void **phdbc, void *seti, char **xadone, conn
     free(file);
     p->iServerCP = 1208;
     p->iServerSupportBitMask1 |= 1 << 1;       /* XML columns (lob.c) */
+    p->iServerSupportBitMask1 |= 1 << 3;       /* chaining (chain.c) */
     p->iIsolationLevel = c->isolation;
     p->pszDBMS = "SQLITE";
     p->pDbName = NULL;
@@ -326,6 +330,7 @@ short SQLEndTran(short type, dbc *c, short completion)
 short SQLDisconnect(dbc *c)
 {
     c->h.ndiag = 0;
+    chainfree(c);
     if (c->db) { sqlite3_close_v2(c->db); c->db = NULL; }
     return OK;
 }

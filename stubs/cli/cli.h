@@ -22,7 +22,7 @@ enum { H_ENV = 1, H_DBC = 2, H_STMT = 3 };
 
 /* ifx: the handle belongs to the Prireria provider's environment (its own interface level) */
 typedef struct { int type; int ndiag; char state[6]; int native; char msg[512]; int ifx; } handle;
-typedef struct { handle h; sqlite3 *db; int autocommit, isolation; char xadone; } dbc;
+typedef struct { handle h; sqlite3 *db; int autocommit, isolation; char xadone; void *chain; } dbc;   /* chain: chain.c */
 typedef struct { short type; void *buf; int64_t max, *len; } colbind;     /* a column bound by SQLBindCol */
 typedef struct {
     handle h; dbc *c; sqlite3_stmt *st; int rc, ncols, rows, pmap[8], npmap, maxrows, fetched;
@@ -32,6 +32,9 @@ typedef struct {
     int timeout; double deadline;                 /* seconds a statement may run (0: no limit), until when */
     unsigned char *pdd;                           /* the parameters' descriptor */
     struct lobstate *lob;       /* lob.c: parameters sent at execute, locators, the data info list */
+    void *cur;                  /* the rows a scrollable cursor keeps (cursor.c) */
+    void *call;                 /* a procedure statement and its result sets (call.c) */
+    int compound;               /* BEGIN (1) or END (2) COMPOUND (chain.c) */
 } stmt;
 
 /* DDHeader and the DDExtHeader that the managed side marshals (sequential, natural alignment) */
@@ -108,6 +111,16 @@ void lob_describe(u16 t, unsigned char *e);
 unsigned char *lob_put(stmt *s, int i, unsigned char *q);
 void *lob_datainfo(stmt *s);
 void lob_free(stmt *s);
+void curfree(stmt *s);
+int curtype(stmt *s, int asked, int32_t *flags);
+int callprepare(stmt *s, const u16 *text);
+int callexec(stmt *s, execdirect *p);
+int callnext(stmt *s);
+void callfree(stmt *s);
+int chainprepare(stmt *s, const u16 *text);
+int chained(stmt *s);
+int chainexec(stmt *s, execdirect *p);
+void chainfree(dbc *c);
 #pragma GCC visibility pop
 short SQLFreeStmt(stmt *s, short option);
 

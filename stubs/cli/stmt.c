@@ -20,6 +20,7 @@ void closecursor(stmt *s)
 {
     if (s->st) sqlite3_reset(s->st);
     s->rc = SQLITE_DONE;
+    curfree(s);
 }
 
 int prepare(stmt *s, const u16 *text)
@@ -28,6 +29,7 @@ int prepare(stmt *s, const u16 *text)
     if (s->st) { sqlite3_finalize(s->st); s->st = NULL; }
     free(s->dd); s->dd = NULL; free(s->types); s->types = NULL; s->ncols = 0; s->npmap = 0;
     if (!s->c->db) { diag(&s->h, "08003", -900, "the connection is closed"); return ERR; }
+    if (callprepare(s, text) || chainprepare(s, text)) return s->h.ndiag ? ERR : OK;
     const u16 *p = text;
     while (*p == ' ' || *p == '\t' || *p == '\n' || *p == '\r') p++;
     char head[32]; int n = 0;
@@ -228,6 +230,7 @@ int execute(stmt *s)
     if (!c->autocommit && sqlite3_get_autocommit(c->db) && !sqlite3_stmt_readonly(s->st))
         if (sqlite3_exec(c->db, "BEGIN", 0, 0, 0) != SQLITE_OK) return sqlerr(&s->h, c->db, sqlite3_errcode(c->db));
     int before = sqlite3_total_changes(c->db);
+    curfree(s);
     watch(s, 1);                                   /* CommandTimeout: catalog.c */
     int failed = step(s) != OK;
     watch(s, 0);
@@ -256,7 +259,9 @@ short SQLExecDirectADONET(execdirect *p)
     s->h.ndiag = 0;
     s->timeout = p->timeout;
     if (p->pszText) { if (prepare(s, p->pszText) != OK) return ERR; }
-    else if (!s->st) { diag(&s->h, "HY010", -99999, "no statement prepared"); return ERR; }
+    else if (!s->st && !s->call && !s->compound) { diag(&s->h, "HY010", -99999, "no statement prepared"); return ERR; }
+    if (s->call) return callexec(s, p);
+    if (chained(s)) return chainexec(s, p);
     sqlite3_reset(s->st);
     sqlite3_clear_bindings(s->st);
     if (!s->npmap && p->iNumParams < sqlite3_bind_parameter_count(s->st)) {
@@ -268,7 +273,7 @@ short SQLExecDirectADONET(execdirect *p)
     int rc = execute(s);
     s->maxrows = p->iMaxRows; s->fetched = 0;      /* the cursor stops after iMaxRows rows (0: all) */
     p->iRowsAffected = s->rows;
-    p->cursorType = 0; p->bfFlags = 0;
+    p->cursorType = curtype(s, p->cursorType, &p->bfFlags);
     return rc;
 }
 
@@ -427,6 +432,7 @@ short SQLGetNextDataBufferADONET(stmt *s, int rowsRead, int32_t *size, unsigned 
 short SQLMoreResultsADONET(stmt *s, int behavior, int maxRows, int32_t *rows, int32_t *cursorType, int32_t *flags)
 {
     (void)behavior; (void)maxRows;
+    if (callnext(s) == OK) { *rows = -1; *cursorType = 0; *flags = 0; return OK; }
     closecursor(s);
     *rows = -1; *cursorType = 0; *flags = 0;
     return NODATA;
@@ -438,7 +444,7 @@ short SQLFreeStmt(stmt *s, short option)
 {
     if (option == 0) closecursor(s);               /* SQL_CLOSE */
     else if (option == 1) {                        /* SQL_DROP */
-        sqlite3_finalize(s->st); free(s->dd); free(s->pdd); free(s->types); free(s->row); lob_free(s); free(s);
+        curfree(s); callfree(s); sqlite3_finalize(s->st); free(s->dd); free(s->pdd); free(s->types); free(s->row); lob_free(s); free(s);
     } else if (option == 2) memset(s->bound, 0, sizeof s->bound);              /* SQL_UNBIND */
     else if (option == 3 && s->st) sqlite3_clear_bindings(s->st);
     return OK;
