@@ -714,4 +714,25 @@ public class DB2Tests : IDisposable
             Environment.SetEnvironmentVariable("DB2APP_CONTEXT_DATABASE", null);
         }
     }
+
+    [Fact]
+    public void AnUpdatableResultSetUpdatesDeletesAndInsertsRows()
+    {
+        Run("INSERT INTO fruit (id, name) VALUES (?, ?), (?, ?)", 1, "apple", 2, "pear");
+        using (DB2Command cmd = new DB2Command("SELECT id, name FROM fruit ORDER BY id", conn))
+        using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable | DB2ResultSetOptions.Updatable))
+        {
+            Assert.True(rs.ReadFirst());
+            rs.SetString(1, "quince");
+            rs.Update();
+            Assert.True(rs.ReadLast());
+            rs.Delete();
+            DB2UpdatableRecord record = rs.CreateRecord();
+            record.SetInt32(0, 3);
+            record.SetString(1, "fig");
+            rs.Insert(record);
+        }
+        using (DB2Command cmd = new DB2Command("SELECT group_concat(id || name, ',') FROM (SELECT * FROM fruit ORDER BY id)", conn))
+            Assert.Equal("1quince,3fig", cmd.ExecuteScalar());
+    }
 }
