@@ -1,6 +1,9 @@
 using System;
 using System.Data;
+using System.Data.Common;
 using System.IO;
+using System.Linq;
+using System.Xml.XPath;
 using IBM.Data.DB2;
 using IBM.Data.DB2Types;
 using Xunit;
@@ -227,8 +230,8 @@ public class DB2Tests : IDisposable
         using (DB2DataReader reader = cmd.ExecuteReader())
         {
             Assert.True(reader.Read());
-            Assert.Equal(3L, reader.GetInt64(0));
-            Assert.Equal(2L, reader.GetInt64(1));
+            Assert.Equal(3, reader.GetInt32(0));
+            Assert.Equal(2, reader.GetInt32(1));
             Assert.Equal(2.5, reader.GetDouble(2));
             Assert.Equal(5000000030L, reader.GetInt64(3));
         }
@@ -276,5 +279,460 @@ public class DB2Tests : IDisposable
             Assert.Equal("pear", reader.GetString(0));
             Assert.False(reader.Read());
         }
+    }
+
+    [Fact]
+    public void LargeLobsGoInAtExecuteAndAreReadThroughLocatorsInPiecesAndWhole()
+    {
+        string text = new string('\u00e9', 60000) + new string('x', 50000);
+        byte[] bytes = new byte[150000];
+        new Random(1).NextBytes(bytes);
+        Run("CREATE TABLE doc (body CLOB(1000000), data BLOB(1000000))");
+        Assert.Equal(1, Run("INSERT INTO doc VALUES (?, ?)", text, bytes));
+        using (DB2Command cmd = new DB2Command("SELECT body, data FROM doc", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal("CLOB", reader.GetDataTypeName(0));
+            DB2Clob clob = reader.GetDB2Clob(0);
+            char[] chars = new char[7000];
+            System.Text.StringBuilder read = new System.Text.StringBuilder();
+            for (long n; (n = clob.Read(chars)) > 0;)
+                read.Append(chars, 0, (int)n);
+            Assert.Equal(text, read.ToString());
+            DB2Blob blob = reader.GetDB2Blob(1);
+            byte[] piece = new byte[9000];
+            MemoryStream got = new MemoryStream();
+            for (long n; (n = blob.Read(piece)) > 0;)
+                got.Write(piece, 0, (int)n);
+            Assert.Equal(bytes, got.ToArray());
+        }
+        using (DB2Command cmd = new DB2Command("SELECT body, data FROM doc", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal(text, reader.GetString(0));
+            Assert.Equal(bytes, (byte[])reader.GetValue(1));
+        }
+    }
+
+    [Fact]
+    public void AnXmlColumnIsReadThroughGetDB2Xml()
+    {
+        Run("CREATE TABLE feed (doc XML)");
+        using (DB2Command cmd = new DB2Command("INSERT INTO feed VALUES (?)", conn))
+        {
+            cmd.Parameters.Add("doc", DB2Type.Xml).Value = "<item id=\"1\">pear</item>";
+            cmd.ExecuteNonQuery();
+        }
+        using (DB2Command cmd = new DB2Command("SELECT doc FROM feed", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal("XML", reader.GetDataTypeName(0));
+            Assert.EndsWith("<item id=\"1\">pear</item>", reader.GetDB2Xml(0).GetString());
+        }
+    }
+
+    [Fact]
+    public void DecFloatTimeStampOffsetAndRowIdGoInAndComeBackAsTheirTypes()
+    {
+        Run("CREATE TABLE reading (id INTEGER, amount DECFLOAT(34), at TIMESTAMP WITH TIME ZONE, rid ROWID DEFAULT X'00FF10')");
+        DateTimeOffset at = new DateTimeOffset(2024, 2, 29, 13, 45, 30, 250, TimeSpan.FromHours(-5));
+        Run("INSERT INTO reading (id, amount, at) VALUES (?, ?, ?)", 1, new DB2DecimalFloat(-1234567.891m), new DB2TimeStampOffset(at));
+        DB2RowId rid;
+        using (DB2Command cmd = new DB2Command("SELECT amount, at, rid FROM reading", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal(-1234567.891m, reader.GetDB2DecimalFloat(0).Value);
+            Assert.Equal(at, reader.GetDB2TimeStampOffset(1).Value);
+            rid = reader.GetDB2RowId(2);
+            Assert.Equal(new byte[] { 0x00, 0xFF, 0x10 }, rid.Value);
+        }
+        using (DB2Command cmd = new DB2Command("SELECT id FROM reading WHERE rid = ?", conn))
+        {
+            cmd.Parameters.Add(new DB2Parameter("rid", rid));
+            Assert.Equal(1, cmd.ExecuteScalar());
+        }
+    }
+
+    [Fact]
+    public void DbConnectionBeginTransactionKeepsTheLevelAndCommits()
+    {
+        using (DbTransaction tx = ((DbConnection)conn).BeginTransaction())
+        {
+            using (DB2Command cmd = new DB2Command("INSERT INTO fruit (id) VALUES (1)", conn, (DB2Transaction)tx))
+                cmd.ExecuteNonQuery();
+            tx.Commit();
+        }
+        using (DB2Command cmd = new DB2Command("SELECT COUNT(*) FROM fruit", conn))
+            Assert.Equal(1L, Convert.ToInt64(cmd.ExecuteScalar()));
+    }
+
+    [Fact]
+    public void AClonedParameterSendsItsValue()
+    {
+        DB2Parameter name = new DB2Parameter("name", "apple");
+        Assert.Equal(DbType.String, name.DbType);
+        using (DB2Command cmd = new DB2Command("INSERT INTO fruit (id, name) VALUES (1, ?)", conn))
+        {
+            cmd.Parameters.Add((DB2Parameter)((ICloneable)name).Clone());
+            cmd.ExecuteNonQuery();
+        }
+        using (DB2Command cmd = new DB2Command("SELECT name FROM fruit", conn))
+            Assert.Equal("apple", cmd.ExecuteScalar());
+    }
+
+    [Fact]
+    public void CancelOfAnIdleCommandLeavesItsNextExecuteAlone()
+    {
+        Run("INSERT INTO fruit (id) VALUES (1)");
+        using (DB2Command cmd = new DB2Command("SELECT COUNT(*) FROM fruit", conn))
+        {
+            cmd.Cancel();
+            Assert.Equal(1L, Convert.ToInt64(cmd.ExecuteScalar()));
+        }
+    }
+
+    [Fact]
+    public void TraceWritesTheCallsAfterStartUp()
+    {
+        string trace = file + ".trace";
+        Environment.SetEnvironmentVariable("DB2NMPTRACE", "true");
+        Environment.SetEnvironmentVariable("DB2NMPCONSOLE", trace);
+        AppDomain domain = AppDomain.CreateDomain("trace", null, AppDomain.CurrentDomain.SetupInformation);
+        try
+        {
+            domain.SetData("file", file);
+            domain.DoCallBack(TraceJob);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("DB2NMPTRACE", null);
+            Environment.SetEnvironmentVariable("DB2NMPCONSOLE", null);
+            AppDomain.Unload(domain);
+        }
+        Assert.Contains("SELECT COUNT(*) FROM fruit", File.ReadAllText(trace));
+        File.Delete(trace);
+    }
+
+    static void TraceJob()
+    {
+        using (DB2Connection other = new DB2Connection("Database=" + AppDomain.CurrentDomain.GetData("file")))
+        using (DB2Command cmd = new DB2Command("SELECT COUNT(*) FROM fruit", other))
+        {
+            other.Open();
+            cmd.ExecuteScalar();
+        }
+    }
+
+    [Fact]
+    public void ANullTimeStampOffsetParameterStoresNull()
+    {
+        Run("CREATE TABLE visit (id INTEGER, at TIMESTAMP)");
+        Run("INSERT INTO visit VALUES (?, ?)", 1, DB2TimeStampOffset.Null);
+        using (DB2Command cmd = new DB2Command("SELECT at FROM visit", conn))
+            Assert.Equal(DBNull.Value, cmd.ExecuteScalar());
+    }
+
+    [Fact]
+    public void XmlAdapterFillsADocumentFromForXmlAuto()
+    {
+        Run("INSERT INTO fruit (id, name) VALUES (1, 'apple')");
+        Run("INSERT INTO fruit (id, name) VALUES (2, 'pear')");
+        XPathNavigator doc = new DB2XmlAdapter(conn).FillSQL("SELECT id, name FROM fruit FOR XML AUTO").CreateNavigator();
+        Assert.Equal(2.0, doc.Evaluate("count(/FRUIT)"));
+        Assert.Equal("pear", doc.SelectSingleNode("/FRUIT[@id='2']/@name").Value);
+    }
+
+    [Fact]
+    public void GetSchemaAnswersTheCatalogCollectionsFromTheDatabase()
+    {
+        Run("CREATE TABLE basket (id INTEGER NOT NULL PRIMARY KEY, fruit INTEGER REFERENCES fruit(id), qty SMALLINT)");
+        Run("CREATE UNIQUE INDEX basket_fruit ON basket(fruit)");
+        DataRow column = Assert.Single(conn.GetSchema("Columns", new[] { null, null, "basket", "qty" }).Rows.Cast<DataRow>());
+        Assert.Equal("SMALLINT", column["DATA_TYPE_NAME"]);
+        Assert.Equal("id", Assert.Single(conn.GetSchema("PrimaryKeys", new[] { null, "MAIN", "basket" }).Rows.Cast<DataRow>())["COLUMN_NAME"]);
+        DataRow key = Assert.Single(conn.GetSchema("ForeignKeys", new[] { null, "MAIN", "fruit" }).Rows.Cast<DataRow>());
+        Assert.Equal("basket.fruit -> fruit.id", key["FKTABLE_NAME"] + "." + key["FKCOLUMN_NAME"] + " -> " + key["PKTABLE_NAME"] + "." + key["PKCOLUMN_NAME"]);
+        Assert.Equal("basket_fruit", Assert.Single(conn.GetSchema("Indexes", new[] { null, "MAIN", "basket", "true" }).Rows.Cast<DataRow>())["INDEX_NAME"]);
+        Assert.Single(conn.GetSchema("DataTypes").Select("SQL_TYPE_NAME = 'SMALLINT'"));
+        Assert.Single(conn.GetSchema("TablePrivileges", new[] { null, null, "basket" }).Select("PRIVILEGE = 'SELECT'"));
+        Assert.Equal(4, conn.GetSchema("ColumnPrivileges", new[] { null, null, "basket", "qty" }).Select("COLUMN_NAME = 'qty'").Length);
+        Assert.Single(conn.GetSchema("Schemas").Select("TABLE_SCHEMA = 'main'"));
+    }
+
+    [Fact]
+    public void GetSchemaTableWithKeyInfoDescribesAnExpressionColumn()
+    {
+        using (DB2Command cmd = new DB2Command("SELECT id, name || '!' AS shout FROM fruit", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader(CommandBehavior.KeyInfo))
+        {
+            DataTable schema = reader.GetSchemaTable();
+            Assert.Equal(true, schema.Rows[0]["IsKey"]);
+            Assert.Equal("shout", schema.Rows[1]["ColumnName"]);
+            Assert.Equal(DBNull.Value, schema.Rows[1]["BaseColumnName"]);
+        }
+    }
+
+    [Fact]
+    public void FillSchemaSetsThePrimaryKey()
+    {
+        using (DB2DataAdapter adapter = new DB2DataAdapter("SELECT id, name FROM fruit", conn))
+        {
+            DataTable table = new DataTable();
+            adapter.FillSchema(table, SchemaType.Source);
+            Assert.Equal("id", Assert.Single(table.PrimaryKey).ColumnName);
+        }
+    }
+
+    [Fact]
+    public void ARealColumnReadsAsFloat()
+    {
+        Run("CREATE TABLE gauge (level REAL)");
+        Run("INSERT INTO gauge VALUES (?)", 1.5f);
+        using (DB2Command cmd = new DB2Command("SELECT level FROM gauge", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal(1.5f, reader.GetFloat(0));
+            Assert.Equal(1.5f, reader.GetDB2Real(0).Value);
+        }
+    }
+
+    [Fact]
+    public void CommandBuilderUpdatesARowWithADateColumn()
+    {
+        Run("CREATE TABLE visit (id INTEGER PRIMARY KEY, day DATE, note VARCHAR(9))");
+        Run("INSERT INTO visit VALUES (?, ?, ?)", 1, new DateTime(2024, 5, 6), "a");
+        using (DB2DataAdapter adapter = new DB2DataAdapter("SELECT id, day, note FROM visit", conn))
+        using (DB2CommandBuilder builder = new DB2CommandBuilder(adapter))
+        {
+            DataTable table = new DataTable();
+            adapter.Fill(table);
+            table.Rows[0]["note"] = "b";
+            Assert.Equal(1, adapter.Update(table));
+        }
+    }
+
+    const string Endless = "WITH RECURSIVE c(x) AS (SELECT 1 UNION ALL SELECT x + 1 FROM c WHERE x < 2000000000) SELECT COUNT(*) FROM c";
+
+    [Fact]
+    public void AStatementRunningPastItsTimeoutIsCancelled()
+    {
+        using (DB2Command cmd = new DB2Command(Endless, conn) { CommandTimeout = 1 })
+            Assert.Equal("57014", Assert.Throws<DB2Exception>(() => cmd.ExecuteScalar()).Errors[0].SQLState);
+    }
+
+    [Fact]
+    public void CancelStopsARunningCommand()
+    {
+        using (DB2Command cmd = new DB2Command(Endless, conn))
+        {
+            System.Threading.Tasks.Task<object> run = System.Threading.Tasks.Task.Run(() => cmd.ExecuteScalar());
+            while (!run.IsCompleted) { cmd.Cancel(); System.Threading.Thread.Sleep(100); }
+            Assert.Equal("57014", Assert.IsType<DB2Exception>(run.Exception.InnerException).Errors[0].SQLState);
+        }
+    }
+
+    [Fact]
+    public void ConnectionTimeoutIsTheOneTheConnectionStringSets()
+    {
+        using (DB2Connection other = new DB2Connection("Database=" + file + ";Connect Timeout=11"))
+        {
+            other.Open();
+            Assert.Equal(11, other.ConnectionTimeout);
+        }
+    }
+
+    [Fact]
+    public void AStatementWithMoreMarkersThanValuesFailsWith07002()
+    {
+        DB2Exception e = Assert.Throws<DB2Exception>(() => Run("INSERT INTO fruit (id, name) VALUES (?, ?)", 1));
+        Assert.Equal("07002", e.Errors[0].SQLState);
+    }
+
+    [Fact]
+    public void DeriveParametersDescribesTheMarkersOfATextCommand()
+    {
+        using (DB2Command cmd = new DB2Command("UPDATE fruit SET price = ? WHERE name = ? AND stock > ?", conn))
+        {
+            DB2CommandBuilder.DeriveParameters(cmd);
+            Assert.Equal(new[] { "Double", "VarChar", "BigInt" }, cmd.Parameters.Cast<DB2Parameter>().Select(p => p.DB2Type.ToString()));
+        }
+    }
+
+    [Fact]
+    public void DiscoveryListsTheDatabasesOfAServer()
+    {
+        string name = "db2tests-" + Guid.NewGuid().ToString("N") + ".db";
+        using (DB2Connection other = new DB2Connection("Database=" + name))
+            other.Open();
+        try
+        {
+            DataTable found = DB2DataSourceEnumerator.Instance.GetDataSources("localhost", null, null, null);
+            Assert.Contains(name, found.Select().Select(row => (string)row["DatabaseName"]));
+        }
+        finally
+        {
+            File.Delete(name);
+        }
+    }
+
+    [Fact]
+    public void DataSetReadsTheXmlReaderOfForXmlAuto()
+    {
+        Run("INSERT INTO fruit (id, name) VALUES (1, 'apple')");
+        Run("INSERT INTO fruit (id, name) VALUES (2, 'pear')");
+        DataSet ds = new DataSet();
+        using (DB2Command cmd = new DB2Command("SELECT id, name FROM fruit FOR XML AUTO", conn))
+            ds.ReadXml(cmd.ExecuteXmlReader());
+        Assert.Equal(new object[] { "apple", "pear" }, ds.Tables["FRUIT"].Select().Select(row => row["name"]));
+        XPathNavigator doc = new DB2XmlAdapter(conn).FillSQL("SELECT id, name FROM fruit FOR XML AUTO, XMLDATA").CreateNavigator();
+        Assert.Equal(2.0, doc.Evaluate("count(//FRUIT)"));
+    }
+
+    [Fact]
+    public void AScrollableResultSetMovesBothWaysAndAPageReaderSkipsToItsPage()
+    {
+        for (int i = 1; i <= 5; i++)
+            Run("INSERT INTO fruit (id, name) VALUES (?, ?)", i, "f" + i);
+        using (DB2Command cmd = new DB2Command("SELECT id FROM fruit ORDER BY id", conn))
+        {
+            using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable))
+            {
+                Assert.True(rs.ReadLast());
+                Assert.Equal(5, rs.GetInt32(0));
+                Assert.True(rs.ReadPrevious());
+                Assert.Equal(4, rs.GetInt32(0));
+                Assert.True(rs.ReadAbsolute(2));
+                Assert.Equal(2, rs.GetInt32(0));
+                Assert.True(rs.ReadRelative(2));
+                Assert.Equal(4, rs.GetInt32(0));
+                Assert.True(rs.ReadFirst());
+                Assert.Equal(1, rs.GetInt32(0));
+                Assert.False(rs.ReadRelative(9));
+            }
+            using (DB2DataReader page = cmd.ExecutePageReader(3, 2))
+            {
+                Assert.True(page.Read());
+                Assert.Equal(3, page.GetInt32(0));
+                Assert.True(page.Read());
+                Assert.Equal(4, page.GetInt32(0));
+                Assert.False(page.Read());
+            }
+        }
+    }
+    const string StockProcedure = "CREATE PROCEDURE stock (IN lo DOUBLE, OUT n INTEGER, INOUT label VARCHAR(40))"
+        + " DYNAMIC RESULT SETS 2 LANGUAGE SQL BEGIN"
+        + " DECLARE c1 CURSOR WITH RETURN FOR SELECT name FROM fruit WHERE price > lo ORDER BY id;"
+        + " DECLARE c2 CURSOR WITH RETURN FOR SELECT COUNT(*) FROM fruit;"
+        + " SET n = (SELECT COUNT(*) FROM fruit WHERE price > lo); SET label = label || '!';"
+        + " OPEN c1; OPEN c2; RETURN n * 10; END";
+
+    [Fact]
+    public void AStoredProcedureGivesBackItsOutputsItsReturnValueAndTwoResultSets()
+    {
+        Run("INSERT INTO fruit (id, name, price) VALUES (?, ?, ?), (?, ?, ?)", 1, "apple", 0.5, 2, "pear", 0.75);
+        Run(StockProcedure);
+        using (DB2Command cmd = new DB2Command("stock", conn) { CommandType = CommandType.StoredProcedure })
+        {
+            DB2Parameter ret = cmd.Parameters.Add("ret", DB2Type.Integer);
+            ret.Direction = ParameterDirection.ReturnValue;
+            cmd.Parameters.Add("lo", 0.6);
+            DB2Parameter n = cmd.Parameters.Add("n", DB2Type.Integer);
+            n.Direction = ParameterDirection.Output;
+            DB2Parameter label = cmd.Parameters.Add("label", DB2Type.VarChar, 40);
+            label.Direction = ParameterDirection.InputOutput;
+            label.Value = "hi";
+            using (DB2DataReader reader = cmd.ExecuteReader())
+            {
+                Assert.True(reader.Read());
+                Assert.Equal("pear", reader.GetString(0));
+                Assert.False(reader.Read());
+                Assert.True(reader.NextResult());
+                Assert.True(reader.Read());
+                Assert.Equal(2, reader.GetInt32(0));
+                Assert.False(reader.NextResult());
+            }
+            Assert.Equal(10, ret.Value);
+            Assert.Equal(1, n.Value);
+            Assert.Equal("hi!", label.Value);
+        }
+    }
+
+    [Fact]
+    public void DeriveParametersListsTheParametersOfAStoredProcedure()
+    {
+        Run(StockProcedure);
+        using (DB2Command cmd = new DB2Command("stock", conn) { CommandType = CommandType.StoredProcedure })
+        {
+            DB2CommandBuilder.DeriveParameters(cmd);
+            Assert.Equal(4, cmd.Parameters.Count);
+            Assert.Equal(ParameterDirection.ReturnValue, cmd.Parameters[0].Direction);
+            Assert.Equal("LO", cmd.Parameters[1].ParameterName);
+            Assert.Equal(DB2Type.Double, cmd.Parameters[1].DB2Type);
+            Assert.Equal(ParameterDirection.Output, cmd.Parameters[2].Direction);
+            Assert.Equal(ParameterDirection.InputOutput, cmd.Parameters[3].Direction);
+            Assert.Equal(40, cmd.Parameters[3].Size);
+        }
+    }
+    [Fact]
+    public void ABatchedAdapterUpdateWritesItsRowsThroughAChain()
+    {
+        DataTable table = new DataTable();
+        using (DB2DataAdapter adapter = new DB2DataAdapter("SELECT id, name FROM fruit", conn))
+        using (DB2CommandBuilder builder = new DB2CommandBuilder(adapter))
+        {
+            adapter.UpdateBatchSize = 3;
+            adapter.Fill(table);
+            for (int i = 1; i <= 4; i++)
+                table.Rows.Add(i, "f" + i);
+            Assert.Equal(4, adapter.Update(table));
+        }
+        using (DB2Command cmd = new DB2Command("SELECT group_concat(name, ',') FROM (SELECT name FROM fruit ORDER BY id)", conn))
+            Assert.Equal("f1,f2,f3,f4", cmd.ExecuteScalar());
+    }
+    [Fact]
+    public void AContextCommandReachesTheDatabaseTheStandInNames()
+    {
+        Run("INSERT INTO fruit (id, name) VALUES (?, ?)", 1, "apple");
+        IntPtr thread = new IntPtr(15);
+        Environment.SetEnvironmentVariable("DB2APP_CONTEXT_DATABASE", file);
+        DB2Context.SetupInternalContext(thread, false);
+        try
+        {
+            DB2Command cmd = DB2Context.GetCommand();
+            cmd.CommandText = "SELECT name FROM fruit";
+            Assert.Equal("apple", cmd.ExecuteScalar());
+        }
+        finally
+        {
+            DB2Context.ClearManagedInternalContext();
+            DB2Context.DestroyInternalContext(thread);
+            Environment.SetEnvironmentVariable("DB2APP_CONTEXT_DATABASE", null);
+        }
+    }
+
+    [Fact]
+    public void AnUpdatableResultSetUpdatesDeletesAndInsertsRows()
+    {
+        Run("INSERT INTO fruit (id, name) VALUES (?, ?), (?, ?)", 1, "apple", 2, "pear");
+        using (DB2Command cmd = new DB2Command("SELECT id, name FROM fruit ORDER BY id", conn))
+        using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable | DB2ResultSetOptions.Updatable))
+        {
+            Assert.True(rs.ReadFirst());
+            rs.SetString(1, "quince");
+            rs.Update();
+            Assert.True(rs.ReadLast());
+            rs.Delete();
+            DB2UpdatableRecord record = rs.CreateRecord();
+            record.SetInt32(0, 3);
+            record.SetString(1, "fig");
+            rs.Insert(record);
+        }
+        using (DB2Command cmd = new DB2Command("SELECT group_concat(id || name, ',') FROM (SELECT * FROM fruit ORDER BY id)", conn))
+            Assert.Equal("1quince,3fig", cmd.ExecuteScalar());
     }
 }

@@ -15,6 +15,13 @@ namespace BackEnd.Tests
             Assert.Equal(new TimeSpan(1, 2, 10, 0), IfxTimeSpanParser.Parse("26:10"));
             Assert.Throws<InvalidCastException>(() => IfxTimeSpanParser.Parse("1020"));
         }
+
+        [Fact]
+        public void DecimalPiAndEHoldTheirValues()
+        {
+            Assert.Equal(Math.PI, (double)IfxDecimal.Pi.Value, 12);
+            Assert.Equal(Math.E, (double)IfxDecimal.E.Value, 12);
+        }
     }
 
     public class PrireriaU2Tests : IClassFixture<U2ServerFixture>
@@ -26,10 +33,10 @@ namespace BackEnd.Tests
             _server = server;
         }
 
-        private IfxConnection Open(string database)
+        private IfxConnection Open(string database, string serverType = "UNIVERSE")
         {
             IfxConnection conn = new IfxConnection("Server=127.0.0.1:" + _server.Port + ";Database=" + database + ";UID=" +
-                U2ServerFixture.User + ";PWD=" + U2ServerFixture.Password + ";ServerType=UNIVERSE");
+                U2ServerFixture.User + ";PWD=" + U2ServerFixture.Password + ";ServerType=" + serverType);
             conn.Open();
             return conn;
         }
@@ -93,6 +100,55 @@ namespace BackEnd.Tests
                 IfxException ex = Assert.Throws<IfxException>(() => cmd.ExecuteReader());
                 Assert.Contains("no such table", ex.Message);
                 Assert.Equal(ConnectionState.Open, conn.State);
+            }
+        }
+
+        [Fact]
+        public void DatabaseAndDataSourceNameTheAccount()
+        {
+            using (IfxConnection conn = Open("ifxname"))
+            {
+                Assert.Equal("ifxname", conn.Database);
+                Assert.Equal("ifxname", conn.DataSource);
+            }
+        }
+
+        [Theory]
+        [InlineData("UNIVERSE")]
+        [InlineData("UNIDATA")]
+        public void CommandBuilderUpdatesAndGetSchemaReadsTheCatalog(string serverType)
+        {
+            using (IfxConnection conn = Open("ifxbuild" + serverType, serverType))
+            {
+                IfxCommand cmd = conn.CreateCommand();
+                cmd.CommandText = "CREATE TABLE PARTS (ID INTEGER PRIMARY KEY, NAME VARCHAR(20))";
+                cmd.ExecuteNonQuery();
+                cmd.CommandText = "INSERT INTO PARTS VALUES (1, 'bolt'), (2, 'nut')";
+                cmd.ExecuteNonQuery();
+                using (IfxDataAdapter adapter = new IfxDataAdapter("SELECT ID, NAME FROM PARTS", conn))
+                using (IfxCommandBuilder builder = new IfxCommandBuilder(adapter))
+                {
+                    DataTable table = new DataTable();
+                    adapter.Fill(table);
+                    table.Rows[0]["NAME"] = "screw";
+                    table.Rows[1].Delete();
+                    table.Rows.Add(3, "washer");
+                    Assert.Equal(3, adapter.Update(table));
+                }
+                cmd.CommandText = "SELECT NAME FROM PARTS ORDER BY ID";
+                using (IfxDataReader reader = cmd.ExecuteReader())
+                {
+                    Assert.True(reader.Read());
+                    Assert.Equal("screw", reader.GetString(0));
+                    Assert.True(reader.Read());
+                    Assert.Equal("washer", reader.GetString(0));
+                }
+                DataTable tables = conn.GetSchema("Tables");
+                Assert.Equal("PARTS", tables.Rows[0]["TABLE_NAME"]);
+                DataTable columns = conn.GetSchema("Columns", new[] { null, null, "PARTS" });
+                Assert.Equal("NAME", columns.Rows[1]["COLUMN_NAME"]);
+                Assert.Equal("INTEGER", columns.Rows[0]["DATA_TYPE_NAME"]);
+                Assert.Equal("ID", conn.GetSchema("PrimaryKeys").Rows[0]["COLUMN_NAME"]);
             }
         }
     }

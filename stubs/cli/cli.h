@@ -1,6 +1,6 @@
 /*
  * Declarations shared by the files of the call-level library stand-in (cli.c: start-up, connect,
- * transactions; stmt.c: statements, descriptors, fetch, bulk copy). See cli.c for what it stands in for.
+ * transactions; stmt.c: statements, descriptors, fetch, bulk copy; catalog.c: the catalog). See cli.c for what it stands in for.
  */
 #ifndef CLI_H
 #define CLI_H
@@ -22,11 +22,19 @@ enum { H_ENV = 1, H_DBC = 2, H_STMT = 3 };
 
 /* ifx: the handle belongs to the Prireria provider's environment (its own interface level) */
 typedef struct { int type; int ndiag; char state[6]; int native; char msg[512]; int ifx; } handle;
-typedef struct { handle h; sqlite3 *db; int autocommit, isolation; char xadone; } dbc;
+typedef struct { handle h; sqlite3 *db; int autocommit, isolation; char xadone; void *chain; } dbc;   /* chain: chain.c */
+typedef struct { short type; void *buf; int64_t max, *len; } colbind;     /* a column bound by SQLBindCol */
 typedef struct {
     handle h; dbc *c; sqlite3_stmt *st; int rc, ncols, rows, pmap[8], npmap, maxrows, fetched;
     u16 *types; unsigned char *dd, *row; size_t rowcap;
     unsigned char aux[4][512], convcb[64], scratch[256], big[65536];
+    colbind bound[20];
+    int timeout; double deadline;                 /* seconds a statement may run (0: no limit), until when */
+    unsigned char *pdd;                           /* the parameters' descriptor */
+    struct lobstate *lob;       /* lob.c: parameters sent at execute, locators, the data info list */
+    void *cur;                  /* the rows a scrollable cursor keeps (cursor.c) */
+    void *call;                 /* a procedure statement and its result sets (call.c) */
+    int compound;               /* BEGIN (1) or END (2) COMPOUND (chain.c) */
 } stmt;
 
 /* DDHeader and the DDExtHeader that the managed side marshals (sequential, natural alignment) */
@@ -62,11 +70,13 @@ typedef struct {
 } paraminfo;
 
 /* DD type codes (nullable forms) and C type codes the provider uses */
-enum { DD_INT2 = 9, DD_INT4 = 5, DD_INT8 = 47, DD_DOUBLE = 25, DD_VARBYTES = 65, DD_VARCHAR = 87,
+enum { DD_INT2 = 9, DD_INT4 = 5, DD_INT8 = 47, DD_DOUBLE = 25, DD_REAL = 31, DD_VARBYTES = 65, DD_VARCHAR = 87,
        DD_DECIMAL = 33, DD_DATE = 57, DD_TIME = 59, DD_TIMESTAMP = 61 };
 enum { C_CHAR = 1, C_BINARY = 2, C_WCHAR = 3, C_SHORT = 5, C_USHORT = 6, C_LONG = 7, C_ULONG = 8,
        C_BIGINT = 9, C_UBIGINT = 10, C_TINYINT = 11, C_UTINYINT = 12, C_BIT = 13, C_FLOAT = 14,
        C_DOUBLE = 15, C_DATE = 17, C_TIME = 18, C_TIMESTAMP = 19, C_DECIMAL_OLEDB = 26 };
+/* lob.c's types: ROWID, BLOB, DBCLOB, CLOB (mixed), XML (external encoding), DECFLOAT, TIMESTAMP WITH TIME ZONE */
+enum { DD_ROWID = 55, DD_BLOB = 103, DD_DBCLOB = 107, DD_CLOB = 109, DD_XML = 115, DD_DECFLOAT = 117, DD_TSTZ = 133 };
 
 /* shared between the files, not exported (a name such as step or execute must not meet another library's) */
 #pragma GCC visibility push(hidden)
@@ -84,6 +94,33 @@ int step(stmt *s);
 int execute(stmt *s);
 uint32_t ddlen(stmt *s, int i);
 int encoderow(stmt *s, int32_t *size, unsigned char **buf);
+int catalog(stmt *s, const char *name);
+const char *catalogdecl(sqlite3_stmt *st, int i);
+int notnullcol(sqlite3_stmt *st, int i);
+u16 *casts(sqlite3 *db, const u16 *text);
+void watch(stmt *s, int on);
+unsigned char *describeparams(stmt *s);
+void translate_open(sqlite3 *db);
+void translate_drop(const char *path);
+int translate(sqlite3 *db, const u16 *text, sqlite3_stmt **st);
+void lob_reset(stmt *s);
+int lob_bind(stmt *s, int at, paraminfo *p, int *rc);
+int lob_needdata(stmt *s);
+u16 lob_coltype(const char *u, uint32_t *len);
+void lob_describe(u16 t, unsigned char *e);
+unsigned char *lob_put(stmt *s, int i, unsigned char *q);
+void *lob_datainfo(stmt *s);
+void lob_free(stmt *s);
+void curfree(stmt *s);
+int curtype(stmt *s, int asked, int32_t *flags);
+int callprepare(stmt *s, const u16 *text);
+int callexec(stmt *s, execdirect *p);
+int callnext(stmt *s);
+void callfree(stmt *s);
+int chainprepare(stmt *s, const u16 *text);
+int chained(stmt *s);
+int chainexec(stmt *s, execdirect *p);
+void chainfree(dbc *c);
 #pragma GCC visibility pop
 short SQLFreeStmt(stmt *s, short option);
 
