@@ -74,6 +74,7 @@ namespace IBM.Data.DB2.iSeries
         internal UInt32 numberOfParameters; // entries in the value array
         internal Int32 queryTimeout;        // seconds, 0 for no limit
         internal Int32 rowsAffected;        // out
+        internal Int32 returnValue;         // out: a procedure's return value (0 when it returns none)
     }
 
     [StructLayout(LayoutKind.Sequential, CharSet=CharSet.Unicode)]

@@ -170,14 +170,16 @@ namespace IBM.Data.DB2.iSeries
                 string text = m_commandText.Trim();
                 if (m_commandType == CommandType.StoredProcedure && !text.StartsWith("CALL ", StringComparison.OrdinalIgnoreCase))
                 {
+                    // One marker a parameter; the return value comes back apart from the markers.
                     StringBuilder sb = new StringBuilder("CALL ").Append(text);
-                    if (m_parameters.Count > 0)
+                    int markers = 0;
+                    foreach (iDB2Parameter p in m_parameters)
                     {
-                        sb.Append('(');
-                        for (int i = 0; i < m_parameters.Count; i++)
-                            sb.Append(i == 0 ? "?" : ", ?");
-                        sb.Append(')');
+                        if (p.Direction != ParameterDirection.ReturnValue)
+                            sb.Append(markers++ == 0 ? "(?" : ", ?");
                     }
+                    if (markers > 0)
+                        sb.Append(')');
                     return sb.ToString();
                 }
                 if (m_commandType == CommandType.TableDirect)
@@ -221,7 +223,17 @@ namespace IBM.Data.DB2.iSeries
                 using (DbDataReader r = ExecuteDbDataReader(CommandBehavior.Default))
                     return -1;
             }
-            MpDcData[] values = BindParameters();
+            return Execute(BindParameters());
+        }
+
+        /// <summary>
+        /// Runs the prepared statement with these marker values, then sets the Output,
+        /// InputOutput and ReturnValue parameters from what the driver wrote back; frees the
+        /// values this command allocated (those the driver wrote back stay the driver's).
+        /// </summary>
+        private int Execute(MpDcData[] values)
+        {
+            MpDcData[] sent = (MpDcData[])values.Clone();
             try
             {
                 MpDcExecute exec = new MpDcExecute();
@@ -230,11 +242,22 @@ namespace IBM.Data.DB2.iSeries
                 int rc = CwbDc.Execute(m_dcRequest, ref exec, values.Length > 0 ? values : null);
                 if (rc != 0)
                     reportDCError(rc);
+                for (int i = 0; i < values.Length; i++)
+                {
+                    iDB2Parameter p = ParameterOfMarker(i);
+                    if (p.Direction == ParameterDirection.Output || p.Direction == ParameterDirection.InputOutput)
+                        p.Value = iDB2DataReader.ConvertValue(this, i, m_paramColInfo[i], ref values[i]);
+                }
+                foreach (iDB2Parameter p in m_parameters)
+                {
+                    if (p.Direction == ParameterDirection.ReturnValue)
+                        p.Value = exec.returnValue;
+                }
                 return exec.rowsAffected;
             }
             finally
             {
-                FreeValues(values);
+                FreeValues(sent);
             }
         }
 
@@ -258,19 +281,11 @@ namespace IBM.Data.DB2.iSeries
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
         {
             PrepareRequest();
+            if (m_numberOfColumns == 0)
+                return new iDB2DataReader(this, new MPHostCol[0], Execute(BindParameters()), behavior);
             MpDcData[] values = BindParameters();
             try
             {
-                if (m_numberOfColumns == 0)
-                {
-                    MpDcExecute exec = new MpDcExecute();
-                    exec.numberOfParameters = (uint)values.Length;
-                    exec.queryTimeout = m_commandTimeout;
-                    int rc = CwbDc.Execute(m_dcRequest, ref exec, values.Length > 0 ? values : null);
-                    if (rc != 0)
-                        reportDCError(rc);
-                    return new iDB2DataReader(this, new MPHostCol[0], exec.rowsAffected, behavior);
-                }
                 MpDcOpen open = new MpDcOpen();
                 open.numberOfParameters = (uint)values.Length;
                 open.queryTimeout = m_commandTimeout;
@@ -421,7 +436,7 @@ namespace IBM.Data.DB2.iSeries
                     iDB2Parameter p = ParameterOfMarker(i);
                     values[i].hostType = col.m_sqlType;
                     values[i].pcType = iDB2DbTypeUtility.MapSQLTypeToDCPCType(col.m_sqlType, col.m_ccsid, col.m_length);
-                    if (p.Direction == ParameterDirection.Output || p.Direction == ParameterDirection.ReturnValue)
+                    if (p.Direction == ParameterDirection.Output)
                     {
                         values[i].indicator = (short)iDB2IndicatorValues.Null;
                         continue;
@@ -490,11 +505,21 @@ namespace IBM.Data.DB2.iSeries
             return named ? sb.ToString() : text;
         }
 
-        /// <summary>The parameter bound to marker i: the one of the marker's name, else the i-th.</summary>
+        /// <summary>
+        /// The parameter bound to marker i: the one of the marker's name, else the i-th that is no
+        /// return value.
+        /// </summary>
         private iDB2Parameter ParameterOfMarker(int i)
         {
             if (m_markerNames == null || m_markerNames[i] == null)
+            {
+                for (int j = 0, marker = 0; j < m_parameters.Count; j++)      // the return value has no marker
+                {
+                    if (m_parameters[j].Direction != ParameterDirection.ReturnValue && marker++ == i)
+                        return m_parameters[j];
+                }
                 return m_parameters[i];
+            }
             int k = m_parameters.IndexOf(m_markerNames[i]);
             return k >= 0 ? m_parameters[k] : m_parameters[m_markerNames[i].Substring(1)];
         }

@@ -195,6 +195,16 @@ namespace IBM.Data.DB2.iSeries
         {
             MPHostCol c = Column(ordinal);
             MpDcData ds = Field(ordinal);
+            return ConvertValue(m_command, ordinal, c, ref ds);
+        }
+
+        /// <summary>
+        /// A value the driver delivered for column (or marker) ordinal of cmd's request as its
+        /// .NET type; also reads back the Output parameters of a command.
+        /// </summary>
+        internal static object ConvertValue(iDB2Command cmd, int ordinal, MPHostCol c, ref MpDcData ds)
+        {
+            iDB2Connection cn = cmd.Connection;
             if (ds.indicator == DataFieldDescriptor.INDICATOR_NULL)
                 return DBNull.Value;
             DcSqlTypes sqlType = iDB2DbTypeUtility.NormalizeSqlType(c.m_sqlType);
@@ -203,12 +213,12 @@ namespace IBM.Data.DB2.iSeries
                 case DcSqlTypes.CWBDC_SQLBLOBLocator:
                 case DcSqlTypes.CWBDC_SQLCLOBLocator:
                 case DcSqlTypes.CWBDC_SQLDBCLOBLocator:
-                    return MPLobConverter.getDotNetObject(ordinal, m_command, c, ref ds, m_connection.LobBlockSize, m_connection.AllowUnsupportedChar);
+                    return MPLobConverter.getDotNetObject(ordinal, cmd, c, ref ds, cn.LobBlockSize, cn.AllowUnsupportedChar);
                 case DcSqlTypes.CWBDC_SQLXMLLocator:
-                    return MPXmlConverter.getDotNetObject(ordinal, m_command, c, ref ds, m_connection.LobBlockSize, m_connection.AllowUnsupportedChar);
+                    return MPXmlConverter.getDotNetObject(ordinal, cmd, c, ref ds, cn.LobBlockSize, cn.AllowUnsupportedChar);
             }
             object raw = RawValue(ref ds);
-            Type t = GetFieldType(ordinal);
+            Type t = iDB2DbTypeUtility.MapSQLTypeToDotNetType(cn, c.m_sqlType, c.m_ccsid, c.m_length);
             string s = raw as string;
             if (s != null && t == typeof(DateTime))
             {
@@ -222,8 +232,8 @@ namespace IBM.Data.DB2.iSeries
             if (bytes != null && t == typeof(string))
             {
                 // Bit data read as text: in CharBitDataCcsid when given, else in the job's CCSID.
-                int ccsid = m_connection.CharBitDataCcsid;
-                return MPDataConverter.ConvertBytesToString(bytes, bytes.Length, (UInt16)(ccsid != -1 ? ccsid : m_connection.JobCCSID));
+                int ccsid = cn.CharBitDataCcsid;
+                return MPDataConverter.ConvertBytesToString(bytes, bytes.Length, (UInt16)(ccsid != -1 ? ccsid : cn.JobCCSID));
             }
             if (raw.GetType() == t || t == typeof(object))
                 return raw;

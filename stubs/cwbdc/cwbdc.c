@@ -14,6 +14,9 @@
  * distributed transactions, library lists; cwbcore.dll's code page conversion and system list are
  * cwbcore.c beside this file. #508 normalizes and compares decimal float text (DECFLOAT(16) or
  * (34): rounded half-even, exponents clamped); DECFLOAT columns are kept by SQLite as REAL.
+ * CREATE/DROP PROCEDURE and CALL are run by stubs/cli's procedure engine (proc.c, built in too):
+ * a CALL's markers are described as the procedure's parameters; its OUT and INOUT values are
+ * written back into the markers' MpDcData and its return value into MpDcExecute.
  *
  * Values cross in MpDcData by C type: whole numbers and floats in the value fields, binary data
  * as bytes at `pointer`, everything else (text, decimals, dates) as UTF-16 text at `pointer`.
@@ -27,6 +30,7 @@
  * IBM.Data.DB2.iSeries.dll.config maps the ordinals to the names below (Mono's dllentry).
  */
 #include <sqlite3.h>
+#include "../cli/proc.h"                        /* stored procedures: stubs/cli's engine, built in too */
 #include <ctype.h>
 #include <stdint.h>
 #include <stdio.h>
@@ -96,7 +100,7 @@ typedef struct { int32_t errorClass, errorCode; } MpDcErrorCodeInfo;
 typedef struct { uint16_t autoCommitMode, IsoLevel; } MpDcTransaction;
 typedef struct { const WCH *statement; uint8_t useOptimisticUpdateColumns; uint32_t numberOfColumns; } MpDcPrepare;
 typedef struct { uint32_t count; } MpDcGetParameterCount;
-typedef struct { uint32_t numberOfParameters; int32_t queryTimeout, rowsAffected; } MpDcExecute;
+typedef struct { uint32_t numberOfParameters; int32_t queryTimeout, rowsAffected, returnValue; } MpDcExecute;
 typedef struct { uint32_t numberOfParameters; int32_t queryTimeout; uint32_t blockSize; } MpDcOpen;
 typedef struct { void *resultData; uint32_t rowsFetched; } MpDcFetch;
 typedef struct { uint32_t row, column; } MpDcRowCol;
@@ -137,7 +141,7 @@ typedef struct { int rc, type, cls, code; char id[16], state[6], text[480]; } er
 typedef struct req req_t;
 typedef struct { sqlite3 *db; err_t err; req_t *reqs; uint32_t lastLocator; char rdb[64]; } conn_t;
 typedef struct { uint32_t id; int16_t type; uint8_t marker; uint8_t *b; size_t n; } loc_t;   /* a locator's value */
-typedef struct { uint8_t kind; uint32_t scale; } col_t;
+typedef struct { uint8_t kind, mode; uint32_t scale; } col_t;      /* mode of a CALL's marker: 1 IN, 2 INOUT, 4 OUT */
 struct req {
     conn_t *c; req_t *next; sqlite3_stmt *st; err_t err;
     int ncols, npar, pending, done, rowsPerBlock;
@@ -146,6 +150,8 @@ struct req {
     WCH **names; int nnames;
     loc_t *locs; int nlocs;                     /* locators of markers and of the block's columns */
     void *lobData;                              /* the last locator read, until freed */
+    char *call; int callKind;                   /* CREATE/DROP PROCEDURE (1) or CALL (2) text, run by proc.c */
+    void **outs; int nouts;                     /* values a CALL wrote back, until the next execute */
 };
 typedef struct { uint32_t rows, cols; MpDcData *cells; } rd_t;
 
@@ -279,7 +285,7 @@ static void fill_type(MpDcHostColumnInfo *ci, col_t *col, int kind, uint32_t n, 
 
 /* SQL function cwbdc_coltype(declared type, field) for the catalog (catalog.c): 0 the catalog's
    type name, 1 the length of a character, binary or LOB type, 2 the precision of a number, 3 its
-   radix, 4 its scale, 5 the CCSID of a character type. */
+   radix, 4 its scale, 5 the CCSID of a character type, 6 the type's name in a parameter catalog. */
 static void coltype(sqlite3_context *cx, int argc, sqlite3_value **v)
 {
     static const char *const NAMES[] = { "VARCHAR", "CHAR", "SMALLINT", "INTEGER", "BIGINT", "DECIMAL", "FLOAT",
@@ -293,7 +299,12 @@ static void coltype(sqlite3_context *cx, int argc, sqlite3_value **v)
     (void)argc;
     memset(&ci, 0, sizeof ci);
     fill_type(&ci, &col, kind, n, sc);
+    static const char *const LONG[] = { "CHARACTER VARYING", "CHARACTER", "SMALLINT", "INTEGER", "BIGINT", "DECIMAL",
+        "REAL", "DOUBLE PRECISION", "DATE", "TIME", "TIMESTAMP", "BINARY VARYING", "BOOLEAN", "DECFLOAT", "ROWID",
+        "CHARACTER", "CHARACTER VARYING", "BINARY LARGE OBJECT", "CHARACTER LARGE OBJECT",
+        "DOUBLE-BYTE CHARACTER LARGE OBJECT", "XML" };
     if (f == 0) sqlite3_result_text(cx, NAMES[kind], -1, SQLITE_STATIC);
+    else if (f == 6) sqlite3_result_text(cx, LONG[kind], -1, SQLITE_STATIC);
     else if (f == 1 && !number && kind != K_BOOL && (kind < K_DATE || kind > K_TS)) sqlite3_result_int(cx, (int)ci.length);
     else if (f == 2 && number) sqlite3_result_int(cx, ci.precision);
     else if (f == 3 && number) sqlite3_result_int(cx, kind == K_REAL || kind == K_DOUBLE ? 2 : 10);
@@ -631,12 +642,163 @@ static char *translate(conn_t *c, const char *q)
     return o;
 }
 
+/* ---------------------------------------------------------------- procedures (proc.c) */
+
+/* A CALL's markers take the mode and type of the procedure's parameter in their place. */
+static void describe_call(req_t *r, MpDcHostColumnInfo *out)
+{
+    tok_t *t;
+    int n = tokenize(r->call, &t), k = 0, depth = 0, item = 0, m = 0;
+    char name[160] = "";
+    int *arg = calloc(r->npar + 1, sizeof *arg);
+    while (k < n && !is_word(&t[k], "CALL")) k++;
+    if (k + 1 < n) {
+        k += k + 3 < n && is_op(&t[k + 2], ".") ? 3 : 1;         /* schema.name: the name */
+        snprintf(name, sizeof name, "%.*s", t[k].n, t[k].s);
+        if (t[k].s[-1] != '"') for (char *c = name; *c; c++) *c = (char)toupper((unsigned char)*c);
+    }
+    for (; k < n; k++) {
+        if (is_op(&t[k], "(") && ++depth == 1) item = 0;
+        else if (is_op(&t[k], ")")) depth--;
+        else if (depth == 1 && is_op(&t[k], ",")) item++;
+        else if (depth == 1 && t[k].k == 'm' && m < r->npar) arg[m++] = item;
+    }
+    sqlite3_stmt *q = NULL;
+    sqlite3_prepare_v2(r->c->db, "SELECT ROWTYPE, TYPENAME || CASE WHEN LENGTH > 0 THEN '(' || LENGTH || ',' || SCALE || ')' ELSE '' END"
+                       " FROM " PROC_PARMS " WHERE PROCNAME = ?1 AND ORDINAL = ?2", -1, &q, NULL);
+    for (int i = 0; i < r->npar; i++) {
+        uint32_t len = 0, scale = 0;
+        int kind = K_VARCHAR, mode = 1;
+        if (q) {
+            sqlite3_reset(q);
+            sqlite3_bind_text(q, 1, name, -1, SQLITE_STATIC);
+            sqlite3_bind_int(q, 2, arg[i] + 1);
+            if (sqlite3_step(q) == SQLITE_ROW) {
+                mode = sqlite3_column_int(q, 0);
+                kind = kind_of((const char *)sqlite3_column_text(q, 1), SQLITE_NULL, &len, &scale);
+            }
+        }
+        memset(&out[i], 0, sizeof out[i]);
+        fill_type(&out[i], &r->pars[i], kind, len, scale);
+        out[i].isNullable = 1;
+        out[i].pmType = mode == 4 ? 241 : mode == 2 ? 242 : 240;
+        r->pars[i].mode = (uint8_t)mode;
+    }
+    sqlite3_finalize(q);
+    free(t); free(arg);
+}
+
+static void free_outs(req_t *r)
+{
+    for (int i = 0; i < r->nouts; i++) free(r->outs[i]);
+    free(r->outs); r->outs = NULL; r->nouts = 0;
+}
+
+static void *keep_out(req_t *r, size_t n)
+{
+    r->outs = realloc(r->outs, (r->nouts + 1) * sizeof *r->outs);
+    return r->outs[r->nouts++] = calloc(1, n + 2);
+}
+
+/* A marker's value for proc.c: text converted to UTF-8 in memory the request keeps. */
+static void to_procval(req_t *r, const MpDcData *d, procval *v)
+{
+    memset(v, 0, sizeof *v);
+    v->type = SQLITE_INTEGER;
+    if (d->indicator < 0) { v->type = SQLITE_NULL; return; }
+    switch (d->pcType) {
+    case PC_SHORT: case PC_BOOLEAN: v->i = d->v.i16; break;
+    case PC_USHORT: v->i = d->v.u16; break;
+    case PC_LONG: v->i = d->v.i32; break;
+    case PC_ULONG: v->i = d->v.u32; break;
+    case PC_BIGINT: case PC_UBIGINT: v->i = d->v.i64; break;
+    case PC_UTINYINT: case PC_BIT: v->i = d->v.u8; break;
+    case PC_TINYINT: v->i = d->v.i8; break;
+    case PC_FLOAT: v->type = SQLITE_FLOAT; v->f = d->v.f; break;
+    case PC_DOUBLE: v->type = SQLITE_FLOAT; v->f = d->v.d; break;
+    case PC_BINARY: case PC_CHAR: case PC_DATAXFER: v->type = SQLITE_BLOB; v->p = d->pointer ? d->pointer : ""; v->n = (int)d->v.length; break;
+    default: {
+        WCH *w = dup16(d->pointer ? d->pointer : (void *)t_none, d->pointer ? d->v.length : 0);
+        char *u = keep_out(r, d->v.length * 2 + 8);
+        to8(w, u, d->v.length * 2 + 8);
+        free(w);
+        v->type = SQLITE_TEXT; v->p = u; v->n = (int)strlen(u);
+    }
+    }
+}
+
+/* A value proc.c gave back, into the marker's MpDcData in its C type; text and bytes stay the
+   request's until its next execute. */
+static void from_procval(req_t *r, const procval *v, MpDcData *d, const col_t *col)
+{
+    if (v->type == 0 || v->type == SQLITE_NULL) { d->indicator = -1; return; }
+    d->indicator = 0;
+    int64_t i = v->type == SQLITE_INTEGER ? v->i : v->type == SQLITE_FLOAT ? (int64_t)v->f : v->p ? atoll(v->p) : 0;
+    double f = v->type == SQLITE_FLOAT ? v->f : v->type == SQLITE_INTEGER ? (double)v->i : v->p ? atof(v->p) : 0;
+    switch (d->pcType) {
+    case PC_SHORT: case PC_BOOLEAN: d->v.i16 = (int16_t)i; return;
+    case PC_LONG: d->v.i32 = (int32_t)i; return;
+    case PC_BIGINT: d->v.i64 = i; return;
+    case PC_FLOAT: d->v.f = (float)f; return;
+    case PC_DOUBLE: d->v.d = f; return;
+    case PC_BINARY: case PC_CHAR: case PC_DATAXFER:
+        d->pointer = memcpy(keep_out(r, (size_t)v->n), v->p, (size_t)v->n);
+        d->v.length = (uint32_t)v->n;
+        return;
+    }
+    char b[64];
+    const char *text = b;
+    if (v->type == SQLITE_INTEGER && col->kind == K_DEC)
+        snprintf(b, sizeof b, "%lld%s%.*s", (long long)i, col->scale ? "." : "", (int)col->scale, "0000000000000000000000000000000");
+    else if (v->type == SQLITE_INTEGER) snprintf(b, sizeof b, "%lld", (long long)i);
+    else if (v->type == SQLITE_FLOAT) snprintf(b, sizeof b, col->kind == K_DEC ? "%.*f" : "%.*g", col->kind == K_DEC ? (int)col->scale : 17, f);
+    else text = v->p;
+    size_t n = strlen(text);
+    WCH *w = keep_out(r, (n + 1) * sizeof(WCH));
+    to16(text, w, n + 2);
+    d->pointer = w;
+    d->v.length = (uint32_t)(u16len(w) * sizeof(WCH));
+}
+
+/* #503 6 of CREATE/DROP PROCEDURE or CALL: proc.c runs it; a CALL gives back its OUT and INOUT
+   values into the markers' MpDcData and its return value into returnValue. */
+static int run_call(req_t *r, MpDcExecute *e, MpDcData *v, uint32_t count)
+{
+    char *err = NULL, *sql = NULL;
+    int code = 0, rc;
+    free_outs(r);
+    e->rowsAffected = 0; e->returnValue = 0;
+    if (r->callKind == 1) rc = proc_ddl(r->c->db, r->call, &err, &code);
+    else {
+        procval *vals = calloc(r->npar + 1, sizeof *vals);
+        procresult res;
+        for (int i = 0; v && i < r->npar && i < (int)count; i++) to_procval(r, &v[i], &vals[i + 1]);
+        sql = malloc(strlen(r->call) + 8);
+        sprintf(sql, "? = %s", r->call);                       /* marker 0: the return value */
+        rc = proc_call(r->c->db, sql, r->npar + 1, vals, &res, &err, &code);
+        if (rc == SQLITE_OK) {
+            if (res.out[0].type == SQLITE_INTEGER) e->returnValue = (int32_t)res.out[0].i;
+            for (int i = 0; v && i < r->npar && i < (int)count; i++)
+                if (r->pars[i].mode != 1) from_procval(r, &res.out[i + 1], &v[i], &r->pars[i]);
+            proc_free(&res);
+        }
+        free(vals); free(sql);
+    }
+    if (rc == SQLITE_OK) return 0;
+    fail(&r->err, RC_SQL_ERROR, T_HOST, code < 0 ? code : -1, code == -204 ? "42704" : code == -440 ? "42884" : code == -454 ? "42723"
+         : code == -104 ? "42601" : "HY000", err ? err : sqlite3_errmsg(r->c->db));
+    sqlite3_free(err);
+    return r->err.rc;
+}
+
 /* ---------------------------------------------------------------- running */
 
 static void unprepare(req_t *r)
 {
     sqlite3_finalize(r->st);
     r->st = NULL;
+    free(r->call); r->call = NULL;
+    free_outs(r);
     free(r->cols); free(r->pars); free(r->info);
     free_locators(r, 0);
     r->cols = r->pars = NULL; r->info = NULL;
@@ -875,7 +1037,7 @@ int DcDnRequest(int fn, req_t *r, void *p1, void *p2)
     if (fn == 0) return error_info(&r->err, p1);
     if (fn == 21) { ((MpDcErrorCodeInfo *)p1)->errorClass = r->err.cls; ((MpDcErrorCodeInfo *)p1)->errorCode = r->err.code; return 0; }
     if (!r->c) return fail(&r->err, RC_NO_CONNECTION, T_LOCAL, RC_NO_CONNECTION, "08003", "Not connected.");
-    if (!r->st && (fn == 2 || fn == 3 || fn == 4 || fn == 6 || fn == 9 || fn == 17))
+    if (!r->st && !r->call && (fn == 2 || fn == 3 || fn == 4 || fn == 6 || fn == 9 || fn == 17))
         return fail(&r->err, RC_SQL_ERROR, T_HOST, -518, "07003", "No statement is prepared.");
     switch (fn) {
     case 1: {                                                   /* prepare */
@@ -884,6 +1046,18 @@ int DcDnRequest(int fn, req_t *r, void *p1, void *p2)
         size_t n8 = u16len(p->statement) * 3 + 8;
         char *q = malloc(n8), *tr;
         to8(p->statement, q, n8);
+        if ((r->callKind = proc_kind(q))) {                     /* run by proc.c at execute */
+            tok_t *t;
+            int n = tokenize(q, &t);
+            for (int k = 0; r->callKind == 2 && k < n; k++) r->npar += t[k].k == 'm';
+            free(t);
+            r->call = q;
+            r->cols = calloc(1, sizeof *r->cols);
+            r->pars = calloc(r->npar + 1, sizeof *r->pars);
+            r->info = calloc(1, sizeof *r->info);
+            p->numberOfColumns = 0;
+            return 0;
+        }
         tr = translate(r->c, q);
         int rc = tr ? sqlite3_prepare_v2(r->c->db, tr, -1, &r->st, NULL) : sqlite3_prepare16_v2(r->c->db, p->statement, -1, &r->st, NULL);
         free(q); free(tr);
@@ -899,11 +1073,12 @@ int DcDnRequest(int fn, req_t *r, void *p1, void *p2)
         return 0;
     }
     case 2: describe_columns(r); memcpy(p1, r->info, r->ncols * sizeof *r->info); return 0;
-    case 3: describe_parameters(r, p1); return 0;
+    case 3: if (r->call) describe_call(r, p1); else describe_parameters(r, p1); return 0;
     case 4: return fetch(r, p1);
     case 5: return transact(r, NULL, p1);                       /* start transaction */
     case 6: {                                                   /* execute */
         MpDcExecute *e = p1;
+        if (r->call) return run_call(r, e, p2, e->numberOfParameters);
         int rc = bind(r, p2, e->numberOfParameters), before = sqlite3_total_changes(r->c->db), s;
         if (rc) return rc;
         while ((s = step(r)) > 0) ;
