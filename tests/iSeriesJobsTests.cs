@@ -358,14 +358,14 @@ public class iSeriesJobsTests : IDisposable
         using (iDB2Connection cn = Open("PROC"))
         {
             Insert(cn, 10, "Sanders", 18357.50m, new DateTime(2001, 5, 14));
-            new iDB2Command("CREATE PROCEDURE RAISE (IN PID INTEGER, INOUT PAMOUNT DECIMAL(9,2), OUT PNAME VARCHAR(20)) " +
+            new iDB2Command("CREATE PROCEDURE RAISE (IN PID INTEGER, OUT PNAME VARCHAR(20), INOUT PAMOUNT DECIMAL(9,2)) " +
                 "BEGIN UPDATE STAFF SET SALARY = SALARY + PAMOUNT WHERE ID = PID; SET PNAME = (SELECT NAME FROM STAFF WHERE ID = PID); " +
                 "SET PAMOUNT = (SELECT SALARY FROM STAFF WHERE ID = PID); RETURN 7; END", cn).ExecuteNonQuery();
             iDB2Command call = new iDB2Command("RAISE", cn) { CommandType = CommandType.StoredProcedure };
             call.Parameters.Add(new iDB2Parameter("RC", iDB2DbType.iDB2Integer)).Direction = ParameterDirection.ReturnValue;
             call.Parameters.Add("PID", 10);
-            call.Parameters.Add("PAMOUNT", 100m).Direction = ParameterDirection.InputOutput;
             call.Parameters.Add(new iDB2Parameter("PNAME", iDB2DbType.iDB2VarChar)).Direction = ParameterDirection.Output;
+            call.Parameters.Add("PAMOUNT", 100m).Direction = ParameterDirection.InputOutput;
             call.ExecuteNonQuery();
             Assert.Equal(7, call.Parameters["RC"].Value);
             Assert.Equal("Sanders", call.Parameters["PNAME"].Value);

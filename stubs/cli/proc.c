@@ -256,7 +256,8 @@ static sqlite3_stmt *prep(run *r, const char *sql)
 {
     sqlite3_stmt *st;
     if (sqlite3_prepare_v2(r->db, sql, -1, &st, NULL) != SQLITE_OK) { r->err = sqlite3_mprintf("%s", sqlite3_errmsg(r->db)); return NULL; }
-    for (int i = 1; i <= sqlite3_bind_parameter_count(st) && i <= r->pr->nparms; i++) sqlite3_bind_value(st, i, r->var[i - 1]);
+    for (int i = 1; i <= sqlite3_bind_parameter_count(st) && i <= r->pr->nparms; i++)
+        if (r->var[i - 1]) sqlite3_bind_value(st, i, r->var[i - 1]);     /* an OUT parameter not yet set stays NULL */
     return st;
 }
 
