@@ -1,6 +1,7 @@
 /*
- * Declarations shared by the files of the call-level library stand-in (cli.c: start-up, connect,
- * transactions; stmt.c: statements, descriptors, fetch, bulk copy; catalog.c: the catalog). See cli.c for what it stands in for.
+ * Declarations shared by the files of the call-level library stand-in, one file an area (cli.c:
+ * start-up, connect, transactions; stmt.c: statements, descriptors, fetch, bulk copy; the others as
+ * their headers say). See cli.c for what it stands in for.
  */
 #ifndef CLI_H
 #define CLI_H
