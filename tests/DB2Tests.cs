@@ -735,4 +735,20 @@ public class DB2Tests : IDisposable
         using (DB2Command cmd = new DB2Command("SELECT group_concat(id || name, ',') FROM (SELECT * FROM fruit ORDER BY id)", conn))
             Assert.Equal("1quince,3fig", cmd.ExecuteScalar());
     }
+
+    // Issue 21: the DB2 family's own faults, found by use.
+    [Fact]
+    public void AKeysetResultSetMovesOntoARowDeletedThroughIt()
+    {
+        Run("INSERT INTO fruit (id, name) VALUES (?, ?), (?, ?)", 1, "apple", 2, "pear");
+        using (DB2Command cmd = new DB2Command("SELECT id, name FROM fruit ORDER BY id", conn))
+        using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable | DB2ResultSetOptions.Updatable))
+        {
+            Assert.True(rs.ReadAbsolute(1));
+            rs.Delete();
+            Assert.True(rs.ReadAbsolute(2));
+            Assert.True(rs.ReadAbsolute(1));
+            Assert.True(rs.IsDeleted);
+        }
+    }
 }

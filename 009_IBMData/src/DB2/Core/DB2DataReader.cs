@@ -149,6 +149,7 @@ namespace IBM.Data.DB2
 			}
 
 			m_dataBuffer = new DB2DataBuffer(command, command.Connection);
+			m_dataBuffer.CursorType = m_cursorType;
 			m_dataBuffer.UseCurrentInvariantCulture = UseCurrentInvariantCulture;
 			// Row buffering is turned on for every cursor except forward-only. Deleted-row
 			// skipping is passed down only for keyset cursors.
