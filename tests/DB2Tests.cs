@@ -751,4 +751,13 @@ public class DB2Tests : IDisposable
             Assert.True(rs.IsDeleted);
         }
     }
+
+    [Fact]
+    public void ExecuteRowReadsADateColumnThroughGetDB2Date()
+    {
+        Run("CREATE TABLE visit (id INTEGER, day DATE)");
+        Run("INSERT INTO visit VALUES (?, ?)", 1, new DateTime(2024, 2, 29));
+        using (DB2Command cmd = new DB2Command("SELECT day FROM visit", conn))
+            Assert.Equal(new DateTime(2024, 2, 29), cmd.ExecuteRow().GetDB2Date(0).Value);
+    }
 }

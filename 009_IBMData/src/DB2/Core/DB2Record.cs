@@ -925,9 +925,7 @@ namespace IBM.Data.DB2
             pdApiEntry1( 798, PD_TYPE_SINT, 0, i ) ;
             try 
             {
-                // A null column gives DB2Date.Null only when the wrapper type is DateTime. A
-                // non-null value is built from the timestamp value, so the time part is handled by
-                // the DB2Date constructor.
+                // A null column gives DB2Date.Null only when the wrapper type is DateTime.
                 if (IsDBNull(i))
                 {
                     if (m_dataWrappers[i].DWType != DWTypes.DateTime)
@@ -937,9 +935,7 @@ namespace IBM.Data.DB2
                     }
                     return DB2Date.Null;
                 }
-                // DB2TimeStampValue.Value is read first, so the wrapper must be able to supply a
-                // timestamp for this column.
-                return new DB2Date( m_dataWrappers[i].DB2TimeStampValue.Value ) ;
+                return m_dataWrappers[i].DB2DateValue ;
             }
             finally 
             {
