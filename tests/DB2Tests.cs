@@ -760,4 +760,14 @@ public class DB2Tests : IDisposable
         using (DB2Command cmd = new DB2Command("SELECT day FROM visit", conn))
             Assert.Equal(new DateTime(2024, 2, 29), cmd.ExecuteRow().GetDB2Date(0).Value);
     }
+
+    [Fact]
+    public void APageReaderPastTheLastRowReadsNoRows()
+    {
+        for (int i = 1; i <= 5; i++)
+            Run("INSERT INTO fruit (id, name) VALUES (?, ?)", i, "f" + i);
+        using (DB2Command cmd = new DB2Command("SELECT id FROM fruit ORDER BY id", conn))
+        using (DB2DataReader page = cmd.ExecutePageReader(6, 3))
+            Assert.False(page.Read());
+    }
 }

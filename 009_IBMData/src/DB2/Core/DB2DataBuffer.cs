@@ -657,10 +657,8 @@ namespace IBM.Data.DB2
                 else
                 {
                     // distinguish between eof and bof
-                    if (offset >= 0)
-                        m_EOF = true;
-                    else
-                        m_BOF = true;
+                    m_EOF = offset >= 0;
+                    m_BOF = !m_EOF;
                 }
             }
             catch (System.Exception e)
