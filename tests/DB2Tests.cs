@@ -770,4 +770,18 @@ public class DB2Tests : IDisposable
         using (DB2DataReader page = cmd.ExecutePageReader(6, 3))
             Assert.False(page.Read());
     }
+
+    [Fact]
+    public void TraceWithTimeStampsWritesTheCallsAfterStartUp()
+    {
+        Environment.SetEnvironmentVariable("DB2NMPTRACETS", "true");
+        try
+        {
+            TraceWritesTheCallsAfterStartUp();
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("DB2NMPTRACETS", null);
+        }
+    }
 }

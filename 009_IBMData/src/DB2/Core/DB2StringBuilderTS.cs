@@ -61,7 +61,7 @@ namespace IBM.Data.DB2
         {
             get
             {
-                return (int)((bTS) ? DateTime.Now.Ticks.ToString().Length : 0) + sb.Length;
+                return sb.Length;
             }
         }
 
