@@ -784,4 +784,19 @@ public class DB2Tests : IDisposable
             Environment.SetEnvironmentVariable("DB2NMPTRACETS", null);
         }
     }
+
+    [Fact]
+    public void TheReaderSkipsAndLimitsByTheCommandsRowsToSkipAndLimit()
+    {
+        for (int i = 1; i <= 5; i++)
+            Run("INSERT INTO fruit (id, name) VALUES (?, ?)", i, "f" + i);
+        using (DB2Command cmd = new DB2Command("SELECT id FROM fruit ORDER BY id", conn) { RowsToSkipAndLimit = new[] { "1", "2" } })
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal(2, reader.GetInt32(0));
+            Assert.True(reader.Read());
+            Assert.False(reader.Read());
+        }
+    }
 }

@@ -24,6 +24,13 @@ namespace IBM.Data.DB2
 				dataReader = new DB2DataReader(stmt, IntPtr.Zero, this, behavior, _cmdWrapper, (DB2CursorType)iCursorType, skipDeleted, isResultSet);
 				dataReader.Updatable = (bfFlags & 2) == 2;
 				dataReader.MaxRows = maxRows;
+				// The rows EF leaves the reader to skip and limit (a number or the name of a parameter
+				// "@..." holding it), as IfxCommand hands them on.
+				if (RowsToSkipAndLimit != null)
+				{
+					dataReader.m_rowsToSkip = RowCount(RowsToSkipAndLimit[0]);
+					dataReader.m_rowsToLimit = RowCount(RowsToSkipAndLimit[1]);
+				}
 				// The command builder reads the columns of the first result from here, as NextResult
 				// sets them for the later ones.
 				ReaderColumnDDInfo = dataReader.ColumnDDInfo;
@@ -41,6 +48,11 @@ namespace IBM.Data.DB2
 				throw;
 			}
 			return dataReader;
+		}
+
+		int RowCount(string count)
+		{
+			return count == null ? -1 : Convert.ToInt32(count.StartsWith("@") ? Parameters[count].Value : count);
 		}
 
 		/// <summary>
