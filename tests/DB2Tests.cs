@@ -799,4 +799,17 @@ public class DB2Tests : IDisposable
             Assert.False(reader.Read());
         }
     }
+
+    [Fact]
+    public void AForXmlCommandRunsAgainThroughExecuteXmlReader()
+    {
+        Run("INSERT INTO fruit (id, name) VALUES (1, 'apple')");
+        using (DB2Command cmd = new DB2Command("SELECT id, name FROM fruit FOR XML AUTO", conn))
+            for (int run = 0; run < 2; run++)
+            {
+                DataSet ds = new DataSet();
+                ds.ReadXml(cmd.ExecuteXmlReader());
+                Assert.Equal("apple", ds.Tables["FRUIT"].Rows[0]["name"]);
+            }
+    }
 }

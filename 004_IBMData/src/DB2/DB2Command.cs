@@ -1028,8 +1028,9 @@ namespace IBM.Data.DB2
 			bool bChopForXML = false;
 			int iFindSubstring;
 
-			// Everything from "for xml" on is cut off the stored command text itself, so later
-			// executes run the shortened text. "xmldata" after it turns on schema output.
+			// Everything from "for xml" on is cut off the command text for this execute, and the
+			// text is given back after it. "xmldata" after it turns on schema output.
+			string cmdText = _cmdText;
 			if (!this._bIsXmlCommand)
 			{
 				iFindSubstring = lowerCaseCmdText.IndexOf("for xml");
@@ -1042,7 +1043,15 @@ namespace IBM.Data.DB2
 				}
 			}
 
-			DB2DataReader reader = ExecuteReaderObject(CommandBehavior.Default, "ExecuteXmlReader");
+			DB2DataReader reader;
+			try
+			{
+				reader = ExecuteReaderObject(CommandBehavior.Default, "ExecuteXmlReader");
+			}
+			finally
+			{
+				_cmdText = cmdText;
+			}
 			if (_xmlRoot != null)
 			{
 				reader.RootTagStart = _xmlRoot;
