@@ -735,4 +735,14 @@ public class DB2Tests : IDisposable
         using (DB2Command cmd = new DB2Command("SELECT group_concat(id || name, ',') FROM (SELECT * FROM fruit ORDER BY id)", conn))
             Assert.Equal("1quince,3fig", cmd.ExecuteScalar());
     }
+
+    // issue 22, items 8-12: the stand-in's catalog, schema, enumeration, keyset cursor, base columns
+
+    [Fact]
+    public void TheProcedureCatalogStaysOutOfTheUsersTablesAndColumns()
+    {
+        conn.GetSchema("Procedures");
+        Assert.Equal(new[] { "fruit" }, conn.GetSchema("Tables").Select().Select(row => (string)row["TABLE_NAME"]));
+        Assert.Equal(4, conn.GetSchema("Columns").Rows.Count);
+    }
 }

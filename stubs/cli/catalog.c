@@ -3,8 +3,8 @@
  * (CALL SYSIBM.SQLTABLES, SQLCOLUMNS, SQLPRIMARYKEYS, SQLFOREIGNKEYS, SQLSTATISTICS, SQLGETTYPEINFO,
  * SQLTABLEPRIVILEGES, SQLCOLPRIVILEGES; the schema list is SQLTABLES with catalog '', schema '%' and
  * table '') are answered from SQLite's own catalog (pragma_table_list, pragma_table_info,
- * pragma_index_list, pragma_index_xinfo, pragma_foreign_key_list, pragma_database_list); the schema is
- * SQLite's (main), there is no catalog name. Their result columns have the types the providers read
+ * pragma_index_list, pragma_index_xinfo, pragma_foreign_key_list, pragma_database_list), without the
+ * tables the procedures are kept in (call.c); the schema is SQLite's (main), there is no catalog name. Their result columns have the types the providers read
  * (DATA_TYPE SMALLINT ...). A column's data type is the one the stand-in describes it with (coltype).
  * SQLite has no users or grants: whoever opens the file holds every privilege, granted to PUBLIC
  * (SELECT only where the file is read-only). The readers' key lookup calls the same queries through
@@ -15,6 +15,7 @@
  */
 #define _GNU_SOURCE
 #include "cli.h"
+#include "proc.h"
 #include <time.h>
 
 /* what the stand-in describes a declared type as: SQL type code, name, size, digits, radix */
@@ -115,7 +116,7 @@ static void catalogreadonly(sqlite3_context *cx, int argc, sqlite3_value **v)
 
 /* the tables and views of the database, restricted by schema (?S) and table (?T) patterns */
 #define TABLES(S, T, JOINS) " FROM pragma_table_list t" JOINS " WHERE t.schema <> 'temp' AND t.type IN ('table','view')" \
-    " AND t.name NOT LIKE 'sqlite!_%' ESCAPE '!' AND t.schema LIKE ifnull(nullif(" S ",''),'%') AND t.name LIKE ifnull(" T ",'%')"
+    " AND t.name NOT LIKE 'sqlite!_%' ESCAPE '!' AND t.name NOT IN ('" PROC_TABLE "', '" PROC_PARMS "') AND t.schema LIKE ifnull(nullif(" S ",''),'%') AND t.name LIKE ifnull(" T ",'%')"
 #define RULE(x) "CASE " x " WHEN 'CASCADE' THEN 0 WHEN 'RESTRICT' THEN 1 WHEN 'SET NULL' THEN 2 WHEN 'SET DEFAULT' THEN 4 ELSE 3 END"
 #define PRIVILEGES(list) " CROSS JOIN (VALUES " list ") p"
 #define WRITABLE " AND (p.column1 = 'SELECT' OR NOT catalog_readonly(t.schema))"
