@@ -449,18 +449,19 @@ public class DB2Tests : IDisposable
     [Fact]
     public void GetSchemaAnswersTheCatalogCollectionsFromTheDatabase()
     {
+        string me = conn.UserId.ToUpper();
         Run("CREATE TABLE basket (id INTEGER NOT NULL PRIMARY KEY, fruit INTEGER REFERENCES fruit(id), qty SMALLINT)");
         Run("CREATE UNIQUE INDEX basket_fruit ON basket(fruit)");
         DataRow column = Assert.Single(conn.GetSchema("Columns", new[] { null, null, "basket", "qty" }).Rows.Cast<DataRow>());
         Assert.Equal("SMALLINT", column["DATA_TYPE_NAME"]);
-        Assert.Equal("id", Assert.Single(conn.GetSchema("PrimaryKeys", new[] { null, "MAIN", "basket" }).Rows.Cast<DataRow>())["COLUMN_NAME"]);
-        DataRow key = Assert.Single(conn.GetSchema("ForeignKeys", new[] { null, "MAIN", "fruit" }).Rows.Cast<DataRow>());
+        Assert.Equal("id", Assert.Single(conn.GetSchema("PrimaryKeys", new[] { null, me, "basket" }).Rows.Cast<DataRow>())["COLUMN_NAME"]);
+        DataRow key = Assert.Single(conn.GetSchema("ForeignKeys", new[] { null, me, "fruit" }).Rows.Cast<DataRow>());
         Assert.Equal("basket.fruit -> fruit.id", key["FKTABLE_NAME"] + "." + key["FKCOLUMN_NAME"] + " -> " + key["PKTABLE_NAME"] + "." + key["PKCOLUMN_NAME"]);
-        Assert.Equal("basket_fruit", Assert.Single(conn.GetSchema("Indexes", new[] { null, "MAIN", "basket", "true" }).Rows.Cast<DataRow>())["INDEX_NAME"]);
+        Assert.Equal("basket_fruit", Assert.Single(conn.GetSchema("Indexes", new[] { null, me, "basket", "true" }).Rows.Cast<DataRow>())["INDEX_NAME"]);
         Assert.Single(conn.GetSchema("DataTypes").Select("SQL_TYPE_NAME = 'SMALLINT'"));
         Assert.Single(conn.GetSchema("TablePrivileges", new[] { null, null, "basket" }).Select("PRIVILEGE = 'SELECT'"));
         Assert.Equal(4, conn.GetSchema("ColumnPrivileges", new[] { null, null, "basket", "qty" }).Select("COLUMN_NAME = 'qty'").Length);
-        Assert.Single(conn.GetSchema("Schemas").Select("TABLE_SCHEMA = 'main'"));
+        Assert.Single(conn.GetSchema("Schemas").Select("TABLE_SCHEMA = '" + me + "'"));
     }
 
     [Fact]
@@ -744,5 +745,14 @@ public class DB2Tests : IDisposable
         conn.GetSchema("Procedures");
         Assert.Equal(new[] { "fruit" }, conn.GetSchema("Tables").Select().Select(row => (string)row["TABLE_NAME"]));
         Assert.Equal(4, conn.GetSchema("Columns").Rows.Count);
+    }
+
+    [Fact]
+    public void ATableMadeWithoutASchemaIsInTheUsersSchema()
+    {
+        Run("INSERT INTO " + conn.UserId.ToUpper() + ".fruit (id, name) VALUES (1, 'apple')");
+        Assert.Equal("id", Assert.Single(conn.GetSchema("PrimaryKeys", new[] { null, null, "fruit" }).Rows.Cast<DataRow>())["COLUMN_NAME"]);
+        using (DB2Command cmd = new DB2Command("SELECT name FROM fruit", conn))
+            Assert.Equal("apple", cmd.ExecuteScalar());
     }
 }

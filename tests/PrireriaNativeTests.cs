@@ -174,18 +174,19 @@ public class PrireriaNativeTests : IDisposable
     [Fact]
     public void GetSchemaAnswersTheCatalogCollectionsFromTheDatabase()
     {
+        string me = conn.UserId.ToUpper();
         Run("CREATE TABLE basket (id INTEGER NOT NULL PRIMARY KEY, fruit INTEGER REFERENCES fruit(id), qty SMALLINT)");
         Run("CREATE UNIQUE INDEX basket_fruit ON basket(fruit)");
         DataRow column = Assert.Single(conn.GetSchema("Columns", new[] { null, null, "basket", "qty" }).Rows.Cast<DataRow>());
         Assert.Equal("SMALLINT", column["DATA_TYPE_NAME"]);
-        Assert.Equal("id", Assert.Single(conn.GetSchema("PrimaryKeys", new[] { null, "MAIN", "basket" }).Rows.Cast<DataRow>())["COLUMN_NAME"]);
-        DataRow key = Assert.Single(conn.GetSchema("ForeignKeys", new[] { null, "MAIN", "fruit" }).Rows.Cast<DataRow>());
+        Assert.Equal("id", Assert.Single(conn.GetSchema("PrimaryKeys", new[] { null, me, "basket" }).Rows.Cast<DataRow>())["COLUMN_NAME"]);
+        DataRow key = Assert.Single(conn.GetSchema("ForeignKeys", new[] { null, me, "fruit" }).Rows.Cast<DataRow>());
         Assert.Equal("basket.fruit -> fruit.id", key["FKTABLE_NAME"] + "." + key["FKCOLUMN_NAME"] + " -> " + key["PKTABLE_NAME"] + "." + key["PKCOLUMN_NAME"]);
-        Assert.Equal("basket_fruit", Assert.Single(conn.GetSchema("Indexes", new[] { null, "MAIN", "basket", "true" }).Rows.Cast<DataRow>())["INDEX_NAME"]);
+        Assert.Equal("basket_fruit", Assert.Single(conn.GetSchema("Indexes", new[] { null, me, "basket", "true" }).Rows.Cast<DataRow>())["INDEX_NAME"]);
         Assert.Single(conn.GetSchema("DataTypes").Select("SQL_TYPE_NAME = 'SMALLINT'"));
         Assert.Single(conn.GetSchema("TablePrivileges", new[] { null, null, "basket" }).Select("PRIVILEGE = 'SELECT'"));
         Assert.Equal(4, conn.GetSchema("ColumnPrivileges", new[] { null, null, "basket", "qty" }).Select("COLUMN_NAME = 'qty'").Length);
-        Assert.Single(conn.GetSchema("Schemas").Select("TABLE_SCHEMA = 'main'"));
+        Assert.Single(conn.GetSchema("Schemas").Select("TABLE_SCHEMA = '" + me + "'"));
     }
 
     [Fact]

@@ -4,7 +4,8 @@
  * SQLTABLEPRIVILEGES, SQLCOLPRIVILEGES; the schema list is SQLTABLES with catalog '', schema '%' and
  * table '') are answered from SQLite's own catalog (pragma_table_list, pragma_table_info,
  * pragma_index_list, pragma_index_xinfo, pragma_foreign_key_list, pragma_database_list), without the
- * tables the procedures are kept in (call.c); the schema is SQLite's (main), there is no catalog name. Their result columns have the types the providers read
+ * tables the procedures are kept in (call.c); the schema is SQLite's (main, named after the user:
+ * translate_user), there is no catalog name. Their result columns have the types the providers read
  * (DATA_TYPE SMALLINT ...). A column's data type is the one the stand-in describes it with (coltype).
  * SQLite has no users or grants: whoever opens the file holds every privilege, granted to PUBLIC
  * (SELECT only where the file is read-only). The readers' key lookup calls the same queries through

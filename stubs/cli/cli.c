@@ -199,6 +199,7 @@ short SQLConnectADONET(void *henv, void **phdbc, void *seti, char **xadone, conn
         if (rc == SQLITE_CANTOPEN && !c->db) { free(file); diag(&c->h, "08001", -1013, "the database does not exist"); return ERR; }
         if (rc != SQLITE_OK) { free(file); diag(&c->h, "08001", -1031, sqlite3_errmsg(c->db)); sqlite3_close(c->db); c->db = NULL; return ERR; }
         sqlite3_busy_timeout(c->db, 5000);
+        translate_user(c->db, p->pszConnStrIn);
         translate_open(c->db);
     }
     free(file);

@@ -102,6 +102,7 @@ u16 *casts(sqlite3 *db, const u16 *text);
 void watch(stmt *s, int on);
 unsigned char *describeparams(stmt *s);
 void translate_open(sqlite3 *db);
+void translate_user(sqlite3 *db, const u16 *connstr);
 void translate_drop(const char *path);
 int translate(sqlite3 *db, const u16 *text, sqlite3_stmt **st);
 void lob_reset(stmt *s);

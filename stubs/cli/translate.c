@@ -16,9 +16,11 @@
  * and the functions SqlGenerator writes (CONCAT, YEAR ... MICROSECOND, DAYOFYEAR, DAYS, TIMESTAMP,
  * LOCATE, LEFT, RIGHT, TRUNCATE, BITAND ...) are registered on each connection.
  * A schema is an attached database, the file ".<database>.<schema>" beside the database's file; it
- * comes into being when a statement first names it, as this family's schemas do.
+ * comes into being when a statement first names it, as this family's schemas do. The database's own
+ * schema (SQLite's main) is named after the user (translate_user).
  */
 #include "cli.h"
+#include <pwd.h>
 
 /* ---- functions ---- */
 
@@ -183,6 +185,29 @@ static int attach(sqlite3 *db, const char *name)
     int rc = sqlite3_exec(db, sql, 0, 0, 0);
     sqlite3_free(sql); sqlite3_free(file);
     return rc;
+}
+
+/* the user's schema, the UID in upper case (with none, the OS user's name, as the providers take it),
+   names the database's own schema (SQLite's main, which stays a name of it): a table made without a
+   schema is in it, and a name qualified with it reaches the table. SQLite keeps the name, not a
+   copy: each name is kept once for the process. */
+void translate_user(sqlite3 *db, const u16 *connstr)
+{
+    static const char *const uids[] = { "UID", NULL };
+    static char *names[64];
+    char *cs = connstr ? utf8(connstr, -1) : NULL, *uid = keyword(cs, uids), *name = NULL;
+    struct passwd *pw = uid ? NULL : getpwuid(geteuid());
+    const char *u = uid ? uid : pw ? pw->pw_name : NULL;
+    sqlite3_mutex *m = sqlite3_mutex_alloc(SQLITE_MUTEX_STATIC_APP1);
+    sqlite3_mutex_enter(m);
+    for (int k = 0; u && *u && !name && k < 64; k++)
+        if (!names[k] || !strcasecmp(names[k], u)) {
+            if (!names[k]) for (char *c = names[k] = strdup(u); *c; c++) *c = toupper((unsigned char)*c);
+            name = names[k];
+        }
+    sqlite3_mutex_leave(m);
+    if (name) sqlite3_db_config(db, SQLITE_DBCONFIG_MAINDBNAME, name);
+    free(cs); free(uid);
 }
 
 /* a new connection: foreign keys enforced, the functions, and the schemas the database has */
