@@ -755,4 +755,20 @@ public class DB2Tests : IDisposable
         using (DB2Command cmd = new DB2Command("SELECT name FROM fruit", conn))
             Assert.Equal("apple", cmd.ExecuteScalar());
     }
+
+    [Fact]
+    public void EnumerateDBsListsTheLocalDatabases()
+    {
+        string name = "e" + Guid.NewGuid().ToString("N").Substring(0, 7);
+        using (DB2Connection other = new DB2Connection("Database=" + name))
+            other.Open();
+        try
+        {
+            Assert.Contains(name.ToUpper(), DB2Enumerator.EnumerateDBs().Cast<string>());
+        }
+        finally
+        {
+            File.Delete(name);
+        }
+    }
 }

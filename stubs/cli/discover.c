@@ -1,7 +1,7 @@
 /*
  * Call-level library stand-in (see cli.c): discovery and enumeration of databases, for the
  * discovery library that 004 DB2Enumerator.cs P/Invokes as ibmdadb2.dll (Onp_DiscoverInit,
- * Onp_DiscoverSystems, Onp_DiscoverDatabases) and for the local catalog that 004 and 006
+ * Onp_DiscoverSystems, Onp_DiscoverDatabases, and OnpEnumDir for the local directory) and for the local catalog that 004 and 006
  * UnsafeNativeMethods read (SQLEnumerateLocalCatalogADONET, SQLEnumerateCleanupADONET).
  * The stand-in is one server, the instance LOCAL at this host on service 50000; the databases it
  * holds are the SQLite files of its data folder, the working directory (where a relative Database
@@ -57,6 +57,26 @@ int32_t Onp_DiscoverDatabases(int32_t hwnd, void *info, const u16 *server, int32
     if (d) closedir(d);
     free(srv);
     *found = *entries = count; *len = used;
+    return 0;
+}
+
+/* the local database directory (the databases the local catalog lists): aliases of 8 bytes, padded,
+   as many as *maxRows and the buffer (*len bytes) hold; *len: bytes used, *maxRows: aliases in all */
+int32_t OnpEnumDir(int32_t hstmt, void *info, char *buf, int32_t *len, int32_t *entries, int32_t *maxRows)
+{
+    (void)hstmt; (void)info;
+    int used = 0, count = 0;
+    DIR *d = opendir(".");
+    for (const char *name; d && (name = nextdb(d));) {
+        size_t n = strlen(name);
+        if (n > 8) continue;
+        if (count++ >= *maxRows || used + 8 > *len) continue;
+        memset(buf + used, ' ', 8);
+        for (size_t k = 0; k < n; k++) buf[used + k] = toupper((unsigned char)name[k]);
+        used += 8;
+    }
+    if (d) closedir(d);
+    *entries = used / 8; *len = used; *maxRows = count;
     return 0;
 }
 
