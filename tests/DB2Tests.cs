@@ -771,4 +771,23 @@ public class DB2Tests : IDisposable
             File.Delete(name);
         }
     }
+
+    [Fact]
+    public void AKeysetResultSetReadsAnUpdatedRowAnewAndChangesOnlyTheCurrentRow()
+    {
+        Run("CREATE TABLE tally (name VARCHAR(9), n INTEGER)");
+        Run("INSERT INTO tally VALUES ('a', 1), ('a', 1)");
+        using (DB2Command cmd = new DB2Command("SELECT name, n FROM tally", conn))
+        using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable | DB2ResultSetOptions.Updatable))
+        {
+            Assert.True(rs.ReadFirst());
+            rs.SetInt32(1, 2);
+            rs.Update();
+            Assert.True(rs.ReadLast());
+            Assert.True(rs.ReadFirst());
+            Assert.Equal(2, rs.GetInt32(1));
+        }
+        using (DB2Command cmd = new DB2Command("SELECT group_concat(n, ',') FROM (SELECT n FROM tally ORDER BY n)", conn))
+            Assert.Equal("1,2", cmd.ExecuteScalar());
+    }
 }

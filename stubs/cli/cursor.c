@@ -5,8 +5,9 @@
  * (first, last, absolute, relative, as DB2DataBuffer.FetchScroll asks), SQLGetWorkingDataSetADONET
  * the buffers and the cursor name that go with it. Through a keyset cursor over one table,
  * SQLExecResultSetADONET runs the updates, inserts and deletes a DB2ResultSet builds (a positioned
- * "WHERE CURRENT OF" names the current row by its key columns, else by all its columns) and
- * SQLDeleteWcoADONET deletes the current row, which then reads as deleted.
+ * "WHERE CURRENT OF" changes the current row alone: its row id, that of the first row with its values,
+ * by its key columns where the cursor has them, else by all its columns; an updated row is read
+ * anew) and SQLDeleteWcoADONET deletes the current row, which then reads as deleted.
  */
 #include "cli.h"
 
@@ -145,9 +146,9 @@ static int usecol(cursor *k, int i)
     return k->cols[i] && (!keys || k->key[i]);
 }
 
-/* runs a change in the connection's commit mode; the statement's own text and parameters, then the
-   values of the current row for its added WHERE terms */
-static int change(stmt *s, const char *sql, int nparams, unsigned char *info, cursor *k, int row, int32_t *rows)
+/* runs a change in the connection's commit mode: the statement's own text and parameters, then the
+   current row's id (*id: the row's id after it, which the statement returns) */
+static int change(stmt *s, const char *sql, int nparams, unsigned char *info, sqlite3_int64 *id, int32_t *rows)
 {
     dbc *c = s->c;
     sqlite3_stmt *st;
@@ -157,14 +158,12 @@ static int change(stmt *s, const char *sql, int nparams, unsigned char *info, cu
     s->st = st; s->npmap = 0;
     rc = nparams > 0 ? bindparams(s, nparams, info) : OK;
     s->st = keep; s->npmap = npmap;
-    if (rc == OK && k) {
-        int at = nparams;
-        for (int i = 0; i < k->ncols; i++)
-            if (usecol(k, i)) sqlite3_bind_value(st, ++at, k->vals[row][i]);
-    }
+    if (rc == OK && id) sqlite3_bind_int64(st, nparams + 1, *id);
     if (rc == OK && !c->autocommit && sqlite3_get_autocommit(c->db) && sqlite3_exec(c->db, "BEGIN", 0, 0, 0) != SQLITE_OK)
         rc = sqlerr(&s->h, c->db, sqlite3_errcode(c->db));
-    if (rc == OK && (rc = sqlite3_step(st)) != SQLITE_DONE && rc != SQLITE_ROW) rc = sqlerr(&s->h, c->db, rc);
+    if (rc == OK && id && (rc = sqlite3_step(st)) == SQLITE_ROW) *id = sqlite3_column_int64(st, 0);
+    if (rc == OK || rc == SQLITE_ROW) rc = sqlite3_step(st);
+    if (rc != ERR && rc != SQLITE_DONE) rc = sqlerr(&s->h, c->db, rc);
     else if (rc != ERR) rc = OK;
     if (rows) *rows = sqlite3_changes(c->db);
     sqlite3_finalize(st);
@@ -181,6 +180,51 @@ static char *whereterms(cursor *k)
     for (int i = 0, first = 1; i < k->ncols; i++)
         if (usecol(k, i)) { q += sprintf(q, "%s\"%s\" IS ?", first ? "" : " AND ", k->cols[i]); first = 0; }
     return w;
+}
+
+/* the id of the current row: the first row of the table with its values (those of its key columns
+   where the cursor has them); 0 when none is */
+static int rowidof(stmt *s, cursor *k, int row, sqlite3_int64 *id)
+{
+    char *w = whereterms(k), *sql = malloc(strlen(k->table) + strlen(w) + 40);
+    sprintf(sql, "SELECT rowid FROM \"%s\"%s LIMIT 1", k->table, w);
+    sqlite3_stmt *st;
+    int found = 0;
+    if (sqlite3_prepare_v2(s->c->db, sql, -1, &st, NULL) == SQLITE_OK) {
+        for (int i = 0, at = 0; i < k->ncols; i++) if (usecol(k, i)) sqlite3_bind_value(st, ++at, k->vals[row][i]);
+        if ((found = sqlite3_step(st) == SQLITE_ROW)) *id = sqlite3_column_int64(st, 0);
+        sqlite3_finalize(st);
+    }
+    free(w); free(sql);
+    return found;
+}
+
+/* the current row read anew from the table by its id: a column of the table as it is now, an
+   expression as it was */
+static void reread(stmt *s, cursor *k, int row, sqlite3_int64 id)
+{
+    size_t len = strlen(k->table) + 64;
+    for (int i = 0; i < k->ncols; i++) len += (k->cols[i] ? strlen(k->cols[i]) : 0) + 16;
+    char *sql = malloc(len), *q = sql;
+    q += sprintf(q, "SELECT ");
+    for (int i = 0; i < k->ncols; i++) q += k->cols[i] ? sprintf(q, "%s\"%s\"", i ? ", " : "", k->cols[i]) : sprintf(q, "%s?%d", i ? ", " : "", i + 1);
+    sprintf(q, " FROM \"%s\" WHERE rowid = ?%d", k->table, k->ncols + 1);
+    sqlite3_stmt *st, *keep = s->st;
+    if (sqlite3_prepare_v2(s->c->db, sql, -1, &st, NULL) == SQLITE_OK) {
+        for (int i = 0; i < k->ncols; i++) if (!k->cols[i]) sqlite3_bind_value(st, i + 1, k->vals[row][i]);
+        sqlite3_bind_int64(st, k->ncols + 1, id);
+        if (sqlite3_step(st) == SQLITE_ROW) {
+            int rc = s->rc, fetched = s->fetched;
+            int32_t size; unsigned char *buf;
+            for (int i = 0; i < k->ncols; i++) { sqlite3_value_free(k->vals[row][i]); k->vals[row][i] = sqlite3_value_dup(sqlite3_column_value(st, i)); }
+            s->st = st;
+            encoderow(s, &size, &buf);
+            free(k->rows[row]); k->rows[row] = malloc(size); memcpy(k->rows[row], buf, size); k->sizes[row] = size;
+            s->st = keep; s->rc = rc; s->fetched = fetched;
+        }
+        sqlite3_finalize(st);
+    }
+    free(sql);
 }
 
 static int currow(stmt *s, void *hrow)
@@ -201,14 +245,16 @@ short SQLExecResultSetADONET(execresultset *p)
     char *sql = utf8(p->pszSqlStrIn, -1), *at = NULL;
     for (char *c = sql; *c && !at; c++) if (!strncasecmp(c, " WHERE CURRENT OF ", 18)) at = c;
     int rc, row = -1;
-    if (at) {                                      /* positioned: the current row by its values */
+    sqlite3_int64 id = 0;
+    if (at) {                                      /* positioned: the current row by its id */
         if ((row = currow(s, p->hRow)) < 0) { free(sql); return ERR; }
-        *at = 0;
-        char *w = whereterms(s->cur), *full = malloc(strlen(sql) + strlen(w) + 1);
-        sprintf(full, "%s%s", sql, w);
-        free(w); free(sql); sql = full;
+        if (!rowidof(s, s->cur, row, &id)) { free(sql); p->iRowsAffected = 0; return NODATA; }
+        char *full = malloc(strlen(sql) + 40);
+        sprintf(full, "%.*s WHERE rowid = ? RETURNING rowid", (int)(at - sql), sql);
+        free(sql); sql = full;
     }
-    rc = change(s, sql, p->iNumParams, p->rgParamInfo, row >= 0 ? s->cur : NULL, row, &p->iRowsAffected);
+    rc = change(s, sql, p->iNumParams, p->rgParamInfo, row >= 0 ? &id : NULL, &p->iRowsAffected);
+    if (rc == OK && row >= 0 && p->iRowsAffected && !strncasecmp(sql, "UPDATE", 6)) reread(s, s->cur, row, id);
     free(sql);
     if (rc == OK && !p->iRowsAffected && p->sStmtType != 15) return NODATA;
     return rc;
@@ -221,11 +267,12 @@ short SQLDeleteWcoADONET(deletewco *p)
     int row = currow(s, p->hRow);
     if (row < 0) return ERR;
     cursor *k = s->cur;
-    char *w = whereterms(k), *sql = malloc(strlen(k->table) + strlen(w) + 32);
-    sprintf(sql, "DELETE FROM \"%s\"%s", k->table, w);
+    sqlite3_int64 id;
+    char *sql = malloc(strlen(k->table) + 64);
+    sprintf(sql, "DELETE FROM \"%s\" WHERE rowid = ? RETURNING rowid", k->table);
     int32_t n = 0;
-    int rc = change(s, sql, 0, NULL, k, row, &n);
-    free(w); free(sql);
+    int rc = rowidof(s, k, row, &id) ? change(s, sql, 0, NULL, &id, &n) : OK;
+    free(sql);
     if (rc != OK) return ERR;
     k->rows[row][1] = 0xFF; k->sizes[row] = 2;          /* the row now reads as deleted */
     return OK;
