@@ -790,4 +790,18 @@ public class DB2Tests : IDisposable
         using (DB2Command cmd = new DB2Command("SELECT group_concat(n, ',') FROM (SELECT n FROM tally ORDER BY n)", conn))
             Assert.Equal("1,2", cmd.ExecuteScalar());
     }
+
+    [Fact]
+    public void ACommandBuilderRefusesAnUpdateOfColumnsWithNoBaseColumn()
+    {
+        Run("INSERT INTO fruit (id, name, price) VALUES (1, 'apple', 1.5)");
+        using (DB2DataAdapter adapter = new DB2DataAdapter("SELECT id + 0 AS i, price * 2 AS p FROM fruit", conn))
+        using (DB2CommandBuilder builder = new DB2CommandBuilder(adapter))
+        {
+            DataTable table = new DataTable();
+            adapter.Fill(table);
+            table.Rows[0]["p"] = 7;
+            Assert.Throws<InvalidOperationException>(() => adapter.Update(table));
+        }
+    }
 }

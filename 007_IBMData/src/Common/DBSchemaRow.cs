@@ -6,7 +6,8 @@ namespace IBM.Data
 {
   /// <summary>
   /// Typed read access to one row of a reader's schema table (GetSchemaTable). A column the table
-  /// lacks, or a DBNull value, reads as null, false or 0; AllowDBNull reads as true then.
+  /// lacks, or a DBNull value, reads as null, false or 0; AllowDBNull reads as true then, and
+  /// BaseColumnName as empty (no base column), as the command builders test it.
   /// </summary>
   internal sealed class DBSchemaRow
   {
@@ -63,6 +64,6 @@ namespace IBM.Data
     internal string BaseCatalogName { get { return GetString(SchemaTableOptionalColumn.BaseCatalogName); } }
     internal string BaseSchemaName { get { return GetString(SchemaTableColumn.BaseSchemaName); } }
     internal string BaseTableName { get { return GetString(SchemaTableColumn.BaseTableName); } }
-    internal string BaseColumnName { get { return GetString(SchemaTableColumn.BaseColumnName); } }
+    internal string BaseColumnName { get { return GetString(SchemaTableColumn.BaseColumnName) ?? ""; } }
   }
 }
