@@ -449,18 +449,19 @@ public class DB2Tests : IDisposable
     [Fact]
     public void GetSchemaAnswersTheCatalogCollectionsFromTheDatabase()
     {
+        string me = conn.UserId.ToUpper();
         Run("CREATE TABLE basket (id INTEGER NOT NULL PRIMARY KEY, fruit INTEGER REFERENCES fruit(id), qty SMALLINT)");
         Run("CREATE UNIQUE INDEX basket_fruit ON basket(fruit)");
         DataRow column = Assert.Single(conn.GetSchema("Columns", new[] { null, null, "basket", "qty" }).Rows.Cast<DataRow>());
         Assert.Equal("SMALLINT", column["DATA_TYPE_NAME"]);
-        Assert.Equal("id", Assert.Single(conn.GetSchema("PrimaryKeys", new[] { null, "MAIN", "basket" }).Rows.Cast<DataRow>())["COLUMN_NAME"]);
-        DataRow key = Assert.Single(conn.GetSchema("ForeignKeys", new[] { null, "MAIN", "fruit" }).Rows.Cast<DataRow>());
+        Assert.Equal("id", Assert.Single(conn.GetSchema("PrimaryKeys", new[] { null, me, "basket" }).Rows.Cast<DataRow>())["COLUMN_NAME"]);
+        DataRow key = Assert.Single(conn.GetSchema("ForeignKeys", new[] { null, me, "fruit" }).Rows.Cast<DataRow>());
         Assert.Equal("basket.fruit -> fruit.id", key["FKTABLE_NAME"] + "." + key["FKCOLUMN_NAME"] + " -> " + key["PKTABLE_NAME"] + "." + key["PKCOLUMN_NAME"]);
-        Assert.Equal("basket_fruit", Assert.Single(conn.GetSchema("Indexes", new[] { null, "MAIN", "basket", "true" }).Rows.Cast<DataRow>())["INDEX_NAME"]);
+        Assert.Equal("basket_fruit", Assert.Single(conn.GetSchema("Indexes", new[] { null, me, "basket", "true" }).Rows.Cast<DataRow>())["INDEX_NAME"]);
         Assert.Single(conn.GetSchema("DataTypes").Select("SQL_TYPE_NAME = 'SMALLINT'"));
         Assert.Single(conn.GetSchema("TablePrivileges", new[] { null, null, "basket" }).Select("PRIVILEGE = 'SELECT'"));
         Assert.Equal(4, conn.GetSchema("ColumnPrivileges", new[] { null, null, "basket", "qty" }).Select("COLUMN_NAME = 'qty'").Length);
-        Assert.Single(conn.GetSchema("Schemas").Select("TABLE_SCHEMA = 'main'"));
+        Assert.Single(conn.GetSchema("Schemas").Select("TABLE_SCHEMA = '" + me + "'"));
     }
 
     [Fact]
@@ -811,5 +812,73 @@ public class DB2Tests : IDisposable
                 ds.ReadXml(cmd.ExecuteXmlReader());
                 Assert.Equal("apple", ds.Tables["FRUIT"].Rows[0]["name"]);
             }
+    }
+
+    // issue 22, items 8-12: the stand-in's catalog, schema, enumeration, keyset cursor, base columns
+
+    [Fact]
+    public void TheProcedureCatalogStaysOutOfTheUsersTablesAndColumns()
+    {
+        conn.GetSchema("Procedures");
+        Assert.Equal(new[] { "fruit" }, conn.GetSchema("Tables").Select().Select(row => (string)row["TABLE_NAME"]));
+        Assert.Equal(4, conn.GetSchema("Columns").Rows.Count);
+    }
+
+    [Fact]
+    public void ATableMadeWithoutASchemaIsInTheUsersSchema()
+    {
+        Run("INSERT INTO " + conn.UserId.ToUpper() + ".fruit (id, name) VALUES (1, 'apple')");
+        Assert.Equal("id", Assert.Single(conn.GetSchema("PrimaryKeys", new[] { null, null, "fruit" }).Rows.Cast<DataRow>())["COLUMN_NAME"]);
+        using (DB2Command cmd = new DB2Command("SELECT name FROM fruit", conn))
+            Assert.Equal("apple", cmd.ExecuteScalar());
+    }
+
+    [Fact]
+    public void EnumerateDBsListsTheLocalDatabases()
+    {
+        string name = "e" + Guid.NewGuid().ToString("N").Substring(0, 7);
+        using (DB2Connection other = new DB2Connection("Database=" + name))
+            other.Open();
+        try
+        {
+            Assert.Contains(name.ToUpper(), DB2Enumerator.EnumerateDBs().Cast<string>());
+        }
+        finally
+        {
+            File.Delete(name);
+        }
+    }
+
+    [Fact]
+    public void AKeysetResultSetReadsAnUpdatedRowAnewAndChangesOnlyTheCurrentRow()
+    {
+        Run("CREATE TABLE tally (name VARCHAR(9), n INTEGER)");
+        Run("INSERT INTO tally VALUES ('a', 1), ('a', 1)");
+        using (DB2Command cmd = new DB2Command("SELECT name, n FROM tally", conn))
+        using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable | DB2ResultSetOptions.Updatable))
+        {
+            Assert.True(rs.ReadFirst());
+            rs.SetInt32(1, 2);
+            rs.Update();
+            Assert.True(rs.ReadLast());
+            Assert.True(rs.ReadFirst());
+            Assert.Equal(2, rs.GetInt32(1));
+        }
+        using (DB2Command cmd = new DB2Command("SELECT group_concat(n, ',') FROM (SELECT n FROM tally ORDER BY n)", conn))
+            Assert.Equal("1,2", cmd.ExecuteScalar());
+    }
+
+    [Fact]
+    public void ACommandBuilderRefusesAnUpdateOfColumnsWithNoBaseColumn()
+    {
+        Run("INSERT INTO fruit (id, name, price) VALUES (1, 'apple', 1.5)");
+        using (DB2DataAdapter adapter = new DB2DataAdapter("SELECT id + 0 AS i, price * 2 AS p FROM fruit", conn))
+        using (DB2CommandBuilder builder = new DB2CommandBuilder(adapter))
+        {
+            DataTable table = new DataTable();
+            adapter.Fill(table);
+            table.Rows[0]["p"] = 7;
+            Assert.Throws<InvalidOperationException>(() => adapter.Update(table));
+        }
     }
 }
