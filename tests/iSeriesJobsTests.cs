@@ -375,4 +375,18 @@ public class iSeriesJobsTests : IDisposable
             Assert.Equal(ParameterDirection.InputOutput, derived.Parameters["PAMOUNT"].Direction);
         }
     }
+
+    [Fact]
+    public void CommandTimeoutEndsALongQuery()
+    {
+        using (iDB2Connection cn = Open("TIMEOUT"))
+        {
+            iDB2Command cmd = new iDB2Command("WITH RECURSIVE C(X) AS (SELECT 1 UNION ALL SELECT X + 1 FROM C WHERE X < 30000000) SELECT COUNT(*) FROM C", cn);
+            cmd.CommandTimeout = 1;
+            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+            iDB2SQLErrorException e = Assert.Throws<iDB2SQLErrorException>(() => cmd.ExecuteScalar());
+            Assert.Equal("57014", e.SqlState);
+            Assert.True(clock.Elapsed.TotalSeconds < 3);
+        }
+    }
 }

@@ -14,6 +14,8 @@
  * distributed transactions, library lists; cwbcore.dll's code page conversion and system list are
  * cwbcore.c beside this file. #508 normalizes and compares decimal float text (DECFLOAT(16) or
  * (34): rounded half-even, exponents clamped); DECFLOAT columns are kept by SQLite as REAL.
+ * Cancel (#503 23) and the query timeout of execute and open stop the running statement:
+ * SQL0952, SQLSTATE 57014.
  * CREATE/DROP PROCEDURE and CALL are run by stubs/cli's procedure engine (proc.c, built in too):
  * a CALL's markers are described as the procedure's parameters; its OUT and INOUT values are
  * written back into the markers' MpDcData and its return value into MpDcExecute.
@@ -37,6 +39,7 @@
 #include <stdlib.h>
 #include <string.h>
 #include <strings.h>
+#include <time.h>
 
 typedef uint16_t WCH;                           /* UTF-16, as the managed side marshals strings */
 
@@ -152,6 +155,7 @@ struct req {
     void *lobData;                              /* the last locator read, until freed */
     char *call; int callKind;                   /* CREATE/DROP PROCEDURE (1) or CALL (2) text, run by proc.c */
     void **outs; int nouts;                     /* values a CALL wrote back, until the next execute */
+    double deadline;                            /* the query timeout's end, while it runs */
 };
 typedef struct { uint32_t rows, cols; MpDcData *cells; } rd_t;
 
@@ -213,6 +217,8 @@ static int sql_fail(err_t *e, sqlite3 *db)
     const char *m = sqlite3_errmsg(db);
     if (x == SQLITE_CONSTRAINT_NOTNULL) return fail(e, RC_SQL_ERROR, T_HOST, -407, "23502", m);
     if ((x & 0xff) == SQLITE_CONSTRAINT) return fail(e, RC_SQL_ERROR, T_HOST, -803, "23505", m);
+    if ((x & 0xff) == SQLITE_INTERRUPT)
+        return fail(e, RC_SQL_ERROR, T_HOST, -952, "57014", "Processing ended: the statement was cancelled or its query timeout passed.");
     if (strstr(m, "no such table")) return fail(e, RC_SQL_ERROR, T_HOST, -204, "42704", m);
     if (strstr(m, "no such column")) return fail(e, RC_SQL_ERROR, T_HOST, -206, "42703", m);
     if (strstr(m, "syntax error")) return fail(e, RC_SQL_ERROR, T_HOST, -104, "42601", m);
@@ -785,6 +791,7 @@ static int run_call(req_t *r, MpDcExecute *e, MpDcData *v, uint32_t count)
         free(vals); free(sql);
     }
     if (rc == SQLITE_OK) return 0;
+    if (rc == SQLITE_INTERRUPT) { sqlite3_free(err); return sql_fail(&r->err, r->c->db); }
     fail(&r->err, RC_SQL_ERROR, T_HOST, code < 0 ? code : -1, code == -204 ? "42704" : code == -440 ? "42884" : code == -454 ? "42723"
          : code == -104 ? "42601" : "HY000", err ? err : sqlite3_errmsg(r->c->db));
     sqlite3_free(err);
@@ -1031,8 +1038,17 @@ int DcDnConnect(int fn, conn_t *c, void *parms)
     return fail(&c->err, RC_NOT_AVAILABLE, T_LOCAL, RC_NOT_AVAILABLE, "HY000", "Function not available in the stand-in.");
 }
 
+static double now(void)
+{
+    struct timespec t;
+    clock_gettime(CLOCK_MONOTONIC, &t);
+    return t.tv_sec + t.tv_nsec / 1e9;
+}
+
+static int expired(void *deadline) { return now() > *(double *)deadline; }
+
 /* #503: operations of a request */
-int DcDnRequest(int fn, req_t *r, void *p1, void *p2)
+static int request(int fn, req_t *r, void *p1, void *p2)
 {
     if (fn == 0) return error_info(&r->err, p1);
     if (fn == 21) { ((MpDcErrorCodeInfo *)p1)->errorClass = r->err.cls; ((MpDcErrorCodeInfo *)p1)->errorCode = r->err.code; return 0; }
@@ -1113,6 +1129,19 @@ int DcDnRequest(int fn, req_t *r, void *p1, void *p2)
         return read_lob(r, x->xmlLocator, x->offset, x->length, x->destCcsid, &x->data, &x->dataLength, &x->amountRead, &x->actualSize); }
     }
     return fail(&r->err, RC_NOT_AVAILABLE, T_LOCAL, RC_NOT_AVAILABLE, "HY000", "Function not available in the stand-in.");
+}
+
+/* Execute and open run under the query timeout they are given (seconds, 0 none): past it, the
+   statement stops as cancel stops it. */
+int DcDnRequest(int fn, req_t *r, void *p1, void *p2)
+{
+    int timeout = fn == 6 ? ((MpDcExecute *)p1)->queryTimeout : fn == 9 ? ((MpDcOpen *)p1)->queryTimeout : 0, rc;
+    if (timeout <= 0 || !r->c) return request(fn, r, p1, p2);
+    r->deadline = now() + timeout;
+    sqlite3_progress_handler(r->c->db, 1000, expired, &r->deadline);
+    rc = request(fn, r, p1, p2);
+    if (r->c) sqlite3_progress_handler(r->c->db, 0, NULL, NULL);
+    return rc;
 }
 
 /* #504, #505 */
