@@ -389,4 +389,17 @@ public class iSeriesJobsTests : IDisposable
             Assert.True(clock.Elapsed.TotalSeconds < 3);
         }
     }
+
+    [Fact]
+    public void SpecialRegistersGiveTheTime()
+    {
+        using (iDB2Connection cn = Open("REGISTERS"))
+        using (iDB2DataReader r = new iDB2Command("SELECT CURRENT TIMESTAMP, CURRENT_DATE AS TODAY, CURRENT TIME", cn).ExecuteReader())
+        {
+            Assert.True(r.Read());
+            Assert.InRange(r.GetDateTime(0), DateTime.Now.AddSeconds(-5), DateTime.Now);
+            Assert.Equal(DateTime.Today, r.GetDateTime(1));
+            Assert.Equal(typeof(DateTime), r.GetFieldType(2));
+        }
+    }
 }

@@ -16,6 +16,8 @@
  * (34): rounded half-even, exponents clamped); DECFLOAT columns are kept by SQLite as REAL.
  * Cancel (#503 23) and the query timeout of execute and open stop the running statement:
  * SQL0952, SQLSTATE 57014.
+ * The special registers CURRENT TIMESTAMP, CURRENT DATE and CURRENT TIME (or CURRENT_...) are the
+ * local time in the server's formats, and a result column that is one has the register's type.
  * CREATE/DROP PROCEDURE and CALL are run by stubs/cli's procedure engine (proc.c, built in too):
  * a CALL's markers are described as the procedure's parameters; its OUT and INOUT values are
  * written back into the markers' MpDcData and its return value into MpDcExecute.
@@ -429,6 +431,31 @@ static int pk_count(sqlite3 *db, const char *schema, const char *table)
     return n;
 }
 
+/* The special registers CURRENT TIMESTAMP, DATE and TIME (or CURRENT_...) as translate writes them:
+   the local time in the server's formats. */
+static const char *const REGISTER[][2] = {
+    { "TIMESTAMP", "(strftime('%Y-%m-%d-%H.%M.%f000', 'now', 'localtime'))" },
+    { "DATE", "(strftime('%Y-%m-%d', 'now', 'localtime'))" }, { "TIME", "(strftime('%H.%M.%S', 'now', 'localtime'))" } };
+static const int REGISTER_KIND[] = { K_TS, K_DATE, K_TIME };
+
+/* The register a result column is, by its text or by the name it is given (AS name); -1 none. */
+static int register_of(sqlite3_stmt *st, int j)
+{
+    const char *name = sqlite3_column_name(st, j), *sql = sqlite3_sql(st);
+    size_t k = strlen(name);
+    for (int i = 0; i < 3; i++) {
+        if (!strcmp(name, REGISTER[i][1])) return i;
+        for (const char *p = strstr(sql, REGISTER[i][1]); p; p = strstr(p + 1, REGISTER[i][1])) {
+            const char *q = p + strlen(REGISTER[i][1]);
+            while (isspace((unsigned char)*q)) q++;
+            if (!strncasecmp(q, "AS", 2) && isspace((unsigned char)q[2])) for (q += 2; isspace((unsigned char)*q); q++) ;
+            q += *q == '"';
+            if (!strncasecmp(q, name, k) && !isalnum((unsigned char)q[k]) && q[k] != '_') return i;
+        }
+    }
+    return -1;
+}
+
 /* Result columns: the declared type of the column, for an expression the type of its value in
    the first row; base table, key and nullability from the table's definition. */
 static void describe_columns(req_t *r)
@@ -439,6 +466,7 @@ static void describe_columns(req_t *r)
         MpDcHostColumnInfo *ci = &r->info[j];
         uint32_t n, s;
         int kind = kind_of(sqlite3_column_decltype(st, j), r->pending ? sqlite3_column_type(st, j) : SQLITE_NULL, &n, &s);
+        if (!sqlite3_column_decltype(st, j) && register_of(st, j) >= 0) kind = REGISTER_KIND[register_of(st, j)];
         memset(ci, 0, sizeof *ci);
         fill_type(ci, &r->cols[j], kind, n, s);
         ci->isNullable = 1;
@@ -605,8 +633,8 @@ static void describe_parameters(req_t *r, MpDcHostColumnInfo *out)
 }
 
 /* This family's catalog SQL for SQLite: QSYS2.<view> and SYSIBM.<view> (or with '/') become the
-   temporary tables catalog.c fills, CURRENT_SERVER the relational database's name, and FOR FETCH
-   ONLY / FOR READ ONLY are dropped. NULL when the text has none of them. */
+   temporary tables catalog.c fills, CURRENT_SERVER the relational database's name, the special
+   registers of the time the local time (REGISTER), and FOR FETCH ONLY / FOR READ ONLY are dropped. NULL when the text has none of them. */
 static char *translate(conn_t *c, const char *q)
 {
     tok_t *t;
@@ -635,7 +663,20 @@ static char *translate(conn_t *c, const char *q)
             changed = 1;
             continue;
         }
-        else if (is_word(a, "FOR") && k + 2 < n && (is_word(&t[k + 1], "FETCH") || is_word(&t[k + 1], "READ")) && is_word(&t[k + 2], "ONLY")) {
+        int reg = -1;
+        for (int i = 0; i < 3 && reg < 0; i++) {
+            char w[24];
+            snprintf(w, sizeof w, "CURRENT_%s", REGISTER[i][0]);
+            if (is_word(a, w) || (is_word(a, "CURRENT") && k + 1 < n && is_word(&t[k + 1], REGISTER[i][0]))) reg = i;
+        }
+        if (reg >= 0) {
+            k += is_word(a, "CURRENT");
+            len += (size_t)snprintf(o + len, cap - len, "%s", REGISTER[reg][1]);
+            prev = t[k].s + t[k].n;
+            changed = 1;
+            continue;
+        }
+        if (is_word(a, "FOR") && k + 2 < n && (is_word(&t[k + 1], "FETCH") || is_word(&t[k + 1], "READ")) && is_word(&t[k + 2], "ONLY")) {
             prev = t[k + 2].s + t[k + 2].n;
             k += 2; changed = 1;
             continue;
