@@ -402,4 +402,34 @@ public class iSeriesJobsTests : IDisposable
             Assert.Equal(typeof(DateTime), r.GetFieldType(2));
         }
     }
+
+    [Fact]
+    public void ProcedureResultSetsAreReadAndFilled()
+    {
+        using (iDB2Connection cn = Open("RESULTSETS"))
+        {
+            Insert(cn, 10, "Sanders", 18357.50m, new DateTime(2001, 5, 14));
+            Insert(cn, 20, "Pernal", 18171.25m, new DateTime(1998, 2, 1));
+            new iDB2Command("CREATE PROCEDURE STAFFFROM (IN PID INTEGER) DYNAMIC RESULT SETS 2 BEGIN " +
+                "DECLARE C1 CURSOR WITH RETURN FOR SELECT NAME FROM STAFF WHERE ID >= PID ORDER BY ID; " +
+                "DECLARE C2 CURSOR WITH RETURN FOR SELECT COUNT(*) FROM STAFF; OPEN C1; OPEN C2; END", cn).ExecuteNonQuery();
+            iDB2Command call = new iDB2Command("STAFFFROM", cn) { CommandType = CommandType.StoredProcedure };
+            call.Parameters.Add("PID", 20);
+            using (iDB2DataReader r = call.ExecuteReader())
+            {
+                Assert.Equal(1, r.FieldCount);
+                Assert.True(r.Read());
+                Assert.Equal("Pernal", r.GetString(0));
+                Assert.False(r.Read());
+                Assert.True(r.NextResult());
+                Assert.True(r.Read());
+                Assert.Equal(2, r.GetInt32(0));
+                Assert.False(r.NextResult());
+            }
+            DataSet ds = new DataSet();
+            new iDB2DataAdapter(new iDB2Command("CALL STAFFFROM(10)", cn)).Fill(ds);
+            Assert.Equal(2, ds.Tables.Count);
+            Assert.Equal(2, ds.Tables[0].Rows.Count);
+        }
+    }
 }

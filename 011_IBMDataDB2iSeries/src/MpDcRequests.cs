@@ -75,6 +75,7 @@ namespace IBM.Data.DB2.iSeries
         internal Int32 queryTimeout;        // seconds, 0 for no limit
         internal Int32 rowsAffected;        // out
         internal Int32 returnValue;         // out: a procedure's return value (0 when it returns none)
+        internal UInt32 numberOfColumns;    // out: columns of a procedure's first result set, 0 when none
     }
 
     [StructLayout(LayoutKind.Sequential, CharSet=CharSet.Unicode)]
@@ -96,6 +97,7 @@ namespace IBM.Data.DB2.iSeries
     internal struct MpDcClose
     {
         internal DnCloseCursorOpt option;
+        internal UInt32 numberOfColumns;    // out: columns of a procedure's next result set, now open, 0 when none
     }
 
     [StructLayout(LayoutKind.Sequential, CharSet=CharSet.Unicode)]

@@ -223,15 +223,17 @@ namespace IBM.Data.DB2.iSeries
                 using (DbDataReader r = ExecuteDbDataReader(CommandBehavior.Default))
                     return -1;
             }
-            return Execute(BindParameters());
+            uint columns;
+            return Execute(BindParameters(), out columns);
         }
 
         /// <summary>
         /// Runs the prepared statement with these marker values, then sets the Output,
         /// InputOutput and ReturnValue parameters from what the driver wrote back; frees the
         /// values this command allocated (those the driver wrote back stay the driver's).
+        /// columns: those of a procedure's first result set, open on the request, 0 when none.
         /// </summary>
-        private int Execute(MpDcData[] values)
+        private int Execute(MpDcData[] values, out uint columns)
         {
             MpDcData[] sent = (MpDcData[])values.Clone();
             try
@@ -253,6 +255,7 @@ namespace IBM.Data.DB2.iSeries
                     if (p.Direction == ParameterDirection.ReturnValue)
                         p.Value = exec.returnValue;
                 }
+                columns = exec.numberOfColumns;
                 return exec.rowsAffected;
             }
             finally
@@ -276,13 +279,17 @@ namespace IBM.Data.DB2.iSeries
 
         /// <summary>
         /// Opens a cursor over the statement's result; a statement without one runs and gives a
-        /// reader of no rows that reports the rows affected.
+        /// reader of the procedure's result sets, or of no rows, that reports the rows affected.
         /// </summary>
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
         {
             PrepareRequest();
             if (m_numberOfColumns == 0)
-                return new iDB2DataReader(this, new MPHostCol[0], Execute(BindParameters()), behavior);
+            {
+                uint columns;
+                int rows = Execute(BindParameters(), out columns);
+                return new iDB2DataReader(this, DescribeColumns(columns), rows, behavior);
+            }
             MpDcData[] values = BindParameters();
             try
             {
@@ -293,19 +300,25 @@ namespace IBM.Data.DB2.iSeries
                 int orc = CwbDc.OpenCursor(m_dcRequest, ref open, values.Length > 0 ? values : null);
                 if (orc != 0)
                     reportDCError(orc);
-                MpDcHostColumnInfo[] info = new MpDcHostColumnInfo[m_numberOfColumns];
-                int crc = CwbDc.GetRowColInfo(m_dcRequest, info);
-                if (crc != 0)
-                    reportDCError(crc);
-                MPHostCol[] cols = new MPHostCol[info.Length];
-                for (int i = 0; i < info.Length; i++)
-                    cols[i] = new MPHostCol(ref info[i]);
-                return new iDB2DataReader(this, cols, -1, behavior);
+                return new iDB2DataReader(this, DescribeColumns(m_numberOfColumns), -1, behavior);
             }
             finally
             {
                 FreeValues(values);
             }
+        }
+
+        /// <summary>The columns of the cursor open on the request.</summary>
+        internal MPHostCol[] DescribeColumns(uint count)
+        {
+            MpDcHostColumnInfo[] info = new MpDcHostColumnInfo[count];
+            int crc = count > 0 ? CwbDc.GetRowColInfo(m_dcRequest, info) : 0;
+            if (crc != 0)
+                reportDCError(crc);
+            MPHostCol[] cols = new MPHostCol[info.Length];
+            for (int i = 0; i < info.Length; i++)
+                cols[i] = new MPHostCol(ref info[i]);
+            return cols;
         }
 
         /// <summary>

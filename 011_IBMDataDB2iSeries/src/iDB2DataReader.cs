@@ -124,11 +124,28 @@ namespace IBM.Data.DB2.iSeries
             return true;
         }
 
+        /// <summary>Closes the cursor read and reads a procedure's next result set, if it has one.</summary>
         public override bool NextResult()
         {
             MethodInvalidIfClosed();
             m_endOfData = true;
-            return false;
+            m_onRow = false;
+            if (m_resultData == IntPtr.Zero)
+                return false;
+            MpDcClose close = new MpDcClose();
+            close.option = DnCloseCursorOpt.DnCloseCurrentCursor;
+            int rc = CwbDc.CloseCursor(m_command.m_dcRequest, ref close);
+            if (rc != 0)
+                m_command.reportDCError(rc);
+            if (close.numberOfColumns == 0)
+                return false;
+            m_cols = m_command.DescribeColumns(close.numberOfColumns);
+            m_row = new MpDcData[m_cols.Length];
+            m_lobSize = new uint[m_cols.Length];
+            m_lobSizeObtained = new bool[m_cols.Length];
+            m_rowsInBlock = m_rowInBlock = 0;
+            m_hasRows = m_endOfData = false;
+            return true;
         }
 
         public override void Close()
@@ -141,7 +158,7 @@ namespace IBM.Data.DB2.iSeries
                 if (m_resultData != IntPtr.Zero)
                 {
                     MpDcClose close = new MpDcClose();
-                    close.option = DnCloseCursorOpt.DnCloseCurrentCursor;
+                    close.option = DnCloseCursorOpt.DnCloseAllCursors;
                     CwbDc.CloseCursor(m_command.m_dcRequest, ref close);
                     CwbDc.DestroyResultData(m_resultData);
                     m_resultData = IntPtr.Zero;

@@ -20,7 +20,8 @@
  * local time in the server's formats, and a result column that is one has the register's type.
  * CREATE/DROP PROCEDURE and CALL are run by stubs/cli's procedure engine (proc.c, built in too):
  * a CALL's markers are described as the procedure's parameters; its OUT and INOUT values are
- * written back into the markers' MpDcData and its return value into MpDcExecute.
+ * written back into the markers' MpDcData and its return value into MpDcExecute; the result sets
+ * its cursors opened are read one after the other (close cursor opens the next).
  *
  * Values cross in MpDcData by C type: whole numbers and floats in the value fields, binary data
  * as bytes at `pointer`, everything else (text, decimals, dates) as UTF-16 text at `pointer`.
@@ -105,8 +106,9 @@ typedef struct { int32_t errorClass, errorCode; } MpDcErrorCodeInfo;
 typedef struct { uint16_t autoCommitMode, IsoLevel; } MpDcTransaction;
 typedef struct { const WCH *statement; uint8_t useOptimisticUpdateColumns; uint32_t numberOfColumns; } MpDcPrepare;
 typedef struct { uint32_t count; } MpDcGetParameterCount;
-typedef struct { uint32_t numberOfParameters; int32_t queryTimeout, rowsAffected, returnValue; } MpDcExecute;
+typedef struct { uint32_t numberOfParameters; int32_t queryTimeout, rowsAffected, returnValue; uint32_t numberOfColumns; } MpDcExecute;
 typedef struct { uint32_t numberOfParameters; int32_t queryTimeout; uint32_t blockSize; } MpDcOpen;
+typedef struct { int32_t option; uint32_t numberOfColumns; } MpDcClose;       /* option 1: all cursors, 2: the current one */
 typedef struct { void *resultData; uint32_t rowsFetched; } MpDcFetch;
 typedef struct { uint32_t row, column; } MpDcRowCol;
 typedef struct { uint32_t row, rowCount, columnCount; } MpDcRowCount;
@@ -157,6 +159,7 @@ struct req {
     void *lobData;                              /* the last locator read, until freed */
     char *call; int callKind;                   /* CREATE/DROP PROCEDURE (1) or CALL (2) text, run by proc.c */
     void **outs; int nouts;                     /* values a CALL wrote back, until the next execute */
+    sqlite3_stmt **sets; int nsets, set;        /* a CALL's result sets, sets[set] the next to open */
     double deadline;                            /* the query timeout's end, while it runs */
 };
 typedef struct { uint32_t rows, cols; MpDcData *cells; } rd_t;
@@ -807,14 +810,41 @@ static void from_procval(req_t *r, const procval *v, MpDcData *d, const col_t *c
     d->v.length = (uint32_t)(u16len(w) * sizeof(WCH));
 }
 
+static int step(req_t *r);
+
+static void drop_sets(req_t *r)
+{
+    while (r->set < r->nsets) sqlite3_finalize(r->sets[r->set++]);
+    free(r->sets); r->sets = NULL; r->nsets = r->set = 0;
+}
+
+/* A CALL's next result set becomes the request's cursor, the one read before is closed: its
+   number of columns, 0 when none is left, -1 on an error. */
+static int next_set(req_t *r)
+{
+    sqlite3_finalize(r->st);
+    r->st = r->set < r->nsets ? r->sets[r->set++] : NULL;
+    r->ncols = r->st ? sqlite3_column_count(r->st) : 0;
+    r->pending = r->done = 0;
+    free(r->cols); free(r->info);
+    r->cols = calloc(r->ncols + 1, sizeof *r->cols);
+    r->info = calloc(r->ncols + 1, sizeof *r->info);
+    r->rowsPerBlock = (int)(32 * 1024 / (sizeof(MpDcData) * (r->ncols + 1) + 16));
+    if (r->st && (r->pending = step(r)) < 0) { r->pending = 0; return -1; }
+    return r->ncols;
+}
+
 /* #503 6 of CREATE/DROP PROCEDURE or CALL: proc.c runs it; a CALL gives back its OUT and INOUT
-   values into the markers' MpDcData and its return value into returnValue. */
+   values into the markers' MpDcData, its return value into returnValue, and its result sets, the
+   first one open as the request's cursor (numberOfColumns; close cursor opens the next). */
 static int run_call(req_t *r, MpDcExecute *e, MpDcData *v, uint32_t count)
 {
     char *err = NULL, *sql = NULL;
     int code = 0, rc;
     free_outs(r);
-    e->rowsAffected = 0; e->returnValue = 0;
+    drop_sets(r);
+    next_set(r);
+    e->rowsAffected = 0; e->returnValue = 0; e->numberOfColumns = 0;
     if (r->callKind == 1) rc = proc_ddl(r->c->db, r->call, &err, &code);
     else {
         procval *vals = calloc(r->npar + 1, sizeof *vals);
@@ -827,11 +857,17 @@ static int run_call(req_t *r, MpDcExecute *e, MpDcData *v, uint32_t count)
             if (res.out[0].type == SQLITE_INTEGER) e->returnValue = (int32_t)res.out[0].i;
             for (int i = 0; v && i < r->npar && i < (int)count; i++)
                 if (r->pars[i].mode != 1) from_procval(r, &res.out[i + 1], &v[i], &r->pars[i]);
+            r->sets = res.sets; r->nsets = res.nsets;
+            res.sets = NULL; res.nsets = 0;
             proc_free(&res);
         }
         free(vals); free(sql);
     }
-    if (rc == SQLITE_OK) return 0;
+    if (rc == SQLITE_OK) {
+        int k = next_set(r);
+        e->numberOfColumns = k > 0 ? (uint32_t)k : 0;
+        return k < 0 ? r->err.rc : 0;
+    }
     if (rc == SQLITE_INTERRUPT) { sqlite3_free(err); return sql_fail(&r->err, r->c->db); }
     fail(&r->err, RC_SQL_ERROR, T_HOST, code < 0 ? code : -1, code == -204 ? "42704" : code == -440 ? "42884" : code == -454 ? "42723"
          : code == -104 ? "42601" : "HY000", err ? err : sqlite3_errmsg(r->c->db));
@@ -843,6 +879,7 @@ static int run_call(req_t *r, MpDcExecute *e, MpDcData *v, uint32_t count)
 
 static void unprepare(req_t *r)
 {
+    drop_sets(r);
     sqlite3_finalize(r->st);
     r->st = NULL;
     free(r->call); r->call = NULL;
@@ -1143,7 +1180,16 @@ static int request(int fn, req_t *r, void *p1, void *p2)
         e->rowsAffected = sqlite3_total_changes(r->c->db) - before;
         return s < 0 ? r->err.rc : 0;
     }
-    case 8: case 10:                                            /* reset, close cursor */
+    case 10:                                                    /* close cursor; a CALL's next result set opens */
+        ((MpDcClose *)p1)->numberOfColumns = 0;
+        if (r->call) {
+            if (((MpDcClose *)p1)->option == 1) drop_sets(r);
+            int k = next_set(r);
+            ((MpDcClose *)p1)->numberOfColumns = k > 0 ? (uint32_t)k : 0;
+            return k < 0 ? r->err.rc : 0;
+        }
+        /* fall through */
+    case 8:                                                     /* reset */
         if (r->st) sqlite3_reset(r->st);
         r->pending = r->done = 0;
         return 0;
