@@ -432,4 +432,15 @@ public class iSeriesJobsTests : IDisposable
             Assert.Equal(2, ds.Tables[0].Rows.Count);
         }
     }
+
+    [Fact]
+    public void IndexCollectionsLeaveOutTheProcedureTables()
+    {
+        using (iDB2Connection cn = Open("PROCINDEX"))
+        {
+            new iDB2Command("CREATE PROCEDURE NOTHING () BEGIN RETURN 0; END", cn).ExecuteNonQuery();
+            Assert.Equal(new[] { "STAFF" }, cn.GetSchema("Indexes").Rows.Cast<DataRow>().Select(r => r["TABLE_NAME"]));
+            Assert.Equal(new[] { "STAFF" }, cn.GetSchema("IndexColumns").Rows.Cast<DataRow>().Select(r => r["TABLE_NAME"]));
+        }
+    }
 }

@@ -18,7 +18,7 @@
 #define TABLES " WHERE t.schema <> 'temp' AND t.name NOT LIKE 'sqlite\\_%' ESCAPE '\\'" \
                " AND t.name NOT IN ('" PROC_TABLE "', '" PROC_PARMS "')"
 #define KEYS "pragma_table_list t, pragma_index_list(t.name, t.schema) i"
-#define KEYS_WHERE " WHERE t.schema <> 'temp' AND t.type = 'table'"
+#define KEYS_WHERE " WHERE t.schema <> 'temp' AND t.type = 'table' AND t.name NOT IN ('" PROC_TABLE "', '" PROC_PARMS "')"
 /* a key SQLite made its own index for is named <table>_PK or <table>_UNIQUE<n> */
 #define KEY_NAME "CASE WHEN i.name LIKE 'sqlite\\_autoindex\\_%' ESCAPE '\\' " \
                  "THEN t.name || CASE i.origin WHEN 'pk' THEN '_PK' ELSE '_UNIQUE' || i.seq END ELSE i.name END"
