@@ -335,7 +335,7 @@ public class iSeriesJobsTests : IDisposable
         Environment.SetEnvironmentVariable("CWBDC_SYSTEMS", "SYSTEMA");
         DataTable t = iDB2DataSourceEnumerator.Instance.GetDataSources();
         Environment.SetEnvironmentVariable("CWBDC_SYSTEMS", null);
-        Assert.Contains(t.Rows.Cast<DataRow>(), r => (string)r["ServerName"] == "localhost" && (string)r["Version"] == "V5R4M0");
+        Assert.Contains(t.Rows.Cast<DataRow>(), r => (string)r["ServerName"] == "localhost" && (string)r["Version"] == "V7R1M0");
         Assert.Contains(t.Rows.Cast<DataRow>(), r => (string)r["ServerName"] == "SYSTEMA");
     }
     [Fact]
@@ -441,6 +441,17 @@ public class iSeriesJobsTests : IDisposable
             new iDB2Command("CREATE PROCEDURE NOTHING () BEGIN RETURN 0; END", cn).ExecuteNonQuery();
             Assert.Equal(new[] { "STAFF" }, cn.GetSchema("Indexes").Rows.Cast<DataRow>().Select(r => r["TABLE_NAME"]));
             Assert.Equal(new[] { "STAFF" }, cn.GetSchema("IndexColumns").Rows.Cast<DataRow>().Select(r => r["TABLE_NAME"]));
+        }
+    }
+
+    [Fact]
+    public void DataTypesOfTheReleaseIncludeDecFloatAndXml()
+    {
+        using (iDB2Connection cn = Open("DATATYPES"))
+        {
+            string[] types = cn.GetSchema("DataTypes").Rows.Cast<DataRow>().Select(r => (string)r["TypeName"]).ToArray();
+            Assert.Contains("DECFLOAT34", types);
+            Assert.Contains("XML", types);
         }
     }
 }

@@ -8,7 +8,7 @@
  * any other n is iconv's name for code page n (EBCDIC and PC code pages: 37, 273, 500, 850, 1047 ...).
  * The system list (#1, #2, #3, #101) and host version (#109) entry points answer from the
  * stand-in's own systems: this machine's loopback names (localhost, 127.0.0.1, ::1) and the names
- * $CWBDC_SYSTEMS adds (comma-separated); cwbdc.c connects to these and no other. Each reports V5R4.
+ * $CWBDC_SYSTEMS adds (comma-separated); cwbdc.c connects to these and no other. Each reports V7R1.
  */
 #include <iconv.h>
 #include <stdint.h>
@@ -125,6 +125,6 @@ uint32_t cwbCO_GetHostVersion(const WCH *system, uint32_t *version, uint32_t *re
     for (; system && system[i] && i + 1 < sizeof host; i++) host[i] = (char)system[i];
     host[i] = 0;
     if (!cwbdc_is_system(host)) return CWBCO_SYSTEM_NOT_CONFIGURED;
-    *version = 5; *release = 4;
+    *version = 7; *release = 1;
     return 0;
 }

@@ -7,7 +7,8 @@
  * reported as a communication error), and the
  * connection's Database (LOCAL when empty) names the file <dir>/<Database>.db, where <dir> is
  * $CWBDC_DATA, else $TMPDIR, else /tmp. Statements run for real in SQLite; parameter markers are
- * SQLite's (?, @name). The stand-in reports itself as a V5R4 server with job CCSID 1208.
+ * SQLite's (?, @name). The stand-in reports itself as a V7R1 server with job CCSID 1208.
+ * A marker sent unassigned (the command builder's unchanged SET values, from V7R1) leaves its column as it is.
  *
  * Only what the provider's open, execute, fetch, describe, commit/rollback and close call is
  * here; a function number not served answers CWBDC_SERVER_FUNCTION_NOT_AVAILABLE. Not here:
@@ -899,6 +900,7 @@ static int bind(req_t *r, const MpDcData *v, uint32_t count)
     for (uint32_t i = 0; v && i < count && (int)i < r->npar; i++) {
         const MpDcData *d = &v[i];
         int p = (int)i + 1, rc;
+        if (d->indicator == -7) continue;                       /* unassigned: keep_unassigned */
         int t = d->hostType & ~1, isLoc = d->pcType == PC_LONG && (t == LOC_BLOB || t == LOC_CLOB || t == LOC_DBCLOB || t == LOC_XML);
         loc_t *l = d->indicator >= 0 && isLoc ? locator(r, d->v.u32) : NULL;
         if (d->indicator < 0) rc = sqlite3_bind_null(r->st, p);
@@ -928,6 +930,40 @@ static int bind(req_t *r, const MpDcData *v, uint32_t count)
         }
         if (rc != SQLITE_OK) return sql_fail(&r->err, r->c->db);
     }
+    return 0;
+}
+
+/* A marker sent unassigned (indicator -7: the command builder's unchanged SET values) leaves its
+   column as it is: for this execute, the statement with each `col = ?` so marked read as
+   `col = col`, the other markers numbered as they were. */
+static int keep_unassigned(req_t *r, const MpDcData *v, uint32_t count)
+{
+    int any = 0, top = 0;
+    for (uint32_t i = 0; v && i < count && (int)i < r->npar; i++) any |= v[i].indicator == -7;
+    if (!any) return 0;
+    tok_t *t;
+    const char *q = sqlite3_sql(r->st), *prev = q;
+    int n = tokenize(q, &t);
+    size_t cap = strlen(q) + 140 * (size_t)n + 1, len = 0;
+    char *o = malloc(cap), name[128];
+    for (int k = 0; k < n; k++) {
+        if (t[k].k != 'm') continue;
+        len += (size_t)snprintf(o + len, cap - len, "%.*s", (int)(t[k].s - prev), prev);
+        prev = t[k].s + t[k].n;
+        snprintf(name, sizeof name, "%.*s", t[k].n, t[k].s);
+        int p = t[k].n == 1 ? top + 1 : sqlite3_bind_parameter_index(r->st, name);
+        if (p > top) top = p;
+        if (p >= 1 && p <= (int)count && p <= r->npar && v[p - 1].indicator == -7 && k >= 2 && is_op(&t[k - 1], "=") && t[k - 2].k == 'i')
+            len += (size_t)snprintf(o + len, cap - len, "\"%.*s\"", t[k - 2].n, t[k - 2].s);
+        else if (t[k].n == 1) len += (size_t)snprintf(o + len, cap - len, "?%d", p);
+        else len += (size_t)snprintf(o + len, cap - len, "%s", name);
+    }
+    snprintf(o + len, cap - len, "%s", prev);
+    sqlite3_stmt *st = NULL;
+    int rc = sqlite3_prepare_v2(r->c->db, o, -1, &st, NULL);
+    free(o); free(t);
+    if (rc != SQLITE_OK) return sql_fail(&r->err, r->c->db);
+    r->st = st;
     return 0;
 }
 
@@ -1089,7 +1125,7 @@ int DcDnConnect(int fn, conn_t *c, void *parms)
         sqlite3_busy_timeout(c->db, 5000);
         sqlite3_create_function(c->db, "cwbdc_coltype", 2, SQLITE_UTF8 | SQLITE_DETERMINISTIC, NULL, coltype, NULL, NULL);
         for (int i = 0; i < 63 && (c->rdb[i] = (char)toupper((unsigned char)(*rdb ? rdb : "LOCAL")[i])); i++) ;
-        p->ServerVersion = 0x050400;
+        p->ServerVersion = 0x070100;
         p->JobCCSID = 1208;
         return 0;
     }
@@ -1173,12 +1209,14 @@ static int request(int fn, req_t *r, void *p1, void *p2)
     case 6: {                                                   /* execute */
         MpDcExecute *e = p1;
         if (r->call) return run_call(r, e, p2, e->numberOfParameters);
-        int rc = bind(r, p2, e->numberOfParameters), before = sqlite3_total_changes(r->c->db), s;
-        if (rc) return rc;
-        while ((s = step(r)) > 0) ;
+        sqlite3_stmt *prepared = r->st;
+        int rc = keep_unassigned(r, p2, e->numberOfParameters), before = sqlite3_total_changes(r->c->db), s = 0;
+        if (!rc) rc = bind(r, p2, e->numberOfParameters);
+        while (!rc && (s = step(r)) > 0) ;
         sqlite3_reset(r->st);
         e->rowsAffected = sqlite3_total_changes(r->c->db) - before;
-        return s < 0 ? r->err.rc : 0;
+        if (r->st != prepared) { sqlite3_finalize(r->st); r->st = prepared; }
+        return rc ? rc : s < 0 ? r->err.rc : 0;
     }
     case 10:                                                    /* close cursor; a CALL's next result set opens */
         ((MpDcClose *)p1)->numberOfColumns = 0;
