@@ -454,4 +454,13 @@ public class iSeriesJobsTests : IDisposable
             Assert.Contains("XML", types);
         }
     }
+
+    [Fact]
+    public void XmlOfNonAsciiTextReadInBlocksAsText()
+    {
+        string xml = "<staff>" + new string('\u00e9', 1500) + "</staff>";
+        using (iDB2Connection cn = OpenDocs("XMLUTF8", ";LobBlockSize=1", "DOC XML"))
+        using (iDB2DataReader r = InsertAndRead(cn, new iDB2Xml(xml)))
+            Assert.Equal(xml, r.GetString(0));
+    }
 }

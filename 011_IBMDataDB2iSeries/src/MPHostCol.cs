@@ -9,8 +9,9 @@ namespace IBM.Data.DB2.iSeries
     /// </summary>
     internal sealed class MPHostCol
     {
-        // Mixed single/double-byte EBCDIC CCSIDs: character data carries shift states.
-        private static readonly UInt16[] s_mixedCcsids = { 930, 933, 935, 937, 939, 1364, 1371, 1388, 1399, 5026, 5035 };
+        // Mixed CCSIDs, whose characters take a varying number of bytes: single/double-byte EBCDIC
+        // (shift states) and UTF-8 (1208).
+        private static readonly UInt16[] s_mixedCcsids = { 930, 933, 935, 937, 939, 1208, 1364, 1371, 1388, 1399, 5026, 5035 };
 
         internal DcSqlTypes m_sqlType;
         internal bool m_isNullable;
