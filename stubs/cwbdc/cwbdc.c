@@ -7,8 +7,8 @@
  * reported as a communication error), and the
  * connection's Database (LOCAL when empty) names the file <dir>/<Database>.db, where <dir> is
  * $CWBDC_DATA, else $TMPDIR, else /tmp. Statements run for real in SQLite; parameter markers are
- * SQLite's (?, @name). The stand-in reports itself as a V7R1 server with job CCSID 1208.
- * A marker sent unassigned (the command builder's unchanged SET values, from V7R1) leaves its column as it is.
+ * SQLite's (?, @name). The stand-in reports itself as a V7R1 server with job CCSID 1208. A marker
+ * sent unassigned (the command builder's unchanged SET values, from V7R1) leaves its column as it is.
  *
  * Only what the provider's open, execute, fetch, describe, commit/rollback and close call is
  * here; a function number not served answers CWBDC_SERVER_FUNCTION_NOT_AVAILABLE. Not here:
@@ -638,7 +638,8 @@ static void describe_parameters(req_t *r, MpDcHostColumnInfo *out)
 
 /* This family's catalog SQL for SQLite: QSYS2.<view> and SYSIBM.<view> (or with '/') become the
    temporary tables catalog.c fills, CURRENT_SERVER the relational database's name, the special
-   registers of the time the local time (REGISTER), and FOR FETCH ONLY / FOR READ ONLY are dropped. NULL when the text has none of them. */
+   registers of the time the local time (REGISTER), and FOR FETCH ONLY / FOR READ ONLY are dropped.
+   NULL when the text has none of them. */
 static char *translate(conn_t *c, const char *q)
 {
     tok_t *t;
