@@ -335,7 +335,7 @@ public class iSeriesJobsTests : IDisposable
         Environment.SetEnvironmentVariable("CWBDC_SYSTEMS", "SYSTEMA");
         DataTable t = iDB2DataSourceEnumerator.Instance.GetDataSources();
         Environment.SetEnvironmentVariable("CWBDC_SYSTEMS", null);
-        Assert.Contains(t.Rows.Cast<DataRow>(), r => (string)r["ServerName"] == "localhost" && (string)r["Version"] == "V5R4M0");
+        Assert.Contains(t.Rows.Cast<DataRow>(), r => (string)r["ServerName"] == "localhost" && (string)r["Version"] == "V7R1M0");
         Assert.Contains(t.Rows.Cast<DataRow>(), r => (string)r["ServerName"] == "SYSTEMA");
     }
     [Fact]
@@ -374,5 +374,93 @@ public class iSeriesJobsTests : IDisposable
             iDB2CommandBuilder.DeriveParameters(derived);
             Assert.Equal(ParameterDirection.InputOutput, derived.Parameters["PAMOUNT"].Direction);
         }
+    }
+
+    [Fact]
+    public void CommandTimeoutEndsALongQuery()
+    {
+        using (iDB2Connection cn = Open("TIMEOUT"))
+        {
+            iDB2Command cmd = new iDB2Command("WITH RECURSIVE C(X) AS (SELECT 1 UNION ALL SELECT X + 1 FROM C WHERE X < 30000000) SELECT COUNT(*) FROM C", cn);
+            cmd.CommandTimeout = 1;
+            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+            iDB2SQLErrorException e = Assert.Throws<iDB2SQLErrorException>(() => cmd.ExecuteScalar());
+            Assert.Equal("57014", e.SqlState);
+            Assert.True(clock.Elapsed.TotalSeconds < 3);
+        }
+    }
+
+    [Fact]
+    public void SpecialRegistersGiveTheTime()
+    {
+        using (iDB2Connection cn = Open("REGISTERS"))
+        using (iDB2DataReader r = new iDB2Command("SELECT CURRENT TIMESTAMP, CURRENT_DATE AS TODAY, CURRENT TIME", cn).ExecuteReader())
+        {
+            Assert.True(r.Read());
+            Assert.InRange(r.GetDateTime(0), DateTime.Now.AddSeconds(-5), DateTime.Now);
+            Assert.Equal(DateTime.Today, r.GetDateTime(1));
+            Assert.Equal(typeof(DateTime), r.GetFieldType(2));
+        }
+    }
+
+    [Fact]
+    public void ProcedureResultSetsAreReadAndFilled()
+    {
+        using (iDB2Connection cn = Open("RESULTSETS"))
+        {
+            Insert(cn, 10, "Sanders", 18357.50m, new DateTime(2001, 5, 14));
+            Insert(cn, 20, "Pernal", 18171.25m, new DateTime(1998, 2, 1));
+            new iDB2Command("CREATE PROCEDURE STAFFFROM (IN PID INTEGER) DYNAMIC RESULT SETS 2 BEGIN " +
+                "DECLARE C1 CURSOR WITH RETURN FOR SELECT NAME FROM STAFF WHERE ID >= PID ORDER BY ID; " +
+                "DECLARE C2 CURSOR WITH RETURN FOR SELECT COUNT(*) FROM STAFF; OPEN C1; OPEN C2; END", cn).ExecuteNonQuery();
+            iDB2Command call = new iDB2Command("STAFFFROM", cn) { CommandType = CommandType.StoredProcedure };
+            call.Parameters.Add("PID", 20);
+            using (iDB2DataReader r = call.ExecuteReader())
+            {
+                Assert.Equal(1, r.FieldCount);
+                Assert.True(r.Read());
+                Assert.Equal("Pernal", r.GetString(0));
+                Assert.False(r.Read());
+                Assert.True(r.NextResult());
+                Assert.True(r.Read());
+                Assert.Equal(2, r.GetInt32(0));
+                Assert.False(r.NextResult());
+            }
+            DataSet ds = new DataSet();
+            new iDB2DataAdapter(new iDB2Command("CALL STAFFFROM(10)", cn)).Fill(ds);
+            Assert.Equal(2, ds.Tables.Count);
+            Assert.Equal(2, ds.Tables[0].Rows.Count);
+        }
+    }
+
+    [Fact]
+    public void IndexCollectionsLeaveOutTheProcedureTables()
+    {
+        using (iDB2Connection cn = Open("PROCINDEX"))
+        {
+            new iDB2Command("CREATE PROCEDURE NOTHING () BEGIN RETURN 0; END", cn).ExecuteNonQuery();
+            Assert.Equal(new[] { "STAFF" }, cn.GetSchema("Indexes").Rows.Cast<DataRow>().Select(r => r["TABLE_NAME"]));
+            Assert.Equal(new[] { "STAFF" }, cn.GetSchema("IndexColumns").Rows.Cast<DataRow>().Select(r => r["TABLE_NAME"]));
+        }
+    }
+
+    [Fact]
+    public void DataTypesOfTheReleaseIncludeDecFloatAndXml()
+    {
+        using (iDB2Connection cn = Open("DATATYPES"))
+        {
+            string[] types = cn.GetSchema("DataTypes").Rows.Cast<DataRow>().Select(r => (string)r["TypeName"]).ToArray();
+            Assert.Contains("DECFLOAT34", types);
+            Assert.Contains("XML", types);
+        }
+    }
+
+    [Fact]
+    public void XmlOfNonAsciiTextReadInBlocksAsText()
+    {
+        string xml = "<staff>" + new string('\u00e9', 1500) + "</staff>";
+        using (iDB2Connection cn = OpenDocs("XMLUTF8", ";LobBlockSize=1", "DOC XML"))
+        using (iDB2DataReader r = InsertAndRead(cn, new iDB2Xml(xml)))
+            Assert.Equal(xml, r.GetString(0));
     }
 }

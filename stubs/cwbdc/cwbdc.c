@@ -7,16 +7,22 @@
  * reported as a communication error), and the
  * connection's Database (LOCAL when empty) names the file <dir>/<Database>.db, where <dir> is
  * $CWBDC_DATA, else $TMPDIR, else /tmp. Statements run for real in SQLite; parameter markers are
- * SQLite's (?, @name). The stand-in reports itself as a V5R4 server with job CCSID 1208.
+ * SQLite's (?, @name). The stand-in reports itself as a V7R1 server with job CCSID 1208. A marker
+ * sent unassigned (the command builder's unchanged SET values, from V7R1) leaves its column as it is.
  *
  * Only what the provider's open, execute, fetch, describe, commit/rollback and close call is
  * here; a function number not served answers CWBDC_SERVER_FUNCTION_NOT_AVAILABLE. Not here:
  * distributed transactions, library lists; cwbcore.dll's code page conversion and system list are
  * cwbcore.c beside this file. #508 normalizes and compares decimal float text (DECFLOAT(16) or
  * (34): rounded half-even, exponents clamped); DECFLOAT columns are kept by SQLite as REAL.
+ * Cancel (#503 23) and the query timeout of execute and open stop the running statement:
+ * SQL0952, SQLSTATE 57014.
+ * The special registers CURRENT TIMESTAMP, CURRENT DATE and CURRENT TIME (or CURRENT_...) are the
+ * local time in the server's formats, and a result column that is one has the register's type.
  * CREATE/DROP PROCEDURE and CALL are run by stubs/cli's procedure engine (proc.c, built in too):
  * a CALL's markers are described as the procedure's parameters; its OUT and INOUT values are
- * written back into the markers' MpDcData and its return value into MpDcExecute.
+ * written back into the markers' MpDcData and its return value into MpDcExecute; the result sets
+ * its cursors opened are read one after the other (close cursor opens the next).
  *
  * Values cross in MpDcData by C type: whole numbers and floats in the value fields, binary data
  * as bytes at `pointer`, everything else (text, decimals, dates) as UTF-16 text at `pointer`.
@@ -37,6 +43,7 @@
 #include <stdlib.h>
 #include <string.h>
 #include <strings.h>
+#include <time.h>
 
 typedef uint16_t WCH;                           /* UTF-16, as the managed side marshals strings */
 
@@ -100,8 +107,9 @@ typedef struct { int32_t errorClass, errorCode; } MpDcErrorCodeInfo;
 typedef struct { uint16_t autoCommitMode, IsoLevel; } MpDcTransaction;
 typedef struct { const WCH *statement; uint8_t useOptimisticUpdateColumns; uint32_t numberOfColumns; } MpDcPrepare;
 typedef struct { uint32_t count; } MpDcGetParameterCount;
-typedef struct { uint32_t numberOfParameters; int32_t queryTimeout, rowsAffected, returnValue; } MpDcExecute;
+typedef struct { uint32_t numberOfParameters; int32_t queryTimeout, rowsAffected, returnValue; uint32_t numberOfColumns; } MpDcExecute;
 typedef struct { uint32_t numberOfParameters; int32_t queryTimeout; uint32_t blockSize; } MpDcOpen;
+typedef struct { int32_t option; uint32_t numberOfColumns; } MpDcClose;       /* option 1: all cursors, 2: the current one */
 typedef struct { void *resultData; uint32_t rowsFetched; } MpDcFetch;
 typedef struct { uint32_t row, column; } MpDcRowCol;
 typedef struct { uint32_t row, rowCount, columnCount; } MpDcRowCount;
@@ -152,6 +160,8 @@ struct req {
     void *lobData;                              /* the last locator read, until freed */
     char *call; int callKind;                   /* CREATE/DROP PROCEDURE (1) or CALL (2) text, run by proc.c */
     void **outs; int nouts;                     /* values a CALL wrote back, until the next execute */
+    sqlite3_stmt **sets; int nsets, set;        /* a CALL's result sets, sets[set] the next to open */
+    double deadline;                            /* the query timeout's end, while it runs */
 };
 typedef struct { uint32_t rows, cols; MpDcData *cells; } rd_t;
 
@@ -213,6 +223,8 @@ static int sql_fail(err_t *e, sqlite3 *db)
     const char *m = sqlite3_errmsg(db);
     if (x == SQLITE_CONSTRAINT_NOTNULL) return fail(e, RC_SQL_ERROR, T_HOST, -407, "23502", m);
     if ((x & 0xff) == SQLITE_CONSTRAINT) return fail(e, RC_SQL_ERROR, T_HOST, -803, "23505", m);
+    if ((x & 0xff) == SQLITE_INTERRUPT)
+        return fail(e, RC_SQL_ERROR, T_HOST, -952, "57014", "Processing ended: the statement was cancelled or its query timeout passed.");
     if (strstr(m, "no such table")) return fail(e, RC_SQL_ERROR, T_HOST, -204, "42704", m);
     if (strstr(m, "no such column")) return fail(e, RC_SQL_ERROR, T_HOST, -206, "42703", m);
     if (strstr(m, "syntax error")) return fail(e, RC_SQL_ERROR, T_HOST, -104, "42601", m);
@@ -423,6 +435,31 @@ static int pk_count(sqlite3 *db, const char *schema, const char *table)
     return n;
 }
 
+/* The special registers CURRENT TIMESTAMP, DATE and TIME (or CURRENT_...) as translate writes them:
+   the local time in the server's formats. */
+static const char *const REGISTER[][2] = {
+    { "TIMESTAMP", "(strftime('%Y-%m-%d-%H.%M.%f000', 'now', 'localtime'))" },
+    { "DATE", "(strftime('%Y-%m-%d', 'now', 'localtime'))" }, { "TIME", "(strftime('%H.%M.%S', 'now', 'localtime'))" } };
+static const int REGISTER_KIND[] = { K_TS, K_DATE, K_TIME };
+
+/* The register a result column is, by its text or by the name it is given (AS name); -1 none. */
+static int register_of(sqlite3_stmt *st, int j)
+{
+    const char *name = sqlite3_column_name(st, j), *sql = sqlite3_sql(st);
+    size_t k = strlen(name);
+    for (int i = 0; i < 3; i++) {
+        if (!strcmp(name, REGISTER[i][1])) return i;
+        for (const char *p = strstr(sql, REGISTER[i][1]); p; p = strstr(p + 1, REGISTER[i][1])) {
+            const char *q = p + strlen(REGISTER[i][1]);
+            while (isspace((unsigned char)*q)) q++;
+            if (!strncasecmp(q, "AS", 2) && isspace((unsigned char)q[2])) for (q += 2; isspace((unsigned char)*q); q++) ;
+            q += *q == '"';
+            if (!strncasecmp(q, name, k) && !isalnum((unsigned char)q[k]) && q[k] != '_') return i;
+        }
+    }
+    return -1;
+}
+
 /* Result columns: the declared type of the column, for an expression the type of its value in
    the first row; base table, key and nullability from the table's definition. */
 static void describe_columns(req_t *r)
@@ -433,6 +470,7 @@ static void describe_columns(req_t *r)
         MpDcHostColumnInfo *ci = &r->info[j];
         uint32_t n, s;
         int kind = kind_of(sqlite3_column_decltype(st, j), r->pending ? sqlite3_column_type(st, j) : SQLITE_NULL, &n, &s);
+        if (!sqlite3_column_decltype(st, j) && register_of(st, j) >= 0) kind = REGISTER_KIND[register_of(st, j)];
         memset(ci, 0, sizeof *ci);
         fill_type(ci, &r->cols[j], kind, n, s);
         ci->isNullable = 1;
@@ -599,8 +637,9 @@ static void describe_parameters(req_t *r, MpDcHostColumnInfo *out)
 }
 
 /* This family's catalog SQL for SQLite: QSYS2.<view> and SYSIBM.<view> (or with '/') become the
-   temporary tables catalog.c fills, CURRENT_SERVER the relational database's name, and FOR FETCH
-   ONLY / FOR READ ONLY are dropped. NULL when the text has none of them. */
+   temporary tables catalog.c fills, CURRENT_SERVER the relational database's name, the special
+   registers of the time the local time (REGISTER), and FOR FETCH ONLY / FOR READ ONLY are dropped.
+   NULL when the text has none of them. */
 static char *translate(conn_t *c, const char *q)
 {
     tok_t *t;
@@ -629,7 +668,20 @@ static char *translate(conn_t *c, const char *q)
             changed = 1;
             continue;
         }
-        else if (is_word(a, "FOR") && k + 2 < n && (is_word(&t[k + 1], "FETCH") || is_word(&t[k + 1], "READ")) && is_word(&t[k + 2], "ONLY")) {
+        int reg = -1;
+        for (int i = 0; i < 3 && reg < 0; i++) {
+            char w[24];
+            snprintf(w, sizeof w, "CURRENT_%s", REGISTER[i][0]);
+            if (is_word(a, w) || (is_word(a, "CURRENT") && k + 1 < n && is_word(&t[k + 1], REGISTER[i][0]))) reg = i;
+        }
+        if (reg >= 0) {
+            k += is_word(a, "CURRENT");
+            len += (size_t)snprintf(o + len, cap - len, "%s", REGISTER[reg][1]);
+            prev = t[k].s + t[k].n;
+            changed = 1;
+            continue;
+        }
+        if (is_word(a, "FOR") && k + 2 < n && (is_word(&t[k + 1], "FETCH") || is_word(&t[k + 1], "READ")) && is_word(&t[k + 2], "ONLY")) {
             prev = t[k + 2].s + t[k + 2].n;
             k += 2; changed = 1;
             continue;
@@ -760,14 +812,41 @@ static void from_procval(req_t *r, const procval *v, MpDcData *d, const col_t *c
     d->v.length = (uint32_t)(u16len(w) * sizeof(WCH));
 }
 
+static int step(req_t *r);
+
+static void drop_sets(req_t *r)
+{
+    while (r->set < r->nsets) sqlite3_finalize(r->sets[r->set++]);
+    free(r->sets); r->sets = NULL; r->nsets = r->set = 0;
+}
+
+/* A CALL's next result set becomes the request's cursor, the one read before is closed: its
+   number of columns, 0 when none is left, -1 on an error. */
+static int next_set(req_t *r)
+{
+    sqlite3_finalize(r->st);
+    r->st = r->set < r->nsets ? r->sets[r->set++] : NULL;
+    r->ncols = r->st ? sqlite3_column_count(r->st) : 0;
+    r->pending = r->done = 0;
+    free(r->cols); free(r->info);
+    r->cols = calloc(r->ncols + 1, sizeof *r->cols);
+    r->info = calloc(r->ncols + 1, sizeof *r->info);
+    r->rowsPerBlock = (int)(32 * 1024 / (sizeof(MpDcData) * (r->ncols + 1) + 16));
+    if (r->st && (r->pending = step(r)) < 0) { r->pending = 0; return -1; }
+    return r->ncols;
+}
+
 /* #503 6 of CREATE/DROP PROCEDURE or CALL: proc.c runs it; a CALL gives back its OUT and INOUT
-   values into the markers' MpDcData and its return value into returnValue. */
+   values into the markers' MpDcData, its return value into returnValue, and its result sets, the
+   first one open as the request's cursor (numberOfColumns; close cursor opens the next). */
 static int run_call(req_t *r, MpDcExecute *e, MpDcData *v, uint32_t count)
 {
     char *err = NULL, *sql = NULL;
     int code = 0, rc;
     free_outs(r);
-    e->rowsAffected = 0; e->returnValue = 0;
+    drop_sets(r);
+    next_set(r);
+    e->rowsAffected = 0; e->returnValue = 0; e->numberOfColumns = 0;
     if (r->callKind == 1) rc = proc_ddl(r->c->db, r->call, &err, &code);
     else {
         procval *vals = calloc(r->npar + 1, sizeof *vals);
@@ -780,11 +859,18 @@ static int run_call(req_t *r, MpDcExecute *e, MpDcData *v, uint32_t count)
             if (res.out[0].type == SQLITE_INTEGER) e->returnValue = (int32_t)res.out[0].i;
             for (int i = 0; v && i < r->npar && i < (int)count; i++)
                 if (r->pars[i].mode != 1) from_procval(r, &res.out[i + 1], &v[i], &r->pars[i]);
+            r->sets = res.sets; r->nsets = res.nsets;
+            res.sets = NULL; res.nsets = 0;
             proc_free(&res);
         }
         free(vals); free(sql);
     }
-    if (rc == SQLITE_OK) return 0;
+    if (rc == SQLITE_OK) {
+        int k = next_set(r);
+        e->numberOfColumns = k > 0 ? (uint32_t)k : 0;
+        return k < 0 ? r->err.rc : 0;
+    }
+    if (rc == SQLITE_INTERRUPT) { sqlite3_free(err); return sql_fail(&r->err, r->c->db); }
     fail(&r->err, RC_SQL_ERROR, T_HOST, code < 0 ? code : -1, code == -204 ? "42704" : code == -440 ? "42884" : code == -454 ? "42723"
          : code == -104 ? "42601" : "HY000", err ? err : sqlite3_errmsg(r->c->db));
     sqlite3_free(err);
@@ -795,6 +881,7 @@ static int run_call(req_t *r, MpDcExecute *e, MpDcData *v, uint32_t count)
 
 static void unprepare(req_t *r)
 {
+    drop_sets(r);
     sqlite3_finalize(r->st);
     r->st = NULL;
     free(r->call); r->call = NULL;
@@ -814,6 +901,7 @@ static int bind(req_t *r, const MpDcData *v, uint32_t count)
     for (uint32_t i = 0; v && i < count && (int)i < r->npar; i++) {
         const MpDcData *d = &v[i];
         int p = (int)i + 1, rc;
+        if (d->indicator == -7) continue;                       /* unassigned: keep_unassigned */
         int t = d->hostType & ~1, isLoc = d->pcType == PC_LONG && (t == LOC_BLOB || t == LOC_CLOB || t == LOC_DBCLOB || t == LOC_XML);
         loc_t *l = d->indicator >= 0 && isLoc ? locator(r, d->v.u32) : NULL;
         if (d->indicator < 0) rc = sqlite3_bind_null(r->st, p);
@@ -843,6 +931,40 @@ static int bind(req_t *r, const MpDcData *v, uint32_t count)
         }
         if (rc != SQLITE_OK) return sql_fail(&r->err, r->c->db);
     }
+    return 0;
+}
+
+/* A marker sent unassigned (indicator -7: the command builder's unchanged SET values) leaves its
+   column as it is: for this execute, the statement with each `col = ?` so marked read as
+   `col = col`, the other markers numbered as they were. */
+static int keep_unassigned(req_t *r, const MpDcData *v, uint32_t count)
+{
+    int any = 0, top = 0;
+    for (uint32_t i = 0; v && i < count && (int)i < r->npar; i++) any |= v[i].indicator == -7;
+    if (!any) return 0;
+    tok_t *t;
+    const char *q = sqlite3_sql(r->st), *prev = q;
+    int n = tokenize(q, &t);
+    size_t cap = strlen(q) + 140 * (size_t)n + 1, len = 0;
+    char *o = malloc(cap), name[128];
+    for (int k = 0; k < n; k++) {
+        if (t[k].k != 'm') continue;
+        len += (size_t)snprintf(o + len, cap - len, "%.*s", (int)(t[k].s - prev), prev);
+        prev = t[k].s + t[k].n;
+        snprintf(name, sizeof name, "%.*s", t[k].n, t[k].s);
+        int p = t[k].n == 1 ? top + 1 : sqlite3_bind_parameter_index(r->st, name);
+        if (p > top) top = p;
+        if (p >= 1 && p <= (int)count && p <= r->npar && v[p - 1].indicator == -7 && k >= 2 && is_op(&t[k - 1], "=") && t[k - 2].k == 'i')
+            len += (size_t)snprintf(o + len, cap - len, "\"%.*s\"", t[k - 2].n, t[k - 2].s);
+        else if (t[k].n == 1) len += (size_t)snprintf(o + len, cap - len, "?%d", p);
+        else len += (size_t)snprintf(o + len, cap - len, "%s", name);
+    }
+    snprintf(o + len, cap - len, "%s", prev);
+    sqlite3_stmt *st = NULL;
+    int rc = sqlite3_prepare_v2(r->c->db, o, -1, &st, NULL);
+    free(o); free(t);
+    if (rc != SQLITE_OK) return sql_fail(&r->err, r->c->db);
+    r->st = st;
     return 0;
 }
 
@@ -1004,7 +1126,7 @@ int DcDnConnect(int fn, conn_t *c, void *parms)
         sqlite3_busy_timeout(c->db, 5000);
         sqlite3_create_function(c->db, "cwbdc_coltype", 2, SQLITE_UTF8 | SQLITE_DETERMINISTIC, NULL, coltype, NULL, NULL);
         for (int i = 0; i < 63 && (c->rdb[i] = (char)toupper((unsigned char)(*rdb ? rdb : "LOCAL")[i])); i++) ;
-        p->ServerVersion = 0x050400;
+        p->ServerVersion = 0x070100;
         p->JobCCSID = 1208;
         return 0;
     }
@@ -1031,8 +1153,17 @@ int DcDnConnect(int fn, conn_t *c, void *parms)
     return fail(&c->err, RC_NOT_AVAILABLE, T_LOCAL, RC_NOT_AVAILABLE, "HY000", "Function not available in the stand-in.");
 }
 
+static double now(void)
+{
+    struct timespec t;
+    clock_gettime(CLOCK_MONOTONIC, &t);
+    return t.tv_sec + t.tv_nsec / 1e9;
+}
+
+static int expired(void *deadline) { return now() > *(double *)deadline; }
+
 /* #503: operations of a request */
-int DcDnRequest(int fn, req_t *r, void *p1, void *p2)
+static int request(int fn, req_t *r, void *p1, void *p2)
 {
     if (fn == 0) return error_info(&r->err, p1);
     if (fn == 21) { ((MpDcErrorCodeInfo *)p1)->errorClass = r->err.cls; ((MpDcErrorCodeInfo *)p1)->errorCode = r->err.code; return 0; }
@@ -1079,14 +1210,25 @@ int DcDnRequest(int fn, req_t *r, void *p1, void *p2)
     case 6: {                                                   /* execute */
         MpDcExecute *e = p1;
         if (r->call) return run_call(r, e, p2, e->numberOfParameters);
-        int rc = bind(r, p2, e->numberOfParameters), before = sqlite3_total_changes(r->c->db), s;
-        if (rc) return rc;
-        while ((s = step(r)) > 0) ;
+        sqlite3_stmt *prepared = r->st;
+        int rc = keep_unassigned(r, p2, e->numberOfParameters), before = sqlite3_total_changes(r->c->db), s = 0;
+        if (!rc) rc = bind(r, p2, e->numberOfParameters);
+        while (!rc && (s = step(r)) > 0) ;
         sqlite3_reset(r->st);
         e->rowsAffected = sqlite3_total_changes(r->c->db) - before;
-        return s < 0 ? r->err.rc : 0;
+        if (r->st != prepared) { sqlite3_finalize(r->st); r->st = prepared; }
+        return rc ? rc : s < 0 ? r->err.rc : 0;
     }
-    case 8: case 10:                                            /* reset, close cursor */
+    case 10:                                                    /* close cursor; a CALL's next result set opens */
+        ((MpDcClose *)p1)->numberOfColumns = 0;
+        if (r->call) {
+            if (((MpDcClose *)p1)->option == 1) drop_sets(r);
+            int k = next_set(r);
+            ((MpDcClose *)p1)->numberOfColumns = k > 0 ? (uint32_t)k : 0;
+            return k < 0 ? r->err.rc : 0;
+        }
+        /* fall through */
+    case 8:                                                     /* reset */
         if (r->st) sqlite3_reset(r->st);
         r->pending = r->done = 0;
         return 0;
@@ -1113,6 +1255,19 @@ int DcDnRequest(int fn, req_t *r, void *p1, void *p2)
         return read_lob(r, x->xmlLocator, x->offset, x->length, x->destCcsid, &x->data, &x->dataLength, &x->amountRead, &x->actualSize); }
     }
     return fail(&r->err, RC_NOT_AVAILABLE, T_LOCAL, RC_NOT_AVAILABLE, "HY000", "Function not available in the stand-in.");
+}
+
+/* Execute and open run under the query timeout they are given (seconds, 0 none): past it, the
+   statement stops as cancel stops it. */
+int DcDnRequest(int fn, req_t *r, void *p1, void *p2)
+{
+    int timeout = fn == 6 ? ((MpDcExecute *)p1)->queryTimeout : fn == 9 ? ((MpDcOpen *)p1)->queryTimeout : 0, rc;
+    if (timeout <= 0 || !r->c) return request(fn, r, p1, p2);
+    r->deadline = now() + timeout;
+    sqlite3_progress_handler(r->c->db, 1000, expired, &r->deadline);
+    rc = request(fn, r, p1, p2);
+    if (r->c) sqlite3_progress_handler(r->c->db, 0, NULL, NULL);
+    return rc;
 }
 
 /* #504, #505 */
