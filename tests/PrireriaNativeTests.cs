@@ -209,6 +209,16 @@ public class PrireriaNativeTests : IDisposable
     }
 
     [Fact]
+    public void AnEmptyCommandTextIsRefusedByEveryExecute()
+    {
+        using (IfxCommand cmd = new IfxCommand("", conn))
+        {
+            foreach (Action execute in new Action[] { () => cmd.ExecuteReader(), () => cmd.ExecuteNonQuery(), () => cmd.ExecuteScalar(), () => cmd.ExecuteRow() })
+                Assert.Contains("CommandTextRequired", Assert.Throws<InvalidOperationException>(execute).Message);
+        }
+    }
+
+    [Fact]
     public void DataSourceEnumeratorListsTheLocalDatabases()
     {
         string name = "ifx" + Guid.NewGuid().ToString("N").Substring(0, 5);

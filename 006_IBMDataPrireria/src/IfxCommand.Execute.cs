@@ -36,7 +36,7 @@ namespace IBM.Data.Prireria
 					IntPtr stmt = GetStatementHandle();
 					// Key columns are described on their own statement handle.
 					IntPtr keyinfostmt = ((behavior & CommandBehavior.KeyInfo) != 0) ? GetKeyInfoStatementHandle() : IntPtr.Zero;
-					ExecuteStatement(stmt, behavior, cursorType, maxRows, false);
+					ExecuteStatement(stmt, behavior, cursorType, maxRows, false, method);
 					dataReader = new IfxDataReader(stmt, keyinfostmt, this, behavior, _cmdWrapper, cursorType, skipDeleted, isResultSet);
 					// The command builder reads the columns of the first result from here, as NextResult
 					// sets them for the later ones.
@@ -83,7 +83,7 @@ namespace IBM.Data.Prireria
 				else
 				{
 					IntPtr stmt = GetStatementHandle();
-					iRows = ExecuteStatement(stmt, CommandBehavior.Default, IfxCursorType.ForwardOnly, 0, true);
+					iRows = ExecuteStatement(stmt, CommandBehavior.Default, IfxCursorType.ForwardOnly, 0, true, "ExecuteNonQuery");
 					// A non-query reads no result: any cursor the statement opened is closed.
 					UnsafeNativeMethods.Ifx32.SQLFreeStmt(stmt, (short)Ifx32.STMT.CLOSE);
 				}
@@ -102,11 +102,13 @@ namespace IBM.Data.Prireria
 		/// streams the data-at-execute parameters, reads the output parameters back and returns the
 		/// rows affected (-1 when the server counts none).
 		/// </summary>
-		private unsafe int ExecuteStatement(IntPtr stmt, CommandBehavior behavior, IfxCursorType cursorType, int maxRows, bool bIsExecNonQuery)
+		private unsafe int ExecuteStatement(IntPtr stmt, CommandBehavior behavior, IfxCursorType cursorType, int maxRows, bool bIsExecNonQuery, string method)
 		{
 			int iNumParams = (_parameterCollection == null) ? 0 : _parameterCollection.Count;
 			IfxParamInfo[] paramInfo = (iNumParams > 0) ? _parameterCollection.GetParamInfoList() : null;
 			string commandText = AdjustedCommandText;
+			if (string.IsNullOrEmpty(commandText))
+				throw ADP.CommandTextRequired(method);
 			IfxCmdProperty properties = _isPrepared ? (_cmdProperty | IfxCmdProperty.Prepared) : _cmdProperty;
 			IfxExecDirectParameters parms = new IfxExecDirectParameters();
 			Ifx32.RETCODE rc;
