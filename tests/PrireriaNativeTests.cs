@@ -219,6 +219,20 @@ public class PrireriaNativeTests : IDisposable
     }
 
     [Fact]
+    public void AnUpdatableResultSetDeletesTheCurrentRow()
+    {
+        Run("INSERT INTO fruit (id, name) VALUES (?, ?), (?, ?)", 1, "apple", 2, "pear");
+        using (IfxCommand cmd = new IfxCommand("SELECT id, name FROM fruit ORDER BY id", conn))
+        using (IfxResultSet rs = cmd.ExecuteResultSet(IfxResultSetOptions.Scrollable | IfxResultSetOptions.Updatable))
+        {
+            Assert.True(rs.ReadLast());
+            rs.Delete();
+        }
+        using (IfxCommand cmd = new IfxCommand("SELECT group_concat(id || name) FROM fruit", conn))
+            Assert.Equal("1apple", cmd.ExecuteScalar());
+    }
+
+    [Fact]
     public void DataSourceEnumeratorListsTheLocalDatabases()
     {
         string name = "ifx" + Guid.NewGuid().ToString("N").Substring(0, 5);

@@ -36,8 +36,11 @@ namespace IBM.Data.Prireria
 					IntPtr stmt = GetStatementHandle();
 					// Key columns are described on their own statement handle.
 					IntPtr keyinfostmt = ((behavior & CommandBehavior.KeyInfo) != 0) ? GetKeyInfoStatementHandle() : IntPtr.Zero;
-					ExecuteStatement(stmt, behavior, cursorType, maxRows, false, method);
-					dataReader = new IfxDataReader(stmt, keyinfostmt, this, behavior, _cmdWrapper, cursorType, skipDeleted, isResultSet);
+					ExecuteStatement(stmt, behavior, cursorType, maxRows, false, method, out int iCursorType, out int bfFlags);
+					// The cursor the statement got, updatable when bit 2 of its flags says so, as NextResult
+					// sets them for the later results.
+					dataReader = new IfxDataReader(stmt, keyinfostmt, this, behavior, _cmdWrapper, (IfxCursorType)iCursorType, skipDeleted, isResultSet);
+					dataReader.Updatable = (bfFlags & 2) == 2;
 					// The command builder reads the columns of the first result from here, as NextResult
 					// sets them for the later ones.
 					ReaderColumnDDInfo = dataReader.ColumnDDInfo;
@@ -83,7 +86,7 @@ namespace IBM.Data.Prireria
 				else
 				{
 					IntPtr stmt = GetStatementHandle();
-					iRows = ExecuteStatement(stmt, CommandBehavior.Default, IfxCursorType.ForwardOnly, 0, true, "ExecuteNonQuery");
+					iRows = ExecuteStatement(stmt, CommandBehavior.Default, IfxCursorType.ForwardOnly, 0, true, "ExecuteNonQuery", out _, out _);
 					// A non-query reads no result: any cursor the statement opened is closed.
 					UnsafeNativeMethods.Ifx32.SQLFreeStmt(stmt, (short)Ifx32.STMT.CLOSE);
 				}
@@ -102,7 +105,7 @@ namespace IBM.Data.Prireria
 		/// streams the data-at-execute parameters, reads the output parameters back and returns the
 		/// rows affected (-1 when the server counts none).
 		/// </summary>
-		private unsafe int ExecuteStatement(IntPtr stmt, CommandBehavior behavior, IfxCursorType cursorType, int maxRows, bool bIsExecNonQuery, string method)
+		private unsafe int ExecuteStatement(IntPtr stmt, CommandBehavior behavior, IfxCursorType cursorType, int maxRows, bool bIsExecNonQuery, string method, out int iCursorType, out int bfFlags)
 		{
 			int iNumParams = (_parameterCollection == null) ? 0 : _parameterCollection.Count;
 			IfxParamInfo[] paramInfo = (iNumParams > 0) ? _parameterCollection.GetParamInfoList() : null;
@@ -135,10 +138,10 @@ namespace IBM.Data.Prireria
 			}
 
 			int iRowsAffected = parms.iRowsAffected;
+			iCursorType = parms.cursorType;
+			bfFlags = parms.bfFlags;
 			if (rc == Ifx32.RETCODE.SQL_NEED_DATA)
 			{
-				int iCursorType = (int)cursorType;
-				int bfFlags = parms.bfFlags;
 				iRowsAffected = -1;
 				StreamInputParameters(behavior, (bfFlags & (int)CLI_EXECDIRECT_FLAGS.BATCHSTMT) != 0, bIsExecNonQuery,
 					ref iRowsAffected, ref iCursorType, ref bfFlags);
