@@ -233,6 +233,20 @@ public class PrireriaNativeTests : IDisposable
     }
 
     [Fact]
+    public void ReadAbsolutePastTheLastRowReadsNothing()
+    {
+        for (int id = 1; id <= 10; id++)
+            Run("INSERT INTO fruit (id) VALUES (?)", id);
+        using (IfxCommand cmd = new IfxCommand("SELECT id FROM fruit ORDER BY id", conn))
+        using (IfxResultSet rs = cmd.ExecuteResultSet(IfxResultSetOptions.Scrollable))
+        {
+            Assert.False(rs.ReadAbsolute(11));
+            Assert.True(rs.ReadAbsolute(10));
+            Assert.Equal(10, rs.GetInt32(0));
+        }
+    }
+
+    [Fact]
     public void DataSourceEnumeratorListsTheLocalDatabases()
     {
         string name = "ifx" + Guid.NewGuid().ToString("N").Substring(0, 5);

@@ -5381,10 +5381,10 @@ namespace IBM.Data.Prireria
 					m_hasRows = 1;
 				}
 
-				// This do while loop is used so that the user can know whether the row is marked
+				// This loop, run only while a row was fetched, is used so that the user can know whether the row is marked
 				//  deleted or not. If the row is not marked deleted, the loop will be exited. Otherwise
 				//  m_skipDeleted is checked for and the operations are performed
-				do
+				while (_isRead)
 				{
 					IfxDataDescriptor prefOutputDD;
 					if (! m_dataBuffer.IsAddedRow)
@@ -5443,7 +5443,7 @@ namespace IBM.Data.Prireria
 						// if the row is marked deleted and m_skipDeleted is false .. we exit the loop..
 						break;
 					}
-				} while (_isRead);
+				}
 
 #if CODETRACE_ON
 				if (bIfxTraceOn)
