@@ -113,6 +113,19 @@ namespace BackEnd.Tests
             }
         }
 
+        [Fact]
+        public void AConnectionWithoutPoolingOpensAgain()
+        {
+            using (IfxConnection conn = new IfxConnection("Server=127.0.0.1:" + _server.Port + ";Database=ifxpool;UID=" +
+                U2ServerFixture.User + ";PWD=" + U2ServerFixture.Password + ";ServerType=UNIVERSE;Pooling=false"))
+            {
+                conn.Open();
+                conn.Close();
+                conn.Open();
+                Assert.Equal(ConnectionState.Open, conn.State);
+            }
+        }
+
         [Theory]
         [InlineData("UNIVERSE")]
         [InlineData("UNIDATA")]

@@ -436,12 +436,10 @@ namespace IBM.Data.Prireria
 
 						byte[] bytes = new byte[8];
 
-						RandomNumberGenerator.Create().GetBytes(_Key);	// an all-zero key is a weak DES key that CreateEncryptor refuses
+						RandomNumberGenerator.Create().GetBytes(_Key);	// an all-zero key is a weak DES key that the Key setter refuses
 						Array.Copy(_Key, 12, bytes, 0, 8);
-						_DesEncrypt = _des.CreateEncryptor(bytes,
-							_IV);
-						_DesDecrypt = _des.CreateDecryptor(bytes,
-							_IV);
+						_des.Key = bytes;
+						_des.IV = _IV;
 
 						// we use Demand permission on all properties and on each method
 						// we're just creating var for perf

@@ -159,8 +159,9 @@ namespace IBM.Data.Prireria
 
         private static DES _des;
 
-        internal static ICryptoTransform _DesEncrypt;
-        internal static ICryptoTransform _DesDecrypt;
+        // A transform for each use: under Mono one can't be used twice (CanReuseTransform is false).
+        internal static ICryptoTransform _DesEncrypt { get { return _des.CreateEncryptor(); } }
+        internal static ICryptoTransform _DesDecrypt { get { return _des.CreateDecryptor(); } }
 
         internal CNativeBuffer _buffer;
         #region Debugging related functions
