@@ -126,6 +126,29 @@ namespace BackEnd.Tests
             }
         }
 
+        [Fact]
+        public void CommandBuilderOnUniDataUpdatesARowWithTwoNullableColumns()
+        {
+            using (IfxConnection conn = Open("ifxnullables", "UNIDATA"))
+            {
+                IfxCommand cmd = conn.CreateCommand();
+                cmd.CommandText = "CREATE TABLE TOOLS (ID INTEGER PRIMARY KEY, NAME VARCHAR(20), SIZE VARCHAR(5))";
+                cmd.ExecuteNonQuery();
+                cmd.CommandText = "INSERT INTO TOOLS VALUES (1, 'saw', 'M')";
+                cmd.ExecuteNonQuery();
+                using (IfxDataAdapter adapter = new IfxDataAdapter("SELECT ID, NAME, SIZE FROM TOOLS", conn))
+                using (IfxCommandBuilder builder = new IfxCommandBuilder(adapter))
+                {
+                    DataTable table = new DataTable();
+                    adapter.Fill(table);
+                    table.Rows[0]["SIZE"] = "XL";
+                    Assert.Equal(1, adapter.Update(table));
+                }
+                cmd.CommandText = "SELECT SIZE FROM TOOLS";
+                Assert.Equal("XL", cmd.ExecuteScalar());
+            }
+        }
+
         [Theory]
         [InlineData("UNIVERSE")]
         [InlineData("UNIDATA")]

@@ -17,9 +17,10 @@ namespace IBM.Data.Prireria
         // ----------------
         private const string WhereClause3 = "((CAST( ? AS {1}) IS NULL AND CAST({0} AS {1}) IS NULL) OR (CAST({0} AS {1}) = ?))";
         /// <summary>
-        /// The U2 form has one placeholder. The IS NULL test takes no parameter.
+        /// The U2 form has two placeholders, like the others: a nullable non-key column takes two
+        /// WHERE parameters.
         /// </summary>
-        private const string WhereClause3ForU2 = "(({0} IS NULL) OR ({0} = ?))";
+        private const string WhereClause3ForU2 = "((? IS NULL AND {0} IS NULL) OR ({0} = ?))";
         /// <summary>
         /// The IDS null-safe form has two placeholders, and both are bound to the same original
         /// value. A nullable non-key column therefore uses two WHERE parameters, which is why the
