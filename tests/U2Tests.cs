@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using IBM.Data.U2.Ucinet;
 using Xunit;
 
@@ -218,6 +219,17 @@ namespace BackEnd.Tests
             Assert.Equal(2, keys.Rows.Count);
             Assert.Equal("A", keys.Rows[1]["COLUMN_NAME"]);
             Assert.Equal((short)2, keys.Rows[1]["KEY_SEQ"]);
+            env.Close();
+        }
+
+        [Fact]
+        public void AResultGivesThePrimaryKeyOfItsTable()
+        {
+            UciEnv env = new UciEnv();
+            Run(env.CreateConnection(_server.ConnectionString("resultkeys")), "CREATE TABLE CODES (K INTEGER PRIMARY KEY, V VARCHAR(5))");
+            UciStatement stmt = env.CreateConnection(_server.ConnectionString("resultkeys")).CreateUciStatement();
+            stmt.ExecuteDirect("SELECT V, K FROM CODES");
+            Assert.Equal("K", Assert.Single(stmt.CreateResultSet().GetPrimaryKey(0).Rows.Cast<DataRow>())["COLUMN_NAME"]);
             env.Close();
         }
     }

@@ -741,6 +741,7 @@ namespace IBM.Data.U2.Ucinet
 			SetSourceCodePage();
 			SetAllServerOptions();
 			CreateSchemaCollection();
+			CreatePrimaryKeyCollection();
 			UciTrace.ExitIf(UciTrace.GetTraceCond(TraceLevel.Info), "Connect()");
 		}
 
