@@ -180,7 +180,7 @@ namespace BackEnd.Tests
                     Assert.Equal("washer", reader.GetString(0));
                 }
                 DataTable tables = conn.GetSchema("Tables");
-                Assert.Equal("PARTS", tables.Rows[0]["TABLE_NAME"]);
+                Assert.Equal("PARTS", tables.Select("TABLE_TYPE = 'TABLE'")[0]["TABLE_NAME"]);
                 DataTable columns = conn.GetSchema("Columns", new[] { null, null, "PARTS" });
                 Assert.Equal("NAME", columns.Rows[1]["COLUMN_NAME"]);
                 Assert.Equal("INTEGER", columns.Rows[0]["DATA_TYPE_NAME"]);

@@ -223,6 +223,16 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void OnUniDataTheKeysOfATableMadeAfterConnectingAreFound()
+        {
+            UciEnv env = new UciEnv();
+            UciConnection conn = env.CreateConnection(_server.ConnectionString("udempty").Replace("UNIVERSE", "UNIDATA"));
+            Run(conn, "CREATE TABLE LATE (ID INTEGER PRIMARY KEY)");
+            Assert.Equal("ID", Assert.Single(conn.GetPrimaryKeyDataTable("LATE").Rows.Cast<DataRow>())["COLUMN_NAME"]);
+            env.Close();
+        }
+
+        [Fact]
         public void AResultGivesThePrimaryKeyOfItsTable()
         {
             UciEnv env = new UciEnv();

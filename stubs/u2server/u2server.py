@@ -303,8 +303,10 @@ class Session(socketserver.StreamRequestHandler):
                "CAST(1 - p.\"notnull\" AS INTEGER) AS NULLABLE, '' AS REMARKS, p.dflt_value AS COLUMN_DEFAULT, "
                "CAST(%s AS INTEGER) AS CHAR_OCTET_LENGTH, CAST(p.cid + 1 AS INTEGER) AS COLUMN_POSITION"
                % (acct, code, name, size, scale, size))
+        # the account's tables and views, and its catalog tables (so an account with no table has an owner)
         body = {"TABLES": "SELECT %s AS TABLE_OWNER, m.name AS TABLE_NAME, upper(m.type) AS TABLE_TYPE, '' AS REMARKS "
-                          "FROM %s" % (acct, objs),
+                          "FROM %s UNION ALL SELECT %s, 'SQL' || column1, 'SYSTEM TABLE', '' FROM (VALUES ('Tables'), "
+                          "('Columns'), ('SpecialColumns'))" % (acct, objs, acct),
                 "COLUMNS": "SELECT %s FROM %s" % (col, cols),
                 # the key columns: the column's description, then its place in the key and the key's name
                 "SPECIALCOLUMNS": "SELECT CAST(2 AS INTEGER) AS SCOPE, '' AS TABLE_QUALIFIER, %s, "
