@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using IBM.Data;
 using IBM.Data.Prireria;
 using Xunit;
@@ -146,6 +147,21 @@ namespace BackEnd.Tests
                 }
                 cmd.CommandText = "SELECT SIZE FROM TOOLS";
                 Assert.Equal("XL", cmd.ExecuteScalar());
+            }
+        }
+
+        [Fact]
+        public void GetSchemaOnUniVerseListsProceduresAndTablePrivileges()
+        {
+            using (IfxConnection conn = Open("ifxprivs"))
+            {
+                IfxCommand cmd = conn.CreateCommand();
+                cmd.CommandText = "CREATE TABLE BINS (ID INTEGER)";
+                cmd.ExecuteNonQuery();
+                Assert.Empty(conn.GetSchema("Procedures").Rows);
+                Assert.Empty(conn.GetSchema("ProcedureParameters", new[] { null, "ifxprivs", "BINSUB" }).Rows);
+                DataRow privilege = conn.GetSchema("TablePrivileges", new[] { null, "ifxprivs", "BINS" }).Rows.Cast<DataRow>().Single();
+                Assert.Equal("ifxprivs.BINS: ALL to " + U2ServerFixture.User, privilege["TABLE_SCHEM"] + "." + privilege["TABLE_NAME"] + ": " + privilege["PRIVILEGE"] + " to " + privilege["GRANTEE"]);
             }
         }
 

@@ -12,14 +12,16 @@ ctypes), one database file per account under --data; a column is described with 
 updatable when it has one. The catalog calls the client makes are answered from SQLite's catalog
 and the accounts under --data: *HS.OLEDBINFO('ACCTS'|'TABS'|'COLS'|'KEYS', ...) (UniVerse), the
 SQLTables/SQLColumns/SQLSpecialColumns tables with DECODE (UniData, made afresh in the session's
-temp schema when a statement names them) and *XTOOLSUB's list of accounts (third argument,
-name<VM>file records split by FM). The account's own schema qualifier reads as SQLite's main.
+temp schema when a statement names them; SQLTables lists them too), *XTOOLSUB's list of accounts
+(third argument, name<VM>file records split by FM), LIST UV_USERS ... TOXML (the one user, who may
+use all of the account's tables) and &MAP&, the catalogue of programs (empty: it catalogues none).
+The account's own schema qualifier reads as SQLite's main.
 
     python3 u2server.py --data DIR --user U --password P [--port N]
 
 Prints "PORT <n>" once it listens; stops when its standard input closes.
 """
-import argparse, ctypes, ctypes.util, os, re, socketserver, struct, sys, threading
+import argparse, ctypes, ctypes.util, html, os, re, socketserver, struct, sys, threading
 
 # argument types (UniRPCPacket.m_UNIRPC_*) and function codes
 T_INT, T_DOUBLE, T_BYTE, T_STRING, T_INTS, T_DOUBLES = 0, 1, 2, 3, 4, 5
@@ -45,6 +47,18 @@ CATALOG_TYPES = {b"DATA_TYPE": "INTEGER", b"COLUMN_SIZE": "INTEGER", b"BUFFER_LE
 OLEDBINFO = re.compile(rb"^\s*call\s+\*HS\.OLEDBINFO\s*\((.*)\)\s*;?\s*$", re.I | re.S)
 XTOOLSUB = re.compile(rb"^\s*call\s+\*?XTOOLSUB\s*\(", re.I)
 UD_CATALOG = re.compile(rb"\bSQL(Tables|Columns|SpecialColumns)\b", re.I)
+LIST_USERS = re.compile(rb"^\s*call\s+LIST\s+UV_USERS\s+WHEN\s+SCHEMAS\s*=\s*('(?:[^']|'')*')\s+AND\s+TABLES\s*=\s*"
+                        rb"('(?:[^']|'')*')\s+TOXML\s*;?\s*$", re.I)
+MAP = b"&MAP&"                                       # UniVerse's catalogue of programs
+# LIST UV_USERS ... TOXML: its schema first (a user, the schemas and tables it may use), so that an answer with no
+# table still reads as these two tables
+USERS_XSD = ('<xs:schema id="USERS" xmlns:xs="http://www.w3.org/2001/XMLSchema" xmlns:msdata="urn:schemas-microsoft-com:'
+             'xml-msdata"><xs:element name="USERS" msdata:IsDataSet="true"><xs:complexType><xs:choice maxOccurs="unbounded">'
+             '<xs:element name="UV_USERS"><xs:complexType><xs:sequence><xs:element name="SCHEMAS_MV" minOccurs="0" '
+             'maxOccurs="unbounded"><xs:complexType><xs:attribute name="SCHEMAS" type="xs:string"/><xs:attribute '
+             'name="TABLES" type="xs:string"/></xs:complexType></xs:element></xs:sequence><xs:attribute name="AUTHOR" '
+             'type="xs:string"/><xs:attribute name="RESOURCEAUTH" type="xs:string"/></xs:complexType></xs:element>'
+             '</xs:choice></xs:complexType></xs:element></xs:schema>')
 DECODE = re.compile(rb"\bDECODE\s*\(([^()]*)\)", re.I)
 ARG = re.compile(rb"'(?:[^']|'')*'|\?|[^,\s]+")
 # the account's tables and views (m), and their columns (p), in SQLite's catalog
@@ -252,6 +266,15 @@ class Session(socketserver.StreamRequestHandler):
     def catalog(self, sql):
         """The SQLite query that answers a catalog call (*HS.OLEDBINFO), from SQLite's own catalog of
         the account's file; the call's arguments stay where they were, ? as numbered parameters."""
+        m = LIST_USERS.match(sql)
+        if m:                                    # the users and the tables they may use, as XML: the one user, all
+            s, t = (g.decode() for g in m.groups())   # of the account's tables ('' restricts nothing)
+            esc = "replace(replace(replace(m.name, '&', '&amp;'), '<', '&lt;'), '\"', '&quot;')"
+            return ("SELECT '<USERS>%s' || coalesce('<UV_USERS AUTHOR=\"%s\" RESOURCEAUTH=\"YES\">' || group_concat("
+                    "'<SCHEMAS_MV SCHEMAS=\"%s\" TABLES=\"' || %s || '\"/>', '') || '</UV_USERS>', '') || '</USERS>' AS UV_USERS "
+                    "FROM %s AND (%s = '' OR %s = %s) AND (%s = '' OR m.name = %s)"
+                    % (USERS_XSD, html.escape(CONFIG.user).replace("'", "''"), self.account, esc, OBJECTS, s, s,
+                       sql_text(self.account), t, t))
         m = OLEDBINFO.match(sql)
         if not m:
             return None
@@ -329,6 +352,10 @@ class Session(socketserver.StreamRequestHandler):
                                               for n in self.accounts()), b""]
             return (0, 0, 4, kind)
         sql = self.catalog(a[1])
+        if sql is None and MAP in a[1]:          # it catalogues no programs
+            self.exec('CREATE TEMP TABLE IF NOT EXISTS "&MAP&" (NAME VARCHAR(254), WHO VARCHAR(254), VAR VARCHAR(254), '
+                      'ARGS INTEGER, CONSTANTS VARCHAR(254))')
+            a[1] = a[1].replace(MAP, b'temp."&MAP&"')
         if sql is None and self.kind == "UD":    # UniData's catalog tables and DECODE
             for which in {m.decode() for m in UD_CATALOG.findall(a[1])}:
                 self.ud_catalog(which)
