@@ -39,7 +39,7 @@ namespace BackEnd.Tests
             return "servertype=UNIVERSE;hostname=127.0.0.1;Port=" + Port + ";uid=" + User + ";pwd=" + pwd + ";database=" + database;
         }
 
-        private static string FindScript()
+        internal static string FindScript()
         {
             foreach (string from in new[] { AppDomain.CurrentDomain.BaseDirectory, Environment.CurrentDirectory })
             {
@@ -220,6 +220,29 @@ namespace BackEnd.Tests
             Assert.Equal("A", keys.Rows[1]["COLUMN_NAME"]);
             Assert.Equal((short)2, keys.Rows[1]["KEY_SEQ"]);
             env.Close();
+        }
+
+        [Fact]
+        public void EnumerateU2DBsListsTheAccountsUnderALatin1Locale()
+        {
+            // The client splits the list on one-byte marks decoded in the default code page, single-byte
+            // on its host: it runs in a child process under the Latin-1 locale that .ci/run makes (README).
+            string locale = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(U2ServerFixture.FindScript()), "..", "..", "bin", "locale"));
+            Assert.True(Directory.Exists(Path.Combine(locale, "en_US.ISO-8859-1")), "no " + locale + "/en_US.ISO-8859-1: run .ci/run");
+            string script = Path.GetTempFileName();
+            File.WriteAllText(script, "foreach (System.Data.DataRow r in IBM.Data.U2.Ucinet.UciEnv.EnumerateU2DBs(\"127.0.0.1\", \"" + _server.Port +
+                "\", \"" + U2ServerFixture.User + "\", \"" + U2ServerFixture.Password + "\").Rows) print(r[\"DatabaseName\"]);");
+            ProcessStartInfo start = new ProcessStartInfo("csharp", "-r:System.Data.dll \"-r:" + typeof(UciEnv).Assembly.Location + "\" \"" + script + "\"")
+                { UseShellExecute = false, RedirectStandardOutput = true };
+            start.EnvironmentVariables["LOCPATH"] = locale;
+            start.EnvironmentVariables["LC_ALL"] = "en_US.ISO-8859-1";
+            using (Process child = Process.Start(start))
+            {
+                string[] names = child.StandardOutput.ReadToEnd().Split('\n');
+                child.WaitForExit();
+                File.Delete(script);
+                Assert.True(names.Contains("uv") && names.Contains("demo"), string.Join("\n", names));
+            }
         }
 
         [Fact]
