@@ -210,6 +210,44 @@ public class PrireriaNativeTests : IDisposable
     }
 
     [Fact]
+    public void AnEmptyCommandTextIsRefusedByEveryExecute()
+    {
+        using (IfxCommand cmd = new IfxCommand("", conn))
+        {
+            foreach (Action execute in new Action[] { () => cmd.ExecuteReader(), () => cmd.ExecuteNonQuery(), () => cmd.ExecuteScalar(), () => cmd.ExecuteRow() })
+                Assert.Contains("CommandTextRequired", Assert.Throws<InvalidOperationException>(execute).Message);
+        }
+    }
+
+    [Fact]
+    public void AnUpdatableResultSetDeletesTheCurrentRow()
+    {
+        Run("INSERT INTO fruit (id, name) VALUES (?, ?), (?, ?)", 1, "apple", 2, "pear");
+        using (IfxCommand cmd = new IfxCommand("SELECT id, name FROM fruit ORDER BY id", conn))
+        using (IfxResultSet rs = cmd.ExecuteResultSet(IfxResultSetOptions.Scrollable | IfxResultSetOptions.Updatable))
+        {
+            Assert.True(rs.ReadLast());
+            rs.Delete();
+        }
+        using (IfxCommand cmd = new IfxCommand("SELECT group_concat(id || name) FROM fruit", conn))
+            Assert.Equal("1apple", cmd.ExecuteScalar());
+    }
+
+    [Fact]
+    public void ReadAbsolutePastTheLastRowReadsNothing()
+    {
+        for (int id = 1; id <= 10; id++)
+            Run("INSERT INTO fruit (id) VALUES (?)", id);
+        using (IfxCommand cmd = new IfxCommand("SELECT id FROM fruit ORDER BY id", conn))
+        using (IfxResultSet rs = cmd.ExecuteResultSet(IfxResultSetOptions.Scrollable))
+        {
+            Assert.False(rs.ReadAbsolute(11));
+            Assert.True(rs.ReadAbsolute(10));
+            Assert.Equal(10, rs.GetInt32(0));
+        }
+    }
+
+    [Fact]
     public void DataSourceEnumeratorListsTheLocalDatabases()
     {
         string name = "ifx" + Guid.NewGuid().ToString("N").Substring(0, 5);

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using IBM.Data;
 using IBM.Data.Prireria;
 using Xunit;
@@ -113,6 +114,57 @@ namespace BackEnd.Tests
             }
         }
 
+        [Fact]
+        public void AConnectionWithoutPoolingOpensAgain()
+        {
+            using (IfxConnection conn = new IfxConnection("Server=127.0.0.1:" + _server.Port + ";Database=ifxpool;UID=" +
+                U2ServerFixture.User + ";PWD=" + U2ServerFixture.Password + ";ServerType=UNIVERSE;Pooling=false"))
+            {
+                conn.Open();
+                conn.Close();
+                conn.Open();
+                Assert.Equal(ConnectionState.Open, conn.State);
+            }
+        }
+
+        [Fact]
+        public void CommandBuilderOnUniDataUpdatesARowWithTwoNullableColumns()
+        {
+            using (IfxConnection conn = Open("ifxnullables", "UNIDATA"))
+            {
+                IfxCommand cmd = conn.CreateCommand();
+                cmd.CommandText = "CREATE TABLE TOOLS (ID INTEGER PRIMARY KEY, NAME VARCHAR(20), SIZE VARCHAR(5))";
+                cmd.ExecuteNonQuery();
+                cmd.CommandText = "INSERT INTO TOOLS VALUES (1, 'saw', 'M')";
+                cmd.ExecuteNonQuery();
+                using (IfxDataAdapter adapter = new IfxDataAdapter("SELECT ID, NAME, SIZE FROM TOOLS", conn))
+                using (IfxCommandBuilder builder = new IfxCommandBuilder(adapter))
+                {
+                    DataTable table = new DataTable();
+                    adapter.Fill(table);
+                    table.Rows[0]["SIZE"] = "XL";
+                    Assert.Equal(1, adapter.Update(table));
+                }
+                cmd.CommandText = "SELECT SIZE FROM TOOLS";
+                Assert.Equal("XL", cmd.ExecuteScalar());
+            }
+        }
+
+        [Fact]
+        public void GetSchemaOnUniVerseListsProceduresAndTablePrivileges()
+        {
+            using (IfxConnection conn = Open("ifxprivs"))
+            {
+                IfxCommand cmd = conn.CreateCommand();
+                cmd.CommandText = "CREATE TABLE BINS (ID INTEGER)";
+                cmd.ExecuteNonQuery();
+                Assert.Empty(conn.GetSchema("Procedures").Rows);
+                Assert.Empty(conn.GetSchema("ProcedureParameters", new[] { null, "ifxprivs", "BINSUB" }).Rows);
+                DataRow privilege = conn.GetSchema("TablePrivileges", new[] { null, "ifxprivs", "BINS" }).Rows.Cast<DataRow>().Single();
+                Assert.Equal("ifxprivs.BINS: ALL to " + U2ServerFixture.User, privilege["TABLE_SCHEM"] + "." + privilege["TABLE_NAME"] + ": " + privilege["PRIVILEGE"] + " to " + privilege["GRANTEE"]);
+            }
+        }
+
         [Theory]
         [InlineData("UNIVERSE")]
         [InlineData("UNIDATA")]
@@ -144,7 +196,7 @@ namespace BackEnd.Tests
                     Assert.Equal("washer", reader.GetString(0));
                 }
                 DataTable tables = conn.GetSchema("Tables");
-                Assert.Equal("PARTS", tables.Rows[0]["TABLE_NAME"]);
+                Assert.Equal("PARTS", tables.Select("TABLE_TYPE = 'TABLE'")[0]["TABLE_NAME"]);
                 DataTable columns = conn.GetSchema("Columns", new[] { null, null, "PARTS" });
                 Assert.Equal("NAME", columns.Rows[1]["COLUMN_NAME"]);
                 Assert.Equal("INTEGER", columns.Rows[0]["DATA_TYPE_NAME"]);
