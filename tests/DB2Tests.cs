@@ -735,4 +735,19 @@ public class DB2Tests : IDisposable
         using (DB2Command cmd = new DB2Command("SELECT group_concat(id || name, ',') FROM (SELECT * FROM fruit ORDER BY id)", conn))
             Assert.Equal("1quince,3fig", cmd.ExecuteScalar());
     }
+
+    // Issue 22: the stand-in answers as the server it stands in for.
+
+    object Scalar(string sql)
+    {
+        using (DB2Command cmd = new DB2Command(sql, conn))
+            return cmd.ExecuteScalar();
+    }
+
+    [Fact]
+    public void ABlankStatementFailsWith42617()
+    {
+        DB2Exception e = Assert.Throws<DB2Exception>(() => Run("   "));
+        Assert.Equal("42617", e.Errors[0].SQLState);
+    }
 }

@@ -42,6 +42,7 @@ int prepare(stmt *s, const u16 *text)
         free(cast);
     }
     if (rc != SQLITE_OK) return sqlerr(&s->h, s->c->db, rc);
+    if (!s->st) { diag(&s->h, "42617", -198, "the statement text is blank or empty"); return ERR; }
     s->rc = SQLITE_DONE;
     describe(s);                /* a prepared statement already describes its result */
     return OK;
