@@ -745,6 +745,15 @@ public class DB2Tests : IDisposable
     }
 
     [Fact]
+    public void AddingMonthsKeepsTheDayWithinTheMonth()
+    {
+        Run("CREATE TABLE member (joined DATE)");
+        Run("INSERT INTO member VALUES ('2020-02-29')");
+        Assert.Equal(new DateTime(2021, 2, 28), Convert.ToDateTime(Scalar("SELECT (joined + 12 MONTHS) FROM member")));
+        Assert.Equal(new DateTime(2019, 2, 28), Convert.ToDateTime(Scalar("SELECT (joined + -1 YEARS) FROM member")));
+    }
+
+    [Fact]
     public void ABlankStatementFailsWith42617()
     {
         DB2Exception e = Assert.Throws<DB2Exception>(() => Run("   "));

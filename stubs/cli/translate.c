@@ -10,6 +10,7 @@
  *   ALTER TABLE s.t ADD CONSTRAINT ... FOREIGN KEY -> the constraint written into the table's schema
  *   NOT NULL WITH DEFAULT, RENAME TABLE t TO n     -> NOT NULL DEFAULT the type's value, ALTER TABLE t RENAME TO n
  *   (a + n DAYS) and YEARS ... SECONDS             -> TIMESTAMP(strftime(..., a, n || ' days'))
+ *   (a + n MONTHS), (a + n YEARS)                  -> ADDMONTHS(a, n), the day kept within the month
  *   COUNT_BIG, CURRENT TIMESTAMP                   -> COUNT, the local time
  *   LEFT(s, n), RIGHT(s, n)                        -> LEFTCHARS, RIGHTCHARS (LEFT, RIGHT are join words)
  *   SYSIBM.SYSDUMMY1, SYSCAT.TABLES                -> a row, a query of the schemas' tables
@@ -63,6 +64,21 @@ static void timestamp(sqlite3_context *cx, int argc, sqlite3_value **argv)
     char buf[40];
     if (!fields(argv[0], f)) return;
     snprintf(buf, sizeof buf, "%04d-%02d-%02d %02d:%02d:%02d.%06d", f[0], f[1], f[2], f[3], f[4], f[5], f[6]);
+    sqlite3_result_text(cx, buf, -1, SQLITE_TRANSIENT);
+}
+
+/* ADDMONTHS(a, n): a timestamp n months on, its day the month's last where the month is shorter */
+static void addmonths(sqlite3_context *cx, int argc, sqlite3_value **argv)
+{
+    (void)argc;
+    int f[7];
+    char buf[40];
+    if (!fields(argv[0], f) || sqlite3_value_type(argv[1]) == SQLITE_NULL) return;
+    int64_t m = (int64_t)f[0] * 12 + f[1] - 1 + sqlite3_value_int64(argv[1]);
+    int y = (int)(m / 12), mo = (int)(m % 12) + 1, leap = (y % 4 == 0 && y % 100) || y % 400 == 0;
+    static const int days[] = { 31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31 };
+    int last = days[mo - 1] + (mo == 2 && leap);
+    snprintf(buf, sizeof buf, "%04d-%02d-%02d %02d:%02d:%02d.%06d", y, mo, f[2] > last ? last : f[2], f[3], f[4], f[5], f[6]);
     sqlite3_result_text(cx, buf, -1, SQLITE_TRANSIENT);
 }
 
@@ -196,6 +212,7 @@ void translate_open(sqlite3 *db)
     for (int i = 0; i < 4; i++) sqlite3_create_function(db, bitnames[i], i < 3 ? 2 : 1, f, (void *)(intptr_t)i, bits, 0, 0);
     sqlite3_create_function(db, "TIMESTAMP", 1, f, 0, timestamp, 0, 0);
     sqlite3_create_function(db, "CONCAT", 2, f, 0, concat, 0, 0);
+    sqlite3_create_function(db, "ADDMONTHS", 2, f, 0, addmonths, 0, 0);
     sqlite3_create_function(db, "LOCATE", 2, f, 0, locate, 0, 0);
     sqlite3_create_function(db, "LOCATE", 3, f, 0, locate, 0, 0);
     sqlite3_create_function(db, "LEFTCHARS", 2, f, 0, leftright, 0, 0);
@@ -372,7 +389,8 @@ static char *rewrite(sqlite3 *db, char *s)
                 else if (*open == '(' && depth-- == 0) break;
             }
             if (*open != '(') continue;
-            char *r = sqlite3_mprintf("TIMESTAMP(strftime('%%Y-%%m-%%d %%H:%%M:%%f', %.*s, (%.*s) || ' %.*s'))",
+            char *r = k < 2 ? sqlite3_mprintf("ADDMONTHS(%.*s, (%.*s) * %d)", (int)(b - 3 - open - 1), open + 1, (int)(n - b), b, k ? 1 : 12)
+                : sqlite3_mprintf("TIMESTAMP(strftime('%%Y-%%m-%%d %%H:%%M:%%f', %.*s, (%.*s) || ' %.*s'))",
                                       (int)(b - 3 - open - 1), open + 1, (int)(n - b), b, (int)(strlen(units[k]) - 1), units[k]);
             size_t o = open - s;
             s = splice(s, open, e + 1, r);
