@@ -745,6 +745,13 @@ public class DB2Tests : IDisposable
     }
 
     [Fact]
+    public void LikeComparesCase()
+    {
+        Run("INSERT INTO fruit (id, name) VALUES (1, 'Apple'), (2, 'apple')");
+        Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM fruit WHERE name LIKE 'a%'")));
+    }
+
+    [Fact]
     public void AddingMonthsKeepsTheDayWithinTheMonth()
     {
         Run("CREATE TABLE member (joined DATE)");

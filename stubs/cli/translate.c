@@ -15,7 +15,9 @@
  *   LEFT(s, n), RIGHT(s, n)                        -> LEFTCHARS, RIGHTCHARS (LEFT, RIGHT are join words)
  *   SYSIBM.SYSDUMMY1, SYSCAT.TABLES                -> a row, a query of the schemas' tables
  * and the functions SqlGenerator writes (CONCAT, YEAR ... MICROSECOND, DAYOFYEAR, DAYS, TIMESTAMP,
- * LOCATE, LEFT, RIGHT, TRUNCATE, BITAND ...) are registered on each connection.
+ * LOCATE, LEFT, RIGHT, TRUNCATE, BITAND ...) are registered on each connection. LIKE compares case
+ * as the server does: x LIKE p is written x REGEXP p, a function that matches p as a GLOB (SQLite's LIKE,
+ * which the catalog queries keep, ignores case).
  * A schema is an attached database, the file ".<database>.<schema>" beside the database's file; it
  * comes into being when a statement first names it, as this family's schemas do.
  */
@@ -80,6 +82,25 @@ static void addmonths(sqlite3_context *cx, int argc, sqlite3_value **argv)
     int last = days[mo - 1] + (mo == 2 && leap);
     snprintf(buf, sizeof buf, "%04d-%02d-%02d %02d:%02d:%02d.%06d", y, mo, f[2] > last ? last : f[2], f[3], f[4], f[5], f[6]);
     sqlite3_result_text(cx, buf, -1, SQLITE_TRANSIENT);
+}
+
+/* REGEXP(p, x [, escape]): x LIKE p [ESCAPE escape], case compared (the pattern as a GLOB) */
+static void like(sqlite3_context *cx, int argc, sqlite3_value **argv)
+{
+    const char *p = (const char *)sqlite3_value_text(argv[0]), *x = (const char *)sqlite3_value_text(argv[1]);
+    const char *esc = argc > 2 ? (const char *)sqlite3_value_text(argv[2]) : "";
+    if (!p || !x || !esc) return;
+    char *g = sqlite3_malloc64(strlen(p) * 3 + 1), *o = g;
+    for (; *p; p++) {
+        int lit = *esc && *p == *esc && p[1];
+        if (lit) p++;
+        if (!lit && (*p == '%' || *p == '_')) *o++ = *p == '%' ? '*' : '?';
+        else if (*p == '*' || *p == '?' || *p == '[') { *o++ = '['; *o++ = *p; *o++ = ']'; }
+        else *o++ = *p;
+    }
+    *o = 0;
+    sqlite3_result_int(cx, sqlite3_strglob(g, x) == 0);
+    sqlite3_free(g);
 }
 
 static void concat(sqlite3_context *cx, int argc, sqlite3_value **argv)
@@ -213,6 +234,8 @@ void translate_open(sqlite3 *db)
     sqlite3_create_function(db, "TIMESTAMP", 1, f, 0, timestamp, 0, 0);
     sqlite3_create_function(db, "CONCAT", 2, f, 0, concat, 0, 0);
     sqlite3_create_function(db, "ADDMONTHS", 2, f, 0, addmonths, 0, 0);
+    sqlite3_create_function(db, "REGEXP", 2, f, 0, like, 0, 0);
+    sqlite3_create_function(db, "REGEXP", 3, f, 0, like, 0, 0);
     sqlite3_create_function(db, "LOCATE", 2, f, 0, locate, 0, 0);
     sqlite3_create_function(db, "LOCATE", 3, f, 0, locate, 0, 0);
     sqlite3_create_function(db, "LEFTCHARS", 2, f, 0, leftright, 0, 0);
@@ -402,6 +425,7 @@ static char *rewrite(sqlite3 *db, char *s)
     for (int k = 0; k < 2; k++)
         for (const char *at = s; (p = find((char *)at, k ? "RIGHT" : "LEFT", &e)); at = p + 1)
             if (*e == '(') { size_t o = p - s; s = splice(s, p, e, k ? "RIGHTCHARS" : "LEFTCHARS"); p = s + o; }
+    for (const char *at = s; (p = find((char *)at, "LIKE", &e)); at = p + 1) { size_t o = p - s; s = splice(s, p, e, "REGEXP"); p = s + o; }
     while ((p = find(s, "CURRENT TIMESTAMP", &e))) s = splice(s, p, e, "strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime')");
     while ((p = find(s, "SYSIBM", &e)) && *e == '.' && (x = words(e + 1, "SYSDUMMY1"))) s = splice(s, p, x, "(SELECT 'Y' AS IBMREQD)");
     while ((p = find(s, "SYSCAT", &e)) && *e == '.' && (x = words(e + 1, "TABLES"))) {
