@@ -745,6 +745,15 @@ public class DB2Tests : IDisposable
     }
 
     [Fact]
+    public void ForBitDataColumnsAreReadAsBytes()
+    {
+        Run("CREATE TABLE bits (id INTEGER, b VARCHAR(8) FOR BIT DATA, l LONG VARCHAR FOR BIT DATA)");
+        Run("INSERT INTO bits VALUES (1, ?, ?)", new byte[] { 1, 2, 0 }, new byte[] { 9 });
+        Assert.Equal(new byte[] { 1, 2, 0 }, Scalar("SELECT b FROM bits"));
+        Assert.Equal(new byte[] { 9 }, Scalar("SELECT l FROM bits"));
+    }
+
+    [Fact]
     public void LikeComparesCase()
     {
         Run("INSERT INTO fruit (id, name) VALUES (1, 'Apple'), (2, 'apple')");

@@ -140,6 +140,7 @@ u16 coltype(sqlite3_stmt *st, int i, int hasrow, uint32_t *len)
         if (strstr(u, "BIGINT")) return DD_INT8;
         if (strstr(u, "SMALLINT")) return DD_INT2;
         if (strstr(u, "INT")) return DD_INT4;
+        if (strstr(u, "FOR BIT DATA")) return DD_VARBYTES;
         if (strstr(u, "CHAR") || strstr(u, "CLOB") || strstr(u, "TEXT")) return DD_VARCHAR;
         if (strstr(u, "BLOB") || strstr(u, "BINARY")) return DD_VARBYTES;
         if (strstr(u, "REAL")) return DD_REAL;

@@ -12,6 +12,7 @@
  *   (a + n DAYS) and YEARS ... SECONDS             -> TIMESTAMP(strftime(..., a, n || ' days'))
  *   (a + n MONTHS), (a + n YEARS)                  -> ADDMONTHS(a, n), the day kept within the month
  *   COUNT_BIG, CURRENT TIMESTAMP                   -> COUNT, the local time
+ *   VARCHAR(n) FOR BIT DATA                        -> VARCHAR FOR BIT DATA(n) (SQLite's type names)
  *   LEFT(s, n), RIGHT(s, n)                        -> LEFTCHARS, RIGHTCHARS (LEFT, RIGHT are join words)
  *   SYSIBM.SYSDUMMY1, SYSCAT.TABLES                -> a row, a query of the schemas' tables
  * and the functions SqlGenerator writes (CONCAT, YEAR ... MICROSECOND, DAYOFYEAR, DAYS, TIMESTAMP,
@@ -421,6 +422,18 @@ static char *rewrite(sqlite3 *db, char *s)
             p = s + o;
         }
     while ((p = find(s, "COUNT_BIG", &e))) s = splice(s, p, e, "COUNT");
+    /* CHAR(n) FOR BIT DATA: the size after the type's words */
+    for (const char *at = s; (p = find((char *)at, "FOR BIT DATA", &e)); at = p + 1) {
+        const char *c = p, *open = p;
+        while (c > s && isspace((unsigned char)c[-1])) c--;
+        while (open > s && *open != '(') open--;
+        if (c == s || c[-1] != ')' || *open != '(') continue;
+        char *r = sqlite3_mprintf(" FOR BIT DATA%.*s", (int)(c - open), open);
+        size_t o = open - s;
+        s = splice(s, open, e, r);
+        sqlite3_free(r);
+        p = s + o;
+    }
     /* LEFT and RIGHT are words of SQLite's joins: the functions go by other names */
     for (int k = 0; k < 2; k++)
         for (const char *at = s; (p = find((char *)at, k ? "RIGHT" : "LEFT", &e)); at = p + 1)
