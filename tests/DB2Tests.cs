@@ -754,6 +754,22 @@ public class DB2Tests : IDisposable
     }
 
     [Fact]
+    public void CountBigIsABigint()
+    {
+        Run("INSERT INTO fruit (id) VALUES (1), (2)");
+        Assert.Equal(2L, Scalar("SELECT COUNT_BIG(*) FROM fruit"));
+    }
+
+    [Fact]
+    public void AggregatesOfADecimalColumnAreDecimal()
+    {
+        Run("CREATE TABLE sale (amount DECIMAL(9,2))");
+        Run("INSERT INTO sale VALUES (12.5), (9.99), (8)");
+        Assert.Equal(new object[] { 30.49m, 8m, 10.1633333333333m },
+            new[] { Scalar("SELECT SUM(amount) FROM sale"), Scalar("SELECT MIN(amount) FROM sale"), Scalar("SELECT AVG(amount) FROM sale") });
+    }
+
+    [Fact]
     public void LikeComparesCase()
     {
         Run("INSERT INTO fruit (id, name) VALUES (1, 'Apple'), (2, 'apple')");

@@ -116,8 +116,10 @@ int bindparams(stmt *s, int n, unsigned char *info)
    TIMESTAMP(p) (default 6) is 20 + p characters (19 without a fraction) */
 u16 coltype(sqlite3_stmt *st, int i, int hasrow, uint32_t *len)
 {
+    char agg[64];
     const char *d = sqlite3_column_decltype(st, i);
     if (!d) d = catalogdecl(st, i);
+    if (!d) d = exprdecl(st, i, agg);                 /* COUNT_BIG, an aggregate of a DECIMAL: translate.c */
     *len = 32672;
     if (d) {
         char u[64]; int n = 0, p = -1, sc = 0;
@@ -356,7 +358,10 @@ static unsigned char *putpacked(unsigned char *q, sqlite3_stmt *st, int i, uint3
     int p = len >> 16 & 0xff, sc = len >> 24, nb = p / 2 + 1, nd = 2 * nb - 1;
     char buf[400], dig[64];
     const char *v = (const char *)sqlite3_column_text(st, i);
-    if (sqlite3_column_type(st, i) == SQLITE_FLOAT || strpbrk(v, "eE")) snprintf(buf, sizeof buf, "%.*f", sc, sqlite3_column_double(st, i));
+    if (sqlite3_column_type(st, i) == SQLITE_FLOAT || strpbrk(v, "eE")) {    /* a double's 15 digits, else rounded to the scale */
+        snprintf(buf, sizeof buf, "%.15g", sqlite3_column_double(st, i));
+        if (strpbrk(buf, "eE")) snprintf(buf, sizeof buf, "%.*f", sc, sqlite3_column_double(st, i));
+    }
     else snprintf(buf, sizeof buf, "%s", v);
     char *c = buf + strspn(buf, " +-"), *dot = strchr(c, '.');
     int neg = strchr(buf, '-') != NULL, ni = dot ? (int)(dot - c) : (int)strspn(c, "0123456789");

@@ -11,7 +11,7 @@
  *   NOT NULL WITH DEFAULT, RENAME TABLE t TO n     -> NOT NULL DEFAULT the type's value, ALTER TABLE t RENAME TO n
  *   (a + n DAYS) and YEARS ... SECONDS             -> TIMESTAMP(strftime(..., a, n || ' days'))
  *   (a + n MONTHS), (a + n YEARS)                  -> ADDMONTHS(a, n), the day kept within the month
- *   COUNT_BIG, CURRENT TIMESTAMP                   -> COUNT, the local time
+ *   COUNT_BIG(x), CURRENT TIMESTAMP                -> BIGINT(COUNT(x)), the local time
  *   VARCHAR(n) FOR BIT DATA                        -> VARCHAR FOR BIT DATA(n) (SQLite's type names)
  *   LEFT(s, n), RIGHT(s, n)                        -> LEFTCHARS, RIGHTCHARS (LEFT, RIGHT are join words)
  *   SYSIBM.SYSDUMMY1, SYSCAT.TABLES                -> a row, a query of the schemas' tables
@@ -102,6 +102,13 @@ static void like(sqlite3_context *cx, int argc, sqlite3_value **argv)
     *o = 0;
     sqlite3_result_int(cx, sqlite3_strglob(g, x) == 0);
     sqlite3_free(g);
+}
+
+/* BIGINT(x): x as an integer (COUNT_BIG is written BIGINT(COUNT(x)), see exprdecl) */
+static void bigint(sqlite3_context *cx, int argc, sqlite3_value **argv)
+{
+    (void)argc;
+    if (sqlite3_value_type(argv[0]) != SQLITE_NULL) sqlite3_result_int64(cx, sqlite3_value_int64(argv[0]));
 }
 
 static void concat(sqlite3_context *cx, int argc, sqlite3_value **argv)
@@ -226,7 +233,8 @@ static int attach(sqlite3 *db, const char *name)
 /* a new connection: foreign keys enforced, the functions, and the schemas the database has */
 void translate_open(sqlite3 *db)
 {
-    sqlite3_exec(db, "PRAGMA foreign_keys = ON", 0, 0, 0);
+    sqlite3_exec(db, "PRAGMA foreign_keys = ON; CREATE TEMP TABLE IF NOT EXISTS \"#types\" (b BIGINT)",   /* exprdecl */
+                 0, 0, 0);
     static const char *const parts[] = { "YEAR", "MONTH", "DAY", "HOUR", "MINUTE", "SECOND", "MICROSECOND", "DAYOFYEAR", "DAYS" };
     static const char *const bitnames[] = { "BITAND", "BITOR", "BITXOR", "BITNOT" };
     int f = SQLITE_UTF8 | SQLITE_DETERMINISTIC;
@@ -237,6 +245,7 @@ void translate_open(sqlite3 *db)
     sqlite3_create_function(db, "ADDMONTHS", 2, f, 0, addmonths, 0, 0);
     sqlite3_create_function(db, "REGEXP", 2, f, 0, like, 0, 0);
     sqlite3_create_function(db, "REGEXP", 3, f, 0, like, 0, 0);
+    sqlite3_create_function(db, "BIGINT", 1, f, 0, bigint, 0, 0);
     sqlite3_create_function(db, "LOCATE", 2, f, 0, locate, 0, 0);
     sqlite3_create_function(db, "LOCATE", 3, f, 0, locate, 0, 0);
     sqlite3_create_function(db, "LEFTCHARS", 2, f, 0, leftright, 0, 0);
@@ -282,6 +291,18 @@ static const char *skipquoted(const char *p)
 {
     char q = *p;
     for (p++; *p; p++) if (*p == q) { if (p[1] == q) p++; else return p + 1; }
+    return p;
+}
+
+/* past the ')' that closes the '(' at p */
+static const char *closing(const char *p)
+{
+    for (int depth = 0; *p;) {
+        if (*p == '\'' || *p == '"') { p = skipquoted(p); continue; }
+        if (*p == '(') depth++;
+        else if (*p == ')' && --depth == 0) return p + 1;
+        p++;
+    }
     return p;
 }
 
@@ -421,7 +442,11 @@ static char *rewrite(sqlite3 *db, char *s)
             sqlite3_free(r);
             p = s + o;
         }
-    while ((p = find(s, "COUNT_BIG", &e))) s = splice(s, p, e, "COUNT");
+    while ((p = find(s, "COUNT_BIG", &e)) && *e == '(') {
+        char *r = sqlite3_mprintf("BIGINT(COUNT%.*s)", (int)(closing(e) - e), e);
+        s = splice(s, p, closing(e), r);
+        sqlite3_free(r);
+    }
     /* CHAR(n) FOR BIT DATA: the size after the type's words */
     for (const char *at = s; (p = find((char *)at, "FOR BIT DATA", &e)); at = p + 1) {
         const char *c = p, *open = p;
@@ -467,6 +492,45 @@ static char *rewrite(sqlite3 *db, char *s)
         }
     }
     return s;
+}
+
+/* the declared type of column i of st with the aggregates SUM, MIN, MAX, AVG (but with keepavg) read
+   as their argument and BIGINT(x) as a BIGINT column; NULL where it has none */
+static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
+{
+    static const char *const aggs[] = { "SUM", "MIN", "MAX", "AVG", "BIGINT" };
+    char *s = sqlite3_mprintf("%s", sqlite3_sql(st)), *p;
+    const char *e, *d;
+    for (int a = 0; a < 5; a++)
+        for (const char *at = s; (p = find((char *)at, aggs[a], &e)); at = p + 1)
+            if (*e == '(' && !(keepavg && a == 3)) {
+                size_t o = p - s;
+                s = splice(s, p, a < 4 ? e : closing(e), a < 4 ? "" : "(SELECT b FROM temp.\"#types\")");
+                p = s + o;
+            }
+    sqlite3_stmt *v = NULL;
+    int ok = sqlite3_prepare_v2(sqlite3_db_handle(st), s, -1, &v, NULL) == SQLITE_OK && v && i < sqlite3_column_count(v)
+        && (d = sqlite3_column_decltype(v, i));
+    if (ok) snprintf(buf, 64, "%s", d);
+    sqlite3_finalize(v);
+    sqlite3_free(s);
+    return ok ? buf : NULL;
+}
+
+/* The declared type of an expression column, which SQLite does not give: COUNT_BIG BIGINT, SUM, MIN,
+   MAX of a DECIMAL(p,s) DECIMAL(31,s) and AVG DECIMAL(31,31-p+s) (the server's rules); NULL for other
+   expressions */
+const char *exprdecl(sqlite3_stmt *st, int i, char *buf)
+{
+    char tmp[64];
+    const char *d = argdecl(st, i, 0, buf);
+    int p = 5, sc = 0;
+    if (!d || !strcasecmp(d, "BIGINT")) return d;
+    if (strncasecmp(d, "DEC", 3) && strncasecmp(d, "NUM", 3)) return NULL;
+    if (strchr(d, '(')) sscanf(strchr(d, '('), "(%d ,%d", &p, &sc);
+    if (!argdecl(st, i, 1, tmp)) sc = 31 - p + sc;         /* with AVG kept the column has no type: an AVG */
+    snprintf(buf, 64, "DECIMAL(31,%d)", sc);
+    return buf;
 }
 
 /* prepare the statement in SQLite's SQL; a schema not yet known is attached, then it is prepared again */
