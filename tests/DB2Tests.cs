@@ -745,6 +745,19 @@ public class DB2Tests : IDisposable
     }
 
     [Fact]
+    public void ABooleanColumnIsReadAsBoolean()
+    {
+        Run("CREATE TABLE flag (id INTEGER, ok BOOLEAN)");
+        Run("INSERT INTO flag VALUES (1, TRUE), (2, FALSE)");
+        using (DB2Command cmd = new DB2Command("SELECT ok, CASE WHEN id = 1 THEN TRUE ELSE FALSE END FROM flag ORDER BY id", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read() && reader.GetBoolean(0) && reader.GetBoolean(1));
+            Assert.False(!reader.Read() || reader.GetBoolean(0) || reader.GetBoolean(1));
+        }
+    }
+
+    [Fact]
     public void ForBitDataColumnsAreReadAsBytes()
     {
         Run("CREATE TABLE bits (id INTEGER, b VARCHAR(8) FOR BIT DATA, l LONG VARCHAR FOR BIT DATA)");

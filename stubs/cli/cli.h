@@ -72,7 +72,7 @@ typedef struct {
 
 /* DD type codes (nullable forms) and C type codes the provider uses */
 enum { DD_INT2 = 9, DD_INT4 = 5, DD_INT8 = 47, DD_DOUBLE = 25, DD_REAL = 31, DD_VARBYTES = 65, DD_VARCHAR = 87,
-       DD_DECIMAL = 33, DD_DATE = 57, DD_TIME = 59, DD_TIMESTAMP = 61 };
+       DD_DECIMAL = 33, DD_DATE = 57, DD_TIME = 59, DD_TIMESTAMP = 61, DD_BOOLEAN = 129 };
 enum { C_CHAR = 1, C_BINARY = 2, C_WCHAR = 3, C_SHORT = 5, C_USHORT = 6, C_LONG = 7, C_ULONG = 8,
        C_BIGINT = 9, C_UBIGINT = 10, C_TINYINT = 11, C_UTINYINT = 12, C_BIT = 13, C_FLOAT = 14,
        C_DOUBLE = 15, C_DATE = 17, C_TIME = 18, C_TIMESTAMP = 19, C_DECIMAL_OLEDB = 26 };

@@ -119,7 +119,7 @@ u16 coltype(sqlite3_stmt *st, int i, int hasrow, uint32_t *len)
     char agg[64];
     const char *d = sqlite3_column_decltype(st, i);
     if (!d) d = catalogdecl(st, i);
-    if (!d) d = exprdecl(st, i, agg);                 /* COUNT_BIG, an aggregate of a DECIMAL: translate.c */
+    if (!d) d = exprdecl(st, i, agg);                 /* COUNT_BIG, TRUE, an aggregate of a DECIMAL: translate.c */
     *len = 32672;
     if (d) {
         char u[64]; int n = 0, p = -1, sc = 0;
@@ -134,6 +134,7 @@ u16 coltype(sqlite3_stmt *st, int i, int hasrow, uint32_t *len)
         if (IS("DATE")) return *len = 10, DD_DATE;
         if (IS("TIME")) return *len = 8, DD_TIME;
         if (IS("TIMESTAMP")) return *len = p < 0 ? 26 : p ? 20 + (p > 12 ? 12 : p) : 19, DD_TIMESTAMP;
+        if (IS("BOOLEAN")) return *len = 2, DD_BOOLEAN;
         if (IS("DECIMAL") || IS("DEC") || IS("NUMERIC") || IS("NUM")) {
             p = p < 1 ? 5 : p > 31 ? 31 : p;
             return *len = (uint32_t)p << 16 | (uint32_t)(sc < 0 ? 0 : sc > p ? p : sc) << 24, DD_DECIMAL;
@@ -389,6 +390,7 @@ int encoderow(stmt *s, int32_t *size, unsigned char **buf)
         else *q++ = 0;
         switch (s->types[i]) {
         case DD_INT2: { int16_t v = sqlite3_column_int(s->st, i); memcpy(q, &v, 2); q += 2; break; }
+        case DD_BOOLEAN: { int v = sqlite3_column_int(s->st, i) != 0; *q++ = 0; *q++ = v; break; }   /* 2 bytes, big-endian */
         case DD_INT4: { int32_t v = sqlite3_column_int(s->st, i); memcpy(q, &v, 4); q += 4; break; }
         case DD_INT8: { int64_t v = sqlite3_column_int64(s->st, i); memcpy(q, &v, 8); q += 8; break; }
         case DD_DOUBLE: { double v = sqlite3_column_double(s->st, i); memcpy(q, &v, 8); q += 8; break; }

@@ -233,7 +233,7 @@ static int attach(sqlite3 *db, const char *name)
 /* a new connection: foreign keys enforced, the functions, and the schemas the database has */
 void translate_open(sqlite3 *db)
 {
-    sqlite3_exec(db, "PRAGMA foreign_keys = ON; CREATE TEMP TABLE IF NOT EXISTS \"#types\" (b BIGINT)",   /* exprdecl */
+    sqlite3_exec(db, "PRAGMA foreign_keys = ON; CREATE TEMP TABLE IF NOT EXISTS \"#types\" (b BIGINT, o BOOLEAN)",   /* exprdecl */
                  0, 0, 0);
     static const char *const parts[] = { "YEAR", "MONTH", "DAY", "HOUR", "MINUTE", "SECOND", "MICROSECOND", "DAYOFYEAR", "DAYS" };
     static const char *const bitnames[] = { "BITAND", "BITOR", "BITXOR", "BITNOT" };
@@ -495,12 +495,28 @@ static char *rewrite(sqlite3 *db, char *s)
 }
 
 /* the declared type of column i of st with the aggregates SUM, MIN, MAX, AVG (but with keepavg) read
-   as their argument and BIGINT(x) as a BIGINT column; NULL where it has none */
+   as their argument, BIGINT(x) as a BIGINT column and TRUE, FALSE and a CASE that gives them as a
+   BOOLEAN one; NULL where it has none */
 static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
 {
     static const char *const aggs[] = { "SUM", "MIN", "MAX", "AVG", "BIGINT" };
-    char *s = sqlite3_mprintf("%s", sqlite3_sql(st)), *p;
-    const char *e, *d;
+    char *s = sqlite3_mprintf("%s", sqlite3_sql(st)), *p, *n, *x;
+    const char *e, *d, *c, *ce;
+    for (const char *at = s; (p = find((char *)at, "CASE", &e)); at = p + 1) {
+        int depth = 1;
+        for (c = e; depth && (n = find((char *)c, "END", &ce)); c = ce)
+            depth += (x = find((char *)c, "CASE", &d)) && x < n ? (ce = d, 1) : -1;
+        char *body = depth ? NULL : sqlite3_mprintf("%.*s", (int)(c - p), p);
+        size_t o = p - s;
+        if (body && (find(body, "THEN TRUE", &d) || find(body, "THEN FALSE", &d))) { s = splice(s, p, c, "TRUE"); p = s + o; }
+        sqlite3_free(body);
+    }
+    for (int b = 0; b < 2; b++)
+        for (const char *at = s; (p = find((char *)at, b ? "FALSE" : "TRUE", &e)); at = p + 1) {
+            size_t o = p - s;
+            s = splice(s, p, e, "(SELECT o FROM temp.\"#types\")");
+            p = s + o;
+        }
     for (int a = 0; a < 5; a++)
         for (const char *at = s; (p = find((char *)at, aggs[a], &e)); at = p + 1)
             if (*e == '(' && !(keepavg && a == 3)) {
@@ -517,15 +533,15 @@ static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
     return ok ? buf : NULL;
 }
 
-/* The declared type of an expression column, which SQLite does not give: COUNT_BIG BIGINT, SUM, MIN,
-   MAX of a DECIMAL(p,s) DECIMAL(31,s) and AVG DECIMAL(31,31-p+s) (the server's rules); NULL for other
-   expressions */
+/* The declared type of an expression column, which SQLite does not give: COUNT_BIG BIGINT, TRUE or
+   FALSE (and a CASE giving them) BOOLEAN, SUM, MIN, MAX of a DECIMAL(p,s) DECIMAL(31,s) and AVG
+   DECIMAL(31,31-p+s) (the server's rules); NULL for other expressions */
 const char *exprdecl(sqlite3_stmt *st, int i, char *buf)
 {
     char tmp[64];
     const char *d = argdecl(st, i, 0, buf);
     int p = 5, sc = 0;
-    if (!d || !strcasecmp(d, "BIGINT")) return d;
+    if (!d || !strcasecmp(d, "BIGINT") || !strcasecmp(d, "BOOLEAN")) return d;
     if (strncasecmp(d, "DEC", 3) && strncasecmp(d, "NUM", 3)) return NULL;
     if (strchr(d, '(')) sscanf(strchr(d, '('), "(%d ,%d", &p, &sc);
     if (!argdecl(st, i, 1, tmp)) sc = 31 - p + sc;         /* with AVG kept the column has no type: an AVG */

@@ -2255,9 +2255,9 @@ namespace IBM.Data.DB2
 			pdApiEntry1(166, PD_TYPE_SINT, 0, i);
 			try
 			{
-				// For IDS servers a boolean is read as a 16-bit integer, and any nonzero value
-				// counts as true.
-				if (_bIsIDSServerType)
+				// For IDS servers, and for a BOOLEAN column, a boolean is read as a 16-bit integer,
+				// and any nonzero value counts as true.
+				if (_bIsIDSServerType || DB2DataDescriptor.GetDDTypeInfo(sqlddDefOutput[i].DDtype).DataType == typeof(bool))
 					return Convert.ToBoolean (GetInt16(i));
                 else if ((OverrideColumnReturnTypes != null) && OverrideColumnReturnTypes.ContainsKey(i))
                 {
