@@ -11,10 +11,13 @@ using System.Data.Entity.Infrastructure;
 using System.Data.Entity.Infrastructure.Interception;
 using System.Data.Entity.Migrations;
 using System.Data.Entity.Migrations.Infrastructure;
+using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Xml;
+using Microsoft.CSharp;
+using System.CodeDom.Compiler;
 using IBM.Data.DB2;
 using IBM.Data.DB2.EntityFramework;
 using BackEnd.Tests.Migrations;
@@ -96,6 +99,98 @@ namespace BackEnd.Tests
         public EFBlogContext() : base(new DB2Connection("Server=127.0.0.1:50000;Database=BLOGS"), true) { }
         public DbSet<EFBlog> Blogs { get; set; }
         public DbSet<EFPost> Posts { get; set; }
+    }
+
+    // A garden: Gardener 1-n Plot n-n Plant (issue 22's code-first model)
+    public class EFGardener
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public bool Active { get; set; }
+        public long Visits { get; set; }
+        public DateTime Joined { get; set; }
+        [ConcurrencyCheck]
+        public int Version { get; set; }
+        public List<EFPlot> Plots { get; set; }
+    }
+
+    public class EFPlot
+    {
+        public int Id { get; set; }
+        public string Code { get; set; }
+        public decimal Area { get; set; }
+        public int GardenerId { get; set; }
+        public EFGardener Gardener { get; set; }
+        public List<EFPlant> Plants { get; set; }
+    }
+
+    public class EFPlant
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public List<EFPlot> Plots { get; set; }
+    }
+
+    [DbConfigurationType(typeof(EFTestConfiguration))]
+    public class EFGardenContext : DbContext
+    {
+        public EFGardenContext(string database) : base(new DB2Connection("Server=127.0.0.1:50000;Database=" + database), true) { }
+        public DbSet<EFGardener> Gardeners { get; set; }
+        public DbSet<EFPlot> Plots { get; set; }
+        public DbSet<EFPlant> Plants { get; set; }
+
+        /// <summary>One start of a program on the garden: the first fills it, each one queries it as LINQ to
+        /// Objects does and updates it; what differs is written out (the process's exit code).</summary>
+        public static int Start(string database)
+        {
+            try
+            {
+                using (var db = new EFGardenContext(database))
+                {
+                    if (!db.Gardeners.Any())
+                    {
+                        var mint = new EFPlant { Name = "mint" };
+                        var bean = new EFPlant { Name = "Bean" };
+                        db.Gardeners.AddRange(new[]
+                        {
+                            new EFGardener { Name = "Ann Lee", Active = true, Visits = 5000000000L, Joined = new DateTime(2020, 2, 29), Plots = new List<EFPlot>
+                                { new EFPlot { Code = "C-10", Area = 12.5m, Plants = new List<EFPlant> { mint, bean } }, new EFPlot { Code = "c-11", Area = 9.99m, Plants = new List<EFPlant> { mint } } } },
+                            new EFGardener { Name = "Dan", Joined = new DateTime(2021, 6, 1), Plots = new List<EFPlot> { new EFPlot { Code = "C-12", Area = 8m } } },
+                            new EFGardener { Name = "Jan Ho", Active = true, Joined = new DateTime(2019, 1, 31) },
+                        });
+                        db.SaveChanges();
+                    }
+                    List<EFGardener> gardeners = db.Gardeners.AsNoTracking().ToList();
+                    List<EFPlot> plots = db.Plots.Include(p => p.Plants).AsNoTracking().ToList();
+                    List<EFPlant> plants = db.Plants.AsNoTracking().ToList();
+                    Same(plots.OrderBy(p => p.Code, StringComparer.Ordinal).Skip(1).Take(2).Select(p => p.Code), db.Plots.OrderBy(p => p.Code).Skip(1).Take(2).Select(p => p.Code));
+                    Same(plots.Select(p => p.Code).Union(plants.Select(p => p.Name)).OrderBy(n => n, StringComparer.Ordinal),
+                        db.Plots.Select(p => p.Code).Union(db.Plants.Select(p => p.Name)).OrderBy(n => n));
+                    Same(new[] { plants.LongCount() }, new[] { db.Plants.LongCount() });
+                    Same(new[] { plots.Sum(p => p.Area), plots.Max(p => p.Area) }, new[] { db.Plots.Sum(p => p.Area), db.Plots.Max(p => p.Area) });
+                    Same(gardeners.Where(g => g.Name.Contains("an") && g.Active).Select(g => g.Name), db.Gardeners.Where(g => g.Name.Contains("an") && g.Active).Select(g => g.Name));
+                    Same(plots.Where(p => p.Code.StartsWith("c")).Select(p => p.Code), db.Plots.Where(p => p.Code.StartsWith("c")).Select(p => p.Code));
+                    Same(gardeners.Select(g => g.Visits + g.Joined.AddMonths(12).Day), db.Gardeners.OrderBy(g => g.Id).Select(g => g.Visits + DbFunctions.AddMonths(g.Joined, 12).Value.Day));
+                    Same(plots.Select(p => p.Plants.Count), db.Plots.OrderBy(p => p.Id).Select(p => p.Plants.Count));
+                    Same(gardeners.Select(g => g.Active), db.Database.SqlQuery<bool>("SELECT \"Active\" FROM \"dbo\".\"EFGardeners\" ORDER BY \"Id\""));
+                    EFGardener dan = db.Gardeners.Single(g => g.Name == "Dan");
+                    dan.Version++;
+                    db.SaveChanges();
+                }
+                return 0;
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e);
+                return 1;
+            }
+        }
+
+        private static void Same<T>(IEnumerable<T> expected, IEnumerable<T> actual)
+        {
+            if (!expected.SequenceEqual(actual))
+                throw new Exception("expected " + string.Join(", ", expected) + "; got " + string.Join(", ", actual));
+        }
     }
 
     public class EFTests
@@ -234,7 +329,7 @@ namespace BackEnd.Tests
                     db.SaveChanges();
                     Assert.True(db.Database.Exists());
                     Assert.All(authors.SelectMany(a => a.Books), b => Assert.True(b.Id > 0 && b.AuthorId == b.Author.Id));
-                    Assert.Contains(log, s => s.Contains("FROM FINAL TABLE (INSERT INTO \"dbo\".\"EFBooks\""));
+                    Assert.Contains(log, s => s.Contains("FROM FINAL TABLE (INSERT INTO dbo.EFBooks"));
                 }
                 using (var db = new EFLibraryContext(name))
                 {
@@ -276,6 +371,41 @@ namespace BackEnd.Tests
                 {
                     Assert.True(db.Database.Delete());
                     Assert.False(db.Database.Exists());
+                }
+            }
+            finally
+            {
+                foreach (string file in Directory.GetFiles(".", "*" + name + "*"))
+                {
+                    File.Delete(file);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A program with a code-first model of its own, started twice, one process after the other, on
+        /// the same database of the server: the first start creates it, the second finds its model.
+        /// </summary>
+        [Fact]
+        public void AGardenModelRunsInTwoProcessesOneAfterTheOther()
+        {
+            string name = "efgarden" + Guid.NewGuid().ToString("N").Substring(0, 8), exe = Path.GetFullPath(name + ".exe");
+            try
+            {
+                var options = new CompilerParameters(new[] { typeof(EFGardenContext).Assembly.Location, typeof(DbContext).Assembly.Location }, exe) { GenerateExecutable = true };
+                CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromSource(options,
+                    "static class Program { static int Main(string[] a) { return BackEnd.Tests.EFGardenContext.Start(a[0]); } }");
+                Assert.Empty(built.Errors);
+                for (int start = 0; start < 2; start++)
+                {
+                    var info = new ProcessStartInfo("mono", "\"" + exe + "\" " + name) { UseShellExecute = false, RedirectStandardOutput = true };
+                    using (Process program = Process.Start(info))
+                    {
+                        string output = program.StandardOutput.ReadToEnd();
+                        program.WaitForExit();
+                        Assert.Equal("", output);
+                        Assert.Equal(0, program.ExitCode);
+                    }
                 }
             }
             finally

@@ -480,9 +480,14 @@ namespace IBM.Data.DB2.EntityFramework
 
             catch (Exception)
             {
-                // In rare scenario when connection string is wrong, VSTools PPEdit case can still
-                // reach here. We will just return a default token.
-                token = "DB2/NT64, 10.05.0005, 4684447, 0,true";
+                // A database the server does not hold yet (a code-first program's first start, before
+                // it creates it): the server's instance gives its type, version and features, as
+                // later starts get them. In rare scenario when connection string is wrong, VSTools
+                // PPEdit case can still reach here. We will just return a default token.
+                var instance = new DB2ConnectionStringBuilder(conn.ConnectionString);
+                token = !openConnection && !conn.Attach && !String.IsNullOrEmpty(instance.Server) && instance.Remove("Database")
+                    ? GetDbProviderManifestToken(new DB2Connection { Attach = true, ConnectionString = instance.ConnectionString + ";Pooling=false" })
+                    : "DB2/NT64, 10.05.0005, 4684447, 0,true";
             }
             finally
             {

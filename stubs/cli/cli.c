@@ -205,8 +205,11 @@ short SQLConnectADONET(void *henv, void **phdbc, void *seti, char **xadone, conn
     p->iServerCP = 1208;
     p->iServerSupportBitMask1 |= 1 << 1;       /* XML columns (lob.c) */
     p->iServerSupportBitMask1 |= 1 << 3;       /* chaining (chain.c) */
+    /* 009 DB2ServerFeatures: BOOLEAN, BINARY/VARBINARY and BIGINT columns, DECFLOAT (lob.c), ROW_NUMBER,
+       INTERSECT/EXCEPT (SQLite's own), TIMESTAMP WITH TIME ZONE (lob.c) */
+    p->iServerSupportBitMask1 |= 1 << 8 | 1 << 9 | 1 << 11 | 1 << 12 | 1 << 13 | 1 << 14 | 1 << 15;
     p->iIsolationLevel = c->isolation;
-    p->pszDBMS = "SQLITE";
+    p->pszDBMS = "DB2/LINUXX8664";             /* the server its product id SQL11050 stands for */
     p->pDbName = NULL;
     if (p->iConnectTimeout == -99999) p->iConnectTimeout = 0;
     if (p->pszPRDID) strcpy((char *)p->pszPRDID, "SQL11050");
@@ -261,7 +264,6 @@ short SQLFreeConnAttribsADONET(void *params) { (void)params; return OK; }
 short SQLGetInfoW(dbc *c, short type, u16 *buf, short max, short *len)
 {
     char v[512];
-    int n = sqlite3_libversion_number();
     c->h.ndiag = 0;
     switch (type) {
     case 2: case 16: snprintf(v, sizeof v, "%s", c->db ? sqlite3_db_filename(c->db, "main") : ""); break;   /* data source, database */
@@ -269,8 +271,8 @@ short SQLGetInfoW(dbc *c, short type, u16 *buf, short max, short *len)
     case 7: snprintf(v, sizeof v, "09.01.0004"); break;                                                 /* driver version */
     case 10: case 77: snprintf(v, sizeof v, "03.51"); break;                                            /* ODBC versions */
     case 13: snprintf(v, sizeof v, "LOCAL"); break;                                                     /* server */
-    case 17: snprintf(v, sizeof v, "SQLITE"); break;                                                    /* DBMS name */
-    case 18: snprintf(v, sizeof v, "%02d.%02d.%04d", n / 1000000, n / 1000 % 1000, n % 1000); break;    /* DBMS version */
+    case 17: snprintf(v, sizeof v, "DB2/LINUXX8664"); break;                                            /* DBMS name */
+    case 18: snprintf(v, sizeof v, "11.05.0000"); break;                                                /* DBMS version: SQL11050 */
     default: diag(&c->h, "HY096", -99999, "information type not known to the stand-in"); return ERR;
     }
     int k = 0;

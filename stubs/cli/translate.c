@@ -13,6 +13,7 @@
  *   (a + n MONTHS), (a + n YEARS)                  -> ADDMONTHS(a, n), the day kept within the month
  *   COUNT_BIG(x), CURRENT TIMESTAMP                -> BIGINT(COUNT(x)), the local time
  *   VARCHAR(n) FOR BIT DATA                        -> VARCHAR FOR BIT DATA(n) (SQLite's type names)
+ *   (select) AS t(c1, c2)                          -> (WITH t(c1, c2) AS (select) SELECT * FROM t) AS t
  *   LEFT(s, n), RIGHT(s, n)                        -> LEFTCHARS, RIGHTCHARS (LEFT, RIGHT are join words)
  *   SYSIBM.SYSDUMMY1, SYSCAT.TABLES                -> a row, a query of the schemas' tables
  * and the functions SqlGenerator writes (CONCAT, YEAR ... MICROSECOND, DAYOFYEAR, DAYS, TIMESTAMP,
@@ -458,6 +459,24 @@ static char *rewrite(sqlite3 *db, char *s)
         s = splice(s, open, e, r);
         sqlite3_free(r);
         p = s + o;
+    }
+    /* (select) AS t(c1, c2): SQLite names a derived table's columns in a common table expression */
+    for (const char *at = s; (p = find((char *)at, "AS", &e)); at = p + 1) {
+        const char *c = p, *open = NULL, *t = ident(e), *q = c;
+        while (c > s && isspace((unsigned char)c[-1])) c--;
+        if (c == s || c[-1] != ')' || !t || *t != '(' || isdigit((unsigned char)t[1])) continue;
+        for (int depth = 0; !open && --q >= s;)                  /* the '(' of the select before AS */
+            if (*q == ')') depth++;
+            else if (*q == '(' && --depth == 0) open = q;
+        const char *sel = open ? open + 1 : NULL;
+        while (sel && isspace((unsigned char)*sel)) sel++;
+        if (!sel || !words(sel, "SELECT")) continue;
+        char *tn = name(e, t), *r = sqlite3_mprintf("(WITH \"%w\"%.*s AS %.*s SELECT * FROM \"%w\") AS \"%w\"", tn,
+                                                    (int)(closing(t) - t), t, (int)(c - open), open, tn, tn);
+        size_t o = open - s;
+        s = splice(s, open, closing(t), r);
+        sqlite3_free(r); sqlite3_free(tn);
+        p = s + o + 1;
     }
     /* LEFT and RIGHT are words of SQLite's joins: the functions go by other names */
     for (int k = 0; k < 2; k++)
