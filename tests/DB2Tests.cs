@@ -881,4 +881,73 @@ public class DB2Tests : IDisposable
             Assert.Throws<InvalidOperationException>(() => adapter.Update(table));
         }
     }
+
+    // Issue 22: the stand-in answers as the server it stands in for.
+
+    object Scalar(string sql)
+    {
+        using (DB2Command cmd = new DB2Command(sql, conn))
+            return cmd.ExecuteScalar();
+    }
+
+    [Fact]
+    public void ABooleanColumnIsReadAsBoolean()
+    {
+        Run("CREATE TABLE flag (id INTEGER, ok BOOLEAN)");
+        Run("INSERT INTO flag VALUES (1, TRUE), (2, FALSE)");
+        using (DB2Command cmd = new DB2Command("SELECT ok, CASE WHEN id = 1 THEN TRUE ELSE FALSE END FROM flag ORDER BY id", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read() && reader.GetBoolean(0) && reader.GetBoolean(1));
+            Assert.False(!reader.Read() || reader.GetBoolean(0) || reader.GetBoolean(1));
+        }
+    }
+
+    [Fact]
+    public void ForBitDataColumnsAreReadAsBytes()
+    {
+        Run("CREATE TABLE bits (id INTEGER, b VARCHAR(8) FOR BIT DATA, l LONG VARCHAR FOR BIT DATA)");
+        Run("INSERT INTO bits VALUES (1, ?, ?)", new byte[] { 1, 2, 0 }, new byte[] { 9 });
+        Assert.Equal(new byte[] { 1, 2, 0 }, Scalar("SELECT b FROM bits"));
+        Assert.Equal(new byte[] { 9 }, Scalar("SELECT l FROM bits"));
+    }
+
+    [Fact]
+    public void CountBigIsABigint()
+    {
+        Run("INSERT INTO fruit (id) VALUES (1), (2)");
+        Assert.Equal(2L, Scalar("SELECT COUNT_BIG(*) FROM fruit"));
+    }
+
+    [Fact]
+    public void AggregatesOfADecimalColumnAreDecimal()
+    {
+        Run("CREATE TABLE sale (amount DECIMAL(9,2))");
+        Run("INSERT INTO sale VALUES (12.5), (9.99), (8)");
+        Assert.Equal(new object[] { 30.49m, 8m, 10.1633333333333m },
+            new[] { Scalar("SELECT SUM(amount) FROM sale"), Scalar("SELECT MIN(amount) FROM sale"), Scalar("SELECT AVG(amount) FROM sale") });
+    }
+
+    [Fact]
+    public void LikeComparesCase()
+    {
+        Run("INSERT INTO fruit (id, name) VALUES (1, 'Apple'), (2, 'apple')");
+        Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM fruit WHERE name LIKE 'a%'")));
+    }
+
+    [Fact]
+    public void AddingMonthsKeepsTheDayWithinTheMonth()
+    {
+        Run("CREATE TABLE member (joined DATE)");
+        Run("INSERT INTO member VALUES ('2020-02-29')");
+        Assert.Equal(new DateTime(2021, 2, 28), Convert.ToDateTime(Scalar("SELECT (joined + 12 MONTHS) FROM member")));
+        Assert.Equal(new DateTime(2019, 2, 28), Convert.ToDateTime(Scalar("SELECT (joined + -1 YEARS) FROM member")));
+    }
+
+    [Fact]
+    public void ABlankStatementFailsWith42617()
+    {
+        DB2Exception e = Assert.Throws<DB2Exception>(() => Run("   "));
+        Assert.Equal("42617", e.Errors[0].SQLState);
+    }
 }

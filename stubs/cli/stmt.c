@@ -42,6 +42,7 @@ int prepare(stmt *s, const u16 *text)
         free(cast);
     }
     if (rc != SQLITE_OK) return sqlerr(&s->h, s->c->db, rc);
+    if (!s->st) { diag(&s->h, "42617", -198, "the statement text is blank or empty"); return ERR; }
     s->rc = SQLITE_DONE;
     describe(s);                /* a prepared statement already describes its result */
     return OK;
@@ -115,8 +116,10 @@ int bindparams(stmt *s, int n, unsigned char *info)
    TIMESTAMP(p) (default 6) is 20 + p characters (19 without a fraction) */
 u16 coltype(sqlite3_stmt *st, int i, int hasrow, uint32_t *len)
 {
+    char agg[64];
     const char *d = sqlite3_column_decltype(st, i);
     if (!d) d = catalogdecl(st, i);
+    if (!d) d = exprdecl(st, i, agg);                 /* COUNT_BIG, TRUE, an aggregate of a DECIMAL: translate.c */
     *len = 32672;
     if (d) {
         char u[64]; int n = 0, p = -1, sc = 0;
@@ -131,6 +134,7 @@ u16 coltype(sqlite3_stmt *st, int i, int hasrow, uint32_t *len)
         if (IS("DATE")) return *len = 10, DD_DATE;
         if (IS("TIME")) return *len = 8, DD_TIME;
         if (IS("TIMESTAMP")) return *len = p < 0 ? 26 : p ? 20 + (p > 12 ? 12 : p) : 19, DD_TIMESTAMP;
+        if (IS("BOOLEAN")) return *len = 2, DD_BOOLEAN;
         if (IS("DECIMAL") || IS("DEC") || IS("NUMERIC") || IS("NUM")) {
             p = p < 1 ? 5 : p > 31 ? 31 : p;
             return *len = (uint32_t)p << 16 | (uint32_t)(sc < 0 ? 0 : sc > p ? p : sc) << 24, DD_DECIMAL;
@@ -139,6 +143,7 @@ u16 coltype(sqlite3_stmt *st, int i, int hasrow, uint32_t *len)
         if (strstr(u, "BIGINT")) return DD_INT8;
         if (strstr(u, "SMALLINT")) return DD_INT2;
         if (strstr(u, "INT")) return DD_INT4;
+        if (strstr(u, "FOR BIT DATA")) return DD_VARBYTES;
         if (strstr(u, "CHAR") || strstr(u, "CLOB") || strstr(u, "TEXT")) return DD_VARCHAR;
         if (strstr(u, "BLOB") || strstr(u, "BINARY")) return DD_VARBYTES;
         if (strstr(u, "REAL")) return DD_REAL;
@@ -354,7 +359,10 @@ static unsigned char *putpacked(unsigned char *q, sqlite3_stmt *st, int i, uint3
     int p = len >> 16 & 0xff, sc = len >> 24, nb = p / 2 + 1, nd = 2 * nb - 1;
     char buf[400], dig[64];
     const char *v = (const char *)sqlite3_column_text(st, i);
-    if (sqlite3_column_type(st, i) == SQLITE_FLOAT || strpbrk(v, "eE")) snprintf(buf, sizeof buf, "%.*f", sc, sqlite3_column_double(st, i));
+    if (sqlite3_column_type(st, i) == SQLITE_FLOAT || strpbrk(v, "eE")) {    /* a double's 15 digits, else rounded to the scale */
+        snprintf(buf, sizeof buf, "%.15g", sqlite3_column_double(st, i));
+        if (strpbrk(buf, "eE")) snprintf(buf, sizeof buf, "%.*f", sc, sqlite3_column_double(st, i));
+    }
     else snprintf(buf, sizeof buf, "%s", v);
     char *c = buf + strspn(buf, " +-"), *dot = strchr(c, '.');
     int neg = strchr(buf, '-') != NULL, ni = dot ? (int)(dot - c) : (int)strspn(c, "0123456789");
@@ -382,6 +390,7 @@ int encoderow(stmt *s, int32_t *size, unsigned char **buf)
         else *q++ = 0;
         switch (s->types[i]) {
         case DD_INT2: { int16_t v = sqlite3_column_int(s->st, i); memcpy(q, &v, 2); q += 2; break; }
+        case DD_BOOLEAN: { int v = sqlite3_column_int(s->st, i) != 0; *q++ = 0; *q++ = v; break; }   /* 2 bytes, big-endian */
         case DD_INT4: { int32_t v = sqlite3_column_int(s->st, i); memcpy(q, &v, 4); q += 4; break; }
         case DD_INT8: { int64_t v = sqlite3_column_int64(s->st, i); memcpy(q, &v, 8); q += 8; break; }
         case DD_DOUBLE: { double v = sqlite3_column_double(s->st, i); memcpy(q, &v, 8); q += 8; break; }

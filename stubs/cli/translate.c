@@ -10,11 +10,16 @@
  *   ALTER TABLE s.t ADD CONSTRAINT ... FOREIGN KEY -> the constraint written into the table's schema
  *   NOT NULL WITH DEFAULT, RENAME TABLE t TO n     -> NOT NULL DEFAULT the type's value, ALTER TABLE t RENAME TO n
  *   (a + n DAYS) and YEARS ... SECONDS             -> TIMESTAMP(strftime(..., a, n || ' days'))
- *   COUNT_BIG, CURRENT TIMESTAMP                   -> COUNT, the local time
+ *   (a + n MONTHS), (a + n YEARS)                  -> ADDMONTHS(a, n), the day kept within the month
+ *   COUNT_BIG(x), CURRENT TIMESTAMP                -> BIGINT(COUNT(x)), the local time
+ *   VARCHAR(n) FOR BIT DATA                        -> VARCHAR FOR BIT DATA(n) (SQLite's type names)
+ *   (select) AS t(c1, c2)                          -> (WITH t(c1, c2) AS (select) SELECT * FROM t) AS t
  *   LEFT(s, n), RIGHT(s, n)                        -> LEFTCHARS, RIGHTCHARS (LEFT, RIGHT are join words)
  *   SYSIBM.SYSDUMMY1, SYSCAT.TABLES                -> a row, a query of the schemas' tables
  * and the functions SqlGenerator writes (CONCAT, YEAR ... MICROSECOND, DAYOFYEAR, DAYS, TIMESTAMP,
- * LOCATE, LEFT, RIGHT, TRUNCATE, BITAND ...) are registered on each connection.
+ * LOCATE, LEFT, RIGHT, TRUNCATE, BITAND ...) are registered on each connection. LIKE compares case
+ * as the server does: x LIKE p is written x REGEXP p, a function that matches p as a GLOB (SQLite's LIKE,
+ * which the catalog queries keep, ignores case).
  * A schema is an attached database, the file ".<database>.<schema>" beside the database's file; it
  * comes into being when a statement first names it, as this family's schemas do. The database's own
  * schema (SQLite's main) is named after the user (translate_user).
@@ -66,6 +71,47 @@ static void timestamp(sqlite3_context *cx, int argc, sqlite3_value **argv)
     if (!fields(argv[0], f)) return;
     snprintf(buf, sizeof buf, "%04d-%02d-%02d %02d:%02d:%02d.%06d", f[0], f[1], f[2], f[3], f[4], f[5], f[6]);
     sqlite3_result_text(cx, buf, -1, SQLITE_TRANSIENT);
+}
+
+/* ADDMONTHS(a, n): a timestamp n months on, its day the month's last where the month is shorter */
+static void addmonths(sqlite3_context *cx, int argc, sqlite3_value **argv)
+{
+    (void)argc;
+    int f[7];
+    char buf[40];
+    if (!fields(argv[0], f) || sqlite3_value_type(argv[1]) == SQLITE_NULL) return;
+    int64_t m = (int64_t)f[0] * 12 + f[1] - 1 + sqlite3_value_int64(argv[1]);
+    int y = (int)(m / 12), mo = (int)(m % 12) + 1, leap = (y % 4 == 0 && y % 100) || y % 400 == 0;
+    static const int days[] = { 31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31 };
+    int last = days[mo - 1] + (mo == 2 && leap);
+    snprintf(buf, sizeof buf, "%04d-%02d-%02d %02d:%02d:%02d.%06d", y, mo, f[2] > last ? last : f[2], f[3], f[4], f[5], f[6]);
+    sqlite3_result_text(cx, buf, -1, SQLITE_TRANSIENT);
+}
+
+/* REGEXP(p, x [, escape]): x LIKE p [ESCAPE escape], case compared (the pattern as a GLOB) */
+static void like(sqlite3_context *cx, int argc, sqlite3_value **argv)
+{
+    const char *p = (const char *)sqlite3_value_text(argv[0]), *x = (const char *)sqlite3_value_text(argv[1]);
+    const char *esc = argc > 2 ? (const char *)sqlite3_value_text(argv[2]) : "";
+    if (!p || !x || !esc) return;
+    char *g = sqlite3_malloc64(strlen(p) * 3 + 1), *o = g;
+    for (; *p; p++) {
+        int lit = *esc && *p == *esc && p[1];
+        if (lit) p++;
+        if (!lit && (*p == '%' || *p == '_')) *o++ = *p == '%' ? '*' : '?';
+        else if (*p == '*' || *p == '?' || *p == '[') { *o++ = '['; *o++ = *p; *o++ = ']'; }
+        else *o++ = *p;
+    }
+    *o = 0;
+    sqlite3_result_int(cx, sqlite3_strglob(g, x) == 0);
+    sqlite3_free(g);
+}
+
+/* BIGINT(x): x as an integer (COUNT_BIG is written BIGINT(COUNT(x)), see exprdecl) */
+static void bigint(sqlite3_context *cx, int argc, sqlite3_value **argv)
+{
+    (void)argc;
+    if (sqlite3_value_type(argv[0]) != SQLITE_NULL) sqlite3_result_int64(cx, sqlite3_value_int64(argv[0]));
 }
 
 static void concat(sqlite3_context *cx, int argc, sqlite3_value **argv)
@@ -213,7 +259,8 @@ void translate_user(sqlite3 *db, const u16 *connstr)
 /* a new connection: foreign keys enforced, the functions, and the schemas the database has */
 void translate_open(sqlite3 *db)
 {
-    sqlite3_exec(db, "PRAGMA foreign_keys = ON", 0, 0, 0);
+    sqlite3_exec(db, "PRAGMA foreign_keys = ON; CREATE TEMP TABLE IF NOT EXISTS \"#types\" (b BIGINT, o BOOLEAN)",   /* exprdecl */
+                 0, 0, 0);
     static const char *const parts[] = { "YEAR", "MONTH", "DAY", "HOUR", "MINUTE", "SECOND", "MICROSECOND", "DAYOFYEAR", "DAYS" };
     static const char *const bitnames[] = { "BITAND", "BITOR", "BITXOR", "BITNOT" };
     int f = SQLITE_UTF8 | SQLITE_DETERMINISTIC;
@@ -221,6 +268,10 @@ void translate_open(sqlite3 *db)
     for (int i = 0; i < 4; i++) sqlite3_create_function(db, bitnames[i], i < 3 ? 2 : 1, f, (void *)(intptr_t)i, bits, 0, 0);
     sqlite3_create_function(db, "TIMESTAMP", 1, f, 0, timestamp, 0, 0);
     sqlite3_create_function(db, "CONCAT", 2, f, 0, concat, 0, 0);
+    sqlite3_create_function(db, "ADDMONTHS", 2, f, 0, addmonths, 0, 0);
+    sqlite3_create_function(db, "REGEXP", 2, f, 0, like, 0, 0);
+    sqlite3_create_function(db, "REGEXP", 3, f, 0, like, 0, 0);
+    sqlite3_create_function(db, "BIGINT", 1, f, 0, bigint, 0, 0);
     sqlite3_create_function(db, "LOCATE", 2, f, 0, locate, 0, 0);
     sqlite3_create_function(db, "LOCATE", 3, f, 0, locate, 0, 0);
     sqlite3_create_function(db, "LEFTCHARS", 2, f, 0, leftright, 0, 0);
@@ -266,6 +317,18 @@ static const char *skipquoted(const char *p)
 {
     char q = *p;
     for (p++; *p; p++) if (*p == q) { if (p[1] == q) p++; else return p + 1; }
+    return p;
+}
+
+/* past the ')' that closes the '(' at p */
+static const char *closing(const char *p)
+{
+    for (int depth = 0; *p;) {
+        if (*p == '\'' || *p == '"') { p = skipquoted(p); continue; }
+        if (*p == '(') depth++;
+        else if (*p == ')' && --depth == 0) return p + 1;
+        p++;
+    }
     return p;
 }
 
@@ -397,18 +460,54 @@ static char *rewrite(sqlite3 *db, char *s)
                 else if (*open == '(' && depth-- == 0) break;
             }
             if (*open != '(') continue;
-            char *r = sqlite3_mprintf("TIMESTAMP(strftime('%%Y-%%m-%%d %%H:%%M:%%f', %.*s, (%.*s) || ' %.*s'))",
+            char *r = k < 2 ? sqlite3_mprintf("ADDMONTHS(%.*s, (%.*s) * %d)", (int)(b - 3 - open - 1), open + 1, (int)(n - b), b, k ? 1 : 12)
+                : sqlite3_mprintf("TIMESTAMP(strftime('%%Y-%%m-%%d %%H:%%M:%%f', %.*s, (%.*s) || ' %.*s'))",
                                       (int)(b - 3 - open - 1), open + 1, (int)(n - b), b, (int)(strlen(units[k]) - 1), units[k]);
             size_t o = open - s;
             s = splice(s, open, e + 1, r);
             sqlite3_free(r);
             p = s + o;
         }
-    while ((p = find(s, "COUNT_BIG", &e))) s = splice(s, p, e, "COUNT");
+    while ((p = find(s, "COUNT_BIG", &e)) && *e == '(') {
+        char *r = sqlite3_mprintf("BIGINT(COUNT%.*s)", (int)(closing(e) - e), e);
+        s = splice(s, p, closing(e), r);
+        sqlite3_free(r);
+    }
+    /* CHAR(n) FOR BIT DATA: the size after the type's words */
+    for (const char *at = s; (p = find((char *)at, "FOR BIT DATA", &e)); at = p + 1) {
+        const char *c = p, *open = p;
+        while (c > s && isspace((unsigned char)c[-1])) c--;
+        while (open > s && *open != '(') open--;
+        if (c == s || c[-1] != ')' || *open != '(') continue;
+        char *r = sqlite3_mprintf(" FOR BIT DATA%.*s", (int)(c - open), open);
+        size_t o = open - s;
+        s = splice(s, open, e, r);
+        sqlite3_free(r);
+        p = s + o;
+    }
+    /* (select) AS t(c1, c2): SQLite names a derived table's columns in a common table expression */
+    for (const char *at = s; (p = find((char *)at, "AS", &e)); at = p + 1) {
+        const char *c = p, *open = NULL, *t = ident(e), *q = c;
+        while (c > s && isspace((unsigned char)c[-1])) c--;
+        if (c == s || c[-1] != ')' || !t || *t != '(' || isdigit((unsigned char)t[1])) continue;
+        for (int depth = 0; !open && --q >= s;)                  /* the '(' of the select before AS */
+            if (*q == ')') depth++;
+            else if (*q == '(' && --depth == 0) open = q;
+        const char *sel = open ? open + 1 : NULL;
+        while (sel && isspace((unsigned char)*sel)) sel++;
+        if (!sel || !words(sel, "SELECT")) continue;
+        char *tn = name(e, t), *r = sqlite3_mprintf("(WITH \"%w\"%.*s AS %.*s SELECT * FROM \"%w\") AS \"%w\"", tn,
+                                                    (int)(closing(t) - t), t, (int)(c - open), open, tn, tn);
+        size_t o = open - s;
+        s = splice(s, open, closing(t), r);
+        sqlite3_free(r); sqlite3_free(tn);
+        p = s + o + 1;
+    }
     /* LEFT and RIGHT are words of SQLite's joins: the functions go by other names */
     for (int k = 0; k < 2; k++)
         for (const char *at = s; (p = find((char *)at, k ? "RIGHT" : "LEFT", &e)); at = p + 1)
             if (*e == '(') { size_t o = p - s; s = splice(s, p, e, k ? "RIGHTCHARS" : "LEFTCHARS"); p = s + o; }
+    for (const char *at = s; (p = find((char *)at, "LIKE", &e)); at = p + 1) { size_t o = p - s; s = splice(s, p, e, "REGEXP"); p = s + o; }
     while ((p = find(s, "CURRENT TIMESTAMP", &e))) s = splice(s, p, e, "strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime')");
     while ((p = find(s, "SYSIBM", &e)) && *e == '.' && (x = words(e + 1, "SYSDUMMY1"))) s = splice(s, p, x, "(SELECT 'Y' AS IBMREQD)");
     while ((p = find(s, "SYSCAT", &e)) && *e == '.' && (x = words(e + 1, "TABLES"))) {
@@ -437,6 +536,61 @@ static char *rewrite(sqlite3 *db, char *s)
         }
     }
     return s;
+}
+
+/* the declared type of column i of st with the aggregates SUM, MIN, MAX, AVG (but with keepavg) read
+   as their argument, BIGINT(x) as a BIGINT column and TRUE, FALSE and a CASE that gives them as a
+   BOOLEAN one; NULL where it has none */
+static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
+{
+    static const char *const aggs[] = { "SUM", "MIN", "MAX", "AVG", "BIGINT" };
+    char *s = sqlite3_mprintf("%s", sqlite3_sql(st)), *p, *n, *x;
+    const char *e, *d, *c, *ce;
+    for (const char *at = s; (p = find((char *)at, "CASE", &e)); at = p + 1) {
+        int depth = 1;
+        for (c = e; depth && (n = find((char *)c, "END", &ce)); c = ce)
+            depth += (x = find((char *)c, "CASE", &d)) && x < n ? (ce = d, 1) : -1;
+        char *body = depth ? NULL : sqlite3_mprintf("%.*s", (int)(c - p), p);
+        size_t o = p - s;
+        if (body && (find(body, "THEN TRUE", &d) || find(body, "THEN FALSE", &d))) { s = splice(s, p, c, "TRUE"); p = s + o; }
+        sqlite3_free(body);
+    }
+    for (int b = 0; b < 2; b++)
+        for (const char *at = s; (p = find((char *)at, b ? "FALSE" : "TRUE", &e)); at = p + 1) {
+            size_t o = p - s;
+            s = splice(s, p, e, "(SELECT o FROM temp.\"#types\")");
+            p = s + o;
+        }
+    for (int a = 0; a < 5; a++)
+        for (const char *at = s; (p = find((char *)at, aggs[a], &e)); at = p + 1)
+            if (*e == '(' && !(keepavg && a == 3)) {
+                size_t o = p - s;
+                s = splice(s, p, a < 4 ? e : closing(e), a < 4 ? "" : "(SELECT b FROM temp.\"#types\")");
+                p = s + o;
+            }
+    sqlite3_stmt *v = NULL;
+    int ok = sqlite3_prepare_v2(sqlite3_db_handle(st), s, -1, &v, NULL) == SQLITE_OK && v && i < sqlite3_column_count(v)
+        && (d = sqlite3_column_decltype(v, i));
+    if (ok) snprintf(buf, 64, "%s", d);
+    sqlite3_finalize(v);
+    sqlite3_free(s);
+    return ok ? buf : NULL;
+}
+
+/* The declared type of an expression column, which SQLite does not give: COUNT_BIG BIGINT, TRUE or
+   FALSE (and a CASE giving them) BOOLEAN, SUM, MIN, MAX of a DECIMAL(p,s) DECIMAL(31,s) and AVG
+   DECIMAL(31,31-p+s) (the server's rules); NULL for other expressions */
+const char *exprdecl(sqlite3_stmt *st, int i, char *buf)
+{
+    char tmp[64];
+    const char *d = argdecl(st, i, 0, buf);
+    int p = 5, sc = 0;
+    if (!d || !strcasecmp(d, "BIGINT") || !strcasecmp(d, "BOOLEAN")) return d;
+    if (strncasecmp(d, "DEC", 3) && strncasecmp(d, "NUM", 3)) return NULL;
+    if (strchr(d, '(')) sscanf(strchr(d, '('), "(%d ,%d", &p, &sc);
+    if (!argdecl(st, i, 1, tmp)) sc = 31 - p + sc;         /* with AVG kept the column has no type: an AVG */
+    snprintf(buf, 64, "DECIMAL(31,%d)", sc);
+    return buf;
 }
 
 /* prepare the statement in SQLite's SQL; a schema not yet known is attached, then it is prepared again */
