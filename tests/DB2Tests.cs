@@ -904,12 +904,14 @@ public class DB2Tests : IDisposable
     }
 
     [Fact]
-    public void ForBitDataColumnsAreReadAsBytes()
+    public void ForBitDataAndBooleanColumnsAreReadAndCataloguedByTheirType()
     {
         Run("CREATE TABLE bits (id INTEGER, b VARCHAR(8) FOR BIT DATA, l LONG VARCHAR FOR BIT DATA)");
         Run("INSERT INTO bits VALUES (1, ?, ?)", new byte[] { 1, 2, 0 }, new byte[] { 9 });
         Assert.Equal(new byte[] { 1, 2, 0 }, Scalar("SELECT b FROM bits"));
         Assert.Equal(new byte[] { 9 }, Scalar("SELECT l FROM bits"));
+        Run("CREATE TABLE flag (ok BOOLEAN)");
+        Assert.Equal(new[] { "BOOLEAN", "VARBINARY" }, new[] { "flag", "bits" }.Select(t => (string)conn.GetSchema("Columns", new[] { null, null, t, t == "flag" ? "ok" : "b" }).Rows[0]["DATA_TYPE_NAME"]));
     }
 
     [Fact]

@@ -163,7 +163,8 @@ namespace BackEnd.Tests
                     List<EFGardener> gardeners = db.Gardeners.AsNoTracking().ToList();
                     List<EFPlot> plots = db.Plots.Include(p => p.Plants).AsNoTracking().ToList();
                     List<EFPlant> plants = db.Plants.AsNoTracking().ToList();
-                    Same(plots.OrderBy(p => p.Code, StringComparer.Ordinal).Skip(1).Take(2).Select(p => p.Code), db.Plots.OrderBy(p => p.Code).Skip(1).Take(2).Select(p => p.Code));
+                    int skip = 1, take = 2;
+                    Same(plots.OrderBy(p => p.Code, StringComparer.Ordinal).Skip(1).Take(2).Select(p => p.Code), db.Plots.OrderBy(p => p.Code).Skip(() => skip).Take(() => take).Select(p => p.Code));
                     Same(plots.Select(p => p.Code).Union(plants.Select(p => p.Name)).OrderBy(n => n, StringComparer.Ordinal),
                         db.Plots.Select(p => p.Code).Union(db.Plants.Select(p => p.Name)).OrderBy(n => n));
                     Same(new[] { plants.LongCount() }, new[] { db.Plants.LongCount() });
@@ -403,7 +404,7 @@ namespace BackEnd.Tests
                     {
                         string output = program.StandardOutput.ReadToEnd();
                         program.WaitForExit();
-                        Assert.Equal("", output);
+                        Assert.True(output.Length == 0, output);
                         Assert.Equal(0, program.ExitCode);
                     }
                 }

@@ -42,7 +42,9 @@ static typeinfo declinfo(const char *d)
         return (typeinfo){ IS("BLOB") ? -98 : IS("CLOB") ? -99 : -350, IS("BLOB") ? "BLOB" : IS("CLOB") ? "CLOB" : "DBCLOB", p > 0 ? p : 1048576, -1, -1 };
     if (IS("XML")) return (typeinfo){ -370, "XML", 0, -1, -1 };
     if (IS("DECFLOAT")) return (typeinfo){ -360, "DECFLOAT", p == 16 ? 16 : 34, -1, 10 };
+    if (IS("BOOLEAN")) return (typeinfo){ 16, "BOOLEAN", 1, -1, -1 };          /* stmt.c's DD_BOOLEAN */
 #undef IS
+    if (strstr(u, "FOR BIT DATA")) return (typeinfo){ -3, "VARBINARY", p > 0 ? p : 32672, -1, -1 };
     if (strstr(u, "BIGINT")) return (typeinfo){ -5, "BIGINT", 19, 0, 10 };
     if (strstr(u, "SMALLINT")) return (typeinfo){ 5, "SMALLINT", 5, 0, 10 };
     if (strstr(u, "INT")) return (typeinfo){ 4, "INTEGER", 10, 0, 10 };
@@ -462,6 +464,7 @@ static u16 ddof(const char *decl, uint32_t *len)
     case 92: return DD_TIME;
     case 93: return DD_TIMESTAMP;
     case -3: case -98: return DD_VARBYTES;
+    case 16: *len = 2; return DD_BOOLEAN;
     default: return DD_VARCHAR;
     }
 }
