@@ -400,6 +400,7 @@ namespace BackEnd.Tests
                 for (int start = 0; start < 2; start++)
                 {
                     var info = new ProcessStartInfo("mono", "\"" + exe + "\" " + name) { UseShellExecute = false, RedirectStandardOutput = true };
+                    info.EnvironmentVariables.Remove("DB2NMPTRACE");   // set for a while by DB2Tests' trace tests, which run alongside
                     using (Process program = Process.Start(info))
                     {
                         string output = program.StandardOutput.ReadToEnd();
