@@ -904,6 +904,14 @@ public class DB2Tests : IDisposable
     }
 
     [Fact]
+    public void ABoolParameterGoesIntoABooleanColumn()
+    {
+        Run("CREATE TABLE flag (ok BOOLEAN)");
+        Run("INSERT INTO flag VALUES (?), (?)", true, false);
+        Assert.Equal(1L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM flag WHERE ok")));
+    }
+
+    [Fact]
     public void ForBitDataAndBooleanColumnsAreReadAndCataloguedByTheirType()
     {
         Run("CREATE TABLE bits (id INTEGER, b VARCHAR(8) FOR BIT DATA, l LONG VARCHAR FOR BIT DATA)");

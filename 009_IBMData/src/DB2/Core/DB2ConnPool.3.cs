@@ -650,6 +650,7 @@ namespace IBM.Data.DB2
       internal void MarshalConnectionParams(ref DB2SQLConnectADONETParams conParams, DB2Connection connection)
       {
           MarshalConnParamAnsi(ref conParams.pszDBMS, ref _pPool._szServerType, "DBMS_NAME");
+          if (_pPool._szServerType != null) _pPool.SetEServerType();
           MarshalConnParamAnsi(ref conParams.pCLISchema, ref connection._connSettings._kwCLISchema, "CLISCHEMA");
           MarshalConnParamAnsi(ref conParams.pSchemaList, ref connection._connSettings._kwSchemaList, "SCHEMALIST");
           MarshalConnParamAnsi(ref conParams.pDbName, ref connection._connSettings._kwDBName, "DBNAME");
