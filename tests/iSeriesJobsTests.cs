@@ -458,7 +458,7 @@ public class iSeriesJobsTests : IDisposable
     [Fact]
     public void XmlOfNonAsciiTextReadInBlocksAsText()
     {
-        string xml = "<staff>" + new string('\u00e9', 1500) + "</staff>";
+        string xml = "<staff>" + new string('\u00e9', 1501) + string.Concat(Enumerable.Repeat("\U0001F600", 600)) + "</staff>";
         using (iDB2Connection cn = OpenDocs("XMLUTF8", ";LobBlockSize=1", "DOC XML"))
         using (iDB2DataReader r = InsertAndRead(cn, new iDB2Xml(xml)))
             Assert.Equal(xml, r.GetString(0));

@@ -148,7 +148,7 @@ enum { LOC_BLOB = 960, LOC_CLOB = 964, LOC_DBCLOB = 968, LOC_XML = 2452 };
 typedef struct { int rc, type, cls, code; char id[16], state[6], text[480]; } err_t;
 typedef struct req req_t;
 typedef struct { sqlite3 *db; err_t err; req_t *reqs; uint32_t lastLocator; char rdb[64]; } conn_t;
-typedef struct { uint32_t id; int16_t type; uint8_t marker; uint8_t *b; size_t n; } loc_t;   /* a locator's value */
+typedef struct { uint32_t id; int16_t type; uint8_t marker; uint8_t *b; size_t n; WCH half; } loc_t;   /* a locator's value */
 typedef struct { uint8_t kind, mode; uint32_t scale; } col_t;      /* mode of a CALL's marker: 1 IN, 2 INOUT, 4 OUT */
 struct req {
     conn_t *c; req_t *next; sqlite3_stmt *st; err_t err;
@@ -362,16 +362,25 @@ static void put(loc_t *l, size_t at, const void *p, size_t n)       /* a write e
 }
 
 /* #503 18: a block of a marker's value; CLOB offsets count UTF-16 characters, text for XML comes
-   as UTF-16 through a DBCLOB-typed write (the marker's xmlLocatorType) and is kept in UTF-8. */
+   as UTF-16 through a DBCLOB-typed write (the marker's xmlLocatorType) and is kept in UTF-8 (a
+   surrogate pair that a block's end splits is converted with the next block: half). */
 static int write_lob(req_t *r, MpDcWriteLob *w)
 {
     loc_t *l = locator(r, w->lobLocator);
     if (!l) return r->err.rc;
     int u = l->type == LOC_CLOB ? 2 : 1;
     if (l->type == LOC_XML && (w->sqlType & ~1) == LOC_DBCLOB) {
-        uint32_t e, f, n = 0;
-        uint8_t *t = malloc(w->length * 2 + 1);
-        if (cwbNL_ConvertCodePagesEx(1202, 1208, w->length, w->length * 2, w->data, t, &e, &f, &n, NULL)) {
+        uint32_t e, f, n = 0, k = w->length / 2, m = !!l->half;
+        const WCH *d = w->data;
+        WCH *s = malloc((k + 1) * 2);
+        s[0] = l->half;
+        l->half = k && (d[k - 1] & 0xFC00) == 0xD800 ? d[--k] : 0;
+        memcpy(s + m, d, k * 2);
+        m += k;
+        uint8_t *t = malloc(m * 4 + 1);
+        int rc = cwbNL_ConvertCodePagesEx(1202, 1208, m * 2, m * 4, s, t, &e, &f, &n, NULL);
+        free(s);
+        if (rc) {
             free(t);
             return fail(&r->err, 32400, T_LOCAL, 32400, "22021", "Character not convertible.");
         }
