@@ -226,9 +226,9 @@ namespace BackEnd.Tests
         public void EnumerateU2DBsListsTheAccountsUnderALatin1Locale()
         {
             // The client splits the list on one-byte marks decoded in the default code page, single-byte
-            // on its host: it runs in a child process under the Latin-1 locale that .ci/run makes (README).
+            // on its host: it runs in a child process under the Latin-1 locale that the build makes (README).
             string locale = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(U2ServerFixture.FindScript()), "..", "..", "bin", "locale"));
-            Assert.True(Directory.Exists(Path.Combine(locale, "en_US.ISO-8859-1")), "no " + locale + "/en_US.ISO-8859-1: run .ci/run");
+            Assert.True(Directory.Exists(Path.Combine(locale, "en_US.ISO-8859-1")), "no " + locale + "/en_US.ISO-8859-1: made by the build (stubs/u2server/locale.targets)");
             string script = Path.GetTempFileName();
             File.WriteAllText(script, "foreach (System.Data.DataRow r in IBM.Data.U2.Ucinet.UciEnv.EnumerateU2DBs(\"127.0.0.1\", \"" + _server.Port +
                 "\", \"" + U2ServerFixture.User + "\", \"" + U2ServerFixture.Password + "\").Rows) print(r[\"DatabaseName\"]);");
