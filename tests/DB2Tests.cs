@@ -960,4 +960,47 @@ public class DB2Tests : IDisposable
         DB2Exception e = Assert.Throws<DB2Exception>(() => Run("   "));
         Assert.Equal("42617", e.Errors[0].SQLState);
     }
+
+    // Issue 27, items 3-7: the stand-in's types, catalog and errors as the server's
+
+    [Fact]
+    public void ModOfIntegersIsAnIntegerOfTheOperandsType()
+    {
+        Run("INSERT INTO fruit (id, stock) VALUES (7, 7000000123)");
+        Assert.Equal(new object[] { 123L, 3 }, new[] { Scalar("SELECT MOD(stock, 1000) FROM fruit"), Scalar("SELECT MOD(id, 4) FROM fruit") });
+    }
+
+    [Fact]
+    public void DeriveParametersGivesALikeMarkerItsColumnsType()
+    {
+        using (DB2Command cmd = new DB2Command("SELECT id FROM fruit WHERE name LIKE ?", conn))
+        {
+            DB2CommandBuilder.DeriveParameters(cmd);
+            Assert.Equal(20, cmd.Parameters[0].Size);
+        }
+    }
+
+    [Fact]
+    public void SyscatTablesLeavesOutTheProcedureTables()
+    {
+        Run(StockProcedure);
+        Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM SYSCAT.TABLES")));
+    }
+
+    [Fact]
+    public void EachConstraintErrorHasItsOwnSqlState()
+    {
+        Run("CREATE TABLE lot (id INTEGER, fruit INTEGER NOT NULL REFERENCES fruit (id), n INTEGER CHECK (n > 0))");
+        Run("INSERT INTO fruit (id) VALUES (1)");
+        Assert.Equal(new[] { "23502 -407", "23503 -530", "23513 -545" }, new[] { "NULL, 1", "9, 1", "1, 0" }.Select(v =>
+            Assert.Throws<DB2Exception>(() => Run("INSERT INTO lot VALUES (1, " + v + ")")).Errors[0]).Select(e => e.SQLState + " " + e.NativeError));
+    }
+
+    [Fact]
+    public void AProcedureMadeWithoutASchemaIsInTheUsersSchema()
+    {
+        Run(StockProcedure);
+        Assert.Equal(new[] { conn.UserId.ToUpper() }, new[] { "Procedures", "ProcedureParameters" }
+            .SelectMany(c => conn.GetSchema(c).Select().Select(row => (string)row["PROCEDURE_SCHEMA"])).Distinct());
+    }
 }

@@ -5,7 +5,7 @@
  * written back to the parameters' buffers, and the procedure's result sets follow one another
  * through SQLMoreResultsADONET. The catalog procedures SYSIBM.SQLPROCEDURES and
  * SYSIBM.SQLPROCEDURECOLS, SQLProcedureColumnsW and the current function path list the procedures
- * the database keeps (schema MAIN).
+ * the database keeps (in the user's schema, proc.c).
  */
 #include "cli.h"
 #include "proc.h"
@@ -226,8 +226,11 @@ int callexec(stmt *s, execdirect *p)
 /* DeriveParameters: the current function path, then the procedure's parameters */
 short SQLGetCurrentFunctionPathADONET(stmt *s, const char **path)
 {
+    static __thread char buf[256];
+    const char *own = s->c->db ? sqlite3_db_name(s->c->db, 0) : "main";     /* the user's schema, the procedures' (proc.c) */
     s->h.ndiag = 0;
-    *path = "\"SYSIBM\",\"SYSFUN\",\"SYSPROC\",\"MAIN\"";
+    snprintf(buf, sizeof buf, "\"SYSIBM\",\"SYSFUN\",\"SYSPROC\",\"%s\"", strcmp(own, "main") ? own : "MAIN");
+    *path = buf;
     return OK;
 }
 

@@ -46,8 +46,11 @@ void diag(handle *h, const char *state, int native, const char *msg)
 int sqlerr(handle *h, sqlite3 *db, int rc)
 {
     const char *m = db ? sqlite3_errmsg(db) : sqlite3_errstr(rc);
-    int prim = rc & 0xff;
-    if (prim == SQLITE_CONSTRAINT) diag(h, "23505", -803, m);
+    int prim = rc & 0xff, ext = db ? sqlite3_extended_errcode(db) : rc;
+    if (prim == SQLITE_CONSTRAINT && ext == SQLITE_CONSTRAINT_NOTNULL) diag(h, "23502", -407, m);
+    else if (prim == SQLITE_CONSTRAINT && ext == SQLITE_CONSTRAINT_FOREIGNKEY) diag(h, "23503", -530, m);
+    else if (prim == SQLITE_CONSTRAINT && ext == SQLITE_CONSTRAINT_CHECK) diag(h, "23513", -545, m);
+    else if (prim == SQLITE_CONSTRAINT) diag(h, "23505", -803, m);
     else if (prim == SQLITE_CANTOPEN) diag(h, "08001", -1031, m);
     else if (prim == SQLITE_MISMATCH) diag(h, "42821", -408, m);
     else if (prim == SQLITE_INTERRUPT) diag(h, "57014", -952, "processing was cancelled due to an interrupt (SQLCancel or the statement's timeout)");

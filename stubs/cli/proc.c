@@ -187,16 +187,17 @@ int proc_ddl(sqlite3 *db, const char *sql, char **err, int *sqlcode)
     if (!parse(sql, &pr)) { freeproc(&pr); return fail(err, sqlcode, -104, SQLITE_ERROR, "syntax error in CREATE PROCEDURE"); }
     int rc = proc_tables(db);
     sqlite3_stmt *st = NULL;
-    if (rc == SQLITE_OK) rc = sqlite3_prepare_v2(db, "INSERT INTO " PROC_TABLE " VALUES ('MAIN', ?, ?, ?, 1, ?)", -1, &st, NULL);
+    if (rc == SQLITE_OK) rc = sqlite3_prepare_v2(db, "INSERT INTO " PROC_TABLE " VALUES (upper(?5), ?1, ?2, ?3, 1, ?4)", -1, &st, NULL);
     if (rc == SQLITE_OK) {
         sqlite3_bind_text(st, 1, pr.name, -1, SQLITE_TRANSIENT); sqlite3_bind_int(st, 2, pr.nsets);
         sqlite3_bind_int(st, 3, pr.nparms); sqlite3_bind_text(st, 4, sql, -1, SQLITE_TRANSIENT);
+        sqlite3_bind_text(st, 5, sqlite3_db_name(db, 0), -1, SQLITE_TRANSIENT);   /* the database's own schema */
         rc = sqlite3_step(st) == SQLITE_DONE ? SQLITE_OK : sqlite3_errcode(db);
         sqlite3_finalize(st);
         if ((rc & 0xff) == SQLITE_CONSTRAINT) { freeproc(&pr); return fail(err, sqlcode, -454, rc, "a procedure of that name is already in the database"); }
     }
     for (int i = 0; rc == SQLITE_OK && i < pr.nparms; i++) {
-        rc = sqlite3_prepare_v2(db, "INSERT INTO " PROC_PARMS " VALUES ('MAIN', ?, ?, ?, ?, ?, ?, ?, ?, 1)", -1, &st, NULL);
+        rc = sqlite3_prepare_v2(db, "INSERT INTO " PROC_PARMS " VALUES ((SELECT PROCSCHEMA FROM " PROC_TABLE " WHERE PROCNAME = ?1), ?1, ?, ?, ?, ?, ?, ?, ?, 1)", -1, &st, NULL);
         if (rc != SQLITE_OK) break;
         int len, scale, t = sqltype(pr.parms[i].type, &len, &scale);
         char tn[64];

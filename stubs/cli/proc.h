@@ -9,7 +9,8 @@
  * OPEN c (each opened cursor, up to n, is a result set, in the order opened); SET p = expression;
  * RETURN expression (ends the call, its value is the return value; 0 when there is none); any other
  * SQL statement SQLite runs. In them, a name that is a parameter's stands for the parameter's value.
- * Names are kept in upper case unless written in double quotes; the procedures' schema is MAIN.
+ * Names are kept in upper case unless written in double quotes; the procedures' schema is the database's
+ * own (SQLite's main by the name it has on the connection, upper-cased).
  */
 #ifndef PROC_H
 #define PROC_H

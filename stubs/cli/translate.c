@@ -17,7 +17,7 @@
  *   LEFT(s, n), RIGHT(s, n)                        -> LEFTCHARS, RIGHTCHARS (LEFT, RIGHT are join words)
  *   SYSIBM.SYSDUMMY1, SYSCAT.TABLES                -> a row, a query of the schemas' tables
  * and the functions SqlGenerator writes (CONCAT, YEAR ... MICROSECOND, DAYOFYEAR, DAYS, TIMESTAMP,
- * LOCATE, LEFT, RIGHT, TRUNCATE, BITAND ...) are registered on each connection. LIKE compares case
+ * LOCATE, LEFT, RIGHT, TRUNCATE, MOD, BITAND ...) are registered on each connection. LIKE compares case
  * as the server does: x LIKE p is written x REGEXP p, a function that matches p as a GLOB (SQLite's LIKE,
  * which the catalog queries keep, ignores case).
  * A schema is an attached database, the file ".<database>.<schema>" beside the database's file; it
@@ -25,6 +25,7 @@
  * schema (SQLite's main) is named after the user (translate_user).
  */
 #include "cli.h"
+#include "proc.h"
 #include <pwd.h>
 
 /* ---- functions ---- */
@@ -112,6 +113,20 @@ static void bigint(sqlite3_context *cx, int argc, sqlite3_value **argv)
 {
     (void)argc;
     if (sqlite3_value_type(argv[0]) != SQLITE_NULL) sqlite3_result_int64(cx, sqlite3_value_int64(argv[0]));
+}
+
+/* MOD(a, b): of two integers an integer (the server's; SQLite's own mod gives a double), else as a double */
+static void mod(sqlite3_context *cx, int argc, sqlite3_value **argv)
+{
+    (void)argc;
+    int ta = sqlite3_value_numeric_type(argv[0]), tb = sqlite3_value_numeric_type(argv[1]);
+    if (ta == SQLITE_NULL || tb == SQLITE_NULL) return;
+    int64_t a = sqlite3_value_int64(argv[0]), b = sqlite3_value_int64(argv[1]);
+    if (ta == SQLITE_INTEGER && tb == SQLITE_INTEGER) { if (b) sqlite3_result_int64(cx, b == -1 ? 0 : a % b); }
+    else if (sqlite3_value_double(argv[1]) != 0) {
+        double x = sqlite3_value_double(argv[0]), y = sqlite3_value_double(argv[1]);
+        sqlite3_result_double(cx, x - y * (double)(int64_t)(x / y));
+    }
 }
 
 static void concat(sqlite3_context *cx, int argc, sqlite3_value **argv)
@@ -268,6 +283,7 @@ void translate_open(sqlite3 *db)
     for (int i = 0; i < 4; i++) sqlite3_create_function(db, bitnames[i], i < 3 ? 2 : 1, f, (void *)(intptr_t)i, bits, 0, 0);
     sqlite3_create_function(db, "TIMESTAMP", 1, f, 0, timestamp, 0, 0);
     sqlite3_create_function(db, "CONCAT", 2, f, 0, concat, 0, 0);
+    sqlite3_create_function(db, "MOD", 2, f, 0, mod, 0, 0);
     sqlite3_create_function(db, "ADDMONTHS", 2, f, 0, addmonths, 0, 0);
     sqlite3_create_function(db, "REGEXP", 2, f, 0, like, 0, 0);
     sqlite3_create_function(db, "REGEXP", 3, f, 0, like, 0, 0);
@@ -380,7 +396,8 @@ static char *name(const char *p, const char *e)
     return *p == '"' ? sqlite3_mprintf("%.*s", (int)(e - p - 2), p + 1) : sqlite3_mprintf("%.*s", (int)(e - p), p);
 }
 
-/* the SYSCAT.TABLES view: the tables and views of each schema (main as the database's own) */
+/* the SYSCAT.TABLES view: the tables and views of each schema (main as the database's own), without
+   the procedure tables (proc.h), as the catalog (catalog.c) */
 static char *tables(sqlite3 *db)
 {
     char *q = sqlite3_mprintf("(SELECT NULL AS TABSCHEMA, NULL AS TABNAME, NULL AS TYPE WHERE 0");
@@ -390,7 +407,8 @@ static char *tables(sqlite3 *db)
             const char *n = (const char *)sqlite3_column_text(st, 1);
             if (!strcmp(n, "temp")) continue;
             char *o = sqlite3_mprintf("%s UNION ALL SELECT '%q', name, CASE type WHEN 'view' THEN 'V' ELSE 'T' END FROM \"%w\".sqlite_master"
-                                      " WHERE type IN ('table', 'view') AND name NOT LIKE 'sqlite!_%%' ESCAPE '!'", q,
+                                      " WHERE type IN ('table', 'view') AND name NOT LIKE 'sqlite!_%%' ESCAPE '!'"
+                                      " AND name NOT IN ('" PROC_TABLE "', '" PROC_PARMS "')", q,
                                       strcmp(n, "main") ? n : "MAIN", n);
             sqlite3_free(q); q = o;
         }
@@ -538,9 +556,9 @@ static char *rewrite(sqlite3 *db, char *s)
     return s;
 }
 
-/* the declared type of column i of st with the aggregates SUM, MIN, MAX, AVG (but with keepavg) read
-   as their argument, BIGINT(x) as a BIGINT column and TRUE, FALSE and a CASE that gives them as a
-   BOOLEAN one; NULL where it has none */
+/* the declared type of column i of st with the aggregates SUM, MIN, MAX, AVG (but with keepavg 1) read
+   as their argument, MOD(a, b) as a (with keepavg 2 as b), BIGINT(x) as a BIGINT column and TRUE, FALSE
+   and a CASE that gives them as a BOOLEAN one; NULL where it has none */
 static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
 {
     static const char *const aggs[] = { "SUM", "MIN", "MAX", "AVG", "BIGINT" };
@@ -563,11 +581,22 @@ static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
         }
     for (int a = 0; a < 5; a++)
         for (const char *at = s; (p = find((char *)at, aggs[a], &e)); at = p + 1)
-            if (*e == '(' && !(keepavg && a == 3)) {
+            if (*e == '(' && !(keepavg == 1 && a == 3)) {
                 size_t o = p - s;
                 s = splice(s, p, a < 4 ? e : closing(e), a < 4 ? "" : "(SELECT b FROM temp.\"#types\")");
                 p = s + o;
             }
+    for (const char *at = s; (p = find((char *)at, "MOD", &e)); at = p + 1)
+        if (*e == '(') {
+            const char *c = e + 1, *end = closing(e) - 1;              /* c: the comma between the operands */
+            while (c < end && *c != ',') c = *c == '\'' || *c == '"' ? skipquoted(c) : *c == '(' ? closing(c) : c + 1;
+            if (c >= end) continue;
+            char *r = keepavg == 2 ? sqlite3_mprintf("(%.*s)", (int)(end - c - 1), c + 1) : sqlite3_mprintf("(%.*s)", (int)(c - e - 1), e + 1);
+            size_t o = p - s;
+            s = splice(s, p, end + 1, r);
+            sqlite3_free(r);
+            p = s + o;
+        }
     sqlite3_stmt *v = NULL;
     int ok = sqlite3_prepare_v2(sqlite3_db_handle(st), s, -1, &v, NULL) == SQLITE_OK && v && i < sqlite3_column_count(v)
         && (d = sqlite3_column_decltype(v, i));
@@ -579,11 +608,12 @@ static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
 
 /* The declared type of an expression column, which SQLite does not give: COUNT_BIG BIGINT, TRUE or
    FALSE (and a CASE giving them) BOOLEAN, SUM, MIN, MAX of a DECIMAL(p,s) DECIMAL(31,s) and AVG
-   DECIMAL(31,31-p+s) (the server's rules); NULL for other expressions */
+   DECIMAL(31,31-p+s), MOD of a BIGINT BIGINT (the server's rules); NULL for other expressions */
 const char *exprdecl(sqlite3_stmt *st, int i, char *buf)
 {
     char tmp[64];
     const char *d = argdecl(st, i, 0, buf);
+    if ((!d || strcasecmp(d, "BIGINT")) && argdecl(st, i, 2, tmp) && !strcasecmp(tmp, "BIGINT")) d = strcpy(buf, tmp);
     int p = 5, sc = 0;
     if (!d || !strcasecmp(d, "BIGINT") || !strcasecmp(d, "BOOLEAN")) return d;
     if (strncasecmp(d, "DEC", 3) && strncasecmp(d, "NUM", 3)) return NULL;
