@@ -463,4 +463,32 @@ public class iSeriesJobsTests : IDisposable
         using (iDB2DataReader r = InsertAndRead(cn, new iDB2Xml(xml)))
             Assert.Equal(xml, r.GetString(0));
     }
+
+    [Fact]
+    public void XmlOfNonAsciiTextReadWithGetChars()
+    {
+        string xml = "<d>\u00e9\u4e2d\U0001F600</d>", text = "<?xml version=\"1.0\"?>" + xml;
+        using (iDB2Connection cn = OpenDocs("XMLCHARS", "", "DOC XML"))
+        using (iDB2DataReader r = InsertAndRead(cn, new iDB2Xml(xml)))
+        {
+            char[] all = new char[text.Length];
+            Assert.Equal((long)text.Length, r.GetChars(0, 0, null, 0, 0));
+            Assert.Equal((long)text.Length, r.GetChars(0, 0, all, 0, all.Length));
+            Assert.Equal(text, new string(all));
+        }
+    }
+
+    [Fact]
+    public void XmlEndingInHalfAPairIsRefusedAndTheNextValueStored()
+    {
+        using (iDB2Connection cn = OpenDocs("XMLHALF", "", "DOC XML"))
+        {
+            iDB2Command insert = new iDB2Command("INSERT INTO DOCS (ID, DOC) VALUES (1, ?)", cn);
+            insert.Parameters.Add("DOC", "<a>bad</a>\uD83D");
+            Assert.Throws<iDB2ConversionException>(() => insert.ExecuteNonQuery());
+            insert.Parameters["DOC"].Value = "<a>good</a>";
+            Assert.Equal(1, insert.ExecuteNonQuery());
+            Assert.Equal("<a>good</a>", new iDB2Command("SELECT DOC FROM DOCS", cn).ExecuteScalar());
+        }
+    }
 }

@@ -29,9 +29,10 @@
  * BLOB, CLOB, DBCLOB and XML columns and markers cross as locators: numbers naming a value the
  * request holds (a column's until the next block is fetched, a marker's until it is bound), read
  * and written by the locator calls in units of bytes, of UTF-16 characters for a CLOB (CCSID
- * 1208), of UTF-8 bytes for XML (CCSID 1208); DBCLOB is UTF-16 (CCSID 1200). CHAR and VARCHAR
- * FOR BIT DATA (SQLite takes them as `CHAR FOR BIT DATA(n)`) are character types of CCSID 65535,
- * sent as bytes.
+ * 1208); DBCLOB is UTF-16 (CCSID 1200). XML is kept in UTF-8 (CCSID 1208); a column's is served
+ * in CCSID 1200, counted in bytes: a byte-order mark, a declaration when it has none, the text.
+ * CHAR and VARCHAR FOR BIT DATA (SQLite takes them as `CHAR FOR BIT DATA(n)`) are character
+ * types of CCSID 65535, sent as bytes.
  * Built by Provider.iSeries.csproj (gcc -shared ... -lsqlite3) with cwbcore.c into libcwbdc.so;
  * IBM.Data.DB2.iSeries.dll.config maps the ordinals to the names below (Mono's dllentry).
  */
@@ -51,7 +52,7 @@ typedef uint16_t WCH;                           /* UTF-16, as the managed side m
 enum { RC_END_OF_DATA = 32000, RC_SQL_ERROR = 32100, RC_COMM_ERROR = 32200,
        RC_INVALID_COLUMN = 32301, RC_INVALID_ROW = 32302, RC_NO_CONNECTION = 32309,
        RC_NOT_AVAILABLE = 32320 };
-enum { T_LOCAL = 1, T_COMM = 2, T_HOST = 3 };
+enum { T_LOCAL = 1, T_COMM = 2, T_HOST = 3, T_CONV = 4 };
 
 /* Parameter blocks, laid out as the managed structs marshal (011 MpDc*.cs) */
 typedef struct {
@@ -363,7 +364,8 @@ static void put(loc_t *l, size_t at, const void *p, size_t n)       /* a write e
 
 /* #503 18: a block of a marker's value; CLOB offsets count UTF-16 characters, text for XML comes
    as UTF-16 through a DBCLOB-typed write (the marker's xmlLocatorType) and is kept in UTF-8 (a
-   surrogate pair that a block's end splits is converted with the next block: half). */
+   surrogate pair that a block's end splits is converted with the next block: half; at the
+   value's end, bind, it is not convertible). */
 static int write_lob(req_t *r, MpDcWriteLob *w)
 {
     loc_t *l = locator(r, w->lobLocator);
@@ -382,6 +384,7 @@ static int write_lob(req_t *r, MpDcWriteLob *w)
         free(s);
         if (rc) {
             free(t);
+            l->half = 0;                                        /* the value is refused: nothing kept */
             return fail(&r->err, 32400, T_LOCAL, 32400, "22021", "Character not convertible.");
         }
         put(l, w->offset, t, n);
@@ -394,9 +397,10 @@ static int write_lob(req_t *r, MpDcWriteLob *w)
     return 0;
 }
 
-/* #503 19 and 22: a piece of a locator's value. XML converts to destCcsid (0: as kept), whole
-   UTF-8 characters only; amountRead and actualSize count the units the value is kept in. */
-static int read_lob(req_t *r, uint32_t id, uint32_t offset, uint32_t length, uint16_t dest,
+/* #503 19 and 22: a piece of a locator's value; amountRead and actualSize count the units the
+   value is kept in. A column's XML is kept as served, in CCSID 1200 (cell), which is the client's
+   1202 too: it goes as it is, whatever destCcsid. */
+static int read_lob(req_t *r, uint32_t id, uint32_t offset, uint32_t length,
                     void **data, uint32_t *dataLength, uint32_t *amountRead, uint32_t *actualSize)
 {
     loc_t *l = locator(r, id);
@@ -404,14 +408,9 @@ static int read_lob(req_t *r, uint32_t id, uint32_t offset, uint32_t length, uin
     size_t u = l->type == LOC_CLOB ? 2 : 1, total = l->n / u, at = offset < total ? offset : total, n = total - at;
     if (length < n) n = length;
     free(r->lobData);
-    r->lobData = malloc(n * u * 2 + 2);
+    r->lobData = malloc(n * u + 1);
     *dataLength = (uint32_t)(n * u);
-    if (l->type == LOC_XML && dest && dest != 1208) {
-        uint32_t e, f;
-        while (n && at + n < total && (l->b[at + n] & 0xC0) == 0x80) n--;
-        if (cwbNL_ConvertCodePagesEx(1208, dest, (uint32_t)n, (uint32_t)n * 2 + 2, l->b + at, r->lobData, &e, &f, dataLength, NULL))
-            return fail(&r->err, 32400, T_LOCAL, 32400, "22021", "Character not convertible.");
-    } else if (n) memcpy(r->lobData, l->b + at * u, n * u);
+    if (n) memcpy(r->lobData, l->b + at * u, n * u);
     *data = r->lobData;
     *amountRead = (uint32_t)n;
     *actualSize = (uint32_t)total;
@@ -482,6 +481,7 @@ static void describe_columns(req_t *r)
         if (!sqlite3_column_decltype(st, j) && register_of(st, j) >= 0) kind = REGISTER_KIND[register_of(st, j)];
         memset(ci, 0, sizeof *ci);
         fill_type(ci, &r->cols[j], kind, n, s);
+        if (kind == K_XML) { ci->ccsid = 1200; ci->xmlIsDoubleByte = 1; }   /* served so (cell), as 011's getChars counts */
         ci->isNullable = 1;
         ci->colName = ci->labelName = keep(r, sqlite3_column_name16(st, j));
         ci->updateable = 240;                                   /* read only */
@@ -915,6 +915,9 @@ static int bind(req_t *r, const MpDcData *v, uint32_t count)
         loc_t *l = d->indicator >= 0 && isLoc ? locator(r, d->v.u32) : NULL;
         if (d->indicator < 0) rc = sqlite3_bind_null(r->st, p);
         else if (l) {                                           /* the value written to the locator */
+            WCH half = l->half;                                 /* its end kept half a pair: write_lob */
+            l->half = 0;
+            if (half) { l->n = 0; return fail(&r->err, 32400, T_CONV, 32400, "22021", "Character not convertible."); }
             rc = l->type == LOC_BLOB ? sqlite3_bind_blob(r->st, p, l->b ? (void *)l->b : "", (int)l->n, SQLITE_TRANSIENT)
                : l->type == LOC_XML ? sqlite3_bind_text(r->st, p, l->b ? (char *)l->b : "", (int)l->n, SQLITE_TRANSIENT)
                : sqlite3_bind_text16(r->st, p, l->b ? (void *)l->b : t_none, (int)l->n, SQLITE_TRANSIENT);
@@ -998,9 +1001,13 @@ static void cell(req_t *r, int j, MpDcData *d)
     if (vt == SQLITE_NULL) { d->indicator = -1; return; }
     if (kind >= K_BLOB) {                                       /* the value behind a new locator */
         loc_t *l = new_locator(r, kind, 0);
-        const void *v = kind == K_BLOB ? sqlite3_column_blob(st, j) : kind == K_XML ? (const void *)sqlite3_column_text(st, j)
-                      : sqlite3_column_text16(st, j);
-        put(l, 0, v ? v : "", (size_t)(kind == K_BLOB || kind == K_XML ? sqlite3_column_bytes(st, j) : sqlite3_column_bytes16(st, j)));
+        WCH h[32] = { 0xFEFF };                                 /* XML in CCSID 1200: byte-order mark, declaration */
+        if (kind == K_XML) {
+            to16(strncmp((const char *)sqlite3_column_text(st, j), "<?xml", 5) ? "<?xml version=\"1.0\"?>" : "", h + 1, 31);
+            put(l, 0, h, u16len(h) * sizeof(WCH));
+        }
+        const void *v = kind == K_BLOB ? sqlite3_column_blob(st, j) : sqlite3_column_text16(st, j);
+        put(l, l->n, v ? v : "", (size_t)(kind == K_BLOB ? sqlite3_column_bytes(st, j) : sqlite3_column_bytes16(st, j)));
         d->v.u32 = l->id;
         return;
     }
@@ -1258,10 +1265,10 @@ static int request(int fn, req_t *r, void *p1, void *p2)
     case 17: ((MpDcGetParameterCount *)p1)->count = (uint32_t)r->npar; return 0;
     case 18: return write_lob(r, p1);
     case 19: { MpDcReadLob *l = p1;
-        return read_lob(r, l->lobLocator, l->offset, l->length, 0, &l->data, &l->dataLength, &l->amountRead, &l->actualSize); }
+        return read_lob(r, l->lobLocator, l->offset, l->length, &l->data, &l->dataLength, &l->amountRead, &l->actualSize); }
     case 20: free(r->lobData); r->lobData = NULL; return 0;
     case 22: { MpDcReadXml *x = p1;
-        return read_lob(r, x->xmlLocator, x->offset, x->length, x->destCcsid, &x->data, &x->dataLength, &x->amountRead, &x->actualSize); }
+        return read_lob(r, x->xmlLocator, x->offset, x->length, &x->data, &x->dataLength, &x->amountRead, &x->actualSize); }
     }
     return fail(&r->err, RC_NOT_AVAILABLE, T_LOCAL, RC_NOT_AVAILABLE, "HY000", "Function not available in the stand-in.");
 }
