@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using IBM.Data;
 using IBM.Data.Prireria;
@@ -124,6 +126,31 @@ namespace BackEnd.Tests
                 conn.Close();
                 conn.Open();
                 Assert.Equal(ConnectionState.Open, conn.State);
+            }
+        }
+
+        [Fact]
+        public void ConnectionsWhoseServerHasGoneAreClosedOrCollectedAndTheProcessEndsNormally()
+        {
+            // The test host drops an exception that a finalizer throws, so the connections live in a child process,
+            // which such an exception ends with exit code 255: one is closed, the other only collected.
+            U2ServerFixture server = new U2ServerFixture();
+            string script = Path.GetTempFileName();
+            File.WriteAllText(script, "using IBM.Data.Prireria;\nstring cs = \"Server=127.0.0.1:" + server.Port + ";Database=ifxgone;UID=" + U2ServerFixture.User +
+                ";PWD=" + U2ServerFixture.Password + ";ServerType=UNIVERSE;Pooling=false\";\nvar conn = new IfxConnection(cs); var left = new IfxConnection(cs);\n" +
+                "conn.Open(); left.Open(); print(conn.State); var line = Console.ReadLine();\n" +
+                "try { conn.Close(); } catch (IfxException) { print(\"error\"); }\nprint(conn.State); conn = left = null; GC.Collect(); GC.WaitForPendingFinalizers();");
+            ProcessStartInfo start = new ProcessStartInfo("csharp", "-r:System.Data.dll \"-r:" + typeof(IfxConnection).Assembly.Location + "\" \"" + script + "\"")
+                { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
+            using (Process child = Process.Start(start))
+            {
+                Assert.Equal("Open", child.StandardOutput.ReadLine());
+                server.Dispose();
+                child.StandardInput.Close();
+                string output = child.StandardOutput.ReadToEnd();
+                child.WaitForExit();
+                File.Delete(script);
+                Assert.Equal("error\nClosed\nexit 0", output + "exit " + child.ExitCode);
             }
         }
 

@@ -77,7 +77,14 @@ namespace IBM.Data.Prireria
           RollbackDeadTransaction();
         }
 
-        CloseAndRelease(false, false);
+        // A server gone fails the close; no caller is here to take its error.
+        try
+        {
+          CloseAndRelease(false, false);
+        }
+        catch (IfxException)
+        {
+        }
 
         if (_pStmtList != IntPtr.Zero)
         {
@@ -343,8 +350,9 @@ namespace IBM.Data.Prireria
       else if (_isOpen && null != _pConn && null != _mUciConnectionWrapper)
       {
         // A U2 connection has no handle and no statement list: it goes straight back to the pool.
-        _pConnPool.Close(_pConn, bError, bFlushPool);
+        // It is closed first, so a close that fails (a server gone) is not tried again.
         _isOpen = false;
+        _pConnPool.Close(_pConn, bError, bFlushPool);
       }
       ServerVersion = String.Empty;
       GC.KeepAlive(this);

@@ -1490,6 +1490,10 @@ namespace IBM.Data.Prireria
                 ((IfxConnPool.IfxConnWrapper)_dbcWrapper._pConn)._SetiInfoBitMask = _SetiInfoStruct.bitMask;
             }
 
+            // The state becomes Closed before the release, and the buffers are freed before
+            // HandleError can throw. A failed release (a server gone) still leaves this object
+            // closed and able to reopen.
+            state = ConnectionState.Closed;
             Ifx32.RETCODE retcode = _dbcWrapper.CloseAndRelease(_bError, _bFlushPool);
             if (_buffer != null)
             {
@@ -1503,9 +1507,6 @@ namespace IBM.Data.Prireria
                 _convBuffer = null;
             }
 
-            // The state becomes Closed and the buffers are freed before HandleError can throw. A
-            // failed release still leaves this object closed and able to reopen.
-            state = ConnectionState.Closed;
             if (retcode != 0)
             {
                 HandleError(_dbcWrapper._dbc, Ifx32.SQL_HANDLE.DBC, retcode);
