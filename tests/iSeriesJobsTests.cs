@@ -472,6 +472,7 @@ public class iSeriesJobsTests : IDisposable
         using (iDB2DataReader r = InsertAndRead(cn, new iDB2Xml(xml)))
         {
             char[] all = new char[text.Length];
+            Assert.Equal(2L * (text.Length + 1), r.GetBytes(0, 0, null, 0, 0));   // UTF-16 and its mark
             Assert.Equal((long)text.Length, r.GetChars(0, 0, null, 0, 0));
             Assert.Equal((long)text.Length, r.GetChars(0, 0, all, 0, all.Length));
             Assert.Equal(text, new string(all));
@@ -481,12 +482,14 @@ public class iSeriesJobsTests : IDisposable
     [Fact]
     public void XmlEndingInHalfAPairIsRefusedAndTheNextValueStored()
     {
-        using (iDB2Connection cn = OpenDocs("XMLHALF", "", "DOC XML"))
+        using (iDB2Connection cn = OpenDocs("XMLHALF", "", "DOC XML, NOTE XML"))
         {
-            iDB2Command insert = new iDB2Command("INSERT INTO DOCS (ID, DOC) VALUES (1, ?)", cn);
+            iDB2Command insert = new iDB2Command("INSERT INTO DOCS (ID, DOC, NOTE) VALUES (1, ?, ?)", cn);
             insert.Parameters.Add("DOC", "<a>bad</a>\uD83D");
+            insert.Parameters.Add("NOTE", "<n>bad</n>\uD83D");
             Assert.Throws<iDB2ConversionException>(() => insert.ExecuteNonQuery());
             insert.Parameters["DOC"].Value = "<a>good</a>";
+            insert.Parameters["NOTE"].Value = "<n/>";
             Assert.Equal(1, insert.ExecuteNonQuery());
             Assert.Equal("<a>good</a>", new iDB2Command("SELECT DOC FROM DOCS", cn).ExecuteScalar());
         }

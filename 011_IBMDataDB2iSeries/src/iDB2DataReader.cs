@@ -408,9 +408,11 @@ namespace IBM.Data.DB2.iSeries
             if (sqlType == DcSqlTypes.CWBDC_SQLBLOBLocator)
                 return MPLobConverter.getBytes(ordinal, m_command, c, ref ds, dataOffset, ref buffer, bufferOffset, length,
                                                ref m_lobSize[ordinal], ref m_lobSizeObtained[ordinal]);
+            uint bytes = 0;                         // not GetChars' size: that one counts characters past the mark
+            bool sized = false;
             if (sqlType == DcSqlTypes.CWBDC_SQLXMLLocator)
                 return MPXmlConverter.getBytes(ordinal, m_command, c, ref ds, dataOffset, ref buffer, bufferOffset, length,
-                                               ref m_lobSize[ordinal], ref m_lobSizeObtained[ordinal]);
+                                               ref bytes, ref sized);
             byte[] data = (byte[])GetNonNull(ordinal);
             return CopyOut(data, dataOffset, buffer, bufferOffset, length);
         }

@@ -371,6 +371,7 @@ static int write_lob(req_t *r, MpDcWriteLob *w)
     loc_t *l = locator(r, w->lobLocator);
     if (!l) return r->err.rc;
     int u = l->type == LOC_CLOB ? 2 : 1;
+    if (!w->offset) l->half = 0;                                /* a value's first block: nothing kept */
     if (l->type == LOC_XML && (w->sqlType & ~1) == LOC_DBCLOB) {
         uint32_t e, f, n = 0, k = w->length / 2, m = !!l->half;
         const WCH *d = w->data;
