@@ -960,4 +960,36 @@ public class DB2Tests : IDisposable
         DB2Exception e = Assert.Throws<DB2Exception>(() => Run("   "));
         Assert.Equal("42617", e.Errors[0].SQLState);
     }
+
+    // Issue 27: the stand-in's rows and types, as the server gives them.
+
+    [Fact]
+    public void AKeysetResultSetWithoutTheKeyChangesTheRowItStandsOn()
+    {
+        Run("INSERT INTO fruit (id, name, price) VALUES (1, 'fig', 2), (2, 'fig', 2)");
+        using (DB2Command cmd = new DB2Command("SELECT name, price FROM fruit ORDER BY id DESC", conn))
+        using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable | DB2ResultSetOptions.Updatable))
+        {
+            Assert.True(rs.ReadFirst());
+            rs.SetDouble(1, 3);
+            rs.Update();
+            Assert.True(rs.ReadLast());
+            rs.Delete();
+        }
+        Assert.Equal("2:3.0", Scalar("SELECT group_concat(id || ':' || price) FROM fruit"));
+    }
+
+    [Fact]
+    public void ArithmeticIsTypedByItsOperandsTheSameForEveryRow()
+    {
+        Run("INSERT INTO fruit (id, stock) VALUES (1, 7000000000), (2, 5)");
+        using (DB2Command cmd = new DB2Command("SELECT stock + 1000000000, n, id * 2 FROM (SELECT id, stock, stock / 7 AS n FROM fruit) AS t ORDER BY id DESC", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal(new object[] { 1000000005L, 0L, 4 }, new[] { reader.GetValue(0), reader.GetValue(1), reader.GetValue(2) });
+            Assert.True(reader.Read());
+            Assert.Equal(new object[] { 8000000000L, 1000000000L, 2 }, new[] { reader.GetValue(0), reader.GetValue(1), reader.GetValue(2) });
+        }
+    }
 }

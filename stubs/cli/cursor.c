@@ -5,15 +5,17 @@
  * (first, last, absolute, relative, as DB2DataBuffer.FetchScroll asks), SQLGetWorkingDataSetADONET
  * the buffers and the cursor name that go with it. Through a keyset cursor over one table,
  * SQLExecResultSetADONET runs the updates, inserts and deletes a DB2ResultSet builds (a positioned
- * "WHERE CURRENT OF" changes the current row alone: its row id, that of the first row with its values,
- * by its key columns where the cursor has them, else by all its columns; an updated row is read
- * anew) and SQLDeleteWcoADONET deletes the current row, which then reads as deleted.
+ * "WHERE CURRENT OF" changes the current row alone: by the row id kept with it when the rows were
+ * loaded, else (through a view) that of the first row with its values, by its key columns where the
+ * cursor has them, else by all its columns; an updated row is read anew) and SQLDeleteWcoADONET
+ * deletes the current row, which then reads as deleted.
  */
 #include "cli.h"
 
 typedef struct {
     int n, cap, pos, ncols; unsigned char **rows; int32_t *sizes; sqlite3_value ***vals;
     char **cols, *table; int *key; unsigned char *buf; size_t bufcap; char name[24];
+    sqlite3_int64 *ids;                            /* each row's id, where the table's rows are read with it */
 } cursor;
 
 /* CLI_FetchInfo and DB2FetchScrollParameters as 009 declares them */
@@ -44,7 +46,7 @@ void curfree(stmt *s)
         free(k->vals[r]); free(k->rows[r]);
     }
     for (int i = 0; i < k->ncols; i++) free(k->cols[i]);
-    free(k->cols); free(k->key); free(k->table); free(k->rows); free(k->sizes); free(k->vals); free(k->buf); free(k);
+    free(k->cols); free(k->key); free(k->ids); free(k->table); free(k->rows); free(k->sizes); free(k->vals); free(k->buf); free(k);
     s->cur = NULL;
 }
 
@@ -66,7 +68,22 @@ int curtype(stmt *s, int asked, int32_t *flags)
     return asked;
 }
 
-/* keeps the rest of the statement's rows (up to its row limit), their encoded form and values */
+/* the statement's text with each row's id after its columns (", rowid" before its own FROM), the
+   markers' values written in */
+static char *withrowid(sqlite3_stmt *st)
+{
+    char *sql = sqlite3_expanded_sql(st), *p = sql, *r = NULL;
+    for (int depth = 0; p && *p && !r; p++)
+        if (*p == '\'' || *p == '"') { if (!(p = strchr(p + 1, *p))) break; }
+        else if (*p == '(' || *p == ')') depth += *p == '(' ? 1 : -1;
+        else if (!depth && p > sql && isspace((unsigned char)p[-1]) && !strncasecmp(p, "FROM", 4) && !isalnum((unsigned char)p[4]) && p[4] != '_')
+            r = sqlite3_mprintf("%.*s, rowid %s", (int)(p - sql), sql, p);
+    sqlite3_free(sql);
+    return r;
+}
+
+/* keeps the rest of the statement's rows (up to its row limit), their encoded form, values and ids
+   (the rows of a table are read again with their ids) */
 static cursor *load(stmt *s)
 {
     if (s->cur) return s->cur;
@@ -81,12 +98,22 @@ static cursor *load(stmt *s)
         k->cols[i] = strdup(c);
         sqlite3_table_column_metadata(s->c->db, sqlite3_column_database_name(s->st, i), t, c, 0, 0, 0, &k->key[i], 0);
     }
+    sqlite3_stmt *keep = s->st, *st = NULL;
+    char *sql = k->table && s->rc == SQLITE_ROW && sqlite3_stmt_readonly(keep) ? withrowid(keep) : NULL;
+    if (sql && sqlite3_prepare_v2(s->c->db, sql, -1, &st, NULL) == SQLITE_OK && sqlite3_column_count(st) == s->ncols + 1
+        && sqlite3_column_table_name(st, s->ncols)) {
+        for (int r = 0; r < s->fetched && sqlite3_step(st) == SQLITE_ROW; r++);       /* the rows handed out already */
+        s->st = st; s->rc = sqlite3_step(st);
+    }
+    sqlite3_free(sql);
     while (s->rc == SQLITE_ROW && !(s->maxrows > 0 && s->fetched >= s->maxrows)) {
         if (k->n == k->cap) {
             k->cap = k->cap ? 2 * k->cap : 16;
             k->rows = realloc(k->rows, k->cap * sizeof *k->rows); k->sizes = realloc(k->sizes, k->cap * sizeof *k->sizes);
             k->vals = realloc(k->vals, k->cap * sizeof *k->vals);
+            if (s->st != keep) k->ids = realloc(k->ids, k->cap * sizeof *k->ids);
         }
+        if (s->st != keep) k->ids[k->n] = sqlite3_column_int64(s->st, s->ncols);
         sqlite3_value **v = k->vals[k->n] = calloc(s->ncols + 1, sizeof *v);
         for (int i = 0; i < s->ncols; i++) v[i] = sqlite3_value_dup(sqlite3_column_value(s->st, i));
         int32_t size; unsigned char *buf;
@@ -94,6 +121,8 @@ static cursor *load(stmt *s)
         k->rows[k->n] = malloc(size); memcpy(k->rows[k->n], buf, size); k->sizes[k->n++] = size;
         if (rc != OK) break;
     }
+    sqlite3_finalize(st);
+    s->st = keep;
     if (s->st) sqlite3_reset(s->st);
     return k;
 }
@@ -182,10 +211,11 @@ static char *whereterms(cursor *k)
     return w;
 }
 
-/* the id of the current row: the first row of the table with its values (those of its key columns
-   where the cursor has them); 0 when none is */
+/* the id of the current row: the one kept with it, else the first row of the table with its values
+   (those of its key columns where the cursor has them); 0 when none is */
 static int rowidof(stmt *s, cursor *k, int row, sqlite3_int64 *id)
 {
+    if (k->ids) return *id = k->ids[row], 1;
     char *w = whereterms(k), *sql = malloc(strlen(k->table) + strlen(w) + 40);
     sprintf(sql, "SELECT rowid FROM \"%s\"%s LIMIT 1", k->table, w);
     sqlite3_stmt *st;
@@ -254,6 +284,7 @@ short SQLExecResultSetADONET(execresultset *p)
         free(sql); sql = full;
     }
     rc = change(s, sql, p->iNumParams, p->rgParamInfo, row >= 0 ? &id : NULL, &p->iRowsAffected);
+    if (rc == OK && row >= 0 && ((cursor *)s->cur)->ids) ((cursor *)s->cur)->ids[row] = id;
     if (rc == OK && row >= 0 && p->iRowsAffected && !strncasecmp(sql, "UPDATE", 6)) reread(s, s->cur, row, id);
     free(sql);
     if (rc == OK && !p->iRowsAffected && p->sStmtType != 15) return NODATA;
