@@ -68,17 +68,16 @@ int curtype(stmt *s, int asked, int32_t *flags)
     return asked;
 }
 
-/* the statement's text with each row's id after its columns (", rowid" before its own FROM), the
-   markers' values written in */
+/* the statement's text with each row's id after its columns (", rowid" before its own FROM) */
 static char *withrowid(sqlite3_stmt *st)
 {
-    char *sql = sqlite3_expanded_sql(st), *p = sql, *r = NULL;
+    const char *sql = sqlite3_sql(st), *p = sql;
+    char *r = NULL;
     for (int depth = 0; p && *p && !r; p++)
         if (*p == '\'' || *p == '"') { if (!(p = strchr(p + 1, *p))) break; }
         else if (*p == '(' || *p == ')') depth += *p == '(' ? 1 : -1;
         else if (!depth && p > sql && isspace((unsigned char)p[-1]) && !strncasecmp(p, "FROM", 4) && !isalnum((unsigned char)p[4]) && p[4] != '_')
             r = sqlite3_mprintf("%.*s, rowid %s", (int)(p - sql), sql, p);
-    sqlite3_free(sql);
     return r;
 }
 
@@ -101,7 +100,7 @@ static cursor *load(stmt *s)
     sqlite3_stmt *keep = s->st, *st = NULL;
     char *sql = k->table && s->rc == SQLITE_ROW && sqlite3_stmt_readonly(keep) ? withrowid(keep) : NULL;
     if (sql && sqlite3_prepare_v2(s->c->db, sql, -1, &st, NULL) == SQLITE_OK && sqlite3_column_count(st) == s->ncols + 1
-        && sqlite3_column_table_name(st, s->ncols)) {
+        && sqlite3_column_table_name(st, s->ncols) && sqlite3_transfer_bindings(keep, st) == SQLITE_OK) {
         for (int r = 0; r < s->fetched && sqlite3_step(st) == SQLITE_ROW; r++);       /* the rows handed out already */
         s->st = st; s->rc = sqlite3_step(st);
     }
@@ -121,6 +120,7 @@ static cursor *load(stmt *s)
         k->rows[k->n] = malloc(size); memcpy(k->rows[k->n], buf, size); k->sizes[k->n++] = size;
         if (rc != OK) break;
     }
+    if (s->st != keep) sqlite3_transfer_bindings(st, keep);           /* the markers' values back */
     sqlite3_finalize(st);
     s->st = keep;
     if (s->st) sqlite3_reset(s->st);
