@@ -155,6 +155,30 @@ namespace BackEnd.Tests
         }
 
         [Fact]
+        public void AConnectionWithATransactionAndAReaderWhoseServerHasGoneIsClosedAndOpensAgain()
+        {
+            U2ServerFixture gone = new U2ServerFixture(), back = new U2ServerFixture();
+            string rest = ";Database=ifxbusy;UID=" + U2ServerFixture.User + ";PWD=" + U2ServerFixture.Password + ";ServerType=UNIVERSE;Pooling=false";
+            IfxConnection conn = new IfxConnection("Server=127.0.0.1:" + gone.Port + rest);
+            int closings = 0;
+            conn.StateChange += (sender, e) => closings += e.CurrentState == ConnectionState.Closed ? 1 : 0;
+            conn.Open();
+            IfxCommand cmd = conn.CreateCommand();
+            cmd.CommandText = "CREATE TABLE LOTS (N INTEGER)";
+            cmd.ExecuteNonQuery();
+            cmd.Transaction = conn.BeginTransaction();
+            cmd.CommandText = "SELECT N FROM LOTS";
+            cmd.ExecuteReader();
+            gone.Dispose();
+            Assert.Throws<IfxException>(() => conn.Close());
+            Assert.Equal("Closed 1", conn.State + " " + closings);
+            conn.ConnectionString = "Server=127.0.0.1:" + back.Port + rest;
+            conn.Open();
+            conn.Close();
+            back.Dispose();
+        }
+
+        [Fact]
         public void CommandBuilderOnUniDataUpdatesARowWithTwoNullableColumns()
         {
             using (IfxConnection conn = Open("ifxnullables", "UNIDATA"))

@@ -318,14 +318,16 @@ namespace IBM.Data.Prireria
 	    }//if not U2 server
           else
             {
-                if (null != _mUciStatementWrapper)
+                // Cleared first, so a close that fails (a server gone) is not tried again.
+                nmpU2Class.UciStatementWrapper statement = _mUciStatementWrapper;
+                _mUciStatementWrapper = null;
+                if (null != statement)
                 {
                     if(disposing)
-                        _mUciStatementWrapper.Close();
+                        statement.Close();
                     else
-                        _mUciStatementWrapper.Dispose();
+                        statement.Dispose();
                 }
-                _mUciStatementWrapper = null;
             } //if U2 server
 
 	  if (bTracing)

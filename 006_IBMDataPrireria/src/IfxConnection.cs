@@ -1191,7 +1191,18 @@ namespace IBM.Data.Prireria
                 // Closing an already closed connection does nothing and raises no StateChange.
                 if ((int)state != 0)
                 {
-                    DisposeClose();
+                    try
+                    {
+                        DisposeClose();
+                    }
+                    catch (IfxException) when (state == ConnectionState.Closed && !_bCleaningUpOnError)
+                    {
+                        // A step failed (a server gone) but the connection was released: listeners
+                        // still see it closed. A close from HandleError's cleanup has told them.
+                        OnStateChange(new StateChangeEventArgs(ConnectionState.Open, ConnectionState.Closed));
+                        throw;
+                    }
+
                     // Listeners always see Open to Closed here, even if Executing was set.
                     OnStateChange(new StateChangeEventArgs(ConnectionState.Open, ConnectionState.Closed));
                 }
@@ -1409,6 +1420,9 @@ namespace IBM.Data.Prireria
         internal void DisposeClose()
         {
             pdFncEntry(89u);
+            // A step that fails (a server gone) is thrown only after the release, as failed, so
+            // the connection still ends closed.
+            IfxException error = null;
             // The order matters. The open chain is ended first, while the transaction and commands
             // it may use are still live. Then the transaction is disposed, then the commands, then
             // the isolation level is reset, and only then is the handle released to the pool.
@@ -1424,7 +1438,15 @@ namespace IBM.Data.Prireria
                 IDisposable transaction = (IDisposable)weakTransaction.Target;
                 if (transaction != null && weakTransaction.IsAlive)
                 {
-                    transaction.Dispose();
+                    try
+                    {
+                        transaction.Dispose();
+                    }
+                    catch (IfxException e)
+                    {
+                        error = e;
+                        _bError = true;
+                    }
                 }
                 else if (!weakTransaction.IsAlive)
                 {
@@ -1453,7 +1475,15 @@ namespace IBM.Data.Prireria
                             command.Canceling = true;
                         }
 
-                        command.CloseFromConnection();
+                        try
+                        {
+                            command.CloseFromConnection();
+                        }
+                        catch (IfxException e)
+                        {
+                            error = error ?? e;
+                            _bError = true;
+                        }
                     }
                 }
             }
@@ -1494,7 +1524,15 @@ namespace IBM.Data.Prireria
             // HandleError can throw. A failed release (a server gone) still leaves this object
             // closed and able to reopen.
             state = ConnectionState.Closed;
-            Ifx32.RETCODE retcode = _dbcWrapper.CloseAndRelease(_bError, _bFlushPool);
+            Ifx32.RETCODE retcode = Ifx32.RETCODE.SUCCESS;
+            try
+            {
+                retcode = _dbcWrapper.CloseAndRelease(_bError, _bFlushPool);
+            }
+            catch (IfxException) when (error != null)
+            {
+                // The release fails too when the server has gone; the first error is thrown.
+            }
             if (_buffer != null)
             {
                 _buffer.Dispose();
@@ -1510,6 +1548,11 @@ namespace IBM.Data.Prireria
             if (retcode != 0)
             {
                 HandleError(_dbcWrapper._dbc, Ifx32.SQL_HANDLE.DBC, retcode);
+            }
+
+            if (error != null)
+            {
+                throw error;
             }
 
             pdFncExitRC(89u, (int)retcode);
