@@ -1003,4 +1003,31 @@ public class DB2Tests : IDisposable
         Assert.Equal(new[] { conn.UserId.ToUpper() }, new[] { "Procedures", "ProcedureParameters" }
             .SelectMany(c => conn.GetSchema(c).Select().Select(row => (string)row["PROCEDURE_SCHEMA"])).Distinct());
     }
+
+    // Issue 27 items 3, 4, 6, found by the verification run on own tables
+
+    [Fact]
+    public void ModOfAnIntegerCastToBigintIsABigint()
+    {
+        Run("INSERT INTO fruit (id) VALUES (7)");
+        Assert.Equal(3L, Scalar("SELECT MOD(CAST(id AS BIGINT), 4) FROM fruit"));   // EF's int % long
+    }
+
+    [Fact]
+    public void DeriveParametersGivesANotLikeMarkerItsColumnsType()
+    {
+        using (DB2Command cmd = new DB2Command("SELECT id FROM fruit WHERE name NOT LIKE ?", conn))
+        {
+            DB2CommandBuilder.DeriveParameters(cmd);
+            Assert.Equal(20, cmd.Parameters[0].Size);
+        }
+    }
+
+    [Fact]
+    public void AConstraintBrokenInAProcedureHasItsSqlState()
+    {
+        Run("CREATE PROCEDURE addfruit (IN k INTEGER) LANGUAGE SQL BEGIN INSERT INTO fruit (id) VALUES (k); END");
+        Run("CALL addfruit(1)");
+        Assert.Equal("23505", Assert.Throws<DB2Exception>(() => Run("CALL addfruit(1)")).Errors[0].SQLState);
+    }
 }

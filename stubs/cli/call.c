@@ -161,9 +161,11 @@ int callnext(stmt *s)
     return OK;
 }
 
-static int procerr(stmt *s, int sqlcode, const char *msg)
+static int procerr(stmt *s, int rc, int sqlcode, const char *msg)
 {
-    const char *state = sqlcode == -104 ? "42601" : sqlcode == -204 ? "42704" : sqlcode == -454 ? "42723" : sqlcode == -440 ? "42884" : "HY000";
+    char other[6] = "HY000";                        /* a constraint a statement of the body broke (its extended code): as sqlerr says */
+    if (sqlcode == -1 && (rc & 0xff) == SQLITE_CONSTRAINT) { sqlerr(&s->h, NULL, rc); sqlcode = s->h.native; memcpy(other, s->h.state, sizeof other); }
+    const char *state = sqlcode == -104 ? "42601" : sqlcode == -204 ? "42704" : sqlcode == -454 ? "42723" : sqlcode == -440 ? "42884" : other;
     diag(&s->h, state, sqlcode, msg ? msg : "the procedure failed");
     return ERR;
 }
@@ -184,7 +186,7 @@ int callexec(stmt *s, execdirect *p)
         return sqlerr(&s->h, c->db, sqlite3_errcode(c->db));
     if (k->kind == 1) {
         rc = proc_ddl(c->db, k->sql, &err, &code);
-        if (rc != SQLITE_OK) { procerr(s, code, err); sqlite3_free(err); return ERR; }
+        if (rc != SQLITE_OK) { procerr(s, rc, code, err); sqlite3_free(err); return ERR; }
         p->iRowsAffected = 0;
         return OK;
     }
@@ -215,7 +217,7 @@ int callexec(stmt *s, execdirect *p)
     rc = proc_call(c->db, k->sql, n, vals, &k->res, &err, &code);
     sqlite3_finalize(sel);
     free(vals);
-    if (rc != SQLITE_OK) { procerr(s, code, err); sqlite3_free(err); return ERR; }
+    if (rc != SQLITE_OK) { procerr(s, rc, code, err); sqlite3_free(err); return ERR; }
     for (int i = 0; i < n && i < k->res.nout; i++) {
         paraminfo *pi = (paraminfo *)(p->pParamInfo + (size_t)i * ((paraminfo *)p->pParamInfo)->size);
         if ((pi->dir == 2 || pi->dir == 4 || pi->dir == 5) && k->res.out[i].type) writeout(pi, &k->res.out[i]);

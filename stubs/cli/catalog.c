@@ -481,7 +481,7 @@ static const char *coldecl(sqlite3 *db, char **tabs, int ntabs, const char *col,
 }
 
 /* the parameter markers of the prepared statement (SQLite's count), each typed after the column it
-   is compared with or assigned to (col = ?, ? < col, col LIKE ?, SET col = ?, INSERT INTO t (cols) VALUES (?, ...)),
+   is compared with or assigned to (col = ?, ? < col, col [NOT] LIKE ?, SET col = ?, INSERT INTO t (cols) VALUES (?, ...)),
    or the type it is cast to; VARCHAR where the text tells nothing. The text is SQLite's (translate.c: LIKE is REGEXP) */
 unsigned char *describeparams(stmt *s)
 {
@@ -536,6 +536,7 @@ unsigned char *describeparams(stmt *s)
         } else if (tk[k - 1].kind == '(' && k + 2 < nt && IS(k + 1, "AS")) d = tk[k + 2].p;   /* CAST(? AS type) */
         else if (k >= 2 && tk[k - 1].kind == '(' && (IS(k - 2, "cast_date") || IS(k - 2, "cast_time") || IS(k - 2, "cast_timestamp")))
             d = tk[k - 2].p + 5;
+        else if (k >= 3 && IS(k - 1, "REGEXP") && IS(k - 2, "NOT") && tk[k - 3].kind == 'a') d = coldecl(s->c->db, tabs, ntabs, tk[k - 3].p, tk[k - 3].n);
         else if (k >= 2 && (tk[k - 1].kind == '=' || IS(k - 1, "REGEXP")) && tk[k - 2].kind == 'a') d = coldecl(s->c->db, tabs, ntabs, tk[k - 2].p, tk[k - 2].n);
         else if (k + 2 < nt && tk[k + 1].kind == '=' && tk[k + 2].kind == 'a') {
             int c = k + 2 + 2 < nt && tk[k + 3].kind == '.' ? k + 4 : k + 2;     /* t.col */

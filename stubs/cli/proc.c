@@ -393,7 +393,7 @@ static int body(run *r, procresult *res, sqlite3_value **ret)
             else {
                 while ((rc = sqlite3_step(s)) == SQLITE_ROW);
                 if (rc != SQLITE_DONE) r->err = sqlite3_mprintf("%s", sqlite3_errmsg(r->db));
-                rc = rc == SQLITE_DONE ? SQLITE_OK : rc;
+                rc = rc == SQLITE_DONE ? SQLITE_OK : sqlite3_extended_errcode(r->db);
                 sqlite3_finalize(s);
             }
         }

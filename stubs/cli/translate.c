@@ -557,7 +557,7 @@ static char *rewrite(sqlite3 *db, char *s)
 }
 
 /* the declared type of column i of st with the aggregates SUM, MIN, MAX, AVG (but with keepavg 1) read
-   as their argument, MOD(a, b) as a (with keepavg 2 as b), BIGINT(x) as a BIGINT column and TRUE, FALSE
+   as their argument, MOD(a, b) as a (with keepavg 2 as b), BIGINT(x) and CAST(x AS BIGINT) as a BIGINT column and TRUE, FALSE
    and a CASE that gives them as a BOOLEAN one; NULL where it has none */
 static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
 {
@@ -586,6 +586,15 @@ static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
                 s = splice(s, p, a < 4 ? e : closing(e), a < 4 ? "" : "(SELECT b FROM temp.\"#types\")");
                 p = s + o;
             }
+    for (const char *at = s; (p = find((char *)at, "CAST", &e)); at = p + 1)
+        if (*e == '(') {
+            const char *end = closing(e) - 1, *a = e;
+            while ((x = find((char *)a, "AS BIGINT", &c)) && x < end) a = c + strspn(c, " \t\r\n");
+            if (a != end) continue;
+            size_t o = p - s;
+            s = splice(s, p, end + 1, "(SELECT b FROM temp.\"#types\")");
+            p = s + o;
+        }
     for (const char *at = s; (p = find((char *)at, "MOD", &e)); at = p + 1)
         if (*e == '(') {
             const char *c = e + 1, *end = closing(e) - 1;              /* c: the comma between the operands */
