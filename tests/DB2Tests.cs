@@ -1035,4 +1035,28 @@ public class DB2Tests : IDisposable
             Assert.Equal(new object[] { 8000000000L, 1000000000L, 2 }, new[] { reader.GetValue(0), reader.GetValue(1), reader.GetValue(2) });
         }
     }
+
+    [Fact]
+    public void AScrollableSelectDistinctKeepsItsRows()
+    {
+        Run("INSERT INTO fruit (id, name) VALUES (1, 'fig'), (2, 'fig')");
+        using (DB2Command cmd = new DB2Command("SELECT DISTINCT name FROM fruit", conn))
+        using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable))
+        {
+            Assert.True(rs.ReadLast());
+            Assert.False(rs.ReadPrevious());
+        }
+    }
+
+    [Fact]
+    public void AMarkerInArithmeticTakesTheOtherOperandsType()
+    {
+        Run("INSERT INTO fruit (id, stock) VALUES (1, 5), (2, 7000000000)");
+        using (DB2Command cmd = new DB2Command("SELECT stock + ? FROM fruit ORDER BY id", conn))
+        {
+            cmd.Parameters.Add(new DB2Parameter("p0", 1L));
+            using (DB2DataReader reader = cmd.ExecuteReader())
+                Assert.Equal(new object[] { 6L, 7000000001L }, new[] { reader.Read() ? reader.GetValue(0) : null, reader.Read() ? reader.GetValue(0) : null });
+        }
+    }
 }

@@ -68,11 +68,13 @@ int curtype(stmt *s, int asked, int32_t *flags)
     return asked;
 }
 
-/* the statement's text with each row's id after its columns (", rowid" before its own FROM) */
+/* the statement's text with each row's id after its columns (", rowid" before its own FROM); NULL for
+   a SELECT DISTINCT, whose rows the ids would make more */
 static char *withrowid(sqlite3_stmt *st)
 {
     const char *sql = sqlite3_sql(st), *p = sql;
-    char *r = NULL;
+    char *r = NULL, word[16] = "";
+    if (sscanf(sql, " %*[A-Za-z] %15[A-Za-z]", word) == 1 && !strcasecmp(word, "DISTINCT")) return NULL;
     for (int depth = 0; p && *p && !r; p++)
         if (*p == '\'' || *p == '"') { if (!(p = strchr(p + 1, *p))) break; }
         else if (*p == '(' || *p == ')') depth += *p == '(' ? 1 : -1;

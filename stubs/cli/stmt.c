@@ -114,10 +114,10 @@ int bindparams(stmt *s, int n, unsigned char *info)
    integers an INTEGER, a BIGINT where one is; with a DECIMAL(p,s) a DECIMAL (an integer as
    DECIMAL(5,0), (11,0), (19,0); precision and scale by the operator); with a floating-point one a
    DOUBLE. An operand is typed by its literal, its CAST, else by the column the statement prepared
-   again with the operand in the expression's place gives; one that has no type (a marker, most
-   functions) leaves the expression untyped ---- */
+   again with the operand in the expression's place gives; a marker takes the other operand's type;
+   one that has no type (most functions) leaves the expression untyped ---- */
 
-typedef struct { int r, p, s; } numtype;       /* r: 0 SMALLINT, 1 INTEGER, 2 BIGINT, 3 DECIMAL(p,s), 4 DOUBLE; -1 none */
+typedef struct { int r, p, s; } numtype;       /* r: 0 SMALLINT, 1 INTEGER, 2 BIGINT, 3 DECIMAL(p,s), 4 DOUBLE; -1 none, -2 a marker's */
 typedef struct { sqlite3_stmt *st; int i, resolve, ops; const char *from, *to; } arith;
 static int sum(arith *a, const char **pp, numtype *t, int level);
 static const char *arithdecl(sqlite3_stmt *st, int i, char *buf);
@@ -158,6 +158,8 @@ static numtype declared(const char *d)
 static numtype combine(numtype a, numtype b, char op)
 {
     static const int digits[] = { 5, 11, 19 };
+    if (a.r == -2) a = b;
+    if (b.r == -2) b = a;
     if (a.r < 0 || b.r < 0) return (numtype){ -1, 0, 0 };
     if (a.r == 4 || b.r == 4) return (numtype){ 4, 0, 0 };
     if (a.r < 3 && b.r < 3) return (numtype){ a.r > b.r ? (a.r > 1 ? a.r : 1) : (b.r > 1 ? b.r : 1), 0, 0 };
@@ -199,7 +201,7 @@ static int operand(arith *a, const char **pp, numtype *t)
         *pp = p + 1;
         return 1;
     }
-    if (*p == '?') { for (e = p + 1; isdigit((unsigned char)*e); e++); *pp = e; return 1; }
+    if (*p == '?') { for (e = p + 1; isdigit((unsigned char)*e); e++); *pp = e; t->r = -2; return 1; }
     if (isdigit((unsigned char)*p) || (*p == '.' && isdigit((unsigned char)p[1]))) {
         int digits = 0, scale = -1;
         for (e = p; isdigit((unsigned char)*e) || *e == '.'; e++) if (*e == '.') scale = 0; else digits++, scale += scale >= 0;
