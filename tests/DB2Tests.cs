@@ -1026,13 +1026,13 @@ public class DB2Tests : IDisposable
     public void ArithmeticIsTypedByItsOperandsTheSameForEveryRow()
     {
         Run("INSERT INTO fruit (id, stock) VALUES (1, 7000000000), (2, 5)");
-        using (DB2Command cmd = new DB2Command("SELECT stock + 1000000000, n, id * 2 FROM (SELECT id, stock, stock / 7 AS n FROM fruit) AS t ORDER BY id DESC", conn))
+        using (DB2Command cmd = new DB2Command("SELECT stock + 1000000000, n, id * 2, CAST(id AS DECIMAL(9,2)) FROM (SELECT id, stock, stock / 7 AS n FROM fruit) AS t ORDER BY id DESC", conn))
         using (DB2DataReader reader = cmd.ExecuteReader())
         {
             Assert.True(reader.Read());
-            Assert.Equal(new object[] { 1000000005L, 0L, 4 }, new[] { reader.GetValue(0), reader.GetValue(1), reader.GetValue(2) });
+            Assert.Equal(new object[] { 1000000005L, 0L, 4, 2m }, new[] { reader.GetValue(0), reader.GetValue(1), reader.GetValue(2), reader.GetValue(3) });
             Assert.True(reader.Read());
-            Assert.Equal(new object[] { 8000000000L, 1000000000L, 2 }, new[] { reader.GetValue(0), reader.GetValue(1), reader.GetValue(2) });
+            Assert.Equal(new object[] { 8000000000L, 1000000000L, 2, 1m }, new[] { reader.GetValue(0), reader.GetValue(1), reader.GetValue(2), reader.GetValue(3) });
         }
     }
 

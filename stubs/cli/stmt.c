@@ -218,8 +218,8 @@ static int operand(arith *a, const char **pp, numtype *t)
     if (*(n = blank(e)) == '(') {
         const char *g = n;
         if (!(n = pastgroup(g))) return 0;
-        for (const char *q = n - 4; a->resolve && e - p == 4 && !strncasecmp(p, "CAST", 4) && q > g; q--)
-            if (!strncasecmp(q, " AS ", 4)) { char d[64]; snprintf(d, sizeof d, "%.*s", (int)(n - q - 5), q + 4); *t = declared(d); break; }
+        for (const char *q = n - 4; e - p == 4 && !strncasecmp(p, "CAST", 4) && q > g; q--)       /* a CAST to a number types */
+            if (!strncasecmp(q, " AS ", 4)) { char d[64]; snprintf(d, sizeof d, "%.*s", (int)(n - q - 5), q + 4); *t = declared(d); a->ops += t->r >= 0; break; }
         if (a->resolve && t->r < 0) *t = operandtype(a, p, n, 1);
         *pp = n;
         return 1;
@@ -243,8 +243,8 @@ static int sum(arith *a, const char **pp, numtype *t, int level)
     return 1;
 }
 
-/* the declared type of column i where it is an arithmetic expression (or a derived table's column that
-   is one): each expression that starts a list item or a parenthesis is tried, the column's is the one
+/* the declared type of column i where it is an arithmetic expression or a CAST to a number (or a derived
+   table's column that is one): each expression that starts a list item or a parenthesis is tried, the column's is the one
    that a BIGINT column in its place makes BIGINT; NULL where none is its or it has no type */
 static const char *arithdecl(sqlite3_stmt *st, int i, char *buf)
 {
