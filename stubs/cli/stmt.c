@@ -188,7 +188,7 @@ static numtype operandtype(arith *a, const char *p, const char *e, int deep)
     return t;
 }
 
-/* an operand at *pp: a literal, a marker (no type), a column, a function call, a CAST, (an expression),
+/* an operand at *pp: a literal, a marker (typed by the other operand), a column, a function call, a CAST, (an expression),
    with a sign; 0 where the text is none */
 static int operand(arith *a, const char **pp, numtype *t)
 {
