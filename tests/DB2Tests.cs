@@ -967,16 +967,17 @@ public class DB2Tests : IDisposable
     public void ModOfIntegersIsAnIntegerOfTheOperandsType()
     {
         Run("INSERT INTO fruit (id, stock) VALUES (7, 7000000123)");
-        Assert.Equal(new object[] { 123L, 3 }, new[] { Scalar("SELECT MOD(stock, 1000) FROM fruit"), Scalar("SELECT MOD(id, 4) FROM fruit") });
+        Assert.Equal(new object[] { 123L, 3, 3L }, new[] { Scalar("SELECT MOD(stock, 1000) FROM fruit"), Scalar("SELECT MOD(id, 4) FROM fruit"),
+            Scalar("SELECT MOD(CAST(id AS BIGINT), 4) FROM fruit") });   // the last is EF's int % long
     }
 
     [Fact]
     public void DeriveParametersGivesALikeMarkerItsColumnsType()
     {
-        using (DB2Command cmd = new DB2Command("SELECT id FROM fruit WHERE name LIKE ?", conn))
+        using (DB2Command cmd = new DB2Command("SELECT id FROM fruit WHERE name LIKE ? OR name NOT LIKE ?", conn))
         {
             DB2CommandBuilder.DeriveParameters(cmd);
-            Assert.Equal(20, cmd.Parameters[0].Size);
+            Assert.Equal(new[] { 20, 20 }, cmd.Parameters.Cast<DB2Parameter>().Select(p => p.Size));
         }
     }
 
@@ -994,6 +995,8 @@ public class DB2Tests : IDisposable
         Run("INSERT INTO fruit (id) VALUES (1)");
         Assert.Equal(new[] { "23502 -407", "23503 -530", "23513 -545" }, new[] { "NULL, 1", "9, 1", "1, 0" }.Select(v =>
             Assert.Throws<DB2Exception>(() => Run("INSERT INTO lot VALUES (1, " + v + ")")).Errors[0]).Select(e => e.SQLState + " " + e.NativeError));
+        Run("CREATE PROCEDURE addlot (IN k INTEGER) LANGUAGE SQL BEGIN INSERT INTO lot VALUES (1, k, 1); END");
+        Assert.Equal("23503", Assert.Throws<DB2Exception>(() => Run("CALL addlot(9)")).Errors[0].SQLState);   // from a procedure's body
     }
 
     [Fact]
@@ -1058,32 +1061,5 @@ public class DB2Tests : IDisposable
             using (DB2DataReader reader = cmd.ExecuteReader())
                 Assert.Equal(new object[] { 6L, 7000000001L }, new[] { reader.Read() ? reader.GetValue(0) : null, reader.Read() ? reader.GetValue(0) : null });
         }
-    }
-
-    // Issue 27 items 3, 4, 6, found by the verification run on own tables
-
-    [Fact]
-    public void ModOfAnIntegerCastToBigintIsABigint()
-    {
-        Run("INSERT INTO fruit (id) VALUES (7)");
-        Assert.Equal(3L, Scalar("SELECT MOD(CAST(id AS BIGINT), 4) FROM fruit"));   // EF's int % long
-    }
-
-    [Fact]
-    public void DeriveParametersGivesANotLikeMarkerItsColumnsType()
-    {
-        using (DB2Command cmd = new DB2Command("SELECT id FROM fruit WHERE name NOT LIKE ?", conn))
-        {
-            DB2CommandBuilder.DeriveParameters(cmd);
-            Assert.Equal(20, cmd.Parameters[0].Size);
-        }
-    }
-
-    [Fact]
-    public void AConstraintBrokenInAProcedureHasItsSqlState()
-    {
-        Run("CREATE PROCEDURE addfruit (IN k INTEGER) LANGUAGE SQL BEGIN INSERT INTO fruit (id) VALUES (k); END");
-        Run("CALL addfruit(1)");
-        Assert.Equal("23505", Assert.Throws<DB2Exception>(() => Run("CALL addfruit(1)")).Errors[0].SQLState);
     }
 }
