@@ -385,7 +385,6 @@ static int write_lob(req_t *r, MpDcWriteLob *w)
         free(s);
         if (rc) {
             free(t);
-            l->half = 0;                                        /* the value is refused: nothing kept */
             return fail(&r->err, 32400, T_LOCAL, 32400, "22021", "Character not convertible.");
         }
         put(l, w->offset, t, n);
