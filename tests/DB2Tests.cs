@@ -969,6 +969,15 @@ public class DB2Tests : IDisposable
         Run("INSERT INTO fruit (id, stock) VALUES (7, 7000000123)");
         Assert.Equal(new object[] { 123L, 3, 3L }, new[] { Scalar("SELECT MOD(stock, 1000) FROM fruit"), Scalar("SELECT MOD(id, 4) FROM fruit"),
             Scalar("SELECT MOD(CAST(id AS BIGINT), 4) FROM fruit") });   // the last is EF's int % long
+        Run("CREATE TABLE bin (id INTEGER, q INTEGER, s SMALLINT)");   // issue 34: typed by the operands, not by a first NULL
+        Run("INSERT INTO bin VALUES (1, NULL, NULL), (2, 5, 5)");
+        using (DB2Command cmd = new DB2Command("SELECT MOD(q, 4), MOD(s, 4) FROM bin ORDER BY id", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.Equal(new[] { typeof(int), typeof(int) }, new[] { reader.GetFieldType(0), reader.GetFieldType(1) });
+            Assert.True(reader.Read() && reader.IsDBNull(0) && reader.IsDBNull(1) && reader.Read());
+            Assert.Equal(new object[] { 1, 1 }, new[] { reader.GetValue(0), reader.GetValue(1) });
+        }
     }
 
     [Fact]

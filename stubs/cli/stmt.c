@@ -110,7 +110,7 @@ int bindparams(stmt *s, int n, unsigned char *info)
     return OK;
 }
 
-/* ---- the type of an arithmetic expression (+, -, *, /), by its operands as the server types it:
+/* ---- the type of an arithmetic expression (+, -, *, /, and MOD of integers), by its operands as the server types it:
    integers an INTEGER, a BIGINT where one is; with a DECIMAL(p,s) a DECIMAL (an integer as
    DECIMAL(5,0), (11,0), (19,0); precision and scale by the operator); with a floating-point one a
    DOUBLE. An operand is typed by its literal, its CAST, else by the column the statement prepared
@@ -174,14 +174,14 @@ static numtype combine(numtype a, numtype b, char op)
 }
 
 /* the type of column a->i with the expression (a->from to a->to) replaced by the operand from p to e
-   (deep: also an expression's, as coltype gives it) */
+   (deep: also an expression's, as coltype gives it; 2: only as exprdecl gives it) */
 static numtype operandtype(arith *a, const char *p, const char *e, int deep)
 {
     const char *sql = sqlite3_sql(a->st), *d = NULL;
     char *v = sqlite3_mprintf("%.*s %.*s %s", (int)(a->from - sql), sql, (int)(e - p), p, a->to), buf[64];
     sqlite3_stmt *st = NULL;
     if (sqlite3_prepare_v2(sqlite3_db_handle(a->st), v, -1, &st, NULL) == SQLITE_OK && st && a->i < sqlite3_column_count(st)
-        && !(d = sqlite3_column_decltype(st, a->i)) && deep && !(d = exprdecl(st, a->i, buf)))
+        && !(d = sqlite3_column_decltype(st, a->i)) && deep && !(d = exprdecl(st, a->i, buf)) && deep < 2)
         d = arithdecl(st, a->i, buf);
     numtype t = declared(d);
     sqlite3_finalize(st); sqlite3_free(v);
@@ -220,7 +220,13 @@ static int operand(arith *a, const char **pp, numtype *t)
         if (!(n = pastgroup(g))) return 0;
         for (const char *q = n - 4; e - p == 4 && !strncasecmp(p, "CAST", 4) && q > g; q--)       /* a CAST to a number types */
             if (!strncasecmp(q, " AS ", 4)) { char d[64]; snprintf(d, sizeof d, "%.*s", (int)(n - q - 5), q + 4); *t = declared(d); a->ops += t->r >= 0; break; }
-        if (a->resolve && t->r < 0) *t = operandtype(a, p, n, 1);
+        int mod = e - p == 3 && !strncasecmp(p, "MOD", 3);          /* MOD(x, y): as exprdecl types it, else of integers as x + y */
+        numtype m, u;
+        const char *q = g + 1;
+        a->ops += mod;
+        if (a->resolve && t->r < 0) *t = operandtype(a, p, n, mod ? 2 : 1);
+        if (mod && a->resolve && t->r < 0 && sum(a, &q, &m, 0) && *(q = blank(q)) == ',' && (q++, sum(a, &q, &u, 0)) && *blank(q) == ')'
+            && (m = combine(m, u, '+')).r < 3) *t = m;
         *pp = n;
         return 1;
     }
