@@ -1013,6 +1013,17 @@ public class DB2Tests : IDisposable
     public void AKeysetResultSetWithoutTheKeyChangesTheRowItStandsOn()
     {
         Run("INSERT INTO fruit (id, name, price) VALUES (1, 'fig', 2), (2, 'fig', 2)");
+        Run("CREATE VIEW figs AS SELECT name, price FROM fruit");
+        foreach (string sql in new[] { "SELECT f.name, f.price FROM fruit f JOIN fruit g ON g.id = f.id ORDER BY f.id DESC",
+            "SELECT DISTINCT name, price FROM fruit", "SELECT name, price FROM fruit GROUP BY name, price", "SELECT name, price FROM figs",
+            "SELECT name, price FROM fruit UNION ALL SELECT name, price FROM fruit", "WITH w AS (SELECT name, price FROM fruit) SELECT * FROM w" })
+            using (DB2Command cmd = new DB2Command(sql, conn))
+            using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable | DB2ResultSetOptions.Updatable))
+            {                                              // rows it can't read again by their ids: read-only
+                Assert.True(rs.ReadFirst());
+                Assert.Throws<InvalidOperationException>(() => rs.SetDouble(1, 4));
+                Assert.Throws<InvalidOperationException>(() => rs.Delete());
+            }
         using (DB2Command cmd = new DB2Command("SELECT name, price FROM fruit ORDER BY id DESC", conn))
         using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable | DB2ResultSetOptions.Updatable))
         {

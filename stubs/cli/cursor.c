@@ -3,12 +3,13 @@
  * static or keyset cursor (DB2CursorType 3, 1; dynamic is served as keyset) keeps its rows once the
  * first scrolling fetch asks for them: SQLFetchScrollADONET hands out a rowset from any position
  * (first, last, absolute, relative, as DB2DataBuffer.FetchScroll asks), SQLGetWorkingDataSetADONET
- * the buffers and the cursor name that go with it. Through a keyset cursor over one table,
- * SQLExecResultSetADONET runs the updates, inserts and deletes a DB2ResultSet builds (a positioned
- * "WHERE CURRENT OF" changes the current row alone: by the row id kept with it when the rows were
- * loaded, else (through a view) that of the first row with its values, by its key columns where the
- * cursor has them, else by all its columns; an updated row is read anew) and SQLDeleteWcoADONET
- * deletes the current row, which then reads as deleted.
+ * the buffers and the cursor name that go with it. Through a keyset cursor over one table whose rows
+ * it reads with their row ids (others are read-only: a join, a compound, a WITH, a view, a DISTINCT, a
+ * GROUP BY), SQLExecResultSetADONET runs the updates, inserts and deletes a DB2ResultSet builds (a
+ * positioned "WHERE CURRENT OF" changes the current row alone: by the row id kept with it when the
+ * rows were loaded, else that of the first row with its values, by its key columns where the cursor
+ * has them, else by all its columns; an updated row is read anew) and SQLDeleteWcoADONET deletes the
+ * current row, which then reads as deleted.
  */
 #include "cli.h"
 
@@ -50,8 +51,10 @@ void curfree(stmt *s)
     s->cur = NULL;
 }
 
+static sqlite3_stmt *byrowid(stmt *s);
+
 /* the cursor type a statement gets: forward-only stays, dynamic is served as keyset; flags bit 2:
-   updatable (a keyset cursor whose columns come from one table) */
+   updatable (a keyset cursor whose columns come from one table, whose rows it reads with their ids) */
 int curtype(stmt *s, int asked, int32_t *flags)
 {
     *flags = 0;
@@ -64,23 +67,39 @@ int curtype(stmt *s, int asked, int32_t *flags)
         if (!ti || (t && strcmp(t, ti))) one = 0;
         t = ti ? ti : t;
     }
-    if (asked == 1 && one) *flags = 2;
+    sqlite3_stmt *st = NULL;
+    if (asked == 1 && one && (st = byrowid(s))) *flags = 2;
+    sqlite3_finalize(st);
     return asked;
 }
 
 /* the statement's text with each row's id after its columns (", rowid" before its own FROM); NULL for
-   a SELECT DISTINCT, whose rows the ids would make more */
+   a SELECT DISTINCT or one with a GROUP BY, whose rows the ids would make more or name one of many */
 static char *withrowid(sqlite3_stmt *st)
 {
-    const char *sql = sqlite3_sql(st), *p = sql;
-    char *r = NULL, word[16] = "";
+    const char *sql = sqlite3_sql(st), *p = sql, *from = NULL;
+    char word[16] = "";
     if (sscanf(sql, " %*[A-Za-z] %15[A-Za-z]", word) == 1 && !strcasecmp(word, "DISTINCT")) return NULL;
-    for (int depth = 0; p && *p && !r; p++)
+    for (int depth = 0; p && *p; p++)
         if (*p == '\'' || *p == '"') { if (!(p = strchr(p + 1, *p))) break; }
         else if (*p == '(' || *p == ')') depth += *p == '(' ? 1 : -1;
-        else if (!depth && p > sql && isspace((unsigned char)p[-1]) && !strncasecmp(p, "FROM", 4) && !isalnum((unsigned char)p[4]) && p[4] != '_')
-            r = sqlite3_mprintf("%.*s, rowid %s", (int)(p - sql), sql, p);
-    return r;
+        else if (!depth && p > sql && isspace((unsigned char)p[-1]) && sscanf(p, "%15[A-Za-z0-9_]", word) == 1) {
+            if (!strcasecmp(word, "GROUP")) return NULL;
+            if (!from && !strcasecmp(word, "FROM")) from = p;
+        }
+    return from ? sqlite3_mprintf("%.*s, rowid %s", (int)(from - sql), sql, from) : NULL;
+}
+
+/* the statement prepared to read its rows again with their ids (see withrowid); NULL where it can't
+   (a join, a compound, a WITH or a view, whose ids fail to prepare or name no table's row) */
+static sqlite3_stmt *byrowid(stmt *s)
+{
+    char *sql = withrowid(s->st);
+    sqlite3_stmt *st = NULL;
+    if (sql && sqlite3_prepare_v2(s->c->db, sql, -1, &st, NULL) == SQLITE_OK
+        && (sqlite3_column_count(st) != s->ncols + 1 || !sqlite3_column_table_name(st, s->ncols))) { sqlite3_finalize(st); st = NULL; }
+    sqlite3_free(sql);
+    return st;
 }
 
 /* keeps the rest of the statement's rows (up to its row limit), their encoded form, values and ids
@@ -99,14 +118,11 @@ static cursor *load(stmt *s)
         k->cols[i] = strdup(c);
         sqlite3_table_column_metadata(s->c->db, sqlite3_column_database_name(s->st, i), t, c, 0, 0, 0, &k->key[i], 0);
     }
-    sqlite3_stmt *keep = s->st, *st = NULL;
-    char *sql = k->table && s->rc == SQLITE_ROW && sqlite3_stmt_readonly(keep) ? withrowid(keep) : NULL;
-    if (sql && sqlite3_prepare_v2(s->c->db, sql, -1, &st, NULL) == SQLITE_OK && sqlite3_column_count(st) == s->ncols + 1
-        && sqlite3_column_table_name(st, s->ncols) && sqlite3_transfer_bindings(keep, st) == SQLITE_OK) {
+    sqlite3_stmt *keep = s->st, *st = k->table && s->rc == SQLITE_ROW && sqlite3_stmt_readonly(keep) ? byrowid(s) : NULL;
+    if (st && sqlite3_transfer_bindings(keep, st) == SQLITE_OK) {
         for (int r = 0; r < s->fetched && sqlite3_step(st) == SQLITE_ROW; r++);       /* the rows handed out already */
         s->st = st; s->rc = sqlite3_step(st);
     }
-    sqlite3_free(sql);
     while (s->rc == SQLITE_ROW && !(s->maxrows > 0 && s->fetched >= s->maxrows)) {
         if (k->n == k->cap) {
             k->cap = k->cap ? 2 * k->cap : 16;
