@@ -6,16 +6,15 @@
  * the buffers and the cursor name that go with it. Through a keyset cursor over one table whose rows
  * it reads with their row ids (others are read-only: a join, a compound, a WITH, a view, a DISTINCT, a
  * GROUP BY), SQLExecResultSetADONET runs the updates, inserts and deletes a DB2ResultSet builds (a
- * positioned "WHERE CURRENT OF" changes the current row alone: by the row id kept with it when the
- * rows were loaded, else that of the first row with its values, by its key columns where the cursor
- * has them, else by all its columns; an updated row is read anew) and SQLDeleteWcoADONET deletes the
- * current row, which then reads as deleted.
+ * positioned "WHERE CURRENT OF" changes the current row alone, by the row id kept with it when the
+ * rows were loaded; an updated row is read anew) and SQLDeleteWcoADONET deletes the current row, which
+ * then reads as deleted.
  */
 #include "cli.h"
 
 typedef struct {
     int n, cap, pos, ncols; unsigned char **rows; int32_t *sizes; sqlite3_value ***vals;
-    char **cols, *table; int *key; unsigned char *buf; size_t bufcap; char name[24];
+    char **cols, *table; unsigned char *buf; size_t bufcap; char name[24];
     sqlite3_int64 *ids;                            /* each row's id, where the table's rows are read with it */
 } cursor;
 
@@ -47,7 +46,7 @@ void curfree(stmt *s)
         free(k->vals[r]); free(k->rows[r]);
     }
     for (int i = 0; i < k->ncols; i++) free(k->cols[i]);
-    free(k->cols); free(k->key); free(k->ids); free(k->table); free(k->rows); free(k->sizes); free(k->vals); free(k->buf); free(k);
+    free(k->cols); free(k->ids); free(k->table); free(k->rows); free(k->sizes); free(k->vals); free(k->buf); free(k);
     s->cur = NULL;
 }
 
@@ -110,13 +109,12 @@ static cursor *load(stmt *s)
     cursor *k = s->cur = calloc(1, sizeof *k);
     snprintf(k->name, sizeof k->name, "SQLCUR%lx", (unsigned long)(uintptr_t)s & 0xffffff);
     k->ncols = s->ncols;
-    k->cols = calloc(s->ncols + 1, sizeof *k->cols); k->key = calloc(s->ncols + 1, sizeof *k->key);
+    k->cols = calloc(s->ncols + 1, sizeof *k->cols);
     for (int i = 0; i < s->ncols; i++) {
         const char *c = sqlite3_column_origin_name(s->st, i), *t = sqlite3_column_table_name(s->st, i);
         if (!c || !t) continue;
         if (!k->table) k->table = strdup(t);
         k->cols[i] = strdup(c);
-        sqlite3_table_column_metadata(s->c->db, sqlite3_column_database_name(s->st, i), t, c, 0, 0, 0, &k->key[i], 0);
     }
     sqlite3_stmt *keep = s->st, *st = k->table && s->rc == SQLITE_ROW && sqlite3_stmt_readonly(keep) ? byrowid(s) : NULL;
     if (st && sqlite3_transfer_bindings(keep, st) == SQLITE_OK) {
@@ -185,14 +183,6 @@ short SQLGetWorkingDataSetADONET(workingset *p)
     return OK;
 }
 
-/* a column that names the current row: a key column of the cursor's table, else any of its columns */
-static int usecol(cursor *k, int i)
-{
-    int keys = 0;
-    for (int j = 0; j < k->ncols; j++) keys |= k->cols[j] && k->key[j];
-    return k->cols[i] && (!keys || k->key[i]);
-}
-
 /* runs a change in the connection's commit mode: the statement's own text and parameters, then the
    current row's id (*id: the row's id after it, which the statement returns) */
 static int change(stmt *s, const char *sql, int nparams, unsigned char *info, sqlite3_int64 *id, int32_t *rows)
@@ -217,34 +207,10 @@ static int change(stmt *s, const char *sql, int nparams, unsigned char *info, sq
     return rc;
 }
 
-/* " WHERE col IS ? AND ..." over the columns that name the current row */
-static char *whereterms(cursor *k)
+/* the id of the current row, kept with it when the rows were loaded; 0 when none is */
+static int rowidof(cursor *k, int row, sqlite3_int64 *id)
 {
-    size_t len = 16;
-    for (int i = 0; i < k->ncols; i++) if (k->cols[i]) len += strlen(k->cols[i]) + 16;
-    char *w = malloc(len), *q = w;
-    q += sprintf(q, " WHERE ");
-    for (int i = 0, first = 1; i < k->ncols; i++)
-        if (usecol(k, i)) { q += sprintf(q, "%s\"%s\" IS ?", first ? "" : " AND ", k->cols[i]); first = 0; }
-    return w;
-}
-
-/* the id of the current row: the one kept with it, else the first row of the table with its values
-   (those of its key columns where the cursor has them); 0 when none is */
-static int rowidof(stmt *s, cursor *k, int row, sqlite3_int64 *id)
-{
-    if (k->ids) return *id = k->ids[row], 1;
-    char *w = whereterms(k), *sql = malloc(strlen(k->table) + strlen(w) + 40);
-    sprintf(sql, "SELECT rowid FROM \"%s\"%s LIMIT 1", k->table, w);
-    sqlite3_stmt *st;
-    int found = 0;
-    if (sqlite3_prepare_v2(s->c->db, sql, -1, &st, NULL) == SQLITE_OK) {
-        for (int i = 0, at = 0; i < k->ncols; i++) if (usecol(k, i)) sqlite3_bind_value(st, ++at, k->vals[row][i]);
-        if ((found = sqlite3_step(st) == SQLITE_ROW)) *id = sqlite3_column_int64(st, 0);
-        sqlite3_finalize(st);
-    }
-    free(w); free(sql);
-    return found;
+    return k->ids ? (*id = k->ids[row], 1) : 0;
 }
 
 /* the current row read anew from the table by its id: a column of the table as it is now, an
@@ -296,7 +262,7 @@ short SQLExecResultSetADONET(execresultset *p)
     sqlite3_int64 id = 0;
     if (at) {                                      /* positioned: the current row by its id */
         if ((row = currow(s, p->hRow)) < 0) { free(sql); return ERR; }
-        if (!rowidof(s, s->cur, row, &id)) { free(sql); p->iRowsAffected = 0; return NODATA; }
+        if (!rowidof(s->cur, row, &id)) { free(sql); p->iRowsAffected = 0; return NODATA; }
         char *full = malloc(strlen(sql) + 40);
         sprintf(full, "%.*s WHERE rowid = ? RETURNING rowid", (int)(at - sql), sql);
         free(sql); sql = full;
@@ -320,7 +286,7 @@ short SQLDeleteWcoADONET(deletewco *p)
     char *sql = malloc(strlen(k->table) + 64);
     sprintf(sql, "DELETE FROM \"%s\" WHERE rowid = ? RETURNING rowid", k->table);
     int32_t n = 0;
-    int rc = rowidof(s, k, row, &id) ? change(s, sql, 0, NULL, &id, &n) : OK;
+    int rc = rowidof(k, row, &id) ? change(s, sql, 0, NULL, &id, &n) : OK;
     free(sql);
     if (rc != OK) return ERR;
     k->rows[row][1] = 0xFF; k->sizes[row] = 2;          /* the row now reads as deleted */
