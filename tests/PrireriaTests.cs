@@ -25,6 +25,34 @@ namespace BackEnd.Tests
             Assert.Equal(Math.PI, (double)IfxDecimal.Pi.Value, 12);
             Assert.Equal(Math.E, (double)IfxDecimal.E.Value, 12);
         }
+
+        [Fact]
+        public void ANativeConnectionWithATransactionAndAnOpenReaderClosesAndRollsBack()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "ifxclose-" + Guid.NewGuid().ToString("N") + ".db");
+            using (IfxConnection conn = new IfxConnection("Database=" + file))
+            {
+                conn.Open();
+                new IfxCommand("CREATE TABLE T (H INTEGER)", conn).ExecuteNonQuery();
+            }
+            foreach (bool dispose in new[] { false, true })
+            {
+                IfxConnection conn = new IfxConnection("Database=" + file);
+                conn.Open();
+                IfxTransaction tx = conn.BeginTransaction();
+                new IfxCommand("INSERT INTO T VALUES (1)", conn) { Transaction = tx }.ExecuteNonQuery();
+                IfxDataReader reader = new IfxCommand("SELECT H FROM T", conn) { Transaction = tx }.ExecuteReader();
+                Assert.True(reader.Read());
+                if (dispose) conn.Dispose(); else conn.Close();
+                Assert.Equal("Closed True", conn.State + " " + reader.IsClosed);
+            }
+            using (IfxConnection conn = new IfxConnection("Database=" + file))
+            {
+                conn.Open();
+                Assert.Equal(0, Convert.ToInt32(new IfxCommand("SELECT COUNT(*) FROM T", conn).ExecuteScalar()));
+            }
+            File.Delete(file);
+        }
     }
 
     public class PrireriaU2Tests : IClassFixture<U2ServerFixture>

@@ -1424,34 +1424,12 @@ namespace IBM.Data.Prireria
             // the connection still ends closed.
             IfxException error = null;
             // The order matters. The open chain is ended first, while the transaction and commands
-            // it may use are still live. Then the transaction is disposed, then the commands, then
-            // the isolation level is reset, and only then is the handle released to the pool.
+            // it may use are still live. Then the commands are closed, so that no open reader keeps
+            // the connection Executing, then the transaction is disposed (rolled back), then the
+            // isolation level is reset, and only then is the handle released to the pool.
             if (_bChainStarted)
             {
                 EndChain();
-            }
-
-            // A transaction that was collected without being disposed is rolled back through the
-            // wrapper, so the pooled handle is never handed back with work still pending.
-            if (weakTransaction != null)
-            {
-                IDisposable transaction = (IDisposable)weakTransaction.Target;
-                if (transaction != null && weakTransaction.IsAlive)
-                {
-                    try
-                    {
-                        transaction.Dispose();
-                    }
-                    catch (IfxException e)
-                    {
-                        error = e;
-                        _bError = true;
-                    }
-                }
-                else if (!weakTransaction.IsAlive)
-                {
-                    RollbackDeadTransaction();
-                }
             }
 
             if (weakCommandCache != null)
@@ -1496,6 +1474,29 @@ namespace IBM.Data.Prireria
                 }
 
                 _xmlSchemaCommand.CloseFromConnection();
+            }
+
+            // A transaction that was collected without being disposed is rolled back through the
+            // wrapper, so the pooled handle is never handed back with work still pending.
+            if (weakTransaction != null)
+            {
+                IDisposable transaction = (IDisposable)weakTransaction.Target;
+                if (transaction != null && weakTransaction.IsAlive)
+                {
+                    try
+                    {
+                        transaction.Dispose();
+                    }
+                    catch (IfxException e)
+                    {
+                        error = error ?? e;
+                        _bError = true;
+                    }
+                }
+                else if (!weakTransaction.IsAlive)
+                {
+                    RollbackDeadTransaction();
+                }
             }
 
             // Puts back the default isolation level before release, so the next user of this
