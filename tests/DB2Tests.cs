@@ -1025,7 +1025,8 @@ public class DB2Tests : IDisposable
         Run("CREATE VIEW figs AS SELECT name, price FROM fruit");
         foreach (string sql in new[] { "SELECT f.name, f.price FROM fruit f JOIN fruit g ON g.id = f.id ORDER BY f.id DESC",
             "SELECT DISTINCT name, price FROM fruit", "SELECT name, price FROM fruit GROUP BY name, price", "SELECT name, price FROM figs",
-            "SELECT name, price FROM fruit UNION ALL SELECT name, price FROM fruit", "WITH w AS (SELECT name, price FROM fruit) SELECT * FROM w" })
+            "SELECT name, price FROM fruit UNION ALL SELECT name, price FROM fruit", "WITH w AS (SELECT name, price FROM fruit) SELECT * FROM w",
+            "WITH w AS (SELECT id FROM fruit) SELECT f.name, f.price FROM fruit f JOIN w ON w.id = f.id" })
             using (DB2Command cmd = new DB2Command(sql, conn))
             using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable | DB2ResultSetOptions.Updatable))
             {                                              // rows it can't read again by their ids: read-only
@@ -1033,16 +1034,20 @@ public class DB2Tests : IDisposable
                 Assert.Throws<InvalidOperationException>(() => rs.SetDouble(1, 4));
                 Assert.Throws<InvalidOperationException>(() => rs.Delete());
             }
-        using (DB2Command cmd = new DB2Command("SELECT name, price FROM fruit ORDER BY id DESC", conn))
-        using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable | DB2ResultSetOptions.Updatable))
-        {
-            Assert.True(rs.ReadFirst());
-            rs.SetDouble(1, 3);
-            rs.Update();
-            Assert.True(rs.ReadLast());
-            rs.Delete();
-        }
-        Assert.Equal("2:3.0", Scalar("SELECT group_concat(id || ':' || price) FROM fruit"));
+        Run("CREATE TABLE shop.fruit (id INTEGER PRIMARY KEY, name VARCHAR(20), price DOUBLE)");   // one of the same name in a schema
+        Run("INSERT INTO shop.fruit (id, name, price) VALUES (1, 'fig', 2), (2, 'fig', 2)");
+        foreach (string table in new[] { "shop.fruit", "fruit" })
+            using (DB2Command cmd = new DB2Command("SELECT name, price FROM " + table + " ORDER BY id DESC", conn))
+            using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable | DB2ResultSetOptions.Updatable))
+            {
+                Assert.True(rs.ReadFirst());
+                rs.SetDouble(1, 3);
+                rs.Update();
+                Assert.True(rs.ReadLast());
+                rs.Delete();
+            }
+        Assert.Equal(new object[] { "2:3.0", "2:3.0" }, new[] { "fruit", "shop.fruit" }.Select(t => Scalar("SELECT group_concat(id || ':' || price) FROM " + t)));
+        File.Delete(Path.Combine(Path.GetDirectoryName(file), "." + Path.GetFileName(file) + ".shop"));
     }
 
     [Fact]

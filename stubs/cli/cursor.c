@@ -73,12 +73,13 @@ int curtype(stmt *s, int asked, int32_t *flags)
 }
 
 /* the statement's text with each row's id after its columns (", rowid" before its own FROM); NULL for
-   a SELECT DISTINCT or one with a GROUP BY, whose rows the ids would make more or name one of many */
+   a SELECT DISTINCT or one with a GROUP BY, whose rows the ids would make more or name one of many,
+   and for a WITH, whose tables have no ids (joined to one, a table's ids would seem the rows') */
 static char *withrowid(sqlite3_stmt *st)
 {
     const char *sql = sqlite3_sql(st), *p = sql, *from = NULL;
-    char word[16] = "";
-    if (sscanf(sql, " %*[A-Za-z] %15[A-Za-z]", word) == 1 && !strcasecmp(word, "DISTINCT")) return NULL;
+    char first[16] = "", word[16] = "";
+    if (sscanf(sql, " %15[A-Za-z] %15[A-Za-z]", first, word) >= 1 && (!strcasecmp(first, "WITH") || !strcasecmp(word, "DISTINCT"))) return NULL;
     for (int depth = 0; p && *p; p++)
         if (*p == '\'' || *p == '"') { if (!(p = strchr(p + 1, *p))) break; }
         else if (*p == '(' || *p == ')') depth += *p == '(' ? 1 : -1;
@@ -113,7 +114,7 @@ static cursor *load(stmt *s)
     for (int i = 0; i < s->ncols; i++) {
         const char *c = sqlite3_column_origin_name(s->st, i), *t = sqlite3_column_table_name(s->st, i);
         if (!c || !t) continue;
-        if (!k->table) k->table = strdup(t);
+        if (!k->table) { char *q = sqlite3_mprintf("\"%w\".\"%w\"", sqlite3_column_database_name(s->st, i), t); k->table = strdup(q); sqlite3_free(q); }
         k->cols[i] = strdup(c);
     }
     sqlite3_stmt *keep = s->st, *st = k->table && s->rc == SQLITE_ROW && sqlite3_stmt_readonly(keep) ? byrowid(s) : NULL;
@@ -222,7 +223,7 @@ static void reread(stmt *s, cursor *k, int row, sqlite3_int64 id)
     char *sql = malloc(len), *q = sql;
     q += sprintf(q, "SELECT ");
     for (int i = 0; i < k->ncols; i++) q += k->cols[i] ? sprintf(q, "%s\"%s\"", i ? ", " : "", k->cols[i]) : sprintf(q, "%s?%d", i ? ", " : "", i + 1);
-    sprintf(q, " FROM \"%s\" WHERE rowid = ?%d", k->table, k->ncols + 1);
+    sprintf(q, " FROM %s WHERE rowid = ?%d", k->table, k->ncols + 1);
     sqlite3_stmt *st, *keep = s->st;
     if (sqlite3_prepare_v2(s->c->db, sql, -1, &st, NULL) == SQLITE_OK) {
         for (int i = 0; i < k->ncols; i++) if (!k->cols[i]) sqlite3_bind_value(st, i + 1, k->vals[row][i]);
@@ -284,7 +285,7 @@ short SQLDeleteWcoADONET(deletewco *p)
     cursor *k = s->cur;
     sqlite3_int64 id;
     char *sql = malloc(strlen(k->table) + 64);
-    sprintf(sql, "DELETE FROM \"%s\" WHERE rowid = ? RETURNING rowid", k->table);
+    sprintf(sql, "DELETE FROM %s WHERE rowid = ? RETURNING rowid", k->table);
     int32_t n = 0;
     int rc = rowidof(k, row, &id) ? change(s, sql, 0, NULL, &id, &n) : OK;
     free(sql);

@@ -340,7 +340,14 @@ static unsigned char *putstr(unsigned char *q, const char *v)   /* 2-byte count,
     return q + 2 + ((n + 1) & ~1);
 }
 
-/* descriptor of the result: DDHeader, entries, extension (name, base column and table, key) */
+/* the schema of a result column's table where it is not the database's own (an attached one), else NULL */
+static const char *schemaof(sqlite3_stmt *st, int i)
+{
+    const char *d = sqlite3_column_table_name(st, i) ? sqlite3_column_database_name(st, i) : NULL;
+    return d && strcmp(d, sqlite3_db_name(sqlite3_db_handle(st), 0)) ? d : NULL;
+}
+
+/* descriptor of the result: DDHeader, entries, extension (name, base column and table, its schema, key) */
 void describe(stmt *s)
 {
     int n = s->ncols = sqlite3_column_count(s->st);
@@ -350,9 +357,9 @@ void describe(stmt *s)
     size_t hsz = ifx ? sizeof(ifxheader) : sizeof(ddheader), esz = ifx ? 16 : 24;
     size_t fixed = hsz + esz * (size_t)n, exthdr = (offsetof(ddext, offsets) + 4 * (size_t)n + 7) & ~7, area = 0;
     for (int i = 0; i < n; i++) {
-        const char *names[3] = { sqlite3_column_name(s->st, i), sqlite3_column_origin_name(s->st, i), sqlite3_column_table_name(s->st, i) };
+        const char *names[4] = { sqlite3_column_name(s->st, i), sqlite3_column_origin_name(s->st, i), sqlite3_column_table_name(s->st, i), schemaof(s->st, i) };
         area += 4;
-        for (int k = 0; k < 3; k++) area += 2 + ((names[k] ? strlen(names[k]) : 0) + 1) / 2 * 2;
+        for (int k = 0; k < 4; k++) area += 2 + ((names[k] ? strlen(names[k]) : 0) + 1) / 2 * 2;
         area = (area + 3) & ~3;
     }
     s->dd = calloc(1, fixed + exthdr + area);
@@ -368,11 +375,11 @@ void describe(stmt *s)
         memcpy(e + 4, &len, 4); memcpy(e + 8, &t, 2); memcpy(e + 10, &cp, 2);
         lob_describe(t, e);
         rowsize += 3 + (t == DD_DECIMAL ? (len >> 16 & 0xff) / 2 + 1 : len);
-        const char *col = sqlite3_column_origin_name(s->st, i), *tab = sqlite3_column_table_name(s->st, i);
+        const char *col = sqlite3_column_origin_name(s->st, i), *tab = sqlite3_column_table_name(s->st, i), *sch = schemaof(s->st, i);
         uint32_t mask = 0x1;                                               /* NAME */
         int pk = 0;
         if (col && tab) {
-            mask |= 0x80 | 0x200 | 0x8000;                                 /* BASECOLUMNNAME, BASETABLE, UPDATABLE */
+            mask |= 0x80 | 0x200 | 0x8000 | (sch ? 0x400 : 0);             /* BASECOLUMNNAME, BASETABLE, UPDATABLE, SCHEMA */
             if (sqlite3_table_column_metadata(s->c->db, sqlite3_column_database_name(s->st, i), tab, col, 0, 0, 0, &pk, 0) == SQLITE_OK && pk) {
                 mask |= 0x2000;                                            /* KEYMEMBER */
                 x->keyType = 1;
@@ -382,7 +389,7 @@ void describe(stmt *s)
         x->offsets[i] = (int32_t)(q - a);
         memcpy(q, &mask, 4); q += 4;
         q = putstr(q, sqlite3_column_name(s->st, i));
-        if (col && tab) { q = putstr(q, col); q = putstr(q, tab); }
+        if (col && tab) { q = putstr(q, col); q = putstr(q, tab); if (sch) q = putstr(q, sch); }
         while ((q - a) & 3) q++;
     }
 #define FILLHEADER(h) do { memcpy(h->eye, "SQLDD   ", 8); h->pExt = x; h->numAlloc = h->numVals = n; h->maxRowSize = rowsize; \
