@@ -254,5 +254,27 @@ namespace BackEnd.Tests
                 Assert.Equal("ID", conn.GetSchema("PrimaryKeys").Rows[0]["COLUMN_NAME"]);
             }
         }
+
+        [Fact]
+        public void ATransactionLeftToTheCollectorIsRolledBackWhenTheConnectionCloses()
+        {
+            // A crash in the rollback would end the test host, so the job runs in a child process.
+            string script = Path.GetTempFileName();
+            File.WriteAllText(script, "using IBM.Data.Prireria;\nvar conn = new IfxConnection(\"Server=127.0.0.1:" + _server.Port + ";Database=ifxdropped;UID=" +
+                U2ServerFixture.User + ";PWD=" + U2ServerFixture.Password + ";ServerType=UNIVERSE;Pooling=false\"); conn.Open();\n" +
+                "var cmd = conn.CreateCommand(); cmd.CommandText = \"CREATE TABLE DROPS (N INTEGER)\"; int n = cmd.ExecuteNonQuery();\n" +
+                "cmd.Transaction = conn.BeginTransaction(); cmd.CommandText = \"INSERT INTO DROPS VALUES (1)\"; n = cmd.ExecuteNonQuery();\n" +
+                "cmd.Transaction = null; GC.Collect(); GC.WaitForPendingFinalizers(); conn.Close(); print(conn.State);\n" +
+                "conn.Open(); cmd.CommandText = \"SELECT COUNT(*) FROM DROPS\"; print(cmd.ExecuteScalar()); conn.Close();");
+            ProcessStartInfo start = new ProcessStartInfo("csharp", "-r:System.Data.dll \"-r:" + typeof(IfxConnection).Assembly.Location + "\" \"" + script + "\"")
+                { UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process child = Process.Start(start))
+            {
+                string output = child.StandardOutput.ReadToEnd();
+                child.WaitForExit();
+                File.Delete(script);
+                Assert.Equal("Closed\n0\nexit 0", output + "exit " + child.ExitCode);
+            }
+        }
     }
 }

@@ -230,20 +230,39 @@ namespace IBM.Data.Prireria
     {
       pdFncEntry(123u);
 
-      // Rollback is requested on the connection handle. A failure is only traced, and the
-      // transaction flag is still cleared below.
-      Ifx32.RETCODE retcode = (Ifx32.RETCODE)(UnsafeNativeMethods.Ifx32.SQLEndTran(2, _dbc, 1));
-      if (retcode != Ifx32.RETCODE.SUCCESS)
+      // A U2 connection has no handle (_dbc is zero): a Uci transaction ends the connection's
+      // innermost level, so one begun here and rolled back twice also ends the dead one's.
+      if (_mUciConnectionWrapper != null)
       {
-        ADP.TraceException(new Exception("Native call returned failure rc = " + retcode.ToString()));
+        try
+        {
+          nmpU2Class.UciTransactionWrapper transaction = new nmpU2Class.UciTransactionWrapper(_mUciConnectionWrapper);
+          transaction.Rollback();
+          transaction.Rollback();
+        }
+        catch (Exception e)
+        {
+          ADP.TraceException(e);
+        }
+        _mUciConnectionWrapper.AutoCommit = true;
       }
-
-      // After the rollback the connection is put back into autocommit. This call can fail on its
-      // own, and that failure is also only traced.
-      retcode = (Ifx32.RETCODE)(UnsafeNativeMethods.Ifx32.SQLSetConnectAttrW(_dbc, 102, (IntPtr)1, -5));
-      if (retcode != Ifx32.RETCODE.SUCCESS)
+      else
       {
-        ADP.TraceException(new Exception("Native call returned failure rc = " + retcode.ToString()));
+        // Rollback is requested on the connection handle. A failure is only traced, and the
+        // transaction flag is still cleared below.
+        Ifx32.RETCODE retcode = (Ifx32.RETCODE)(UnsafeNativeMethods.Ifx32.SQLEndTran(2, _dbc, 1));
+        if (retcode != Ifx32.RETCODE.SUCCESS)
+        {
+          ADP.TraceException(new Exception("Native call returned failure rc = " + retcode.ToString()));
+        }
+
+        // After the rollback the connection is put back into autocommit. This call can fail on its
+        // own, and that failure is also only traced.
+        retcode = (Ifx32.RETCODE)(UnsafeNativeMethods.Ifx32.SQLSetConnectAttrW(_dbc, 102, (IntPtr)1, -5));
+        if (retcode != Ifx32.RETCODE.SUCCESS)
+        {
+          ADP.TraceException(new Exception("Native call returned failure rc = " + retcode.ToString()));
+        }
       }
 
       _isInTransaction = false;
