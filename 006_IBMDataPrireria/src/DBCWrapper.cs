@@ -230,15 +230,13 @@ namespace IBM.Data.Prireria
     {
       pdFncEntry(123u);
 
-      // A U2 connection has no handle (_dbc is zero): a Uci transaction ends the connection's
-      // innermost level, so one begun here and rolled back twice also ends the dead one's.
+      // A U2 connection has no handle (_dbc is zero): its work ends through the Uci wrapper, as
+      // the pool ends it.
       if (_mUciConnectionWrapper != null)
       {
         try
         {
-          nmpU2Class.UciTransactionWrapper transaction = new nmpU2Class.UciTransactionWrapper(_mUciConnectionWrapper);
-          transaction.Rollback();
-          transaction.Rollback();
+          _mUciConnectionWrapper.EndTransaction();
         }
         catch (Exception e)
         {

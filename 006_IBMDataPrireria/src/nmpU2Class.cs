@@ -313,8 +313,18 @@ namespace IBM.Data.Prireria
                 {}
             }
 
+            /// <summary>
+            /// Rolls back the work left open. A Uci transaction ends the connection's innermost
+            /// level, so one begun here and rolled back twice also ends the open one.
+            /// </summary>
             public void EndTransaction()
             {
+                while (m_Connection.IsTxStarted)
+                {
+                    UciTransactionWrapper transaction = new UciTransactionWrapper(this);
+                    transaction.Rollback();
+                    transaction.Rollback();
+                }
             }
             /// <summary>
             /// SQL_TXN_CURRENT, VERSIONING and any unlisted value all come back as READ_UNCOMMITTED.
