@@ -196,10 +196,10 @@ namespace BackEnd.Tests
             cmd.ExecuteNonQuery();
             cmd.Transaction = conn.BeginTransaction();
             cmd.CommandText = "SELECT N FROM LOTS";
-            cmd.ExecuteReader();
+            IfxDataReader reader = cmd.ExecuteReader();
             gone.Dispose();
             Assert.Throws<IfxException>(() => conn.Close());
-            Assert.Equal("Closed 1", conn.State + " " + closings);
+            Assert.Equal("Closed 1 True", conn.State + " " + closings + " " + reader.IsClosed);
             conn.ConnectionString = "Server=127.0.0.1:" + back.Port + rest;
             conn.Open();
             conn.Close();

@@ -23,6 +23,8 @@ namespace IBM.Data.Prireria
 				{
 					dataReader = ExecuteReaderObjectUci(behavior);
 					dataReader.FirstResult();
+					// Kept as on the native path below, so closing the connection closes the reader.
+					weakDataReaderReference = new WeakReference(dataReader);
 					return dataReader;
 				}
 
