@@ -105,7 +105,6 @@ void translate_open(sqlite3 *db);
 void translate_user(sqlite3 *db, const u16 *connstr);
 void translate_drop(const char *path);
 int translate(sqlite3 *db, const u16 *text, sqlite3_stmt **st);
-const char *exprdecl(sqlite3_stmt *st, int i, char *buf);
 void lob_reset(stmt *s);
 int lob_bind(stmt *s, int at, paraminfo *p, int *rc);
 int lob_needdata(stmt *s);

@@ -2,6 +2,7 @@
  * Call-level library stand-in (see cli.c): statements, descriptors, fetch, bulk copy.
  */
 #include "cli.h"
+#include "exprtype.h"
 
 /* ---- statements ---- */
 
@@ -110,175 +111,7 @@ int bindparams(stmt *s, int n, unsigned char *info)
     return OK;
 }
 
-/* ---- the type of an arithmetic expression (+, -, *, /, and MOD of integers), by its operands as the server types it:
-   integers an INTEGER, a BIGINT where one is; with a DECIMAL(p,s) a DECIMAL (an integer as
-   DECIMAL(5,0), (11,0), (19,0); precision and scale by the operator); with a floating-point one a
-   DOUBLE. An operand is typed by its literal, its CAST, else by the column the statement prepared
-   again with the operand in the expression's place gives; a marker takes the other operand's type;
-   one that has no type (most functions) leaves the expression untyped ---- */
-
-typedef struct { int r, p, s; } numtype;       /* r: 0 SMALLINT, 1 INTEGER, 2 BIGINT, 3 DECIMAL(p,s), 4 DOUBLE; -1 none, -2 a marker's */
-typedef struct { sqlite3_stmt *st; int i, resolve, ops; const char *from, *to; } arith;
-static int sum(arith *a, const char **pp, numtype *t, int level);
-static const char *arithdecl(sqlite3_stmt *st, int i, char *buf);
-
-static const char *blank(const char *p) { while (isspace((unsigned char)*p)) p++; return p; }
-
-/* past a name (x or "x") at p; NULL where none starts there */
-static const char *pastname(const char *p)
-{
-    if (*p == '"') { for (p++; *p; p++) if (*p == '"' && *++p != '"') return p; return NULL; }
-    if (!isalpha((unsigned char)*p) && *p != '_') return NULL;
-    while (isalnum((unsigned char)*p) || *p == '_' || *p == '$' || *p == '#') p++;
-    return p;
-}
-
-/* past the parentheses that open at p (strings and quoted names inside); NULL where they do not close */
-static const char *pastgroup(const char *p)
-{
-    for (int depth = 0; *p; p++)
-        if (*p == '\'' || *p == '"') { if (!(p = strchr(p + 1, *p))) return NULL; }
-        else if (*p == '(') depth++;
-        else if (*p == ')' && !--depth) return p + 1;
-    return NULL;
-}
-
-static numtype declared(const char *d)
-{
-    numtype t = { -1, 5, 0 };
-    char u[64]; int n = 0;
-    for (; d && d[n] && n < 63; n++) u[n] = toupper((unsigned char)d[n]);
-    u[n] = 0;
-    if (strchr(u, '(')) sscanf(strchr(u, '('), "(%d ,%d", &t.p, &t.s);
-    t.r = !n || strstr(u, "DECF") ? -1 : strstr(u, "BIGINT") ? 2 : strstr(u, "SMALLINT") ? 0 : strstr(u, "INT") ? 1
-        : strstr(u, "DEC") || strstr(u, "NUM") ? 3 : strstr(u, "REAL") || strstr(u, "FLOA") || strstr(u, "DOUB") ? 4 : -1;
-    return t;
-}
-
-static numtype combine(numtype a, numtype b, char op)
-{
-    static const int digits[] = { 5, 11, 19 };
-    if (a.r == -2) a = b;
-    if (b.r == -2) b = a;
-    if (a.r < 0 || b.r < 0) return (numtype){ -1, 0, 0 };
-    if (a.r == 4 || b.r == 4) return (numtype){ 4, 0, 0 };
-    if (a.r < 3 && b.r < 3) return (numtype){ a.r > b.r ? (a.r > 1 ? a.r : 1) : (b.r > 1 ? b.r : 1), 0, 0 };
-    if (a.r < 3) a = (numtype){ 3, digits[a.r], 0 };
-    if (b.r < 3) b = (numtype){ 3, digits[b.r], 0 };
-    numtype t = { 3, 31, op == '/' ? 31 - a.p + a.s - b.s : op == '*' ? a.s + b.s : a.s > b.s ? a.s : b.s };
-    if (op == '*') t.p = a.p + b.p;
-    else if (op != '/') t.p = (a.p - a.s > b.p - b.s ? a.p - a.s : b.p - b.s) + t.s + 1;
-    t.p = t.p > 31 ? 31 : t.p;
-    t.s = t.s < 0 ? 0 : t.s > t.p ? t.p : t.s;
-    return t;
-}
-
-/* the type of column a->i with the expression (a->from to a->to) replaced by the operand from p to e
-   (deep: also an expression's, as coltype gives it; 2: only as exprdecl gives it) */
-static numtype operandtype(arith *a, const char *p, const char *e, int deep)
-{
-    const char *sql = sqlite3_sql(a->st), *d = NULL;
-    char *v = sqlite3_mprintf("%.*s %.*s %s", (int)(a->from - sql), sql, (int)(e - p), p, a->to), buf[64];
-    sqlite3_stmt *st = NULL;
-    if (sqlite3_prepare_v2(sqlite3_db_handle(a->st), v, -1, &st, NULL) == SQLITE_OK && st && a->i < sqlite3_column_count(st)
-        && !(d = sqlite3_column_decltype(st, a->i)) && deep && !(d = exprdecl(st, a->i, buf)) && deep < 2)
-        d = arithdecl(st, a->i, buf);
-    numtype t = declared(d);
-    sqlite3_finalize(st); sqlite3_free(v);
-    return t;
-}
-
-/* an operand at *pp: a literal, a marker (typed by the other operand), a column, a function call, a CAST, (an expression),
-   with a sign; 0 where the text is none */
-static int operand(arith *a, const char **pp, numtype *t)
-{
-    const char *p = blank(*pp), *e, *n;
-    *t = (numtype){ -1, 0, 0 };
-    if (*p == '-' || *p == '+') { a->ops++; *pp = p + 1; return operand(a, pp, t); }
-    if (*p == '(') {
-        *pp = p + 1;
-        if (!sum(a, pp, t, 0) || *(p = blank(*pp)) != ')') return 0;
-        *pp = p + 1;
-        return 1;
-    }
-    if (*p == '?') { for (e = p + 1; isdigit((unsigned char)*e); e++); *pp = e; t->r = -2; return 1; }
-    if (isdigit((unsigned char)*p) || (*p == '.' && isdigit((unsigned char)p[1]))) {
-        int digits = 0, scale = -1;
-        for (e = p; isdigit((unsigned char)*e) || *e == '.'; e++) if (*e == '.') scale = 0; else digits++, scale += scale >= 0;
-        if (*e == 'E' || *e == 'e') {
-            for (e += e[1] == '+' || e[1] == '-' ? 2 : 1; isdigit((unsigned char)*e); e++);
-            *t = (numtype){ 4, 0, 0 };
-        }
-        else *t = scale >= 0 ? (numtype){ 3, digits, scale } : (numtype){ strtoll(p, NULL, 10) > INT32_MAX ? 2 : 1, 0, 0 };
-        *pp = e;
-        return 1;
-    }
-    if (!(e = pastname(p))) return 0;
-    while (*e == '.' && (n = pastname(e + 1))) e = n;
-    if (*(n = blank(e)) == '(') {
-        const char *g = n;
-        if (!(n = pastgroup(g))) return 0;
-        for (const char *q = n - 4; e - p == 4 && !strncasecmp(p, "CAST", 4) && q > g; q--)       /* a CAST to a number types */
-            if (!strncasecmp(q, " AS ", 4)) { char d[64]; snprintf(d, sizeof d, "%.*s", (int)(n - q - 5), q + 4); *t = declared(d); a->ops += t->r >= 0; break; }
-        int mod = e - p == 3 && !strncasecmp(p, "MOD", 3);          /* MOD(x, y): as exprdecl types it, else of integers as x + y */
-        numtype m, u;
-        const char *q = g + 1;
-        a->ops += mod;
-        if (a->resolve && t->r < 0) *t = operandtype(a, p, n, mod ? 2 : 1);
-        if (mod && a->resolve && t->r < 0 && sum(a, &q, &m, 0) && *(q = blank(q)) == ',' && (q++, sum(a, &q, &u, 0)) && *blank(q) == ')'
-            && (m = combine(m, u, '+')).r < 3) *t = m;
-        *pp = n;
-        return 1;
-    }
-    if (a->resolve) *t = operandtype(a, p, e, 1);
-    *pp = e;
-    return 1;
-}
-
-/* the terms (level 0: +, -) or factors (level 1: *, /) from *pp */
-static int sum(arith *a, const char **pp, numtype *t, int level)
-{
-    if (!(level ? operand(a, pp, t) : sum(a, pp, t, 1))) return 0;
-    for (const char *p; *(p = blank(*pp)) && strchr(level ? "*/" : "+-", *p) && p[1] != *p;) {
-        numtype u;
-        *pp = p + 1;
-        if (!(level ? operand(a, pp, &u) : sum(a, pp, &u, 1))) return 0;
-        *t = combine(*t, u, *p);
-        a->ops++;
-    }
-    return 1;
-}
-
-/* the declared type of column i where it is an arithmetic expression or a CAST to a number (or a derived
-   table's column that is one): each expression that starts a list item or a parenthesis is tried, the column's is the one
-   that a BIGINT column in its place makes BIGINT; NULL where none is its or it has no type */
-static const char *arithdecl(sqlite3_stmt *st, int i, char *buf)
-{
-    static const char *const names[] = { "SMALLINT", "INTEGER", "BIGINT", "", "DOUBLE" };
-    const char *sql = sqlite3_sql(st), *n, *probe = "(SELECT b FROM temp.\"#types\")";   /* translate.c */
-    for (const char *p = sql; p && *p;) {
-        const char *start = NULL;
-        if (*p == '\'' || *p == '"') { if ((p = strchr(p + 1, *p))) p++; continue; }
-        if (*p == '(' || *p == ',') start = ++p;
-        else if ((n = pastname(p))) {
-            if ((n - p == 6 && !strncasecmp(p, "SELECT", 6)) || (n - p == 8 && !strncasecmp(p, "DISTINCT", 8))) start = n;
-            p = n;
-        }
-        else p++;
-        arith a = { st, i, 0, 0, start, NULL };
-        numtype t;
-        const char *e = start;
-        if (!start || !sum(&a, &e, &t, 0) || !a.ops || (*(e = blank(e)) && !strchr(",);", *e) && !pastname(e))) continue;
-        a.to = e; a.resolve = 1; e = start;
-        if (operandtype(&a, probe, probe + strlen(probe), 0).r != 2 || !sum(&a, &e, &t, 0) || t.r < 0) continue;
-        if (t.r == 3) snprintf(buf, 64, "DECIMAL(%d,%d)", t.p, t.s);
-        else snprintf(buf, 64, "%s", names[t.r]);
-        return buf;
-    }
-    return NULL;
-}
-
-/* DD type of a result column: its declared type, an arithmetic expression's (above), else the type of its first value (an integer as
+/* DD type of a result column: its declared type, an arithmetic expression's (exprtype.c), else the type of its first value (an integer as
    INTEGER where it fits, else BIGINT; text in the stored timestamp form as TIMESTAMP); *len is the
    descriptor length: DECIMAL(p,s) (default 5,0) puts p in byte 2 and s in byte 3, a
    TIMESTAMP(p) (default 6) is 20 + p characters (19 without a fraction) */
@@ -287,7 +120,7 @@ u16 coltype(sqlite3_stmt *st, int i, int hasrow, uint32_t *len)
     char agg[64];
     const char *d = sqlite3_column_decltype(st, i);
     if (!d) d = catalogdecl(st, i);
-    if (!d) d = exprdecl(st, i, agg);                 /* COUNT_BIG, TRUE, an aggregate of a DECIMAL: translate.c */
+    if (!d) d = exprdecl(st, i, agg);                 /* COUNT_BIG, TRUE, an aggregate of a DECIMAL: exprtype.c */
     if (!d) d = arithdecl(st, i, agg);
     *len = 32672;
     if (d) {

@@ -25,6 +25,7 @@
  * schema (SQLite's main) is named after the user (translate_user).
  */
 #include "cli.h"
+#include "exprtype.h"
 #include "proc.h"
 #include <pwd.h>
 
@@ -274,8 +275,7 @@ void translate_user(sqlite3 *db, const u16 *connstr)
 /* a new connection: foreign keys enforced, the functions, and the schemas the database has */
 void translate_open(sqlite3 *db)
 {
-    sqlite3_exec(db, "PRAGMA foreign_keys = ON; CREATE TEMP TABLE IF NOT EXISTS \"#types\" (b BIGINT, o BOOLEAN)",   /* exprdecl */
-                 0, 0, 0);
+    sqlite3_exec(db, "PRAGMA foreign_keys = ON; " EXPRTYPE_TABLE, 0, 0, 0);   /* exprdecl */
     static const char *const parts[] = { "YEAR", "MONTH", "DAY", "HOUR", "MINUTE", "SECOND", "MICROSECOND", "DAYOFYEAR", "DAYS" };
     static const char *const bitnames[] = { "BITAND", "BITOR", "BITXOR", "BITNOT" };
     int f = SQLITE_UTF8 | SQLITE_DETERMINISTIC;
@@ -326,51 +326,6 @@ void translate_drop(const char *path)
 
 /* ---- text ---- */
 
-static int wordch(char c) { return isalnum((unsigned char)c) || c == '_' || c == '$' || c == '#' || (c & 0x80); }
-
-/* past a string literal or a quoted identifier starting at p */
-static const char *skipquoted(const char *p)
-{
-    char q = *p;
-    for (p++; *p; p++) if (*p == q) { if (p[1] == q) p++; else return p + 1; }
-    return p;
-}
-
-/* past the ')' that closes the '(' at p */
-static const char *closing(const char *p)
-{
-    for (int depth = 0; *p;) {
-        if (*p == '\'' || *p == '"') { p = skipquoted(p); continue; }
-        if (*p == '(') depth++;
-        else if (*p == ')' && --depth == 0) return p + 1;
-        p++;
-    }
-    return p;
-}
-
-/* the words (space-separated in w) at p, any case, any white space between; the end, or NULL */
-static const char *words(const char *p, const char *w)
-{
-    while (*w) {
-        size_t n = strcspn(w, " ");
-        if (strncasecmp(p, w, n) || wordch(p[n])) return NULL;
-        p += n; w += n;
-        if (*w == ' ') { w++; if (!isspace((unsigned char)*p)) return NULL; while (isspace((unsigned char)*p)) p++; }
-    }
-    return p;
-}
-
-/* the first place outside quotes from s where the words stand; *end past them */
-static char *find(char *s, const char *w, const char **end)
-{
-    for (char *p = s; *p;) {
-        if (*p == '\'' || *p == '"') { p = (char *)skipquoted(p); continue; }
-        if ((p == s || !wordch(p[-1])) && (*end = words(p, w))) return p;
-        p++;
-    }
-    return NULL;
-}
-
 /* past an identifier (quoted or not) at p, after white space; NULL if none */
 static const char *ident(const char *p)
 {
@@ -379,14 +334,6 @@ static const char *ident(const char *p)
     if (!wordch(*p)) return NULL;
     while (wordch(*p)) p++;
     return p;
-}
-
-/* s with [from, to) replaced by r (freed s) */
-static char *splice(char *s, const char *from, const char *to, const char *r)
-{
-    char *o = sqlite3_mprintf("%.*s%s%s", (int)(from - s), s, r, to);
-    sqlite3_free(s);
-    return o;
 }
 
 /* an identifier's name without quotes */
@@ -554,82 +501,6 @@ static char *rewrite(sqlite3 *db, char *s)
         }
     }
     return s;
-}
-
-/* the declared type of column i of st with the aggregates SUM, MIN, MAX, AVG (but with keepavg 1) read
-   as their argument, MOD(a, b) as a (with keepavg 2 as b), BIGINT(x) and CAST(x AS BIGINT) as a BIGINT column and TRUE, FALSE
-   and a CASE that gives them as a BOOLEAN one; NULL where it has none */
-static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
-{
-    static const char *const aggs[] = { "SUM", "MIN", "MAX", "AVG", "BIGINT" };
-    char *s = sqlite3_mprintf("%s", sqlite3_sql(st)), *p, *n, *x;
-    const char *e, *d, *c, *ce;
-    for (const char *at = s; (p = find((char *)at, "CASE", &e)); at = p + 1) {
-        int depth = 1;
-        for (c = e; depth && (n = find((char *)c, "END", &ce)); c = ce)
-            depth += (x = find((char *)c, "CASE", &d)) && x < n ? (ce = d, 1) : -1;
-        char *body = depth ? NULL : sqlite3_mprintf("%.*s", (int)(c - p), p);
-        size_t o = p - s;
-        if (body && (find(body, "THEN TRUE", &d) || find(body, "THEN FALSE", &d))) { s = splice(s, p, c, "TRUE"); p = s + o; }
-        sqlite3_free(body);
-    }
-    for (int b = 0; b < 2; b++)
-        for (const char *at = s; (p = find((char *)at, b ? "FALSE" : "TRUE", &e)); at = p + 1) {
-            size_t o = p - s;
-            s = splice(s, p, e, "(SELECT o FROM temp.\"#types\")");
-            p = s + o;
-        }
-    for (int a = 0; a < 5; a++)
-        for (const char *at = s; (p = find((char *)at, aggs[a], &e)); at = p + 1)
-            if (*e == '(' && !(keepavg == 1 && a == 3)) {
-                size_t o = p - s;
-                s = splice(s, p, a < 4 ? e : closing(e), a < 4 ? "" : "(SELECT b FROM temp.\"#types\")");
-                p = s + o;
-            }
-    for (const char *at = s; (p = find((char *)at, "CAST", &e)); at = p + 1)
-        if (*e == '(') {
-            const char *end = closing(e) - 1, *a = e;
-            while ((x = find((char *)a, "AS BIGINT", &c)) && x < end) a = c + strspn(c, " \t\r\n");
-            if (a != end) continue;
-            size_t o = p - s;
-            s = splice(s, p, end + 1, "(SELECT b FROM temp.\"#types\")");
-            p = s + o;
-        }
-    for (const char *at = s; (p = find((char *)at, "MOD", &e)); at = p + 1)
-        if (*e == '(') {
-            const char *c = e + 1, *end = closing(e) - 1;              /* c: the comma between the operands */
-            while (c < end && *c != ',') c = *c == '\'' || *c == '"' ? skipquoted(c) : *c == '(' ? closing(c) : c + 1;
-            if (c >= end) continue;
-            char *r = keepavg == 2 ? sqlite3_mprintf("(%.*s)", (int)(end - c - 1), c + 1) : sqlite3_mprintf("(%.*s)", (int)(c - e - 1), e + 1);
-            size_t o = p - s;
-            s = splice(s, p, end + 1, r);
-            sqlite3_free(r);
-            p = s + o;
-        }
-    sqlite3_stmt *v = NULL;
-    int ok = sqlite3_prepare_v2(sqlite3_db_handle(st), s, -1, &v, NULL) == SQLITE_OK && v && i < sqlite3_column_count(v)
-        && (d = sqlite3_column_decltype(v, i));
-    if (ok) snprintf(buf, 64, "%s", d);
-    sqlite3_finalize(v);
-    sqlite3_free(s);
-    return ok ? buf : NULL;
-}
-
-/* The declared type of an expression column, which SQLite does not give: COUNT_BIG BIGINT, TRUE or
-   FALSE (and a CASE giving them) BOOLEAN, SUM, MIN, MAX of a DECIMAL(p,s) DECIMAL(31,s) and AVG
-   DECIMAL(31,31-p+s), MOD of a BIGINT BIGINT (the server's rules); NULL for other expressions */
-const char *exprdecl(sqlite3_stmt *st, int i, char *buf)
-{
-    char tmp[64];
-    const char *d = argdecl(st, i, 0, buf);
-    if ((!d || strcasecmp(d, "BIGINT")) && argdecl(st, i, 2, tmp) && !strcasecmp(tmp, "BIGINT")) d = strcpy(buf, tmp);
-    int p = 5, sc = 0;
-    if (!d || !strcasecmp(d, "BIGINT") || !strcasecmp(d, "BOOLEAN")) return d;
-    if (strncasecmp(d, "DEC", 3) && strncasecmp(d, "NUM", 3)) return NULL;
-    if (strchr(d, '(')) sscanf(strchr(d, '('), "(%d ,%d", &p, &sc);
-    if (!argdecl(st, i, 1, tmp)) sc = 31 - p + sc;         /* with AVG kept the column has no type: an AVG */
-    snprintf(buf, 64, "DECIMAL(31,%d)", sc);
-    return buf;
 }
 
 /* prepare the statement in SQLite's SQL; a schema not yet known is attached, then it is prepared again */
