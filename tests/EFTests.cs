@@ -169,6 +169,8 @@ namespace BackEnd.Tests
                         db.Plots.Select(p => p.Code).Union(db.Plants.Select(p => p.Name)).OrderBy(n => n));
                     Same(new[] { plants.LongCount() }, new[] { db.Plants.LongCount() });
                     Same(new[] { plots.Sum(p => p.Area), plots.Max(p => p.Area) }, new[] { db.Plots.Sum(p => p.Area), db.Plots.Max(p => p.Area) });
+                    Same(gardeners.Select(g => new { V = g.Active ? 0 : g.Visits, A = g.Id > 1 ? (int?)g.Version : null, F = plots.Where(p => p.GardenerId == g.Id).Sum(p => (decimal?)p.Area) ?? 0m }),
+                        db.Gardeners.OrderBy(g => g.Id).Select(g => new { V = g.Active ? 0 : g.Visits, A = g.Id > 1 ? (int?)g.Version : null, F = g.Plots.Sum(p => (decimal?)p.Area) ?? 0m }));
                     Same(gardeners.Where(g => g.Name.Contains("an") && g.Active).Select(g => g.Name), db.Gardeners.Where(g => g.Name.Contains("an") && g.Active).Select(g => g.Name));
                     Same(plots.Where(p => p.Code.StartsWith("c")).Select(p => p.Code), db.Plots.Where(p => p.Code.StartsWith("c")).Select(p => p.Code));
                     Same(gardeners.Select(g => g.Visits + g.Joined.AddMonths(12).Day), db.Gardeners.OrderBy(g => g.Id).Select(g => g.Visits + DbFunctions.AddMonths(g.Joined, 12).Value.Day));

@@ -145,11 +145,14 @@ const char *exprdecl(sqlite3_stmt *st, int i, char *buf)
 /* ---- the type of an arithmetic expression (+, -, *, /, and MOD of integers), by its operands as the server types it:
    integers an INTEGER, a BIGINT where one is; with a DECIMAL(p,s) a DECIMAL (an integer as
    DECIMAL(5,0), (11,0), (19,0); precision and scale by the operator); with a floating-point one a
-   DOUBLE. An operand is typed by its literal, its CAST, else by the column the statement prepared
-   again with the operand in the expression's place gives; a marker takes the other operand's type;
-   one that has no type (most functions) leaves the expression untyped ---- */
+   DOUBLE; and of a CASE or COALESCE by its values so (a DECIMAL's precision without the carry), or
+   a DATE, TIME or TIMESTAMP where one is that. An operand is typed by its literal, its CAST, else by
+   the column the statement prepared again with the operand in the expression's place gives; a marker
+   or NULL takes the other operand's type; one that has no type (most functions) leaves the expression
+   untyped ---- */
 
-typedef struct { int r, p, s; } numtype;       /* r: 0 SMALLINT, 1 INTEGER, 2 BIGINT, 3 DECIMAL(p,s), 4 DOUBLE; -1 none, -2 a marker's */
+typedef struct { int r, p, s; } numtype;       /* r: 0 SMALLINT, 1 INTEGER, 2 BIGINT, 3 DECIMAL(p,s), 4 DOUBLE,
+                                                  5 DATE, 6 TIME, 7 TIMESTAMP; -1 none, -2 a marker's or NULL's */
 typedef struct { sqlite3_stmt *st; int i, resolve, ops; const char *from, *to; } arith;
 static int sum(arith *a, const char **pp, numtype *t, int level);
 
@@ -182,7 +185,8 @@ static numtype declared(const char *d)
     u[n] = 0;
     if (strchr(u, '(')) sscanf(strchr(u, '('), "(%d ,%d", &t.p, &t.s);
     t.r = !n || strstr(u, "DECF") ? -1 : strstr(u, "BIGINT") ? 2 : strstr(u, "SMALLINT") ? 0 : strstr(u, "INT") ? 1
-        : strstr(u, "DEC") || strstr(u, "NUM") ? 3 : strstr(u, "REAL") || strstr(u, "FLOA") || strstr(u, "DOUB") ? 4 : -1;
+        : strstr(u, "DEC") || strstr(u, "NUM") ? 3 : strstr(u, "REAL") || strstr(u, "FLOA") || strstr(u, "DOUB") ? 4
+        : strstr(u, "TIMESTAMP") ? 7 : strstr(u, "DATE") ? 5 : strstr(u, "TIME") ? 6 : -1;
     return t;
 }
 
@@ -191,14 +195,15 @@ static numtype combine(numtype a, numtype b, char op)
     static const int digits[] = { 5, 11, 19 };
     if (a.r == -2) a = b;
     if (b.r == -2) b = a;
-    if (a.r < 0 || b.r < 0) return (numtype){ -1, 0, 0 };
+    if (op == ',' && (a.r > 4 || b.r > 4 || a.r == -2)) return b.r > 4 ? b : a;      /* of a CASE's values */
+    if (a.r < 0 || b.r < 0 || a.r > 4 || b.r > 4) return (numtype){ -1, 0, 0 };
     if (a.r == 4 || b.r == 4) return (numtype){ 4, 0, 0 };
     if (a.r < 3 && b.r < 3) return (numtype){ a.r > b.r ? (a.r > 1 ? a.r : 1) : (b.r > 1 ? b.r : 1), 0, 0 };
     if (a.r < 3) a = (numtype){ 3, digits[a.r], 0 };
     if (b.r < 3) b = (numtype){ 3, digits[b.r], 0 };
     numtype t = { 3, 31, op == '/' ? 31 - a.p + a.s - b.s : op == '*' ? a.s + b.s : a.s > b.s ? a.s : b.s };
     if (op == '*') t.p = a.p + b.p;
-    else if (op != '/') t.p = (a.p - a.s > b.p - b.s ? a.p - a.s : b.p - b.s) + t.s + 1;
+    else if (op != '/') t.p = (a.p - a.s > b.p - b.s ? a.p - a.s : b.p - b.s) + t.s + (op != ',');
     t.p = t.p > 31 ? 31 : t.p;
     t.s = t.s < 0 ? 0 : t.s > t.p ? t.p : t.s;
     return t;
@@ -219,8 +224,21 @@ static numtype operandtype(arith *a, const char *p, const char *e, int deep)
     return t;
 }
 
-/* an operand at *pp: a literal, a marker (typed by the other operand), a column, a function call, a CAST, (an expression),
-   with a sign; 0 where the text is none */
+/* the next WHEN, THEN, ELSE or END of a CASE from p, past the text before it (strings, groups, an inner CASE); NULL where none */
+static const char *branch(const char *p)
+{
+    for (int depth = 0; *(p = blank(p));) {
+        const char *n = *p == '\'' ? skipquoted(p) : *p == '(' ? pastgroup(p) : pastname(p);
+        if (words(p, "CASE")) depth++;
+        else if (!depth && (words(p, "WHEN") || words(p, "THEN") || words(p, "ELSE") || words(p, "END"))) return p;
+        else if (words(p, "END")) depth--;
+        p = n ? n : p + 1;
+    }
+    return NULL;
+}
+
+/* an operand at *pp: a literal, a marker or NULL (typed by the other operand), a column, a function call, a CAST,
+   a CASE, a COALESCE, (an expression), with a sign; 0 where the text is none */
 static int operand(arith *a, const char **pp, numtype *t)
 {
     const char *p = blank(*pp), *e, *n;
@@ -233,6 +251,7 @@ static int operand(arith *a, const char **pp, numtype *t)
         return 1;
     }
     if (*p == '?') { for (e = p + 1; isdigit((unsigned char)*e); e++); *pp = e; t->r = -2; return 1; }
+    if (*p == '\'') { *pp = skipquoted(p); return 1; }                /* a string: no type */
     if (isdigit((unsigned char)*p) || (*p == '.' && isdigit((unsigned char)p[1]))) {
         int digits = 0, scale = -1;
         for (e = p; isdigit((unsigned char)*e) || *e == '.'; e++) if (*e == '.') scale = 0; else digits++, scale += scale >= 0;
@@ -245,15 +264,38 @@ static int operand(arith *a, const char **pp, numtype *t)
         return 1;
     }
     if (!(e = pastname(p))) return 0;
+    if (e - p == 4 && !strncasecmp(p, "NULL", 4)) { *pp = e; t->r = -2; return 1; }
+    if (e - p == 4 && !strncasecmp(p, "CASE", 4)) {                /* by its THEN and ELSE values */
+        numtype u;
+        a->ops++;
+        t->r = -2;
+        for (e = branch(e); e && !words(e, "END"); e = branch(e)) {
+            int value = !words(e, "WHEN");
+            e += 4;
+            if (value && (!sum(a, &e, &u, 0) || branch(e) != blank(e))) return 0;
+            if (value) *t = combine(*t, u, ',');
+        }
+        if (!e) return 0;
+        *pp = e + 3;
+        return 1;
+    }
     while (*e == '.' && (n = pastname(e + 1))) e = n;
     if (*(n = blank(e)) == '(') {
         const char *g = n;
         if (!(n = pastgroup(g))) return 0;
-        for (const char *q = n - 4; e - p == 4 && !strncasecmp(p, "CAST", 4) && q > g; q--)       /* a CAST to a number types */
+        for (const char *q = n - 4; e - p == 4 && !strncasecmp(p, "CAST", 4) && q > g; q--)       /* a CAST to a number, a date or a time types */
             if (!strncasecmp(q, " AS ", 4)) { char d[64]; snprintf(d, sizeof d, "%.*s", (int)(n - q - 5), q + 4); *t = declared(d); a->ops += t->r >= 0; break; }
         int mod = e - p == 3 && !strncasecmp(p, "MOD", 3);          /* MOD(x, y): as exprdecl types it, else of integers as x + y */
         numtype m, u;
         const char *q = g + 1;
+        if (e - p == 8 && !strncasecmp(p, "COALESCE", 8)) {         /* by its values, as a CASE */
+            a->ops++;
+            t->r = -2;
+            do if (!sum(a, &q, &u, 0) || !*(q = blank(q)) || !strchr(",)", *q)) return 0;
+            while ((*t = combine(*t, u, ','), *q++ == ','));
+            *pp = n;
+            return 1;
+        }
         a->ops += mod;
         if (a->resolve && t->r < 0) *t = operandtype(a, p, n, mod ? 2 : 1);
         if (mod && a->resolve && t->r < 0 && sum(a, &q, &m, 0) && *(q = blank(q)) == ',' && (q++, sum(a, &q, &u, 0)) && *blank(q) == ')'
@@ -280,12 +322,12 @@ static int sum(arith *a, const char **pp, numtype *t, int level)
     return 1;
 }
 
-/* the declared type of column i where it is an arithmetic expression or a CAST to a number (or a derived
+/* the declared type of column i where it is an arithmetic expression, a CAST, a CASE or a COALESCE (or a derived
    table's column that is one): each expression that starts a list item or a parenthesis is tried, the column's is the one
    that a BIGINT column in its place makes BIGINT; NULL where none is its or it has no type */
 const char *arithdecl(sqlite3_stmt *st, int i, char *buf)
 {
-    static const char *const names[] = { "SMALLINT", "INTEGER", "BIGINT", "", "DOUBLE" };
+    static const char *const names[] = { "SMALLINT", "INTEGER", "BIGINT", "", "DOUBLE", "DATE", "TIME", "TIMESTAMP" };
     const char *sql = sqlite3_sql(st), *n, *probe = "(SELECT b FROM temp.\"#types\")";   /* EXPRTYPE_TABLE */
     for (const char *p = sql; p && *p;) {
         const char *start = NULL;

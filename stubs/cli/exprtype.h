@@ -13,7 +13,7 @@
 #pragma GCC visibility push(hidden)
 /* COUNT_BIG, TRUE, an aggregate, MOD of a BIGINT */
 const char *exprdecl(sqlite3_stmt *st, int i, char *buf);
-/* arithmetic, a CAST to a number */
+/* arithmetic, a CAST, a CASE, a COALESCE */
 const char *arithdecl(sqlite3_stmt *st, int i, char *buf);
 /* SQL text (translate.c reads it with them too) */
 int wordch(char c);
