@@ -98,6 +98,13 @@ public class iSeriesJobsTests : IDisposable
                 Assert.True(r.IsDBNull(1));
                 Assert.False(r.Read());
             }
+            cmd.CommandText = "SELECT MAX(HIRED), SUM(SALARY), MIN(ID), SALARY * 2, COALESCE(HIRED, CURRENT DATE) FROM STAFF GROUP BY ID, SALARY, HIRED ORDER BY ID DESC";
+            using (iDB2DataReader r = cmd.ExecuteReader())      // typed by the columns, not by the first row (issue 39)
+            {
+                Assert.Equal(new[] { typeof(DateTime), typeof(decimal), typeof(int), typeof(decimal), typeof(DateTime) }, Enumerable.Range(0, 5).Select(r.GetFieldType));
+                Assert.True(r.Read() && r.Read());
+                Assert.Equal(new object[] { new DateTime(2001, 5, 14), 18357.50m, 10, 36715.00m, new DateTime(2001, 5, 14) }, Enumerable.Range(0, 5).Select(r.GetValue));
+            }
         }
     }
 

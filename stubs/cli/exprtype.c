@@ -66,7 +66,7 @@ char *splice(char *s, const char *from, const char *to, const char *r)
     return o;
 }
 
-/* the declared type of column i of st with the aggregates SUM, MIN, MAX, AVG (but with keepavg 1) read
+/* the declared type of column i of st with the aggregates SUM, MIN, MAX, AVG (but with keepavg 1; with 3 only MIN and MAX) read
    as their argument, MOD(a, b) as a (with keepavg 2 as b), BIGINT(x) and CAST(x AS BIGINT) as a BIGINT column and TRUE, FALSE
    and a CASE that gives them as a BOOLEAN one; NULL where it has none */
 static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
@@ -91,7 +91,7 @@ static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
         }
     for (int a = 0; a < 5; a++)
         for (const char *at = s; (p = find((char *)at, aggs[a], &e)); at = p + 1)
-            if (*e == '(' && !(keepavg == 1 && a == 3)) {
+            if (*e == '(' && !(keepavg == 1 && a == 3) && !(keepavg == 3 && a != 1 && a != 2)) {
                 size_t o = p - s;
                 s = splice(s, p, a < 4 ? e : closing(e), a < 4 ? "" : "(SELECT b FROM temp.\"#types\")");
                 p = s + o;
@@ -106,7 +106,7 @@ static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
             p = s + o;
         }
     for (const char *at = s; (p = find((char *)at, "MOD", &e)); at = p + 1)
-        if (*e == '(') {
+        if (*e == '(' && keepavg != 3) {
             const char *c = e + 1, *end = closing(e) - 1;              /* c: the comma between the operands */
             while (c < end && *c != ',') c = *c == '\'' || *c == '"' ? skipquoted(c) : *c == '(' ? closing(c) : c + 1;
             if (c >= end) continue;
@@ -126,7 +126,7 @@ static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
 }
 
 /* The declared type of an expression column, which SQLite does not give: COUNT_BIG BIGINT, TRUE or
-   FALSE (and a CASE giving them) BOOLEAN, SUM, MIN, MAX of a DECIMAL(p,s) DECIMAL(31,s) and AVG
+   FALSE (and a CASE giving them) BOOLEAN, MIN and MAX their argument's type, SUM of a DECIMAL(p,s) DECIMAL(31,s) and AVG
    DECIMAL(31,31-p+s), MOD of a BIGINT BIGINT (the server's rules); NULL for other expressions */
 const char *exprdecl(sqlite3_stmt *st, int i, char *buf)
 {
@@ -134,7 +134,7 @@ const char *exprdecl(sqlite3_stmt *st, int i, char *buf)
     const char *d = argdecl(st, i, 0, buf);
     if ((!d || strcasecmp(d, "BIGINT")) && argdecl(st, i, 2, tmp) && !strcasecmp(tmp, "BIGINT")) d = strcpy(buf, tmp);
     int p = 5, sc = 0;
-    if (!d || !strcasecmp(d, "BIGINT") || !strcasecmp(d, "BOOLEAN")) return d;
+    if (!d || !strcasecmp(d, "BIGINT") || !strcasecmp(d, "BOOLEAN") || argdecl(st, i, 3, tmp)) return d;
     if (strncasecmp(d, "DEC", 3) && strncasecmp(d, "NUM", 3)) return NULL;
     if (strchr(d, '(')) sscanf(strchr(d, '('), "(%d ,%d", &p, &sc);
     if (!argdecl(st, i, 1, tmp)) sc = 31 - p + sc;         /* with AVG kept the column has no type: an AVG */

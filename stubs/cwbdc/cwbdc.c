@@ -38,6 +38,7 @@
  */
 #include <sqlite3.h>
 #include "../cli/proc.h"                        /* stored procedures: stubs/cli's engine, built in too */
+#include "../cli/exprtype.h"                    /* an expression's type: stubs/cli's, built in too */
 #include <ctype.h>
 #include <stdint.h>
 #include <stdio.h>
@@ -468,8 +469,9 @@ static int register_of(sqlite3_stmt *st, int j)
     return -1;
 }
 
-/* Result columns: the declared type of the column, for an expression the type of its value in
-   the first row; base table, key and nullability from the table's definition. */
+/* Result columns: the declared type of the column, for an expression the type stubs/cli gives it
+   (exprtype.c), else that of its value in the first row; base table, key and nullability from the
+   table's definition. */
 static void describe_columns(req_t *r)
 {
     sqlite3_stmt *st = r->st;
@@ -477,7 +479,10 @@ static void describe_columns(req_t *r)
     for (int j = 0; j < r->ncols; j++) {
         MpDcHostColumnInfo *ci = &r->info[j];
         uint32_t n, s;
-        int kind = kind_of(sqlite3_column_decltype(st, j), r->pending ? sqlite3_column_type(st, j) : SQLITE_NULL, &n, &s);
+        char buf[64];
+        const char *d = sqlite3_column_decltype(st, j);
+        if (!d && !(d = exprdecl(st, j, buf))) d = arithdecl(st, j, buf);
+        int kind = kind_of(d, r->pending ? sqlite3_column_type(st, j) : SQLITE_NULL, &n, &s);
         if (!sqlite3_column_decltype(st, j) && register_of(st, j) >= 0) kind = REGISTER_KIND[register_of(st, j)];
         memset(ci, 0, sizeof *ci);
         fill_type(ci, &r->cols[j], kind, n, s);
@@ -1032,8 +1037,12 @@ static void cell(req_t *r, int j, MpDcData *d)
             else if (vt == SQLITE_INTEGER)
                 snprintf(b, sizeof b, "%lld%s%.*s", (long long)sqlite3_column_int64(st, j),
                          r->cols[j].scale ? "." : "", (int)r->cols[j].scale, "0000000000000000000000000000000");
-            else
-                snprintf(b, sizeof b, "%.*f", (int)r->cols[j].scale, sqlite3_column_double(st, j));
+            else {                                              /* within the 15 digits a double holds */
+                double v = sqlite3_column_double(st, j);
+                int keep = 15;
+                for (double m = v < 0 ? -v : v; m >= 1 && keep; m /= 10) keep--;
+                snprintf(b, sizeof b, "%.*f", (int)r->cols[j].scale < keep ? (int)r->cols[j].scale : keep, v);
+            }
             to16(b, w, 64);
             d->v.length = (uint32_t)(u16len(w) * sizeof(WCH));
             d->pointer = dup16(w, d->v.length);
@@ -1140,6 +1149,7 @@ int DcDnConnect(int fn, conn_t *c, void *parms)
             return fail(&c->err, RC_SQL_ERROR, T_HOST, -30061, "08004", msg);
         }
         sqlite3_busy_timeout(c->db, 5000);
+        sqlite3_exec(c->db, EXPRTYPE_TABLE, NULL, NULL, NULL);
         sqlite3_create_function(c->db, "cwbdc_coltype", 2, SQLITE_UTF8 | SQLITE_DETERMINISTIC, NULL, coltype, NULL, NULL);
         for (int i = 0; i < 63 && (c->rdb[i] = (char)toupper((unsigned char)(*rdb ? rdb : "LOCAL")[i])); i++) ;
         p->ServerVersion = 0x070100;
