@@ -979,7 +979,7 @@ public class DB2Tests : IDisposable
             Assert.Equal(new object[] { 1, 1 }, new[] { reader.GetValue(0), reader.GetValue(1) });
         }
         Run("INSERT INTO fruit (id, price) VALUES (1, 2)");   // issue 38: CASE and COALESCE typed by their branches, not by a first 0
-        using (DB2Command cmd = new DB2Command("SELECT COALESCE(stock, 0), MOD(COALESCE(stock, 0), 1000), CASE WHEN id > 1 THEN stock END, COALESCE(price, 0) FROM fruit ORDER BY id", conn))
+        using (DB2Command cmd = new DB2Command("SELECT COALESCE(stock, 0), MOD(COALESCE(stock, 0), 1000), CASE WHEN id > 1 THEN (SELECT MAX(stock) FROM fruit) END, COALESCE(price, 0) FROM fruit ORDER BY id", conn))
         using (DB2DataReader reader = cmd.ExecuteReader())
         {
             Assert.Equal(new[] { typeof(long), typeof(long), typeof(long), typeof(double) }, Enumerable.Range(0, 4).Select(reader.GetFieldType));

@@ -238,12 +238,17 @@ static const char *branch(const char *p)
 }
 
 /* an operand at *pp: a literal, a marker or NULL (typed by the other operand), a column, a function call, a CAST,
-   a CASE, a COALESCE, (an expression), with a sign; 0 where the text is none */
+   a CASE, a COALESCE, a scalar subquery, (an expression), with a sign; 0 where the text is none */
 static int operand(arith *a, const char **pp, numtype *t)
 {
     const char *p = blank(*pp), *e, *n;
     *t = (numtype){ -1, 0, 0 };
     if (*p == '-' || *p == '+') { a->ops++; *pp = p + 1; return operand(a, pp, t); }
+    if (*p == '(' && words(blank(p + 1), "SELECT") && (e = pastgroup(p))) {      /* a scalar subquery: by its column */
+        if (a->resolve) *t = operandtype(a, p, e, 1);
+        *pp = e;
+        return 1;
+    }
     if (*p == '(') {
         *pp = p + 1;
         if (!sum(a, pp, t, 0) || *(p = blank(*pp)) != ')') return 0;
