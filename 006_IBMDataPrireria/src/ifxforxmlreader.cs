@@ -386,8 +386,7 @@ namespace IBM.Data.Prireria
 			else {
 				StringBuilder outerXml = new StringBuilder("");
 				outerXml.Append("<");
-				// Only the base table of column 0 names the element, falling back to "row"; values
-				// are appended without escaping.
+				// Only the base table of column 0 names the element, falling back to "row".
 				if (_dataReader.GetBaseTableName(0) != null)
 					outerXml.Append(_dataReader.GetBaseTableName(0));
 					else
@@ -397,11 +396,13 @@ namespace IBM.Data.Prireria
 					outerXml.Append(_dataReader.GetName(i));
                     outerXml.Append("=");
 					outerXml.Append(this.QuoteChar);
-					outerXml.Append(_dataReader[i].ToString());
+					outerXml.Append(System.Security.SecurityElement.Escape(_dataReader[i].ToString()));
 					outerXml.Append(this.QuoteChar);
 					outerXml.Append(" ");
 				}
 				outerXml.Append("/>");
+				// Moves past the element, as XmlReader.ReadOuterXml does.
+				Read();
 				IfxTrace.FncRetcode(315);
 				return outerXml.ToString();
 			}

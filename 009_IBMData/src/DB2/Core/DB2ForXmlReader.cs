@@ -597,13 +597,14 @@ namespace IBM.Data.DB2
         sb.Append(_dataReader.GetName(i));
         sb.Append("=");
         sb.Append(QuoteChar);
-        // Values are written without XML escaping, and null fields are written as the DBNull
-        // string form.
-        sb.Append(_dataReader[i].ToString());
+        // Null fields are written as the DBNull string form.
+        sb.Append(System.Security.SecurityElement.Escape(_dataReader[i].ToString()));
         sb.Append(QuoteChar);
         sb.Append(" ");
       }
       sb.Append("/>");
+      // Moves past the element, as XmlReader.ReadOuterXml does.
+      Read();
 
       pdApiExit(317u);
 
