@@ -269,6 +269,7 @@ namespace BackEnd.Tests
                 cmd.CommandText = "SELECT NAME FROM PARTS ORDER BY ID";
                 using (IfxDataReader reader = cmd.ExecuteReader())
                 {
+                    Assert.True(reader.HasRows);
                     Assert.True(reader.Read());
                     Assert.Equal("screw", reader.GetString(0));
                     Assert.True(reader.Read());

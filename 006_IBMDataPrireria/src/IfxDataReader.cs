@@ -521,8 +521,8 @@ namespace IBM.Data.Prireria
 					else
 					{
 						// We do not return an empty row at position 0, we are returning row 1.
-						_isRead = _mUciResultWrapper.Fetch();
-						m_hasRows = _isRead ? 1 : 0;
+						m_bFirstRowRetrieved = _mUciResultWrapper.Fetch();
+						m_hasRows = m_bFirstRowRetrieved ? 1 : 0;
 					}
 
 				}
@@ -5246,7 +5246,8 @@ namespace IBM.Data.Prireria
 								break;
 							}
 
-							_isRead = _mUciResultWrapper.Fetch();
+							_isRead = m_bFirstRowRetrieved || _mUciResultWrapper.Fetch();
+							m_bFirstRowRetrieved = false;
 							m_hasRows = _isRead ? 1 : 0;
 							m_rowsToSkip--;
 						}while(m_rowsToSkip > -1 && _isRead == true);
