@@ -269,9 +269,15 @@ namespace IBM.Data.DB2.EntityFramework
             }
         }
 
+        /// <summary>
+        /// A constant of a query. A bare integer is an INTEGER to the server, so Int16 and Int64 are
+        /// cast to their type (not in GetLiteral: a column's DEFAULT takes no CAST).
+        /// </summary>
         private string GetLiteral(object value, TypeUsage type)
         {
-            return GetLiteral(m_manifest, value, type);
+            PrimitiveTypeKind kind = MetadataHelpers.GetPrimitiveTypeKind(type);
+            string literal = GetLiteral(m_manifest, value, type);
+            return kind == PrimitiveTypeKind.Int16 || kind == PrimitiveTypeKind.Int64 ? "CAST(" + literal + " AS " + CastType(type) + ")" : literal;
         }
 
         internal static string GetLiteral(DB2ProviderManifest manifest, object value, TypeUsage type)
