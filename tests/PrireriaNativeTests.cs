@@ -210,6 +210,22 @@ public class PrireriaNativeTests : IDisposable
     }
 
     [Fact]
+    public void ExecuteXmlReaderGivesEachRowOfForXmlAutoAsAnElement()
+    {
+        Run("CREATE TABLE port (id INTEGER, city VARCHAR(20))");
+        Run("INSERT INTO port VALUES (?, ?), (?, ?)", 1, "Hamburg", 2, "Bed & Breakfast");
+        string s = "";
+        using (IfxCommand cmd = new IfxCommand("SELECT id, city FROM port FOR XML AUTO", conn))
+        using (System.Xml.XmlReader r = cmd.ExecuteXmlReader())
+        {
+            r.MoveToContent();
+            for (int n = 0; !r.EOF && n < 9; n++)
+                if (r.NodeType == System.Xml.XmlNodeType.Element) s += r.ReadOuterXml(); else r.Read();
+        }
+        Assert.Equal("<port id=\"1\" city=\"Hamburg\" /><port id=\"2\" city=\"Bed &amp; Breakfast\" />", s);
+    }
+
+    [Fact]
     public void AnEmptyCommandTextIsRefusedByEveryExecute()
     {
         using (IfxCommand cmd = new IfxCommand("", conn))

@@ -143,8 +143,11 @@ namespace IBM.Data.Prireria
 			{
 				IfxTrace.FncEntry(289);
 				XmlNodeType Result;
-				// Only two node kinds exist: element at index -1, attribute at any other index.
-				if (_currentAttributeIndex == -1)
+				// Only two node kinds exist: element at index -1, attribute at any other index;
+				// before the first and after the last row there is no node.
+				if (_readState != ReadState.Interactive)
+					Result = XmlNodeType.None;
+				else if (_currentAttributeIndex == -1)
 					Result = XmlNodeType.Element; 
 				else
 					Result = XmlNodeType.Attribute;
