@@ -168,12 +168,18 @@ public class DB2Tests : IDisposable
         {
             using (DB2Command cmd = new DB2Command("INSERT INTO fruit (id, name) VALUES (1, 'kept')", conn, tx))
                 cmd.ExecuteNonQuery();
+            tx.SetSavepoint("sp1");
+            using (DB2Command cmd = new DB2Command("INSERT INTO fruit (id, name) VALUES (3, 'undone')", conn, tx))
+                cmd.ExecuteNonQuery();
+            tx.Rollback("SP1");
             tx.Commit();
         }
         using (DB2Transaction tx = conn.BeginTransaction())
         {
+            tx.SetSavepoint("sp2", true, true);
             using (DB2Command cmd = new DB2Command("INSERT INTO fruit (id, name) VALUES (2, 'undone')", conn, tx))
                 cmd.ExecuteNonQuery();
+            tx.ReleaseSavepoint("sp2");
             tx.Rollback();
         }
         using (DB2Command cmd = new DB2Command("SELECT name FROM fruit", conn))

@@ -408,7 +408,8 @@ int step(stmt *s)
 int execute(stmt *s)
 {
     dbc *c = s->c;
-    if (!c->autocommit && sqlite3_get_autocommit(c->db) && !sqlite3_stmt_readonly(s->st))
+    /* the unit of work begins at a change, or at a savepoint (SQLite's outside it would be its own transaction) */
+    if (!c->autocommit && sqlite3_get_autocommit(c->db) && (!sqlite3_stmt_readonly(s->st) || !strncasecmp(sqlite3_sql(s->st), "SAVEPOINT", 9)))
         if (sqlite3_exec(c->db, "BEGIN", 0, 0, 0) != SQLITE_OK) return sqlerr(&s->h, c->db, sqlite3_errcode(c->db));
     int before = sqlite3_total_changes(c->db);
     curfree(s);

@@ -464,6 +464,13 @@ static char *rewrite(sqlite3 *db, char *s)
         char *o = sqlite3_mprintf("ALTER TABLE %.*s RENAME TO%s", (int)(p - e), e, x);
         sqlite3_free(s); s = o;
     }
+    /* SAVEPOINT n [UNIQUE] ON ROLLBACK RETAIN CURSORS [ON ROLLBACK RETAIN LOCKS]: SQLite's SAVEPOINT n, which keeps both */
+    if ((e = words(s, "SAVEPOINT")) && (x = ident(e))) {
+        const char *r = x, *n = x;
+        while (n && *(r = n + strspn(n, " \t\r\n")))
+            if (!(n = words(r, "UNIQUE")) && !(n = words(r, "ON ROLLBACK RETAIN CURSORS"))) n = words(r, "ON ROLLBACK RETAIN LOCKS");
+        if (!*r) s[x - s] = 0;
+    }
     /* (a + n DAYS) and the other units, as the generator writes AddDays ...: SQLite's date modifiers */
     static const char *const units[] = { "YEARS", "MONTHS", "DAYS", "HOURS", "MINUTES", "SECONDS" };
     for (int k = 0; k < 6; k++)
