@@ -942,6 +942,15 @@ public class DB2Tests : IDisposable
         Run("INSERT INTO sale VALUES (12.5), (9.99), (8)");
         Assert.Equal(new object[] { 30.49m, 8m, 10.1633333333333m },
             new[] { Scalar("SELECT SUM(amount) FROM sale"), Scalar("SELECT MIN(amount) FROM sale"), Scalar("SELECT AVG(amount) FROM sale") });
+        Run("CREATE PROCEDURE total (OUT s DECIMAL(9,2), OUT a DECIMAL(9,2), OUT d DOUBLE) BEGIN"
+            + " SET s = (SELECT SUM(amount) FROM sale); SET a = (SELECT AVG(amount) FROM sale); SET d = s; END");
+        using (DB2Command cmd = new DB2Command("CALL total(?, ?, ?)", conn))
+        {
+            DB2Parameter s = cmd.Parameters.Add("s", DB2Type.Decimal), a = cmd.Parameters.Add("a", DB2Type.Decimal), d = cmd.Parameters.Add("d", DB2Type.Decimal);
+            s.Direction = a.Direction = d.Direction = ParameterDirection.Output;
+            cmd.ExecuteNonQuery();
+            Assert.Equal("30.49 10.16 30.49", s.Value + " " + a.Value + " " + d.Value);
+        }
     }
 
     [Fact]

@@ -87,7 +87,7 @@ static void writeout(paraminfo *p, const procval *v)
     if (v->type == SQLITE_NULL) { if (p->pInd) *p->pInd = -1; return; }
     char text[64];
     if (v->type == SQLITE_INTEGER) snprintf(text, sizeof text, "%lld", (long long)v->i);
-    else if (v->type == SQLITE_FLOAT) snprintf(text, sizeof text, "%.17g", v->f);
+    else if (v->type == SQLITE_FLOAT) snprintf(text, sizeof text, "%.15g", v->f);      /* a double's digits, as a SELECT gives them */
     else snprintf(text, sizeof text, "%.*s", v->n, (const char *)v->p);
     double f = v->type == SQLITE_FLOAT ? v->f : v->type == SQLITE_INTEGER ? (double)v->i : atof(text);
     long long i = v->type == SQLITE_INTEGER ? v->i : (long long)f;

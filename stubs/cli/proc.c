@@ -329,6 +329,21 @@ static void toval(sqlite3_value *v, procval *pv)
     }
 }
 
+/* the value of a DECIMAL(p,s) parameter given back as a SELECT of such a column gives it (stmt.c's
+   putpacked): a double's 15 digits, s of them after the point */
+static void todecimal(procval *pv, const char *type)
+{
+    int len, s;
+    char t[400];
+    if (sqltype(type, &len, &s) != 3 || (pv->type != SQLITE_FLOAT && pv->type != SQLITE_INTEGER)) return;
+    if (pv->type == SQLITE_INTEGER) snprintf(t, sizeof t, "%lld", (long long)pv->i);
+    else if (snprintf(t, sizeof t, "%.15g", pv->f) && strpbrk(t, "eE")) snprintf(t, sizeof t, "%.*f", s, pv->f);
+    size_t n = strcspn(t, "."), f = t[n] ? strlen(t + n + 1) : 0;
+    char *o = malloc(n + s + 2);
+    sprintf(o, "%.*s%s%.*s%.*s", (int)n, t, s ? "." : "", s, t + n + !!t[n], f < (size_t)s ? s - (int)f : 0, "0000000000000000000000000000000");
+    pv->type = SQLITE_TEXT; pv->p = o; pv->n = (int)strlen(o);
+}
+
 void proc_free(procresult *res)
 {
     for (int i = 0; i < res->nout; i++) if (res->out[i].type == SQLITE_TEXT || res->out[i].type == SQLITE_BLOB) free((void *)res->out[i].p);
@@ -458,7 +473,10 @@ int proc_call(sqlite3 *db, const char *sql, int nvals, const procval *vals, proc
             else { res->out[0].type = SQLITE_INTEGER; res->out[0].i = 0; }
         }
         for (int i = 0; i < pr.nparms; i++)
-            if (pr.parms[i].mode != 1 && argmarker[i] >= 0 && argmarker[i] < nvals) toval(r.var[i], &res->out[argmarker[i]]);
+            if (pr.parms[i].mode != 1 && argmarker[i] >= 0 && argmarker[i] < nvals) {
+                toval(r.var[i], &res->out[argmarker[i]]);
+                todecimal(&res->out[argmarker[i]], pr.parms[i].type);
+            }
     } else {
         proc_free(res);
         if (err) *err = r.err; else sqlite3_free(r.err);
