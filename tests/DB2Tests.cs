@@ -1068,11 +1068,16 @@ public class DB2Tests : IDisposable
     public void AScrollableSelectDistinctKeepsItsRows()
     {
         Run("INSERT INTO fruit (id, name) VALUES (1, 'fig'), (2, 'fig')");
-        using (DB2Command cmd = new DB2Command("SELECT DISTINCT name FROM fruit", conn))
-        using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable))
+        foreach (string sql in new[] { "SELECT DISTINCT name FROM fruit", "-- names\nSELECT DISTINCT name FROM fruit", "SELECT /* once */ DISTINCT name FROM fruit" })
+        using (DB2Command cmd = new DB2Command(sql, conn))
         {
-            Assert.True(rs.ReadLast());
-            Assert.False(rs.ReadPrevious());
+            using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable))
+            {
+                Assert.True(rs.ReadLast());
+                Assert.False(rs.ReadPrevious());
+            }
+            using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable | DB2ResultSetOptions.Updatable))
+                Assert.False(rs.Updatable);
         }
     }
 

@@ -72,6 +72,17 @@ int curtype(stmt *s, int asked, int32_t *flags)
     return asked;
 }
 
+/* past blanks and comments (-- to the end of the line, slash-star to star-slash) */
+static const char *pastcomments(const char *p)
+{
+    for (;;) {
+        p += strspn(p, " \t\r\n");
+        if (!strncmp(p, "--", 2)) p += strcspn(p, "\n");
+        else if (!strncmp(p, "/*", 2)) p = strstr(p + 2, "*/") ? strstr(p + 2, "*/") + 2 : p + strlen(p);
+        else return p;
+    }
+}
+
 /* the statement's text with each row's id after its columns (", rowid" before its own FROM); NULL for
    a SELECT DISTINCT or one with a GROUP BY, whose rows the ids would make more or name one of many,
    and for a WITH, whose tables have no ids (joined to one, a table's ids would seem the rows') */
@@ -79,7 +90,9 @@ static char *withrowid(sqlite3_stmt *st)
 {
     const char *sql = sqlite3_sql(st), *p = sql, *from = NULL;
     char first[16] = "", word[16] = "";
-    if (sscanf(sql, " %15[A-Za-z] %15[A-Za-z]", first, word) >= 1 && (!strcasecmp(first, "WITH") || !strcasecmp(word, "DISTINCT"))) return NULL;
+    sscanf(pastcomments(sql), "%15[A-Za-z]", first);
+    sscanf(pastcomments(pastcomments(sql) + strlen(first)), "%15[A-Za-z]", word);
+    if (!strcasecmp(first, "WITH") || !strcasecmp(word, "DISTINCT")) return NULL;
     for (int depth = 0; p && *p; p++)
         if (*p == '\'' || *p == '"') { if (!(p = strchr(p + 1, *p))) break; }
         else if (*p == '(' || *p == ')') depth += *p == '(' ? 1 : -1;
