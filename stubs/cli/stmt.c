@@ -55,6 +55,16 @@ short SQLPrepareADONET(stmt *s, const u16 *text, int behavior, int timeout)
     return prepare(s, text);
 }
 
+/* the DD type of marker at (from 1) as describeparams gives it: the column the marker meets */
+static u16 markertype(stmt *s, int at)
+{
+    unsigned char *dd = describeparams(s);
+    u16 t = 0;
+    if (dd) memcpy(&t, dd + (s->c->h.ifx ? sizeof(ifxheader) + 16 * (size_t)(at - 1) : sizeof(ddheader) + 24 * (size_t)(at - 1)) + 8, 2);
+    free(dd);
+    return t;
+}
+
 int bindparams(stmt *s, int n, unsigned char *info)
 {
     lob_reset(s);
@@ -80,10 +90,13 @@ int bindparams(stmt *s, int n, unsigned char *info)
         case C_WCHAR: rc = sqlite3_bind_text16(s->st, at, d, len, SQLITE_TRANSIENT); break;
         case C_CHAR: rc = sqlite3_bind_text(s->st, at, d, len, SQLITE_TRANSIENT); break;
         case C_BINARY: rc = sqlite3_bind_blob(s->st, at, d, len, SQLITE_TRANSIENT); break;
-        case C_DATE: case C_TIME: case C_TIMESTAMP: {
+        case C_DATE: case C_TIME: case C_TIMESTAMP: {      /* in the form of the column the marker meets, as the server converts it */
             int16_t *t = d; char buf[64];
-            if (p->cType == C_DATE) snprintf(buf, sizeof buf, "%04d-%02d-%02d", t[0], t[1], t[2]);
-            else if (p->cType == C_TIME) snprintf(buf, sizeof buf, "%02d:%02d:%02d", t[0], t[1], t[2]);
+            u16 to = markertype(s, at);
+            int ts = p->cType == C_TIMESTAMP;
+            if (p->cType == C_DATE || (ts && to == DD_DATE))
+                snprintf(buf, sizeof buf, "%04d-%02d-%02d%s", t[0], t[1], t[2], to == DD_TIMESTAMP ? " 00:00:00.000000" : "");
+            else if (p->cType == C_TIME || (ts && to == DD_TIME)) snprintf(buf, sizeof buf, "%02d:%02d:%02d", t[3 * ts], t[3 * ts + 1], t[3 * ts + 2]);
             else snprintf(buf, sizeof buf, "%04d-%02d-%02d %02d:%02d:%02d.%06u", t[0], t[1], t[2], t[3], t[4], t[5],
                           *(uint32_t *)(t + 6) / 1000);
             rc = sqlite3_bind_text(s->st, at, buf, -1, SQLITE_TRANSIENT);
