@@ -124,6 +124,16 @@ public class DB2Tests : IDisposable
             Assert.Equal(typeof(string), schema.Rows[1]["DataType"]);
             Assert.Equal(typeof(double), schema.Rows[2]["DataType"]);
             Assert.Equal(typeof(long), schema.Rows[3]["DataType"]);
+            Assert.Equal(20, schema.Rows[1]["ColumnSize"]);
+        }
+        Run("CREATE TABLE tug (hp CHAR(5), g GRAPHIC(3))");
+        Run("INSERT INTO tug VALUES ('ab', 'xy')");
+        using (DB2Command cmd = new DB2Command("SELECT hp, g FROM tug", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal(new object[] { "ab", "xy", "CHAR", "GRAPHIC", typeof(string), 5, 3 }, new[] { reader.GetValue(0), reader.GetValue(1),
+                reader.GetDataTypeName(0), reader.GetDataTypeName(1), reader.GetFieldType(0), reader.GetSchemaTable().Rows[0]["ColumnSize"], reader.GetSchemaTable().Rows[1]["ColumnSize"] });
         }
     }
 
@@ -488,6 +498,7 @@ public class DB2Tests : IDisposable
             DataTable table = new DataTable();
             adapter.FillSchema(table, SchemaType.Source);
             Assert.Equal("id", Assert.Single(table.PrimaryKey).ColumnName);
+            Assert.Equal(20, table.Columns["name"].MaxLength);
         }
     }
 

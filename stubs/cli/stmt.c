@@ -291,10 +291,12 @@ static const char *arithdecl(sqlite3_stmt *st, int i, char *buf)
     return NULL;
 }
 
+enum { DD_CHAR = 85, DD_GRAPHIC = 79 };          /* fixed-length mixed and double-byte characters, as 009's type table reads them */
+
 /* DD type of a result column: its declared type, an arithmetic expression's (above), else the type of its first value (an integer as
    INTEGER where it fits, else BIGINT; text in the stored timestamp form as TIMESTAMP); *len is the
    descriptor length: DECIMAL(p,s) (default 5,0) puts p in byte 2 and s in byte 3, a
-   TIMESTAMP(p) (default 6) is 20 + p characters (19 without a fraction) */
+   TIMESTAMP(p) (default 6) is 20 + p characters (19 without a fraction), CHAR(n), GRAPHIC(n) and VARCHAR(n) n */
 u16 coltype(sqlite3_stmt *st, int i, int hasrow, uint32_t *len)
 {
     char agg[64];
@@ -321,12 +323,13 @@ u16 coltype(sqlite3_stmt *st, int i, int hasrow, uint32_t *len)
             p = p < 1 ? 5 : p > 31 ? 31 : p;
             return *len = (uint32_t)p << 16 | (uint32_t)(sc < 0 ? 0 : sc > p ? p : sc) << 24, DD_DECIMAL;
         }
-#undef IS
         if (strstr(u, "BIGINT")) return DD_INT8;
         if (strstr(u, "SMALLINT")) return DD_INT2;
         if (strstr(u, "INT")) return DD_INT4;
         if (strstr(u, "FOR BIT DATA")) return DD_VARBYTES;
-        if (strstr(u, "CHAR") || strstr(u, "CLOB") || strstr(u, "TEXT")) return DD_VARCHAR;
+        if ((IS("CHAR") || IS("CHARACTER") || IS("GRAPHIC")) && !strstr(u, "VARY")) return *len = p < 1 ? 1 : p, IS("GRAPHIC") ? DD_GRAPHIC : DD_CHAR;
+#undef IS
+        if (strstr(u, "CHAR") || strstr(u, "CLOB") || strstr(u, "TEXT")) return *len = p > 0 ? p : 32672, DD_VARCHAR;
         if (strstr(u, "BLOB") || strstr(u, "BINARY")) return DD_VARBYTES;
         if (strstr(u, "REAL")) return DD_REAL;
         if (strstr(u, "FLOA") || strstr(u, "DOUB") || strstr(u, "DEC") || strstr(u, "NUM")) return DD_DOUBLE;
@@ -384,8 +387,10 @@ void describe(stmt *s)
         uint32_t len;
         u16 t = s->types[i] = coltype(s->st, i, s->rc == SQLITE_ROW, &len);
         if (t == DD_INT2 || t == DD_INT4 || t == DD_INT8 || t == DD_DOUBLE || t == DD_REAL) len = t == DD_INT2 ? 2 : t == DD_INT4 || t == DD_REAL ? 4 : 8;
-        u16 cp = t == DD_VARCHAR ? 1200 : t == DD_DATE || t == DD_TIME || t == DD_TIMESTAMP ? 1208 : 0;
+        if (ifx && (t == DD_CHAR || t == DD_GRAPHIC)) t = s->types[i] = DD_VARCHAR;      /* its entries have no string units */
+        u16 cp = t == DD_VARCHAR || t == DD_CHAR || t == DD_GRAPHIC ? 1200 : t == DD_DATE || t == DD_TIME || t == DD_TIMESTAMP ? 1208 : 0;
         memcpy(e + 4, &len, 4); memcpy(e + 8, &t, 2); memcpy(e + 10, &cp, 2);
+        if (t == DD_CHAR || t == DD_GRAPHIC) memcpy(e + 14, &(u16){ 32 }, 2);   /* CODEUNITS32: each value comes with its length, unpadded */
         lob_describe(t, e);
         rowsize += 3 + (t == DD_DECIMAL ? (len >> 16 & 0xff) / 2 + 1 : len);
         const char *col = sqlite3_column_origin_name(s->st, i), *tab = sqlite3_column_table_name(s->st, i), *sch = schemaof(s->st, i);
@@ -596,10 +601,10 @@ int encoderow(stmt *s, int32_t *size, unsigned char **buf)
             *q++ = n >> 8; *q++ = n; memcpy(q, v, n); q += n;
             break;
         }
-        default: {                             /* UTF-16 big-endian, byte count first */
+        default: {                             /* UTF-16 big-endian, byte count first (GRAPHIC: character count) */
             const u16 *v = sqlite3_column_text16(s->st, i);
-            int n = sqlite3_column_bytes16(s->st, i);
-            *q++ = n >> 8; *q++ = n;
+            int n = sqlite3_column_bytes16(s->st, i), c = s->types[i] == DD_GRAPHIC ? n / 2 : n;
+            *q++ = c >> 8; *q++ = c;
             for (int k = 0; k < n / 2; k++) { *q++ = v[k] >> 8; *q++ = v[k]; }
         }
         }
