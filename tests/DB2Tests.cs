@@ -124,6 +124,16 @@ public class DB2Tests : IDisposable
             Assert.Equal(typeof(string), schema.Rows[1]["DataType"]);
             Assert.Equal(typeof(double), schema.Rows[2]["DataType"]);
             Assert.Equal(typeof(long), schema.Rows[3]["DataType"]);
+            Assert.Equal(20, schema.Rows[1]["ColumnSize"]);
+        }
+        Run("CREATE TABLE tug (hp CHAR(5), g GRAPHIC(3))");
+        Run("INSERT INTO tug VALUES ('ab', 'xy')");
+        using (DB2Command cmd = new DB2Command("SELECT hp, g FROM tug", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal(new object[] { "ab", "xy", "CHAR", "GRAPHIC", typeof(string), 5, 3 }, new[] { reader.GetValue(0), reader.GetValue(1),
+                reader.GetDataTypeName(0), reader.GetDataTypeName(1), reader.GetFieldType(0), reader.GetSchemaTable().Rows[0]["ColumnSize"], reader.GetSchemaTable().Rows[1]["ColumnSize"] });
         }
     }
 
@@ -147,6 +157,9 @@ public class DB2Tests : IDisposable
             Assert.Equal(typeof(DateTime), reader.GetFieldType(0));
             Assert.Equal(typeof(decimal), reader.GetSchemaTable().Rows[3]["DataType"]);
         }
+        Run("INSERT INTO sale (day, at) VALUES (?, ?)", new DateTime(2030, 6, 15, 14, 5, 9), new DateTime(2030, 6, 15, 14, 5, 9));
+        Assert.Equal(1, Run("UPDATE sale SET at = ? WHERE day = ? AND at = '14:05:09'", new DateTime(2030, 1, 1, 8, 0, 0), new DateTime(2030, 6, 15)));
+        Assert.Equal(1, Run("DELETE FROM sale WHERE day = '2030-06-15' AND at = '08:00:00'"));
     }
 
     [Fact]
@@ -491,6 +504,7 @@ public class DB2Tests : IDisposable
             DataTable table = new DataTable();
             adapter.FillSchema(table, SchemaType.Source);
             Assert.Equal("id", Assert.Single(table.PrimaryKey).ColumnName);
+            Assert.Equal(20, table.Columns["name"].MaxLength);
         }
     }
 
@@ -1094,11 +1108,16 @@ public class DB2Tests : IDisposable
     public void AScrollableSelectDistinctKeepsItsRows()
     {
         Run("INSERT INTO fruit (id, name) VALUES (1, 'fig'), (2, 'fig')");
-        using (DB2Command cmd = new DB2Command("SELECT DISTINCT name FROM fruit", conn))
-        using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable))
+        foreach (string sql in new[] { "SELECT DISTINCT name FROM fruit", "-- names\nSELECT DISTINCT name FROM fruit", "SELECT /* once */ DISTINCT name FROM fruit" })
+        using (DB2Command cmd = new DB2Command(sql, conn))
         {
-            Assert.True(rs.ReadLast());
-            Assert.False(rs.ReadPrevious());
+            using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable))
+            {
+                Assert.True(rs.ReadLast());
+                Assert.False(rs.ReadPrevious());
+            }
+            using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable | DB2ResultSetOptions.Updatable))
+                Assert.False(rs.Updatable);
         }
     }
 
