@@ -135,6 +135,7 @@ public class DB2Tests : IDisposable
             Assert.Equal(new object[] { "ab", "xy", "CHAR", "GRAPHIC", typeof(string), 5, 3 }, new[] { reader.GetValue(0), reader.GetValue(1),
                 reader.GetDataTypeName(0), reader.GetDataTypeName(1), reader.GetFieldType(0), reader.GetSchemaTable().Rows[0]["ColumnSize"], reader.GetSchemaTable().Rows[1]["ColumnSize"] });
         }
+        Assert.Equal(new[] { "CHAR 5", "GRAPHIC 3" }, conn.GetSchema("Columns", new[] { null, null, "tug" }).Rows.Cast<DataRow>().Select(r => r["DATA_TYPE_NAME"] + " " + r["COLUMN_SIZE"]));
     }
 
     [Fact]

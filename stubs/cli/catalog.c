@@ -43,8 +43,10 @@ static typeinfo declinfo(const char *d)
     if (IS("XML")) return (typeinfo){ -370, "XML", 0, -1, -1 };
     if (IS("DECFLOAT")) return (typeinfo){ -360, "DECFLOAT", p == 16 ? 16 : 34, -1, 10 };
     if (IS("BOOLEAN")) return (typeinfo){ 16, "BOOLEAN", 1, -1, -1 };          /* stmt.c's DD_BOOLEAN */
-#undef IS
     if (strstr(u, "FOR BIT DATA")) return (typeinfo){ -3, "VARBINARY", p > 0 ? p : 32672, -1, -1 };
+    if ((IS("CHAR") || IS("CHARACTER") || IS("GRAPHIC")) && !strstr(u, "VARY"))   /* stmt.c's DD_CHAR, DD_GRAPHIC */
+        return IS("GRAPHIC") ? (typeinfo){ -95, "GRAPHIC", p < 1 ? 1 : p, -1, -1 } : (typeinfo){ 1, "CHAR", p < 1 ? 1 : p, -1, -1 };
+#undef IS
     if (strstr(u, "BIGINT")) return (typeinfo){ -5, "BIGINT", 19, 0, 10 };
     if (strstr(u, "SMALLINT")) return (typeinfo){ 5, "SMALLINT", 5, 0, 10 };
     if (strstr(u, "INT")) return (typeinfo){ 4, "INTEGER", 10, 0, 10 };
@@ -60,7 +62,7 @@ static void catalogtype(sqlite3_context *cx, int argc, sqlite3_value **v)
 {
     (void)argc;
     typeinfo t = declinfo((const char *)sqlite3_value_text(v[0]));
-    int dt = t.sqltype >= 91 && t.sqltype <= 93, chars = t.sqltype == 12 || t.sqltype == -3 || t.sqltype == -98 || t.sqltype == -99 || t.sqltype == -350, r = -1;
+    int dt = t.sqltype >= 91 && t.sqltype <= 93, chars = t.sqltype == 12 || t.sqltype == 1 || t.sqltype == -95 || t.sqltype == -3 || t.sqltype == -98 || t.sqltype == -99 || t.sqltype == -350, r = -1;
     switch (sqlite3_value_int(v[1])) {
     case 0: r = t.sqltype; break;
     case 1: sqlite3_result_text(cx, t.name, -1, SQLITE_STATIC); return;
