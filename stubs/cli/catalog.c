@@ -483,7 +483,8 @@ static const char *coldecl(sqlite3 *db, char **tabs, int ntabs, const char *col,
 }
 
 /* the parameter markers of the prepared statement (SQLite's count), each typed after the column it
-   is compared with or assigned to (col = ?, ? < col, col [NOT] LIKE ?, SET col = ?, INSERT INTO t (cols) VALUES (?, ...)),
+   is compared with or assigned to (col = ?, ? < col, col [NOT] LIKE ?, col [NOT] BETWEEN ? AND ?, col [NOT] IN (?, ...),
+   SET col = ?, INSERT INTO t (cols) VALUES (?, ...)),
    or the type it is cast to; VARCHAR where the text tells nothing. The text is SQLite's (translate.c: LIKE is REGEXP) */
 unsigned char *describeparams(stmt *s)
 {
@@ -543,6 +544,12 @@ unsigned char *describeparams(stmt *s)
         else if (k + 2 < nt && tk[k + 1].kind == '=' && tk[k + 2].kind == 'a') {
             int c = k + 2 + 2 < nt && tk[k + 3].kind == '.' ? k + 4 : k + 2;     /* t.col */
             d = coldecl(s->c->db, tabs, ntabs, tk[c].p, tk[c].n);
+        } else {                                                                   /* col [NOT] BETWEEN ? AND ?, col [NOT] IN (?, ...) */
+            int b = k, c;
+            while (b > 0 && strchr("?,'0123456789.", tk[b - 1].kind)) b--;
+            c = IS(k - 1, "BETWEEN") ? k - 2 : IS(k - 1, "AND") && IS(k - 3, "BETWEEN") ? k - 4 : b && tk[b - 1].kind == '(' && IS(b - 2, "IN") ? b - 3 : -1;
+            c -= IS(c, "NOT");
+            if (c >= 0 && tk[c].kind == 'a') d = coldecl(s->c->db, tabs, ntabs, tk[c].p, tk[c].n);
         }
         types[m] = ddof(d, &lens[m]);
         m++;
