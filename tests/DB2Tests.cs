@@ -197,11 +197,15 @@ public class DB2Tests : IDisposable
             tx.ReleaseSavepoint("sp2");
             tx.Rollback();
         }
+        Run("SAVEPOINT sp3 ON ROLLBACK RETAIN CURSORS");
+        Run("INSERT INTO fruit (id, name) VALUES (4, 'auto')");
+        conn.BeginTransaction().Rollback();
         using (DB2Command cmd = new DB2Command("SELECT name FROM fruit", conn))
         using (DB2DataReader reader = cmd.ExecuteReader())
         {
             Assert.True(reader.Read());
             Assert.Equal("kept", reader.GetString(0));
+            Assert.True(reader.Read());
             Assert.False(reader.Read());
         }
     }

@@ -435,6 +435,8 @@ int execute(stmt *s)
     int failed = step(s) != OK;
     watch(s, 0);
     if (failed) { sqlite3_reset(s->st); return ERR; }
+    if (c->autocommit && !sqlite3_get_autocommit(c->db) && !strncasecmp(sqlite3_sql(s->st), "SAVEPOINT", 9))
+        sqlite3_exec(c->db, "COMMIT", 0, 0, 0);   /* autocommit: the savepoint ends with its statement */
     free(s->dd); s->dd = NULL; free(s->types); s->types = NULL;
     describe(s);
     s->rows = s->ncols ? -1 : sqlite3_stmt_readonly(s->st) ? -1 : sqlite3_total_changes(c->db) - before;
