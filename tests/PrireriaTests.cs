@@ -274,6 +274,7 @@ namespace BackEnd.Tests
                     Assert.Equal("screw", reader.GetString(0));
                     Assert.True(reader.Read());
                     Assert.Equal("washer", reader.GetString(0));
+                    Assert.Equal(new[] { false, true }, new[] { reader.Read(), reader.HasRows });
                 }
                 DataTable tables = conn.GetSchema("Tables");
                 Assert.Equal("PARTS", tables.Select("TABLE_TYPE = 'TABLE'")[0]["TABLE_NAME"]);

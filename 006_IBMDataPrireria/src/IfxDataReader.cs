@@ -5248,7 +5248,7 @@ namespace IBM.Data.Prireria
 
 							_isRead = m_bFirstRowRetrieved || _mUciResultWrapper.Fetch();
 							m_bFirstRowRetrieved = false;
-							m_hasRows = _isRead ? 1 : 0;
+							if (m_hasRows == -1) m_hasRows = _isRead ? 1 : 0;
 							m_rowsToSkip--;
 						}while(m_rowsToSkip > -1 && _isRead == true);
 						
