@@ -592,8 +592,9 @@ public class DB2Tests : IDisposable
         Assert.Equal(new object[] { "apple", "pear" }, ds.Tables["FRUIT"].Select().Select(row => row["name"]));
         XPathNavigator doc = new DB2XmlAdapter(conn).FillSQL("SELECT id, name FROM fruit FOR XML AUTO, XMLDATA").CreateNavigator();
         Assert.Equal(2.0, doc.Evaluate("count(//FRUIT)"));
-        // issue 37 item 3: ReadOuterXml moves past the row and escapes its values
+        // issue 37 item 3: ReadOuterXml moves past the row, escapes its values and leaves out nulls
         Run("UPDATE fruit SET name = 'Bed & Breakfast' WHERE id = 2");
+        Run("INSERT INTO fruit (id) VALUES (3)");
         string s = "";
         using (DB2Command cmd = new DB2Command("SELECT id, name FROM fruit FOR XML AUTO", conn))
         using (System.Xml.XmlReader r = cmd.ExecuteXmlReader())
@@ -602,7 +603,7 @@ public class DB2Tests : IDisposable
             for (int n = 0; !r.EOF && n < 9; n++)
                 if (r.NodeType == System.Xml.XmlNodeType.Element) s += r.ReadOuterXml(); else r.Read();
         }
-        Assert.Equal("<fruit id=\"1\" name=\"apple\" /><fruit id=\"2\" name=\"Bed &amp; Breakfast\" />", s);
+        Assert.Equal("<fruit id=\"1\" name=\"apple\" /><fruit id=\"2\" name=\"Bed &amp; Breakfast\" /><fruit id=\"3\" />", s);
     }
 
     [Fact]

@@ -214,6 +214,7 @@ public class PrireriaNativeTests : IDisposable
     {
         Run("CREATE TABLE port (id INTEGER, city VARCHAR(20))");
         Run("INSERT INTO port VALUES (?, ?), (?, ?)", 1, "Hamburg", 2, "Bed & Breakfast");
+        Run("INSERT INTO port (id) VALUES (3)");
         string s = "";
         using (IfxCommand cmd = new IfxCommand("SELECT id, city FROM port FOR XML AUTO", conn))
         using (System.Xml.XmlReader r = cmd.ExecuteXmlReader())
@@ -222,7 +223,7 @@ public class PrireriaNativeTests : IDisposable
             for (int n = 0; !r.EOF && n < 9; n++)
                 if (r.NodeType == System.Xml.XmlNodeType.Element) s += r.ReadOuterXml(); else r.Read();
         }
-        Assert.Equal("<port id=\"1\" city=\"Hamburg\" /><port id=\"2\" city=\"Bed &amp; Breakfast\" />", s);
+        Assert.Equal("<port id=\"1\" city=\"Hamburg\" /><port id=\"2\" city=\"Bed &amp; Breakfast\" /><port id=\"3\" />", s);
     }
 
     [Fact]

@@ -393,6 +393,7 @@ namespace IBM.Data.Prireria
 				outerXml.Append("row");
                 outerXml.Append(" ");
                 for (int i = 0; i < _dataReader.FieldCount; i++) {
+					if (_dataReader.IsDBNull(i)) continue;
 					outerXml.Append(_dataReader.GetName(i));
                     outerXml.Append("=");
 					outerXml.Append(this.QuoteChar);

@@ -594,10 +594,11 @@ namespace IBM.Data.DB2
       sb.Append(" ");
       for (int i = 0; i < _dataReader.FieldCount; i ++)
       {
+        // Null fields are skipped, as MoveToNextAttribute skips them.
+        if (_dataReader.IsDBNull(i)) continue;
         sb.Append(_dataReader.GetName(i));
         sb.Append("=");
         sb.Append(QuoteChar);
-        // Null fields are written as the DBNull string form.
         sb.Append(System.Security.SecurityElement.Escape(_dataReader[i].ToString()));
         sb.Append(QuoteChar);
         sb.Append(" ");
