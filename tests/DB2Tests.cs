@@ -124,7 +124,18 @@ public class DB2Tests : IDisposable
             Assert.Equal(typeof(string), schema.Rows[1]["DataType"]);
             Assert.Equal(typeof(double), schema.Rows[2]["DataType"]);
             Assert.Equal(typeof(long), schema.Rows[3]["DataType"]);
+            Assert.Equal(20, schema.Rows[1]["ColumnSize"]);
         }
+        Run("CREATE TABLE tug (hp CHAR(5), g GRAPHIC(3))");
+        Run("INSERT INTO tug VALUES ('ab', 'xy')");
+        using (DB2Command cmd = new DB2Command("SELECT hp, g FROM tug", conn))
+        using (DB2DataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            Assert.Equal(new object[] { "ab", "xy", "CHAR", "GRAPHIC", typeof(string), 5, 3 }, new[] { reader.GetValue(0), reader.GetValue(1),
+                reader.GetDataTypeName(0), reader.GetDataTypeName(1), reader.GetFieldType(0), reader.GetSchemaTable().Rows[0]["ColumnSize"], reader.GetSchemaTable().Rows[1]["ColumnSize"] });
+        }
+        Assert.Equal(new[] { "CHAR 5", "GRAPHIC 3" }, conn.GetSchema("Columns", new[] { null, null, "tug" }).Rows.Cast<DataRow>().Select(r => r["DATA_TYPE_NAME"] + " " + r["COLUMN_SIZE"]));
     }
 
     [Fact]
@@ -147,6 +158,10 @@ public class DB2Tests : IDisposable
             Assert.Equal(typeof(DateTime), reader.GetFieldType(0));
             Assert.Equal(typeof(decimal), reader.GetSchemaTable().Rows[3]["DataType"]);
         }
+        Run("INSERT INTO sale (day, at) VALUES (?, ?)", new DateTime(2030, 6, 15, 14, 5, 9), new DateTime(2030, 6, 15, 14, 5, 9));
+        Assert.Equal(1, Run("UPDATE sale SET at = ? WHERE day = ? AND at = '14:05:09'", new DateTime(2030, 1, 1, 8, 0, 0), new DateTime(2030, 6, 15)));
+        Assert.Equal(2, Run("UPDATE sale SET amount = 1 WHERE day BETWEEN ? AND ? OR day IN (?, ?)", day, day, new DateTime(2030, 6, 15), stamp));
+        Assert.Equal(1, Run("DELETE FROM sale WHERE day = '2030-06-15' AND at = '08:00:00'"));
     }
 
     [Fact]
@@ -168,19 +183,29 @@ public class DB2Tests : IDisposable
         {
             using (DB2Command cmd = new DB2Command("INSERT INTO fruit (id, name) VALUES (1, 'kept')", conn, tx))
                 cmd.ExecuteNonQuery();
+            tx.SetSavepoint("sp1");
+            using (DB2Command cmd = new DB2Command("INSERT INTO fruit (id, name) VALUES (3, 'undone')", conn, tx))
+                cmd.ExecuteNonQuery();
+            tx.Rollback("SP1");
             tx.Commit();
         }
         using (DB2Transaction tx = conn.BeginTransaction())
         {
+            tx.SetSavepoint("sp2", true, true);
             using (DB2Command cmd = new DB2Command("INSERT INTO fruit (id, name) VALUES (2, 'undone')", conn, tx))
                 cmd.ExecuteNonQuery();
+            tx.ReleaseSavepoint("sp2");
             tx.Rollback();
         }
+        Run("SAVEPOINT sp3 ON ROLLBACK RETAIN CURSORS");
+        Run("INSERT INTO fruit (id, name) VALUES (4, 'auto')");
+        conn.BeginTransaction().Rollback();
         using (DB2Command cmd = new DB2Command("SELECT name FROM fruit", conn))
         using (DB2DataReader reader = cmd.ExecuteReader())
         {
             Assert.True(reader.Read());
             Assert.Equal("kept", reader.GetString(0));
+            Assert.True(reader.Read());
             Assert.False(reader.Read());
         }
     }
@@ -485,6 +510,7 @@ public class DB2Tests : IDisposable
             DataTable table = new DataTable();
             adapter.FillSchema(table, SchemaType.Source);
             Assert.Equal("id", Assert.Single(table.PrimaryKey).ColumnName);
+            Assert.Equal(20, table.Columns["name"].MaxLength);
         }
     }
 
@@ -592,6 +618,18 @@ public class DB2Tests : IDisposable
         Assert.Equal(new object[] { "apple", "pear" }, ds.Tables["FRUIT"].Select().Select(row => row["name"]));
         XPathNavigator doc = new DB2XmlAdapter(conn).FillSQL("SELECT id, name FROM fruit FOR XML AUTO, XMLDATA").CreateNavigator();
         Assert.Equal(2.0, doc.Evaluate("count(//FRUIT)"));
+        // issue 37 item 3: ReadOuterXml moves past the row, escapes its values and leaves out nulls
+        Run("UPDATE fruit SET name = 'Bed & Breakfast' WHERE id = 2");
+        Run("INSERT INTO fruit (id) VALUES (3)");
+        string s = "";
+        using (DB2Command cmd = new DB2Command("SELECT id, name FROM fruit FOR XML AUTO", conn))
+        using (System.Xml.XmlReader r = cmd.ExecuteXmlReader())
+        {
+            r.MoveToContent();
+            for (int n = 0; !r.EOF && n < 9; n++)
+                if (r.NodeType == System.Xml.XmlNodeType.Element) s += r.ReadOuterXml(); else r.Read();
+        }
+        Assert.Equal("<fruit id=\"1\" name=\"apple\" /><fruit id=\"2\" name=\"Bed &amp; Breakfast\" /><fruit id=\"3\" />", s);
     }
 
     [Fact]
@@ -936,6 +974,15 @@ public class DB2Tests : IDisposable
         Run("INSERT INTO sale VALUES (12.5), (9.99), (8)");
         Assert.Equal(new object[] { 30.49m, 8m, 10.1633333333333m },
             new[] { Scalar("SELECT SUM(amount) FROM sale"), Scalar("SELECT MIN(amount) FROM sale"), Scalar("SELECT AVG(amount) FROM sale") });
+        Run("CREATE PROCEDURE total (OUT s DECIMAL(9,2), OUT a DECIMAL(9,2), OUT d DOUBLE) BEGIN"
+            + " SET s = (SELECT SUM(amount) FROM sale); SET a = (SELECT AVG(amount) FROM sale); SET d = s; END");
+        using (DB2Command cmd = new DB2Command("CALL total(?, ?, ?)", conn))
+        {
+            DB2Parameter s = cmd.Parameters.Add("s", DB2Type.Decimal), a = cmd.Parameters.Add("a", DB2Type.Decimal), d = cmd.Parameters.Add("d", DB2Type.Decimal);
+            s.Direction = a.Direction = d.Direction = ParameterDirection.Output;
+            cmd.ExecuteNonQuery();
+            Assert.Equal("30.49 10.16 30.49", s.Value + " " + a.Value + " " + d.Value);
+        }
     }
 
     [Fact]
@@ -1076,11 +1123,16 @@ public class DB2Tests : IDisposable
     public void AScrollableSelectDistinctKeepsItsRows()
     {
         Run("INSERT INTO fruit (id, name) VALUES (1, 'fig'), (2, 'fig')");
-        using (DB2Command cmd = new DB2Command("SELECT DISTINCT name FROM fruit", conn))
-        using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable))
+        foreach (string sql in new[] { "SELECT DISTINCT name FROM fruit", "-- names\nSELECT DISTINCT name FROM fruit", "SELECT /* once */ DISTINCT name FROM fruit" })
+        using (DB2Command cmd = new DB2Command(sql, conn))
         {
-            Assert.True(rs.ReadLast());
-            Assert.False(rs.ReadPrevious());
+            using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable))
+            {
+                Assert.True(rs.ReadLast());
+                Assert.False(rs.ReadPrevious());
+            }
+            using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable | DB2ResultSetOptions.Updatable))
+                Assert.False(rs.Updatable);
         }
     }
 

@@ -269,10 +269,12 @@ namespace BackEnd.Tests
                 cmd.CommandText = "SELECT NAME FROM PARTS ORDER BY ID";
                 using (IfxDataReader reader = cmd.ExecuteReader())
                 {
+                    Assert.True(reader.HasRows);
                     Assert.True(reader.Read());
                     Assert.Equal("screw", reader.GetString(0));
                     Assert.True(reader.Read());
                     Assert.Equal("washer", reader.GetString(0));
+                    Assert.Equal(new[] { false, true }, new[] { reader.Read(), reader.HasRows });
                 }
                 DataTable tables = conn.GetSchema("Tables");
                 Assert.Equal("PARTS", tables.Select("TABLE_TYPE = 'TABLE'")[0]["TABLE_NAME"]);

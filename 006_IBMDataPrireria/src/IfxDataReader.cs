@@ -521,8 +521,8 @@ namespace IBM.Data.Prireria
 					else
 					{
 						// We do not return an empty row at position 0, we are returning row 1.
-						_isRead = _mUciResultWrapper.Fetch();
-						m_hasRows = _isRead ? 1 : 0;
+						m_bFirstRowRetrieved = _mUciResultWrapper.Fetch();
+						m_hasRows = m_bFirstRowRetrieved ? 1 : 0;
 					}
 
 				}
@@ -5246,8 +5246,9 @@ namespace IBM.Data.Prireria
 								break;
 							}
 
-							_isRead = _mUciResultWrapper.Fetch();
-							m_hasRows = _isRead ? 1 : 0;
+							_isRead = m_bFirstRowRetrieved || _mUciResultWrapper.Fetch();
+							m_bFirstRowRetrieved = false;
+							if (m_hasRows == -1) m_hasRows = _isRead ? 1 : 0;
 							m_rowsToSkip--;
 						}while(m_rowsToSkip > -1 && _isRead == true);
 						

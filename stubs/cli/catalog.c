@@ -43,8 +43,10 @@ static typeinfo declinfo(const char *d)
     if (IS("XML")) return (typeinfo){ -370, "XML", 0, -1, -1 };
     if (IS("DECFLOAT")) return (typeinfo){ -360, "DECFLOAT", p == 16 ? 16 : 34, -1, 10 };
     if (IS("BOOLEAN")) return (typeinfo){ 16, "BOOLEAN", 1, -1, -1 };          /* stmt.c's DD_BOOLEAN */
-#undef IS
     if (strstr(u, "FOR BIT DATA")) return (typeinfo){ -3, "VARBINARY", p > 0 ? p : 32672, -1, -1 };
+    if ((IS("CHAR") || IS("CHARACTER") || IS("GRAPHIC")) && !strstr(u, "VARY"))   /* stmt.c's DD_CHAR, DD_GRAPHIC */
+        return IS("GRAPHIC") ? (typeinfo){ -95, "GRAPHIC", p < 1 ? 1 : p, -1, -1 } : (typeinfo){ 1, "CHAR", p < 1 ? 1 : p, -1, -1 };
+#undef IS
     if (strstr(u, "BIGINT")) return (typeinfo){ -5, "BIGINT", 19, 0, 10 };
     if (strstr(u, "SMALLINT")) return (typeinfo){ 5, "SMALLINT", 5, 0, 10 };
     if (strstr(u, "INT")) return (typeinfo){ 4, "INTEGER", 10, 0, 10 };
@@ -60,7 +62,7 @@ static void catalogtype(sqlite3_context *cx, int argc, sqlite3_value **v)
 {
     (void)argc;
     typeinfo t = declinfo((const char *)sqlite3_value_text(v[0]));
-    int dt = t.sqltype >= 91 && t.sqltype <= 93, chars = t.sqltype == 12 || t.sqltype == -3 || t.sqltype == -98 || t.sqltype == -99 || t.sqltype == -350, r = -1;
+    int dt = t.sqltype >= 91 && t.sqltype <= 93, chars = t.sqltype == 12 || t.sqltype == 1 || t.sqltype == -95 || t.sqltype == -3 || t.sqltype == -98 || t.sqltype == -99 || t.sqltype == -350, r = -1;
     switch (sqlite3_value_int(v[1])) {
     case 0: r = t.sqltype; break;
     case 1: sqlite3_result_text(cx, t.name, -1, SQLITE_STATIC); return;
@@ -481,7 +483,8 @@ static const char *coldecl(sqlite3 *db, char **tabs, int ntabs, const char *col,
 }
 
 /* the parameter markers of the prepared statement (SQLite's count), each typed after the column it
-   is compared with or assigned to (col = ?, ? < col, col [NOT] LIKE ?, SET col = ?, INSERT INTO t (cols) VALUES (?, ...)),
+   is compared with or assigned to (col = ?, ? < col, col [NOT] LIKE ?, col [NOT] BETWEEN ? AND ?, col [NOT] IN (?, ...),
+   SET col = ?, INSERT INTO t (cols) VALUES (?, ...)),
    or the type it is cast to; VARCHAR where the text tells nothing. The text is SQLite's (translate.c: LIKE is REGEXP) */
 unsigned char *describeparams(stmt *s)
 {
@@ -541,6 +544,12 @@ unsigned char *describeparams(stmt *s)
         else if (k + 2 < nt && tk[k + 1].kind == '=' && tk[k + 2].kind == 'a') {
             int c = k + 2 + 2 < nt && tk[k + 3].kind == '.' ? k + 4 : k + 2;     /* t.col */
             d = coldecl(s->c->db, tabs, ntabs, tk[c].p, tk[c].n);
+        } else {                                                                   /* col [NOT] BETWEEN ? AND ?, col [NOT] IN (?, ...) */
+            int b = k, c;
+            while (b > 0 && strchr("?,'0123456789.", tk[b - 1].kind)) b--;
+            c = IS(k - 1, "BETWEEN") ? k - 2 : IS(k - 1, "AND") && IS(k - 3, "BETWEEN") ? k - 4 : b && tk[b - 1].kind == '(' && IS(b - 2, "IN") ? b - 3 : -1;
+            c -= IS(c, "NOT");
+            if (c >= 0 && tk[c].kind == 'a') d = coldecl(s->c->db, tabs, ntabs, tk[c].p, tk[c].n);
         }
         types[m] = ddof(d, &lens[m]);
         m++;
