@@ -175,7 +175,7 @@ namespace BackEnd.Tests
                     Same(plots.Where(p => p.Code.StartsWith("c")).Select(p => p.Code), db.Plots.Where(p => p.Code.StartsWith("c")).Select(p => p.Code));
                     Same(gardeners.Select(g => g.Visits + g.Joined.AddMonths(12).Day), db.Gardeners.OrderBy(g => g.Id).Select(g => g.Visits + DbFunctions.AddMonths(g.Joined, 12).Value.Day));
                     Same(plots.Select(p => p.Plants.Count), db.Plots.OrderBy(p => p.Id).Select(p => p.Plants.Count));
-                    Same(gardeners.Select(g => new { g.Id, K = 5L, S = (short)3 }), db.Gardeners.OrderBy(g => g.Id).Select(g => new { g.Id, K = 5L, S = (short)3 }));
+                    Same(gardeners.Select(g => new { g.Id, K = 5L, S = (short)3, T = g.Active ? (short)3 : (short)4 }), db.Gardeners.OrderBy(g => g.Id).Select(g => new { g.Id, K = 5L, S = (short)3, T = g.Active ? (short)3 : (short)4 }));
                     Same(gardeners.Select(g => g.Active), db.Database.SqlQuery<bool>("SELECT \"Active\" FROM \"dbo\".\"EFGardeners\" ORDER BY \"Id\""));
                     EFGardener dan = db.Gardeners.Single(g => g.Name == "Dan");
                     dan.Version++;

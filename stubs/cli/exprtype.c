@@ -145,7 +145,7 @@ const char *exprdecl(sqlite3_stmt *st, int i, char *buf)
 /* ---- the type of an arithmetic expression (+, -, *, /, and MOD of integers), by its operands as the server types it:
    integers an INTEGER, a BIGINT where one is; with a DECIMAL(p,s) a DECIMAL (an integer as
    DECIMAL(5,0), (11,0), (19,0); precision and scale by the operator); with a floating-point one a
-   DOUBLE; and of a CASE or COALESCE by its values so (a DECIMAL's precision without the carry), or
+   DOUBLE; and of a CASE or COALESCE by its values so (SMALLINTs a SMALLINT, a DECIMAL's precision without the carry), or
    a DATE, TIME or TIMESTAMP where one is that. An operand is typed by its literal, its CAST, else by
    the column the statement prepared again with the operand in the expression's place gives; a marker
    or NULL takes the other operand's type; one that has no type (most functions) leaves the expression
@@ -198,7 +198,7 @@ static numtype combine(numtype a, numtype b, char op)
     if (op == ',' && (a.r > 4 || b.r > 4 || a.r == -2)) return b.r > 4 ? b : a;      /* of a CASE's values */
     if (a.r < 0 || b.r < 0 || a.r > 4 || b.r > 4) return (numtype){ -1, 0, 0 };
     if (a.r == 4 || b.r == 4) return (numtype){ 4, 0, 0 };
-    if (a.r < 3 && b.r < 3) return (numtype){ a.r > b.r ? (a.r > 1 ? a.r : 1) : (b.r > 1 ? b.r : 1), 0, 0 };
+    if (a.r < 3 && b.r < 3) return (numtype){ a.r > b.r ? (a.r > 1 || op == ',' ? a.r : 1) : (b.r > 1 || op == ',' ? b.r : 1), 0, 0 };
     if (a.r < 3) a = (numtype){ 3, digits[a.r], 0 };
     if (b.r < 3) b = (numtype){ 3, digits[b.r], 0 };
     numtype t = { 3, 31, op == '/' ? 31 - a.p + a.s - b.s : op == '*' ? a.s + b.s : a.s > b.s ? a.s : b.s };
