@@ -91,9 +91,10 @@ static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
         }
     for (int a = 0; a < 5; a++)
         for (const char *at = s; (p = find((char *)at, aggs[a], &e)); at = p + 1)
-            if (*e == '(' && !(keepavg == 1 && a == 3) && !(keepavg == 3 && a != 1 && a != 2)) {
+            if (*(e += strspn(e, " \t\r\n")) == '(' && !(keepavg == 1 && a == 3) && !(keepavg == 3 && a != 1 && a != 2)) {
                 size_t o = p - s;
-                s = splice(s, p, a < 4 ? e : closing(e), a < 4 ? "" : "(SELECT b FROM temp.\"#types\")");
+                const char *dist = a < 4 ? words(e + 1 + strspn(e + 1, " \t\r\n"), "DISTINCT") : NULL;     /* SUM(DISTINCT x) as (x) */
+                s = splice(s, p, dist ? dist : a < 4 ? e : closing(e), dist ? "(" : a < 4 ? "" : "(SELECT b FROM temp.\"#types\")");
                 p = s + o;
             }
     for (const char *at = s; (p = find((char *)at, "CAST", &e)); at = p + 1)
