@@ -105,9 +105,9 @@ public class iSeriesJobsTests : IDisposable
                 Assert.True(r.Read() && r.Read());
                 Assert.Equal(new object[] { new DateTime(2001, 5, 14), 18357.50m, 10, 36715.00m, new DateTime(2001, 5, 14) }, Enumerable.Range(0, 5).Select(r.GetValue));
             }
-            cmd.CommandText = "SELECT MIN (HIRED), SUM(DISTINCT SALARY) FROM STAFF";
+            cmd.CommandText = "SELECT MIN (HIRED), SUM(DISTINCT SALARY), CASE WHEN MIN(ID) = 10 THEN NULL ELSE CURRENT DATE END FROM STAFF";
             using (iDB2DataReader r = cmd.ExecuteReader())
-                Assert.Equal(new[] { typeof(DateTime), typeof(decimal) }, Enumerable.Range(0, 2).Select(r.GetFieldType));
+                Assert.Equal(new[] { typeof(DateTime), typeof(decimal), typeof(DateTime) }, Enumerable.Range(0, 3).Select(r.GetFieldType));
         }
     }
 

@@ -445,10 +445,12 @@ static int pk_count(sqlite3 *db, const char *schema, const char *table)
 }
 
 /* The special registers CURRENT TIMESTAMP, DATE and TIME (or CURRENT_...) as translate writes them:
-   the local time in the server's formats. */
+   the local time in the server's formats, cast to a text type named for the register, so that SQLite
+   keeps the text and a CASE or COALESCE of it is typed by it (exprtype.c). */
 static const char *const REGISTER[][2] = {
-    { "TIMESTAMP", "(strftime('%Y-%m-%d-%H.%M.%f000', 'now', 'localtime'))" },
-    { "DATE", "(strftime('%Y-%m-%d', 'now', 'localtime'))" }, { "TIME", "(strftime('%H.%M.%S', 'now', 'localtime'))" } };
+    { "TIMESTAMP", "(CAST(strftime('%Y-%m-%d-%H.%M.%f000', 'now', 'localtime') AS TEXT TIMESTAMP))" },
+    { "DATE", "(CAST(strftime('%Y-%m-%d', 'now', 'localtime') AS TEXT DATE))" },
+    { "TIME", "(CAST(strftime('%H.%M.%S', 'now', 'localtime') AS TEXT TIME))" } };
 static const int REGISTER_KIND[] = { K_TS, K_DATE, K_TIME };
 
 /* The register a result column is, by its text or by the name it is given (AS name); -1 none. */
