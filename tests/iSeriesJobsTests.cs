@@ -108,6 +108,13 @@ public class iSeriesJobsTests : IDisposable
             cmd.CommandText = "SELECT MIN (HIRED), SUM(DISTINCT SALARY), CASE WHEN MIN(ID) = 10 THEN NULL ELSE CURRENT DATE END FROM STAFF";
             using (iDB2DataReader r = cmd.ExecuteReader())
                 Assert.Equal(new[] { typeof(DateTime), typeof(decimal), typeof(DateTime) }, Enumerable.Range(0, 3).Select(r.GetFieldType));
+            cmd.CommandText = "SELECT ID * 200000000 FROM STAFF ORDER BY ID";
+            using (iDB2DataReader r = cmd.ExecuteReader())      // INTEGER, and past 32 bits SQL0802 at its row
+            {
+                Assert.True(r.Read());
+                Assert.Equal(2000000000, r.GetValue(0));
+                Assert.Equal("22003", Assert.Throws<iDB2SQLErrorException>(() => r.Read()).SqlState);
+            }
         }
     }
 

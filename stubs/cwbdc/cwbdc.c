@@ -1077,6 +1077,13 @@ static int fetch(req_t *r, MpDcFetch *f)
         r->pending = 0;
         if (s < 0) return r->err.rc;
         if (s == 0) break;
+        int over = 0;                                           /* a value past its INTEGER or SMALLINT (arithmetic) */
+        for (int j = 0; j < r->ncols; j++) {
+            sqlite3_int64 v = sqlite3_column_type(r->st, j) == SQLITE_INTEGER ? sqlite3_column_int64(r->st, j) : 0;
+            over |= r->cols[j].kind == K_INT ? v != (int32_t)v : r->cols[j].kind == K_SMALL && v != (int16_t)v;
+        }
+        if (over && rd->rows) { r->pending = 1; break; }       /* the rows before it first */
+        if (over) return fail(&r->err, RC_SQL_ERROR, T_HOST, -802, "22003", "Data conversion or data mapping error.");
         for (int j = 0; j < r->ncols; j++) cell(r, j, &rd->cells[rd->rows * rd->cols + j]);
         rd->rows++;
     }
