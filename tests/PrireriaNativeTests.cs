@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Xml;
 using IBM.Data.Prireria;
 using Xunit;
 
@@ -224,6 +225,27 @@ public class PrireriaNativeTests : IDisposable
                 if (r.NodeType == System.Xml.XmlNodeType.Element) s += r.ReadOuterXml(); else r.Read();
         }
         Assert.Equal("<port id=\"1\" city=\"Hamburg\" /><port id=\"2\" city=\"Bed &amp; Breakfast\" /><port id=\"3\" />", s);
+        // XmlWriter.WriteNode, XmlDocument and DataSet read it too (the bounded builder throws if a row never ends)
+        System.Text.StringBuilder sb = new System.Text.StringBuilder(0, 4096);
+        using (IfxCommand cmd = new IfxCommand("SELECT id, city FROM port FOR XML AUTO", conn))
+        using (XmlReader r = cmd.ExecuteXmlReader())
+        using (XmlWriter w = XmlWriter.Create(new StringWriter(sb), new XmlWriterSettings { ConformanceLevel = ConformanceLevel.Fragment }))
+        {
+            r.MoveToContent();
+            for (int n = 0; !r.EOF && n < 9; n++)
+                w.WriteNode(r, true);
+        }
+        Assert.Equal("<PORT id=\"1\" city=\"Hamburg\" /><PORT id=\"2\" city=\"Bed &amp; Breakfast\" /><PORT id=\"3\" />", sb.ToString());
+        XmlDocument doc = new XmlDocument();
+        using (IfxCommand cmd = new IfxCommand("SELECT id, city FROM port WHERE id = 2 FOR XML AUTO", conn))
+        using (XmlReader r = cmd.ExecuteXmlReader())
+            doc.Load(r);
+        Assert.Equal("Bed & Breakfast", doc.DocumentElement.GetAttribute("city"));
+        DataSet ds = new DataSet();
+        using (IfxCommand cmd = new IfxCommand("SELECT id, city FROM port FOR XML AUTO", conn))
+        using (XmlReader r = cmd.ExecuteXmlReader())
+            ds.ReadXml(r);
+        Assert.Equal(new object[] { "Hamburg", "Bed & Breakfast", DBNull.Value }, ds.Tables["PORT"].Select().Select(row => row["city"]));
     }
 
     [Fact]

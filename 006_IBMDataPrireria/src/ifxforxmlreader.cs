@@ -106,6 +106,14 @@ namespace IBM.Data.Prireria
 			}
 		}
 		
+		public override bool IsEmptyElement
+		{
+			get
+			{
+				return _readState == ReadState.Interactive && !_bInSchema;
+			}
+		}
+
 		public override int AttributeCount
 		{
 			get
@@ -144,7 +152,7 @@ namespace IBM.Data.Prireria
 				String Result = "";
 				if (_readState == ReadState.Interactive)
 				{
-					if (NodeType == XmlNodeType.Attribute)
+					if (NodeType != XmlNodeType.Element)
 					{
 						if (!_bInSchema)
 						{
@@ -191,6 +199,7 @@ namespace IBM.Data.Prireria
 		{
 			IfxTrace.FncEntry(323);
 
+			_onAttributeValue = false;
 			// currentSchemaPos will be only 0 or 1 when trying to move to the end of the last element
 			if (_bInSchema && ((_currentSchemaPos > 0) && (_currentSchemaPos == _schemaRows + 1))) {
 				_bInSchema = false;
@@ -251,6 +260,7 @@ namespace IBM.Data.Prireria
 			IfxTrace.FncEntry(321);
 			bool Result = false;
 
+			_onAttributeValue = false;
 			if (!_bInSchema) {
 				if (_bSchemaAttribute) {
 					_bSchemaAttribute = false;
@@ -278,6 +288,7 @@ namespace IBM.Data.Prireria
 			IfxTrace.FncData(320, 5,  _currentAttributeIndex);
 
 			bool Result = false;
+			_onAttributeValue = false;
 			if (_readState == ReadState.Interactive) {
 				if (!_bInSchema) {
 					if (_bSchemaAttribute) {
@@ -362,6 +373,7 @@ namespace IBM.Data.Prireria
 				while (i < AttributeCount) {
 					if (_dataReader.GetName(i) == name) {
 						_currentAttributeIndex = i;
+						_onAttributeValue = false;
 						Result = true;
 						// Setting i to the count ends the loop at the first column whose name
 						// matches.

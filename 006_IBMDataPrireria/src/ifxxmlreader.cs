@@ -12,6 +12,7 @@ namespace IBM.Data.Prireria
 	{
 		internal ReadState _readState;
 		internal int	   _currentAttributeIndex = 0;
+		internal bool	   _onAttributeValue;
 
 		internal IfxXmlReader()
 		{
@@ -143,10 +144,13 @@ namespace IBM.Data.Prireria
 			{
 				IfxTrace.FncEntry(289);
 				XmlNodeType Result;
-				// Only two node kinds exist: element at index -1, attribute at any other index;
-				// before the first and after the last row there is no node.
+				// Element at index -1, attribute at any other index, or its text once
+				// ReadAttributeValue has moved onto it; before the first and after the last row
+				// there is no node.
 				if (_readState != ReadState.Interactive)
 					Result = XmlNodeType.None;
+				else if (_onAttributeValue)
+					Result = XmlNodeType.Text;
 				else if (_currentAttributeIndex == -1)
 					Result = XmlNodeType.Element; 
 				else
@@ -342,6 +346,7 @@ namespace IBM.Data.Prireria
 			if (_readState == ReadState.Interactive) {
 				// The index is stored unchecked, so any integer is accepted while interactive.
 				_currentAttributeIndex = i;
+				_onAttributeValue = false;
 			}
 			IfxTrace.FncData(260, 20, _currentAttributeIndex);
 			IfxTrace.FncRetcode(260);
@@ -372,6 +377,7 @@ namespace IBM.Data.Prireria
 				// Returning to the element resets the attribute index to -1; outside Interactive
 				// the position is left unchanged.
 				_currentAttributeIndex = -1;
+				_onAttributeValue = false;
 				Result = true;
 			}
 			IfxTrace.FncRetcode(268, Result);
@@ -428,9 +434,11 @@ namespace IBM.Data.Prireria
 		{
 			bool Result = false;
 			IfxTrace.FncEntry(259);
-			// True for any index of 0 or more; no value node is produced or consumed.
-			if (_currentAttributeIndex >= 0)
+			// On an attribute, moves once onto its value: a text node whose Value is the attribute's.
+			if (_currentAttributeIndex >= 0 && !_onAttributeValue) {
+				_onAttributeValue = true;
 				Result = true;
+			}
 			IfxTrace.FncRetcode(259, Result);
 			return Result;
 		}
