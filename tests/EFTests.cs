@@ -250,7 +250,8 @@ namespace BackEnd.Tests
 
         /// <summary>
         /// The database is created on the server the connection string names, through a connection
-        /// attached to its instance; here the stand-in's database is a file.
+        /// attached to its instance, then found there and dropped; here the stand-in's database is a
+        /// file, named by its absolute path.
         /// </summary>
         [Fact]
         public void CreateDatabaseMakesTheDatabaseOnTheServer()
@@ -261,9 +262,13 @@ namespace BackEnd.Tests
                 using (var context = new EFBlogContext())
                 {
                     var store = (StoreItemCollection)((IObjectContextAdapter)context).ObjectContext.MetadataWorkspace.GetItemCollection(DataSpace.SSpace);
-                    DB2ProviderServices.Instance.CreateDatabase(new DB2Connection("Server=127.0.0.1:50000;Database=" + file), null, store);
+                    var connection = new DB2Connection("Server=127.0.0.1:50000;Database=" + file);
+                    DB2ProviderServices.Instance.CreateDatabase(connection, null, store);
+                    Assert.True(File.Exists(file));
+                    Assert.True(DB2ProviderServices.Instance.DatabaseExists(connection, null, store));
+                    DB2ProviderServices.Instance.DeleteDatabase(connection, null, store);
                 }
-                Assert.True(File.Exists(file));
+                Assert.False(File.Exists(file));
             }
             finally
             {

@@ -221,7 +221,8 @@ short SQLConnectADONET(void *henv, void **phdbc, void *seti, char **xadone, conn
 }
 
 /* a database created or dropped through a connection attached to the instance: its file, named as
-   the Database keyword names it */
+   the Database keyword names it; one made at a path, which discovery does not find in the data folder,
+   is entered once in the server's directory there, .sqldbdir (discover.c) */
 short SQLCreateDb(dbc *c, const char *name, int32_t n, const char *codeset, int32_t nc, const char *mode, int32_t nm)
 {
     (void)codeset; (void)nc; (void)mode; (void)nm;
@@ -234,6 +235,11 @@ short SQLCreateDb(dbc *c, const char *name, int32_t n, const char *codeset, int3
     if (exists) diag(&c->h, "HY000", -1005, "the database already exists");
     else if (rc != SQLITE_OK) sqlerr(&c->h, db, rc);
     sqlite3_close(db);
+    FILE *dir = !c->h.ndiag && strchr(path, '/') ? fopen(".sqldbdir", "a+") : NULL;
+    int listed = 0;
+    while (dir && !listed && fgets(buf, sizeof buf, dir)) listed = (buf[strcspn(buf, "\n")] = 0, !strcmp(buf, path));
+    if (dir && !listed) fprintf(dir, "%s\n", path);
+    if (dir) fclose(dir);
     free(path);
     return c->h.ndiag ? ERR : OK;
 }

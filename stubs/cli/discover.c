@@ -5,7 +5,8 @@
  * UnsafeNativeMethods read (SQLEnumerateLocalCatalogADONET, SQLEnumerateCleanupADONET).
  * The stand-in is one server, the instance LOCAL at this host on service 50000; the databases it
  * holds are the SQLite files of its data folder, the working directory (where a relative Database
- * name is found), each named by its file name.
+ * name is found), each named by its file name, and those it made at a path (SQLCreateDb, cli.c), named
+ * by it, which its directory .sqldbdir in the data folder lists, while their files are there.
  */
 #include "cli.h"
 #include <sys/stat.h>
@@ -55,6 +56,14 @@ int32_t Onp_DiscoverDatabases(int32_t hwnd, void *info, const u16 *server, int32
         used += n; count++;
     }
     if (d) closedir(d);
+    FILE *dir = fopen(".sqldbdir", "r");
+    for (char line[4096]; dir && fgets(line, sizeof line, dir);) {
+        line[strcspn(line, "\n")] = 0;
+        int n = access(line, F_OK) ? 0 : snprintf(buf + used, *len - used, "%s:%s", srv, line) + 1;
+        if (used + n > *len) break;
+        used += n; count += n > 0;
+    }
+    if (dir) fclose(dir);
     free(srv);
     *found = *entries = count; *len = used;
     return 0;
