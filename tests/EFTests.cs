@@ -257,8 +257,10 @@ namespace BackEnd.Tests
         public void CreateDatabaseMakesTheDatabaseOnTheServer()
         {
             string file = Path.Combine(Path.GetTempPath(), "eftests-" + Guid.NewGuid().ToString("N") + ".db");
+            string otherSchema = Path.Combine(Path.GetTempPath(), "." + Path.GetFileName(file) + ".x.dbo");   // database file.x's schema dbo
             try
             {
+                File.WriteAllText(otherSchema, "");
                 using (var context = new EFBlogContext())
                 {
                     var store = (StoreItemCollection)((IObjectContextAdapter)context).ObjectContext.MetadataWorkspace.GetItemCollection(DataSpace.SSpace);
@@ -269,10 +271,12 @@ namespace BackEnd.Tests
                     DB2ProviderServices.Instance.DeleteDatabase(connection, null, store);
                 }
                 Assert.False(File.Exists(file));
+                Assert.True(File.Exists(otherSchema));
             }
             finally
             {
                 File.Delete(file);
+                File.Delete(otherSchema);
             }
         }
 

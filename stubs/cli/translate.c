@@ -300,13 +300,13 @@ void translate_open(sqlite3 *db)
     size_t bl = strlen(base);
     DIR *d = opendir(*dir ? dir : "/");
     for (struct dirent *de; d && (de = readdir(d));)
-        if (de->d_name[0] == '.' && !strncmp(de->d_name + 1, base, bl) && de->d_name[bl + 1] == '.' && de->d_name[bl + 2])
+        if (de->d_name[0] == '.' && !strncmp(de->d_name + 1, base, bl) && de->d_name[bl + 1] == '.' && de->d_name[bl + 2] && !strchr(de->d_name + bl + 2, '.'))
             attach(db, de->d_name + bl + 2);
     if (d) closedir(d);
     sqlite3_free(dir);
 }
 
-/* a dropped database takes its schemas with it */
+/* a dropped database takes its schemas with it (.NAME.SCHEMA; not those of a database NAME.x) */
 void translate_drop(const char *path)
 {
     const char *base = strrchr(path, '/');
@@ -315,7 +315,7 @@ void translate_drop(const char *path)
     size_t bl = strlen(base);
     DIR *d = opendir(*dir ? dir : "/");
     for (struct dirent *de; d && (de = readdir(d));)
-        if (de->d_name[0] == '.' && !strncmp(de->d_name + 1, base, bl) && de->d_name[bl + 1] == '.' && de->d_name[bl + 2]) {
+        if (de->d_name[0] == '.' && !strncmp(de->d_name + 1, base, bl) && de->d_name[bl + 1] == '.' && de->d_name[bl + 2] && !strchr(de->d_name + bl + 2, '.')) {
             char *f = sqlite3_mprintf("%s/%s", dir, de->d_name);
             unlink(f);
             sqlite3_free(f);
