@@ -630,6 +630,11 @@ public class DB2Tests : IDisposable
                 if (r.NodeType == System.Xml.XmlNodeType.Element) s += r.ReadOuterXml(); else r.Read();
         }
         Assert.Equal("<fruit id=\"1\" name=\"apple\" /><fruit id=\"2\" name=\"Bed &amp; Breakfast\" /><fruit id=\"3\" />", s);
+        // a null first column gives no attribute (it gave name="")
+        ds = new DataSet();
+        using (DB2Command cmd = new DB2Command("SELECT name, id FROM fruit FOR XML AUTO", conn))
+            ds.ReadXml(cmd.ExecuteXmlReader());
+        Assert.Equal(new object[] { "apple", "Bed & Breakfast", DBNull.Value }, ds.Tables["FRUIT"].Select().Select(row => row["name"]));
     }
 
     [Fact]

@@ -246,6 +246,13 @@ public class PrireriaNativeTests : IDisposable
         using (XmlReader r = cmd.ExecuteXmlReader())
             ds.ReadXml(r);
         Assert.Equal(new object[] { "Hamburg", "Bed & Breakfast", DBNull.Value }, ds.Tables["PORT"].Select().Select(row => row["city"]));
+        // a null first column gives no attribute (it gave city=""), and a row of nulls none
+        Run("INSERT INTO port (id) VALUES (NULL)");
+        ds = new DataSet();
+        using (IfxCommand cmd = new IfxCommand("SELECT city, id FROM port FOR XML AUTO", conn))
+        using (XmlReader r = cmd.ExecuteXmlReader())
+            ds.ReadXml(r);
+        Assert.Equal(new object[] { "Hamburg", "Bed & Breakfast", DBNull.Value, DBNull.Value }, ds.Tables["PORT"].Select().Select(row => row["city"]));
     }
 
     [Fact]

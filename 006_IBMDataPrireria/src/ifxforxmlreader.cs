@@ -265,11 +265,15 @@ namespace IBM.Data.Prireria
 				if (_bSchemaAttribute) {
 					_bSchemaAttribute = false;
 					_currentAttributeIndex = -1;
+					Result = true;
 				}
 				else {
-					_currentAttributeIndex = 0;
+					// The first non-null column, as MoveToNextAttribute finds it; a row of nulls
+					// has none, and the reader stays on its element.
+					_currentAttributeIndex = -1;
+					if (!(Result = MoveToNextAttribute()))
+						_currentAttributeIndex = -1;
 				}
-				Result = true;
 			}
 			else { // _bInSchema == true
 				if (_currentSchemaPos >= 1) {

@@ -368,12 +368,16 @@ namespace IBM.Data.DB2
         {
           _bSchemaAttribute = false;
           _currentAttributeIndex = -1;
+          bRet = true;
         }
         else
         {
-          _currentAttributeIndex = 0;
+          // The first non-null column, as MoveToNextAttribute finds it; a row of nulls has none,
+          // and the reader stays on its element.
+          _currentAttributeIndex = -1;
+          if (!(bRet = MoveToNextAttribute()))
+            _currentAttributeIndex = -1;
         }
-        bRet = true;
       }
       else // in schema
       {
