@@ -253,6 +253,13 @@ public class PrireriaNativeTests : IDisposable
         using (XmlReader r = cmd.ExecuteXmlReader())
             ds.ReadXml(r);
         Assert.Equal(new object[] { "Hamburg", "Bed & Breakfast", DBNull.Value, DBNull.Value }, ds.Tables["PORT"].Select().Select(row => row["city"]));
+        // IfxXmlAdapter.FillSQL loads it, with or without XMLDATA (the name table threw NotImplementedException)
+        foreach (string xmldata in new[] { "", ", XMLDATA" })
+        {
+            System.Xml.XPath.XPathNavigator nav = new IfxXmlAdapter(conn).FillSQL("SELECT city, id FROM port FOR XML AUTO" + xmldata).CreateNavigator();
+            Assert.Equal("Bed & Breakfast", nav.Evaluate("string(//PORT[@id='2']/@city)"));
+            Assert.Equal(4.0, nav.Evaluate("count(//PORT)"));
+        }
     }
 
     [Fact]

@@ -226,16 +226,16 @@ namespace IBM.Data.Prireria
 			}
 			else // _bInSchema == true
 			{
-			    if (_currentSchemaPos == 0) {
-					// The schema table is read once, on the first Read, and its row count bounds
-					// the schema walk.
+			    if (_currentSchemaPos == -1) {
+					// The schema table is read once, on the first Read (the root), and its row
+					// count bounds the schema walk.
 					_schemaTb = _dataReader.GetSchemaTable();
 					_schemaRows = _schemaTb.Rows.Count;
 					IfxTrace.FncData(323, 20, _schemaRows);
 				}
 				_currentSchemaPos++; 
-				if (_currentSchemaPos > 1)
-					_currentAttributeIndex = 0;
+				// Each schema node is read on its element; MoveToNextAttribute then starts at index 0.
+				_currentAttributeIndex = -1;
 
 				IfxTrace.FncData(323, 5, _currentSchemaPos);
 				Result = true;
@@ -312,7 +312,10 @@ namespace IBM.Data.Prireria
 					}
 				}
 				else { // _bInSchema == true
-					if (_currentSchemaPos == 1) {
+					if (_currentSchemaPos == 0) {
+						// The root has no attributes.
+					}
+					else if (_currentSchemaPos == 1) {
 						if (_currentAttributeIndex < 0) {
 							_currentAttributeIndex++;
 							Result = true;   

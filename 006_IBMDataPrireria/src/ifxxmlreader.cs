@@ -90,18 +90,19 @@ namespace IBM.Data.Prireria
 			{
 				IfxTrace.FncEntry(275);
 				IfxTrace.FncRetcode(275);
-				// Callers that ask for a name table, or use the namespace-qualified lookups below,
-				// get NotImplementedException.
-				throw new NotImplementedException();
+				// It holds the local names; the namespace-qualified lookups below throw
+				// NotImplementedException.
+				return _nameTable;
 			}
 		}
+		XmlNameTable _nameTable = new NameTable();
 
 		public override string LocalName
 		{
 			get
 			{
-				// LocalName always equals Name, as no prefixes are produced.
-				return Name;
+				// LocalName always equals Name (atomized in NameTable), as no prefixes are produced.
+				return Name == null ? null : _nameTable.Add(Name);
 			}
 		}
 		
