@@ -1139,6 +1139,11 @@ public class DB2Tests : IDisposable
             using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable | DB2ResultSetOptions.Updatable))
                 Assert.False(rs.Updatable);
         }
+        Run("CREATE TABLE tag (distinct_no INTEGER, label VARCHAR(10))");        // one table, no DISTINCT: updatable
+        foreach (string sql in new[] { "SELECT distinct_no, label FROM tag", "SELECT label /* FROM elsewhere */, distinct_no FROM tag" })
+        using (DB2Command cmd = new DB2Command(sql, conn))
+        using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable | DB2ResultSetOptions.Updatable))
+            Assert.True(rs.Updatable, sql);
     }
 
     [Fact]

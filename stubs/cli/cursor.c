@@ -91,10 +91,11 @@ static char *withrowid(sqlite3_stmt *st)
     const char *sql = sqlite3_sql(st), *p = sql, *from = NULL;
     char first[16] = "", word[16] = "";
     sscanf(pastcomments(sql), "%15[A-Za-z]", first);
-    sscanf(pastcomments(pastcomments(sql) + strlen(first)), "%15[A-Za-z]", word);
+    sscanf(pastcomments(pastcomments(sql) + strlen(first)), "%15[A-Za-z0-9_]", word);
     if (!strcasecmp(first, "WITH") || !strcasecmp(word, "DISTINCT")) return NULL;
     for (int depth = 0; p && *p; p++)
         if (*p == '\'' || *p == '"') { if (!(p = strchr(p + 1, *p))) break; }
+        else if (!strncmp(p, "--", 2) || !strncmp(p, "/*", 2)) p = pastcomments(p) - 1;
         else if (*p == '(' || *p == ')') depth += *p == '(' ? 1 : -1;
         else if (!depth && p > sql && isspace((unsigned char)p[-1]) && sscanf(p, "%15[A-Za-z0-9_]", word) == 1) {
             if (!strcasecmp(word, "GROUP")) return NULL;
