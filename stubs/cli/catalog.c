@@ -484,15 +484,15 @@ static const char *coldecl(sqlite3 *db, char **tabs, int ntabs, const char *col,
 
 /* the parameter markers of the prepared statement (SQLite's count), each typed after the column it
    is compared with or assigned to (col = ?, ? < col, col [NOT] LIKE ?, col [NOT] BETWEEN ? AND ?, col [NOT] IN (?, ...),
-   SET col = ?, INSERT INTO t (cols) VALUES (?, ...)),
-   or the type it is cast to; VARCHAR where the text tells nothing. The text is SQLite's (translate.c: LIKE is REGEXP) */
+   SET col = ?, INSERT INTO t (cols) VALUES (?, ...)), DATE(x), TIME(x), TIMESTAMP(x) and CAST(x AS type) standing for a column
+   of that type, or the type it is cast to; VARCHAR where the text tells nothing. The text is SQLite's (translate.c: LIKE is REGEXP) */
 unsigned char *describeparams(stmt *s)
 {
     int n = sqlite3_bind_parameter_count(s->st), nt = 0, ntabs = 0, m = 0;
     if (!n) return NULL;
     const char *sql = sqlite3_sql(s->st);
     size_t L = strlen(sql);
-    struct { const char *p; int n; char kind; } *tk = calloc(L + 1, sizeof *tk);   /* kind: a name, ? a marker, ' a literal, else the character */
+    struct { const char *p; int n; char kind; const char *type; } *tk = calloc(L + 1, sizeof *tk);   /* kind: a name, ? a marker, ' a literal, else the character */
     for (const char *p = sql; *p;) {
         if (isspace((unsigned char)*p)) { p++; continue; }
         const char *b = p;
@@ -511,6 +511,14 @@ unsigned char *describeparams(stmt *s)
         if (tk[k].kind == 'a' && snprintf(name, sizeof name, "%.*s", tk[k].n, tk[k].p) &&
             sqlite3_table_column_metadata(s->c->db, NULL, name, NULL, NULL, NULL, NULL, NULL, NULL) == SQLITE_OK) tabs[ntabs++] = strdup(name);
 #define IS(k, w) ((k) >= 0 && (k) < nt && tk[k].kind == 'a' && tk[k].n == (int)strlen(w) && !strncasecmp(tk[k].p, w, tk[k].n))
+    for (int k = 0; k + 1 < nt; k++) {            /* a call DATE(x) ... CAST(x AS type) (casts: cast_date(x) ...): its name and its ) have the type */
+        int e = k + 1, depth = 0, as = -1;
+        if (tk[k + 1].kind != '(' || !(IS(k, "DATE") || IS(k, "TIME") || IS(k, "TIMESTAMP") || IS(k, "CAST") ||
+                                       IS(k, "cast_date") || IS(k, "cast_time") || IS(k, "cast_timestamp"))) continue;
+        for (; e < nt && (depth += tk[e].kind == '(' ? 1 : tk[e].kind == ')' ? -1 : 0); e++) if (depth == 1 && IS(e, "AS")) as = e;
+        if (e < nt) tk[k].type = tk[e].type = IS(k, "CAST") ? (as >= 0 ? tk[as + 1].p : NULL) : tk[k].p + (tk[k].p[4] == '_' ? 5 : 0);
+    }
+#define DECL(i) (tk[i].type ? tk[i].type : coldecl(s->c->db, tabs, ntabs, tk[i].p, tk[i].n))
     u16 *types = calloc(n, sizeof *types);
     uint32_t *lens = calloc(n, sizeof *lens);
     int ins = IS(0, "INSERT") ? 1 : -1, cols = -1, vals = -1;
@@ -540,16 +548,16 @@ unsigned char *describeparams(stmt *s)
         else if (k >= 2 && tk[k - 1].kind == '(' && (IS(k - 2, "cast_date") || IS(k - 2, "cast_time") || IS(k - 2, "cast_timestamp")))
             d = tk[k - 2].p + 5;
         else if (k >= 3 && IS(k - 1, "REGEXP") && IS(k - 2, "NOT") && tk[k - 3].kind == 'a') d = coldecl(s->c->db, tabs, ntabs, tk[k - 3].p, tk[k - 3].n);
-        else if (k >= 2 && (tk[k - 1].kind == '=' || IS(k - 1, "REGEXP")) && tk[k - 2].kind == 'a') d = coldecl(s->c->db, tabs, ntabs, tk[k - 2].p, tk[k - 2].n);
+        else if (k >= 2 && (tk[k - 1].kind == '=' || IS(k - 1, "REGEXP")) && (tk[k - 2].kind == 'a' || tk[k - 2].type)) d = DECL(k - 2);
         else if (k + 2 < nt && tk[k + 1].kind == '=' && tk[k + 2].kind == 'a') {
             int c = k + 2 + 2 < nt && tk[k + 3].kind == '.' ? k + 4 : k + 2;     /* t.col */
-            d = coldecl(s->c->db, tabs, ntabs, tk[c].p, tk[c].n);
+            d = DECL(c);
         } else {                                                                   /* col [NOT] BETWEEN ? AND ?, col [NOT] IN (?, ...) */
             int b = k, c;
             while (b > 0 && strchr("?,'0123456789.", tk[b - 1].kind)) b--;
             c = IS(k - 1, "BETWEEN") ? k - 2 : IS(k - 1, "AND") && IS(k - 3, "BETWEEN") ? k - 4 : b && tk[b - 1].kind == '(' && IS(b - 2, "IN") ? b - 3 : -1;
             c -= IS(c, "NOT");
-            if (c >= 0 && tk[c].kind == 'a') d = coldecl(s->c->db, tabs, ntabs, tk[c].p, tk[c].n);
+            if (c >= 0 && (tk[c].kind == 'a' || tk[c].type)) d = DECL(c);
         }
         types[m] = ddof(d, &lens[m]);
         m++;
@@ -578,5 +586,6 @@ unsigned char *describeparams(stmt *s)
 #undef FILL
     free(types); free(lens);
 #undef IS
+#undef DECL
     return dd;
 }
