@@ -162,6 +162,8 @@ public class DB2Tests : IDisposable
         Assert.Equal(1, Run("UPDATE sale SET at = ? WHERE day = ? AND at = '14:05:09'", new DateTime(2030, 1, 1, 8, 0, 0), new DateTime(2030, 6, 15)));
         Assert.Equal(2, Run("UPDATE sale SET amount = 1 WHERE day BETWEEN ? AND ? OR day IN (?, ?)", day, day, new DateTime(2030, 6, 15), stamp));
         Assert.Equal(1, Run("DELETE FROM sale WHERE day = '2030-06-15' AND at = '08:00:00'"));
+        Run("INSERT INTO sale (stamp) VALUES ('2024-02-29-08.00.00')");             // as the server writes a timestamp
+        Assert.Equal(2, Run("UPDATE sale SET amount = 2 WHERE DATE(stamp) = ?", day));
         Assert.Equal(1, Run("DELETE FROM sale WHERE DATE(stamp) = ? AND ? = CAST(stamp AS DATE) AND TIME(stamp) IN (?)", day, day, stamp));
     }
 

@@ -16,7 +16,7 @@
  *   (select) AS t(c1, c2)                          -> (WITH t(c1, c2) AS (select) SELECT * FROM t) AS t
  *   LEFT(s, n), RIGHT(s, n)                        -> LEFTCHARS, RIGHTCHARS (LEFT, RIGHT are join words)
  *   SYSIBM.SYSDUMMY1, SYSCAT.TABLES                -> a row, a query of the schemas' tables
- * and the functions SqlGenerator writes (CONCAT, YEAR ... MICROSECOND, DAYOFYEAR, DAYS, TIMESTAMP,
+ * and the functions SqlGenerator writes (CONCAT, YEAR ... MICROSECOND, DAYOFYEAR, DAYS, DATE, TIME, TIMESTAMP,
  * LOCATE, LEFT, RIGHT, TRUNCATE, MOD, BITAND ...) are registered on each connection. LIKE compares case
  * as the server does: x LIKE p is written x REGEXP p, a function that matches p as a GLOB (SQLite's LIKE,
  * which the catalog queries keep, ignores case).
@@ -65,13 +65,15 @@ static void datepart(sqlite3_context *cx, int argc, sqlite3_value **argv)
     sqlite3_result_int64(cx, p * 365 + p / 4 - p / 100 + p / 400 + doy);
 }
 
+/* TIMESTAMP(x), DATE(x), TIME(x) of any of those forms (YYYY-MM-DD-HH.MM.SS, as the server writes one, among them) */
 static void timestamp(sqlite3_context *cx, int argc, sqlite3_value **argv)
 {
     (void)argc;
-    int f[7];
+    int f[7], which = (int)(intptr_t)sqlite3_user_data(cx);
     char buf[40];
     if (!fields(argv[0], f)) return;
-    snprintf(buf, sizeof buf, "%04d-%02d-%02d %02d:%02d:%02d.%06d", f[0], f[1], f[2], f[3], f[4], f[5], f[6]);
+    if (which) snprintf(buf, sizeof buf, which == 1 ? "%04d-%02d-%02d" : "%02d:%02d:%02d", f[which == 1 ? 0 : 3], f[which == 1 ? 1 : 4], f[which == 1 ? 2 : 5]);
+    else snprintf(buf, sizeof buf, "%04d-%02d-%02d %02d:%02d:%02d.%06d", f[0], f[1], f[2], f[3], f[4], f[5], f[6]);
     sqlite3_result_text(cx, buf, -1, SQLITE_TRANSIENT);
 }
 
@@ -282,6 +284,8 @@ void translate_open(sqlite3 *db)
     for (int i = 0; i < 9; i++) sqlite3_create_function(db, parts[i], 1, f, (void *)(intptr_t)i, datepart, 0, 0);
     for (int i = 0; i < 4; i++) sqlite3_create_function(db, bitnames[i], i < 3 ? 2 : 1, f, (void *)(intptr_t)i, bits, 0, 0);
     sqlite3_create_function(db, "TIMESTAMP", 1, f, 0, timestamp, 0, 0);
+    sqlite3_create_function(db, "DATE", 1, f, (void *)1, timestamp, 0, 0);
+    sqlite3_create_function(db, "TIME", 1, f, (void *)2, timestamp, 0, 0);
     sqlite3_create_function(db, "CONCAT", 2, f, 0, concat, 0, 0);
     sqlite3_create_function(db, "MOD", 2, f, 0, mod, 0, 0);
     sqlite3_create_function(db, "ADDMONTHS", 2, f, 0, addmonths, 0, 0);
