@@ -991,6 +991,21 @@ public class DB2Tests : IDisposable
     }
 
     [Fact]
+    public void AggregatesOfAnExpressionTakeItsType()
+    {
+        Run("CREATE TABLE line (id INTEGER NOT NULL PRIMARY KEY, price DECIMAL(9,2), qty INTEGER, big BIGINT)");
+        Run("INSERT INTO line VALUES (1, 2.50, 4, 7), (2, 1.25, 2, 8), (3, 3.00, 1, NULL)");
+        using (DB2Command cmd = new DB2Command("SELECT SUM(price * qty), SUM(CASE WHEN qty > 1 THEN price ELSE 0 END), SUM(COALESCE(big, 0)), MAX(COALESCE(big, 0)), SUM(a)"
+            + " FROM (SELECT line.*, price * 2 AS a FROM line) AS x", conn))
+        using (DB2DataReader r = cmd.ExecuteReader())
+        {
+            Assert.Equal("DECIMAL DECIMAL BIGINT BIGINT DECIMAL", string.Join(" ", Enumerable.Range(0, 5).Select(r.GetDataTypeName)));
+            Assert.True(r.Read());
+            Assert.Equal(new object[] { 15.50m, 3.75m, 15L, 8L, 13.50m }, Enumerable.Range(0, 5).Select(r.GetValue));
+        }
+    }
+
+    [Fact]
     public void LikeComparesCase()
     {
         Run("INSERT INTO fruit (id, name) VALUES (1, 'Apple'), (2, 'apple')");

@@ -108,6 +108,8 @@ namespace BackEnd.Tests
         public string Name { get; set; }
         public bool Active { get; set; }
         public long Visits { get; set; }
+        public decimal? Fee { get; set; }
+        public long? Volume { get; set; }
         public DateTime Joined { get; set; }
         [ConcurrencyCheck]
         public int Version { get; set; }
@@ -155,8 +157,8 @@ namespace BackEnd.Tests
                         {
                             new EFGardener { Name = "Ann Lee", Active = true, Visits = 5000000000L, Joined = new DateTime(2020, 2, 29), Plots = new List<EFPlot>
                                 { new EFPlot { Code = "C-10", Area = 12.5m, Plants = new List<EFPlant> { mint, bean } }, new EFPlot { Code = "c-11", Area = 9.99m, Plants = new List<EFPlant> { mint } } } },
-                            new EFGardener { Name = "Dan", Joined = new DateTime(2021, 6, 1), Plots = new List<EFPlot> { new EFPlot { Code = "C-12", Area = 8m } } },
-                            new EFGardener { Name = "Jan Ho", Active = true, Joined = new DateTime(2019, 1, 31) },
+                            new EFGardener { Name = "Dan", Fee = 2.5m, Volume = 7, Joined = new DateTime(2021, 6, 1), Plots = new List<EFPlot> { new EFPlot { Code = "C-12", Area = 8m } } },
+                            new EFGardener { Name = "Jan Ho", Active = true, Fee = 1.25m, Volume = 8, Joined = new DateTime(2019, 1, 31) },
                         });
                         db.SaveChanges();
                     }
@@ -169,6 +171,12 @@ namespace BackEnd.Tests
                         db.Plots.Select(p => p.Code).Union(db.Plants.Select(p => p.Name)).OrderBy(n => n));
                     Same(new[] { plants.LongCount() }, new[] { db.Plants.LongCount() });
                     Same(new[] { plots.Sum(p => p.Area), plots.Max(p => p.Area) }, new[] { db.Plots.Sum(p => p.Area), db.Plots.Max(p => p.Area) });
+                    Same(new[] { plots.Sum(p => p.Area * 2), gardeners.Sum(g => g.Fee ?? 0m), gardeners.Sum(g => g.Active ? g.Fee ?? 0m : 0m) },
+                        new[] { db.Plots.Sum(p => p.Area * 2), db.Gardeners.Sum(g => g.Fee ?? 0m), db.Gardeners.Sum(g => g.Active ? g.Fee ?? 0m : 0m) });
+                    Same(new[] { gardeners.Sum(g => (g.Volume ?? 0L) * 2), gardeners.Sum(g => g.Volume ?? 0L), gardeners.Max(g => g.Volume ?? 0L), gardeners.Sum(g => g.Active ? 1L : 0L) },
+                        new[] { db.Gardeners.Sum(g => (g.Volume ?? 0L) * 2), db.Gardeners.Sum(g => g.Volume ?? 0L), db.Gardeners.Max(g => g.Volume ?? 0L), db.Gardeners.Sum(g => g.Active ? 1L : 0L) });
+                    Same(gardeners.GroupBy(g => g.Active).OrderBy(x => x.Key).Select(x => x.Sum(g => g.Volume ?? 0L)),
+                        db.Gardeners.GroupBy(g => g.Active).OrderBy(x => x.Key).Select(x => x.Sum(g => g.Volume ?? 0L)));
                     Same(gardeners.Select(g => new { V = g.Active ? 0 : g.Visits, A = g.Id > 1 ? (int?)g.Version : null, F = plots.Where(p => p.GardenerId == g.Id).Sum(p => (decimal?)p.Area) ?? 0m }),
                         db.Gardeners.OrderBy(g => g.Id).Select(g => new { V = g.Active ? 0 : g.Visits, A = g.Id > 1 ? (int?)g.Version : null, F = g.Plots.Sum(p => (decimal?)p.Area) ?? 0m }));
                     Same(gardeners.Where(g => g.Name.Contains("an") && g.Active).Select(g => g.Name), db.Gardeners.Where(g => g.Name.Contains("an") && g.Active).Select(g => g.Name));

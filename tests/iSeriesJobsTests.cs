@@ -108,6 +108,12 @@ public class iSeriesJobsTests : IDisposable
             cmd.CommandText = "SELECT MIN (HIRED), SUM(DISTINCT SALARY), CASE WHEN MIN(ID) = 10 THEN NULL ELSE CURRENT DATE END FROM STAFF";
             using (iDB2DataReader r = cmd.ExecuteReader())
                 Assert.Equal(new[] { typeof(DateTime), typeof(decimal), typeof(DateTime) }, Enumerable.Range(0, 3).Select(r.GetFieldType));
+            cmd.CommandText = "SELECT SUM(SALARY * 2), SUM(CASE WHEN ID > 10 THEN SALARY ELSE 0 END), MAX(COALESCE(SALARY, 0)) FROM STAFF";
+            using (iDB2DataReader r = cmd.ExecuteReader())      // an aggregate of an expression by the expression's type (issue 42)
+            {
+                Assert.True(r.Read());
+                Assert.Equal(new object[] { 36715.00m, 0m, 18357.50m }, Enumerable.Range(0, 3).Select(r.GetValue));
+            }
             cmd.CommandText = "SELECT ID * 200000000 FROM STAFF ORDER BY ID";
             using (iDB2DataReader r = cmd.ExecuteReader())      // INTEGER, and past 32 bits SQL0802 at its row
             {

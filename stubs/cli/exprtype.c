@@ -67,12 +67,13 @@ char *splice(char *s, const char *from, const char *to, const char *r)
 }
 
 /* the declared type of column i of st with the aggregates SUM, MIN, MAX, AVG (but with keepavg 1; with 3 only MIN and MAX) read
-   as their argument, MOD(a, b) as a (with keepavg 2 as b), BIGINT(x) and CAST(x AS BIGINT) as a BIGINT column and TRUE, FALSE
-   and a CASE that gives them as a BOOLEAN one; NULL where it has none */
+   as their argument (with keepavg 4 as a BIGINT column), MOD(a, b) as a (with keepavg 2 as b), BIGINT(x) and CAST(x AS BIGINT) as a BIGINT
+   column and TRUE, FALSE and a CASE that gives them as a BOOLEAN one; an argument that is an expression typed as arithdecl types it
+   where the column is an aggregate; NULL where it has none */
 static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
 {
     static const char *const aggs[] = { "SUM", "MIN", "MAX", "AVG", "BIGINT" };
-    char *s = sqlite3_mprintf("%s", sqlite3_sql(st)), *p, *n, *x;
+    char *s = sqlite3_mprintf("%s", sqlite3_sql(st)), *p, *n, *x, tmp[64];
     const char *e, *d, *c, *ce;
     for (const char *at = s; (p = find((char *)at, "CASE", &e)); at = p + 1) {
         int depth = 1;
@@ -93,8 +94,9 @@ static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
         for (const char *at = s; (p = find((char *)at, aggs[a], &e)); at = p + 1)
             if (*(e += strspn(e, " \t\r\n")) == '(' && !(keepavg == 1 && a == 3) && !(keepavg == 3 && a != 1 && a != 2)) {
                 size_t o = p - s;
-                const char *dist = a < 4 ? words(e + 1 + strspn(e + 1, " \t\r\n"), "DISTINCT") : NULL;     /* SUM(DISTINCT x) as (x) */
-                s = splice(s, p, dist ? dist : a < 4 ? e : closing(e), dist ? "(" : a < 4 ? "" : "(SELECT b FROM temp.\"#types\")");
+                int arg = a < 4 && keepavg != 4;
+                const char *dist = arg ? words(e + 1 + strspn(e + 1, " \t\r\n"), "DISTINCT") : NULL;     /* SUM(DISTINCT x) as (x) */
+                s = splice(s, p, dist ? dist : arg ? e : closing(e), dist ? "(" : arg ? "" : "(SELECT b FROM temp.\"#types\")");
                 p = s + o;
             }
     for (const char *at = s; (p = find((char *)at, "CAST", &e)); at = p + 1)
@@ -119,7 +121,7 @@ static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
         }
     sqlite3_stmt *v = NULL;
     int ok = sqlite3_prepare_v2(sqlite3_db_handle(st), s, -1, &v, NULL) == SQLITE_OK && v && i < sqlite3_column_count(v)
-        && (d = sqlite3_column_decltype(v, i));
+        && ((d = sqlite3_column_decltype(v, i)) || (keepavg < 4 && argdecl(st, i, 4, tmp) && !strcasecmp(tmp, "BIGINT") && (d = arithdecl(v, i, tmp))));
     if (ok) snprintf(buf, 64, "%s", d);
     sqlite3_finalize(v);
     sqlite3_free(s);
@@ -127,15 +129,15 @@ static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
 }
 
 /* The declared type of an expression column, which SQLite does not give: COUNT_BIG BIGINT, TRUE or
-   FALSE (and a CASE giving them) BOOLEAN, MIN and MAX their argument's type, SUM of a DECIMAL(p,s) DECIMAL(31,s) and AVG
-   DECIMAL(31,31-p+s), MOD of a BIGINT BIGINT (the server's rules); NULL for other expressions */
+   FALSE (and a CASE giving them) BOOLEAN, MIN and MAX their argument's type (a column's or an expression's), SUM of a DECIMAL(p,s)
+   DECIMAL(31,s) and AVG DECIMAL(31,31-p+s), of a DOUBLE DOUBLE, MOD of a BIGINT BIGINT (the server's rules); NULL for other expressions */
 const char *exprdecl(sqlite3_stmt *st, int i, char *buf)
 {
     char tmp[64];
     const char *d = argdecl(st, i, 0, buf);
     if ((!d || strcasecmp(d, "BIGINT")) && argdecl(st, i, 2, tmp) && !strcasecmp(tmp, "BIGINT")) d = strcpy(buf, tmp);
     int p = 5, sc = 0;
-    if (!d || !strcasecmp(d, "BIGINT") || !strcasecmp(d, "BOOLEAN") || argdecl(st, i, 3, tmp)) return d;
+    if (!d || !strcasecmp(d, "BIGINT") || !strcasecmp(d, "DOUBLE") || !strcasecmp(d, "BOOLEAN") || argdecl(st, i, 3, tmp)) return d;
     if (strncasecmp(d, "DEC", 3) && strncasecmp(d, "NUM", 3)) return NULL;
     if (strchr(d, '(')) sscanf(strchr(d, '('), "(%d ,%d", &p, &sc);
     if (!argdecl(st, i, 1, tmp)) sc = 31 - p + sc;         /* with AVG kept the column has no type: an AVG */
