@@ -165,6 +165,11 @@ public class DB2Tests : IDisposable
         Run("INSERT INTO sale (stamp) VALUES ('2024-02-29-08.00.00')");             // as the server writes a timestamp
         Assert.Equal(2, Run("UPDATE sale SET amount = 2 WHERE DATE(stamp) = ?", day));
         Assert.Equal(1, Run("DELETE FROM sale WHERE DATE(stamp) = ? AND ? = CAST(stamp AS DATE) AND TIME(stamp) IN (?)", day, day, stamp));
+        using (DB2Command cmd = new DB2Command("SELECT day FROM sale WHERE CAST(day AS VARCHAR(10)) = ? AND CAST(amount AS INTEGER) = ?", conn))
+        {
+            DB2CommandBuilder.DeriveParameters(cmd);                                   // each marker its own CAST's type
+            Assert.Equal(new[] { "VarChar 10", "Integer" }, cmd.Parameters.Cast<DB2Parameter>().Select(p => p.DB2Type + (p.DB2Type == DB2Type.VarChar ? " " + p.Size : "")));
+        }
     }
 
     [Fact]

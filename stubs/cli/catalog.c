@@ -492,7 +492,7 @@ unsigned char *describeparams(stmt *s)
     if (!n) return NULL;
     const char *sql = sqlite3_sql(s->st);
     size_t L = strlen(sql);
-    struct { const char *p; int n; char kind; const char *type; } *tk = calloc(L + 1, sizeof *tk);   /* kind: a name, ? a marker, ' a literal, else the character */
+    struct { const char *p; int n; char kind; const char *type; int tn; } *tk = calloc(L + 1, sizeof *tk);   /* kind: a name, ? a marker, ' a literal, else the character */
     for (const char *p = sql; *p;) {
         if (isspace((unsigned char)*p)) { p++; continue; }
         const char *b = p;
@@ -516,9 +516,10 @@ unsigned char *describeparams(stmt *s)
         if (tk[k + 1].kind != '(' || !(IS(k, "DATE") || IS(k, "TIME") || IS(k, "TIMESTAMP") || IS(k, "CAST") ||
                                        IS(k, "cast_date") || IS(k, "cast_time") || IS(k, "cast_timestamp"))) continue;
         for (; e < nt && (depth += tk[e].kind == '(' ? 1 : tk[e].kind == ')' ? -1 : 0); e++) if (depth == 1 && IS(e, "AS")) as = e;
-        if (e < nt) tk[k].type = tk[e].type = IS(k, "CAST") ? (as >= 0 ? tk[as + 1].p : NULL) : tk[k].p + (tk[k].p[4] == '_' ? 5 : 0);
+        if (e < nt && (tk[k].type = tk[e].type = IS(k, "CAST") ? (as >= 0 ? tk[as + 1].p : NULL) : tk[k].p + (tk[k].p[4] == '_' ? 5 : 0)))
+            tk[k].tn = tk[e].tn = (int)(tk[e].p - tk[k].type);                   /* the type's text ends at the call's ) */
     }
-#define DECL(i) (tk[i].type ? tk[i].type : coldecl(s->c->db, tabs, ntabs, tk[i].p, tk[i].n))
+#define DECL(i) (tk[i].type ? (snprintf(name, sizeof name, "%.*s", tk[i].tn, tk[i].type), name) : coldecl(s->c->db, tabs, ntabs, tk[i].p, tk[i].n))
     u16 *types = calloc(n, sizeof *types);
     uint32_t *lens = calloc(n, sizeof *lens);
     int ins = IS(0, "INSERT") ? 1 : -1, cols = -1, vals = -1;
