@@ -1151,7 +1151,8 @@ public class DB2Tests : IDisposable
     public void AScrollableSelectDistinctKeepsItsRows()
     {
         Run("INSERT INTO fruit (id, name) VALUES (1, 'fig'), (2, 'fig')");
-        foreach (string sql in new[] { "SELECT DISTINCT name FROM fruit", "-- names\nSELECT DISTINCT name FROM fruit", "SELECT /* once */ DISTINCT name FROM fruit" })
+        foreach (string sql in new[] { "SELECT DISTINCT name FROM fruit", "-- names\nSELECT DISTINCT name FROM fruit", "SELECT /* once */ DISTINCT name FROM fruit",
+            "SELECT name FROM fruit/* by name */GROUP BY name" })
         using (DB2Command cmd = new DB2Command(sql, conn))
         {
             using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable))
@@ -1163,7 +1164,7 @@ public class DB2Tests : IDisposable
                 Assert.False(rs.Updatable);
         }
         Run("CREATE TABLE tag (distinct_no INTEGER, label VARCHAR(10))");        // one table, no DISTINCT: updatable
-        foreach (string sql in new[] { "SELECT distinct_no, label FROM tag", "SELECT label /* FROM elsewhere */, distinct_no FROM tag" })
+        foreach (string sql in new[] { "SELECT distinct_no, label FROM tag", "SELECT label /* FROM elsewhere */, distinct_no FROM tag", "SELECT label/* x */FROM tag" })
         using (DB2Command cmd = new DB2Command(sql, conn))
         using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable | DB2ResultSetOptions.Updatable))
             Assert.True(rs.Updatable, sql);

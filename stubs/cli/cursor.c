@@ -97,7 +97,7 @@ static char *withrowid(sqlite3_stmt *st)
         if (*p == '\'' || *p == '"') { if (!(p = strchr(p + 1, *p))) break; }
         else if (!strncmp(p, "--", 2) || !strncmp(p, "/*", 2)) p = pastcomments(p) - 1;
         else if (*p == '(' || *p == ')') depth += *p == '(' ? 1 : -1;
-        else if (!depth && p > sql && isspace((unsigned char)p[-1]) && sscanf(p, "%15[A-Za-z0-9_]", word) == 1) {
+        else if (!depth && p > sql && (isspace((unsigned char)p[-1]) || p[-1] == '/') && sscanf(p, "%15[A-Za-z0-9_]", word) == 1) {
             if (!strcasecmp(word, "GROUP")) return NULL;
             if (!from && !strcasecmp(word, "FROM")) from = p;
         }
