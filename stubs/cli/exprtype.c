@@ -130,7 +130,7 @@ static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
 
 /* The declared type of an expression column, which SQLite does not give: COUNT_BIG BIGINT, TRUE or
    FALSE (and a CASE giving them) BOOLEAN, MIN and MAX their argument's type (a column's or an expression's), SUM of a DECIMAL(p,s)
-   DECIMAL(31,s) and AVG DECIMAL(31,31-p+s), of a DOUBLE DOUBLE, MOD of a BIGINT BIGINT (the server's rules); NULL for other expressions */
+   DECIMAL(31,s) and AVG DECIMAL(31,31-p+s), of a DOUBLE DOUBLE, of an INTEGER or a SMALLINT INTEGER, MOD of a BIGINT BIGINT (the server's rules); NULL for other expressions */
 const char *exprdecl(sqlite3_stmt *st, int i, char *buf)
 {
     char tmp[64];
@@ -138,6 +138,8 @@ const char *exprdecl(sqlite3_stmt *st, int i, char *buf)
     if ((!d || strcasecmp(d, "BIGINT")) && argdecl(st, i, 2, tmp) && !strcasecmp(tmp, "BIGINT")) d = strcpy(buf, tmp);
     int p = 5, sc = 0;
     if (!d || !strcasecmp(d, "BIGINT") || !strcasecmp(d, "DOUBLE") || !strcasecmp(d, "BOOLEAN") || argdecl(st, i, 3, tmp)) return d;
+    if (!strncasecmp(d, "INT", 3) || !strcasecmp(d, "SMALLINT"))    /* SUM of an INTEGER or a SMALLINT: AVG and MOD keep theirs */
+        return argdecl(st, i, 1, tmp) && argdecl(st, i, 4, tmp) && !strcasecmp(tmp, "BIGINT") ? strcpy(buf, "INTEGER") : NULL;
     if (strncasecmp(d, "DEC", 3) && strncasecmp(d, "NUM", 3)) return NULL;
     if (strchr(d, '(')) sscanf(strchr(d, '('), "(%d ,%d", &p, &sc);
     if (!argdecl(st, i, 1, tmp)) sc = 31 - p + sc;         /* with AVG kept the column has no type: an AVG */
