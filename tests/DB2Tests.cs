@@ -1006,7 +1006,7 @@ public class DB2Tests : IDisposable
             Assert.True(r.Read());
             Assert.Equal(new object[] { 15.50m, 3.75m, 15L, 8L, 13.50m }, Enumerable.Range(0, 5).Select(r.GetValue));
         }
-        using (DB2Command cmd = new DB2Command("SELECT SUM(qty * 2), SUM(CASE WHEN qty > 1 THEN 1 ELSE 0 END) FROM line WHERE id > 3", conn))
+        using (DB2Command cmd = new DB2Command("SELECT SUM(qty * 2), SUM(ALL CASE WHEN qty > 1 THEN 1 ELSE 0 END) FROM line WHERE id > 3", conn))
         using (DB2DataReader r = cmd.ExecuteReader())       // no first value: SUM of an INTEGER an INTEGER
             Assert.Equal("INTEGER INTEGER", string.Join(" ", Enumerable.Range(0, 2).Select(r.GetDataTypeName)));
     }

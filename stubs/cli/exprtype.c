@@ -95,7 +95,8 @@ static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
             if (*(e += strspn(e, " \t\r\n")) == '(' && !(keepavg == 1 && a == 3) && !(keepavg == 3 && a != 1 && a != 2)) {
                 size_t o = p - s;
                 int arg = a < 4 && keepavg != 4;
-                const char *dist = arg ? words(e + 1 + strspn(e + 1, " \t\r\n"), "DISTINCT") : NULL;     /* SUM(DISTINCT x) as (x) */
+                const char *q = e + 1 + strspn(e + 1, " \t\r\n");      /* SUM(DISTINCT x), SUM(ALL x) as (x) */
+                const char *dist = !arg ? NULL : words(q, "DISTINCT") ? words(q, "DISTINCT") : words(q, "ALL");
                 s = splice(s, p, dist ? dist : arg ? e : closing(e), dist ? "(" : arg ? "" : "(SELECT b FROM temp.\"#types\")");
                 p = s + o;
             }
@@ -130,7 +131,8 @@ static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
 
 /* The declared type of an expression column, which SQLite does not give: COUNT_BIG BIGINT, TRUE or
    FALSE (and a CASE giving them) BOOLEAN, MIN and MAX their argument's type (a column's or an expression's), SUM of a DECIMAL(p,s)
-   DECIMAL(31,s) and AVG DECIMAL(31,31-p+s), of a DOUBLE DOUBLE, of an INTEGER or a SMALLINT INTEGER, MOD of a BIGINT BIGINT (the server's rules); NULL for other expressions */
+   DECIMAL(31,s) and AVG DECIMAL(31,31-p+s), of a DOUBLE DOUBLE, of an INTEGER or a SMALLINT INTEGER, MOD of a BIGINT BIGINT
+   (the server's rules); NULL for other expressions */
 const char *exprdecl(sqlite3_stmt *st, int i, char *buf)
 {
     char tmp[64];
