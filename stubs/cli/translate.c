@@ -25,29 +25,12 @@
  * schema (SQLite's main) is named after the user (translate_user).
  */
 #include "cli.h"
+#include "datetime.h"
 #include "exprtype.h"
 #include "proc.h"
 #include <pwd.h>
 
 /* ---- functions ---- */
-
-/* the numbers of a date, time or timestamp text (YYYY-MM-DD[ -]HH[:.]MM[:.]SS[.ffffff] or a time
-   alone): year, month, day, hour, minute, second, microsecond */
-static int fields(sqlite3_value *v, int f[7])
-{
-    const char *c = (const char *)sqlite3_value_text(v);
-    int k = 0, n[7] = { 0 }, len[7] = { 0 };
-    memset(f, 0, 7 * sizeof *f);
-    if (!c) return 0;
-    for (; *c && k < 7; k++) {
-        while (*c && (*c < '0' || *c > '9')) c++;
-        for (; *c >= '0' && *c <= '9'; c++) if (len[k]++ < 6) n[k] = n[k] * 10 + *c - '0';
-    }
-    int o = len[0] == 4 ? 0 : 3;                 /* a time alone starts at the hour */
-    for (int i = 0; i + o < 7 && i < k; i++) f[i + o] = n[i];
-    for (int i = len[6]; i && i < 6; i++) f[6] *= 10;
-    return 1;
-}
 
 static void datepart(sqlite3_context *cx, int argc, sqlite3_value **argv)
 {
@@ -63,18 +46,6 @@ static void datepart(sqlite3_context *cx, int argc, sqlite3_value **argv)
     if (which == 7) { sqlite3_result_int(cx, doy); return; }
     int64_t p = y - 1;
     sqlite3_result_int64(cx, p * 365 + p / 4 - p / 100 + p / 400 + doy);
-}
-
-/* TIMESTAMP(x), DATE(x), TIME(x) of any of those forms (YYYY-MM-DD-HH.MM.SS, as the server writes one, among them) */
-static void timestamp(sqlite3_context *cx, int argc, sqlite3_value **argv)
-{
-    (void)argc;
-    int f[7], which = (int)(intptr_t)sqlite3_user_data(cx);
-    char buf[40];
-    if (!fields(argv[0], f)) return;
-    if (which) snprintf(buf, sizeof buf, which == 1 ? "%04d-%02d-%02d" : "%02d:%02d:%02d", f[which == 1 ? 0 : 3], f[which == 1 ? 1 : 4], f[which == 1 ? 2 : 5]);
-    else snprintf(buf, sizeof buf, "%04d-%02d-%02d %02d:%02d:%02d.%06d", f[0], f[1], f[2], f[3], f[4], f[5], f[6]);
-    sqlite3_result_text(cx, buf, -1, SQLITE_TRANSIENT);
 }
 
 /* ADDMONTHS(a, n): a timestamp n months on, its day the month's last where the month is shorter */
@@ -283,9 +254,7 @@ void translate_open(sqlite3 *db)
     int f = SQLITE_UTF8 | SQLITE_DETERMINISTIC;
     for (int i = 0; i < 9; i++) sqlite3_create_function(db, parts[i], 1, f, (void *)(intptr_t)i, datepart, 0, 0);
     for (int i = 0; i < 4; i++) sqlite3_create_function(db, bitnames[i], i < 3 ? 2 : 1, f, (void *)(intptr_t)i, bits, 0, 0);
-    sqlite3_create_function(db, "TIMESTAMP", 1, f, 0, timestamp, 0, 0);
-    sqlite3_create_function(db, "DATE", 1, f, (void *)1, timestamp, 0, 0);
-    sqlite3_create_function(db, "TIME", 1, f, (void *)2, timestamp, 0, 0);
+    datetime_functions(db);
     sqlite3_create_function(db, "CONCAT", 2, f, 0, concat, 0, 0);
     sqlite3_create_function(db, "MOD", 2, f, 0, mod, 0, 0);
     sqlite3_create_function(db, "ADDMONTHS", 2, f, 0, addmonths, 0, 0);

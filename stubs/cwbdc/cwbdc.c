@@ -39,6 +39,7 @@
 #include <sqlite3.h>
 #include "../cli/proc.h"                        /* stored procedures: stubs/cli's engine, built in too */
 #include "../cli/exprtype.h"                    /* an expression's type: stubs/cli's, built in too */
+#include "../cli/datetime.h"                    /* DATE(x), TIME(x), TIMESTAMP(x): stubs/cli's, built in too */
 #include <ctype.h>
 #include <stdint.h>
 #include <stdio.h>
@@ -1159,6 +1160,7 @@ int DcDnConnect(int fn, conn_t *c, void *parms)
         }
         sqlite3_busy_timeout(c->db, 5000);
         sqlite3_exec(c->db, EXPRTYPE_TABLE, NULL, NULL, NULL);
+        datetime_functions(c->db);
         sqlite3_create_function(c->db, "cwbdc_coltype", 2, SQLITE_UTF8 | SQLITE_DETERMINISTIC, NULL, coltype, NULL, NULL);
         for (int i = 0; i < 63 && (c->rdb[i] = (char)toupper((unsigned char)(*rdb ? rdb : "LOCAL")[i])); i++) ;
         p->ServerVersion = 0x070100;

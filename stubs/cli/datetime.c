@@ -1,0 +1,47 @@
+/*
+ * Dates and times for the native library stand-ins (stubs/cli, and stubs/cwbdc compiles the same
+ * file): the server's TIMESTAMP(x), DATE(x) and TIME(x), which read a date, time or timestamp in any
+ * of its written forms, the server's own (YYYY-MM-DD-HH.MM.SS) among them, where SQLite's give NULL.
+ */
+#include <stdint.h>
+#include <stdio.h>
+#include <string.h>
+#include "datetime.h"
+
+/* the numbers of a date, time or timestamp text (YYYY-MM-DD[ -]HH[:.]MM[:.]SS[.ffffff] or a time
+   alone): year, month, day, hour, minute, second, microsecond */
+int fields(sqlite3_value *v, int f[7])
+{
+    const char *c = (const char *)sqlite3_value_text(v);
+    int k = 0, n[7] = { 0 }, len[7] = { 0 };
+    memset(f, 0, 7 * sizeof *f);
+    if (!c) return 0;
+    for (; *c && k < 7; k++) {
+        while (*c && (*c < '0' || *c > '9')) c++;
+        for (; *c >= '0' && *c <= '9'; c++) if (len[k]++ < 6) n[k] = n[k] * 10 + *c - '0';
+    }
+    int o = len[0] == 4 ? 0 : 3;                 /* a time alone starts at the hour */
+    for (int i = 0; i + o < 7 && i < k; i++) f[i + o] = n[i];
+    for (int i = len[6]; i && i < 6; i++) f[6] *= 10;
+    return 1;
+}
+
+/* TIMESTAMP(x), DATE(x), TIME(x) of any of those forms (YYYY-MM-DD-HH.MM.SS, as the server writes one, among them) */
+static void timestamp(sqlite3_context *cx, int argc, sqlite3_value **argv)
+{
+    (void)argc;
+    int f[7], which = (int)(intptr_t)sqlite3_user_data(cx);
+    char buf[40];
+    if (!fields(argv[0], f)) return;
+    if (which) snprintf(buf, sizeof buf, which == 1 ? "%04d-%02d-%02d" : "%02d:%02d:%02d", f[which == 1 ? 0 : 3], f[which == 1 ? 1 : 4], f[which == 1 ? 2 : 5]);
+    else snprintf(buf, sizeof buf, "%04d-%02d-%02d %02d:%02d:%02d.%06d", f[0], f[1], f[2], f[3], f[4], f[5], f[6]);
+    sqlite3_result_text(cx, buf, -1, SQLITE_TRANSIENT);
+}
+
+void datetime_functions(sqlite3 *db)
+{
+    int f = SQLITE_UTF8 | SQLITE_DETERMINISTIC;
+    sqlite3_create_function(db, "TIMESTAMP", 1, f, 0, timestamp, 0, 0);
+    sqlite3_create_function(db, "DATE", 1, f, (void *)1, timestamp, 0, 0);
+    sqlite3_create_function(db, "TIME", 1, f, (void *)2, timestamp, 0, 0);
+}
