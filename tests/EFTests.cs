@@ -404,6 +404,33 @@ namespace BackEnd.Tests
         }
 
         /// <summary>
+        /// Skip, with Take or without, over a join through a navigation property: the page's columns
+        /// are read through the subquery of the skip, as they are through that of a Take alone.
+        /// </summary>
+        [Fact]
+        public void SkipOverANavigationPropertyJoinPages()
+        {
+            string name = "efskip" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            try
+            {
+                using (var db = new EFLibraryContext(name))
+                {
+                    db.Authors.Add(new EFAuthor { Name = "Ann", Books = new[] { "b", "d", "a", "c" }.Select(t => new EFBook { Title = t }).ToList() });
+                    db.SaveChanges();
+                    Assert.Equal(new[] { "b", "c" }, db.Books.Where(b => b.Author.Name == "Ann").OrderBy(b => b.Title).Skip(1).Take(2).Select(b => b.Title));
+                    Assert.Equal(new[] { "c", "d" }, db.Books.OrderBy(b => b.Author.Name).ThenBy(b => b.Title).Skip(2).ToList().Select(b => b.Title));
+                }
+            }
+            finally
+            {
+                foreach (string file in Directory.GetFiles(".", "*" + name + "*"))
+                {
+                    File.Delete(file);
+                }
+            }
+        }
+
+        /// <summary>
         /// A program with a code-first model of its own, started twice, one process after the other, on
         /// the same database of the server: the first start creates it, the second finds its model.
         /// </summary>

@@ -454,7 +454,8 @@ namespace IBM.Data.DB2.EntityFramework
 
         /// <summary>
         /// Skip with ROW_NUMBER() OVER (ORDER BY ...): the input gets a row number column, and the
-        /// outer statement keeps the rows past the count, in row number order.
+        /// outer statement keeps the rows past the count, in row number order. Its columns are left
+        /// to the node above, as for a limit, so that a join's columns are reached by extent.
         /// </summary>
         public override ISqlFragment Visit(DbSkipExpression e)
         {
@@ -510,7 +511,6 @@ namespace IBM.Data.DB2.EntityFramework
             result.Where.Append(rowNumberSymbol);
             result.Where.Append(" > ");
             result.Where.Append(HandleCountExpression(e.Count, false));
-            AddDefaultColumns(result);
             symbolTable.ExitScope();
             selectStatementStack.Pop();
             return result;
