@@ -1184,4 +1184,40 @@ public class DB2Tests : IDisposable
                 Assert.Equal(new object[] { 6L, 7000000001L }, new[] { reader.Read() ? reader.GetValue(0) : null, reader.Read() ? reader.GetValue(0) : null });
         }
     }
+
+    [Fact]
+    public void AvgOfAnIntegerIsAnIntegerWithoutItsFraction()
+    {
+        Run("CREATE TABLE line (id INTEGER NOT NULL PRIMARY KEY, qty INTEGER, sm SMALLINT)");
+        Run("INSERT INTO line VALUES (1, 4, 4), (2, 3, 3), (3, 1, 1)");
+        Func<string, string> read = sql =>
+        {
+            using (DB2Command cmd = new DB2Command(sql, conn))
+            using (DB2DataReader r = cmd.ExecuteReader())
+            {
+                string s = r.GetDataTypeName(0) + " " + r.GetFieldType(0).Name;
+                while (r.Read()) s += " " + (r.IsDBNull(0) ? "-" : r.GetInt32(0) + "/" + r.GetValue(1));
+                return s;
+            }
+        };
+        Assert.Equal(new[] { "INTEGER Int32 2/2", "INTEGER Int32 - 3/3 1/1", "INTEGER Int32 -" }, new[] { "SELECT AVG(qty), AVG(sm) FROM line",
+            "SELECT AVG(CASE WHEN id > 1 THEN qty END), AVG(sm) FROM line GROUP BY id", "SELECT AVG(qty) FROM line WHERE id > 3" }.Select(read));
+    }
+
+    [Fact]
+    public void DateTimeAndCastsInASelectListAreTypedByTheirType()
+    {
+        Run("CREATE TABLE line (id INTEGER NOT NULL PRIMARY KEY, stamp TIMESTAMP)");
+        Run("INSERT INTO line VALUES (1, '2025-03-04-10.11.12.000000')");
+        foreach (int id in new[] { 0, 1 })
+        using (DB2Command cmd = new DB2Command("SELECT DATE(stamp), TIME(stamp), CAST(stamp AS DATE), CAST(stamp AS TIME), TIMESTAMP(stamp) FROM line WHERE id = " + id, conn))
+        using (DB2DataReader r = cmd.ExecuteReader())
+        {
+            Assert.Equal("DATE TIME DATE TIME TIMESTAMP", string.Join(" ", Enumerable.Range(0, 5).Select(r.GetDataTypeName)));
+            Assert.Equal(id == 1, r.Read());
+            if (id == 1)
+                Assert.Equal(new object[] { new DateTime(2025, 3, 4), new TimeSpan(10, 11, 12), new DateTime(2025, 3, 4), new TimeSpan(10, 11, 12) },
+                    new object[] { r.GetDateTime(0), r.GetTimeSpan(1), r.GetValue(2), r.GetValue(3) });
+        }
+    }
 }

@@ -517,4 +517,35 @@ public class iSeriesJobsTests : IDisposable
             Assert.Equal("<a>good</a>", new iDB2Command("SELECT DOC FROM DOCS", cn).ExecuteScalar());
         }
     }
+
+    [Fact]
+    public void CountIsAnInteger()
+    {
+        using (iDB2Connection cn = Open("COUNTINT"))
+        {
+            Assert.Equal(0, (int)new iDB2Command("SELECT COUNT(*) FROM STAFF", cn).ExecuteScalar());
+            DataTable t = new DataTable();
+            new iDB2DataAdapter("SELECT COUNT(ID) FROM STAFF GROUP BY NAME", cn).Fill(t);
+            Assert.Equal(typeof(int), t.Columns[0].DataType);
+        }
+    }
+
+    [Fact]
+    public void AvgOfAnIntegerIsAnIntegerWithoutItsFraction()
+    {
+        using (iDB2Connection cn = Open("AVGINT"))
+        {
+            new iDB2Command("INSERT INTO STAFF (ID) VALUES (4), (3), (1)", cn).ExecuteNonQuery();
+            Func<string, string> read = sql =>
+            {
+                DataTable t = new DataTable();
+                new iDB2DataAdapter(sql, cn).Fill(t);
+                using (iDB2DataReader r = new iDB2Command(sql, cn).ExecuteReader())
+                    return r.GetDataTypeName(0) + " " + (r.Read() && !r.IsDBNull(0) ? r.GetInt32(0) : -1) + " " + t.Columns[0].DataType.Name
+                        + " " + string.Join(",", t.Rows.Cast<DataRow>().Select(x => x[0]));
+            };
+            Assert.Equal(new[] { "INTEGER 2 Int32 2", "INTEGER -1 Int32 ,3,4", "INTEGER -1 Int32 " }, new[] { "SELECT AVG(ID) FROM STAFF",
+                "SELECT AVG(CASE WHEN ID > 1 THEN ID END) FROM STAFF GROUP BY ID ORDER BY ID", "SELECT AVG(ID) FROM STAFF WHERE ID > 4" }.Select(read));
+        }
+    }
 }

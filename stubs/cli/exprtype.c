@@ -68,11 +68,14 @@ char *splice(char *s, const char *from, const char *to, const char *r)
 
 /* the declared type of column i of st with the aggregates SUM, MIN, MAX, AVG (but with keepavg 1; with 3 only MIN and MAX) read
    as their argument (with keepavg 4 as a BIGINT column), MOD(a, b) as a (with keepavg 2 as b), BIGINT(x) and CAST(x AS BIGINT) as a BIGINT
-   column and TRUE, FALSE and a CASE that gives them as a BOOLEAN one; an argument that is an expression typed as arithdecl types it
-   where the column is an aggregate; NULL where it has none */
+   column, COUNT(x) as an INTEGER one, DATE(x), TIME(x) and TIMESTAMP(x) (and CAST(x AS DATE) ..., which catalog.c's casts writes
+   cast_date(x) ...) as one of that type and TRUE, FALSE and a CASE that gives them as a BOOLEAN one; an argument that is an expression
+   typed as arithdecl types it where the column is an aggregate; NULL where it has none */
 static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
 {
     static const char *const aggs[] = { "SUM", "MIN", "MAX", "AVG", "BIGINT" };
+    static const char *const calls[][2] = { { "COUNT", "i" }, { "DATE", "d" }, { "TIME", "t" }, { "TIMESTAMP", "s" },
+                                            { "cast_date", "d" }, { "cast_time", "t" }, { "cast_timestamp", "s" } };
     char *s = sqlite3_mprintf("%s", sqlite3_sql(st)), *p, *n, *x, tmp[64];
     const char *e, *d, *c, *ce;
     for (const char *at = s; (p = find((char *)at, "CASE", &e)); at = p + 1) {
@@ -90,6 +93,14 @@ static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
             s = splice(s, p, e, "(SELECT o FROM temp.\"#types\")");
             p = s + o;
         }
+    for (int a = 0; a < 7; a++)
+        for (const char *at = s; (p = find((char *)at, calls[a][0], &e)); at = p + 1)
+            if (*(e += strspn(e, " \t\r\n")) == '(') {
+                size_t o = p - s;
+                snprintf(tmp, sizeof tmp, "(SELECT %s FROM temp.\"#types\")", calls[a][1]);
+                s = splice(s, p, closing(e), tmp);
+                p = s + o;
+            }
     for (int a = 0; a < 5; a++)
         for (const char *at = s; (p = find((char *)at, aggs[a], &e)); at = p + 1)
             if (*(e += strspn(e, " \t\r\n")) == '(' && !(keepavg == 1 && a == 3) && !(keepavg == 3 && a != 1 && a != 2)) {
@@ -129,10 +140,11 @@ static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
     return ok ? buf : NULL;
 }
 
-/* The declared type of an expression column, which SQLite does not give: COUNT_BIG BIGINT, TRUE or
+/* The declared type of an expression column, which SQLite does not give: COUNT INTEGER, COUNT_BIG BIGINT, DATE(x), TIME(x),
+   TIMESTAMP(x) and a CAST to one of them that type, TRUE or
    FALSE (and a CASE giving them) BOOLEAN, MIN and MAX their argument's type (a column's or an expression's), SUM of a DECIMAL(p,s)
-   DECIMAL(31,s) and AVG DECIMAL(31,31-p+s), of a DOUBLE DOUBLE, of an INTEGER or a SMALLINT INTEGER, MOD of a BIGINT BIGINT
-   (the server's rules); NULL for other expressions */
+   DECIMAL(31,s) and AVG DECIMAL(31,31-p+s), of a DOUBLE DOUBLE, of an INTEGER or a SMALLINT INTEGER (AVG's value, a double in
+   SQLite, read as one without its fraction), MOD of a BIGINT BIGINT (the server's rules); NULL for other expressions */
 const char *exprdecl(sqlite3_stmt *st, int i, char *buf)
 {
     char tmp[64];
@@ -140,8 +152,8 @@ const char *exprdecl(sqlite3_stmt *st, int i, char *buf)
     if ((!d || strcasecmp(d, "BIGINT")) && argdecl(st, i, 2, tmp) && !strcasecmp(tmp, "BIGINT")) d = strcpy(buf, tmp);
     int p = 5, sc = 0;
     if (!d || !strcasecmp(d, "BIGINT") || !strcasecmp(d, "DOUBLE") || !strcasecmp(d, "BOOLEAN") || argdecl(st, i, 3, tmp)) return d;
-    if (!strncasecmp(d, "INT", 3) || !strcasecmp(d, "SMALLINT"))    /* SUM of an INTEGER or a SMALLINT: AVG and MOD keep theirs */
-        return argdecl(st, i, 1, tmp) && argdecl(st, i, 4, tmp) && !strcasecmp(tmp, "BIGINT") ? strcpy(buf, "INTEGER") : NULL;
+    if (!strncasecmp(d, "INT", 3) || !strcasecmp(d, "SMALLINT"))    /* SUM or AVG of an INTEGER or a SMALLINT: MOD keeps its */
+        return argdecl(st, i, 4, tmp) && !strcasecmp(tmp, "BIGINT") ? strcpy(buf, "INTEGER") : NULL;
     if (strncasecmp(d, "DEC", 3) && strncasecmp(d, "NUM", 3)) return NULL;
     if (strchr(d, '(')) sscanf(strchr(d, '('), "(%d ,%d", &p, &sc);
     if (!argdecl(st, i, 1, tmp)) sc = 31 - p + sc;         /* with AVG kept the column has no type: an AVG */

@@ -8,10 +8,10 @@
 #define EXPRTYPE_H
 #include <sqlite3.h>
 
-#define EXPRTYPE_TABLE "CREATE TEMP TABLE IF NOT EXISTS \"#types\" (b BIGINT, o BOOLEAN)"
+#define EXPRTYPE_TABLE "CREATE TEMP TABLE IF NOT EXISTS \"#types\" (b BIGINT, o BOOLEAN, i INTEGER, d DATE, t TIME, s TIMESTAMP)"
 
 #pragma GCC visibility push(hidden)
-/* COUNT_BIG, TRUE, an aggregate, MOD of a BIGINT */
+/* COUNT, COUNT_BIG, DATE(x), TIME(x), TIMESTAMP(x), TRUE, an aggregate, MOD of a BIGINT */
 const char *exprdecl(sqlite3_stmt *st, int i, char *buf);
 /* arithmetic, a CAST, a CASE, a COALESCE */
 const char *arithdecl(sqlite3_stmt *st, int i, char *buf);
