@@ -1220,4 +1220,12 @@ public class DB2Tests : IDisposable
                     new object[] { r.GetDateTime(0), r.GetTimeSpan(1), r.GetValue(2), r.GetValue(3) });
         }
     }
+
+    [Fact]
+    public void AggregatesWithAHavingAndNoGroupByAreTyped()
+    {
+        using (DB2Command cmd = new DB2Command("SELECT COUNT(*), MAX(stock), AVG(id) FROM fruit HAVING COUNT(*) > 1", conn))
+        using (DB2DataReader r = cmd.ExecuteReader())
+            Assert.Equal("INTEGER BIGINT INTEGER", string.Join(" ", Enumerable.Range(0, 3).Select(r.GetDataTypeName)));
+    }
 }

@@ -78,6 +78,12 @@ static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
                                             { "cast_date", "d" }, { "cast_time", "t" }, { "cast_timestamp", "s" } };
     char *s = sqlite3_mprintf("%s", sqlite3_sql(st)), *p, *n, *x, tmp[64];
     const char *e, *d, *c, *ce;
+    if (!find(s, "GROUP BY", &e))                   /* a HAVING without GROUP BY: still one group where its aggregates are gone */
+        for (const char *at = s; (p = find((char *)at, "HAVING", &e)); at = p + 1) {
+            size_t o = p - s + 14;
+            s = splice(s, p, p, "GROUP BY NULL ");
+            p = s + o;
+        }
     for (const char *at = s; (p = find((char *)at, "CASE", &e)); at = p + 1) {
         int depth = 1;
         for (c = e; depth && (n = find((char *)c, "END", &ce)); c = ce)
