@@ -45,6 +45,25 @@ public class iSeriesJobsTests : IDisposable
         return Convert.ToInt64(new iDB2Command("SELECT COUNT(*) FROM STAFF", cn).ExecuteScalar());
     }
 
+    private static iDB2Connection OpenLines(string database)
+    {
+        iDB2Connection cn = Open(database);
+        new iDB2Command("CREATE TABLE LINE (ID INTEGER NOT NULL PRIMARY KEY, PRICE DECIMAL(9,2), QTY INTEGER, TS TIMESTAMP)", cn).ExecuteNonQuery();
+        new iDB2Command("INSERT INTO LINE VALUES (1, 2.50, 4, '2025-03-04-10.11.12.000000'), (2, 1.25, 3, '2025-03-04-18.00.00.000000'), " +
+            "(3, 3.00, 1, '2025-03-05-09.00.00.000000')", cn).ExecuteNonQuery();
+        return cn;
+    }
+
+    // The first column of the rows a statement gives with the values of its markers @p0, @p1 ..., as Fill reads them
+    private static int[] Ids(iDB2Connection cn, string sql, params object[] values)
+    {
+        iDB2Command cmd = new iDB2Command(sql, cn);
+        for (int i = 0; i < values.Length; i++) cmd.Parameters.Add("@p" + i, values[i]);
+        DataTable t = new DataTable();
+        new iDB2DataAdapter(cmd).Fill(t);
+        return t.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])).ToArray();
+    }
+
     [Fact]
     public void OpenAndClose()
     {
@@ -515,6 +534,37 @@ public class iSeriesJobsTests : IDisposable
             insert.Parameters["NOTE"].Value = "<n/>";
             Assert.Equal(1, insert.ExecuteNonQuery());
             Assert.Equal("<a>good</a>", new iDB2Command("SELECT DOC FROM DOCS", cn).ExecuteScalar());
+        }
+    }
+
+    [Fact]
+    public void DateOfATimestampMeetsADateParameter()
+    {
+        DateTime d = new DateTime(2025, 3, 4);
+        using (iDB2Connection cn = OpenLines("DATEOFTS"))
+        {
+            Assert.Equal(new[] { 1, 2 }, Ids(cn, "SELECT ID FROM LINE WHERE DATE(TS) = @p0", d));
+            Assert.Equal(new[] { 1, 2 }, Ids(cn, "SELECT ID FROM LINE WHERE DATE(TS) = '2025-03-04'"));
+            Assert.Equal(new[] { 1, 2, 3 }, Ids(cn, "SELECT ID FROM LINE WHERE DATE(TS) BETWEEN @p0 AND @p1", d, d.AddDays(1)));
+            Assert.Equal(new[] { 2, 3 }, Ids(cn, "SELECT ID FROM LINE WHERE CAST(TS AS DATE) = @p0 OR TIME(TS) = @p1", d.AddDays(1), d.AddHours(18)));
+            using (iDB2DataReader r = new iDB2Command("SELECT DATE(TS) FROM LINE", cn).ExecuteReader())
+            {
+                Assert.True(r.Read());
+                Assert.Equal("DATE", r.GetDataTypeName(0));
+                Assert.Equal(d, r.GetDateTime(0));
+            }
+        }
+    }
+
+    [Fact]
+    public void ParameterComparedWithAnAggregateOrAFunctionTakesItsType()
+    {
+        using (iDB2Connection cn = OpenLines("EXPRMARKER"))
+        {
+            string having = "SELECT QTY, SUM(PRICE) FROM LINE GROUP BY QTY HAVING SUM(PRICE) > @p0";
+            Assert.Equal(new[] { 1, 4 }, Ids(cn, having, 2.00m));
+            Assert.Equal(new[] { 1, 4 }, Ids(cn, having, 2));
+            Assert.Equal(new[] { 1, 3 }, Ids(cn, "SELECT ID FROM LINE WHERE COALESCE(PRICE, 0) >= @p0", 2.50m));
         }
     }
 }

@@ -26,22 +26,26 @@ int fields(sqlite3_value *v, int f[7])
     return 1;
 }
 
-/* TIMESTAMP(x), DATE(x), TIME(x) of any of those forms (YYYY-MM-DD-HH.MM.SS, as the server writes one, among them) */
+/* TIMESTAMP(x), DATE(x), TIME(x) of any of those forms (YYYY-MM-DD-HH.MM.SS, as the server writes one, among them);
+   a time and a timestamp written HH:MM:SS, or in the server's forms (user data + 4: HH.MM.SS, YYYY-MM-DD-HH.MM.SS.ffffff) */
 static void timestamp(sqlite3_context *cx, int argc, sqlite3_value **argv)
 {
     (void)argc;
-    int f[7], which = (int)(intptr_t)sqlite3_user_data(cx);
+    int f[7], which = (int)(intptr_t)sqlite3_user_data(cx) & 3, dots = (int)(intptr_t)sqlite3_user_data(cx) >> 2;
     char buf[40];
     if (!fields(argv[0], f)) return;
-    if (which) snprintf(buf, sizeof buf, which == 1 ? "%04d-%02d-%02d" : "%02d:%02d:%02d", f[which == 1 ? 0 : 3], f[which == 1 ? 1 : 4], f[which == 1 ? 2 : 5]);
-    else snprintf(buf, sizeof buf, "%04d-%02d-%02d %02d:%02d:%02d.%06d", f[0], f[1], f[2], f[3], f[4], f[5], f[6]);
+    if (which) snprintf(buf, sizeof buf, which == 1 ? "%04d-%02d-%02d" : dots ? "%02d.%02d.%02d" : "%02d:%02d:%02d", f[which == 1 ? 0 : 3], f[which == 1 ? 1 : 4], f[which == 1 ? 2 : 5]);
+    else snprintf(buf, sizeof buf, dots ? "%04d-%02d-%02d-%02d.%02d.%02d.%06d" : "%04d-%02d-%02d %02d:%02d:%02d.%06d", f[0], f[1], f[2], f[3], f[4], f[5], f[6]);
     sqlite3_result_text(cx, buf, -1, SQLITE_TRANSIENT);
 }
 
-void datetime_functions(sqlite3 *db)
+static void functions(sqlite3 *db, int dots)
 {
     int f = SQLITE_UTF8 | SQLITE_DETERMINISTIC;
-    sqlite3_create_function(db, "TIMESTAMP", 1, f, 0, timestamp, 0, 0);
-    sqlite3_create_function(db, "DATE", 1, f, (void *)1, timestamp, 0, 0);
-    sqlite3_create_function(db, "TIME", 1, f, (void *)2, timestamp, 0, 0);
+    sqlite3_create_function(db, "TIMESTAMP", 1, f, (void *)(intptr_t)(dots << 2), timestamp, 0, 0);
+    sqlite3_create_function(db, "DATE", 1, f, (void *)(intptr_t)(1 | dots << 2), timestamp, 0, 0);
+    sqlite3_create_function(db, "TIME", 1, f, (void *)(intptr_t)(2 | dots << 2), timestamp, 0, 0);
 }
+
+void datetime_functions(sqlite3 *db) { functions(db, 0); }
+void datetime_server_functions(sqlite3 *db) { functions(db, 1); }

@@ -19,6 +19,10 @@
  * SQL0952, SQLSTATE 57014.
  * The special registers CURRENT TIMESTAMP, CURRENT DATE and CURRENT TIME (or CURRENT_...) are the
  * local time in the server's formats, and a result column that is one has the register's type.
+ * DATE(x), TIME(x) and TIMESTAMP(x) (stubs/cli's datetime.c, built in too) read any written form and
+ * give the server's (YYYY-MM-DD, HH.MM.SS, YYYY-MM-DD-HH.MM.SS.ffffff), with their types; CAST(x AS
+ * DATE), TIME or TIMESTAMP is read as them. A marker is described by what it is compared with: a
+ * column, or an expression as a result column of it would be (a DECIMAL's text is bound as a number).
  * CREATE/DROP PROCEDURE and CALL are run by stubs/cli's procedure engine (proc.c, built in too):
  * a CALL's markers are described as the procedure's parameters; its OUT and INOUT values are
  * written back into the markers' MpDcData and its return value into MpDcExecute; the result sets
@@ -39,7 +43,7 @@
 #include <sqlite3.h>
 #include "../cli/proc.h"                        /* stored procedures: stubs/cli's engine, built in too */
 #include "../cli/exprtype.h"                    /* an expression's type: stubs/cli's, built in too */
-#include "../cli/datetime.h"                    /* DATE(x), TIME(x), TIMESTAMP(x): stubs/cli's, built in too */
+#include "../cli/datetime.h"                    /* DATE(x), TIME(x), TIMESTAMP(x): stubs/cli's, built in too, in the server's forms */
 #include <ctype.h>
 #include <stdint.h>
 #include <stdio.h>
@@ -472,9 +476,11 @@ static int register_of(sqlite3_stmt *st, int j)
     return -1;
 }
 
+static int call_of(sqlite3_stmt *st, int j);
+
 /* Result columns: the declared type of the column, for an expression the type stubs/cli gives it
-   (exprtype.c), else that of its value in the first row; base table, key and nullability from the
-   table's definition. */
+   (exprtype.c), for DATE(x), TIME(x), TIMESTAMP(x) theirs, else that of its value in the first row;
+   base table, key and nullability from the table's definition. */
 static void describe_columns(req_t *r)
 {
     sqlite3_stmt *st = r->st;
@@ -485,8 +491,9 @@ static void describe_columns(req_t *r)
         char buf[64];
         const char *d = sqlite3_column_decltype(st, j);
         if (!d && !(d = exprdecl(st, j, buf))) d = arithdecl(st, j, buf);
-        int kind = kind_of(d, r->pending ? sqlite3_column_type(st, j) : SQLITE_NULL, &n, &s);
+        int kind = kind_of(d, r->pending ? sqlite3_column_type(st, j) : SQLITE_NULL, &n, &s), c;
         if (!sqlite3_column_decltype(st, j) && register_of(st, j) >= 0) kind = REGISTER_KIND[register_of(st, j)];
+        else if (!sqlite3_column_decltype(st, j) && (c = call_of(st, j)) >= 0) kind = c;
         memset(ci, 0, sizeof *ci);
         fill_type(ci, &r->cols[j], kind, n, s);
         if (kind == K_XML) { ci->ccsid = 1200; ci->xmlIsDoubleByte = 1; }   /* served so (cell), as 011's getChars counts */
@@ -513,8 +520,9 @@ static void describe_columns(req_t *r)
 }
 
 /* Parameter markers take the type of what they stand beside, as a server's describe of input
-   does: the column they are compared with or assigned to, the column of their place in an INSERT
-   list, the type of a number they are compared with; else VARCHAR. */
+   does: the column or the expression (an aggregate, a function, DATE(x) ...) they are compared with
+   (also by BETWEEN) or assigned to, the column of their place in an INSERT list, the type of a number
+   they are compared with, that of DATE( TIME( or TIMESTAMP( they stand in; else VARCHAR. */
 typedef struct { char k; const char *s; int n; } tok_t;       /* k: i ident, n number, s string, m marker, o other */
 
 static int tokenize(const char *q, tok_t **out)
@@ -561,6 +569,71 @@ static int is_cmp(const tok_t *t)
         || is_op(t, ">") || is_op(t, "<=") || is_op(t, ">=");
 }
 
+/* t is one of the words of list (separated by blanks). */
+static int is_one_of(const tok_t *t, const char *list)
+{
+    for (const char *w = list; *w; w += strcspn(w, " "), w += *w == ' ')
+        if (t->k == 'i' && (size_t)t->n == strcspn(w, " ") && !strncasecmp(t->s, w, t->n)) return 1;
+    return 0;
+}
+
+/* The parenthesis that matches the one at t[i] ("(" forward: dir 1, ")" back: -1); -1 where none. */
+static int matching(const tok_t *t, int n, int i, int dir)
+{
+    for (int depth = 0; i >= 0 && i < n; i += dir)
+        if ((depth += is_op(&t[i], "(") ? dir : is_op(&t[i], ")") ? -dir : 0) == 0) return i;
+    return -1;
+}
+
+/* The type of a call DATE(, TIME( or TIMESTAMP( at t[a] (datetime.c); -1 where none is there. */
+static int call_kind(const tok_t *t, int n, int a)
+{
+    if (a < 0 || a + 1 >= n || !is_op(&t[a + 1], "(")) return -1;
+    return is_word(&t[a], "DATE") ? K_DATE : is_word(&t[a], "TIME") ? K_TIME : is_word(&t[a], "TIMESTAMP") ? K_TS : -1;
+}
+
+/* The type of result column j where it is a call DATE(x), TIME(x) or TIMESTAMP(x), by its text or by
+   the name it is given (AS name); -1 where it is none. */
+static int call_of(sqlite3_stmt *st, int j)
+{
+    tok_t *t;
+    const char *name = sqlite3_column_name(st, j);
+    int n = tokenize(sqlite3_sql(st), &t), kind = -1;
+    for (int a = 0; a < n && kind < 0; a++) {
+        int e = call_kind(t, n, a) >= 0 ? matching(t, n, a + 1, 1) : -1, m = e + 1 + (e + 1 < n && is_word(&t[e + 1], "AS"));
+        if (e >= 0 && ((strlen(name) == (size_t)(t[e].s + 1 - t[a].s) && !strncmp(name, t[a].s, t[e].s + 1 - t[a].s))
+                       || (m < n && is_word(&t[m], name))))
+            kind = call_kind(t, n, a);
+    }
+    free(t);
+    return kind;
+}
+
+/* The far end of the operand a comparison meets, from t[i] on (dir 1) or back from t[i] (dir -1):
+   terms (a name, schema.table.column, a call, a parenthesis, a literal, a marker) joined by + - * /,
+   with a sign; -1 where none. The words that start a clause or a condition are no function's name. */
+#define CLAUSE "WHERE HAVING AND OR NOT ON WHEN THEN ELSE SELECT SET IN"
+static int operand_end(const tok_t *t, int n, int i, int dir)
+{
+    for (;;) {
+        if (dir > 0 && i < n && (is_op(&t[i], "+") || is_op(&t[i], "-"))) i++;
+        if (i < 0 || i >= n) return -1;
+        if (dir > 0 && t[i].k == 'i' && i + 1 < n && is_op(&t[i + 1], "(")) i = matching(t, n, i + 1, 1);
+        else if (is_op(&t[i], dir > 0 ? "(" : ")")) {
+            i = matching(t, n, i, dir);
+            if (dir < 0 && i > 0 && t[i - 1].k == 'i' && !is_one_of(&t[i - 1], CLAUSE)) i--;     /* a call */
+        }
+        else if (t[i].k == 'o') return -1;
+        if (i < 0) return -1;
+        while (i + 2 * dir >= 0 && i + 2 * dir < n && is_op(&t[i + dir], ".") && t[i + 2 * dir].k == 'i') i += 2 * dir;
+        int o = i + dir;
+        if (o < 0 || o + dir < 0 || o + dir >= n || !(is_op(&t[o], "+") || is_op(&t[o], "-") || is_op(&t[o], "*") || is_op(&t[o], "/")))
+            return i;
+        if (dir < 0 && ((t[o - 1].k == 'o' && !is_op(&t[o - 1], ")")) || is_one_of(&t[o - 1], CLAUSE))) return o;     /* a sign */
+        i = o + dir;
+    }
+}
+
 /* The table named from t[i] on (table or schema.table); returns the token after the name. */
 static int table_at(const tok_t *t, int n, int i, char *schema, char *table)
 {
@@ -600,6 +673,41 @@ static int position_kind(sqlite3 *db, const char *schema, const char *table, int
     return kind;
 }
 
+static int quoted(const tok_t *x, const char *sql) { return x->k == 'i' && x->s > sql && strchr("\"`[", x->s[-1]); }
+
+/* The type of the operand t[a..b] (not a column's name) that a marker meets: DATE(x), TIME(x) and
+   TIMESTAMP(x) theirs, else that of the result column of SELECT t[a..b] FROM the tables of its query
+   (its FROM clause, or UPDATE's table) as describe_columns types an expression (exprtype.c, else by its
+   first value); -1 where there is no such SELECT. */
+static int operand_kind(sqlite3 *db, const char *sql, const tok_t *t, int n, int a, int b, uint32_t *len, uint32_t *scale)
+{
+    int q, f, e, depth = 0, kind = call_kind(t, n, a);
+    if (kind >= 0 && matching(t, n, a + 1, 1) == b) return kind;
+    for (q = a - 1; q >= 0; q--) {                               /* the query the operand stands in */
+        depth += is_op(&t[q], ")") - is_op(&t[q], "(");
+        if (depth < 0) depth = 0;                                /* out of a parenthesis around it */
+        if (!depth && is_one_of(&t[q], "SELECT UPDATE DELETE")) break;
+    }
+    if (q < 0) return -1;
+    if (!is_word(&t[f = q], "UPDATE"))
+        for (depth = 0, f++; f < n && (depth || !is_word(&t[f], "FROM")); f++) depth += is_op(&t[f], "(") - is_op(&t[f], ")");
+    for (e = f + 1, depth = 0; e < n && (depth || !(is_op(&t[e], ")")
+         || is_one_of(&t[e], "WHERE GROUP HAVING ORDER UNION EXCEPT INTERSECT FETCH LIMIT FOR SET"))); e++)
+        depth += is_op(&t[e], "(") - is_op(&t[e], ")");
+    if (e <= f + 1 || e > n) return -1;
+    const char *x = t[a].s - quoted(&t[a], sql), *y = t[f + 1].s - quoted(&t[f + 1], sql), *d = NULL;
+    char buf[64], *sel = sqlite3_mprintf("SELECT %.*s FROM %.*s", (int)(t[b].s + t[b].n + quoted(&t[b], sql) - x), x,
+                                         (int)(t[e - 1].s + t[e - 1].n + quoted(&t[e - 1], sql) - y), y);
+    sqlite3_stmt *st = NULL;
+    if (sqlite3_prepare_v2(db, sel, -1, &st, NULL) == SQLITE_OK && st) {
+        if (!(d = sqlite3_column_decltype(st, 0)) && !(d = exprdecl(st, 0, buf))) d = arithdecl(st, 0, buf);
+        kind = kind_of(d, d || sqlite3_step(st) != SQLITE_ROW ? SQLITE_NULL : sqlite3_column_type(st, 0), len, scale);
+    }
+    sqlite3_finalize(st);
+    sqlite3_free(sel);
+    return kind;
+}
+
 static void describe_parameters(req_t *r, MpDcHostColumnInfo *out)
 {
     tok_t *t;
@@ -626,12 +734,18 @@ static void describe_parameters(req_t *r, MpDcHostColumnInfo *out)
         if (idx > maxIdx) maxIdx = idx;
         if (idx < 1 || idx > r->npar || kinds[idx] >= 0) continue;
         const tok_t *col = NULL;
-        int kind = -1;
-        if (k >= 2 && is_cmp(&t[k - 1]) && t[k - 2].k == 'i') col = &t[k - 2];
-        else if (k + 2 < n && is_cmp(&t[k + 1]) && t[k + 2].k == 'i') col = &t[k + 2];
+        int kind = -1, a = -1, b = -1;                           /* the operand t[a..b] the marker meets */
+        if (k >= 2 && is_cmp(&t[k - 1])) b = k - 2, a = operand_end(t, n, b, -1);
+        else if (k + 2 < n && is_cmp(&t[k + 1]) && t[k + 2].k != 'n') a = k + 2, b = operand_end(t, n, a, 1);
         else if (k + 2 < n && is_cmp(&t[k + 1]) && t[k + 2].k == 'n')
             kind = memchr(t[k + 2].s, '.', t[k + 2].n) || memchr(t[k + 2].s, 'E', t[k + 2].n)
                    || memchr(t[k + 2].s, 'e', t[k + 2].n) ? K_DOUBLE : K_INT;
+        else if (k >= 2 && (is_word(&t[k - 1], "BETWEEN") || (k >= 4 && is_word(&t[k - 1], "AND") && is_word(&t[k - 3], "BETWEEN")))) {
+            b = is_word(&t[k - 1], "BETWEEN") ? k - 2 : k - 4;   /* x [NOT] BETWEEN ? AND ? */
+            b -= b > 0 && is_word(&t[b], "NOT");
+            a = operand_end(t, n, b, -1);
+        }
+        else if (k >= 2 && is_op(&t[k - 1], "(") && call_kind(t, n, k - 2) >= 0) kind = call_kind(t, n, k - 2);
         else if (values && depth == 1 && (is_op(&t[k - 1], "(") || is_op(&t[k - 1], ","))) {
             int c = list;                                        /* the item-th name of the column list */
             for (int m = 0; c >= 0 && c < n && !is_op(&t[c], ")"); c++)
@@ -639,6 +753,10 @@ static void describe_parameters(req_t *r, MpDcHostColumnInfo *out)
             if (c >= 0 && c < n && t[c].k == 'i') col = &t[c];
             else if (list < 0) kind = position_kind(r->c->db, schema, table, item, &lens[idx], &scales[idx]);
         }
+        int plain = a >= 0 && b >= a;                            /* a column's name (schema.table.column) */
+        for (int m = a; plain && m <= b; m++) plain = t[m].k == 'i' || is_op(&t[m], ".");
+        if (plain) col = &t[b];
+        else if (a >= 0 && b >= a) kind = operand_kind(r->c->db, sqlite3_sql(r->st), t, n, a, b, &lens[idx], &scales[idx]);
         if (col) kind = column_kind(r->c->db, t, n, col, &lens[idx], &scales[idx]);
         kinds[idx] = kind;
     }
@@ -655,17 +773,19 @@ static void describe_parameters(req_t *r, MpDcHostColumnInfo *out)
 
 /* This family's catalog SQL for SQLite: QSYS2.<view> and SYSIBM.<view> (or with '/') become the
    temporary tables catalog.c fills, CURRENT_SERVER the relational database's name, the special
-   registers of the time the local time (REGISTER), and FOR FETCH ONLY / FOR READ ONLY are dropped.
+   registers of the time the local time (REGISTER), CAST(x AS DATE), TIME or TIMESTAMP DATE(x) ...
+   (SQLite's CAST gives a number), and FOR FETCH ONLY / FOR READ ONLY are dropped.
    NULL when the text has none of them. */
 static char *translate(conn_t *c, const char *q)
 {
     tok_t *t;
-    int n = tokenize(q, &t), changed = 0;
+    int n = tokenize(q, &t), changed = 0, as = -1, e;
     size_t cap = strlen(q) + 64 * (size_t)n + 1, len = 0;
     char *o = malloc(cap);
     const char *prev = q;
     for (int k = 0; k < n; k++) {
         const tok_t *a = &t[k];
+        if (k == as) { prev = t[k + 1].s + t[k + 1].n; k++; continue; }    /* AS DATE of a CAST read as DATE(x) */
         len += (size_t)snprintf(o + len, cap - len, "%.*s", (int)(a->s - prev), prev);
         prev = a->s + a->n;
         if ((is_word(a, "QSYS2") || is_word(a, "SYSIBM")) && k + 2 < n && (is_op(&t[k + 1], ".") || is_op(&t[k + 1], "/"))
@@ -696,6 +816,12 @@ static char *translate(conn_t *c, const char *q)
             len += (size_t)snprintf(o + len, cap - len, "%s", REGISTER[reg][1]);
             prev = t[k].s + t[k].n;
             changed = 1;
+            continue;
+        }
+        if (is_word(a, "CAST") && k + 1 < n && is_op(&t[k + 1], "(") && (e = matching(t, n, k + 1, 1)) > k + 3
+            && is_word(&t[e - 2], "AS") && is_one_of(&t[e - 1], "DATE TIME TIMESTAMP")) {
+            len += (size_t)snprintf(o + len, cap - len, "%.*s", t[e - 1].n, t[e - 1].s);
+            as = e - 2; changed = 1;
             continue;
         }
         if (is_word(a, "FOR") && k + 2 < n && (is_word(&t[k + 1], "FETCH") || is_word(&t[k + 1], "READ")) && is_word(&t[k + 2], "ONLY")) {
@@ -947,7 +1073,19 @@ static int bind(req_t *r, const MpDcData *v, uint32_t count)
             case PC_DOUBLE: rc = sqlite3_bind_double(r->st, p, d->v.d); break;
             case PC_BINARY: case PC_CHAR: case PC_DATAXFER:
                 rc = sqlite3_bind_blob(r->st, p, d->pointer ? d->pointer : "", (int)d->v.length, SQLITE_TRANSIENT); break;
-            default: rc = sqlite3_bind_text16(r->st, p, d->pointer ? d->pointer : (void *)t_none, (int)d->v.length, SQLITE_TRANSIENT);
+            default:
+                if (r->pars[i].kind == K_DEC && d->pointer) {   /* a decimal's text: a number, as its column would take it */
+                    char b[64], *e;
+                    size_t m = d->v.length / sizeof(WCH) < 63 ? d->v.length / sizeof(WCH) : 63;
+                    for (size_t c = 0; c < m; c++) b[c] = (char)((const WCH *)d->pointer)[c];
+                    b[m] = 0;
+                    double f = strtod(b, &e);
+                    if (m && !*e) {
+                        rc = strpbrk(b, ".eE") || f > 9e18 || f < -9e18 ? sqlite3_bind_double(r->st, p, f) : sqlite3_bind_int64(r->st, p, strtoll(b, NULL, 10));
+                        break;
+                    }
+                }
+                rc = sqlite3_bind_text16(r->st, p, d->pointer ? d->pointer : (void *)t_none, (int)d->v.length, SQLITE_TRANSIENT);
         }
         if (rc != SQLITE_OK) return sql_fail(&r->err, r->c->db);
     }
@@ -1160,7 +1298,7 @@ int DcDnConnect(int fn, conn_t *c, void *parms)
         }
         sqlite3_busy_timeout(c->db, 5000);
         sqlite3_exec(c->db, EXPRTYPE_TABLE, NULL, NULL, NULL);
-        datetime_functions(c->db);
+        datetime_server_functions(c->db);
         sqlite3_create_function(c->db, "cwbdc_coltype", 2, SQLITE_UTF8 | SQLITE_DETERMINISTIC, NULL, coltype, NULL, NULL);
         for (int i = 0; i < 63 && (c->rdb[i] = (char)toupper((unsigned char)(*rdb ? rdb : "LOCAL")[i])); i++) ;
         p->ServerVersion = 0x070100;
