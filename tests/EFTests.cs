@@ -419,6 +419,7 @@ namespace BackEnd.Tests
                     db.SaveChanges();
                     Assert.Equal(new[] { "b", "c" }, db.Books.Where(b => b.Author.Name == "Ann").OrderBy(b => b.Title).Skip(1).Take(2).Select(b => b.Title));
                     Assert.Equal(new[] { "c", "d" }, db.Books.OrderBy(b => b.Author.Name).ThenBy(b => b.Title).Skip(2).ToList().Select(b => b.Title));
+                    Assert.Equal(new[] { "Ann" }, db.Books.OrderBy(b => b.Title).Skip(1).Select(b => b.Author.Name).Distinct());
                 }
             }
             finally

@@ -550,8 +550,9 @@ namespace IBM.Data.DB2.EntityFramework
             {
                 Symbol fromSymbol;
                 TypeUsage inputType = MetadataHelpers.GetElementTypeUsage(e.Argument.ResultType);
-                result = CreateNewSelectStatement(result, "distinct", inputType, out fromSymbol);
-                AddFromSymbol(result, "distinct", fromSymbol, false);
+                // Not "distinct": a name is written bare where names are not quoted, and DISTINCT is reserved.
+                result = CreateNewSelectStatement(result, "dist", inputType, out fromSymbol);
+                AddFromSymbol(result, "dist", fromSymbol, false);
             }
             result.IsDistinct = true;
             return result;
