@@ -1184,4 +1184,82 @@ public class DB2Tests : IDisposable
                 Assert.Equal(new object[] { 6L, 7000000001L }, new[] { reader.Read() ? reader.GetValue(0) : null, reader.Read() ? reader.GetValue(0) : null });
         }
     }
+
+    // Issue 46: the issue's table, two timestamps written in the server's form and one sent as a parameter
+    void Lines()
+    {
+        Run("CREATE TABLE line (id INTEGER NOT NULL PRIMARY KEY, price DECIMAL(9,2), qty INTEGER, stamp TIMESTAMP)");
+        Run("INSERT INTO line VALUES (1, 2.50, 4, '2025-03-04-10.11.12.000000'), (2, 1.25, 3, '2025-03-04-18.00.00.000000'), (3, 3.00, 1, ?)",
+            new DateTime(2025, 3, 5, 9, 0, 0));
+    }
+
+    string Ids(string sql, params object[] values)         // the first column of the rows
+    {
+        using (DB2Command cmd = new DB2Command(sql, conn))
+        {
+            foreach (object value in values)
+                cmd.Parameters.Add(new DB2Parameter("p" + cmd.Parameters.Count, value));
+            using (DB2DataReader r = cmd.ExecuteReader())
+                return string.Join(" ", Enumerable.Range(0, 9).TakeWhile(i => r.Read()).Select(i => r.GetValue(0)));
+        }
+    }
+
+    [Fact]
+    public void ADecimalParameterComparesAsANumberWithAnExpression()
+    {
+        Lines();
+        Assert.Equal(new[] { "1", "2 3", "1 4", "1 3", "1" }, new[] { Ids("SELECT id FROM line WHERE price * qty > ? ORDER BY id", 5.00m),
+            Ids("SELECT id FROM line WHERE price * qty < ? ORDER BY id", 5.00m), Ids("SELECT qty FROM line GROUP BY qty HAVING SUM(price) > ? ORDER BY qty", 2.00m),
+            Ids("SELECT id FROM line WHERE COALESCE(price, 0) >= ? ORDER BY id", 2.50m), Ids("SELECT id FROM line WHERE price = ?", 2.50m) });
+    }
+
+    [Fact]
+    public void CurrentDateAndCurrentTimeAreTheLocalDateAndTime()
+    {
+        Lines();
+        Assert.Equal("3", Ids("SELECT COUNT(*) FROM line WHERE stamp < CURRENT DATE"));
+        using (DB2Command cmd = new DB2Command("SELECT CURRENT DATE, CURRENT TIME, CURRENT TIMESTAMP FROM SYSIBM.SYSDUMMY1", conn))
+        using (DB2DataReader r = cmd.ExecuteReader())
+        {
+            Assert.Equal("DATE TIME TIMESTAMP", string.Join(" ", Enumerable.Range(0, 3).Select(r.GetDataTypeName)));
+            Assert.True(r.Read());
+            DateTime now = r.GetDateTime(2);
+            Assert.True((DateTime.Now - now).Duration() < TimeSpan.FromMinutes(1));
+            Assert.Equal(new object[] { now.Date, new TimeSpan(now.Hour, now.Minute, now.Second) }, new object[] { r.GetDateTime(0), r.GetTimeSpan(1) });
+        }
+    }
+
+    [Fact]
+    public void CursorClausesRunAsWithoutThem()
+    {
+        Lines();
+        foreach (string c in new[] { "FOR READ ONLY", "FOR FETCH ONLY", "WITH UR", "WITH CS", "WITH RS", "FOR READ ONLY WITH RR", "FOR UPDATE OF price" })
+            Assert.Equal("1 2 3", Ids("SELECT id FROM line ORDER BY id " + c));
+        foreach (string c in new[] { "FOR READ ONLY", "FOR FETCH ONLY WITH CS", "FOR UPDATE OF price", "FOR UPDATE" })
+            using (DB2Command cmd = new DB2Command("SELECT id, price FROM line " + c, conn))
+            using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable | DB2ResultSetOptions.Sensitive | DB2ResultSetOptions.Updatable))
+            {
+                Assert.Equal(c.StartsWith("FOR UPDATE"), rs.Updatable);
+                Assert.True(rs.ReadFirst());
+                if (rs.Updatable) { rs.SetDecimal(1, 9.5m); rs.Update(); }
+            }
+        Assert.Equal(9.5m, Scalar("SELECT price FROM line WHERE id = 1"));
+    }
+
+    [Fact]
+    public void LabelledDurationsChangeADateOrATimestampInEitherForm()
+    {
+        Lines();
+        using (DB2Command cmd = new DB2Command("SELECT (stamp + 1 DAYS), stamp + 1 DAY, stamp - 2 HOURS, stamp + 1 MONTH - 30 SECONDS, CURRENT DATE - 30 DAYS FROM line ORDER BY id", conn))
+        using (DB2DataReader r = cmd.ExecuteReader())
+        {
+            Assert.Equal("TIMESTAMP TIMESTAMP TIMESTAMP TIMESTAMP DATE", string.Join(" ", Enumerable.Range(0, 5).Select(r.GetDataTypeName)));
+            Assert.True(r.Read());
+            Assert.Equal(new object[] { new DateTime(2025, 3, 5, 10, 11, 12), new DateTime(2025, 3, 5, 10, 11, 12), new DateTime(2025, 3, 4, 8, 11, 12),
+                new DateTime(2025, 4, 4, 10, 10, 42), DateTime.Today.AddDays(-30) }, Enumerable.Range(0, 5).Select(r.GetValue));
+            Assert.True(r.Read() && r.Read());
+            Assert.Equal(new DateTime(2025, 3, 6, 9, 0, 0), r.GetDateTime(1));
+        }
+        Assert.Equal("1 2 3", Ids("SELECT id FROM line WHERE stamp > CURRENT TIMESTAMP - 5 YEARS AND stamp < CURRENT DATE - 30 DAYS ORDER BY id"));
+    }
 }

@@ -5,10 +5,10 @@
  * (first, last, absolute, relative, as DB2DataBuffer.FetchScroll asks), SQLGetWorkingDataSetADONET
  * the buffers and the cursor name that go with it. Through a keyset cursor over one table whose rows
  * it reads with their row ids (others are read-only: a join, a compound, a WITH, a view, a DISTINCT, a
- * GROUP BY), SQLExecResultSetADONET runs the updates, inserts and deletes a DB2ResultSet builds (a
- * positioned "WHERE CURRENT OF" changes the current row alone, by the row id kept with it when the
- * rows were loaded; an updated row is read anew) and SQLDeleteWcoADONET deletes the current row, which
- * then reads as deleted.
+ * GROUP BY, FOR READ ONLY or FETCH ONLY), SQLExecResultSetADONET runs the updates, inserts and deletes
+ * a DB2ResultSet builds (a positioned "WHERE CURRENT OF" changes the current row alone, by the row id
+ * kept with it when the rows were loaded; an updated row is read anew) and SQLDeleteWcoADONET deletes
+ * the current row, which then reads as deleted.
  */
 #include "cli.h"
 
@@ -85,14 +85,15 @@ static const char *pastcomments(const char *p)
 
 /* the statement's text with each row's id after its columns (", rowid" before its own FROM); NULL for
    a SELECT DISTINCT or one with a GROUP BY, whose rows the ids would make more or name one of many,
-   and for a WITH, whose tables have no ids (joined to one, a table's ids would seem the rows') */
+   for a WITH, whose tables have no ids (joined to one, a table's ids would seem the rows'), and for
+   one written FOR READ ONLY or FOR FETCH ONLY (translate.c leaves a comment of it) */
 static char *withrowid(sqlite3_stmt *st)
 {
     const char *sql = sqlite3_sql(st), *p = sql, *from = NULL;
     char first[16] = "", word[16] = "";
     sscanf(pastcomments(sql), "%15[A-Za-z]", first);
     sscanf(pastcomments(pastcomments(sql) + strlen(first)), "%15[A-Za-z0-9_]", word);
-    if (!strcasecmp(first, "WITH") || !strcasecmp(word, "DISTINCT")) return NULL;
+    if (!strcasecmp(first, "WITH") || !strcasecmp(word, "DISTINCT") || strstr(sql, "/* FOR READ ONLY */")) return NULL;
     for (int depth = 0; p && *p; p++)
         if (*p == '\'' || *p == '"') { if (!(p = strchr(p + 1, *p))) break; }
         else if (!strncmp(p, "--", 2) || !strncmp(p, "/*", 2)) p = pastcomments(p) - 1;

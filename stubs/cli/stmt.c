@@ -56,12 +56,14 @@ short SQLPrepareADONET(stmt *s, const u16 *text, int behavior, int timeout)
     return prepare(s, text);
 }
 
-/* the DD type of marker at (from 1) as describeparams gives it: the column the marker meets */
-static u16 markertype(stmt *s, int at)
+/* the DD type of marker at (from 1) as describeparams gives it: the column the marker meets; its length in *len (if not NULL) */
+static u16 markertype(stmt *s, int at, uint32_t *len)
 {
     unsigned char *dd = describeparams(s);
+    size_t o = s->c->h.ifx ? sizeof(ifxheader) + 16 * (size_t)(at - 1) : sizeof(ddheader) + 24 * (size_t)(at - 1);
     u16 t = 0;
-    if (dd) memcpy(&t, dd + (s->c->h.ifx ? sizeof(ifxheader) + 16 * (size_t)(at - 1) : sizeof(ddheader) + 24 * (size_t)(at - 1)) + 8, 2);
+    if (dd) memcpy(&t, dd + o + 8, 2);
+    if (dd && len) memcpy(len, dd + o + 4, 4);
     free(dd);
     return t;
 }
@@ -93,7 +95,7 @@ int bindparams(stmt *s, int n, unsigned char *info)
         case C_BINARY: rc = sqlite3_bind_blob(s->st, at, d, len, SQLITE_TRANSIENT); break;
         case C_DATE: case C_TIME: case C_TIMESTAMP: {      /* in the form of the column the marker meets, as the server converts it */
             int16_t *t = d; char buf[64];
-            u16 to = markertype(s, at);
+            u16 to = markertype(s, at, NULL);
             int ts = p->cType == C_TIMESTAMP;
             if (p->cType == C_DATE || (ts && to == DD_DATE))
                 snprintf(buf, sizeof buf, "%04d-%02d-%02d%s", t[0], t[1], t[2], to == DD_TIMESTAMP ? " 00:00:00.000000" : "");
@@ -103,15 +105,26 @@ int bindparams(stmt *s, int n, unsigned char *info)
             rc = sqlite3_bind_text(s->st, at, buf, -1, SQLITE_TRANSIENT);
             break;
         }
-        case C_DECIMAL_OLEDB: {        /* System.Decimal: flags, hi, lo, mid; kept as its digits */
+        case C_DECIMAL_OLEDB: {        /* System.Decimal: flags, hi, lo, mid */
             uint32_t *w = d;
-            unsigned __int128 v = ((unsigned __int128)w[1] << 64) | ((uint64_t)w[3] << 32) | w[2];
+            unsigned __int128 v = ((unsigned __int128)w[1] << 64) | ((uint64_t)w[3] << 32) | w[2], m = v, unit = 1;
             char buf[48], *e = buf + sizeof buf - 1;
-            int sc = (w[0] >> 16) & 0xff;
+            int sc = (w[0] >> 16) & 0xff, nd = 0;
             *e = 0;
-            for (int k = 0; v || k <= sc; k++, v /= 10) { if (k == sc && sc) *--e = '.'; *--e = '0' + (int)(v % 10); }
+            for (int k = 0; v || k <= sc; k++, v /= 10) { if (k == sc && sc) *--e = '.'; *--e = '0' + (int)(v % 10); nd += v > 0; }
             if (w[0] >> 31) *--e = '-';
-            rc = sqlite3_bind_text(s->st, at, e, -1, SQLITE_TRANSIENT);
+            for (int k = 0; k < sc; k++) unit *= 10;
+            /* a number, which SQLite compares as one with any expression (text becomes a number only beside a
+               column of numeric affinity): an integer where it is whole, else a double where it has the 15
+               digits a double keeps; its digits where they are more (which such a column makes a double, as
+               before) and where the marker meets a character column (VARCHAR with a length: 32672 is
+               describeparams' VARCHAR for a marker that meets none) */
+            uint32_t size = 0;
+            int whole = m % unit == 0 && m / unit <= INT64_MAX;
+            if ((markertype(s, at, &size) == DD_VARCHAR && size != 32672) || (!whole && nd > 15))
+                rc = sqlite3_bind_text(s->st, at, e, -1, SQLITE_TRANSIENT);
+            else if (whole) rc = sqlite3_bind_int64(s->st, at, (int64_t)(m / unit) * (w[0] >> 31 ? -1 : 1));
+            else rc = sqlite3_bind_double(s->st, at, strtod(e, NULL));
             break;
         }
         default:

@@ -9,13 +9,14 @@
  *   CREATE INDEX s.i ON s.t, REFERENCES s.t        -> the table unqualified (SQLite keeps both in s)
  *   ALTER TABLE s.t ADD CONSTRAINT ... FOREIGN KEY -> the constraint written into the table's schema
  *   NOT NULL WITH DEFAULT, RENAME TABLE t TO n     -> NOT NULL DEFAULT the type's value, ALTER TABLE t RENAME TO n
- *   (a + n DAYS) and YEARS ... SECONDS             -> TIMESTAMP(strftime(..., a, n || ' days'))
- *   (a + n MONTHS), (a + n YEARS)                  -> ADDMONTHS(a, n), the day kept within the month
- *   COUNT_BIG(x), CURRENT TIMESTAMP                -> BIGINT(COUNT(x)), the local time
+ *   a + n DAYS, (a - n YEAR) ... SECONDS           -> ADDDAYS(a, n), ADDYEARS(a, -n) ... (months, years: the day kept within the month)
+ *   COUNT_BIG(x)                                   -> BIGINT(COUNT(x))
+ *   CURRENT TIMESTAMP, CURRENT DATE, CURRENT TIME  -> the local time, typed as the register
  *   VARCHAR(n) FOR BIT DATA                        -> VARCHAR FOR BIT DATA(n) (SQLite's type names)
  *   (select) AS t(c1, c2)                          -> (WITH t(c1, c2) AS (select) SELECT * FROM t) AS t
  *   LEFT(s, n), RIGHT(s, n)                        -> LEFTCHARS, RIGHTCHARS (LEFT, RIGHT are join words)
  *   SYSIBM.SYSDUMMY1, SYSCAT.TABLES                -> a row, a query of the schemas' tables
+ *   FOR READ ONLY, FOR UPDATE [OF c], WITH UR ...  -> dropped at the end (FOR READ ONLY left as a comment: read-only)
  * and the functions SqlGenerator writes (CONCAT, YEAR ... MICROSECOND, DAYOFYEAR, DAYS, DATE, TIME, TIMESTAMP,
  * LOCATE, LEFT, RIGHT, TRUNCATE, MOD, BITAND ...) are registered on each connection. LIKE compares case
  * as the server does: x LIKE p is written x REGEXP p, a function that matches p as a GLOB (SQLite's LIKE,
@@ -29,6 +30,7 @@
 #include "exprtype.h"
 #include "proc.h"
 #include <pwd.h>
+#include <time.h>
 
 /* ---- functions ---- */
 
@@ -48,18 +50,30 @@ static void datepart(sqlite3_context *cx, int argc, sqlite3_value **argv)
     sqlite3_result_int64(cx, p * 365 + p / 4 - p / 100 + p / 400 + doy);
 }
 
-/* ADDMONTHS(a, n): a timestamp n months on, its day the month's last where the month is shorter */
-static void addmonths(sqlite3_context *cx, int argc, sqlite3_value **argv)
+/* ADDYEARS(a, n), ADDMONTHS, ADDDAYS, ADDHOURS, ADDMINUTES, ADDSECONDS: a + n YEARS ..., a labelled duration, in a's form
+   (a date stays a date, a timestamp comes in the form the stand-in stores one); months and years keep the day within the month */
+static void addduration(sqlite3_context *cx, int argc, sqlite3_value **argv)
 {
     (void)argc;
-    int f[7];
+    int f[7], k = (int)(intptr_t)sqlite3_user_data(cx);
     char buf[40];
     if (!fields(argv[0], f) || sqlite3_value_type(argv[1]) == SQLITE_NULL) return;
-    int64_t m = (int64_t)f[0] * 12 + f[1] - 1 + sqlite3_value_int64(argv[1]);
-    int y = (int)(m / 12), mo = (int)(m % 12) + 1, leap = (y % 4 == 0 && y % 100) || y % 400 == 0;
-    static const int days[] = { 31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31 };
-    int last = days[mo - 1] + (mo == 2 && leap);
-    snprintf(buf, sizeof buf, "%04d-%02d-%02d %02d:%02d:%02d.%06d", y, mo, f[2] > last ? last : f[2], f[3], f[4], f[5], f[6]);
+    int64_t n = sqlite3_value_int64(argv[1]);
+    if (k < 2) {
+        int64_t m = (int64_t)f[0] * 12 + f[1] - 1 + n * (k ? 1 : 12);
+        int y = (int)(m / 12), mo = (int)(m % 12) + 1, leap = (y % 4 == 0 && y % 100) || y % 400 == 0;
+        static const int days[] = { 31, 28, 31, 30, 31, 30, 31, 31, 30, 31, 30, 31 };
+        int last = days[mo - 1] + (mo == 2 && leap);
+        f[0] = y; f[1] = mo; f[2] = f[2] > last ? last : f[2];
+    } else {
+        static const int secs[] = { 0, 0, 86400, 3600, 60, 1 };
+        struct tm t = { .tm_year = f[0] - 1900, .tm_mon = f[1] - 1, .tm_mday = f[2], .tm_hour = f[3], .tm_min = f[4], .tm_sec = f[5] };
+        time_t at = timegm(&t) + (time_t)(n * secs[k]);
+        gmtime_r(&at, &t);
+        f[0] = t.tm_year + 1900; f[1] = t.tm_mon + 1; f[2] = t.tm_mday; f[3] = t.tm_hour; f[4] = t.tm_min; f[5] = t.tm_sec;
+    }
+    if (sqlite3_value_bytes(argv[0]) <= 10) snprintf(buf, sizeof buf, "%04d-%02d-%02d", f[0], f[1], f[2]);
+    else snprintf(buf, sizeof buf, "%04d-%02d-%02d %02d:%02d:%02d.%06d", f[0], f[1], f[2], f[3], f[4], f[5], f[6]);
     sqlite3_result_text(cx, buf, -1, SQLITE_TRANSIENT);
 }
 
@@ -251,13 +265,14 @@ void translate_open(sqlite3 *db)
     sqlite3_exec(db, "PRAGMA foreign_keys = ON; " EXPRTYPE_TABLE, 0, 0, 0);   /* exprdecl */
     static const char *const parts[] = { "YEAR", "MONTH", "DAY", "HOUR", "MINUTE", "SECOND", "MICROSECOND", "DAYOFYEAR", "DAYS" };
     static const char *const bitnames[] = { "BITAND", "BITOR", "BITXOR", "BITNOT" };
+    static const char *const adds[] = { "ADDYEARS", "ADDMONTHS", "ADDDAYS", "ADDHOURS", "ADDMINUTES", "ADDSECONDS" };
     int f = SQLITE_UTF8 | SQLITE_DETERMINISTIC;
     for (int i = 0; i < 9; i++) sqlite3_create_function(db, parts[i], 1, f, (void *)(intptr_t)i, datepart, 0, 0);
     for (int i = 0; i < 4; i++) sqlite3_create_function(db, bitnames[i], i < 3 ? 2 : 1, f, (void *)(intptr_t)i, bits, 0, 0);
     datetime_functions(db);
     sqlite3_create_function(db, "CONCAT", 2, f, 0, concat, 0, 0);
     sqlite3_create_function(db, "MOD", 2, f, 0, mod, 0, 0);
-    sqlite3_create_function(db, "ADDMONTHS", 2, f, 0, addmonths, 0, 0);
+    for (int i = 0; i < 6; i++) sqlite3_create_function(db, adds[i], 2, f, (void *)(intptr_t)i, addduration, 0, 0);
     sqlite3_create_function(db, "REGEXP", 2, f, 0, like, 0, 0);
     sqlite3_create_function(db, "REGEXP", 3, f, 0, like, 0, 0);
     sqlite3_create_function(db, "BIGINT", 1, f, 0, bigint, 0, 0);
@@ -344,6 +359,20 @@ static char *rewrite(sqlite3 *db, char *s)
     const char *e, *x;
     char *p;
     while (isspace((unsigned char)*s)) s = splice(s, s, s + 1, "");
+    /* the cursor's clauses at the end, WITH UR (CS, RS, RR) and FOR UPDATE [OF c, ...], run as without them, and FOR READ
+       ONLY (FETCH ONLY) too, written as a comment that keeps the cursor read-only (cursor.c) */
+    static const char *const clauses[] = { "WITH UR", "WITH CS", "WITH RS", "WITH RR", "FOR UPDATE", "FOR READ ONLY", "FOR FETCH ONLY" };
+    int readonly = 0;
+    for (int k = 0; k < 7; k++)
+        for (const char *at = s; (p = find((char *)at, clauses[k], &e)); at = p + 1) {
+            if (k == 4 && (x = words(e + strspn(e, " \t\r\n"), "OF")))
+                for (e = x; *e && (wordch(*e) || strchr(" \t\r\n,.\"", *e)); e++);
+            if (e[strspn(e, " \t\r\n;")]) continue;
+            readonly |= k > 4;
+            *p = 0; k = -1;
+            break;
+        }
+    if (readonly) { char *o = sqlite3_mprintf("%s/* FOR READ ONLY */", s); sqlite3_free(s); s = o; }
     /* SELECT cols FROM FINAL TABLE (INSERT ...) */
     if (words(s, "SELECT") && (p = find(s, "FROM FINAL TABLE", &e)) && (x = strrchr(e, ')'))) {
         while (isspace((unsigned char)*e)) e++;
@@ -391,28 +420,53 @@ static char *rewrite(sqlite3 *db, char *s)
             if (!(n = words(r, "UNIQUE")) && !(n = words(r, "ON ROLLBACK RETAIN CURSORS"))) n = words(r, "ON ROLLBACK RETAIN LOCKS");
         if (!*r) s[x - s] = 0;
     }
-    /* (a + n DAYS) and the other units, as the generator writes AddDays ...: SQLite's date modifiers */
-    static const char *const units[] = { "YEARS", "MONTHS", "DAYS", "HOURS", "MINUTES", "SECONDS" };
-    for (int k = 0; k < 6; k++)
-        for (const char *at = s; (p = find((char *)at, units[k], &e)); at = p + 1) {
-            const char *n = p, *open = p;
-            while (n > s && isspace((unsigned char)n[-1])) n--;
-            const char *b = n;
-            while (b > s && (wordch(b[-1]) || b[-1] == '?' || b[-1] == '@' || b[-1] == '.' || b[-1] == '-')) b--;
-            if (*e != ')' || b == n || b - s < 4 || strncmp(b - 3, " + ", 3)) continue;
-            for (int depth = 0; open > s; open--) {
-                if (*open == ')') depth++;
-                else if (*open == '(' && depth-- == 0) break;
-            }
-            if (*open != '(') continue;
-            char *r = k < 2 ? sqlite3_mprintf("ADDMONTHS(%.*s, (%.*s) * %d)", (int)(b - 3 - open - 1), open + 1, (int)(n - b), b, k ? 1 : 12)
-                : sqlite3_mprintf("TIMESTAMP(strftime('%%Y-%%m-%%d %%H:%%M:%%f', %.*s, (%.*s) || ' %.*s'))",
-                                      (int)(b - 3 - open - 1), open + 1, (int)(n - b), b, (int)(strlen(units[k]) - 1), units[k]);
-            size_t o = open - s;
-            s = splice(s, open, e + 1, r);
-            sqlite3_free(r);
-            p = s + o;
+    /* the registers CURRENT TIMESTAMP, DATE, TIME: the local time, cast to a text type named for the register, which SQLite
+       keeps as text and exprtype.c reads as the register's type (a CAST to a date type) */
+    static const char *const registers[][2] = {
+        { "CURRENT TIMESTAMP", "(CAST(strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime') AS TEXT TIMESTAMP))" },
+        { "CURRENT DATE", "(CAST(strftime('%Y-%m-%d', 'now', 'localtime') AS TEXT DATE))" },
+        { "CURRENT TIME", "(CAST(strftime('%H:%M:%S', 'now', 'localtime') AS TEXT TIME))" } };
+    for (int k = 0; k < 3; k++)
+        while ((p = find(s, registers[k][0], &e))) s = splice(s, p, e, registers[k][1]);
+    /* labelled durations, a + n DAYS or a - n DAYS and the other units, singular or plural, in parentheses (as the generator
+       writes AddDays ...) or not, from the first: ADDDAYS(a, n) ..., written COALESCE(ADDDAYS(a, n), a), which exprtype.c
+       types as a (a COALESCE by its values; an a that holds a marker is written once). a is the operand before the sign:
+       a name, a marker, a literal, a call, a parenthesis (a register, as above), a CASE */
+    static const char *const units[] = { "YEARS", "YEAR", "MONTHS", "MONTH", "DAYS", "DAY", "HOURS", "HOUR", "MINUTES", "MINUTE", "SECONDS", "SECOND" };
+    for (const char *at = s;;) {
+        int k = -1;
+        for (int j = 0; j < 12; j++) {
+            const char *je, *jp = find((char *)at, units[j], &je);
+            if (jp && (k < 0 || jp < p)) { p = (char *)jp; e = je; k = j / 2; }
         }
+        if (k < 0) break;
+        at = p + 1;
+        const char *n = p, *b, *op, *a, *as;
+        while (n > s && isspace((unsigned char)n[-1])) n--;
+        for (b = n; b > s && (wordch(b[-1]) || strchr("?@.:", b[-1])); b--);
+        for (op = b; op > s && isspace((unsigned char)op[-1]); op--);
+        if (b == n || e[strspn(e, " \t\r\n")] == '(' || op == s || (op[-1] != '+' && op[-1] != '-')) continue;
+        for (a = --op; a > s && isspace((unsigned char)a[-1]); a--);
+        if (op == b - 1 && a > s && (a[-1] == '+' || a[-1] == '-'))                 /* a + -1 DAYS */
+            for (b = op, op = --a; a > s && isspace((unsigned char)a[-1]); a--);
+        as = a;
+        if (as > s && as[-1] == ')') {
+            for (int depth = 0; --as > s && !(*as == '(' && --depth == 0);) depth += *as == ')';
+            while (as > s && (wordch(as[-1]) || as[-1] == '.')) as--;
+        } else if (as > s && as[-1] == '\'') for (as -= 2; as > s && (*as != '\'' || as[-1] == '\''); as -= *as == '\'' ? 2 : 1);
+        else if (as - s > 3 && words(as - 3, "END") && !wordch(as[-4])) {
+            int depth = 1;
+            for (as -= 3; depth && --as > s;) depth += wordch(as[-1]) ? 0 : words(as, "END") ? 1 : words(as, "CASE") ? -1 : 0;
+        }
+        else while (as > s && (wordch(as[-1]) || strchr("?@.:\"", as[-1]))) as--;
+        if (as == a) continue;
+        char *r = sqlite3_mprintf(memchr(as, '?', a - as) ? "ADD%s(%.*s, %c(%.*s))" : "COALESCE(ADD%s(%.*s, %c(%.*s)), %.*s)",
+                                  units[2 * k], (int)(a - as), as, *op, (int)(n - b), b, (int)(a - as), as);
+        size_t o = as - s + strlen(r);
+        s = splice(s, as, e, r);
+        sqlite3_free(r);
+        at = s + o;
+    }
     while ((p = find(s, "COUNT_BIG", &e)) && *e == '(') {
         char *r = sqlite3_mprintf("BIGINT(COUNT%.*s)", (int)(closing(e) - e), e);
         s = splice(s, p, closing(e), r);
@@ -453,7 +507,6 @@ static char *rewrite(sqlite3 *db, char *s)
         for (const char *at = s; (p = find((char *)at, k ? "RIGHT" : "LEFT", &e)); at = p + 1)
             if (*e == '(') { size_t o = p - s; s = splice(s, p, e, k ? "RIGHTCHARS" : "LEFTCHARS"); p = s + o; }
     for (const char *at = s; (p = find((char *)at, "LIKE", &e)); at = p + 1) { size_t o = p - s; s = splice(s, p, e, "REGEXP"); p = s + o; }
-    while ((p = find(s, "CURRENT TIMESTAMP", &e))) s = splice(s, p, e, "strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime')");
     while ((p = find(s, "SYSIBM", &e)) && *e == '.' && (x = words(e + 1, "SYSDUMMY1"))) s = splice(s, p, x, "(SELECT 'Y' AS IBMREQD)");
     while ((p = find(s, "SYSCAT", &e)) && *e == '.' && (x = words(e + 1, "TABLES"))) {
         char *t = tables(db);
