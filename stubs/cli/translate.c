@@ -51,7 +51,8 @@ static void datepart(sqlite3_context *cx, int argc, sqlite3_value **argv)
 }
 
 /* ADDYEARS(a, n), ADDMONTHS, ADDDAYS, ADDHOURS, ADDMINUTES, ADDSECONDS: a + n YEARS ..., a labelled duration, in a's form
-   (a date stays a date, a timestamp comes in the form the stand-in stores one); months and years keep the day within the month */
+   (a date stays a date, a time a time, a timestamp comes in the form the stand-in stores one); months and years keep the
+   day within the month */
 static void addduration(sqlite3_context *cx, int argc, sqlite3_value **argv)
 {
     (void)argc;
@@ -59,6 +60,8 @@ static void addduration(sqlite3_context *cx, int argc, sqlite3_value **argv)
     char buf[40];
     if (!fields(argv[0], f) || sqlite3_value_type(argv[1]) == SQLITE_NULL) return;
     int64_t n = sqlite3_value_int64(argv[1]);
+    int time = !f[1];                              /* a time alone: on a day whose change it drops */
+    if (time) f[0] = 2000, f[1] = f[2] = 1;
     if (k < 2) {
         int64_t m = (int64_t)f[0] * 12 + f[1] - 1 + n * (k ? 1 : 12);
         int y = (int)(m / 12), mo = (int)(m % 12) + 1, leap = (y % 4 == 0 && y % 100) || y % 400 == 0;
@@ -72,7 +75,8 @@ static void addduration(sqlite3_context *cx, int argc, sqlite3_value **argv)
         gmtime_r(&at, &t);
         f[0] = t.tm_year + 1900; f[1] = t.tm_mon + 1; f[2] = t.tm_mday; f[3] = t.tm_hour; f[4] = t.tm_min; f[5] = t.tm_sec;
     }
-    if (sqlite3_value_bytes(argv[0]) <= 10) snprintf(buf, sizeof buf, "%04d-%02d-%02d", f[0], f[1], f[2]);
+    if (time) snprintf(buf, sizeof buf, "%02d:%02d:%02d", f[3], f[4], f[5]);
+    else if (sqlite3_value_bytes(argv[0]) <= 10) snprintf(buf, sizeof buf, "%04d-%02d-%02d", f[0], f[1], f[2]);
     else snprintf(buf, sizeof buf, "%04d-%02d-%02d %02d:%02d:%02d.%06d", f[0], f[1], f[2], f[3], f[4], f[5], f[6]);
     sqlite3_result_text(cx, buf, -1, SQLITE_TRANSIENT);
 }
