@@ -476,10 +476,8 @@ static int register_of(sqlite3_stmt *st, int j)
     return -1;
 }
 
-static int call_of(sqlite3_stmt *st, int j);
-
 /* Result columns: the declared type of the column, for an expression the type stubs/cli gives it
-   (exprtype.c), for DATE(x), TIME(x), TIMESTAMP(x) theirs, else that of its value in the first row;
+   (exprtype.c), else that of its value in the first row;
    base table, key and nullability from the table's definition. */
 static void describe_columns(req_t *r)
 {
@@ -491,9 +489,8 @@ static void describe_columns(req_t *r)
         char buf[64];
         const char *d = sqlite3_column_decltype(st, j);
         if (!d && !(d = exprdecl(st, j, buf))) d = arithdecl(st, j, buf);
-        int kind = kind_of(d, r->pending ? sqlite3_column_type(st, j) : SQLITE_NULL, &n, &s), c;
+        int kind = kind_of(d, r->pending ? sqlite3_column_type(st, j) : SQLITE_NULL, &n, &s);
         if (!sqlite3_column_decltype(st, j) && register_of(st, j) >= 0) kind = REGISTER_KIND[register_of(st, j)];
-        else if (!sqlite3_column_decltype(st, j) && (c = call_of(st, j)) >= 0) kind = c;
         memset(ci, 0, sizeof *ci);
         fill_type(ci, &r->cols[j], kind, n, s);
         if (kind == K_XML) { ci->ccsid = 1200; ci->xmlIsDoubleByte = 1; }   /* served so (cell), as 011's getChars counts */
@@ -592,23 +589,6 @@ static int call_kind(const tok_t *t, int n, int a)
     return is_word(&t[a], "DATE") ? K_DATE : is_word(&t[a], "TIME") ? K_TIME : is_word(&t[a], "TIMESTAMP") ? K_TS : -1;
 }
 
-/* The type of result column j where it is a call DATE(x), TIME(x) or TIMESTAMP(x), by its text or by
-   the name it is given (AS name); -1 where it is none. */
-static int call_of(sqlite3_stmt *st, int j)
-{
-    tok_t *t;
-    const char *name = sqlite3_column_name(st, j);
-    int n = tokenize(sqlite3_sql(st), &t), kind = -1;
-    for (int a = 0; a < n && kind < 0; a++) {
-        int e = call_kind(t, n, a) >= 0 ? matching(t, n, a + 1, 1) : -1, m = e + 1 + (e + 1 < n && is_word(&t[e + 1], "AS"));
-        if (e >= 0 && ((strlen(name) == (size_t)(t[e].s + 1 - t[a].s) && !strncmp(name, t[a].s, t[e].s + 1 - t[a].s))
-                       || (m < n && is_word(&t[m], name))))
-            kind = call_kind(t, n, a);
-    }
-    free(t);
-    return kind;
-}
-
 /* The far end of the operand a comparison meets, from t[i] on (dir 1) or back from t[i] (dir -1):
    terms (a name, schema.table.column, a call, a parenthesis, a literal, a marker) joined by + - * /,
    with a sign; -1 where none. The words that start a clause or a condition are no function's name. */
@@ -675,14 +655,12 @@ static int position_kind(sqlite3 *db, const char *schema, const char *table, int
 
 static int quoted(const tok_t *x, const char *sql) { return x->k == 'i' && x->s > sql && strchr("\"`[", x->s[-1]); }
 
-/* The type of the operand t[a..b] (not a column's name) that a marker meets: DATE(x), TIME(x) and
-   TIMESTAMP(x) theirs, else that of the result column of SELECT t[a..b] FROM the tables of its query
-   (its FROM clause, or UPDATE's table) as describe_columns types an expression (exprtype.c, else by its
-   first value); -1 where there is no such SELECT. */
+/* The type of the operand t[a..b] (not a column's name) that a marker meets: that of the result column
+   of SELECT t[a..b] FROM the tables of its query (its FROM clause, or UPDATE's table) as describe_columns
+   types an expression (exprtype.c, else by its first value); -1 where there is no such SELECT. */
 static int operand_kind(sqlite3 *db, const char *sql, const tok_t *t, int n, int a, int b, uint32_t *len, uint32_t *scale)
 {
-    int q, f, e, depth = 0, kind = call_kind(t, n, a);
-    if (kind >= 0 && matching(t, n, a + 1, 1) == b) return kind;
+    int q, f, e, depth = 0, kind = -1;
     for (q = a - 1; q >= 0; q--) {                               /* the query the operand stands in */
         depth += is_op(&t[q], ")") - is_op(&t[q], "(");
         if (depth < 0) depth = 0;                                /* out of a parenthesis around it */
