@@ -45,6 +45,7 @@
 #include "../cli/exprtype.h"                    /* an expression's type: stubs/cli's, built in too */
 #include "../cli/datetime.h"                    /* DATE(x), TIME(x), TIMESTAMP(x): stubs/cli's, built in too, in the server's forms */
 #include <ctype.h>
+#include <errno.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -657,7 +658,8 @@ static int quoted(const tok_t *x, const char *sql) { return x->k == 'i' && x->s 
 
 /* The type of the operand t[a..b] (not a column's name) that a marker meets: that of the result column
    of SELECT t[a..b] FROM the tables of its query (its FROM clause, or UPDATE's table) as describe_columns
-   types an expression (exprtype.c, else by its first value); -1 where there is no such SELECT. */
+   types an expression (exprtype.c, else by its first value that is not NULL); -1 where there is no
+   such SELECT. */
 static int operand_kind(sqlite3 *db, const char *sql, const tok_t *t, int n, int a, int b, uint32_t *len, uint32_t *scale)
 {
     int q, f, e, depth = 0, kind = -1;
@@ -678,8 +680,10 @@ static int operand_kind(sqlite3 *db, const char *sql, const tok_t *t, int n, int
                                          (int)(t[e - 1].s + t[e - 1].n + quoted(&t[e - 1], sql) - y), y);
     sqlite3_stmt *st = NULL;
     if (sqlite3_prepare_v2(db, sel, -1, &st, NULL) == SQLITE_OK && st) {
+        int vt = SQLITE_NULL;
         if (!(d = sqlite3_column_decltype(st, 0)) && !(d = exprdecl(st, 0, buf))) d = arithdecl(st, 0, buf);
-        kind = kind_of(d, d || sqlite3_step(st) != SQLITE_ROW ? SQLITE_NULL : sqlite3_column_type(st, 0), len, scale);
+        while (!d && vt == SQLITE_NULL && sqlite3_step(st) == SQLITE_ROW) vt = sqlite3_column_type(st, 0);
+        kind = kind_of(d, vt, len, scale);
     }
     sqlite3_finalize(st);
     sqlite3_free(sel);
@@ -1058,8 +1062,9 @@ static int bind(req_t *r, const MpDcData *v, uint32_t count)
                     for (size_t c = 0; c < m; c++) b[c] = (char)((const WCH *)d->pointer)[c];
                     b[m] = 0;
                     double f = strtod(b, &e);
+                    long long w = (errno = 0, strtoll(b, NULL, 10));     /* a whole one exactly, where an int64 holds it */
                     if (m && !*e) {
-                        rc = strpbrk(b, ".eE") || f > 9e18 || f < -9e18 ? sqlite3_bind_double(r->st, p, f) : sqlite3_bind_int64(r->st, p, strtoll(b, NULL, 10));
+                        rc = strpbrk(b, ".eE") || errno ? sqlite3_bind_double(r->st, p, f) : sqlite3_bind_int64(r->st, p, w);
                         break;
                     }
                 }
