@@ -598,6 +598,7 @@ public class iSeriesJobsTests : IDisposable
             Assert.Equal(new[] { 1, 3 }, Ids(cn, "SELECT ID FROM LINE WHERE COALESCE(PRICE, 0) >= @p0", 2.50m));
             new iDB2Command("INSERT INTO LINE (ID) VALUES (0)", cn).ExecuteNonQuery();       // a function's first value NULL
             Assert.Equal(new[] { 1, 3 }, Ids(cn, "SELECT ID FROM LINE WHERE ABS(PRICE) > @p0", 2));
+            Assert.Equal(new[] { 1 }, Ids(cn, "SELECT ID FROM LINE WHERE CASE WHEN QTY > 2 THEN PRICE ELSE 0 END > @p0", 1.5m));
             new iDB2Command("CREATE TABLE BIG (ID INTEGER, W DECIMAL(31,0))", cn).ExecuteNonQuery();
             new iDB2Command("INSERT INTO BIG VALUES (1, 9100000000000000001), (2, 9100000000000000003)", cn).ExecuteNonQuery();
             Assert.Equal(new[] { 2 }, Ids(cn, "SELECT ID FROM BIG WHERE W = @p0", 9100000000000000003m));

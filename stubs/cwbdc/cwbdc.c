@@ -575,11 +575,13 @@ static int is_one_of(const tok_t *t, const char *list)
     return 0;
 }
 
-/* The parenthesis that matches the one at t[i] ("(" forward: dir 1, ")" back: -1); -1 where none. */
+/* The parenthesis that matches the one at t[i] ("(" forward: dir 1, ")" back: -1), so the END of a CASE
+   and the CASE of an END; -1 where none. */
 static int matching(const tok_t *t, int n, int i, int dir)
 {
     for (int depth = 0; i >= 0 && i < n; i += dir)
-        if ((depth += is_op(&t[i], "(") ? dir : is_op(&t[i], ")") ? -dir : 0) == 0) return i;
+        if ((depth += is_op(&t[i], "(") || is_word(&t[i], "CASE") ? dir : is_op(&t[i], ")") || is_word(&t[i], "END") ? -dir : 0) == 0)
+            return i;
     return -1;
 }
 
@@ -591,7 +593,7 @@ static int call_kind(const tok_t *t, int n, int a)
 }
 
 /* The far end of the operand a comparison meets, from t[i] on (dir 1) or back from t[i] (dir -1):
-   terms (a name, schema.table.column, a call, a parenthesis, a literal, a marker) joined by + - * /,
+   terms (a name, schema.table.column, a call, a parenthesis, a CASE, a literal, a marker) joined by + - * /,
    with a sign; -1 where none. The words that start a clause or a condition are no function's name. */
 #define CLAUSE "WHERE HAVING AND OR NOT ON WHEN THEN ELSE SELECT SET IN"
 static int operand_end(const tok_t *t, int n, int i, int dir)
@@ -599,7 +601,8 @@ static int operand_end(const tok_t *t, int n, int i, int dir)
     for (;;) {
         if (dir > 0 && i < n && (is_op(&t[i], "+") || is_op(&t[i], "-"))) i++;
         if (i < 0 || i >= n) return -1;
-        if (dir > 0 && t[i].k == 'i' && i + 1 < n && is_op(&t[i + 1], "(")) i = matching(t, n, i + 1, 1);
+        if (is_word(&t[i], dir > 0 ? "CASE" : "END")) i = matching(t, n, i, dir);
+        else if (dir > 0 && t[i].k == 'i' && i + 1 < n && is_op(&t[i + 1], "(")) i = matching(t, n, i + 1, 1);
         else if (is_op(&t[i], dir > 0 ? "(" : ")")) {
             i = matching(t, n, i, dir);
             if (dir < 0 && i > 0 && t[i - 1].k == 'i' && !is_one_of(&t[i - 1], CLAUSE)) i--;     /* a call */
