@@ -45,6 +45,7 @@
 #include "../cli/exprtype.h"                    /* an expression's type: stubs/cli's, built in too */
 #include "../cli/datetime.h"                    /* DATE(x), TIME(x), TIMESTAMP(x): stubs/cli's, built in too, in the server's forms */
 #include <ctype.h>
+#include <errno.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -476,10 +477,8 @@ static int register_of(sqlite3_stmt *st, int j)
     return -1;
 }
 
-static int call_of(sqlite3_stmt *st, int j);
-
 /* Result columns: the declared type of the column, for an expression the type stubs/cli gives it
-   (exprtype.c), for DATE(x), TIME(x), TIMESTAMP(x) theirs, else that of its value in the first row;
+   (exprtype.c), else that of its value in the first row;
    base table, key and nullability from the table's definition. */
 static void describe_columns(req_t *r)
 {
@@ -491,9 +490,8 @@ static void describe_columns(req_t *r)
         char buf[64];
         const char *d = sqlite3_column_decltype(st, j);
         if (!d && !(d = exprdecl(st, j, buf))) d = arithdecl(st, j, buf);
-        int kind = kind_of(d, r->pending ? sqlite3_column_type(st, j) : SQLITE_NULL, &n, &s), c;
+        int kind = kind_of(d, r->pending ? sqlite3_column_type(st, j) : SQLITE_NULL, &n, &s);
         if (!sqlite3_column_decltype(st, j) && register_of(st, j) >= 0) kind = REGISTER_KIND[register_of(st, j)];
-        else if (!sqlite3_column_decltype(st, j) && (c = call_of(st, j)) >= 0) kind = c;
         memset(ci, 0, sizeof *ci);
         fill_type(ci, &r->cols[j], kind, n, s);
         if (kind == K_XML) { ci->ccsid = 1200; ci->xmlIsDoubleByte = 1; }   /* served so (cell), as 011's getChars counts */
@@ -577,11 +575,13 @@ static int is_one_of(const tok_t *t, const char *list)
     return 0;
 }
 
-/* The parenthesis that matches the one at t[i] ("(" forward: dir 1, ")" back: -1); -1 where none. */
+/* The parenthesis that matches the one at t[i] ("(" forward: dir 1, ")" back: -1), so the END of a CASE
+   and the CASE of an END; -1 where none. */
 static int matching(const tok_t *t, int n, int i, int dir)
 {
     for (int depth = 0; i >= 0 && i < n; i += dir)
-        if ((depth += is_op(&t[i], "(") ? dir : is_op(&t[i], ")") ? -dir : 0) == 0) return i;
+        if ((depth += is_op(&t[i], "(") || is_word(&t[i], "CASE") ? dir : is_op(&t[i], ")") || is_word(&t[i], "END") ? -dir : 0) == 0)
+            return i;
     return -1;
 }
 
@@ -592,25 +592,8 @@ static int call_kind(const tok_t *t, int n, int a)
     return is_word(&t[a], "DATE") ? K_DATE : is_word(&t[a], "TIME") ? K_TIME : is_word(&t[a], "TIMESTAMP") ? K_TS : -1;
 }
 
-/* The type of result column j where it is a call DATE(x), TIME(x) or TIMESTAMP(x), by its text or by
-   the name it is given (AS name); -1 where it is none. */
-static int call_of(sqlite3_stmt *st, int j)
-{
-    tok_t *t;
-    const char *name = sqlite3_column_name(st, j);
-    int n = tokenize(sqlite3_sql(st), &t), kind = -1;
-    for (int a = 0; a < n && kind < 0; a++) {
-        int e = call_kind(t, n, a) >= 0 ? matching(t, n, a + 1, 1) : -1, m = e + 1 + (e + 1 < n && is_word(&t[e + 1], "AS"));
-        if (e >= 0 && ((strlen(name) == (size_t)(t[e].s + 1 - t[a].s) && !strncmp(name, t[a].s, t[e].s + 1 - t[a].s))
-                       || (m < n && is_word(&t[m], name))))
-            kind = call_kind(t, n, a);
-    }
-    free(t);
-    return kind;
-}
-
 /* The far end of the operand a comparison meets, from t[i] on (dir 1) or back from t[i] (dir -1):
-   terms (a name, schema.table.column, a call, a parenthesis, a literal, a marker) joined by + - * /,
+   terms (a name, schema.table.column, a call, a parenthesis, a CASE, a literal, a marker) joined by + - * /,
    with a sign; -1 where none. The words that start a clause or a condition are no function's name. */
 #define CLAUSE "WHERE HAVING AND OR NOT ON WHEN THEN ELSE SELECT SET IN"
 static int operand_end(const tok_t *t, int n, int i, int dir)
@@ -618,7 +601,8 @@ static int operand_end(const tok_t *t, int n, int i, int dir)
     for (;;) {
         if (dir > 0 && i < n && (is_op(&t[i], "+") || is_op(&t[i], "-"))) i++;
         if (i < 0 || i >= n) return -1;
-        if (dir > 0 && t[i].k == 'i' && i + 1 < n && is_op(&t[i + 1], "(")) i = matching(t, n, i + 1, 1);
+        if (is_word(&t[i], dir > 0 ? "CASE" : "END")) i = matching(t, n, i, dir);
+        else if (dir > 0 && t[i].k == 'i' && i + 1 < n && is_op(&t[i + 1], "(")) i = matching(t, n, i + 1, 1);
         else if (is_op(&t[i], dir > 0 ? "(" : ")")) {
             i = matching(t, n, i, dir);
             if (dir < 0 && i > 0 && t[i - 1].k == 'i' && !is_one_of(&t[i - 1], CLAUSE)) i--;     /* a call */
@@ -675,14 +659,13 @@ static int position_kind(sqlite3 *db, const char *schema, const char *table, int
 
 static int quoted(const tok_t *x, const char *sql) { return x->k == 'i' && x->s > sql && strchr("\"`[", x->s[-1]); }
 
-/* The type of the operand t[a..b] (not a column's name) that a marker meets: DATE(x), TIME(x) and
-   TIMESTAMP(x) theirs, else that of the result column of SELECT t[a..b] FROM the tables of its query
-   (its FROM clause, or UPDATE's table) as describe_columns types an expression (exprtype.c, else by its
-   first value); -1 where there is no such SELECT. */
+/* The type of the operand t[a..b] (not a column's name) that a marker meets: that of the result column
+   of SELECT t[a..b] FROM the tables of its query (its FROM clause, or UPDATE's table) as describe_columns
+   types an expression (exprtype.c, else by its first value that is not NULL); -1 where there is no
+   such SELECT. */
 static int operand_kind(sqlite3 *db, const char *sql, const tok_t *t, int n, int a, int b, uint32_t *len, uint32_t *scale)
 {
-    int q, f, e, depth = 0, kind = call_kind(t, n, a);
-    if (kind >= 0 && matching(t, n, a + 1, 1) == b) return kind;
+    int q, f, e, depth = 0, kind = -1;
     for (q = a - 1; q >= 0; q--) {                               /* the query the operand stands in */
         depth += is_op(&t[q], ")") - is_op(&t[q], "(");
         if (depth < 0) depth = 0;                                /* out of a parenthesis around it */
@@ -700,8 +683,10 @@ static int operand_kind(sqlite3 *db, const char *sql, const tok_t *t, int n, int
                                          (int)(t[e - 1].s + t[e - 1].n + quoted(&t[e - 1], sql) - y), y);
     sqlite3_stmt *st = NULL;
     if (sqlite3_prepare_v2(db, sel, -1, &st, NULL) == SQLITE_OK && st) {
+        int vt = SQLITE_NULL;
         if (!(d = sqlite3_column_decltype(st, 0)) && !(d = exprdecl(st, 0, buf))) d = arithdecl(st, 0, buf);
-        kind = kind_of(d, d || sqlite3_step(st) != SQLITE_ROW ? SQLITE_NULL : sqlite3_column_type(st, 0), len, scale);
+        while (!d && vt == SQLITE_NULL && sqlite3_step(st) == SQLITE_ROW) vt = sqlite3_column_type(st, 0);
+        kind = kind_of(d, vt, len, scale);
     }
     sqlite3_finalize(st);
     sqlite3_free(sel);
@@ -1080,8 +1065,9 @@ static int bind(req_t *r, const MpDcData *v, uint32_t count)
                     for (size_t c = 0; c < m; c++) b[c] = (char)((const WCH *)d->pointer)[c];
                     b[m] = 0;
                     double f = strtod(b, &e);
+                    long long w = (errno = 0, strtoll(b, NULL, 10));     /* a whole one exactly, where an int64 holds it */
                     if (m && !*e) {
-                        rc = strpbrk(b, ".eE") || f > 9e18 || f < -9e18 ? sqlite3_bind_double(r->st, p, f) : sqlite3_bind_int64(r->st, p, strtoll(b, NULL, 10));
+                        rc = strpbrk(b, ".eE") || errno ? sqlite3_bind_double(r->st, p, f) : sqlite3_bind_int64(r->st, p, w);
                         break;
                     }
                 }
