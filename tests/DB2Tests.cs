@@ -1252,9 +1252,10 @@ public class DB2Tests : IDisposable
     public void ADecimalParameterComparesAsANumberWithAnExpression()
     {
         Lines();
-        Assert.Equal(new[] { "1", "2 3", "1 4", "1 3", "1" }, new[] { Ids("SELECT id FROM line WHERE price * qty > ? ORDER BY id", 5.00m),
+        Assert.Equal(new[] { "1", "2 3", "1 4", "1 3", "1", "3" }, new[] { Ids("SELECT id FROM line WHERE price * qty > ? ORDER BY id", 5.00m),
             Ids("SELECT id FROM line WHERE price * qty < ? ORDER BY id", 5.00m), Ids("SELECT qty FROM line GROUP BY qty HAVING SUM(price) > ? ORDER BY qty", 2.00m),
-            Ids("SELECT id FROM line WHERE COALESCE(price, 0) >= ? ORDER BY id", 2.50m), Ids("SELECT id FROM line WHERE price = ?", 2.50m) });
+            Ids("SELECT id FROM line WHERE COALESCE(price, 0) >= ? ORDER BY id", 2.50m), Ids("SELECT id FROM line WHERE price = ?", 2.50m), Ids("SELECT id FROM line WHERE price * qty < ?", 10m / 3) });
+        Assert.Equal("=0.102.50", Ids("SELECT CONCAT('=', ?) || ? FROM line WHERE id = 1", 0.10m, 2.50m));
     }
 
     [Fact]
@@ -1277,13 +1278,13 @@ public class DB2Tests : IDisposable
     public void CursorClausesRunAsWithoutThem()
     {
         Lines();
-        foreach (string c in new[] { "FOR READ ONLY", "FOR FETCH ONLY", "WITH UR", "WITH CS", "WITH RS", "FOR READ ONLY WITH RR", "FOR UPDATE OF price" })
+        foreach (string c in new[] { "FOR READ ONLY", "FOR FETCH ONLY", "WITH UR", "WITH CS", "WITH RS", "FOR READ ONLY WITH RR", "FOR UPDATE OF price", "FOR FETCH ONLY OPTIMIZE FOR 2 ROWS WITH UR", "WITH RS USE AND KEEP UPDATE LOCKS" })
             Assert.Equal("1 2 3", Ids("SELECT id FROM line ORDER BY id " + c));
-        foreach (string c in new[] { "FOR READ ONLY", "FOR FETCH ONLY WITH CS", "FOR UPDATE OF price", "FOR UPDATE" })
+        foreach (string c in new[] { "FOR READ ONLY", "FOR FETCH ONLY WITH CS", "FOR UPDATE OF price", "WHERE qty <> '/* FOR READ ONLY */' FOR UPDATE" })
             using (DB2Command cmd = new DB2Command("SELECT id, price FROM line " + c, conn))
             using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable | DB2ResultSetOptions.Sensitive | DB2ResultSetOptions.Updatable))
             {
-                Assert.Equal(c.StartsWith("FOR UPDATE"), rs.Updatable);
+                Assert.Equal(c.Contains("FOR UPDATE"), rs.Updatable);
                 Assert.True(rs.ReadFirst());
                 if (rs.Updatable) { rs.SetDecimal(1, 9.5m); rs.Update(); }
             }
@@ -1305,5 +1306,6 @@ public class DB2Tests : IDisposable
             Assert.Equal(new DateTime(2025, 3, 6, 9, 0, 0), r.GetDateTime(1));
         }
         Assert.Equal("1 2 3", Ids("SELECT id FROM line WHERE stamp > CURRENT TIMESTAMP - 5 YEARS AND stamp < CURRENT DATE - 30 DAYS ORDER BY id"));
+        Assert.Equal(new[] { "1", "1" }, new[] { Ids("SELECT id FROM line WHERE stamp + (qty * 2) DAYS > '2025-03-12' AND stamp + \"QTY\" DAYS > '2025-03-08'"), Ids("SELECT id FROM line WHERE stamp + ? DAYS IS NULL AND id = 1", DBNull.Value) });
     }
 }

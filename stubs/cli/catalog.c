@@ -485,7 +485,8 @@ static const char *coldecl(sqlite3 *db, char **tabs, int ntabs, const char *col,
 /* the parameter markers of the prepared statement (SQLite's count), each typed after the column it
    is compared with or assigned to (col = ?, ? < col, col [NOT] LIKE ?, col [NOT] BETWEEN ? AND ?, col [NOT] IN (?, ...),
    SET col = ?, INSERT INTO t (cols) VALUES (?, ...)), DATE(x), TIME(x), TIMESTAMP(x) and CAST(x AS type) standing for a column
-   of that type, or the type it is cast to; VARCHAR where the text tells nothing. The text is SQLite's (translate.c: LIKE is REGEXP) */
+   of that type, or the type it is cast to; VARCHAR(254) where it is concatenated (x || ?, CONCAT(x, ?)); VARCHAR where the text
+   tells nothing. The text is SQLite's (translate.c: LIKE is REGEXP) */
 unsigned char *describeparams(stmt *s)
 {
     int n = sqlite3_bind_parameter_count(s->st), nt = 0, ntabs = 0, m = 0;
@@ -554,7 +555,9 @@ unsigned char *describeparams(stmt *s)
             int c = k + 2 + 2 < nt && tk[k + 3].kind == '.' ? k + 4 : k + 2;     /* t.col */
             d = DECL(c);
         } else {                                                                   /* col [NOT] BETWEEN ? AND ?, col [NOT] IN (?, ...) */
-            int b = k, c;
+            int b = k, c, j = k, depth = 0;
+            while (--j > 0 && (depth || tk[j].kind != '(')) depth += (tk[j].kind == ')') - (tk[j].kind == '(');   /* the call's ( */
+            if ((k && tk[k - 1].kind == '|') || (k + 1 < nt && tk[k + 1].kind == '|') || IS(j - 1, "CONCAT")) d = "VARCHAR(254)";   /* text */
             while (b > 0 && strchr("?,'0123456789.", tk[b - 1].kind)) b--;
             c = IS(k - 1, "BETWEEN") ? k - 2 : IS(k - 1, "AND") && IS(k - 3, "BETWEEN") ? k - 4 : b && tk[b - 1].kind == '(' && IS(b - 2, "IN") ? b - 3 : -1;
             c -= IS(c, "NOT");

@@ -86,14 +86,15 @@ static const char *pastcomments(const char *p)
 /* the statement's text with each row's id after its columns (", rowid" before its own FROM); NULL for
    a SELECT DISTINCT or one with a GROUP BY, whose rows the ids would make more or name one of many,
    for a WITH, whose tables have no ids (joined to one, a table's ids would seem the rows'), and for
-   one written FOR READ ONLY or FOR FETCH ONLY (translate.c leaves a comment of it) */
+   one written FOR READ ONLY or FOR FETCH ONLY (translate.c leaves a comment of it at the end) */
 static char *withrowid(sqlite3_stmt *st)
 {
     const char *sql = sqlite3_sql(st), *p = sql, *from = NULL;
     char first[16] = "", word[16] = "";
     sscanf(pastcomments(sql), "%15[A-Za-z]", first);
     sscanf(pastcomments(pastcomments(sql) + strlen(first)), "%15[A-Za-z0-9_]", word);
-    if (!strcasecmp(first, "WITH") || !strcasecmp(word, "DISTINCT") || strstr(sql, "/* FOR READ ONLY */")) return NULL;
+    size_t len = strlen(sql);
+    if (!strcasecmp(first, "WITH") || !strcasecmp(word, "DISTINCT") || (len > 18 && !strcmp(sql + len - 19, "/* FOR READ ONLY */"))) return NULL;
     for (int depth = 0; p && *p; p++)
         if (*p == '\'' || *p == '"') { if (!(p = strchr(p + 1, *p))) break; }
         else if (!strncmp(p, "--", 2) || !strncmp(p, "/*", 2)) p = pastcomments(p) - 1;

@@ -109,21 +109,21 @@ int bindparams(stmt *s, int n, unsigned char *info)
             uint32_t *w = d;
             unsigned __int128 v = ((unsigned __int128)w[1] << 64) | ((uint64_t)w[3] << 32) | w[2], m = v, unit = 1;
             char buf[48], *e = buf + sizeof buf - 1;
-            int sc = (w[0] >> 16) & 0xff, nd = 0;
+            int sc = (w[0] >> 16) & 0xff;
             *e = 0;
-            for (int k = 0; v || k <= sc; k++, v /= 10) { if (k == sc && sc) *--e = '.'; *--e = '0' + (int)(v % 10); nd += v > 0; }
+            for (int k = 0; v || k <= sc; k++, v /= 10) { if (k == sc && sc) *--e = '.'; *--e = '0' + (int)(v % 10); }
             if (w[0] >> 31) *--e = '-';
             for (int k = 0; k < sc; k++) unit *= 10;
             /* a number, which SQLite compares as one with any expression (text becomes a number only beside a
-               column of numeric affinity): an integer where it is whole, else a double where it has the 15
-               digits a double keeps; its digits where they are more (which such a column makes a double, as
-               before) and where the marker meets a character column (VARCHAR with a length: 32672 is
+               column of numeric affinity): an integer where it is whole, else a double (of more than the 15
+               digits a double keeps, the nearest, as a column of numeric affinity makes of them); its digits
+               where the marker meets a character column or is concatenated (VARCHAR with a length: 32672 is
                describeparams' VARCHAR for a marker that meets none) */
             uint32_t size = 0;
-            int whole = m % unit == 0 && m / unit <= INT64_MAX;
-            if ((markertype(s, at, &size) == DD_VARCHAR && size != 32672) || (!whole && nd > 15))
+            int whole = m % unit == 0 && m / unit <= (unsigned __int128)INT64_MAX + (w[0] >> 31);
+            if (markertype(s, at, &size) == DD_VARCHAR && size != 32672)
                 rc = sqlite3_bind_text(s->st, at, e, -1, SQLITE_TRANSIENT);
-            else if (whole) rc = sqlite3_bind_int64(s->st, at, (int64_t)(m / unit) * (w[0] >> 31 ? -1 : 1));
+            else if (whole) rc = sqlite3_bind_int64(s->st, at, (int64_t)(w[0] >> 31 ? -(m / unit) : m / unit));
             else rc = sqlite3_bind_double(s->st, at, strtod(e, NULL));
             break;
         }

@@ -16,7 +16,7 @@
  *   (select) AS t(c1, c2)                          -> (WITH t(c1, c2) AS (select) SELECT * FROM t) AS t
  *   LEFT(s, n), RIGHT(s, n)                        -> LEFTCHARS, RIGHTCHARS (LEFT, RIGHT are join words)
  *   SYSIBM.SYSDUMMY1, SYSCAT.TABLES                -> a row, a query of the schemas' tables
- *   FOR READ ONLY, FOR UPDATE [OF c], WITH UR ...  -> dropped at the end (FOR READ ONLY left as a comment: read-only)
+ *   FOR READ ONLY, FOR UPDATE [OF c], WITH UR ...  -> dropped at the end (FOR READ ONLY left as a comment: read-only), OPTIMIZE FOR n ROWS too
  * and the functions SqlGenerator writes (CONCAT, YEAR ... MICROSECOND, DAYOFYEAR, DAYS, DATE, TIME, TIMESTAMP,
  * LOCATE, LEFT, RIGHT, TRUNCATE, MOD, BITAND ...) are registered on each connection. LIKE compares case
  * as the server does: x LIKE p is written x REGEXP p, a function that matches p as a GLOB (SQLite's LIKE,
@@ -363,16 +363,20 @@ static char *rewrite(sqlite3 *db, char *s)
     const char *e, *x;
     char *p;
     while (isspace((unsigned char)*s)) s = splice(s, s, s + 1, "");
-    /* the cursor's clauses at the end, WITH UR (CS, RS, RR) and FOR UPDATE [OF c, ...], run as without them, and FOR READ
-       ONLY (FETCH ONLY) too, written as a comment that keeps the cursor read-only (cursor.c) */
-    static const char *const clauses[] = { "WITH UR", "WITH CS", "WITH RS", "WITH RR", "FOR UPDATE", "FOR READ ONLY", "FOR FETCH ONLY" };
+    /* the cursor's clauses at the end, WITH UR (CS, RS, RR [USE AND KEEP ... LOCKS]), OPTIMIZE FOR n ROWS and FOR UPDATE
+       [OF c, ...], run as without them, and FOR READ ONLY (FETCH ONLY) too, written as a comment that keeps the cursor
+       read-only (cursor.c) */
+    static const char *const clauses[] = { "WITH UR", "WITH CS", "WITH RS", "WITH RR", "OPTIMIZE FOR", "FOR UPDATE", "FOR READ ONLY", "FOR FETCH ONLY" };
     int readonly = 0;
-    for (int k = 0; k < 7; k++)
+    for (int k = 0; k < 8; k++)
         for (const char *at = s; (p = find((char *)at, clauses[k], &e)); at = p + 1) {
-            if (k == 4 && (x = words(e + strspn(e, " \t\r\n"), "OF")))
+            if (k == 4) for (e += strspn(e, " \t\r\n0123456789"); wordch(*e); e++);          /* n ROWS, n ROW */
+            if ((k == 2 || k == 3) && (x = words(e + strspn(e, " \t\r\n"), "USE AND KEEP")))   /* SHARE|UPDATE|EXCLUSIVE LOCKS */
+                for (e = x; *e && (wordch(*e) || isspace((unsigned char)*e)); e++);
+            if (k == 5 && (x = words(e + strspn(e, " \t\r\n"), "OF")))
                 for (e = x; *e && (wordch(*e) || strchr(" \t\r\n,.\"", *e)); e++);
             if (e[strspn(e, " \t\r\n;")]) continue;
-            readonly |= k > 4;
+            readonly |= k > 5;
             *p = 0; k = -1;
             break;
         }
@@ -433,9 +437,10 @@ static char *rewrite(sqlite3 *db, char *s)
     for (int k = 0; k < 3; k++)
         while ((p = find(s, registers[k][0], &e))) s = splice(s, p, e, registers[k][1]);
     /* labelled durations, a + n DAYS or a - n DAYS and the other units, singular or plural, in parentheses (as the generator
-       writes AddDays ...) or not, from the first: ADDDAYS(a, n) ..., written COALESCE(ADDDAYS(a, n), a), which exprtype.c
-       types as a (a COALESCE by its values; an a that holds a marker is written once). a is the operand before the sign:
-       a name, a marker, a literal, a call, a parenthesis (a register, as above), a CASE */
+       writes AddDays ...) or not, from the first: ADDDAYS(a, n) ..., written CASE WHEN 0 THEN a ELSE ADDDAYS(a, n) END (NULL
+       where n is), which exprtype.c types as a (a CASE by its values; an a that holds a marker is written once). a is the
+       operand before the sign: a name, a marker, a literal, a call, a parenthesis (a register, as above), a CASE; n a name
+       (quoted or not), a marker, a literal, a call or (an expression) */
     static const char *const units[] = { "YEARS", "YEAR", "MONTHS", "MONTH", "DAYS", "DAY", "HOURS", "HOUR", "MINUTES", "MINUTE", "SECONDS", "SECOND" };
     for (const char *at = s;;) {
         int k = -1;
@@ -447,7 +452,9 @@ static char *rewrite(sqlite3 *db, char *s)
         at = p + 1;
         const char *n = p, *b, *op, *a, *as;
         while (n > s && isspace((unsigned char)n[-1])) n--;
-        for (b = n; b > s && (wordch(b[-1]) || strchr("?@.:", b[-1])); b--);
+        if ((b = n) > s && b[-1] == ')')                                           /* a + (expression) DAYS, a + f(x) DAYS */
+            for (int depth = 0; --b > s && !(*b == '(' && --depth == 0);) depth += *b == ')';
+        for (; b > s && (wordch(b[-1]) || strchr("?@.:\"", b[-1])); b--);
         for (op = b; op > s && isspace((unsigned char)op[-1]); op--);
         if (b == n || e[strspn(e, " \t\r\n")] == '(' || op == s || (op[-1] != '+' && op[-1] != '-')) continue;
         for (a = --op; a > s && isspace((unsigned char)a[-1]); a--);
@@ -464,8 +471,9 @@ static char *rewrite(sqlite3 *db, char *s)
         }
         else while (as > s && (wordch(as[-1]) || strchr("?@.:\"", as[-1]))) as--;
         if (as == a) continue;
-        char *r = sqlite3_mprintf(memchr(as, '?', a - as) ? "ADD%s(%.*s, %c(%.*s))" : "COALESCE(ADD%s(%.*s, %c(%.*s)), %.*s)",
-                                  units[2 * k], (int)(a - as), as, *op, (int)(n - b), b, (int)(a - as), as);
+        int twice = !memchr(as, '?', a - as);
+        char *r = sqlite3_mprintf("%s%.*s%sADD%s(%.*s, %c(%.*s))%s", twice ? "CASE WHEN 0 THEN " : "", twice ? (int)(a - as) : 0, as,
+                                  twice ? " ELSE " : "", units[2 * k], (int)(a - as), as, *op, (int)(n - b), b, twice ? " END" : "");
         size_t o = as - s + strlen(r);
         s = splice(s, as, e, r);
         sqlite3_free(r);
