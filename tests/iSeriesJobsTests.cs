@@ -602,6 +602,9 @@ public class iSeriesJobsTests : IDisposable
             new iDB2Command("CREATE TABLE BIG (ID INTEGER, W DECIMAL(31,0))", cn).ExecuteNonQuery();
             new iDB2Command("INSERT INTO BIG VALUES (1, 9100000000000000001), (2, 9100000000000000003)", cn).ExecuteNonQuery();
             Assert.Equal(new[] { 2 }, Ids(cn, "SELECT ID FROM BIG WHERE W = @p0", 9100000000000000003m));
+            Assert.Equal(new[] { 1, 2 }, Ids(cn, "SELECT ID FROM LINE L WHERE EXISTS (SELECT 1 FROM BIG B WHERE B.ID = L.ID AND L.PRICE * B.ID > @p0)", 2));
+            Assert.Equal(new[] { 1, 4 }, Ids(cn, "SELECT QTY FROM (SELECT QTY, SUM(PRICE) AS S FROM LINE GROUP BY QTY) X WHERE X.S > @p0", 2));
+            Assert.Equal(new[] { 1, 4 }, Ids(cn, "WITH X AS (SELECT QTY, SUM(PRICE) AS S FROM LINE GROUP BY QTY) SELECT QTY FROM X WHERE S > @p0", 2));
         }
     }
 }

@@ -659,37 +659,42 @@ static int position_kind(sqlite3 *db, const char *schema, const char *table, int
 
 static int quoted(const tok_t *x, const char *sql) { return x->k == 'i' && x->s > sql && strchr("\"`[", x->s[-1]); }
 
-/* The type of the operand t[a..b] (not a column's name) that a marker meets: that of the result column
-   of SELECT t[a..b] FROM the tables of its query (its FROM clause, or UPDATE's table) as describe_columns
-   types an expression (exprtype.c, else by its first value that is not NULL); -1 where there is no
-   such SELECT. */
+/* The type of the operand t[a..b] (not a column of a table) that a marker meets: that of the result column
+   of [the statement's WITH ...] SELECT t[a..b] FROM the tables of its query (its FROM clause, or UPDATE's
+   table), and of the queries around it where it names theirs (a correlated subquery), as describe_columns
+   types an expression (exprtype.c, else by its first value that is not NULL); -1 where there is no such SELECT. */
 static int operand_kind(sqlite3 *db, const char *sql, const tok_t *t, int n, int a, int b, uint32_t *len, uint32_t *scale)
 {
-    int q, f, e, depth = 0, kind = -1;
-    for (q = a - 1; q >= 0; q--) {                               /* the query the operand stands in */
+    int q, f, e, depth = 0, kind = -1, w = 0;
+    char *from = NULL;
+    for (; is_word(&t[0], "WITH") && w < n && (depth || !is_word(&t[w], "SELECT")); w++)      /* WITH t AS (...): before each */
+        depth += is_op(&t[w], "(") - is_op(&t[w], ")");
+    for (q = a - 1; kind < 0 && q >= 0; q--) {                   /* the query the operand stands in, then those around it */
         depth += is_op(&t[q], ")") - is_op(&t[q], "(");
         if (depth < 0) depth = 0;                                /* out of a parenthesis around it */
-        if (!depth && is_one_of(&t[q], "SELECT UPDATE DELETE")) break;
+        if (depth || !is_one_of(&t[q], "SELECT UPDATE DELETE")) continue;
+        if (!is_word(&t[f = q], "UPDATE"))
+            for (f++; f < n && (depth || !is_word(&t[f], "FROM")); f++) depth += is_op(&t[f], "(") - is_op(&t[f], ")");
+        for (e = f + 1, depth = 0; e < n && (depth || !(is_op(&t[e], ")")
+             || is_one_of(&t[e], "WHERE GROUP HAVING ORDER UNION EXCEPT INTERSECT FETCH LIMIT FOR SET"))); e++)
+            depth += is_op(&t[e], "(") - is_op(&t[e], ")");
+        if (e <= f + 1 || e > n) break;
+        depth = 0;
+        const char *x = t[a].s - quoted(&t[a], sql), *y = t[f + 1].s - quoted(&t[f + 1], sql), *d = NULL;
+        from = sqlite3_mprintf("%z%s%.*s", from, from ? ", " : "", (int)(t[e - 1].s + t[e - 1].n + quoted(&t[e - 1], sql) - y), y);
+        char buf[64], *sel = sqlite3_mprintf("%.*sSELECT %.*s FROM %s", w < n ? (int)(t[w].s - sql) : 0, sql,
+                                             (int)(t[b].s + t[b].n + quoted(&t[b], sql) - x), x, from);
+        sqlite3_stmt *st = NULL;
+        if (sqlite3_prepare_v2(db, sel, -1, &st, NULL) == SQLITE_OK && st) {
+            int vt = SQLITE_NULL;
+            if (!(d = sqlite3_column_decltype(st, 0)) && !(d = exprdecl(st, 0, buf))) d = arithdecl(st, 0, buf);
+            while (!d && vt == SQLITE_NULL && sqlite3_step(st) == SQLITE_ROW) vt = sqlite3_column_type(st, 0);
+            kind = kind_of(d, vt, len, scale);
+        }
+        sqlite3_finalize(st);
+        sqlite3_free(sel);
     }
-    if (q < 0) return -1;
-    if (!is_word(&t[f = q], "UPDATE"))
-        for (depth = 0, f++; f < n && (depth || !is_word(&t[f], "FROM")); f++) depth += is_op(&t[f], "(") - is_op(&t[f], ")");
-    for (e = f + 1, depth = 0; e < n && (depth || !(is_op(&t[e], ")")
-         || is_one_of(&t[e], "WHERE GROUP HAVING ORDER UNION EXCEPT INTERSECT FETCH LIMIT FOR SET"))); e++)
-        depth += is_op(&t[e], "(") - is_op(&t[e], ")");
-    if (e <= f + 1 || e > n) return -1;
-    const char *x = t[a].s - quoted(&t[a], sql), *y = t[f + 1].s - quoted(&t[f + 1], sql), *d = NULL;
-    char buf[64], *sel = sqlite3_mprintf("SELECT %.*s FROM %.*s", (int)(t[b].s + t[b].n + quoted(&t[b], sql) - x), x,
-                                         (int)(t[e - 1].s + t[e - 1].n + quoted(&t[e - 1], sql) - y), y);
-    sqlite3_stmt *st = NULL;
-    if (sqlite3_prepare_v2(db, sel, -1, &st, NULL) == SQLITE_OK && st) {
-        int vt = SQLITE_NULL;
-        if (!(d = sqlite3_column_decltype(st, 0)) && !(d = exprdecl(st, 0, buf))) d = arithdecl(st, 0, buf);
-        while (!d && vt == SQLITE_NULL && sqlite3_step(st) == SQLITE_ROW) vt = sqlite3_column_type(st, 0);
-        kind = kind_of(d, vt, len, scale);
-    }
-    sqlite3_finalize(st);
-    sqlite3_free(sel);
+    sqlite3_free(from);
     return kind;
 }
 
@@ -741,8 +746,9 @@ static void describe_parameters(req_t *r, MpDcHostColumnInfo *out)
         int plain = a >= 0 && b >= a;                            /* a column's name (schema.table.column) */
         for (int m = a; plain && m <= b; m++) plain = t[m].k == 'i' || is_op(&t[m], ".");
         if (plain) col = &t[b];
-        else if (a >= 0 && b >= a) kind = operand_kind(r->c->db, sqlite3_sql(r->st), t, n, a, b, &lens[idx], &scales[idx]);
         if (col) kind = column_kind(r->c->db, t, n, col, &lens[idx], &scales[idx]);
+        if (kind < 0 && a >= 0 && b >= a)                        /* an expression, or a derived table's column */
+            kind = operand_kind(r->c->db, sqlite3_sql(r->st), t, n, a, b, &lens[idx], &scales[idx]);
         kinds[idx] = kind;
     }
     for (int i = 0; i < r->npar; i++) {
