@@ -1200,8 +1200,8 @@ public class DB2Tests : IDisposable
                 return s;
             }
         };
-        Assert.Equal(new[] { "INTEGER Int32 2/2", "INTEGER Int32 - 3/3 1/1", "INTEGER Int32 -" }, new[] { "SELECT AVG(qty), AVG(sm) FROM line",
-            "SELECT AVG(CASE WHEN id > 1 THEN qty END), AVG(sm) FROM line GROUP BY id", "SELECT AVG(qty) FROM line WHERE id > 3" }.Select(read));
+        Assert.Equal(new[] { "INTEGER Int32 2/2", "INTEGER Int32 - 3/3 1/1", "INTEGER Int32 -", "INTEGER Int32 2/2 2/2 2/2" }, new[] { "SELECT AVG(qty), AVG(sm) FROM line",
+            "SELECT AVG(CASE WHEN id > 1 THEN qty END), AVG(sm) FROM line GROUP BY id", "SELECT AVG(qty) FROM line WHERE id > 3", "SELECT AVG(qty) OVER (), AVG(sm) OVER () FROM line" }.Select(read));
     }
 
     [Fact]
@@ -1263,14 +1263,14 @@ public class DB2Tests : IDisposable
     {
         Lines();
         Assert.Equal("3", Ids("SELECT COUNT(*) FROM line WHERE stamp < CURRENT DATE"));
-        using (DB2Command cmd = new DB2Command("SELECT CURRENT DATE, CURRENT TIME, CURRENT TIMESTAMP FROM SYSIBM.SYSDUMMY1", conn))
+        using (DB2Command cmd = new DB2Command("SELECT CURRENT DATE, CURRENT TIME, CURRENT TIMESTAMP, CURRENT_DATE, CURRENT_TIME FROM SYSIBM.SYSDUMMY1", conn))
         using (DB2DataReader r = cmd.ExecuteReader())
         {
-            Assert.Equal("DATE TIME TIMESTAMP", string.Join(" ", Enumerable.Range(0, 3).Select(r.GetDataTypeName)));
+            Assert.Equal("DATE TIME TIMESTAMP DATE TIME", string.Join(" ", Enumerable.Range(0, 5).Select(r.GetDataTypeName)));
             Assert.True(r.Read());
             DateTime now = r.GetDateTime(2);
             Assert.True((DateTime.Now - now).Duration() < TimeSpan.FromMinutes(1));
-            Assert.Equal(new object[] { now.Date, new TimeSpan(now.Hour, now.Minute, now.Second) }, new object[] { r.GetDateTime(0), r.GetTimeSpan(1) });
+            Assert.Equal(new object[] { now.Date, new TimeSpan(now.Hour, now.Minute, now.Second), now.Date }, new object[] { r.GetDateTime(0), r.GetTimeSpan(1), r.GetDateTime(3) });
         }
     }
 
@@ -1307,5 +1307,6 @@ public class DB2Tests : IDisposable
         }
         Assert.Equal("1 2 3", Ids("SELECT id FROM line WHERE stamp > CURRENT TIMESTAMP - 5 YEARS AND stamp < CURRENT DATE - 30 DAYS ORDER BY id"));
         Assert.Equal(new[] { "1", "1" }, new[] { Ids("SELECT id FROM line WHERE stamp + (qty * 2) DAYS > '2025-03-12' AND stamp + \"QTY\" DAYS > '2025-03-08'"), Ids("SELECT id FROM line WHERE stamp + ? DAYS IS NULL AND id = 1", DBNull.Value) });
+        Assert.Equal("1 2", Ids("SELECT id FROM line WHERE DATE(stamp) + 1 DAY = ? AND (DATE(stamp) + 1 DAYS) = ? ORDER BY id", new DateTime(2025, 3, 5), new DateTime(2025, 3, 5)));
     }
 }

@@ -485,8 +485,8 @@ static const char *coldecl(sqlite3 *db, char **tabs, int ntabs, const char *col,
 /* the parameter markers of the prepared statement (SQLite's count), each typed after the column it
    is compared with or assigned to (col = ?, ? < col, col [NOT] LIKE ?, col [NOT] BETWEEN ? AND ?, col [NOT] IN (?, ...),
    SET col = ?, INSERT INTO t (cols) VALUES (?, ...)), DATE(x), TIME(x), TIMESTAMP(x) and CAST(x AS type) standing for a column
-   of that type, or the type it is cast to; VARCHAR(254) where it is concatenated (x || ?, CONCAT(x, ?)); VARCHAR where the text
-   tells nothing. The text is SQLite's (translate.c: LIKE is REGEXP) */
+   of that type, or the type it is cast to, a labelled duration for its operand (a column or one of those); VARCHAR(254) where
+   it is concatenated (x || ?, CONCAT(x, ?)); VARCHAR where the text tells nothing. The text is SQLite's (translate.c: LIKE is REGEXP) */
 unsigned char *describeparams(stmt *s)
 {
     int n = sqlite3_bind_parameter_count(s->st), nt = 0, ntabs = 0, m = 0;
@@ -519,6 +519,19 @@ unsigned char *describeparams(stmt *s)
         for (; e < nt && (depth += tk[e].kind == '(' ? 1 : tk[e].kind == ')' ? -1 : 0); e++) if (depth == 1 && IS(e, "AS")) as = e;
         if (e < nt && (tk[k].type = tk[e].type = IS(k, "CAST") ? (as >= 0 ? tk[as + 1].p : NULL) : tk[k].p + (tk[k].p[4] == '_' ? 5 : 0)))
             tk[k].tn = tk[e].tn = (int)(tk[e].p - tk[k].type);                   /* the type's text ends at the call's ) */
+    }
+    for (int k = nt - 5; k >= 0; k--) {           /* a labelled duration, CASE WHEN 0 THEN a ELSE ADDDAYS(a, n) END (translate.c), inner
+                                                     ones first: its CASE and its END (or the parentheses around it) have a's type */
+        int e = k + 4, depth = 0, a;
+        if (!IS(k, "CASE") || !IS(k + 1, "WHEN") || tk[k + 2].kind != '0' || !IS(k + 3, "THEN")) continue;
+#define NEST(i) ((tk[i].kind == '(' || IS(i, "CASE")) - (tk[i].kind == ')' || IS(i, "END")))
+        for (; e < nt && (depth || !IS(e, "ELSE")); e++) depth += NEST(e);
+        for (a = e - 1; e < nt && (depth || !IS(e, "END")); e++) depth += NEST(e);
+#undef NEST
+        const char *d = e >= nt ? NULL : tk[a].type ? tk[a].type : tk[a].kind == 'a' ? coldecl(s->c->db, tabs, ntabs, tk[a].p, tk[a].n) : NULL;
+        for (int o = k; d && o > 1 && e + 1 < nt && tk[o - 1].kind == '(' && tk[e + 1].kind == ')'          /* (a + n DAYS), not f(...) */
+             && !(tk[o - 2].kind == 'a' && tk[o - 2].p + tk[o - 2].n == tk[o - 1].p); o--) e++;
+        if (d) { tk[k].type = tk[e].type = d; tk[k].tn = tk[e].tn = tk[a].type ? tk[a].tn : (int)strlen(d); }
     }
 #define DECL(i) (tk[i].type ? (snprintf(name, sizeof name, "%.*s", tk[i].tn, tk[i].type), name) : coldecl(s->c->db, tabs, ntabs, tk[i].p, tk[i].n))
     u16 *types = calloc(n, sizeof *types);

@@ -66,8 +66,8 @@ char *splice(char *s, const char *from, const char *to, const char *r)
     return o;
 }
 
-/* the declared type of column i of st with the aggregates SUM, MIN, MAX, AVG (but with keepavg 1; with 3 only MIN and MAX) read
-   as their argument (with keepavg 4 as a BIGINT column), MOD(a, b) as a (with keepavg 2 as b), BIGINT(x) and CAST(x AS BIGINT) as a BIGINT
+/* the declared type of column i of st with the aggregates SUM, MIN, MAX, AVG (but with keepavg 1; with 3 only MIN and MAX; a
+   window's too, without its OVER) read as their argument (with keepavg 4 as a BIGINT column), MOD(a, b) as a (with keepavg 2 as b), BIGINT(x) and CAST(x AS BIGINT) as a BIGINT
    column, COUNT(x) as an INTEGER one, DATE(x), TIME(x) and TIMESTAMP(x) (and CAST(x AS DATE) ..., which catalog.c's casts writes
    cast_date(x) ...) as one of that type and TRUE, FALSE and a CASE that gives them as a BOOLEAN one; an argument that is an expression
    typed as arithdecl types it where the column is an aggregate; NULL where it has none */
@@ -116,6 +116,8 @@ static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
                 const char *dist = !arg ? NULL : words(q, "DISTINCT") ? words(q, "DISTINCT") : words(q, "ALL");
                 s = splice(s, p, dist ? dist : arg ? e : closing(e), dist ? "(" : arg ? "" : "(SELECT b FROM temp.\"#types\")");
                 p = s + o;
+                const char *w = closing(p), *over = words(w + strspn(w, " \t\r\n"), "OVER");      /* a window's OVER (...) goes too */
+                if (over && *(over += strspn(over, " \t\r\n")) == '(') { s = splice(s, w, closing(over), ""); p = s + o; }
             }
     for (const char *at = s; (p = find((char *)at, "CAST", &e)); at = p + 1)
         if (*e == '(') {

@@ -11,7 +11,7 @@
  *   NOT NULL WITH DEFAULT, RENAME TABLE t TO n     -> NOT NULL DEFAULT the type's value, ALTER TABLE t RENAME TO n
  *   a + n DAYS, (a - n YEAR) ... SECONDS           -> ADDDAYS(a, n), ADDYEARS(a, -n) ... (months, years: the day kept within the month)
  *   COUNT_BIG(x)                                   -> BIGINT(COUNT(x))
- *   CURRENT TIMESTAMP, CURRENT DATE, CURRENT TIME  -> the local time, typed as the register
+ *   CURRENT TIMESTAMP, CURRENT DATE, CURRENT TIME  -> the local time, typed as the register (CURRENT_TIMESTAMP ... too)
  *   VARCHAR(n) FOR BIT DATA                        -> VARCHAR FOR BIT DATA(n) (SQLite's type names)
  *   (select) AS t(c1, c2)                          -> (WITH t(c1, c2) AS (select) SELECT * FROM t) AS t
  *   LEFT(s, n), RIGHT(s, n)                        -> LEFTCHARS, RIGHTCHARS (LEFT, RIGHT are join words)
@@ -428,14 +428,15 @@ static char *rewrite(sqlite3 *db, char *s)
             if (!(n = words(r, "UNIQUE")) && !(n = words(r, "ON ROLLBACK RETAIN CURSORS"))) n = words(r, "ON ROLLBACK RETAIN LOCKS");
         if (!*r) s[x - s] = 0;
     }
-    /* the registers CURRENT TIMESTAMP, DATE, TIME: the local time, cast to a text type named for the register, which SQLite
-       keeps as text and exprtype.c reads as the register's type (a CAST to a date type) */
-    static const char *const registers[][2] = {
-        { "CURRENT TIMESTAMP", "(CAST(strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime') AS TEXT TIMESTAMP))" },
-        { "CURRENT DATE", "(CAST(strftime('%Y-%m-%d', 'now', 'localtime') AS TEXT DATE))" },
-        { "CURRENT TIME", "(CAST(strftime('%H:%M:%S', 'now', 'localtime') AS TEXT TIME))" } };
-    for (int k = 0; k < 3; k++)
-        while ((p = find(s, registers[k][0], &e))) s = splice(s, p, e, registers[k][1]);
+    /* the registers CURRENT TIMESTAMP, DATE, TIME (or CURRENT_TIMESTAMP ..., not SQLite's, which are UTC): the local time, cast
+       to a text type named for the register, which SQLite keeps as text and exprtype.c reads as the register's type (a CAST to
+       a date type) */
+    static const char *const registers[][3] = {
+        { "CURRENT TIMESTAMP", "(CAST(strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime') AS TEXT TIMESTAMP))", "CURRENT_TIMESTAMP" },
+        { "CURRENT DATE", "(CAST(strftime('%Y-%m-%d', 'now', 'localtime') AS TEXT DATE))", "CURRENT_DATE" },
+        { "CURRENT TIME", "(CAST(strftime('%H:%M:%S', 'now', 'localtime') AS TEXT TIME))", "CURRENT_TIME" } };
+    for (int k = 0; k < 6; k++)
+        while ((p = find(s, registers[k % 3][k / 3 * 2], &e))) s = splice(s, p, e, registers[k % 3][1]);
     /* labelled durations, a + n DAYS or a - n DAYS and the other units, singular or plural, in parentheses (as the generator
        writes AddDays ...) or not, from the first: ADDDAYS(a, n) ..., written CASE WHEN 0 THEN a ELSE ADDDAYS(a, n) END (NULL
        where n is), which exprtype.c types as a (a CASE by its values; an a that holds a marker is written once). a is the
