@@ -432,6 +432,33 @@ namespace BackEnd.Tests
         }
 
         /// <summary>
+        /// A paged query as a side of Concat: its ORDER BY and FETCH FIRST stand in a derived table,
+        /// not before UNION ALL.
+        /// </summary>
+        [Fact]
+        public void APagedSideOfConcatIsADerivedTable()
+        {
+            string name = "efpage" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            try
+            {
+                using (var db = new EFLibraryContext(name))
+                {
+                    db.Authors.Add(new EFAuthor { Name = "Ann", Books = new[] { "b", "d", "a", "c" }.Select(t => new EFBook { Title = t }).ToList() });
+                    db.SaveChanges();
+                    Assert.Equal(new[] { "a", "b", "c" }, db.Books.OrderBy(b => b.Title).Skip(1).Take(2).Select(b => b.Title)
+                        .Concat(db.Books.Where(b => b.Title == "a").Select(b => b.Title)).OrderBy(t => t));
+                }
+            }
+            finally
+            {
+                foreach (string file in Directory.GetFiles(".", "*" + name + "*"))
+                {
+                    File.Delete(file);
+                }
+            }
+        }
+
+        /// <summary>
         /// A program with a code-first model of its own, started twice, one process after the other, on
         /// the same database of the server: the first start creates it, the second finds its model.
         /// </summary>

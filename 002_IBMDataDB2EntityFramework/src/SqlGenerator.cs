@@ -816,8 +816,8 @@ namespace IBM.Data.DB2.EntityFramework
 
         private ISqlFragment VisitSetOpExpression(DbExpression left, DbExpression right, string separator)
         {
-            SqlSelectStatement leftSelectStatement = VisitExpressionEnsureSqlStatement(left);
-            SqlSelectStatement rightSelectStatement = VisitExpressionEnsureSqlStatement(right);
+            SqlSelectStatement leftSelectStatement = VisitSetOpSide(left);
+            SqlSelectStatement rightSelectStatement = VisitSetOpSide(right);
             SqlBuilder setStatement = new SqlBuilder();
             setStatement.Append(leftSelectStatement);
             setStatement.AppendLine();
@@ -825,6 +825,22 @@ namespace IBM.Data.DB2.EntityFramework
             setStatement.AppendLine();
             setStatement.Append(rightSelectStatement);
             return setStatement;
+        }
+
+        /// <summary>
+        /// A side with a row limit (the only side whose ORDER BY is written) is a derived table,
+        /// SELECT * FROM ( ... ) AS side: a server takes neither clause before the set operator.
+        /// </summary>
+        private SqlSelectStatement VisitSetOpSide(DbExpression e)
+        {
+            SqlSelectStatement result = VisitExpressionEnsureSqlStatement(e);
+            if (result.Top != null)
+            {
+                Symbol fromSymbol;
+                result = CreateNewSelectStatement(result, "side", MetadataHelpers.GetElementTypeUsage(e.ResultType), out fromSymbol);
+                AddFromSymbol(result, "side", fromSymbol, false);
+            }
+            return result;
         }
 
         public override ISqlFragment Visit(DbElementExpression e)
