@@ -607,4 +607,16 @@ public class iSeriesJobsTests : IDisposable
             Assert.Equal(new[] { 1, 4 }, Ids(cn, "WITH X AS (SELECT QTY, SUM(PRICE) AS S FROM LINE GROUP BY QTY) SELECT QTY FROM X WHERE S > @p0", 2));
         }
     }
+
+    [Fact]
+    public void ParameterInAnInListTakesTheTypeOfTheOperandLeftOfIn()
+    {
+        DateTime d = new DateTime(2025, 3, 5);
+        using (iDB2Connection cn = OpenLines("INLIST"))
+        {
+            Assert.Equal(new[] { 3 }, Ids(cn, "SELECT ID FROM LINE WHERE DATE(TS) IN (@p0, @p1)", d, d.AddDays(1)));
+            Assert.Equal(new[] { 1, 2 }, Ids(cn, "SELECT ID FROM LINE WHERE DATE(TS) NOT IN (@p0) ORDER BY ID", d));
+            Assert.Equal(new[] { 2 }, Ids(cn, "SELECT ID FROM LINE WHERE TS IN (@p0, '2025-01-01-00.00.00.000000')", d.AddHours(-6)));
+        }
+    }
 }

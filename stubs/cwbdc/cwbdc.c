@@ -46,6 +46,7 @@
 #include "../cli/datetime.h"                    /* DATE(x), TIME(x), TIMESTAMP(x): stubs/cli's, built in too, in the server's forms */
 #include <ctype.h>
 #include <errno.h>
+#include <locale.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -519,7 +520,7 @@ static void describe_columns(req_t *r)
 
 /* Parameter markers take the type of what they stand beside, as a server's describe of input
    does: the column or the expression (an aggregate, a function, DATE(x) ...) they are compared with
-   (also by BETWEEN) or assigned to, the column of their place in an INSERT list, the type of a number
+   (also by BETWEEN or IN) or assigned to, the column of their place in an INSERT list, the type of a number
    they are compared with, that of DATE( TIME( or TIMESTAMP( they stand in; else VARCHAR. */
 typedef struct { char k; const char *s; int n; } tok_t;       /* k: i ident, n number, s string, m marker, o other */
 
@@ -724,7 +725,8 @@ static void describe_parameters(req_t *r, MpDcHostColumnInfo *out)
         if (idx > maxIdx) maxIdx = idx;
         if (idx < 1 || idx > r->npar || kinds[idx] >= 0) continue;
         const tok_t *col = NULL;
-        int kind = -1, a = -1, b = -1;                           /* the operand t[a..b] the marker meets */
+        int kind = -1, a = -1, b = -1, j = k;                    /* the operand t[a..b] the marker meets; j: a list's first item */
+        while (j > 0 && (t[j - 1].k == 'm' || t[j - 1].k == 's' || t[j - 1].k == 'n' || is_op(&t[j - 1], ","))) j--;
         if (k >= 2 && is_cmp(&t[k - 1])) b = k - 2, a = operand_end(t, n, b, -1);
         else if (k + 2 < n && is_cmp(&t[k + 1]) && t[k + 2].k != 'n') a = k + 2, b = operand_end(t, n, a, 1);
         else if (k + 2 < n && is_cmp(&t[k + 1]) && t[k + 2].k == 'n')
@@ -732,6 +734,11 @@ static void describe_parameters(req_t *r, MpDcHostColumnInfo *out)
                    || memchr(t[k + 2].s, 'e', t[k + 2].n) ? K_DOUBLE : K_INT;
         else if (k >= 2 && (is_word(&t[k - 1], "BETWEEN") || (k >= 4 && is_word(&t[k - 1], "AND") && is_word(&t[k - 3], "BETWEEN")))) {
             b = is_word(&t[k - 1], "BETWEEN") ? k - 2 : k - 4;   /* x [NOT] BETWEEN ? AND ? */
+            b -= b > 0 && is_word(&t[b], "NOT");
+            a = operand_end(t, n, b, -1);
+        }
+        else if (j >= 3 && is_op(&t[j - 1], "(") && is_word(&t[j - 2], "IN")) {
+            b = j - 3;                                           /* x [NOT] IN (?, ...) */
             b -= b > 0 && is_word(&t[b], "NOT");
             a = operand_end(t, n, b, -1);
         }
@@ -1289,6 +1296,7 @@ int DcDnConnect(int fn, conn_t *c, void *parms)
             return fail(&c->err, RC_SQL_ERROR, T_HOST, -30061, "08004", msg);
         }
         sqlite3_busy_timeout(c->db, 5000);
+        setlocale(LC_NUMERIC, "C");                             /* numbers' text (strtod, printf) is the server's whatever the process's locale */
         sqlite3_exec(c->db, EXPRTYPE_TABLE, NULL, NULL, NULL);
         datetime_server_functions(c->db);
         sqlite3_create_function(c->db, "cwbdc_coltype", 2, SQLITE_UTF8 | SQLITE_DETERMINISTIC, NULL, coltype, NULL, NULL);
