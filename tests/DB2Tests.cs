@@ -1309,4 +1309,18 @@ public class DB2Tests : IDisposable
         Assert.Equal(new[] { "1", "1" }, new[] { Ids("SELECT id FROM line WHERE stamp + (qty * 2) DAYS > '2025-03-12' AND stamp + \"QTY\" DAYS > '2025-03-08'"), Ids("SELECT id FROM line WHERE stamp + ? DAYS IS NULL AND id = 1", DBNull.Value) });
         Assert.Equal("1 2", Ids("SELECT id FROM line WHERE DATE(stamp) + 1 DAY = ? AND (DATE(stamp) + 1 DAYS) = ? ORDER BY id", new DateTime(2025, 3, 5), new DateTime(2025, 3, 5)));
     }
+
+    [Fact]
+    public void WithDefaultGivesItsValueOrTheColumnTypesAndLobLengthsCountKMG()
+    {
+        Run("CREATE TABLE dflt (ts TIMESTAMP, n INTEGER NOT NULL WITH DEFAULT, m INTEGER NOT NULL WITH DEFAULT 5, d DATE WITH DEFAULT CURRENT DATE, b BLOB(64K), c CLOB(1M), g CLOB(2G))");
+        Run("INSERT INTO dflt (ts) VALUES (NULL)");
+        using (DB2Command cmd = new DB2Command("SELECT n, m, d, b, c, g FROM dflt", conn))
+        using (DB2DataReader r = cmd.ExecuteReader())
+        {
+            Assert.True(r.Read());
+            Assert.Equal(new object[] { 0, 5, DateTime.Today }, Enumerable.Range(0, 3).Select(r.GetValue));
+            Assert.Equal(new object[] { 65536, 1048576, 2147483647 }, r.GetSchemaTable().Rows.Cast<DataRow>().Skip(3).Select(x => x["ColumnSize"]));
+        }
+    }
 }

@@ -607,4 +607,18 @@ public class iSeriesJobsTests : IDisposable
             Assert.Equal(new[] { 1, 4 }, Ids(cn, "WITH X AS (SELECT QTY, SUM(PRICE) AS S FROM LINE GROUP BY QTY) SELECT QTY FROM X WHERE S > @p0", 2));
         }
     }
+
+    [Fact]
+    public void DatePartsAreIntegers()
+    {
+        using (iDB2Connection cn = OpenLines("DATEPARTS"))
+        {
+            Assert.Equal(new[] { 4, 5 }, Ids(cn, "SELECT DAY(TS) FROM LINE WHERE YEAR(TS) = 2025 GROUP BY DAY(TS) ORDER BY 1"));
+            DataTable t = new DataTable();
+            new iDB2DataAdapter("SELECT YEAR(TS), MONTH(TS), DAY(TS) FROM LINE", cn).Fill(t);
+            Assert.Equal(new object[] { 2025, 3, 4 }, t.Rows[0].ItemArray);
+            using (iDB2DataReader r = new iDB2Command("SELECT MONTH(TS) FROM LINE", cn).ExecuteReader())
+                Assert.Equal("INTEGER 3", r.GetDataTypeName(0) + " " + (r.Read() ? r.GetInt32(0) : 0));
+        }
+    }
 }

@@ -10,7 +10,7 @@
 /* the numbers of a date, time or timestamp text: year, month, day, hour, minute, second, microsecond;
    0 for NULL */
 int fields(sqlite3_value *v, int f[7]);
-/* registers TIMESTAMP(x), DATE(x) and TIME(x) on a connection; the server's, which give a time and a timestamp in
+/* registers TIMESTAMP(x), DATE(x) and TIME(x), and YEAR(x) ... DAYS(x), on a connection; the server's, which give a time and a timestamp in
    the server's forms (HH.MM.SS, YYYY-MM-DD-HH.MM.SS.ffffff: stubs/cwbdc keeps them so) */
 void datetime_functions(sqlite3 *db);
 void datetime_server_functions(sqlite3 *db);

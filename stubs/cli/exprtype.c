@@ -68,14 +68,16 @@ char *splice(char *s, const char *from, const char *to, const char *r)
 
 /* the declared type of column i of st with the aggregates SUM, MIN, MAX, AVG (but with keepavg 1; with 3 only MIN and MAX; a
    window's too, without its OVER) read as their argument (with keepavg 4 as a BIGINT column), MOD(a, b) as a (with keepavg 2 as b), BIGINT(x) and CAST(x AS BIGINT) as a BIGINT
-   column, COUNT(x) as an INTEGER one, DATE(x), TIME(x) and TIMESTAMP(x) (and CAST(x AS DATE) ..., which catalog.c's casts writes
+   column, COUNT(x) and YEAR(x) ... DAYS(x) as an INTEGER one, DATE(x), TIME(x) and TIMESTAMP(x) (and CAST(x AS DATE) ..., which catalog.c's casts writes
    cast_date(x) ...) as one of that type and TRUE, FALSE and a CASE that gives them as a BOOLEAN one; an argument that is an expression
    typed as arithdecl types it where the column is an aggregate; NULL where it has none */
 static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
 {
     static const char *const aggs[] = { "SUM", "MIN", "MAX", "AVG", "BIGINT" };
     static const char *const calls[][2] = { { "COUNT", "i" }, { "DATE", "d" }, { "TIME", "t" }, { "TIMESTAMP", "s" },
-                                            { "cast_date", "d" }, { "cast_time", "t" }, { "cast_timestamp", "s" } };
+                                            { "cast_date", "d" }, { "cast_time", "t" }, { "cast_timestamp", "s" }, { "YEAR", "i" }, { "MONTH", "i" },
+                                            { "DAY", "i" }, { "HOUR", "i" }, { "MINUTE", "i" }, { "SECOND", "i" }, { "MICROSECOND", "i" },
+                                            { "DAYOFYEAR", "i" }, { "DAYS", "i" } };
     char *s = sqlite3_mprintf("%s", sqlite3_sql(st)), *p, *n, *x, tmp[64];
     const char *e, *d, *c, *ce;
     if (!find(s, "GROUP BY", &e))                   /* a HAVING without GROUP BY: still one group where its aggregates are gone */
@@ -99,7 +101,7 @@ static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
             s = splice(s, p, e, "(SELECT o FROM temp.\"#types\")");
             p = s + o;
         }
-    for (int a = 0; a < 7; a++)
+    for (int a = 0; a < 16; a++)
         for (const char *at = s; (p = find((char *)at, calls[a][0], &e)); at = p + 1)
             if (*(e += strspn(e, " \t\r\n")) == '(') {
                 size_t o = p - s;
