@@ -1309,4 +1309,29 @@ public class DB2Tests : IDisposable
         Assert.Equal(new[] { "1", "1" }, new[] { Ids("SELECT id FROM line WHERE stamp + (qty * 2) DAYS > '2025-03-12' AND stamp + \"QTY\" DAYS > '2025-03-08'"), Ids("SELECT id FROM line WHERE stamp + ? DAYS IS NULL AND id = 1", DBNull.Value) });
         Assert.Equal("1 2", Ids("SELECT id FROM line WHERE DATE(stamp) + 1 DAY = ? AND (DATE(stamp) + 1 DAYS) = ? ORDER BY id", new DateTime(2025, 3, 5), new DateTime(2025, 3, 5)));
     }
+
+    // Issue 51, item 1: LOB and XML columns in a result set that scrolls
+    [Fact]
+    public void ALobOrXmlColumnIsReadAndChangedThroughAScrollableResultSet()
+    {
+        string t = new string('t', 40000), u = new string('u', 40000);
+        Run("CREATE TABLE doc (id INTEGER NOT NULL PRIMARY KEY, body CLOB(1048576), x XML)");
+        Run("INSERT INTO doc VALUES (1, ?, '<a/>'), (2, ?, '<b/>')", t, u);
+        using (DB2Command cmd = new DB2Command("SELECT id, body, x FROM doc ORDER BY id", conn))
+        using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable | DB2ResultSetOptions.Updatable))
+        {
+            Assert.True(rs.ReadLast());
+            Assert.Equal(u + "<b/>", rs.GetString(1) + rs.GetString(2));
+            Assert.True(rs.ReadFirst());
+            Assert.Equal(t, rs.GetString(1));
+            rs.SetString(1, "one");
+            rs.Update();
+            DB2UpdatableRecord record = rs.CreateRecord();
+            record.SetInt32(0, 3);
+            record.SetString(1, "three");
+            record.SetValue(2, System.Text.Encoding.UTF8.GetBytes("<c/>"));
+            rs.Insert(record);
+        }
+        Assert.Equal("one<a/> three<c/>", Ids("SELECT body || x FROM doc WHERE id <> 2 ORDER BY id"));
+    }
 }

@@ -195,7 +195,7 @@ short SQLGetWorkingDataSetADONET(workingset *p)
     stmt *s = p->hStmt;
     cursor *k = load(s);
     p->pStmtInfoOut = NULL; p->pOutputDD = s->dd; p->pszCursorName = k->name;
-    p->pGetDataInfo = s->aux[0]; p->pLocatorInfo = s->aux[1]; p->pGetDataColMask = s->aux[2]; p->pDataInfoList = s->aux[3];
+    p->pGetDataInfo = s->aux[0]; p->pLocatorInfo = s->aux[1]; p->pGetDataColMask = s->aux[2]; p->pDataInfoList = lob_datainfo(s);
     p->pConvCB = s->convcb; p->pScratchBuffer = s->scratch; p->pBigScratchBuffer = s->big;
     return OK;
 }

@@ -12,7 +12,8 @@
  * length counting characters; BLOB as its bytes; XML as UTF-8), a longer one as a locator (type 3,
  * 8 bytes: the locator number, little-endian) that points at a copy of the value, which SQLGetData
  * on the column then reads in pieces (UTF-16 for SQL_C_WCHAR, bytes for SQL_C_BINARY) until the next
- * row replaces it. The data info list where the reader registers these values is allocated here.
+ * row replaces it (the rows a scrollable cursor keeps, cursor.c, hold every value inline). The data
+ * info list where the reader registers these values is allocated here.
  * DECFLOAT(16) and DECFLOAT(34) go as 8 or 16 bytes of IEEE 754 decimal (densely packed, most
  * significant byte first), TIMESTAMP(p) WITH TIME ZONE as 2 length bytes and the characters
  * YYYY-MM-DD-HH.MM.SS.ffffff+hh:mm (code page 1208), ROWID as a 2-byte length and its bytes.
@@ -311,7 +312,7 @@ unsigned char *lob_put(stmt *s, int i, unsigned char *q)
     int wide = t == DD_CLOB || t == DD_DBCLOB;
     const unsigned char *v = wide ? sqlite3_column_text16(st, i) : t == DD_XML ? sqlite3_column_text(st, i) : sqlite3_column_blob(st, i);
     size_t n = wide ? sqlite3_column_bytes16(st, i) : sqlite3_column_bytes(st, i);
-    if (n <= INLINE_MAX) {
+    if (n <= INLINE_MAX || s->cur) {
         *q++ = 1;
         q = put8be(q, t == DD_DBCLOB ? n / 2 : n);
         if (wide) for (size_t k = 0; k < n; k += 2) { *q++ = v[k + 1]; *q++ = v[k]; }

@@ -320,6 +320,7 @@ namespace IBM.Data.DB2
               break;
             }
           case DWTypes.String:
+          case DWTypes.CharacterStream:
             {
               // m_DB2Clob must be set before marshaling a String type. Its Value is dereferenced
               // with no null check.
@@ -350,8 +351,11 @@ namespace IBM.Data.DB2
             }
           case DWTypes.Bytes:
           case DWTypes.RowId:
+          case DWTypes.BinaryStream:
+          case DWTypes.XmlBytes:
+          case DWTypes.XmlStream:
             {
-              byte[] tmp = m_DB2Blob.InternalBytes;
+              byte[] tmp = m_dwType == DWTypes.XmlBytes || m_dwType == DWTypes.XmlStream ? m_DB2Xml.InternalBytes : m_DB2Blob.InternalBytes;
               int cValueLength = tmp.Length;
               // An empty array skips allocation and sends length 0. pData is left as it was.
               if (cValueLength > 0)
