@@ -1323,4 +1323,29 @@ public class DB2Tests : IDisposable
             Assert.Equal(new object[] { 65536, 1048576, 2147483647 }, r.GetSchemaTable().Rows.Cast<DataRow>().Skip(3).Select(x => x["ColumnSize"]));
         }
     }
+
+    // Issue 51, item 1: LOB and XML columns in a result set that scrolls
+    [Fact]
+    public void ALobOrXmlColumnIsReadAndChangedThroughAScrollableResultSet()
+    {
+        string t = new string('t', 40000), u = new string('u', 40000);
+        Run("CREATE TABLE doc (id INTEGER NOT NULL PRIMARY KEY, body CLOB(1048576), x XML)");
+        Run("INSERT INTO doc VALUES (1, ?, '<a/>'), (2, ?, '<b/>')", t, u);
+        using (DB2Command cmd = new DB2Command("SELECT id, body, x FROM doc ORDER BY id", conn))
+        using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable | DB2ResultSetOptions.Updatable))
+        {
+            Assert.True(rs.ReadLast());
+            Assert.Equal(u + "<b/>", rs.GetString(1) + rs.GetString(2));
+            Assert.True(rs.ReadFirst());
+            Assert.Equal(t, rs.GetString(1));
+            rs.SetString(1, "one");
+            rs.Update();
+            DB2UpdatableRecord record = rs.CreateRecord();
+            record.SetInt32(0, 3);
+            record.SetString(1, "three");
+            record.SetValue(2, System.Text.Encoding.UTF8.GetBytes("<c/>"));
+            rs.Insert(record);
+        }
+        Assert.Equal("one<a/> three<c/>", Ids("SELECT body || x FROM doc WHERE id <> 2 ORDER BY id"));
+    }
 }
