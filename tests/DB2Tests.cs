@@ -1309,4 +1309,19 @@ public class DB2Tests : IDisposable
         Assert.Equal(new[] { "1", "1" }, new[] { Ids("SELECT id FROM line WHERE stamp + (qty * 2) DAYS > '2025-03-12' AND stamp + \"QTY\" DAYS > '2025-03-08'"), Ids("SELECT id FROM line WHERE stamp + ? DAYS IS NULL AND id = 1", DBNull.Value) });
         Assert.Equal("1 2", Ids("SELECT id FROM line WHERE DATE(stamp) + 1 DAY = ? AND (DATE(stamp) + 1 DAYS) = ? ORDER BY id", new DateTime(2025, 3, 5), new DateTime(2025, 3, 5)));
     }
+
+    [Fact]
+    public void AProcedureConcatenatesADecimalParameterWithItsDeclaredScale()
+    {
+        Run("CREATE PROCEDURE note (IN amount DECIMAL(9,2), INOUT memo VARCHAR(60)) BEGIN SET memo = memo || ' moved ' || amount; END");
+        using (DB2Command cmd = new DB2Command("note", conn) { CommandType = CommandType.StoredProcedure })
+        {
+            cmd.Parameters.Add("amount", 0.5m);
+            DB2Parameter memo = cmd.Parameters.Add("memo", DB2Type.VarChar, 60);
+            memo.Direction = ParameterDirection.InputOutput;
+            memo.Value = "second";
+            cmd.ExecuteNonQuery();
+            Assert.Equal("second moved 0.50", memo.Value);
+        }
+    }
 }

@@ -316,4 +316,21 @@ public class PrireriaNativeTests : IDisposable
             File.Delete(name);
         }
     }
+
+    [Fact]
+    public void AnIfxDecimalParameterComparesAsANumberWithAnExpression()
+    {
+        Run("CREATE TABLE line (id INTEGER PRIMARY KEY, price DECIMAL(9,2), qty INTEGER)");
+        Run("INSERT INTO line VALUES (1, 2.50, 4), (2, 9.99, 2), (3, 12.50, 1)");
+        Func<string, object[], object> count = (sql, values) =>
+        {
+            using (IfxCommand cmd = new IfxCommand("SELECT COUNT(*) FROM line WHERE price * qty " + sql, conn))
+            {
+                foreach (object value in values)
+                    cmd.Parameters.Add(new IfxParameter("p" + cmd.Parameters.Count, value));
+                return cmd.ExecuteScalar();
+            }
+        };
+        Assert.Equal(new object[] { 3, 2 }, new[] { count("> ?", new object[] { new IfxDecimal(9.99m) }), count("BETWEEN ? AND ?", new object[] { 9.50m, new IfxDecimal(12.50m) }) });
+    }
 }

@@ -9,6 +9,7 @@
  */
 #include "cli.h"
 #include "proc.h"
+#include <locale.h>
 
 typedef struct { char *sql; int kind, next; procresult res; } call;
 
@@ -86,10 +87,12 @@ static void writeout(paraminfo *p, const procval *v)
     if (!d) return;
     if (v->type == SQLITE_NULL) { if (p->pInd) *p->pInd = -1; return; }
     char text[64];
+    locale_t c = newlocale(LC_NUMERIC_MASK, "C", (locale_t)0), was = uselocale(c);     /* numbers' text with a point whatever the process's locale */
     if (v->type == SQLITE_INTEGER) snprintf(text, sizeof text, "%lld", (long long)v->i);
     else if (v->type == SQLITE_FLOAT) snprintf(text, sizeof text, "%.15g", v->f);      /* a double's digits, as a SELECT gives them */
     else snprintf(text, sizeof text, "%.*s", v->n, (const char *)v->p);
     double f = v->type == SQLITE_FLOAT ? v->f : v->type == SQLITE_INTEGER ? (double)v->i : atof(text);
+    uselocale(was); freelocale(c);
     long long i = v->type == SQLITE_INTEGER ? v->i : (long long)f;
     switch (p->cType) {
     case C_SHORT: case C_USHORT: { int16_t x = (int16_t)i; memcpy(d, &x, len = 2); break; }

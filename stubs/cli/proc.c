@@ -5,6 +5,7 @@
  * in SQLite, its parameters bound as values.
  */
 #include <ctype.h>
+#include <locale.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
@@ -241,7 +242,11 @@ static char *subst(run *r, const char *s, const char *e)
             if (!(b > s && b[-1] == '.') && *ws(q) != '.')
                 for (int i = 0; i < r->pr->nparms && k < 0; i++)
                     if (strlen(r->pr->parms[i].name) == (size_t)(q - p) && !strncasecmp(r->pr->parms[i].name, p, q - p)) k = i;
-            if (k >= 0) o += sprintf(out + o, "?%d", k + 1);
+            int len, sc;              /* a DECIMAL(p,s) concatenated (x || d, d || x): its text with s digits after the point */
+            if (k >= 0 && sqltype(r->pr->parms[k].type, &len, &sc) == 3 && ((b - s > 1 && b[-1] == '|' && b[-2] == '|') || !strncmp(ws(q), "||", 2))) {
+                while (o + 64 > cap) out = realloc(out, cap *= 2);
+                o += sprintf(out + o, "iif(?%d IS NULL, NULL, printf('%%.%df', ?%d))", k + 1, sc, k + 1);
+            } else if (k >= 0) o += sprintf(out + o, "?%d", k + 1);
             else { while (o + (q - p) + 16 > cap) out = realloc(out, cap *= 2); memcpy(out + o, p, q - p); o += q - p; }
             p = q;
             continue;
@@ -336,8 +341,10 @@ static void todecimal(procval *pv, const char *type)
     int len, s;
     char t[400];
     if (sqltype(type, &len, &s) != 3 || (pv->type != SQLITE_FLOAT && pv->type != SQLITE_INTEGER)) return;
+    locale_t c = newlocale(LC_NUMERIC_MASK, "C", (locale_t)0), was = uselocale(c);     /* a point whatever the process's locale */
     if (pv->type == SQLITE_INTEGER) snprintf(t, sizeof t, "%lld", (long long)pv->i);
     else if (snprintf(t, sizeof t, "%.15g", pv->f) && strpbrk(t, "eE")) snprintf(t, sizeof t, "%.*f", s, pv->f);
+    uselocale(was); freelocale(c);
     size_t n = strcspn(t, "."), f = t[n] ? strlen(t + n + 1) : 0;
     char *o = malloc(n + s + 2);
     sprintf(o, "%.*s%s%.*s%.*s", (int)n, t, s ? "." : "", s, t + n + !!t[n], f < (size_t)s ? s - (int)f : 0, "0000000000000000000000000000000");

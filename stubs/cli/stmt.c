@@ -3,6 +3,8 @@
  */
 #include "cli.h"
 #include "exprtype.h"
+#include <errno.h>
+#include <locale.h>
 
 /* ---- statements ---- */
 
@@ -68,6 +70,26 @@ static u16 markertype(stmt *s, int at, uint32_t *len)
     return t;
 }
 
+/* a decimal's digits (sign, point) bound as a number, which SQLite compares as one with any expression (text
+   becomes a number only beside a column of numeric affinity): an integer where it is whole, else a double (of
+   more than the 15 digits a double keeps, the nearest, as a column of numeric affinity makes of them); its
+   digits where the marker meets a character column or is concatenated (VARCHAR with a length: 32672 is
+   describeparams' VARCHAR for a marker that meets none), or where they are no number */
+static int binddecimal(stmt *s, int at, const char *e)
+{
+    uint32_t size = 0;
+    char *end, *f;
+    errno = 0;
+    long long i = strtoll(e, &end, 10);
+    int whole = !errno && end != e && (!*end || (*end == '.' && !end[1 + strspn(end + 1, "0")]));
+    locale_t c = newlocale(LC_NUMERIC_MASK, "C", (locale_t)0), was = uselocale(c);     /* a point whatever the process's locale */
+    double v = strtod(e, &f);
+    uselocale(was); freelocale(c);
+    if ((markertype(s, at, &size) == DD_VARCHAR && size != 32672) || f == e || *f)
+        return sqlite3_bind_text(s->st, at, e, -1, SQLITE_TRANSIENT);
+    return whole ? sqlite3_bind_int64(s->st, at, i) : sqlite3_bind_double(s->st, at, v);
+}
+
 int bindparams(stmt *s, int n, unsigned char *info)
 {
     lob_reset(s);
@@ -80,6 +102,12 @@ int bindparams(stmt *s, int n, unsigned char *info)
         void *d = p->pData;
         if (lob_bind(s, at, p, &rc)) goto done;
         if (!d || (p->pInd && *p->pInd < 0)) { rc = sqlite3_bind_null(s->st, at); goto done; }
+        if (p->cType == C_WCHAR && (p->ddType | 1) == DD_DECIMAL) {    /* a decimal sent as its text (IfxDecimal, DB2Decimal) */
+            char *t = utf8(d, len < 0 ? -1 : len / 2);
+            rc = binddecimal(s, at, t);
+            free(t);
+            goto done;
+        }
         switch (p->cType) {
         case C_SHORT: rc = sqlite3_bind_int(s->st, at, *(int16_t *)d); break;
         case C_USHORT: rc = sqlite3_bind_int(s->st, at, *(uint16_t *)d); break;
@@ -107,24 +135,13 @@ int bindparams(stmt *s, int n, unsigned char *info)
         }
         case C_DECIMAL_OLEDB: {        /* System.Decimal: flags, hi, lo, mid */
             uint32_t *w = d;
-            unsigned __int128 v = ((unsigned __int128)w[1] << 64) | ((uint64_t)w[3] << 32) | w[2], m = v, unit = 1;
+            unsigned __int128 v = ((unsigned __int128)w[1] << 64) | ((uint64_t)w[3] << 32) | w[2];
             char buf[48], *e = buf + sizeof buf - 1;
             int sc = (w[0] >> 16) & 0xff;
             *e = 0;
             for (int k = 0; v || k <= sc; k++, v /= 10) { if (k == sc && sc) *--e = '.'; *--e = '0' + (int)(v % 10); }
             if (w[0] >> 31) *--e = '-';
-            for (int k = 0; k < sc; k++) unit *= 10;
-            /* a number, which SQLite compares as one with any expression (text becomes a number only beside a
-               column of numeric affinity): an integer where it is whole, else a double (of more than the 15
-               digits a double keeps, the nearest, as a column of numeric affinity makes of them); its digits
-               where the marker meets a character column or is concatenated (VARCHAR with a length: 32672 is
-               describeparams' VARCHAR for a marker that meets none) */
-            uint32_t size = 0;
-            int whole = m % unit == 0 && m / unit <= (unsigned __int128)INT64_MAX + (w[0] >> 31);
-            if (markertype(s, at, &size) == DD_VARCHAR && size != 32672)
-                rc = sqlite3_bind_text(s->st, at, e, -1, SQLITE_TRANSIENT);
-            else if (whole) rc = sqlite3_bind_int64(s->st, at, (int64_t)(w[0] >> 31 ? -(m / unit) : m / unit));
-            else rc = sqlite3_bind_double(s->st, at, strtod(e, NULL));
+            rc = binddecimal(s, at, e);
             break;
         }
         default:
@@ -403,8 +420,10 @@ static unsigned char *putpacked(unsigned char *q, sqlite3_stmt *st, int i, uint3
     char buf[400], dig[64];
     const char *v = (const char *)sqlite3_column_text(st, i);
     if (sqlite3_column_type(st, i) == SQLITE_FLOAT || strpbrk(v, "eE")) {    /* a double's 15 digits, else rounded to the scale */
+        locale_t c = newlocale(LC_NUMERIC_MASK, "C", (locale_t)0), was = uselocale(c);     /* a point whatever the process's locale */
         snprintf(buf, sizeof buf, "%.15g", sqlite3_column_double(st, i));
         if (strpbrk(buf, "eE")) snprintf(buf, sizeof buf, "%.*f", sc, sqlite3_column_double(st, i));
+        uselocale(was); freelocale(c);
     }
     else snprintf(buf, sizeof buf, "%s", v);
     char *c = buf + strspn(buf, " +-"), *dot = strchr(c, '.');
