@@ -1348,4 +1348,19 @@ public class DB2Tests : IDisposable
         }
         Assert.Equal("one<a/> three<c/>", Ids("SELECT body || x FROM doc WHERE id <> 2 ORDER BY id"));
     }
+
+    [Fact]
+    public void AProcedureConcatenatesADecimalParameterWithItsDeclaredScale()
+    {
+        Run("CREATE PROCEDURE note (IN amount DECIMAL(9,2), INOUT memo VARCHAR(60)) BEGIN SET memo = memo || ' moved ' || amount; END");
+        using (DB2Command cmd = new DB2Command("note", conn) { CommandType = CommandType.StoredProcedure })
+        {
+            cmd.Parameters.Add("amount", 0.5m);
+            DB2Parameter memo = cmd.Parameters.Add("memo", DB2Type.VarChar, 60);
+            memo.Direction = ParameterDirection.InputOutput;
+            memo.Value = "second";
+            cmd.ExecuteNonQuery();
+            Assert.Equal("second moved 0.50", memo.Value);
+        }
+    }
 }

@@ -23,7 +23,7 @@
  * bytes likewise;
  * columns declared DATE, TIME, TIMESTAMP(p) as their ISO characters (code page 1208), DECIMAL(p,s)
  * and NUMERIC packed. Date and time parameters are stored as SQLite's date/time text, decimals as
- * their digits (SQLite's NUMERIC affinity keeps them as doubles where they look like numbers).
+ * numbers (stmt.c binddecimal), as their digits where the marker meets a character column.
  * Statement text and UTF-16 arguments are 16-bit units, not wchar_t.
  * The Prireria provider asks for its own environment (iEnableIfxEnv): it gets its interface level
  * and its descriptor layout (a 64-byte DDHeader, 16-byte entries); the rest is shared.
