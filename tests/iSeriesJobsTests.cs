@@ -633,4 +633,37 @@ public class iSeriesJobsTests : IDisposable
                 Assert.Equal("INTEGER 3", r.GetDataTypeName(0) + " " + (r.Read() ? r.GetInt32(0) : 0));
         }
     }
+
+    [Fact]
+    public void DatePartOfAParameterReadsItsTimestamp()
+    {
+        using (iDB2Connection cn = OpenLines("DATEPARTPARM"))
+            Assert.Equal(new[] { 3 }, Ids(cn, "SELECT ID FROM LINE WHERE DAY(TS) = DAY(@p0)", new DateTime(2031, 6, 5)));
+    }
+
+    [Fact]
+    public void ParameterInAnInListAfterACallOrARegister()
+    {
+        using (iDB2Connection cn = OpenLines("INLISTCALL"))
+        {
+            Assert.Equal(new[] { 3 }, Ids(cn, "SELECT ID FROM LINE WHERE DATE(TS) IN (CURRENT DATE, @p0)", new DateTime(2025, 3, 5)));
+            Assert.Equal(new[] { 2 }, Ids(cn, "SELECT ID FROM LINE WHERE TS NOT IN (TIMESTAMP('2025-03-04-10.11.12'), @p0)", new DateTime(2025, 3, 5, 9, 0, 0)));
+        }
+    }
+
+    [Fact]
+    public void DecimalParameterInArithmeticOrACastUnderADecimalComma()
+    {
+        System.Globalization.CultureInfo was = System.Threading.Thread.CurrentThread.CurrentCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            using (iDB2Connection cn = OpenLines("DECCOMMA"))
+            {
+                Assert.Equal(new[] { 1, 3 }, Ids(cn, "SELECT ID FROM LINE WHERE 3.5 < PRICE * @p0 ORDER BY ID", 1.5m));
+                Assert.Equal(new[] { 3 }, Ids(cn, "SELECT ID FROM LINE WHERE PRICE > CAST(@p0 AS DECIMAL(5,2))", 2.75m));
+            }
+        }
+        finally { System.Threading.Thread.CurrentThread.CurrentCulture = was; }
+    }
 }

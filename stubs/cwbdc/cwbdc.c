@@ -521,7 +521,8 @@ static void describe_columns(req_t *r)
 /* Parameter markers take the type of what they stand beside, as a server's describe of input
    does: the column or the expression (an aggregate, a function, DATE(x) ...) they are compared with
    (also by BETWEEN or IN) or assigned to, the column of their place in an INSERT list, the type of a number
-   they are compared with, that of DATE( TIME( or TIMESTAMP( they stand in; else VARCHAR. */
+   they are compared with, that of CAST(? AS type), of the other operand of + - * /, of DATE( TIME( or TIMESTAMP(
+   they stand in (YEAR( ... DAYS( a TIMESTAMP); else VARCHAR. */
 typedef struct { char k; const char *s; int n; } tok_t;       /* k: i ident, n number, s string, m marker, o other */
 
 static int tokenize(const char *q, tok_t **out)
@@ -562,6 +563,7 @@ static int tokenize(const char *q, tok_t **out)
 
 static int is_word(const tok_t *t, const char *w) { return t->k == 'i' && (int)strlen(w) == t->n && !strncasecmp(t->s, w, t->n); }
 static int is_op(const tok_t *t, const char *o) { return t->k == 'o' && (int)strlen(o) == t->n && !strncmp(t->s, o, t->n); }
+static int is_arith(const tok_t *t) { return is_op(t, "+") || is_op(t, "-") || is_op(t, "*") || is_op(t, "/"); }
 static int is_cmp(const tok_t *t)
 {
     return is_op(t, "=") || is_op(t, "==") || is_op(t, "<>") || is_op(t, "!=") || is_op(t, "<")
@@ -586,10 +588,11 @@ static int matching(const tok_t *t, int n, int i, int dir)
     return -1;
 }
 
-/* The type of a call DATE(, TIME( or TIMESTAMP( at t[a] (datetime.c); -1 where none is there. */
+/* The type of a call DATE(, TIME( or TIMESTAMP( at t[a], YEAR( ... DAYS( a TIMESTAMP's (datetime.c); -1 where none is there. */
 static int call_kind(const tok_t *t, int n, int a)
 {
     if (a < 0 || a + 1 >= n || !is_op(&t[a + 1], "(")) return -1;
+    if (is_one_of(&t[a], "YEAR MONTH DAY HOUR MINUTE SECOND MICROSECOND DAYOFYEAR DAYS")) return K_TS;
     return is_word(&t[a], "DATE") ? K_DATE : is_word(&t[a], "TIME") ? K_TIME : is_word(&t[a], "TIMESTAMP") ? K_TS : -1;
 }
 
@@ -726,7 +729,8 @@ static void describe_parameters(req_t *r, MpDcHostColumnInfo *out)
         if (idx < 1 || idx > r->npar || kinds[idx] >= 0) continue;
         const tok_t *col = NULL;
         int kind = -1, a = -1, b = -1, j = k;                    /* the operand t[a..b] the marker meets; j: a list's first item */
-        while (j > 0 && (t[j - 1].k == 'm' || t[j - 1].k == 's' || t[j - 1].k == 'n' || is_op(&t[j - 1], ","))) j--;
+        for (int d = 0; j > 0 && (d || !(is_op(&t[j - 1], "(") || is_one_of(&t[j - 1], CLAUSE))); j--)
+            d += (is_op(&t[j - 1], ")") || is_word(&t[j - 1], "END")) - (is_op(&t[j - 1], "(") || is_word(&t[j - 1], "CASE"));
         if (k >= 2 && is_cmp(&t[k - 1])) b = k - 2, a = operand_end(t, n, b, -1);
         else if (k + 2 < n && is_cmp(&t[k + 1]) && t[k + 2].k != 'n') a = k + 2, b = operand_end(t, n, a, 1);
         else if (k + 2 < n && is_cmp(&t[k + 1]) && t[k + 2].k == 'n')
@@ -742,6 +746,13 @@ static void describe_parameters(req_t *r, MpDcHostColumnInfo *out)
             b -= b > 0 && is_word(&t[b], "NOT");
             a = operand_end(t, n, b, -1);
         }
+        else if (k >= 2 && is_word(&t[k - 2], "CAST") && is_op(&t[k - 1], "(") && k + 2 < n && is_word(&t[k + 1], "AS")) {
+            char d[64];                                          /* CAST(? AS type) */
+            snprintf(d, sizeof d, "%.*s", (int)(t[matching(t, n, k - 1, 1)].s - t[k + 2].s), t[k + 2].s);
+            kind = kind_of(d, SQLITE_NULL, &lens[idx], &scales[idx]);
+        }
+        else if (k >= 2 && is_arith(&t[k - 1]) && (a = operand_end(t, n, k - 2, -1)) >= 0) b = k - 2;     /* x * ? */
+        else if (k + 2 < n && is_arith(&t[k + 1])) a = k + 2, b = operand_end(t, n, a, 1);               /* ? * x */
         else if (k >= 2 && is_op(&t[k - 1], "(") && call_kind(t, n, k - 2) >= 0) kind = call_kind(t, n, k - 2);
         else if (values && depth == 1 && (is_op(&t[k - 1], "(") || is_op(&t[k - 1], ","))) {
             int c = list;                                        /* the item-th name of the column list */
