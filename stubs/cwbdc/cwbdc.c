@@ -938,7 +938,9 @@ static void from_procval(req_t *r, const procval *v, MpDcData *d, const col_t *c
     if (v->type == 0 || v->type == SQLITE_NULL) { d->indicator = -1; return; }
     d->indicator = 0;
     int64_t i = v->type == SQLITE_INTEGER ? v->i : v->type == SQLITE_FLOAT ? (int64_t)v->f : v->p ? atoll(v->p) : 0;
+    locale_t c = newlocale(LC_NUMERIC_MASK, "C", (locale_t)0), was = uselocale(c);     /* a point whatever the process's locale */
     double f = v->type == SQLITE_FLOAT ? v->f : v->type == SQLITE_INTEGER ? (double)v->i : v->p ? atof(v->p) : 0;
+    uselocale(was); freelocale(c);
     switch (d->pcType) {
     case PC_SHORT: case PC_BOOLEAN: d->v.i16 = (int16_t)i; return;
     case PC_LONG: d->v.i32 = (int32_t)i; return;
@@ -955,7 +957,11 @@ static void from_procval(req_t *r, const procval *v, MpDcData *d, const col_t *c
     if (v->type == SQLITE_INTEGER && col->kind == K_DEC)
         snprintf(b, sizeof b, "%lld%s%.*s", (long long)i, col->scale ? "." : "", (int)col->scale, "0000000000000000000000000000000");
     else if (v->type == SQLITE_INTEGER) snprintf(b, sizeof b, "%lld", (long long)i);
-    else if (v->type == SQLITE_FLOAT) snprintf(b, sizeof b, col->kind == K_DEC ? "%.*f" : "%.*g", col->kind == K_DEC ? (int)col->scale : 17, f);
+    else if (v->type == SQLITE_FLOAT) {
+        locale_t c = newlocale(LC_NUMERIC_MASK, "C", (locale_t)0), was = uselocale(c);     /* a point whatever the process's locale */
+        snprintf(b, sizeof b, col->kind == K_DEC ? "%.*f" : "%.*g", col->kind == K_DEC ? (int)col->scale : 17, f);
+        uselocale(was); freelocale(c);
+    }
     else text = v->p;
     size_t n = strlen(text);
     WCH *w = keep_out(r, (n + 1) * sizeof(WCH));
@@ -1088,7 +1094,9 @@ static int bind(req_t *r, const MpDcData *v, uint32_t count)
                     size_t m = d->v.length / sizeof(WCH) < 63 ? d->v.length / sizeof(WCH) : 63;
                     for (size_t c = 0; c < m; c++) b[c] = (char)((const WCH *)d->pointer)[c];
                     b[m] = 0;
+                    locale_t c = newlocale(LC_NUMERIC_MASK, "C", (locale_t)0), was = uselocale(c);     /* a point whatever the process's locale */
                     double f = strtod(b, &e);
+                    uselocale(was); freelocale(c);
                     long long w = (errno = 0, strtoll(b, NULL, 10));     /* a whole one exactly, where an int64 holds it */
                     if (m && !*e) {
                         rc = strpbrk(b, ".eE") || errno ? sqlite3_bind_double(r->st, p, f) : sqlite3_bind_int64(r->st, p, w);
@@ -1183,6 +1191,7 @@ static void cell(req_t *r, int j, MpDcData *d)
     default:
         if ((kind == K_DEC || kind == K_DECFLOAT) && vt != SQLITE_TEXT) {   /* a decimal in its scale */
             char b[64]; WCH w[64];
+            locale_t c = newlocale(LC_NUMERIC_MASK, "C", (locale_t)0), was = uselocale(c);     /* a point whatever the process's locale */
             if (kind == K_DECFLOAT && vt == SQLITE_FLOAT)       /* the digits a double holds */
                 snprintf(b, sizeof b, "%.16g", sqlite3_column_double(st, j));
             else if (vt == SQLITE_INTEGER)
@@ -1194,6 +1203,7 @@ static void cell(req_t *r, int j, MpDcData *d)
                 for (double m = v < 0 ? -v : v; m >= 1 && keep; m /= 10) keep--;
                 snprintf(b, sizeof b, "%.*f", (int)r->cols[j].scale < keep ? (int)r->cols[j].scale : keep, v);
             }
+            uselocale(was); freelocale(c);
             to16(b, w, 64);
             d->v.length = (uint32_t)(u16len(w) * sizeof(WCH));
             d->pointer = dup16(w, d->v.length);
@@ -1307,7 +1317,6 @@ int DcDnConnect(int fn, conn_t *c, void *parms)
             return fail(&c->err, RC_SQL_ERROR, T_HOST, -30061, "08004", msg);
         }
         sqlite3_busy_timeout(c->db, 5000);
-        setlocale(LC_NUMERIC, "C");                             /* numbers' text (strtod, printf) is the server's whatever the process's locale */
         sqlite3_exec(c->db, EXPRTYPE_TABLE, NULL, NULL, NULL);
         datetime_server_functions(c->db);
         sqlite3_create_function(c->db, "cwbdc_coltype", 2, SQLITE_UTF8 | SQLITE_DETERMINISTIC, NULL, coltype, NULL, NULL);
