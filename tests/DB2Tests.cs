@@ -1348,4 +1348,32 @@ public class DB2Tests : IDisposable
         }
         Assert.Equal("one<a/> three<c/>", Ids("SELECT body || x FROM doc WHERE id <> 2 ORDER BY id"));
     }
+
+    // Issue 51, item 1: a column a record leaves unset goes as DEFAULT in the result set's INSERT (item 5: ADD without COLUMN below)
+    [Fact]
+    public void DefaultInValuesAndAColumnARecordLeavesUnsetTakeTheColumnsDefault()
+    {
+        Run("CREATE TABLE pad (id INTEGER NOT NULL, tag VARCHAR(8) WITH DEFAULT 'none', twice INTEGER GENERATED ALWAYS AS (id * 2), body CLOB(1K))");
+        Run("INSERT INTO pad VALUES (1, DEFAULT, DEFAULT, DEFAULT), (3, 'x', DEFAULT, 'b')");
+        using (DB2Command cmd = new DB2Command("SELECT id, body FROM pad", conn))
+        using (DB2ResultSet rs = cmd.ExecuteResultSet(DB2ResultSetOptions.Scrollable | DB2ResultSetOptions.Updatable))
+        {
+            DB2UpdatableRecord record = rs.CreateRecord();
+            record.SetInt32(0, 2);
+            rs.Insert(record);
+        }
+        Assert.Equal("none2 none4 x6b", Ids("SELECT tag || twice || COALESCE(body, '') FROM pad ORDER BY id"));
+    }
+
+    [Fact]
+    public void WithDefaultInAColumnAddedWithoutTheWordColumnIsTheColumnTypes()
+    {
+        Run("CREATE TABLE charge (id INTEGER)");
+        Run("INSERT INTO charge VALUES (1)");
+        Run("ALTER TABLE charge ADD amount INTEGER NOT NULL WITH DEFAULT");
+        Run("ALTER TABLE charge ADD due DATE WITH DEFAULT");
+        using (DB2Command cmd = new DB2Command("SELECT amount, due FROM charge", conn))
+        using (DB2DataReader r = cmd.ExecuteReader())
+            Assert.Equal(new object[] { 0, new DateTime(1, 1, 1) }, r.Read() ? new[] { r.GetValue(0), r.GetValue(1) } : null);
+    }
 }

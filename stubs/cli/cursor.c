@@ -200,13 +200,13 @@ short SQLGetWorkingDataSetADONET(workingset *p)
     return OK;
 }
 
-/* runs a change in the connection's commit mode: the statement's own text and parameters, then the
-   current row's id (*id: the row's id after it, which the statement returns) */
-static int change(stmt *s, const char *sql, int nparams, unsigned char *info, sqlite3_int64 *id, int32_t *rows)
+/* runs a change in the connection's commit mode: the statement's own text (the family's text, translated, where given) and
+   parameters, then the current row's id (*id: the row's id after it, which the statement returns) */
+static int change(stmt *s, const char *sql, const u16 *text, int nparams, unsigned char *info, sqlite3_int64 *id, int32_t *rows)
 {
     dbc *c = s->c;
     sqlite3_stmt *st;
-    int rc = sqlite3_prepare_v2(c->db, sql, -1, &st, NULL);
+    int rc = text ? translate(c->db, text, &st) : sqlite3_prepare_v2(c->db, sql, -1, &st, NULL);
     if (rc != SQLITE_OK) return sqlerr(&s->h, c->db, rc);
     sqlite3_stmt *keep = s->st; int npmap = s->npmap;
     s->st = st; s->npmap = 0;
@@ -284,7 +284,7 @@ short SQLExecResultSetADONET(execresultset *p)
         sprintf(full, "%.*s WHERE rowid = ? RETURNING rowid", (int)(at - sql), sql);
         free(sql); sql = full;
     }
-    rc = change(s, sql, p->iNumParams, p->rgParamInfo, row >= 0 ? &id : NULL, &p->iRowsAffected);
+    rc = change(s, sql, at ? NULL : p->pszSqlStrIn, p->iNumParams, p->rgParamInfo, row >= 0 ? &id : NULL, &p->iRowsAffected);
     if (rc == OK && row >= 0 && ((cursor *)s->cur)->ids) ((cursor *)s->cur)->ids[row] = id;
     if (rc == OK && row >= 0 && p->iRowsAffected && !strncasecmp(sql, "UPDATE", 6)) reread(s, s->cur, row, id);
     free(sql);
@@ -303,7 +303,7 @@ short SQLDeleteWcoADONET(deletewco *p)
     char *sql = malloc(strlen(k->table) + 64);
     sprintf(sql, "DELETE FROM %s WHERE rowid = ? RETURNING rowid", k->table);
     int32_t n = 0;
-    int rc = rowidof(k, row, &id) ? change(s, sql, 0, NULL, &id, &n) : OK;
+    int rc = rowidof(k, row, &id) ? change(s, sql, NULL, 0, NULL, &id, &n) : OK;
     free(sql);
     if (rc != OK) return ERR;
     k->rows[row][1] = 0xFF; k->sizes[row] = 2;          /* the row now reads as deleted */

@@ -10,6 +10,7 @@
  *   ALTER TABLE s.t ADD CONSTRAINT ... FOREIGN KEY -> the constraint written into the table's schema
  *   NOT NULL WITH DEFAULT [v], RENAME TABLE t TO n -> NOT NULL DEFAULT v or the type's value, ALTER TABLE t RENAME TO n
  *   BLOB(64K), CLOB(1M), CLOB(2G)                  -> BLOB(65536), CLOB(1048576), CLOB(2147483647)
+ *   INSERT INTO t (a, b) VALUES (?, DEFAULT)       -> INSERT INTO t (a) VALUES (?) (in some rows only: the default's expression)
  *   a + n DAYS, (a - n YEAR) ... SECONDS           -> ADDDAYS(a, n), ADDYEARS(a, -n) ... (months, years: the day kept within the month)
  *   COUNT_BIG(x)                                   -> BIGINT(COUNT(x))
  *   CURRENT TIMESTAMP, CURRENT DATE, CURRENT TIME  -> the local time, typed as the register (CURRENT_TIMESTAMP ... too)
@@ -311,6 +312,22 @@ static const char *ident(const char *p)
     return p;
 }
 
+/* the item of a list in parentheses after p (its '(' or the ',' before the item): its start in *b, its end returned; NULL past the
+   list's ')' */
+static const char *item(const char *p, const char **b)
+{
+    if (*p != '(' && *p != ',') return NULL;
+    for (*b = ++p; *p && *p != ',' && *p != ')';) p = *p == '(' ? closing(p) : *p == '\'' || *p == '"' ? skipquoted(p) : p + 1;
+    return p;
+}
+
+/* the item from b to e is the word DEFAULT */
+static int isdefault(const char *b, const char *e)
+{
+    const char *w = words(b + strspn(b, " \t\r\n"), "DEFAULT");
+    return w && w + strspn(w, " \t\r\n") == e;
+}
+
 /* an identifier's name without quotes */
 static char *name(const char *p, const char *e)
 {
@@ -388,11 +405,11 @@ static char *rewrite(sqlite3 *db, char *s)
         if (te) { while (isspace((unsigned char)*t)) t++; s = splice(s, t, te, "INTEGER"); }
     }
     /* WITH DEFAULT value: DEFAULT value; without one the default value of the column's own type (from after its name or ADD
-       COLUMN), a date, time or timestamp the register (in a column added, where SQLite takes only a constant, 0001-01-01) */
+       [COLUMN]), a date, time or timestamp the register (in a column added, where SQLite takes only a constant, 0001-01-01) */
     static const char *const after[] = { "NOT", "PRIMARY", "UNIQUE", "CHECK", "REFERENCES", "CONSTRAINT" };
     while ((p = find(s, "WITH DEFAULT", &e))) {
         const char *c, *b = p, *val = e + strspn(e, " \t\r\n");
-        int add = find(s, "ADD COLUMN", &c) != NULL, given = *val && !strchr(",);", *val);
+        int add = find(s, "ADD COLUMN", &c) || (words(s, "ALTER TABLE") && find(s, "ADD", &c)), given = *val && !strchr(",);", *val);
         for (int k = 0; k < 6; k++) given &= !words(val, after[k]);
         if (given) { s = splice(s, p, e, "DEFAULT"); continue; }
         if (!add) c = s;
@@ -550,6 +567,62 @@ static char *rewrite(sqlite3 *db, char *s)
             s = o;
         }
     }
+    /* INSERT INTO t [(c, ...)] VALUES (..., DEFAULT, ...): SQLite's VALUES has no DEFAULT; a column that takes it in every row is
+       left out (of the table's columns in order, where none are named), so that the table gives it its default, NULL where it has
+       none, or its generated value; in some rows only, it is the default's expression there */
+    const char *t, *d, *v, *b, *r, *c, *tail, *ws = " \t\r\n";
+    char *cols = NULL, *tn = NULL, *sn = NULL;
+    int def[2000] = { 0 }, rows = 0, k, n, drop = 0;
+    if ((t = words(s, "INSERT INTO")) && (d = ident(t)) && (e = *d == '.' ? ident(d + 1) : d) && (p = find((char *)e, "VALUES", &v))
+        && *(v += strspn(v, ws)) == '(' && find((char *)v, "DEFAULT", &x)) {
+        for (r = v; *r == '(' && ++rows; r = *r == ',' ? r + 1 + strspn(r + 1, ws) : r) {
+            for (k = 0, x = r; k < 2000 && (x = item(x, &b)); k++) def[k] += isdefault(b, x);
+            r = closing(r) + strspn(closing(r), ws);
+        }
+        for (tail = r, k = 0; k < 2000; k++) drop |= def[k] > 0;
+    }
+    sqlite3_str *q = sqlite3_str_new(db);
+    sqlite3_stmt *st;
+    if (drop) {                                  /* the columns named, or the table's */
+        tn = name(*d == '.' ? d + 1 : t, e), sn = *d == '.' ? name(t, d) : NULL;
+        if (*(r = e + strspn(e, ws)) == '(') sqlite3_str_append(q, r, (int)(closing(r) - r));
+        else if (sqlite3_prepare_v2(db, "SELECT name FROM pragma_table_xinfo(?1, ?2)", -1, &st, NULL) == SQLITE_OK) {
+            sqlite3_bind_text(st, 1, tn, -1, SQLITE_STATIC);
+            sqlite3_bind_text(st, 2, sn, -1, SQLITE_STATIC);
+            for (n = 0; sqlite3_step(st) == SQLITE_ROW; n++) sqlite3_str_appendf(q, "%s\"%w\"", n ? "," : "(", sqlite3_column_text(st, 0));
+            sqlite3_finalize(st);
+            sqlite3_str_appendall(q, ")");
+        }
+    }
+    if ((cols = sqlite3_str_finish(q)) && *cols == '(') {
+        q = sqlite3_str_new(db);
+        sqlite3_str_appendf(q, "INSERT INTO %.*s ", (int)(e - t), t);
+        for (k = n = 0, x = cols; (x = item(x, &b)); k++)
+            if (def[k] < rows) sqlite3_str_appendf(q, "%s%.*s", n++ ? "," : "(", (int)(x - b), b);
+        sqlite3_str_appendall(q, n ? ") VALUES " : "DEFAULT VALUES ");
+        sqlite3_prepare_v2(db, "SELECT ifnull(dflt_value, 'NULL') FROM pragma_table_xinfo(?1, ?2) WHERE name = ?3 COLLATE NOCASE", -1, &st, NULL);
+        sqlite3_bind_text(st, 1, tn, -1, SQLITE_STATIC);
+        sqlite3_bind_text(st, 2, sn, -1, SQLITE_STATIC);
+        for (r = v; n && *r == '('; r = *r == ',' ? r + 1 + strspn(r + 1, ws) : r) {
+            for (k = n = 0, x = r, c = cols; (x = item(x, &b)); k++) {
+                const char *cb = NULL, *ce = c ? item(c, &cb) : NULL;
+                char *cn = ce && ident(cb) ? name(cb, ident(cb)) : NULL;
+                sqlite3_bind_text(st, 3, cn, -1, sqlite3_free);
+                if (def[k] < rows && isdefault(b, x))
+                    sqlite3_str_appendf(q, "%s(%s)", n++ ? "," : "(", sqlite3_step(st) == SQLITE_ROW ? (const char *)sqlite3_column_text(st, 0) : "NULL");
+                else if (def[k] < rows) sqlite3_str_appendf(q, "%s%.*s", n++ ? "," : "(", (int)(x - b), b);
+                sqlite3_reset(st);
+                c = ce;
+            }
+            r = closing(r) + strspn(closing(r), ws);
+            sqlite3_str_appendall(q, *r == ',' ? "), " : ") ");
+        }
+        sqlite3_finalize(st);
+        sqlite3_str_appendall(q, tail);
+        sqlite3_free(s);
+        s = sqlite3_str_finish(q);
+    }
+    sqlite3_free(cols); sqlite3_free(tn); sqlite3_free(sn);
     return s;
 }
 
