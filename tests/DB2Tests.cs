@@ -1363,4 +1363,18 @@ public class DB2Tests : IDisposable
             Assert.Equal("second moved 0.50", memo.Value);
         }
     }
+
+    [Fact]
+    public void AProcedureGivesADecimalParameterInConcatItsDeclaredScale()
+    {
+        Run("CREATE PROCEDURE tag (IN amount DECIMAL(9,3), OUT memo VARCHAR(60)) BEGIN SET memo = CONCAT(CONCAT('x', amount), CONCAT(amount, 'y')); END");
+        using (DB2Command cmd = new DB2Command("CALL tag(?, ?)", conn))
+        {
+            cmd.Parameters.Add("amount", 1.5m);
+            DB2Parameter memo = cmd.Parameters.Add("memo", DB2Type.VarChar, 60);
+            memo.Direction = ParameterDirection.Output;
+            cmd.ExecuteNonQuery();
+            Assert.Equal("x1.5001.500y", memo.Value);
+        }
+    }
 }

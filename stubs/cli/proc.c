@@ -219,6 +219,19 @@ int proc_ddl(sqlite3 *db, const char *sql, char **err, int *sqlcode)
 
 typedef struct { sqlite3 *db; proc *pr; sqlite3_value **var; char *err; } run;
 
+/* the name that ends at q, b past the blanks before it (s: the text's start), is an argument of CONCAT(x, y) */
+static int concatarg(const char *s, const char *b, const char *q)
+{
+    int depth = 0;
+    if (b == s || (b[-1] != '(' && b[-1] != ',') || (*ws(q) != ',' && *ws(q) != ')')) return 0;
+    while (--b > s && (*b != '(' || depth-- > 0)) {
+        if (*b == '\'') while (--b > s && *b != '\'');     /* a literal skipped */
+        depth += *b == ')';
+    }
+    while (b > s && isspace((unsigned char)b[-1])) b--;
+    return b - s >= 6 && !strncasecmp(b - 6, "CONCAT", 6) && (b - s == 6 || !idch((unsigned char)b[-7]));
+}
+
 /* the statement with each name of a parameter replaced by ?n (n: the parameter's position) */
 static char *subst(run *r, const char *s, const char *e)
 {
@@ -242,8 +255,8 @@ static char *subst(run *r, const char *s, const char *e)
             if (!(b > s && b[-1] == '.') && *ws(q) != '.')
                 for (int i = 0; i < r->pr->nparms && k < 0; i++)
                     if (strlen(r->pr->parms[i].name) == (size_t)(q - p) && !strncasecmp(r->pr->parms[i].name, p, q - p)) k = i;
-            int len, sc;              /* a DECIMAL(p,s) concatenated (x || d, d || x): its text with s digits after the point */
-            if (k >= 0 && sqltype(r->pr->parms[k].type, &len, &sc) == 3 && ((b - s > 1 && b[-1] == '|' && b[-2] == '|') || !strncmp(ws(q), "||", 2))) {
+            int len, sc;              /* a DECIMAL(p,s) concatenated (x || d, d || x, CONCAT(x, d)): its text with s digits after the point */
+            if (k >= 0 && sqltype(r->pr->parms[k].type, &len, &sc) == 3 && ((b - s > 1 && b[-1] == '|' && b[-2] == '|') || !strncmp(ws(q), "||", 2) || concatarg(s, b, q))) {
                 while (o + 64 > cap) out = realloc(out, cap *= 2);
                 o += sprintf(out + o, "iif(?%d IS NULL, NULL, printf('%%.%df', ?%d))", k + 1, sc, k + 1);
             } else if (k >= 0) o += sprintf(out + o, "?%d", k + 1);
