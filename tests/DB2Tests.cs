@@ -1324,6 +1324,18 @@ public class DB2Tests : IDisposable
         }
     }
 
+    [Fact]
+    public void WithDefaultInAColumnAddedWithoutTheWordColumnIsTheColumnTypes()
+    {
+        Run("CREATE TABLE charge (id INTEGER)");
+        Run("INSERT INTO charge VALUES (1)");
+        Run("ALTER TABLE charge ADD amount INTEGER NOT NULL WITH DEFAULT");
+        Run("ALTER TABLE charge ADD due DATE WITH DEFAULT");
+        using (DB2Command cmd = new DB2Command("SELECT amount, due FROM charge", conn))
+        using (DB2DataReader r = cmd.ExecuteReader())
+            Assert.Equal(new object[] { 0, new DateTime(1, 1, 1) }, r.Read() ? new[] { r.GetValue(0), r.GetValue(1) } : null);
+    }
+
     // Issue 51, item 1: LOB and XML columns in a result set that scrolls
     [Fact]
     public void ALobOrXmlColumnIsReadAndChangedThroughAScrollableResultSet()
@@ -1349,22 +1361,7 @@ public class DB2Tests : IDisposable
         Assert.Equal("one<a/> three<c/>", Ids("SELECT body || x FROM doc WHERE id <> 2 ORDER BY id"));
     }
 
-    [Fact]
-    public void AProcedureConcatenatesADecimalParameterWithItsDeclaredScale()
-    {
-        Run("CREATE PROCEDURE note (IN amount DECIMAL(9,2), INOUT memo VARCHAR(60)) BEGIN SET memo = memo || ' moved ' || amount; END");
-        using (DB2Command cmd = new DB2Command("note", conn) { CommandType = CommandType.StoredProcedure })
-        {
-            cmd.Parameters.Add("amount", 0.5m);
-            DB2Parameter memo = cmd.Parameters.Add("memo", DB2Type.VarChar, 60);
-            memo.Direction = ParameterDirection.InputOutput;
-            memo.Value = "second";
-            cmd.ExecuteNonQuery();
-            Assert.Equal("second moved 0.50", memo.Value);
-        }
-    }
-
-    // Issue 51, item 1: a column a record leaves unset goes as DEFAULT in the result set's INSERT (item 5: ADD without COLUMN below)
+    // Issue 51, item 1: a column a record leaves unset goes as DEFAULT in the result set's INSERT
     [Fact]
     public void DefaultInValuesAndAColumnARecordLeavesUnsetTakeTheColumnsDefault()
     {
@@ -1381,14 +1378,31 @@ public class DB2Tests : IDisposable
     }
 
     [Fact]
-    public void WithDefaultInAColumnAddedWithoutTheWordColumnIsTheColumnTypes()
+    public void AProcedureConcatenatesADecimalParameterWithItsDeclaredScale()
     {
-        Run("CREATE TABLE charge (id INTEGER)");
-        Run("INSERT INTO charge VALUES (1)");
-        Run("ALTER TABLE charge ADD amount INTEGER NOT NULL WITH DEFAULT");
-        Run("ALTER TABLE charge ADD due DATE WITH DEFAULT");
-        using (DB2Command cmd = new DB2Command("SELECT amount, due FROM charge", conn))
-        using (DB2DataReader r = cmd.ExecuteReader())
-            Assert.Equal(new object[] { 0, new DateTime(1, 1, 1) }, r.Read() ? new[] { r.GetValue(0), r.GetValue(1) } : null);
+        Run("CREATE PROCEDURE note (IN amount DECIMAL(9,2), INOUT memo VARCHAR(60)) BEGIN SET memo = memo || ' moved ' || amount; END");
+        using (DB2Command cmd = new DB2Command("note", conn) { CommandType = CommandType.StoredProcedure })
+        {
+            cmd.Parameters.Add("amount", 0.5m);
+            DB2Parameter memo = cmd.Parameters.Add("memo", DB2Type.VarChar, 60);
+            memo.Direction = ParameterDirection.InputOutput;
+            memo.Value = "second";
+            cmd.ExecuteNonQuery();
+            Assert.Equal("second moved 0.50", memo.Value);
+        }
+    }
+
+    [Fact]
+    public void AProcedureGivesADecimalParameterInConcatItsDeclaredScale()
+    {
+        Run("CREATE PROCEDURE tag (IN amount DECIMAL(9,3), OUT memo VARCHAR(60)) BEGIN SET memo = CONCAT(CONCAT('x', amount), CONCAT(amount, 'y')); END");
+        using (DB2Command cmd = new DB2Command("CALL tag(?, ?)", conn))
+        {
+            cmd.Parameters.Add("amount", 1.5m);
+            DB2Parameter memo = cmd.Parameters.Add("memo", DB2Type.VarChar, 60);
+            memo.Direction = ParameterDirection.Output;
+            cmd.ExecuteNonQuery();
+            Assert.Equal("x1.5001.500y", memo.Value);
+        }
     }
 }
