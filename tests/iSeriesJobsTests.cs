@@ -666,4 +666,20 @@ public class iSeriesJobsTests : IDisposable
         }
         finally { System.Threading.Thread.CurrentThread.CurrentCulture = was; }
     }
+
+    [Fact]
+    public void SumAndAvgOfADecFloatAreDecFloat34()
+    {
+        using (iDB2Connection cn = Open("SUMDECFLOAT"))
+        {
+            new iDB2Command("CREATE TABLE RATE (QTY INTEGER, R DECFLOAT(16))", cn).ExecuteNonQuery();
+            new iDB2Command("INSERT INTO RATE VALUES (4, 2.5), (4, 0.125)", cn).ExecuteNonQuery();
+            string sql = "SELECT QTY, SUM(R), AVG(R) FROM RATE GROUP BY QTY";
+            DataTable t = new DataTable();
+            new iDB2DataAdapter(sql, cn).Fill(t);
+            Assert.Equal(new object[] { 4, 2.625m, 1.3125m }, t.Rows[0].ItemArray);
+            using (iDB2DataReader r = new iDB2Command(sql, cn).ExecuteReader())
+                Assert.Equal("DECFLOAT34 DECFLOAT34", r.GetDataTypeName(1) + " " + r.GetDataTypeName(2));
+        }
+    }
 }

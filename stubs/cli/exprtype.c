@@ -153,7 +153,7 @@ static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
 /* The declared type of an expression column, which SQLite does not give: COUNT INTEGER, COUNT_BIG BIGINT, DATE(x), TIME(x),
    TIMESTAMP(x) and a CAST to one of them that type, TRUE or
    FALSE (and a CASE giving them) BOOLEAN, MIN and MAX their argument's type (a column's or an expression's), SUM of a DECIMAL(p,s)
-   DECIMAL(31,s) and AVG DECIMAL(31,31-p+s), of a DOUBLE DOUBLE, of an INTEGER or a SMALLINT INTEGER (AVG's value, a double in
+   DECIMAL(31,s) and AVG DECIMAL(31,31-p+s), of a DECFLOAT DECFLOAT(34), of a DOUBLE DOUBLE, of an INTEGER or a SMALLINT INTEGER (AVG's value, a double in
    SQLite, read as one without its fraction), MOD of a BIGINT BIGINT (the server's rules); NULL for other expressions */
 const char *exprdecl(sqlite3_stmt *st, int i, char *buf)
 {
@@ -164,6 +164,7 @@ const char *exprdecl(sqlite3_stmt *st, int i, char *buf)
     if (!d || !strcasecmp(d, "BIGINT") || !strcasecmp(d, "DOUBLE") || !strcasecmp(d, "BOOLEAN") || argdecl(st, i, 3, tmp)) return d;
     if (!strncasecmp(d, "INT", 3) || !strcasecmp(d, "SMALLINT"))    /* SUM or AVG of an INTEGER or a SMALLINT: MOD keeps its */
         return argdecl(st, i, 4, tmp) && !strcasecmp(tmp, "BIGINT") ? strcpy(buf, "INTEGER") : NULL;
+    if (!strncasecmp(d, "DECF", 4)) return strcpy(buf, "DECFLOAT(34)");
     if (strncasecmp(d, "DEC", 3) && strncasecmp(d, "NUM", 3)) return NULL;
     if (strchr(d, '(')) sscanf(strchr(d, '('), "(%d ,%d", &p, &sc);
     if (!argdecl(st, i, 1, tmp)) sc = 31 - p + sc;         /* with AVG kept the column has no type: an AVG */
