@@ -1405,4 +1405,13 @@ public class DB2Tests : IDisposable
             Assert.Equal("x1.5001.500y", memo.Value);
         }
     }
+
+    [Fact]
+    public void AProcedureHoldsADecimalParameterToItsDeclaredScale()
+    {
+        Run("CREATE TABLE kept (v DECIMAL(9,3), memo VARCHAR(20))");
+        Run("CREATE PROCEDURE keep (IN amount DECIMAL(9,2)) BEGIN INSERT INTO kept VALUES (amount, 'x' || amount); END");
+        Run("CALL keep(?)", 0.555m);
+        Assert.Equal("x0.55", Ids("SELECT memo FROM kept WHERE v = 0.55"));
+    }
 }

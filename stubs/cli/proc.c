@@ -296,20 +296,27 @@ static sqlite3_value *eval(run *r, const char *expr)
     return v;
 }
 
-/* a value as the parameter's declared type holds it (SQLite's affinity of that type) */
+static void toval(sqlite3_value *v, procval *pv);
+static void todecimal(procval *pv, const char *type);
+
+/* a value as the parameter's declared type holds it (SQLite's affinity of that type; of a DECIMAL(p,s)
+   the digits past the s-th after the point dropped, as the server assigns a value to it) */
 static sqlite3_value *coerce(run *r, sqlite3_value *v, const char *type)
 {
     char u[64];
+    procval pv = { 0 };
     snprintf(u, sizeof u, "%s", type);
     for (char *c = u; *c; c++) *c = toupper((unsigned char)*c);
     const char *to = strstr(u, "INT") ? "INTEGER" : strstr(u, "CHAR") || strstr(u, "CLOB") ? "TEXT" :
                      strstr(u, "DOUB") || strstr(u, "REAL") || strstr(u, "FLOA") ? "REAL" : NULL;
+    if (!to && v && sqlite3_value_type(v) == SQLITE_FLOAT && (toval(v, &pv), todecimal(&pv, type), pv.type == SQLITE_TEXT)) to = "NUMERIC";
     if (!v || !to || sqlite3_value_type(v) == SQLITE_NULL) return v;
     sqlite3_stmt *st;
     char sql[64];
     snprintf(sql, sizeof sql, "SELECT CAST(? AS %s)", to);
     if (sqlite3_prepare_v2(r->db, sql, -1, &st, NULL) != SQLITE_OK) return v;
-    sqlite3_bind_value(st, 1, v);
+    if (pv.p) sqlite3_bind_text(st, 1, pv.p, pv.n, free);
+    else sqlite3_bind_value(st, 1, v);
     if (sqlite3_step(st) == SQLITE_ROW) { sqlite3_value_free(v); v = sqlite3_value_dup(sqlite3_column_value(st, 0)); }
     sqlite3_finalize(st);
     return v;
