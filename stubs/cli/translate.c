@@ -570,7 +570,7 @@ static char *rewrite(sqlite3 *db, char *s)
     /* INSERT INTO t [(c, ...)] VALUES (..., DEFAULT, ...): SQLite's VALUES has no DEFAULT; a column that takes it in every row is
        left out (of the table's columns in order, where none are named), so that the table gives it its default, NULL where it has
        none, or its generated value; in some rows only, it is the default's expression there */
-    const char *t, *d, *v, *b, *r, *c, *tail, *ws = " \t\r\n";
+    const char *t, *d, *v, *b, *r, *c, *tail = NULL, *ws = " \t\r\n";
     char *cols = NULL, *tn = NULL, *sn = NULL;
     int def[2000] = { 0 }, rows = 0, k, n, drop = 0;
     if ((t = words(s, "INSERT INTO")) && (d = ident(t)) && (e = *d == '.' ? ident(d + 1) : d) && (p = find((char *)e, "VALUES", &v))
