@@ -682,4 +682,20 @@ public class iSeriesJobsTests : IDisposable
                 Assert.Equal("DECFLOAT34 DECFLOAT34", r.GetDataTypeName(1) + " " + r.GetDataTypeName(2));
         }
     }
+
+    [Fact]
+    public void ParameterBesideADecFloatAggregateInArithmeticOrLeftOfBetween()
+    {
+        using (iDB2Connection cn = Open("MARKERTYPES"))
+        {
+            new iDB2Command("CREATE TABLE R (G CHAR(1), RATE DECFLOAT(16), AMT DECIMAL(7,2), ID INTEGER, D DATE, TS TIMESTAMP)", cn).ExecuteNonQuery();
+            new iDB2Command("INSERT INTO R VALUES ('A', 0.5, 10.00, 1, '2025-03-04', '2025-03-04-10.00.00.000000'), " +
+                "('A', 0.25, 5.00, 2, '2025-03-05', '2025-03-07-10.00.00.000000'), ('B', 2.626, 8.00, 3, '2025-03-06', '2025-03-06-10.00.00.000000'), " +
+                "('C', 1.1, 7.50, 4, '2025-03-09', '2025-03-10-10.00.00.000000')", cn).ExecuteNonQuery();
+            Assert.Equal(new[] { 3 }, Ids(cn, "SELECT MIN(ID) FROM R GROUP BY G HAVING SUM(RATE) > @p0", 2.0m));
+            Assert.Equal(new[] { 3, 4 }, Ids(cn, "SELECT MIN(ID) FROM R GROUP BY G HAVING AVG(RATE) > @p0 ORDER BY 1", 0.9m));
+            Assert.Equal(new[] { 1, 3, 4 }, Ids(cn, "SELECT ID FROM R WHERE AMT * @p0 > 10 ORDER BY ID", 1.4m));
+            Assert.Equal(new[] { 2, 3 }, Ids(cn, "SELECT ID FROM R WHERE @p0 BETWEEN D AND DATE(TS) ORDER BY ID", new DateTime(2025, 3, 6)));
+        }
+    }
 }

@@ -731,7 +731,9 @@ static void describe_parameters(req_t *r, MpDcHostColumnInfo *out)
         int kind = -1, a = -1, b = -1, j = k;                    /* the operand t[a..b] the marker meets; j: a list's first item */
         for (int d = 0; j > 0 && (d || !(is_op(&t[j - 1], "(") || is_one_of(&t[j - 1], CLAUSE))); j--)
             d += (is_op(&t[j - 1], ")") || is_word(&t[j - 1], "END")) - (is_op(&t[j - 1], "(") || is_word(&t[j - 1], "CASE"));
-        if (k >= 2 && is_cmp(&t[k - 1])) b = k - 2, a = operand_end(t, n, b, -1);
+        if (k >= 2 && is_arith(&t[k - 1]) && (a = operand_end(t, n, k - 2, -1)) >= 0) b = k - 2;          /* x * ? */
+        else if (k + 2 < n && is_arith(&t[k + 1])) a = k + 2, b = operand_end(t, n, a, 1);               /* ? * x */
+        else if (k >= 2 && is_cmp(&t[k - 1])) b = k - 2, a = operand_end(t, n, b, -1);
         else if (k + 2 < n && is_cmp(&t[k + 1]) && t[k + 2].k != 'n') a = k + 2, b = operand_end(t, n, a, 1);
         else if (k + 2 < n && is_cmp(&t[k + 1]) && t[k + 2].k == 'n')
             kind = memchr(t[k + 2].s, '.', t[k + 2].n) || memchr(t[k + 2].s, 'E', t[k + 2].n)
@@ -741,6 +743,8 @@ static void describe_parameters(req_t *r, MpDcHostColumnInfo *out)
             b -= b > 0 && is_word(&t[b], "NOT");
             a = operand_end(t, n, b, -1);
         }
+        else if (k + 2 < n && is_word(&t[k + 1 + is_word(&t[k + 1], "NOT")], "BETWEEN"))      /* ? [NOT] BETWEEN x AND y */
+            a = k + 2 + is_word(&t[k + 1], "NOT"), b = operand_end(t, n, a, 1);
         else if (j >= 3 && is_op(&t[j - 1], "(") && is_word(&t[j - 2], "IN")) {
             b = j - 3;                                           /* x [NOT] IN (?, ...) */
             b -= b > 0 && is_word(&t[b], "NOT");
@@ -751,8 +755,6 @@ static void describe_parameters(req_t *r, MpDcHostColumnInfo *out)
             snprintf(d, sizeof d, "%.*s", (int)(t[matching(t, n, k - 1, 1)].s - t[k + 2].s), t[k + 2].s);
             kind = kind_of(d, SQLITE_NULL, &lens[idx], &scales[idx]);
         }
-        else if (k >= 2 && is_arith(&t[k - 1]) && (a = operand_end(t, n, k - 2, -1)) >= 0) b = k - 2;     /* x * ? */
-        else if (k + 2 < n && is_arith(&t[k + 1])) a = k + 2, b = operand_end(t, n, a, 1);               /* ? * x */
         else if (k >= 2 && is_op(&t[k - 1], "(") && call_kind(t, n, k - 2) >= 0) kind = call_kind(t, n, k - 2);
         else if (values && depth == 1 && (is_op(&t[k - 1], "(") || is_op(&t[k - 1], ","))) {
             int c = list;                                        /* the item-th name of the column list */
@@ -1089,7 +1091,7 @@ static int bind(req_t *r, const MpDcData *v, uint32_t count)
             case PC_BINARY: case PC_CHAR: case PC_DATAXFER:
                 rc = sqlite3_bind_blob(r->st, p, d->pointer ? d->pointer : "", (int)d->v.length, SQLITE_TRANSIENT); break;
             default:
-                if (r->pars[i].kind == K_DEC && d->pointer) {   /* a decimal's text: a number, as its column would take it */
+                if ((r->pars[i].kind == K_DEC || r->pars[i].kind == K_DECFLOAT) && d->pointer) {   /* a decimal's text: a number, as its column would take it */
                     char b[64], *e;
                     size_t m = d->v.length / sizeof(WCH) < 63 ? d->v.length / sizeof(WCH) : 63;
                     for (size_t c = 0; c < m; c++) b[c] = (char)((const WCH *)d->pointer)[c];
