@@ -695,6 +695,8 @@ public class iSeriesJobsTests : IDisposable
             Assert.Equal(new[] { 3 }, Ids(cn, "SELECT MIN(ID) FROM R GROUP BY G HAVING SUM(RATE) > @p0", 2.0m));
             Assert.Equal(new[] { 3, 4 }, Ids(cn, "SELECT MIN(ID) FROM R GROUP BY G HAVING AVG(RATE) > @p0 ORDER BY 1", 0.9m));
             Assert.Equal(new[] { 1, 3, 4 }, Ids(cn, "SELECT ID FROM R WHERE AMT * @p0 > 10 ORDER BY ID", 1.4m));
+            Assert.Equal(new[] { 1, 3 }, Ids(cn, "SELECT ID FROM R WHERE AMT - ID * @p0 > 4 ORDER BY ID", 1.4m));     // typed by ID
+            Assert.Equal(new[] { 2, 4 }, Ids(cn, "SELECT ID FROM R WHERE ID = 0 OR +@p0 > AMT ORDER BY ID", 7.75m));
             Assert.Equal(new[] { 2, 3 }, Ids(cn, "SELECT ID FROM R WHERE @p0 BETWEEN D AND DATE(TS) ORDER BY ID", new DateTime(2025, 3, 6)));
         }
     }

@@ -563,7 +563,8 @@ static int tokenize(const char *q, tok_t **out)
 
 static int is_word(const tok_t *t, const char *w) { return t->k == 'i' && (int)strlen(w) == t->n && !strncasecmp(t->s, w, t->n); }
 static int is_op(const tok_t *t, const char *o) { return t->k == 'o' && (int)strlen(o) == t->n && !strncmp(t->s, o, t->n); }
-static int is_arith(const tok_t *t) { return is_op(t, "+") || is_op(t, "-") || is_op(t, "*") || is_op(t, "/"); }
+static int is_mul(const tok_t *t) { return is_op(t, "*") || is_op(t, "/"); }
+static int is_arith(const tok_t *t) { return is_op(t, "+") || is_op(t, "-") || is_mul(t); }
 static int is_cmp(const tok_t *t)
 {
     return is_op(t, "=") || is_op(t, "==") || is_op(t, "<>") || is_op(t, "!=") || is_op(t, "<")
@@ -598,9 +599,10 @@ static int call_kind(const tok_t *t, int n, int a)
 
 /* The far end of the operand a comparison meets, from t[i] on (dir 1) or back from t[i] (dir -1):
    terms (a name, schema.table.column, a call, a parenthesis, a CASE, a literal, a marker) joined by + - * /,
-   with a sign; -1 where none. The words that start a clause or a condition are no function's name. */
+   with a sign (by * and / alone where mul: an operand of one of them); -1 where none. The words that start a
+   clause or a condition are no function's name. */
 #define CLAUSE "WHERE HAVING AND OR NOT ON WHEN THEN ELSE SELECT SET IN"
-static int operand_end(const tok_t *t, int n, int i, int dir)
+static int operand_end(const tok_t *t, int n, int i, int dir, int mul)
 {
     for (;;) {
         if (dir > 0 && i < n && (is_op(&t[i], "+") || is_op(&t[i], "-"))) i++;
@@ -615,7 +617,7 @@ static int operand_end(const tok_t *t, int n, int i, int dir)
         if (i < 0) return -1;
         while (i + 2 * dir >= 0 && i + 2 * dir < n && is_op(&t[i + dir], ".") && t[i + 2 * dir].k == 'i') i += 2 * dir;
         int o = i + dir;
-        if (o < 0 || o + dir < 0 || o + dir >= n || !(is_op(&t[o], "+") || is_op(&t[o], "-") || is_op(&t[o], "*") || is_op(&t[o], "/")))
+        if (o < 0 || o + dir < 0 || o + dir >= n || !(mul ? is_mul(&t[o]) : is_arith(&t[o])))
             return i;
         if (dir < 0 && ((t[o - 1].k == 'o' && !is_op(&t[o - 1], ")")) || is_one_of(&t[o - 1], CLAUSE))) return o;     /* a sign */
         i = o + dir;
@@ -731,24 +733,26 @@ static void describe_parameters(req_t *r, MpDcHostColumnInfo *out)
         int kind = -1, a = -1, b = -1, j = k;                    /* the operand t[a..b] the marker meets; j: a list's first item */
         for (int d = 0; j > 0 && (d || !(is_op(&t[j - 1], "(") || is_one_of(&t[j - 1], CLAUSE))); j--)
             d += (is_op(&t[j - 1], ")") || is_word(&t[j - 1], "END")) - (is_op(&t[j - 1], "(") || is_word(&t[j - 1], "CASE"));
-        if (k >= 2 && is_arith(&t[k - 1]) && (a = operand_end(t, n, k - 2, -1)) >= 0) b = k - 2;          /* x * ? */
-        else if (k + 2 < n && is_arith(&t[k + 1])) a = k + 2, b = operand_end(t, n, a, 1);               /* ? * x */
-        else if (k >= 2 && is_cmp(&t[k - 1])) b = k - 2, a = operand_end(t, n, b, -1);
-        else if (k + 2 < n && is_cmp(&t[k + 1]) && t[k + 2].k != 'n') a = k + 2, b = operand_end(t, n, a, 1);
+        int mul = k >= 1 && is_mul(&t[k - 1]);                   /* the operator the marker is an operand of: * and / first */
+        if (k >= 2 && is_arith(&t[k - 1]) && (mul || !(k + 1 < n && is_mul(&t[k + 1]))) && !is_one_of(&t[k - 2], CLAUSE)
+            && (a = operand_end(t, n, k - 2, -1, mul)) >= 0) b = k - 2;                               /* x * ? */
+        else if (k + 2 < n && is_arith(&t[k + 1])) a = k + 2, b = operand_end(t, n, a, 1, 1);         /* ? * x */
+        else if (k >= 2 && is_cmp(&t[k - 1])) b = k - 2, a = operand_end(t, n, b, -1, 0);
+        else if (k + 2 < n && is_cmp(&t[k + 1]) && t[k + 2].k != 'n') a = k + 2, b = operand_end(t, n, a, 1, 0);
         else if (k + 2 < n && is_cmp(&t[k + 1]) && t[k + 2].k == 'n')
             kind = memchr(t[k + 2].s, '.', t[k + 2].n) || memchr(t[k + 2].s, 'E', t[k + 2].n)
                    || memchr(t[k + 2].s, 'e', t[k + 2].n) ? K_DOUBLE : K_INT;
         else if (k >= 2 && (is_word(&t[k - 1], "BETWEEN") || (k >= 4 && is_word(&t[k - 1], "AND") && is_word(&t[k - 3], "BETWEEN")))) {
             b = is_word(&t[k - 1], "BETWEEN") ? k - 2 : k - 4;   /* x [NOT] BETWEEN ? AND ? */
             b -= b > 0 && is_word(&t[b], "NOT");
-            a = operand_end(t, n, b, -1);
+            a = operand_end(t, n, b, -1, 0);
         }
         else if (k + 2 < n && is_word(&t[k + 1 + is_word(&t[k + 1], "NOT")], "BETWEEN"))      /* ? [NOT] BETWEEN x AND y */
-            a = k + 2 + is_word(&t[k + 1], "NOT"), b = operand_end(t, n, a, 1);
+            a = k + 2 + is_word(&t[k + 1], "NOT"), b = operand_end(t, n, a, 1, 0);
         else if (j >= 3 && is_op(&t[j - 1], "(") && is_word(&t[j - 2], "IN")) {
             b = j - 3;                                           /* x [NOT] IN (?, ...) */
             b -= b > 0 && is_word(&t[b], "NOT");
-            a = operand_end(t, n, b, -1);
+            a = operand_end(t, n, b, -1, 0);
         }
         else if (k >= 2 && is_word(&t[k - 2], "CAST") && is_op(&t[k - 1], "(") && k + 2 < n && is_word(&t[k + 1], "AS")) {
             char d[64];                                          /* CAST(? AS type) */
