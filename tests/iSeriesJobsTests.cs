@@ -698,6 +698,16 @@ public class iSeriesJobsTests : IDisposable
             Assert.Equal(new[] { 1, 3 }, Ids(cn, "SELECT ID FROM R WHERE AMT - ID * @p0 > 4 ORDER BY ID", 1.4m));     // typed by ID
             Assert.Equal(new[] { 2, 4 }, Ids(cn, "SELECT ID FROM R WHERE ID = 0 OR +@p0 > AMT ORDER BY ID", 7.75m));
             Assert.Equal(new[] { 2, 3 }, Ids(cn, "SELECT ID FROM R WHERE @p0 BETWEEN D AND DATE(TS) ORDER BY ID", new DateTime(2025, 3, 6)));
+            new iDB2Command("CREATE TABLE V (F DECFLOAT(16), G DECFLOAT(34))", cn).ExecuteNonQuery();
+            iDB2Command insert = new iDB2Command("INSERT INTO V VALUES (@f, @g)", cn);
+            insert.Parameters.Add("@f", "-Infinity");
+            insert.Parameters.Add("@g", new iDB2DecFloat34("NaN"));
+            insert.ExecuteNonQuery();
+            using (iDB2DataReader r = new iDB2Command("SELECT F, G FROM V", cn).ExecuteReader())
+            {
+                Assert.True(r.Read());
+                Assert.Equal("-INFINITY NAN", r.GetProviderSpecificValue(0) + " " + r.GetProviderSpecificValue(1));     // kept, not a number
+            }
         }
     }
 }

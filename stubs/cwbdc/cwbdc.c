@@ -47,6 +47,7 @@
 #include <ctype.h>
 #include <errno.h>
 #include <locale.h>
+#include <math.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -1104,7 +1105,7 @@ static int bind(req_t *r, const MpDcData *v, uint32_t count)
                     double f = strtod(b, &e);
                     uselocale(was); freelocale(c);
                     long long w = (errno = 0, strtoll(b, NULL, 10));     /* a whole one exactly, where an int64 holds it */
-                    if (m && !*e) {
+                    if (m && !*e && isfinite(f)) {     /* NaN and infinities stay text, as the column keeps them */
                         rc = strpbrk(b, ".eE") || errno ? sqlite3_bind_double(r->st, p, f) : sqlite3_bind_int64(r->st, p, w);
                         break;
                     }
