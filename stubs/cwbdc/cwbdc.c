@@ -47,7 +47,6 @@
 #include <ctype.h>
 #include <errno.h>
 #include <locale.h>
-#include <math.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -1105,7 +1104,7 @@ static int bind(req_t *r, const MpDcData *v, uint32_t count)
                     double f = strtod(b, &e);
                     uselocale(was); freelocale(c);
                     long long w = (errno = 0, strtoll(b, NULL, 10));     /* a whole one exactly, where an int64 holds it */
-                    if (m && !*e && isfinite(f)) {     /* NaN and infinities stay text, as the column keeps them */
+                    if (m && !*e && (r->pars[i].kind == K_DEC || !strpbrk(b, "nN"))) {   /* a DECFLOAT's NaN or Infinity stays text */
                         rc = strpbrk(b, ".eE") || errno ? sqlite3_bind_double(r->st, p, f) : sqlite3_bind_int64(r->st, p, w);
                         break;
                     }
