@@ -1070,14 +1070,17 @@ namespace IBM.Data.DB2.Entity
             Facet maxLengthFacet = facets["MaxLength"];
             // A null MaxLength counts as unbounded, the same as IsUnbounded.
             bool isMaxLength = maxLengthFacet.IsUnbounded || maxLengthFacet.Value == null;
-            // Int32.MinValue marks "no length". The unbounded non-fixed branches build their usage
-            // without passing it.
+            // Int32.MinValue marks "no length". The unbounded branches build their usage without
+            // passing it.
             int maxLength = !isMaxLength ? (int)maxLengthFacet.Value : System.Int32.MinValue;
             if (isFixedLength)
             {
               // character for bit data is fixed; Map all fixed length binary to this.
-              store_TypeUsage = TypeUsage.CreateBinaryTypeUsage(
-                StoreTypeNameToStorePrimitiveType[StoreSupportsBinary() ? "binary" : "char for bit data"], true, maxLength);
+              store_TypeUsage = isMaxLength
+                ? TypeUsage.CreateBinaryTypeUsage(
+                  StoreTypeNameToStorePrimitiveType[StoreSupportsBinary() ? "binary" : "char for bit data"], true)
+                : TypeUsage.CreateBinaryTypeUsage(
+                  StoreTypeNameToStorePrimitiveType[StoreSupportsBinary() ? "binary" : "char for bit data"], true, maxLength);
 
             }
             else
@@ -1129,8 +1132,11 @@ namespace IBM.Data.DB2.Entity
             {
               if (isFixedLength)
               {
-                store_TypeUsage = TypeUsage.CreateStringTypeUsage(
-                  StoreTypeNameToStorePrimitiveType[m_bIDS ? "nchar" : "char"], isUnicode, isFixedLength, maxLength);
+                store_TypeUsage = isMaxLength
+                  ? TypeUsage.CreateStringTypeUsage(
+                    StoreTypeNameToStorePrimitiveType[m_bIDS ? "nchar" : "char"], isUnicode, isFixedLength)
+                  : TypeUsage.CreateStringTypeUsage(
+                    StoreTypeNameToStorePrimitiveType[m_bIDS ? "nchar" : "char"], isUnicode, isFixedLength, maxLength);
               }
               else
               {
@@ -1186,8 +1192,11 @@ namespace IBM.Data.DB2.Entity
             {
               if (isFixedLength)
               {
-                store_TypeUsage = TypeUsage.CreateStringTypeUsage(
-                  StoreTypeNameToStorePrimitiveType["char"], isUnicode, isFixedLength, maxLength);
+                store_TypeUsage = isMaxLength
+                  ? TypeUsage.CreateStringTypeUsage(
+                    StoreTypeNameToStorePrimitiveType["char"], isUnicode, isFixedLength)
+                  : TypeUsage.CreateStringTypeUsage(
+                    StoreTypeNameToStorePrimitiveType["char"], isUnicode, isFixedLength, maxLength);
               }
               else
               {
@@ -2492,7 +2501,7 @@ namespace IBM.Data.DB2.Entity
         if (dbs == DbServerType.IDS)
         {
           // IDS matches the specific name when there is one, and the procedure name otherwise.
-          actualProceduresFilter = "AND CASE WHEN rs.SPECIFICNAME IS NOT NULL THEN rs.SPECIFICNAME ELSE rs.PROCNAME END LIKE " + rsProcedureFilter;
+          actualProceduresFilter = " AND CASE WHEN rs.SPECIFICNAME IS NOT NULL THEN rs.SPECIFICNAME ELSE rs.PROCNAME END LIKE " + rsProcedureFilter;
         }
         else if (dbs == DbServerType.LUW)
         {
@@ -2530,7 +2539,7 @@ namespace IBM.Data.DB2.Entity
       {
         if (dbs == DbServerType.IDS)
         {
-          actualProceduresFilter = "AND CASE WHEN rs.SPECIFICNAME IS NOT NULL THEN rs.SPECIFICNAME ELSE rs.PROCNAME END LIKE " + rsProcedureFilter;
+          actualProceduresFilter = " AND CASE WHEN rs.SPECIFICNAME IS NOT NULL THEN rs.SPECIFICNAME ELSE rs.PROCNAME END LIKE " + rsProcedureFilter;
         }
         else if (dbs == DbServerType.LUW)
         {
