@@ -936,15 +936,16 @@ namespace IBM.Data.DB2.EntityFramework
           bool fixedLength = facets["FixedLength"].Value != null && (bool)facets["FixedLength"].Value;
 
           Facet maxLengthFacet = facets["MaxLength"];
-          // An unbounded length is marked with Int32.MinValue. That value is only passed on in the
-          // fixed-length branch, so a fixed-length binary with no length carries it into the type
-          // usage.
+          // An unbounded length is marked with Int32.MinValue. That value is never passed on, so a
+          // fixed-length binary with no length gets a type usage without a length.
           bool isMaxLength = (maxLengthFacet.IsUnbounded || maxLengthFacet.Value == null);
           int maxLength = !isMaxLength ? (int)maxLengthFacet.Value : Int32.MinValue;
 
           if (fixedLength)
           {
-            storeType = TypeUsage.CreateBinaryTypeUsage(StoreTypeNameToStorePrimitiveType[StoreSupportsBinary() ? "binary" : "char for bit data"], fixedLength, maxLength);
+            storeType = isMaxLength
+              ? TypeUsage.CreateBinaryTypeUsage(StoreTypeNameToStorePrimitiveType[StoreSupportsBinary() ? "binary" : "char for bit data"], fixedLength)
+              : TypeUsage.CreateBinaryTypeUsage(StoreTypeNameToStorePrimitiveType[StoreSupportsBinary() ? "binary" : "char for bit data"], fixedLength, maxLength);
           }
           else if (isMaxLength)
           {
@@ -979,7 +980,9 @@ namespace IBM.Data.DB2.EntityFramework
           {
             if (fixedLengthStr)
             {
-              storeType = TypeUsage.CreateStringTypeUsage(StoreTypeNameToStorePrimitiveType[m_bIDS ? "nchar" : "char"], isUnicode, fixedLengthStr, maxLengthStr);
+              storeType = isMaxLengthStr
+                ? TypeUsage.CreateStringTypeUsage(StoreTypeNameToStorePrimitiveType[m_bIDS ? "nchar" : "char"], isUnicode, fixedLengthStr)
+                : TypeUsage.CreateStringTypeUsage(StoreTypeNameToStorePrimitiveType[m_bIDS ? "nchar" : "char"], isUnicode, fixedLengthStr, maxLengthStr);
             }
             else if (isMaxLengthStr)
             {
@@ -1010,7 +1013,9 @@ namespace IBM.Data.DB2.EntityFramework
           {
             if (fixedLengthStr)
             {
-              storeType = TypeUsage.CreateStringTypeUsage(StoreTypeNameToStorePrimitiveType["char"], isUnicode, fixedLengthStr, maxLengthStr);
+              storeType = isMaxLengthStr
+                ? TypeUsage.CreateStringTypeUsage(StoreTypeNameToStorePrimitiveType["char"], isUnicode, fixedLengthStr)
+                : TypeUsage.CreateStringTypeUsage(StoreTypeNameToStorePrimitiveType["char"], isUnicode, fixedLengthStr, maxLengthStr);
             }
             else if (isMaxLengthStr)
             {
@@ -2138,7 +2143,7 @@ namespace IBM.Data.DB2.EntityFramework
           // On IDS the specific name is matched when it is set, otherwise the procedure name. The
           // same CASE is used for procedures, procedure parameters, functions and function
           // parameters.
-          tag = "AND CASE WHEN rs.SPECIFICNAME IS NOT NULL THEN rs.SPECIFICNAME ELSE rs.PROCNAME END LIKE " + proc;
+          tag = " AND CASE WHEN rs.SPECIFICNAME IS NOT NULL THEN rs.SPECIFICNAME ELSE rs.PROCNAME END LIKE " + proc;
         }
         else if (dbs == DbServerType.LUW)
         {
@@ -2172,7 +2177,7 @@ namespace IBM.Data.DB2.EntityFramework
       {
         if (dbs == DbServerType.IDS)
         {
-          tag = "AND CASE WHEN rs.SPECIFICNAME IS NOT NULL THEN rs.SPECIFICNAME ELSE rs.PROCNAME END LIKE " + proc;
+          tag = " AND CASE WHEN rs.SPECIFICNAME IS NOT NULL THEN rs.SPECIFICNAME ELSE rs.PROCNAME END LIKE " + proc;
         }
         else if (dbs == DbServerType.LUW)
         {
