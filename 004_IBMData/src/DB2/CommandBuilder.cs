@@ -834,9 +834,9 @@ namespace IBM.Data.DB2
                 }
             }
 
-            // For a key with a DBNull original, a parameter is still bound even though
-            // WhereClausepn has no marker.
-            if(isPKey || row.AllowDBNull) // here we render 2 params for AllowDBNull
+            // For a key with a DBNull original, no parameter is bound because WhereClausepn has no
+            // marker.
+            if(isPKey ? !Convert.IsDBNull(paramValue) : row.AllowDBNull) // here we render 2 params for AllowDBNull
             {
                 IDataParameter parameter0 = GetNextParameter(updateCommand, wherePcount);
                 parameter0.ParameterName = "@p" + icount.ToString();
@@ -970,7 +970,7 @@ namespace IBM.Data.DB2
                         builder.Append(GetRowIDWhereClause(ref quotedColumn));
                 }
             }
-            if(isPKey || row.AllowDBNull) // here we render 2 params for AllowDBNull
+            if(isPKey ? !Convert.IsDBNull(paramValue) : row.AllowDBNull) // here we render 2 params for AllowDBNull
             {
                 IDataParameter parameter0 = GetNextParameter(deleteCommand, pcount);
                 parameter0.ParameterName = "@p" + icount.ToString();
@@ -1040,6 +1040,11 @@ namespace IBM.Data.DB2
         schemaTable = reader.GetSchemaTable();
       else                                             // if the reader didn't give us key info we must get it ourselves
       {
+        if (contextCommand == null)
+        {
+          contextCommand = new DB2Command();
+          contextCommand.Connection = conn;
+        }
         contextCommand.CommandText = reader.Command.CommandText;
         DB2DataReader drReader = contextCommand.ExecuteReader(CommandBehavior.SchemaOnly | CommandBehavior.KeyInfo);
         schemaTable = drReader.GetSchemaTable();
