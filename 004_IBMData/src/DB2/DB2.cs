@@ -480,11 +480,12 @@ namespace IBM.Data.DB2
 			int iLenRemain = 0;
 			string strOpenMarker = "<?";
 			string strCloseMarker = "?>";
+			Encoding srcEncoding = Encoding.Unicode;
 
 			if (!m_bEOF)
 			{
-				// First call only: up to 100 bytes of the column are read ahead to detect a
-				// byte-order mark and an XML declaration before the root start tag is inserted.
+				// Until a column byte has been read: up to 100 bytes of the column are read ahead to
+				// detect a byte-order mark and an XML declaration before the root start tag is inserted.
 				if (m_iSourceBufferPos == 0 && m_rootTagStartBytes != null && m_rootTagEndBytes != null)
 				{
 					iBufLen = Math.Min(count, INIT_BUFFER_SIZE);
@@ -515,19 +516,32 @@ namespace IBM.Data.DB2
 					if (bTrace)
 					  DB2Trace.PDData1 (446824658u, 30u, 11u, 0, m_iSourceBufferPos);
 
+					if (iBytesRead < m_initialBuf.Length)
+					{
+						byte[] readBytes = new byte[iBytesRead];
+						Array.Copy(m_initialBuf, 0, readBytes, 0, iBytesRead);
+						m_initialBuf = readBytes;
+					}
+
 					// An empty column still yields a well-formed document made of just the root
-					// start and end tags. The end position is set to the full length so the end
-					// tag is not sent again.
+					// start and end tags, written from offset and limited to count. A start tag cut
+					// short is finished on the next call; m_iRootTagEndPos records how much of the
+					// end tag went out, so the end-tag step below sends only the rest.
 					if (iBytesRead == 0)
 					{
-						iResult = 0;
-						m_bEOF = true;
-						CloseDataReader();
-						Array.Copy(m_rootTagStartBytes, 0, targetBuffer, 0, m_rootTagStartBytes.Length);
-						Array.Copy(m_rootTagEndBytes, 0, targetBuffer, m_rootTagStartBytes.Length, m_rootTagEndBytes.Length);
-						m_iRootTagEndPos = m_rootTagEndBytes.Length;
-						iResult = m_rootTagStartBytes.Length + m_rootTagEndBytes.Length;
-						count -= (m_rootTagStartBytes.Length + m_rootTagEndBytes.Length);
+						iResult = Math.Min(count, m_rootTagStartBytes.Length - m_iRootTagStartPos);
+						Array.Copy(m_rootTagStartBytes, m_iRootTagStartPos, targetBuffer, offset, iResult);
+						m_iRootTagStartPos += iResult;
+						count -= iResult;
+						if (m_iRootTagStartPos == m_rootTagStartBytes.Length)
+						{
+							m_bEOF = true;
+							CloseDataReader();
+							m_iRootTagEndPos = Math.Min(count, m_rootTagEndBytes.Length);
+							Array.Copy(m_rootTagEndBytes, 0, targetBuffer, offset + iResult, m_iRootTagEndPos);
+							iResult += m_iRootTagEndPos;
+							count -= m_iRootTagEndPos;
+						}
 						if (bTrace)
 						  retcode |= 0x00000010;
 
@@ -558,6 +572,7 @@ namespace IBM.Data.DB2
 
 								m_rootTagStartBytes = Encoding.Convert (Encoding.Unicode, Encoding.BigEndianUnicode, m_rootTagStartBytes);
 								m_rootTagEndBytes = Encoding.Convert (Encoding.Unicode, Encoding.BigEndianUnicode, m_rootTagEndBytes);
+								srcEncoding = Encoding.BigEndianUnicode;
 								m_iInitBufPos += 2;
 							}
 							else
@@ -578,6 +593,7 @@ namespace IBM.Data.DB2
 
 									m_rootTagStartBytes = Encoding.Convert (Encoding.Unicode, Encoding.UTF8, m_rootTagStartBytes);
 									m_rootTagEndBytes = Encoding.Convert (Encoding.Unicode, Encoding.UTF8, m_rootTagEndBytes);
+									srcEncoding = Encoding.UTF8;
 								}
 							}
 						}
@@ -585,15 +601,15 @@ namespace IBM.Data.DB2
 
 					// The BOM and any leading <? ... ?> declaration are sent before the root start
 					// tag, because an XML declaration must come first in a document.
-					byte[] MyTempBytes = Encoding.Convert (Encoding.UTF8, Encoding.Unicode, m_initialBuf, m_iInitBufPos, iBytesRead - m_iInitBufPos);
+					byte[] MyTempBytes = Encoding.Convert (srcEncoding, Encoding.Unicode, m_initialBuf, m_iInitBufPos, iBytesRead - m_iInitBufPos);
 					String MyTempString = Encoding.Unicode.GetString (MyTempBytes);
 					int i_OpenMarkerPos = MyTempString.IndexOf (strOpenMarker);
 					int i_CloseMarkerPos = MyTempString.IndexOf (strCloseMarker);
 
 					if (i_OpenMarkerPos != -1 && i_CloseMarkerPos != -1)
-						m_iInitBufPos += i_CloseMarkerPos + strCloseMarker.Length;
+						m_iInitBufPos += srcEncoding.GetByteCount (MyTempString.Substring (0, i_CloseMarkerPos + strCloseMarker.Length));
 
-					Array.Copy(m_initialBuf, 0, targetBuffer, 0, m_iInitBufPos);
+					Array.Copy(m_initialBuf, 0, targetBuffer, offset, m_iInitBufPos);
 					offset += m_iInitBufPos;
 					iResult += m_iInitBufPos;
 					count -= m_iInitBufPos;
