@@ -152,8 +152,8 @@ namespace IBM.Data.DB2 {
            /// <summary>
            /// Driver-specific decimal-float buffer types that go with SQL_TYPE.DECFLOAT.
            /// </summary>
-           DECIMAL64             = unchecked((int) (-361)),
-           DECIMAL128            = unchecked((int) (-362))
+           DECIMAL64             = unchecked((int) (-360)),
+           DECIMAL128            = unchecked((int) (-361))
         };
 
         public enum SQL_CA_SS {
