@@ -437,9 +437,12 @@ namespace IBM.Data.DB2
                 m_srcDataRowNextPos = 0;
                 m_srcFieldNameLookup = null;
 
+                if (0 == m_srcDataRowSize)
+                    return;
+
                 // Detached rows have no table columns to use, so the lookup is built from the
-                // first row itself. An empty array fails here on index 0 before any copying
-                // starts.
+                // first row itself. An empty array has returned above, as there is nothing to
+                // copy.
                 if (m_srcDataRow[0].RowState != DataRowState.Detached)
                 {
                     DataTable table = m_srcDataRow[0].Table;
@@ -563,11 +566,11 @@ namespace IBM.Data.DB2
                     throw ADP.ArgumentNull("dataReader");
                 if (dataReader.IsClosed)
                     throw ADP.DataReaderClosed("WriteToServer");
-                // This flag is set but never cleared, so a later call with a reader of another
-                // type still casts to DB2DataReader in GetParameters.
-                if (dataReader is DB2DataReader)
+                // This flag is set on every call, so GetParameters only casts to DB2DataReader
+                // when the current reader is one.
+                m_isDB2DataReader = dataReader is DB2DataReader;
+                if (m_isDB2DataReader)
                 {
-                    m_isDB2DataReader = true;
                     // The source reader must not share this connection, because the insert
                     // statement runs on it while the reader is still open.
                     if (m_connection.IsSameConnection(((DB2DataReader)dataReader).Connection))
@@ -1197,10 +1200,11 @@ namespace IBM.Data.DB2
                             if (null != sData)
                             {
                                 objSize = sData.Length;
-                                // The pin is taken on the row's array itself rather than on sData,
-                                // so an empty byte array makes the [0] index throw before any data
-                                // is sent.
-                                fixed (byte* pindex = &((byte[])m_curDataRow[columnIndex])[0])
+                                // An empty byte array is swapped for a one-byte array so the [0]
+                                // index can be pinned; objSize stays 0, so no bytes are sent.
+                                if (0 == objSize)
+                                    sData = new byte[1];
+                                fixed (byte* pindex = &sData[0])
                                 {
                                     retcode = (DB232.RETCODE)
                                         UnsafeNativeMethods.DB232.SQLPutData(
@@ -1213,18 +1217,24 @@ namespace IBM.Data.DB2
                         }
                         else if (typeof(char[]) == cType)
                         {
-                            // For char[] and String values only the byte length is worked out
-                            // here, and no SQLPutData call follows in this branch; a 10-character
-                            // string gives objSize 20.
+                            // For char[] and String values the byte length is worked out here and
+                            // the characters are sent with SQLPutData; a 10-character string gives
+                            // objSize 20.
                             cData = m_curDataRow[columnIndex];
                             if (null != cData)
+                            {
                                 objSize = ((char[])cData).Length * 2;
+                                PutChars((char[])cData, objSize);
+                            }
                         }
                         else if (typeof(String) == cType)
                         {
                             cData = (object)m_curDataRow[columnIndex];
                             if (null != cData)
+                            {
                                 objSize = ((String)cData).Length * 2;
+                                PutChars(((String)cData).ToCharArray(), objSize);
+                            }
                         }
                         else if (typeof(Char) == cType)
                         {
@@ -1238,6 +1248,7 @@ namespace IBM.Data.DB2
                             {
                                 m_charScratchBuffer[0] = (Char)m_curDataRow[columnIndex];
                                 objSize = 2;
+                                PutChars(m_charScratchBuffer, objSize);
                             }
                         }
                         else if (typeof(Byte) == cType)
@@ -1279,6 +1290,19 @@ namespace IBM.Data.DB2
             finally
             {
                 if (traceOn) DB2Trace.PDExit(446825121u, 0, mTimeStamp);
+            }
+        }
+
+        unsafe private void PutChars(char[] chars, int byteLen)
+        {
+            char[] buf = (0 == chars.Length) ? new char[1] : chars;
+            fixed (char* pindex = &buf[0])
+            {
+                DB232.RETCODE retcode = (DB232.RETCODE)
+                    UnsafeNativeMethods.DB232.SQLPutData(
+                        m_hStmt, (IntPtr)pindex, byteLen);
+                if (0 != retcode)
+                    m_connection.HandleError(m_hStmt, DB232.SQL_HANDLE.STMT, retcode);
             }
         }
 
