@@ -118,6 +118,7 @@ namespace IBM.Data.DB2
 
         m_conn._bLockedbyUpdateBatch = false;
 
+        _chainException = null;
         try
         {
           // A failure ending the chain is kept in _chainException instead of thrown, so ownership,
