@@ -656,6 +656,10 @@ namespace IBM.Data.DB2
         {
           if (_mPool.WaitOne( WaitTime, false )) lockAcquired = true;
         }
+        catch (AbandonedMutexException)
+        {
+          lockAcquired = true;
+        }
         catch (Exception)
         {}
 
@@ -2480,7 +2484,7 @@ namespace IBM.Data.DB2
             }
 
             string decryptpassword = System.Text.Encoding.ASCII.GetString (pwd_byte);
-            string decryptconnectionstring = "${a}" + decryptpassword + ";";
+            string decryptconnectionstring = "${a}" + decryptpassword.Replace ("$", "$$") + ";";
 
             if (0 == ii)
               value = DB2ConnPool.ReplaceConnStrPwd (value, decryptconnectionstring);
