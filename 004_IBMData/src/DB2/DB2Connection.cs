@@ -1890,10 +1890,11 @@ namespace IBM.Data.DB2
 
           IntPtr spinLock = _dbcWrapper._pListLock;
           // This takes a spin flag at offset 8 of the native list-lock block. The compare-exchange
-          // only sets it when it is zero, but the write at offset 16 and the release in finally
-          // run either way. The trace call only records that the flag was acquired.
-          if (SafeNativeMethods.InterlockedCompareExchange(ADP.IntPtrOffset(spinLock, 8), (IntPtr)1, IntPtr.Zero) == IntPtr.Zero)
-            DB2Trace.FncData(44, 89);
+          // only sets it when it is zero, so the loop waits until the flag is held before the write
+          // at offset 16 and the release in finally. The trace call only records that the flag was acquired.
+          while (SafeNativeMethods.InterlockedCompareExchange(ADP.IntPtrOffset(spinLock, 8), (IntPtr)1, IntPtr.Zero) != IntPtr.Zero)
+            Thread.Sleep(0);
+          DB2Trace.FncData(44, 89);
 
           try
           {
@@ -2578,30 +2579,30 @@ namespace IBM.Data.DB2
 
         for (int i = 1; i < count; ++i)
         {
-          if (null != schemaLocations && schemaLocations.Length > i)
-            paramSchemaLoc.Value = schemaLocations[i];
-          else
-            paramSchemaLoc.Value = null;
-
-          if (docsType == 1)
-            paramContent.Value = this.ConvertXmlReaderToBytes(new System.Xml.XmlTextReader((string)(docUrls[i])));
-          else if (docsType == 2)
-            paramContent.Value = this.ConvertXmlReaderToBytes(new System.Xml.XmlTextReader((Stream)(docUrls[i])));
-          else
-            paramContent.Value = this.ConvertXmlReaderToBytes((System.Xml.XmlReader)(docUrls[i]));
-
-          if (docPropertyUrls != null && docPropertyUrls.Length > i && docPropertyUrls[i] != null)
-            if (docsType == 1)
-              paramDocProps.Value = this.ConvertXmlReaderToBytes(new System.Xml.XmlTextReader((string)(docPropertyUrls[i])));
-            else if (docsType == 2)
-              paramDocProps.Value = this.ConvertXmlReaderToBytes(new System.Xml.XmlTextReader((Stream)(docPropertyUrls[i])));
-            else
-              paramDocProps.Value = this.ConvertXmlReaderToBytes((System.Xml.XmlReader)(docPropertyUrls[i]));
-          else
-            paramDocProps.Value = null;
-
           try
           {
+            if (null != schemaLocations && schemaLocations.Length > i)
+              paramSchemaLoc.Value = schemaLocations[i];
+            else
+              paramSchemaLoc.Value = null;
+
+            if (docsType == 1)
+              paramContent.Value = this.ConvertXmlReaderToBytes(new System.Xml.XmlTextReader((string)(docUrls[i])));
+            else if (docsType == 2)
+              paramContent.Value = this.ConvertXmlReaderToBytes(new System.Xml.XmlTextReader((Stream)(docUrls[i])));
+            else
+              paramContent.Value = this.ConvertXmlReaderToBytes((System.Xml.XmlReader)(docUrls[i]));
+
+            if (docPropertyUrls != null && docPropertyUrls.Length > i && docPropertyUrls[i] != null)
+              if (docsType == 1)
+                paramDocProps.Value = this.ConvertXmlReaderToBytes(new System.Xml.XmlTextReader((string)(docPropertyUrls[i])));
+              else if (docsType == 2)
+                paramDocProps.Value = this.ConvertXmlReaderToBytes(new System.Xml.XmlTextReader((Stream)(docPropertyUrls[i])));
+              else
+                paramDocProps.Value = this.ConvertXmlReaderToBytes((System.Xml.XmlReader)(docPropertyUrls[i]));
+            else
+              paramDocProps.Value = null;
+
             userCommand.ExecuteNonQuery();
           }
           catch (Exception e)
@@ -2696,7 +2697,7 @@ namespace IBM.Data.DB2
 
         newCommand = this.InternalXmlSchemaCommand;
         if ((m_eServerType & DB2ServerTypes.DB2_390) == DB2ServerTypes.DB2_390)
-          newCommand.CommandText = "SELECT c.objectid, c.objectschema, c.objectname, c.targetnamespace, c.schemalocation, c.componentid, c.component, h.htype FROM syscat.xsrobjecthierarchies h, syscat.xsrobjectcomponents c  WHERE c.objectid = h.objectid AND  c.componentid = h.componentid AND (h.htype='P' OR h.htype='D') AND c.objectid = ?";
+          newCommand.CommandText = "SELECT o.xsrobjectid, o.xsrobjectschema, o.xsrobjectname, case when c.targetnamespace is null then null else (select s1.string from sysibm.sysxmlstrings s1 where s1.stringid = c.targetnamespace) end as targetnamespace, case when c.schemalocation is null then null else (select s2.string from sysibm.sysxmlstrings s2 where s2.stringid = c.schemalocation) end as schemalocation, c.xsrcomponentid, c.component, h.htype FROM sysibm.xsrobjects o, sysibm.xsrobjectcomponents c, sysibm.xsrobjecthierarchies h WHERE o.xsrobjectid = h.xsrobjectid AND c.xsrcomponentid = h.xsrcomponentid AND (h.htype='P' OR h.htype='D') AND o.xsrobjectid = ?";
         else
           newCommand.CommandText = "SELECT c.objectid, c.objectschema, c.objectname, c.targetnamespace, c.schemalocation, c.componentid, c.component, h.htype FROM syscat.xsrobjecthierarchies h, syscat.xsrobjectcomponents c  WHERE c.objectid = h.objectid AND  c.componentid = h.componentid AND (h.htype='P' OR h.htype='D') AND c.objectid = ?";
 
