@@ -731,12 +731,15 @@ namespace IBM.Data.DB2
               case DDTypes.SQLDD_DECIMAL:
               case DDTypes.SQLDD_ZONED:
               case DDTypes.SQLDD_ZONED2:
-                // The byte count is taken from byte 2 of DDlen in memory order.
+                // The precision is taken from byte 2 of DDlen in memory order. Packed decimal
+                // takes precision/2+1 bytes, zoned forms take one byte per digit.
                 fixed( uint *pCurLen = &pCurDE.DDlen)
                 {
                   byte *pLen = (byte *) pCurLen;
                   iCopyLength = *(pLen + 2);
                 }
+                if ((DDTypes)(pCurDE.DDtype & 0xfffe) == DDTypes.SQLDD_DECIMAL)
+                  iCopyLength = (iCopyLength / 2) + 1;
                 break;
 
               // Fixed length data
