@@ -711,7 +711,7 @@ namespace IBM.Data.DB2
 
         void IDisposable.Dispose()
         {
-            Dispose(true);
+            Close();
         }
 
         private void Dispose(bool disposing)
@@ -860,7 +860,7 @@ namespace IBM.Data.DB2
                         // connection closes, because the bound statement is no longer usable.
                         if (IsBehavior(CommandBehavior.CloseConnection))
                         {
-                            command.Parameters.BindingIsValid = false;
+                            if (command != null) command.Parameters.BindingIsValid = false;
                             if (Connection != null)
                                 Connection.Close();
                         }
