@@ -279,14 +279,13 @@ namespace IBM.Data.DB2
         }
 
         /// <summary>
-        /// The getter accepts Double and DB2DecimalFloat. The DB2Real370 branch can never be
-        /// reached, because that type already fails the first test and throws.
+        /// The getter accepts Double, DB2Real370 and DB2DecimalFloat.
         /// </summary>
         internal double DoubleValue
         {
             get
             {
-                if ( ( m_dwType != DWTypes.Double && m_dwType != DWTypes.DB2DecimalFloat ) || m_bDBNull )
+                if ( ( m_dwType != DWTypes.Double && m_dwType != DWTypes.DB2Real370 && m_dwType != DWTypes.DB2DecimalFloat ) || m_bDBNull )
                      throw ADP.InvalidCast();
 
                 if ( m_dwType == DWTypes.Double )
@@ -1209,8 +1208,7 @@ namespace IBM.Data.DB2
         }
 
         /// <summary>
-        /// A null array marks the value null. Note that it sets the Blob field here, not the Clob
-        /// field.
+        /// A null array marks the value null and sets the Clob field to its Null value.
         /// </summary>
         internal void SetCharsValueChecked( char[] inValue )
         {
@@ -1224,7 +1222,7 @@ namespace IBM.Data.DB2
             }
             else
             {
-                m_DB2Blob = IBM.Data.DB2Types.DB2Blob.Null;
+                m_DB2Clob = IBM.Data.DB2Types.DB2Clob.Null;
                 m_bDBNull = true;
             }
             m_bDefault = false;
