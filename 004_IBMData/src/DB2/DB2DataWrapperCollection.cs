@@ -432,11 +432,11 @@ namespace IBM.Data.DB2
 
                         int retVal = UnsafeNativeMethods.DB232.nmpAllocMem(IntPtr.Zero, numParams * DEFAULT_TOTAL_NATIVE_BUFFER_SIZE, ref m_pBlockBuffer);
 
-                        // On failure m_pBlockBuffer is already zero and m_rgParamInfo still holds
-                        // the previous array, so nothing points into freed memory from this
-                        // object.
+                        // On failure m_pBlockBuffer is already zero and m_rgParamInfo is dropped,
+                        // so nothing points into freed memory from this object.
                         if (retVal != 0)
                         {
+                            m_rgParamInfo = null;
                             throw ADP.TraceException(new OutOfMemoryException());
                         }
                         else
@@ -461,7 +461,7 @@ namespace IBM.Data.DB2
                                 for (ii = m_rgParamInfo.Length - 1; ii >= 0; ii--)
                                 {
                                     newParamInfo[ii].iDb2ParamInfoSize = sizeof(DB2ParamInfo);
-                                    if (newParamInfo[ii].NativeBuffer != IntPtr.Zero && newParamInfo[ii].bHasOwnMemory != 0)
+                                    if (m_rgParamInfo[ii].NativeBuffer != IntPtr.Zero && m_rgParamInfo[ii].bHasOwnMemory != 0)
                                     {
                                         // Reuse the old native buffer that is owned by the parameter.
                                         newParamInfo[ii].ReUseNativeBuffer(ref m_rgParamInfo[ii]);
@@ -527,8 +527,9 @@ namespace IBM.Data.DB2
                     // Set out cmd string...
                     for (ii = 0; ii < m_iUsed; ii++)
                     {
-                        // Dirty columns with no base column name are left out of the statement.
+                        // Dirty columns with no base column name, and generated columns, are left out of the statement.
                         if (m_rgDataWrappers[ii].Dirty &&
+                            metaData[ii].isGenerated != true &&
                             metaData[ii].baseColumnName != null &&
                             metaData[ii].baseColumnName.Length != 0)
                         {
