@@ -1021,9 +1021,9 @@ namespace IBM.Data.DB2
                 else if (m_oValue.GetType() == typeof(TimeSpan))
                 {
                   TimeSpan ts = (TimeSpan) m_oValue;
-                  // TimeSpan is written as hours:minutes:seconds with width 2 padded with spaces,
-                  // not zeros; 9:05:03 becomes " 9: 5: 3".
-                  m_oValue = String.Format("{0,2}:{1,2}:{2,2}",
+                  // TimeSpan is written as hours:minutes:seconds, each padded with zeros to
+                  // width 2; 9:05:03 becomes "09:05:03".
+                  m_oValue = String.Format("{0:00}:{1:00}:{2:00}",
                     ts.Hours,
                     ts.Minutes,
                     ts.Seconds);
@@ -1618,6 +1618,7 @@ namespace IBM.Data.DB2
       destination.m_bUserSpecifiedValue	= m_bUserSpecifiedValue;
       destination.m_explicitType		= this.m_explicitType;
       destination.m_inferredType		= this.m_inferredType;
+      destination.m_iValueByteLength	= this.m_iValueByteLength;
       destination.m_oValue				= this.m_oValue;
 
       // clone data if ICloneable, else shallow copy value
