@@ -379,8 +379,8 @@ namespace IBM.Data.DB2
 
                         // Hands over the memory of an old slot that owns its own native buffer;
                         // otherwise the slot gets a fresh piece of the new block.
-                        if (new_rgParamInfo[i].NativeBuffer != IntPtr.Zero 
-                            && new_rgParamInfo[i].bHasOwnMemory != ODBC32.SQL_FALSE)
+                        if (m_rgParamInfo[i].NativeBuffer != IntPtr.Zero 
+                            && m_rgParamInfo[i].bHasOwnMemory != ODBC32.SQL_FALSE)
                             new_rgParamInfo[i].ReUseNativeBuffer(ref m_rgParamInfo[i]);
                         else                            
                         {
@@ -474,8 +474,8 @@ namespace IBM.Data.DB2
                     {
                         new_rgParamInfo[i].iDb2ParamInfoSize = sizeof(DB2ParamInfo);
 
-                        if (new_rgParamInfo[i].NativeBuffer != IntPtr.Zero 
-                            && new_rgParamInfo[i].bHasOwnMemory != ODBC32.SQL_FALSE)
+                        if (m_rgParamInfo[i].NativeBuffer != IntPtr.Zero 
+                            && m_rgParamInfo[i].bHasOwnMemory != ODBC32.SQL_FALSE)
                             new_rgParamInfo[i].ReUseNativeBuffer(ref m_rgParamInfo[i]);
                         else                            
                         {
