@@ -91,7 +91,7 @@ namespace IBM.Data.DB2
         {
             if (target == null)
             {
-                return false;
+                return !this.IsUnrestricted();
             }
             else if (target.GetType() != this.GetType())
             {
@@ -99,7 +99,7 @@ namespace IBM.Data.DB2
             }
 
             // None is a subset of anything; unrestricted is a subset only of unrestricted. A null
-            // target counts as empty, so only False is returned for it.
+            // target counts as empty, so only None is a subset of it.
             bool result = ((DB2Permission)target).IsUnrestricted() || (!this.IsUnrestricted());
             return result;
         }
