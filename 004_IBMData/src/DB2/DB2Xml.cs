@@ -338,10 +338,11 @@ namespace IBM.Data.DB2
     {
       bool rc = false;
       DB2Trace.FncEntry( 257 );
-      // Reports true on any selected attribute, and stays true on every call without moving
-      // anywhere.
-      if ( _currentAttributeIndex >= 0 )
+      // Reports true once on a selected attribute, then false on the next call, which also
+      // makes the following attribute readable again.
+      if ( _currentAttributeIndex >= 0 && !_bAttributeValueRead )
         rc = true;
+      _bAttributeValueRead = rc;
       DB2Trace.FncRetcode( 257, rc );
       return rc;
     }
@@ -439,6 +440,7 @@ namespace IBM.Data.DB2
 
     internal System.Xml.ReadState _readState;
     internal int _currentAttributeIndex = 0;
+    private bool _bAttributeValueRead = false;
   }
 
 
@@ -681,7 +683,7 @@ namespace IBM.Data.DB2
             rc = true;
           }
         }
-        else if( _currentSchemaPos <= 4 )
+        else if( _currentSchemaPos <= _schemaRows + 1 )
         {
           if( _currentAttributeIndex < 2 )
           {
@@ -806,7 +808,7 @@ namespace IBM.Data.DB2
         StringBuilder rcString= new StringBuilder("");
         rcString.Append("<");
         // The element is named after the base table of column 0, falling back to "row" when none
-        // is known. Values are appended as they are, with no escaping, and NULL columns are
+        // is known. Values are appended with XML escaping, and NULL columns are
         // included here, unlike in MoveToNextAttribute.
         if(  _dataReader.GetBaseTableName(0) != null )
           rcString.Append ( _dataReader.GetBaseTableName(0) );
@@ -818,7 +820,7 @@ namespace IBM.Data.DB2
           rcString.Append( _dataReader.GetName( i ));
           rcString.Append( "=" );
           rcString.Append( QuoteChar );
-          rcString.Append( _dataReader[i].ToString() );
+          rcString.Append( System.Security.SecurityElement.Escape( _dataReader[i].ToString() ) );
           rcString.Append( QuoteChar );
           rcString.Append( " " );
         }
@@ -867,8 +869,19 @@ namespace IBM.Data.DB2
       myCommand.CommandText = command;
       // The whole result is read into the document while it is built, so the command has finished
       // reading by the time the document is returned.
-      XmlReader reader = myCommand.ExecuteXmlReader();
-      XPathDocument doc = new XPathDocument(reader); 
+      XmlReader reader = null;
+      XPathDocument doc;
+      try
+      {
+        reader = myCommand.ExecuteXmlReader();
+        doc = new XPathDocument(reader); 
+      }
+      finally
+      {
+        if ( reader != null )
+          reader.Close();
+        myCommand.Dispose();
+      }
       if ( bTrace )
         DB2Trace.PDExit( 446824904u, 0, bRc );
       return doc;
