@@ -453,8 +453,9 @@ namespace IBM.Data.DB2
 								 || oValue is System.IO.Stream)
 						{
 							// A DB2Stream reports -2 and its Length is not read. Any other stream
-							// must be readable, and its Length is narrowed to int, so a stream
-							// longer than int.MaxValue bytes wraps around.
+							// must be readable. A non-seekable one reports -2, and a seekable one has
+							// its Length narrowed to int, so a stream longer than int.MaxValue bytes
+							// wraps around.
 							if (oValue is DB2Stream)
 							{
 								iByteLength = -2;
@@ -465,7 +466,7 @@ namespace IBM.Data.DB2
 								// The stream check runs before the TextReader and LOB checks, so
 								// any Stream subtype always binds as a BLOB.
 								if (!oStream.CanRead) throw ADP.InvalidCast();
-								iByteLength = (int)oStream.Length;
+								iByteLength = oStream.CanSeek ? (int)oStream.Length : -2;
 							}
 							return TypeMap._Blob;
 						}
@@ -489,7 +490,7 @@ namespace IBM.Data.DB2
 							iByteLength = ((DB2Types.DB2Blob)oValue).IsNull
 										  ? -1
 										  : ((DB2Types.DB2Blob)oValue).Length;
-							return TypeMap._Byte;
+							return TypeMap._Blob;
 						}
 						else if (oDataType == typeof(DB2Types.DB2RowId))
 						{
@@ -709,11 +710,7 @@ namespace IBM.Data.DB2
 
 		internal static readonly TypeMap _Clob = new TypeMap("CLOB({0})", DB2Type.Clob, DbType.String, DDTypes.SQLDD_NLOBCMIXED, DDTypes.SQLDD_NLOBCDBCS, CTypes.CLI_C_WCHAR, typeof(string), false, DB232.SQL_TYPE.CLOB, DB232.SQL_C.WCHAR, DB232.SQL_C.CHAR, -1, -1, false);
 		internal static readonly TypeMap _Blob = new TypeMap("BLOB({0})", DB2Type.Blob, DbType.Binary, DDTypes.SQLDD_NLOBBYTES, DDTypes.SQLDD_NLOBBYTES, CTypes.CLI_C_BINARY, typeof(byte[]), false, DB232.SQL_TYPE.BLOB, DB232.SQL_C.BINARY, DB232.SQL_C.BINARY, -1, -1, false);
-		/// <summary>
-		/// A DBCLOB binds with the CLOB SQL type. Only its DDTypes codes and its name tell it apart
-		/// from _Clob.
-		/// </summary>
-		internal static readonly TypeMap _DbClob = new TypeMap("DBCLOB({0})", DB2Type.DbClob, DbType.String, DDTypes.SQLDD_NLOBCDBCS, DDTypes.SQLDD_NLOBCDBCS, CTypes.CLI_C_WCHAR, typeof(string), false, DB232.SQL_TYPE.CLOB, DB232.SQL_C.WCHAR, DB232.SQL_C.WCHAR, -1, -1, false);
+		internal static readonly TypeMap _DbClob = new TypeMap("DBCLOB({0})", DB2Type.DbClob, DbType.String, DDTypes.SQLDD_NLOBCDBCS, DDTypes.SQLDD_NLOBCDBCS, CTypes.CLI_C_WCHAR, typeof(string), false, DB232.SQL_TYPE.DBCLOB, DB232.SQL_C.WCHAR, DB232.SQL_C.WCHAR, -1, -1, false);
 		internal static readonly TypeMap _Datalink = new TypeMap("DATALINK LINKTYPE URL", DB2Type.Datalink, DbType.String, DDTypes.SQLDD_NMIXEDDLINK, DDTypes.SQLDD_NMIXEDDLINK, CTypes.CLI_C_WCHAR, typeof(string), false, DB232.SQL_TYPE.DATALINK, DB232.SQL_C.WCHAR, DB232.SQL_C.WCHAR, -1, -1, false);
 		/// <summary>
 		/// A ROWID is sent as BINARY with a fixed size of 40 bytes for both buffer and column. The
