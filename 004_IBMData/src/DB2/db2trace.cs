@@ -67,6 +67,7 @@ namespace IBM.Data.DB2
                {
                   // The original writer is saved before redirecting so CloseTraceConsole can put
                   // it back.
+                  CloseTraceConsole();
                   twConsoleOrig = System.Console.Out;
                   // FileMode.Create truncates an existing file, so each off-to-on switch starts
                   // the file empty.
@@ -605,7 +606,7 @@ namespace IBM.Data.DB2
                + " fnc data " + uiProbe + ": " + upiData);
 
          if (bDB2Trace)	// performance, don't do any unneccesary data manipulation
-            nmpFncDataInt(uiTraceFunction, uiProbe, upiData.ToInt32());
+            nmpFncDataInt(uiTraceFunction, uiProbe, unchecked((int)upiData.ToInt64()));
       }
 
       internal static void FncData(int uiTraceFunction, int uiProbe, IntPtr uiData1, IntPtr uiData2)
@@ -619,7 +620,7 @@ namespace IBM.Data.DB2
 
          if (bDB2Trace)	// performance, don't do any unneccesary data manipulation
             nmpFncDataInt2(uiTraceFunction, uiProbe,
-               uiData1.ToInt32(), uiData2.ToInt32());
+               unchecked((int)uiData1.ToInt64()), unchecked((int)uiData2.ToInt64()));
       }
 
       internal static void FncData(int uiTraceFunction, int uiProbe, IntPtr upiData, int uiData)
@@ -633,7 +634,7 @@ namespace IBM.Data.DB2
 
          if (bDB2Trace)	// performance, don't do any unneccesary data manipulation
             nmpFncDataInt2(uiTraceFunction, uiProbe,
-               upiData.ToInt32(), uiData);
+               unchecked((int)upiData.ToInt64()), uiData);
       }
       #endregion Tracing Methods
 
@@ -760,7 +761,7 @@ namespace IBM.Data.DB2
                + " fnc data " + uiProbe + ": " + upiData);
 
          if (bDB2Trace)	// performance, don't do any unneccesary data manipulation
-            nmpFncDataAltInt(uiTraceFunction, uiProbe, upiData.ToInt32());
+            nmpFncDataAltInt(uiTraceFunction, uiProbe, unchecked((int)upiData.ToInt64()));
       }
 
       // BOOLEAN
@@ -843,7 +844,7 @@ namespace IBM.Data.DB2
 
          if (bDB2Trace)	// performance, don't do any unneccesary data manipulation
             nmpFncDataAltInt2(uiTraceFunction, uiProbe,
-               uiData1.ToInt32(), uiData2.ToInt32());
+               unchecked((int)uiData1.ToInt64()), unchecked((int)uiData2.ToInt64()));
       }
 
       // two ints
