@@ -19,13 +19,13 @@ namespace IBM.Data.DB2
 		#region Argument Exceptions
 
 		/// <summary>
-		/// A fresh culture is built from the current culture's LCID, so any user overrides on the
+		/// A fresh culture is built from the current culture's name, so any user overrides on the
 		/// current culture are not carried into message lookup.
 		/// </summary>
 		internal static System.Globalization.CultureInfo GetCultureInfo()
 		{
-			int lcID = System.Globalization.CultureInfo.CurrentCulture.LCID;
-			return new System.Globalization.CultureInfo(lcID);
+			string cultureName = System.Globalization.CultureInfo.CurrentCulture.Name;
+			return new System.Globalization.CultureInfo(cultureName);
 		}
 		internal static Exception UnknownSQLType(DB232.SQL_TYPE sqltype) {
             return Argument(Res.GetString(GetCultureInfo(), Res.DB2_UnknownSQLType, sqltype.ToString()));
