@@ -243,9 +243,9 @@ namespace IBM.Data.DB2Types
         ticks += (*(pInputBuffer + 24)-0x30) * 1000;
         ticks += (*(pInputBuffer + 25)-0x30) * 100;
 
-        // DateTime is immutable and AddTicks returns a new value that is not assigned here, so
-        // m_dtvalue keeps the passed-in time unchanged.
-        m_dtvalue.AddTicks(ticks);
+        // DateTime is immutable, so the new value that AddTicks returns is assigned back to
+        // m_dtvalue.
+        m_dtvalue = m_dtvalue.AddTicks(ticks);
       }
 
       m_notNull = true ;
