@@ -947,10 +947,10 @@ namespace IBM.Data.Prireria
                         AllowUpdateDBNullUci(strQry, row, backendColumnName);
                     }
                 }
-                // Parameters per column: a key column takes one; a nullable non-key column takes
-                // two, one from each block; a non-nullable non-key column takes one, from the
-                // second block only.
-                if (isPKey || row.AllowDBNull)
+                // Parameters per column: a key column takes one, none when its original is null (its
+                // clause has no marker then); a nullable non-key column takes two, one from each
+                // block; a non-nullable non-key column takes one, from the second block only.
+                if (isPKey ? !Convert.IsDBNull(parameterValue) : row.AllowDBNull)
                 {
                     IDataParameter parameter = GetNextParameter(cmd, setParameterCount + whereParameterCount);
                     parameter.ParameterName = "@p" + baseParameterOrdinal;
@@ -1168,7 +1168,7 @@ namespace IBM.Data.Prireria
                         AllowDeleteDBNullUci(strQry, row, backendColumnName);
                     }
                 }
-                if (isPKey || row.AllowDBNull)
+                if (isPKey ? !Convert.IsDBNull(parameterValue) : row.AllowDBNull)
                 {
                     IDataParameter parameter = GetNextParameter(cmd, whereParameterCount);
                     parameter.ParameterName = "@p" + baseParameterOrdinal;
@@ -1296,6 +1296,11 @@ namespace IBM.Data.Prireria
             }
             else
             {
+                if (xsrIDCmd == null)
+                {
+                    xsrIDCmd = new IfxCommand();
+                    xsrIDCmd.Connection = xsrconn;
+                }
                 xsrIDCmd.CommandText = reader.Command.CommandText;
                 IfxDataReader datareader = xsrIDCmd.ExecuteReader(CommandBehavior.SchemaOnly | CommandBehavior.KeyInfo);
                 schemaTable = datareader.GetSchemaTable();
