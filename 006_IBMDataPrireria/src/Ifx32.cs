@@ -46,8 +46,8 @@ namespace IBM.Data.Prireria
 
 			DECIMAL_OLEDB	= (2514),
 			DECIMAL_IBM		= (  3),
-			DECIMAL64       = (-361),
-			DECIMAL128      = (-362)
+			DECIMAL64       = (-360),
+			DECIMAL128      = (-361)
 		}
 		public enum SQL_ATTR: int {
 			QUERY_TIMEOUT			= (0),
@@ -636,7 +636,7 @@ namespace IBM.Data.Prireria
 			{ 
 				case SQL_DIAG.CLIENT_SYSPLEX:
 					// stringLength is the size in bytes. We are dealing with utf-16 strings; so divide by two.
-					fieldValue = System.Runtime.InteropServices.Marshal.PtrToStringUni(buffer.Ptr, stringLength/2);
+					fieldValue = System.Runtime.InteropServices.Marshal.PtrToStringUni(buffer.Ptr, Math.Min(stringLength, buffer.Length - 2)/2);
 					IfxTrace.FncData(functionId.Ifx32GetDiagField, 30, (string)fieldValue);
 					break;
 			}
