@@ -14,6 +14,10 @@ namespace IBM.Data.Prireria
         /// </summary>
         private byte[] m_value = null;
         /// <summary>
+        /// Length of an uncached BLOB's bytes after Value has released them; -1 until then.
+        /// </summary>
+        private int m_releasedLength = -1;
+        /// <summary>
         /// Only set for uncached BLOBs; set to null once its bytes have been pulled into m_value.
         /// </summary>
         private IfxBinaryStream m_stream = null;
@@ -212,10 +216,15 @@ namespace IBM.Data.Prireria
                     throw ADP.TraceException(new IfxNullValueException());
                 }
 
-                // Uses the stream length until the stream is consumed, then the array length.
+                // Uses the stream length until the stream is consumed, then the array length, or
+                // the length recorded when Value released the array.
                 if (m_stream != null)
                 {
                     return m_stream.Length;
+                }
+                else if (m_value == null && m_releasedLength >= 0)
+                {
+                    return m_releasedLength;
                 }
                 else
                 {
@@ -434,6 +443,7 @@ namespace IBM.Data.Prireria
                     // memory; a second Value call is refused as no-more-data anyway.
                     if (!m_cacheData)
                     {
+                        m_releasedLength = byteLen;
                         m_value = null;
                     }
                     return t_value;
@@ -583,9 +593,9 @@ namespace IBM.Data.Prireria
                                     t_uTraceMask |= 32;
                                 }
 
-                                // Without a stream, reads must move forward past the last recorded
+                                // Without a stream, reads must move forward from the last recorded
                                 // position.
-                                if (iIndex > m_iLastPos)
+                                if (iIndex >= m_iLastPos)
                                 {
                                     if (t_bIsTraceOn)
                                     {
@@ -600,9 +610,9 @@ namespace IBM.Data.Prireria
                                     }
 
                                     Array.Copy(m_value, iIndex, buffer, bufferIndex, (int)iReadLen);
-                                    // Stores the last byte copied, not the one after it, so the
-                                    // next call may begin at the following index.
-                                    m_iLastPos = iIndex + (int)iReadLen - 1;
+                                    // Stores the index just past the last byte copied, so the
+                                    // next call may begin there.
+                                    m_iLastPos = iIndex + (int)iReadLen;
                                 }
                                 else
                                 {
@@ -713,10 +723,8 @@ namespace IBM.Data.Prireria
         /// </summary>
         public long Read(byte[] buff)
         {
-            // With m_iLastPos at -1 the second term is buff.Length + 1, so the Min gives the full
-            // buffer.
-            long iReadLen = Math.Min(buff.Length,
-                        (buff.Length - m_iLastPos));
+            // Asks for a full buffer; GetBytes limits it to the bytes that remain.
+            long iReadLen = buff.Length;
             return GetBytes((m_iLastPos == -1) ? 0 : m_iLastPos,
                          buff, 0, (int)iReadLen);
         }
