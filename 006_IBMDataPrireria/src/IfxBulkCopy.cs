@@ -710,6 +710,12 @@ namespace IBM.Data.Prireria
                 // use the Columns in the DataRow when doing DataMapping
                 m_srcFieldNameLookup = null;
 
+                // An empty array has no rows to copy.
+                if (m_srcDataRowSize == 0)
+                {
+                    return;
+                }
+
                 // A table's column set is used when the first row belongs to one. A detached first
                 // row supplies its own columns, and every later row is taken to share that layout.
                 if (m_srcDataRow[0].RowState != DataRowState.Detached)
