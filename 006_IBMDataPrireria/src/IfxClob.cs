@@ -192,10 +192,8 @@ namespace IBM.Data.Prireria
         /// </summary>
         public long Read(char[] buff)
         {
-            // While m_iLastPos is -1 this gives buff.Length + 1, which is why the Min is needed;
-            // e.g. a 10-char buffer after reading to 4 asks for 6 chars.
-            long iReadLen = Math.Min(buff.Length,
-                        (buff.Length - m_iLastPos));
+            // The whole buffer is requested; GetChars returns only what remains from the position.
+            long iReadLen = buff.Length;
             return GetChars((m_iLastPos == -1) ? 0 : m_iLastPos,
                          buff, 0, (int)iReadLen);
         }
@@ -379,8 +377,9 @@ namespace IBM.Data.Prireria
                             if (m_stream != null)
                             {
                                 strLocal = m_stream.GetString();
-                                // The stream is released after one full read so the text is not
-                                // held twice.
+                                // The stream is released after one full read; the text is kept in
+                                // m_value so the length stays available.
+                                m_value = strLocal;
                                 m_stream = null;
                             }
                             else if(m_value != null)
@@ -407,8 +406,7 @@ namespace IBM.Data.Prireria
                 {
                     if (t_bIsTraceOn)
                     {
-                        // The trace shows the m_value length, which stays null for an uncached
-                        // CLOB read from its stream.
+                        // The trace shows the m_value length, or that it is null.
                         IfxTrace.PDExit1(0x1a800d12, 0, t_uTraceMask, 6, 0, (m_value != null) ? m_value.Length.ToString() : "is null");
                     }
                 }
@@ -553,9 +551,9 @@ namespace IBM.Data.Prireria
                                 }
 
                                 // Without a stream, reads over an uncached value must move
-                                // forward; an index at or before the last recorded position is
+                                // forward; an index before the last recorded position is
                                 // refused as non-sequential.
-                                if (iIndex > m_iLastPos)
+                                if (iIndex >= Math.Max(m_iLastPos, 0))
                                 {
                                     if (t_bIsTraceOn)
                                     {
@@ -570,11 +568,10 @@ namespace IBM.Data.Prireria
                                     }
 
                                     m_value.CopyTo(iIndex, buffer, bufferIndex, (int)iReadLen);
-                                    // Unlike the other paths this stores the index of the last
-                                    // char copied, not the one after it, so the next read may
-                                    // start right after it; e.g. index 0 with 4 chars leaves 3,
-                                    // and index 4 is then accepted.
-                                    m_iLastPos = iIndex + (int)iReadLen - 1;
+                                    // Like the other paths this stores the index just past the
+                                    // last char copied, so the next read may start there; e.g.
+                                    // index 0 with 4 chars leaves 4, and index 4 is then accepted.
+                                    m_iLastPos = iIndex + (int)iReadLen;
                                 }
                                 else
                                 {
