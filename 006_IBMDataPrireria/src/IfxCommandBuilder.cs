@@ -373,6 +373,15 @@ namespace IBM.Data.Prireria
 				if (retValFound)
 				{
 					ifxParams = new IfxParameter[1];
+					retValParam = new IfxParameter();
+					if (null != namedParams)
+					{
+						retValParam.ParameterName = (string)namedParams[0];
+					}
+					retValParam.Size = 4;
+					retValParam.IfxType = IfxType.Integer;
+					retValParam.IsNullable = false;
+					retValParam.Direction = ParameterDirection.ReturnValue;
 					ifxParams[0] = retValParam;
 				}
 				else
@@ -381,6 +390,7 @@ namespace IBM.Data.Prireria
 			catch (Exception ex)
 			{
 				string sMsg = ex.Message;
+				throw;
 			}
 
 			cmd._isPrepared = true;
@@ -708,15 +718,15 @@ namespace IBM.Data.Prireria
 					for (i = 1; i < paramList.Count; ++i)
 						parameters[((IfxParameter)paramList[i]).OrdinalPosition - minOrdinalPos + 1] = (IfxParameter)paramList[i];
 
-					for (i = 0; i < paramList.Count; i++)
+					for (i = 0; i < parameters.Length; i++)
                     {
-						if (paramList[i] == null)
+						if (parameters[i] == null)
 						{
-							paramList.RemoveAt(i);
+							continue;
 						}
 						else
 						{
-							((IfxParameter)paramList[i]).OrdinalPosition = i;
+							parameters[i].OrdinalPosition = i;
 						}
                     }
 				}
@@ -895,6 +905,7 @@ namespace IBM.Data.Prireria
 			catch (Exception ex)
 			{
 				string sMsg = ex.Message;
+				throw;
 			}
 			finally
 			{
@@ -1109,12 +1120,23 @@ namespace IBM.Data.Prireria
 			IfxDataAdapter ifxDataAdapter = (IfxDataAdapter)adapter;
 			if (ifxDataAdapter != null)
 			{
-				if (_rowUpdatingHandler != null)
+				if (ifxDataAdapter == base.DataAdapter)
 				{
-					ifxDataAdapter.RowUpdating -= _rowUpdatingHandler;
+					if (_rowUpdatingHandler != null)
+					{
+						ifxDataAdapter.RowUpdating -= _rowUpdatingHandler;
+					}
+					_rowUpdatingHandler = null;
 				}
-				_rowUpdatingHandler = new IfxRowUpdatingEventHandler(IfxRowUpdatingHandler);
-				ifxDataAdapter.RowUpdating += _rowUpdatingHandler;
+				else
+				{
+					if (_rowUpdatingHandler != null)
+					{
+						ifxDataAdapter.RowUpdating -= _rowUpdatingHandler;
+					}
+					_rowUpdatingHandler = new IfxRowUpdatingEventHandler(IfxRowUpdatingHandler);
+					ifxDataAdapter.RowUpdating += _rowUpdatingHandler;
+				}
 			}
 			if (tracingOn)
 				IfxTrace.PDExit(PDPROBES.SNIA.PROBE_446825113, 0, pde);
