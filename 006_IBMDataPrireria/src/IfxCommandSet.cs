@@ -27,6 +27,9 @@ namespace IBM.Data.Prireria {
 			bool tron = IfxTrace.IsTraceOn();    ulong hr = 0;
             if (tron) {  IfxTrace.PDEntry(446825705u); }
 
+            if( m_conn.m_updatebatchda == m_da )
+                m_conn.m_updatebatchda = null;
+
             m_conn._bLockedbyUpdateBatch = false;
        
 			if (tron ) {  IfxTrace.PDExit(446825705u, 0, hr);    }
