@@ -72,6 +72,7 @@ namespace IBM.Data.Prireria
 						}
 
 						bool bCheckStructs = GetEnvVarBool("IfxNMPCHECKSTRUCTS", false);	// check native and managed struct sizes
+						IntPtr hEnvNew = IntPtr.Zero;
 						try
 						{
 							// Do Interop Init
@@ -141,14 +142,14 @@ namespace IBM.Data.Prireria
 							IfxTrace.FncData(Ifx_Function.IFX_F_GETIFXCONNPOOL, Ifx_TraceData.BEFORE_INITIALIZE_ADONET, IfxConnPool._hEnv);
 
 							wWStatus = (Ifx32.RETCODE)UnsafeNativeMethods.Ifx32.SQLInitializeADONET(
-								out IfxConnPool._hEnv,		// this is the connection handle variable so we can save it
+								out hEnvNew,		// this is the connection handle variable so we can save it
 								out IfxConnPool._hEnvMemPool,	// this is the memory pool handle
 								sy,
 								sy.Length * 2,
 								ref oIfxSQLInitializeADONETParams
 							);
 
-							IfxTrace.FncData(Ifx_Function.IFX_F_GETIFXCONNPOOL, Ifx_TraceData.AFTER_INITIALIZE_ADONET, IfxConnPool._hEnv);
+							IfxTrace.FncData(Ifx_Function.IFX_F_GETIFXCONNPOOL, Ifx_TraceData.AFTER_INITIALIZE_ADONET, hEnvNew);
 							IfxTrace.FncData(Ifx_Function.IFX_F_GETIFXCONNPOOL, Ifx_TraceData.AFTER_INITIALIZE_ADONET_MEMPOOL, IfxConnPool._hEnvMemPool);
 
 							// A mismatch between the native and managed structs causes native AVs
@@ -390,7 +391,7 @@ namespace IBM.Data.Prireria
 						catch (Exception oException)
 						{
 							IfxConnPool._mInitException = oException;
-							IfxConnPool._hEnv = (IntPtr)(-1);
+							hEnvNew = (IntPtr)(-1);
 						}
 
 						// loaded
@@ -502,6 +503,10 @@ namespace IBM.Data.Prireria
 							perfCounterTotalFailedConnects.RawValue = 0;
 							perfCounterTotalFailedCommands.RawValue = 0;
 						}
+
+						// publish the handle only after everything above is ready
+						Thread.MemoryBarrier();
+						IfxConnPool._hEnv = hEnvNew;
 					}
 				}
 			}
