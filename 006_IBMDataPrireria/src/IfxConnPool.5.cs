@@ -162,7 +162,7 @@ namespace IBM.Data.Prireria
       }
 
       pwd = Encoding.ASCII.GetString(resultArray);
-      string decPwd = "${a}" + pwd + ";";
+      string decPwd = "${a}" + pwd.Replace("$", "$$") + ";";
       if (n == 0)
       {
        value = ReplaceConnStrPwd(value, decPwd, true);
