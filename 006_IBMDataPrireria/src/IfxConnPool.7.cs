@@ -281,7 +281,7 @@ namespace IBM.Data.Prireria
                               }
                           }
                      }
-                     else
+                     if (retcode == Ifx32.RETCODE.SUCCESS || retcode == Ifx32.RETCODE.SUCCESS_WITH_INFO)
                      {
                           if(bTraceOn) iTraceCode |= 0x0200;
 
@@ -826,10 +826,14 @@ namespace IBM.Data.Prireria
 
                 try
                 {
-                    // Returns false on timeout or on any exception, including an abandoned mutex,
+                    // Returns false on timeout or on any exception other than an abandoned mutex,
                     // so the caller has to treat false as "not locked".
                     if (_mPool.WaitOne(WaitTime, false))
                         bAcquired = true;
+                }
+                catch (AbandonedMutexException)
+                {
+                    bAcquired = true;
                 }
                 catch
                 {
