@@ -817,7 +817,10 @@ using System.Runtime.CompilerServices;
 					// would share data with an unknown owner, so this throws instead.
 					int myErr = System.Runtime.InteropServices.Marshal.GetLastWin32Error();
                     if (myErr == SafeNativeMethods.ERROR_ALREADY_EXISTS) {
-                        throw ADP.InitializationFailed(9, "Security violation: shared memory object already exists", "filemapping object: " + _DebuggerSupportDebugStrMemory.ToString());
+                        IntPtr hForeign = _DebuggerSupportDebugStrMemory;
+                        _DebuggerSupportDebugStrMemory = IntPtr.Zero;
+                        SafeNativeMethods.CloseHandle(hForeign);
+                        throw ADP.InitializationFailed(9, "Security violation: shared memory object already exists", "filemapping object: " + hForeign.ToString());
                     }
                 }
                 else {
