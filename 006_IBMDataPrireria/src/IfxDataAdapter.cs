@@ -640,13 +640,12 @@ namespace IBM.Data.Prireria
             retTable = new DataTable[TheDataSet.Tables.Count];
             // A DataTable can belong to only one DataSet, so each table is removed from the
             // derived set before being added to the caller's; adding it first would throw.
-            for (int ii = 0; ii < TheDataSet.Tables.Count; ii++)
+            for (int ii = 0; ii < retTable.Length; ii++)
             {
               // move each table from the derived data set into the caller's data set
-              retTable[ii] = TheDataSet.Tables[ii];
-              // Removing shifts the remaining tables down, but the loop still indexes correctly
-              // only because retTable[ii] is read before the removal and Count is re-read each
-              // pass; with two tables, ii=1 reads the table now at index 1 of a set of one.
+              retTable[ii] = TheDataSet.Tables[0];
+              // Removing shifts the remaining tables down, so the next table to move is always at
+              // index 0, and the loop runs over the count taken before any removal.
               TheDataSet.Tables.Remove(retTable[ii]);
               dataset.Tables.Add(retTable[ii]);
             }
