@@ -772,7 +772,7 @@ namespace IBM.Data.Prireria
 				IfxTrace.PDEntry(0x1AA20082);
 			}
 
-			if (_bNullConnect)
+			if (_bNullConnect && null != _cmdWrapper)
 			{
 				IfxConnection conn = _cmdWrapper._connection;
 				conn.DelRsRef(this);
@@ -967,7 +967,7 @@ namespace IBM.Data.Prireria
 						// close the connection if and only if we are ExecuteReader with CommandBehavior.CloseConnection
 						if (IsBehavior(CommandBehavior.CloseConnection))
 						{
-							command.Parameters.BindingIsValid = false;
+							if( null != command ) command.Parameters.BindingIsValid = false;
 							if( null != Connection ) Connection.Close();
 						}
 					}
@@ -3892,7 +3892,7 @@ namespace IBM.Data.Prireria
 					throw ADP.ArgumentOutOfRange("length");
 				}
 
-				if (i < 0 || i >= m_sqlddPrefOutput.numVals)
+				if (!_bIsU2ServerType && (i < 0 || i >= m_sqlddPrefOutput.numVals))
 				{
 					throw new System.IndexOutOfRangeException();
 				}
