@@ -323,6 +323,7 @@ namespace IBM.Data.Prireria
 			// Builds the lists but keeps the byte cache, because an out-of-range position returns
 			// without change. Each branch that removes something clears the byte flag itself.
 			this.CheckArrayState(false);
+			m_IsDataSetCreated = false;
 			// Field 0, a negative field or one past the end is ignored, with no error.
 			if (aField <= 0 || aField > m_DynArray.Count)
 				return;
@@ -1813,7 +1814,10 @@ namespace IBM.Data.Prireria
 			}
 
 			if (changeStringState == true)
+			{
 				m_IsByteArrayActive = false;
+				m_IsDataSetCreated = false;
+			}
 		}
 
 		/// <summary>
