@@ -156,8 +156,8 @@ namespace IBM.Data.Prireria
         bool alreadyListed = false;
         
         // Compares against every instance already kept, so the work grows with rows times kept
-        // instances. A DBNull server name becomes a null host, so all such rows collapse into the
-        // first one.
+        // instances. A DBNull server name becomes a null host, and such local rows are never
+        // merged.
         foreach (IfxEnumInstance existingInst in alInstances)
         {
           string szHost = null;
@@ -165,7 +165,7 @@ namespace IBM.Data.Prireria
           if (!(row[IfxDataSourceEnumerator.DATASOURCE_SERVERNAME] is DBNull))
             szHost = (string)row[IfxDataSourceEnumerator.DATASOURCE_SERVERNAME];
 
-          if (existingInst.szHost == szHost)
+          if (null != szHost && existingInst.szHost == szHost)
             alreadyListed = true;
         }
 
