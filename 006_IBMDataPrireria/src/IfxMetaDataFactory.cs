@@ -1385,8 +1385,16 @@ namespace IBM.Data.Prireria
         // parsed.
         System.Xml.XmlReader reader = cmd.ExecuteXmlReader();
 
-        reader.Read();
-        string xmlString = reader.ReadOuterXml();
+        string xmlString;
+        try
+        {
+          reader.Read();
+          xmlString = reader.ReadOuterXml();
+        }
+        finally
+        {
+          reader.Close();
+        }
 
         // When the result has no XML, an empty table is returned.
         if(xmlString != "")
