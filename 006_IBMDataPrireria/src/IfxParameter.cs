@@ -1200,9 +1200,9 @@ namespace IBM.Data.Prireria
                                 else if (m_oValue.GetType() == typeof(TimeSpan))
                                 {
                                     TimeSpan ts = ((TimeSpan)m_oValue);
-                                    // Each time part is padded with spaces to width 2, not zeros.
-                                    // 9:05:03 becomes " 9: 5: 3".
-                                    m_oValue = string.Format("{0,2}:{1,2}:{2,2}", ts.Hours, ts.Minutes, ts.Seconds);
+                                    // Each time part is padded with zeros to width 2, so 9:05:03
+                                    // stays "09:05:03".
+                                    m_oValue = string.Format("{0:00}:{1:00}:{2:00}", ts.Hours, ts.Minutes, ts.Seconds);
                                 }
                                 #region [TFS 14231: DateTime value at times is not getting parsed Converted correctly]
                                 else if (m_oValue.GetType() == typeof(DateTime))
@@ -1898,6 +1898,7 @@ namespace IBM.Data.Prireria
             destination.m_explicitType = m_explicitType;
             destination.m_inferredType = m_inferredType;
             destination.m_bUserSpecifiedSize = m_bUserSpecifiedSize;
+            destination.m_iValueByteLength = m_iValueByteLength;
             destination.m_oValue = m_oValue;
             if (m_oValue is ICloneable)
             {
