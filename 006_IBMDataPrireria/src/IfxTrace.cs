@@ -1058,7 +1058,7 @@ public partial class IfxTrace
       else if (oData is Int32)
       {
          size = 4;
-         type = (uint)BaseCmd.CollectionT.T_INT16;
+         type = (uint)BaseCmd.CollectionT.T_INT32;
       }
       else if (oData is bool)
       {
@@ -1139,7 +1139,9 @@ public partial class IfxTrace
             string consolePath = System.Environment.GetEnvironmentVariable("IfxNMPCONSOLE");
             if (consolePath != null)
             {
-               // The original writer is saved so that CloseTraceConsole can restore Console.Out.
+               // A file left open by an earlier enable is closed first, which also puts the
+               // original writer back before it is saved for CloseTraceConsole to restore.
+               CloseTraceConsole();
                twConsoleOrig = Console.Out;
                fsConsole = new FileStream(consolePath, FileMode.Create);
                swConsole = new StreamWriter(fsConsole);
