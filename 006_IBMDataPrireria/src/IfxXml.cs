@@ -148,6 +148,7 @@ namespace IBM.Data.Prireria
 		{  
 			m_value = inputValue;
 			m_cacheData = cacheData;
+			m_stringValue = null;
 		
 			if(inputValue != null)
 			{
