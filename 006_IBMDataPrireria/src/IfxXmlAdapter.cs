@@ -38,10 +38,17 @@ namespace IBM.Data.Prireria
 			cmd = _conn.CreateCommand();
 			cmd.CommandText = command;
 			
-			// The XML reader is consumed fully by XPathDocument; the command and reader are not
-			// closed here.
-			xr = cmd.ExecuteXmlReader();
-			xpd = new XPathDocument(xr);
+			// The XML reader is consumed fully by XPathDocument; the command and reader are
+			// closed once it has been loaded.
+			try {
+				xr = cmd.ExecuteXmlReader();
+				xpd = new XPathDocument(xr);
+			} finally {
+				if (xr != null) {
+					xr.Close();
+				}
+				cmd.Dispose();
+			}
 			if (IfxTrace.IsTraceOn()) {
 				IfxTrace.PDExit(446824907u, 0, 0ul);
 			}
@@ -60,7 +67,11 @@ namespace IBM.Data.Prireria
 			InternalClass1 cmd = new InternalClass1(_conn);
 			cmd.CommandText	= xquery;
 			XmlReader xr = cmd.ExecuteXmlReader();
-			xpd = new XPathDocument(xr);
+			try {
+				xpd = new XPathDocument(xr);
+			} finally {
+				xr.Close();
+			}
 			if (IfxTrace.IsTraceOn()) {
 				IfxTrace.PDExit(446825106u, 0, 0ul);
 			}
