@@ -498,7 +498,7 @@ namespace IBM.Data.Prireria {
 					} else {
 						iByteLength = ((IfxBlob)oValue).Length;
 					}
-					return _Byte;
+					return _Blob;
                 } else if (type == typeof(IfxRowId)){
                     if (((IfxRowId)oValue).IsNull) {
                         iByteLength = (int)Ifx32.SQL_LEN.NULL_DATA;
@@ -870,7 +870,7 @@ namespace IBM.Data.Prireria {
 									"DBCLOB({0})",
 									IfxType.DbClob,DbType.String,
 									DDTypes.SQLDD_NLOBCDBCS, DDTypes.SQLDD_NLOBCDBCS, CTypes.CLI_C_WCHAR, typeof(string),false,
-									Ifx32.SQL_TYPE.CLOB, 
+									Ifx32.SQL_TYPE.DBCLOB, 
 									Ifx32.SQL_C.WCHAR,
 									Ifx32.SQL_C.WCHAR,
 									-1,-1,false);
