@@ -49,14 +49,14 @@ namespace IBM.Data.Prireria
             public UciConnectionWrapper CreateConnection(string pConnectString)
             {
 
-                // The connect string is written to the trace verbatim below, so any credentials in
-                // it reach the trace output when this level is enabled.
+                // The connect string itself is kept out of the trace below, since it may carry
+                // credentials.
                 IfxTrace.ApiEntry(IN.NMP_ENVIRON_CREATE_CONNECTION);
                 try
                 {
                     IBM.Data.U2.Ucinet.UciConnection k = m_UciEnv.CreateConnection(pConnectString);
                     UciConnectionWrapper m_UciConnectionWrapper = new UciConnectionWrapper(k);
-                    IfxTrace.FncData(IN.NMP_ENVIRON_CREATE_CONNECTION,200,"Connected to U2 Server with=" + pConnectString);
+                    IfxTrace.FncData(IN.NMP_ENVIRON_CREATE_CONNECTION,200,"Connected to U2 Server");
                     IfxTrace.ApiRetcode(IN.NMP_ENVIRON_CREATE_CONNECTION);
                     return m_UciConnectionWrapper;
                 }
@@ -732,13 +732,36 @@ namespace IBM.Data.Prireria
                 }
                 else if (pSQL.Contains(U2LINQEDMCONSTANT.REFERENCES))
                 {
-                    // This request ignores the caller's output parameters and always passes the
-                    // same fixed table name.
-                    pSQL= @"call *HS.OLEDBINFO('KEYS', '', 'CUSTOMER2', '', '', '1', '', 0, 2)";
+                    // The schema and table come from the caller's output parameters.
+                    lSchema = string.Empty;
+                    lTable = string.Empty;
+                    object[] a = this.GetUciOutputParametersValues();
+                    if (a != null && a.Length == 1 && (String)a[0] == "%")
+                    {
+                        lTable = (String)a[0];
+                    }
+                    else if (a != null && a.Length == 2)
+                    {
+                        lSchema = (String)a[0];
+                        lTable = (String)a[1];
+                    }
+                    pSQL = String.Format("call *HS.OLEDBINFO('KEYS', '{0}', '{1}', '', '', '1', '', 0, 2)", EscapeSqlLiteral(lSchema), EscapeSqlLiteral(lTable));
                 }
                 else if (pSQL.Contains(U2LINQEDMCONSTANT.VIEWS_COLUMNS) && pSQL.IndexOf(U2LINQEDMCONSTANT.TABLES) == -1)
                 {
-                    pSQL = @"call *HS.OLEDBINFO('COLS', '.', 'CUSTOMER2', '', '', '1', '', 0, 2)";
+                    lSchema = ".";
+                    lTable = string.Empty;
+                    object[] a = this.GetUciOutputParametersValues();
+                    if (a != null && a.Length == 1 && (String)a[0] == "%")
+                    {
+                        lTable = (String)a[0];
+                    }
+                    else if (a != null && a.Length == 2)
+                    {
+                        lSchema = (String)a[0];
+                        lTable = (String)a[1];
+                    }
+                    pSQL = String.Format("call *HS.OLEDBINFO('COLS', '{0}', '{1}', '', 'VIEW', '1', '', 0, 2)", EscapeSqlLiteral(lSchema), EscapeSqlLiteral(lTable));
                 }
                 else if (pSQL.Contains(U2LINQEDMCONSTANT.TABLES_COLUMNS))
                 {
@@ -1160,7 +1183,7 @@ namespace IBM.Data.Prireria
             public Int64 GetUciInt64(int pColNumber)
             {
                 Int64 i;
-                i = m_UciResult.GetUciInt(m_nPos, pColNumber);
+                i = Convert.ToInt64(m_UciResult.GetUciValue(m_nPos, pColNumber));
                 return i;
             }
             public float GetUciFloat(int pColNumber)
