@@ -148,7 +148,7 @@ namespace IBM.Data.Common
             [DllImport(@"db2cli.dll",CallingConvention=CallingConvention.StdCall)]
             internal static extern short SQLRowCount(
                 IntPtr StatementHandle,
-                out short RowCount);
+                out IntPtr RowCount);
 
             /// <summary>
             /// BufferLength and the length or indicator are declared as IntPtr so that their width
@@ -188,7 +188,7 @@ namespace IBM.Data.Common
                 short TargetType,
                 IntPtr TargetValue,
                 IntPtr BufferLength,
-                out IntPtr StrLen_or_Ind);   
+                IntPtr StrLen_or_Ind);   
 
             [DllImport(@"db2cli.dll",CallingConvention=CallingConvention.StdCall)]
             internal static extern short SQLFetch(IntPtr StatementHandle);
