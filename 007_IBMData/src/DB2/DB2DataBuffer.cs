@@ -2717,15 +2717,15 @@ namespace IBM.Data.Db2
 
                 if (m_command.Connection._convBuffer == null)
                 {
-                    m_connection._convBuffer = new CNativeBuffer(targetSize);
+                    m_command.Connection._convBuffer = new CNativeBuffer(targetSize);
                 }
                 else
                 {
-                    m_connection._convBuffer.EnsureAlloc(targetSize);
+                    m_command.Connection._convBuffer.EnsureAlloc(targetSize);
                     
                 }
 
-                targetp = m_connection._convBuffer.Ptr;
+                targetp = m_command.Connection._convBuffer.Ptr;
             }
 
             //copy the converted value into the target buffer
