@@ -152,7 +152,7 @@ namespace IBM.Data.Db2
         long iIndicator = 0;
         // A scalar's length and indicator are kept across reallocation; an array has no single
         // pair to keep.
-        if (iCardinality == 0)
+        if (iCardinality == 0 && piDataLength != IntPtr.Zero)
         {
           iLength = *(long*)piDataLength;
           iIndicator = *(long*)piIndicator;
