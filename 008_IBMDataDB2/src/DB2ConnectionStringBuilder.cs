@@ -4302,7 +4302,8 @@ namespace IBM.Data.DB2
       actionValue = value;
       // The trace line below gets a masked copy of any password value, so secrets never reach the
       // trace. The real value is still what the switch uses.
-      if ((index == Keywords.Password) || (index == Keywords.TrustedContextSystemPassword) || (index == Keywords.NewPWD)) 
+      if ((index == Keywords.Password) || (index == Keywords.TrustedContextSystemPassword) || (index == Keywords.NewPWD)
+        || (index == Keywords.WalletPwd) || (index == Keywords.SSLClientKeystoreDBPassword)) 
       {
         actionValue = "******"; //to prevent writting password to trace
       }
