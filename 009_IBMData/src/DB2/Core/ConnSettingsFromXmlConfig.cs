@@ -1916,7 +1916,10 @@ namespace IBM.Data.DB2
                   throw ODC.InvalidArgument();
                 }
               }
-              sSettingsInternal._iLifetime = (int)val;
+              else
+              {
+                sSettingsInternal._iLifetime = (int)val;
+              }
               if (DB2ConnPool.IsCscInitialized)
               {
                 connection.dsdriverConnString.Append("; Connection Lifetime=" + ((int)val).ToString());
