@@ -444,6 +444,11 @@ namespace IBM.Data.DB2
                     throw ADP.ArgumentNull("dataRow");
                 }
 
+                if (dataRow.Length == 0)
+                {
+                    return;
+                }
+
                 // configure source and destination
                 m_srcDataRowSize = dataRow.Length;
 
@@ -746,6 +751,9 @@ namespace IBM.Data.DB2
                     m_commandBuilder.QuotePrefix = "\"";
                     m_commandBuilder.QuoteSuffix = "\"";
                 }
+
+                m_bAborting = false;
+                m_causeOfAbort = DB2BulkCopyAbortTypes.NoAbort;
 
                 // begin timer for bulk copy timeout
                 SetAbortTimer();
@@ -1702,8 +1710,8 @@ namespace IBM.Data.DB2
                     DB2ParamInfo[] paramInfo = parameters.GetParamInfoList(chainBegin);
                     for (int j = 0; j < paramInfo.Length; ++j)
                     {
-                        // For a parameter whose indicator is not -1, the decimal native type may
-                        // be changed. When the source is a DB2 reader, or a row column that is not
+                        // For a null parameter (indicator -1), the decimal native type may be
+                        // changed. When the source is a DB2 reader, or a row column that is not
                         // System.Decimal, the DB2Decimal C type is used. A DECFLOAT with precision
                         // 16 uses the 16-digit C type.
                         if (paramInfo[j].iIndicator == -1)
@@ -1949,6 +1957,14 @@ namespace IBM.Data.DB2
                             {
                                 // Length in bytes at 2 per char. Example: 300 chars give 600.
                                 srcDataLen = ((char[])oSrcDataArray).Length * 2;
+                                fixed (char* pMarshalCharArray = (char[])oSrcDataArray)
+                                {
+                                    rc = (DB232.RETCODE)UnsafeNativeMethods.DB232.SQLPutData(m_hStmt, (IntPtr)pMarshalCharArray, srcDataLen);
+                                    if (rc != DB232.RETCODE.SUCCESS)
+                                    {
+                                        m_connection.HandleError(m_hStmt, DB232.SQL_HANDLE.STMT, rc);
+                                    }
+                                }
                             }
                         }
                         else if (srcDataType == typeof(string))
@@ -1957,6 +1973,14 @@ namespace IBM.Data.DB2
                             if (oSrcDataArray != null)
                             {
                                 srcDataLen = ((string)oSrcDataArray).Length * 2;
+                                fixed (char* pMarshalString = (string)oSrcDataArray)
+                                {
+                                    rc = (DB232.RETCODE)UnsafeNativeMethods.DB232.SQLPutData(m_hStmt, (IntPtr)pMarshalString, srcDataLen);
+                                    if (rc != DB232.RETCODE.SUCCESS)
+                                    {
+                                        m_connection.HandleError(m_hStmt, DB232.SQL_HANDLE.STMT, rc);
+                                    }
+                                }
                             }
                         }
                         else if (srcDataType == typeof(Char))
@@ -1975,6 +1999,14 @@ namespace IBM.Data.DB2
                                 // bytes.
                                 m_charScratchBuffer[0] = (char)(m_curDataRow[srcOrd]);
                                 srcDataLen = 2;
+                                fixed (char* pMarshalCharBuffer = m_charScratchBuffer)
+                                {
+                                    rc = (DB232.RETCODE)UnsafeNativeMethods.DB232.SQLPutData(m_hStmt, (IntPtr)pMarshalCharBuffer, srcDataLen);
+                                    if (rc != DB232.RETCODE.SUCCESS)
+                                    {
+                                        m_connection.HandleError(m_hStmt, DB232.SQL_HANDLE.STMT, rc);
+                                    }
+                                }
                             }
                         }
                         else if (srcDataType == typeof(Byte))
