@@ -37,8 +37,8 @@ namespace IBM.Data.DB2
     int m_recordsAffected;
     int m_commandCount;
     /// <summary>
-    /// Once a chain end fails, the exception is stored here and never cleared by this class. Every
-    /// later EndChain call on this instance then skips the concurrency checks.
+    /// Once a chain end fails, the exception is stored here until the next Execute. Every later
+    /// EndChain call in the same Execute then skips the concurrency checks.
     /// </summary>
     internal Exception _chainException = null;
 
@@ -122,12 +122,6 @@ namespace IBM.Data.DB2
       {
         m_connList = new List<DB2Connection>();
       }
-      // A connection is added only once, however many commands use it, so each chain is ended only
-      // once.
-      if (!m_connList.Contains(m_conn))
-      {
-        m_connList.Add(m_conn);
-      }
 
 
       // protect the driver data for this part
@@ -154,6 +148,13 @@ namespace IBM.Data.DB2
           if (m_conn._bChainStarted)
             throw ADP.UpdateNotSupportedWhenChainingOn();
           m_conn.m_updatebatchda = m_da;
+        }
+
+        // A connection is added only once, however many commands use it, so each chain is ended only
+        // once.
+        if (!m_connList.Contains(m_conn))
+        {
+          m_connList.Add(m_conn);
         }
 
         // unlock the connection from possibly being reset by the call to ExecuteNonQuery()
@@ -197,6 +198,7 @@ namespace IBM.Data.DB2
       pdFncEntry(1262u);
       // ensure we clear counter..
       m_recordsAffected = 0;
+      _chainException = null;
 
       // The loop needs at least one prior Append, since m_connList is null until then.
       try
