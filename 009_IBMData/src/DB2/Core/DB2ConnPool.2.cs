@@ -305,10 +305,10 @@ namespace IBM.Data.DB2
                             else//no port is specified with the hostname.
                             {
                                 // With no colon the default port 50000 is used. szInithostname
-                                // takes value after ";port=50000" has been added, so for "myhost"
-                                // it holds "myhost;port=50000" rather than the bare host name.
-                                value = value + ";port=50000";//default values assigned
+                                // takes value before ";port=50000" is added, so for "myhost"
+                                // it holds the bare host name.
                                 szInithostname = value;
+                                value = value + ";port=50000";//default values assigned
                                 szInitport = "50000";
                             }
 
