@@ -196,12 +196,16 @@ namespace IBM.Data.DB2
 
         try
         {
-          // Returns false on timeout; exceptions from the wait, such as an abandoned mutex, are
-          // swallowed and also give false.
+          // Returns false on timeout; an abandoned mutex is acquired and gives true, while other
+          // exceptions from the wait are swallowed and give false.
           if (_mPool.WaitOne(WaitTime, false))
           {
             ResultBool = true;
           }
+        }
+        catch (AbandonedMutexException)
+        {
+          ResultBool = true;
         }
         catch
         { }
