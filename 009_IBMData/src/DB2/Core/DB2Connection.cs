@@ -2789,12 +2789,15 @@ namespace IBM.Data.DB2
                     pdApiData1(44u, 88u, PD_TYPE_PTR, 0, _dbcWrapper._pListLock);
                     IntPtr pListLock = _dbcWrapper._pListLock;
                     // This compare-exchange flips the word at offset 8 of the list lock from 0 to
-                    // 1 and traces when it succeeds. The finally below writes that word back to
-                    // zero whether or not the write at offset 16 throws.
-                    if (SafeNativeMethods.InterlockedCompareExchange(ADP.IntPtrOffset(pListLock, 8), (IntPtr)1, IntPtr.Zero) == IntPtr.Zero)
+                    // 1, waiting while another thread holds it, and traces once it is held. The
+                    // finally below writes that word back to zero whether or not the write at
+                    // offset 16 throws.
+                    while (SafeNativeMethods.InterlockedCompareExchange(ADP.IntPtrOffset(pListLock, 8), (IntPtr)1, IntPtr.Zero) != IntPtr.Zero)
                     {
-                        pdApiData(44u, 89u);
+                        Thread.Sleep(0);
                     }
+
+                    pdApiData(44u, 89u);
 
                     try
                     {
@@ -3494,51 +3497,51 @@ namespace IBM.Data.DB2
                 command.Parameters.Add(propertyParam);
                 for (int i = 1; i < num; i++)
                 {
-                    // A missing location or property entry for a later document is sent as null.
-                    if (schemaLocations != null && schemaLocations.Length > i)
+                    try
                     {
-                        locationParam.Value = schemaLocations[i];
-                    }
-                    else
-                    {
-                        locationParam.Value = null;
-                    }
-
-                    if (docKind == 1)
-                    {
-                        contentParam.Value = ConvertXmlReaderToBytes(XmlReader.Create((string)docUrls[i]));
-                    }
-                    else if (docKind == 2)
-                    {
-                        contentParam.Value = ConvertXmlReaderToBytes(XmlReader.Create((Stream)docUrls[i]));
-                    }
-                    else
-                    {
-                        contentParam.Value = ConvertXmlReaderToBytes((XmlReader)docUrls[i]);
-                    }
-
-                    if (docPropertyUrls != null && docPropertyUrls.Length > i && docPropertyUrls[i] != null)
-                    {
-                        if (docKind == 1)
+                        // A missing location or property entry for a later document is sent as null.
+                        if (schemaLocations != null && schemaLocations.Length > i)
                         {
-                            propertyParam.Value = ConvertXmlReaderToBytes(XmlReader.Create((string)docPropertyUrls[i]));
-                        }
-                        else if (docKind == 2)
-                        {
-                            propertyParam.Value = ConvertXmlReaderToBytes(XmlReader.Create((Stream)docPropertyUrls[i]));
+                            locationParam.Value = schemaLocations[i];
                         }
                         else
                         {
-                            propertyParam.Value = ConvertXmlReaderToBytes((XmlReader)docPropertyUrls[i]);
+                            locationParam.Value = null;
                         }
-                    }
-                    else
-                    {
-                        propertyParam.Value = null;
-                    }
 
-                    try
-                    {
+                        if (docKind == 1)
+                        {
+                            contentParam.Value = ConvertXmlReaderToBytes(XmlReader.Create((string)docUrls[i]));
+                        }
+                        else if (docKind == 2)
+                        {
+                            contentParam.Value = ConvertXmlReaderToBytes(XmlReader.Create((Stream)docUrls[i]));
+                        }
+                        else
+                        {
+                            contentParam.Value = ConvertXmlReaderToBytes((XmlReader)docUrls[i]);
+                        }
+
+                        if (docPropertyUrls != null && docPropertyUrls.Length > i && docPropertyUrls[i] != null)
+                        {
+                            if (docKind == 1)
+                            {
+                                propertyParam.Value = ConvertXmlReaderToBytes(XmlReader.Create((string)docPropertyUrls[i]));
+                            }
+                            else if (docKind == 2)
+                            {
+                                propertyParam.Value = ConvertXmlReaderToBytes(XmlReader.Create((Stream)docPropertyUrls[i]));
+                            }
+                            else
+                            {
+                                propertyParam.Value = ConvertXmlReaderToBytes((XmlReader)docPropertyUrls[i]);
+                            }
+                        }
+                        else
+                        {
+                            propertyParam.Value = null;
+                        }
+
                         command.ExecuteNonQuery();
                         continue;
                     }
@@ -4292,7 +4295,7 @@ namespace IBM.Data.DB2
             // Expected levels run from 10 down to 7 by server type and version. A server that
             // matches no tier stays at -1, which never exceeds the negotiated level, so the result
             // is false.
-            if ((eServerType == DB2ServerTypes.DB2_390 && ServerMajorVersion >= 10 && ServerVersion.EndsWith("0005")) || (eServerType == DB2ServerTypes.DB2_UW && ServerMajorVersion >= 9 && ServerMinorVersion >= 7))
+            if ((eServerType == DB2ServerTypes.DB2_390 && ServerMajorVersion >= 10 && ServerVersion.EndsWith("0005")) || (eServerType == DB2ServerTypes.DB2_UW && (ServerMajorVersion > 9 || (ServerMajorVersion == 9 && ServerMinorVersion >= 7))))
             {
                 num = 10;
             }
