@@ -159,7 +159,10 @@ namespace IBM.Data.DB2
 		public static DB2Command GetCommand()
 		{
 			DB2Context.pdApiEntry(229);
-			DB2Command cmd = hashManagedContext[Thread.CurrentThread].GetCommand();
+			DB2ContextInternal ctx;
+			lock (((ICollection)hashManagedContext).SyncRoot)
+				ctx = hashManagedContext[Thread.CurrentThread];
+			DB2Command cmd = ctx.GetCommand();
 			DB2Context.pdApiExit(229);
 			return cmd;
 		}
@@ -385,10 +388,11 @@ namespace IBM.Data.DB2
 				{
 					if (conn == null)
 					{
-						conn = new DB2Connection();
-						// Checked only when the connection is first created; a reused connection
-						// skips this check.
+						DB2Connection newConn = new DB2Connection();
+						// Checked until a connection is stored; a stored, reused connection skips
+						// this check.
 						if (DB2ConnPool._mInitException != null) throw (DB2ConnPool._mInitException);
+						conn = newConn;
 						conn._dbcWrapper.InitDBCWrapper();
 					}
 					conn.OpenNull(this);
