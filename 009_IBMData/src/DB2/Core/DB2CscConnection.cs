@@ -64,9 +64,9 @@ namespace IBM.Data.DB2
 
         if (connectionIdentifier == null)
         {
-          // The builder normalises the combined string. The identifier, unlike
-          // connectionProperties, is not password-stripped here.
-          DB2ConnectionStringBuilder bldr = new DB2ConnectionStringBuilder(connectionStr + conn.dsdriverConnString.ToString());
+          // The builder normalises the combined string. The identifier, like
+          // connectionProperties, is password-stripped here.
+          DB2ConnectionStringBuilder bldr = new DB2ConnectionStringBuilder(DB2Connection.RemoveConnectionStringPassword(connectionStr, true) + DB2Connection.RemoveConnectionStringPassword(conn.dsdriverConnString.ToString(), true));
           connectionIdentifier = bldr.ConnectionString;
         }
         cscPreConnData.connectionIdetifier = connectionIdentifier;
