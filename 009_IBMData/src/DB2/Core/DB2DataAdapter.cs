@@ -663,9 +663,9 @@ namespace IBM.Data.DB2
                         retDataTable = new DataTable[ResultDataSet.Tables.Count];
 
                         //now copy results of the call back into the original dataset
-                        for (int i = 0; i < ResultDataSet.Tables.Count; i++)
+                        for (int i = 0; i < retDataTable.Length; i++)
                         {
-                            retDataTable[i] = ResultDataSet.Tables[i];
+                            retDataTable[i] = ResultDataSet.Tables[0];
                             // Each table is removed from the returned set before it is added to
                             // the caller's set, because a DataTable can belong to only one DataSet
                             // at a time.
