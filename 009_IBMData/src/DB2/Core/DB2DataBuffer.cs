@@ -2374,14 +2374,14 @@ namespace IBM.Data.DB2
             {
               // double the buffer size until it holds twice the iSourceBytes
               target_size =  131072;
-              // The same growth rule as in ReadLobString. The null check reads the command's
-              // connection, while the allocation goes to m_connection.
+              // The same growth rule as in ReadLobString. The buffer belongs to the command's
+              // connection.
               for (; target_size < iSourceBytes * 2; target_size *= 2);
               if(m_command.Connection._convBuffer == null)
-              	    m_connection._convBuffer = new CNativeBuffer(target_size);
+              	    m_command.Connection._convBuffer = new CNativeBuffer(target_size);
               else
-                            m_connection._convBuffer.EnsureAlloc(target_size);
-              target_ptr = m_connection._convBuffer.Ptr;
+                            m_command.Connection._convBuffer.EnsureAlloc(target_size);
+              target_ptr = m_command.Connection._convBuffer.Ptr;
 			  
             }
 
