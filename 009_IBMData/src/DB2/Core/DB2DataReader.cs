@@ -98,7 +98,8 @@ namespace IBM.Data.DB2
 		internal DB2DataReader (IntPtr stmt, IntPtr keyinfostmt, DB2Command command, CommandBehavior commandbehavior, CMDWrapper cmdWrapper, IntPtr pOutputDD, IntPtr pColInfoDD)
 			:this(stmt, keyinfostmt, command, commandbehavior, cmdWrapper, DB2CursorType.ForwardOnly, false, false)
 		{
-			m_dataWrappers = new DB2DataWrapperCollection(command._connection);
+			if (m_dataWrappers == null)
+				m_dataWrappers = new DB2DataWrapperCollection(command._connection);
 		}
 		
 		private int m_iRecordsAffected = -1;//POCO
@@ -911,7 +912,7 @@ namespace IBM.Data.DB2
 		public override void Close() 
 		{
 			pdApiEntry(132);
-			if (_bNullConnect) 
+			if (_bNullConnect && _cmdWrapper != null) 
 				_cmdWrapper._connection.DelRsRef(this);	// added for LITE
 
 			//Monitoring - Begin
@@ -943,7 +944,7 @@ namespace IBM.Data.DB2
 		void IDisposable.Dispose() 
 		{
 			pdApiEntry(100);
-			this.Dispose(true);
+			this.Close();
 			pdApiExit(100);
 		}
 
@@ -1128,7 +1129,7 @@ namespace IBM.Data.DB2
 							pdFncData1(100, 91, PD_TYPE_BOOL, 0, (Connection != null));
 							// When a DataReader is closed and we were executed with 
 							// CommandBehavior.CloseConnection, the connection is closed as well.
-							command.Parameters.BindingIsValid = false;
+							if (command != null) command.Parameters.BindingIsValid = false;
 							if (Connection != null) 
 							{
 								Connection.Close();
@@ -1508,6 +1509,10 @@ namespace IBM.Data.DB2
                             switch (OverrideColumnReturnTypes[i])
                             {
                                 case TypeCode.Boolean:
+                                    if (m_dataWrappers[i].DBNull)
+                                    {
+                                        return DBNull.Value;
+                                    }
                                     return Convert.ToBoolean(m_dataWrappers[i].GetValue());
                                 case TypeCode.String:
                                     if (m_dataWrappers[i].DBNull)
@@ -4581,7 +4586,7 @@ namespace IBM.Data.DB2
 				}
 			}
 
-			pdApiExit1(108, Convert.ToInt32(result.Result), PD_TYPE_BOOL, 0,  (object)_isRead);
+			pdApiExit1(108, (result.Status == System.Threading.Tasks.TaskStatus.RanToCompletion) ? Convert.ToInt32(result.Result) : -1, PD_TYPE_BOOL, 0,  (object)_isRead);
 			return result;
 		}
 
@@ -5076,7 +5081,7 @@ namespace IBM.Data.DB2
 				}
 			}
 			
-			pdApiExit1(103, Convert.ToInt32(result.Result), PD_TYPE_BOOL, 0, (object)_isRead);
+			pdApiExit1(103, (result.Status == System.Threading.Tasks.TaskStatus.RanToCompletion) ? Convert.ToInt32(result.Result) : -1, PD_TYPE_BOOL, 0, (object)_isRead);
 			return result;
 		} 
 		#endregion
