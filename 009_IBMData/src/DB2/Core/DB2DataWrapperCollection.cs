@@ -342,6 +342,7 @@ namespace IBM.Data.DB2
                                                                      SOURCE_FILE, 
                                                                      3164u ) != 0) )
                         {
+                            m_rgParamInfo = null;
                             throw ADP.TraceException(new OutOfMemoryException()) ;
                         }
                         unsafe
@@ -422,10 +423,9 @@ namespace IBM.Data.DB2
                         
                         for (int iUsed = 0; iUsed < m_iUsed; iUsed++)
                         {
-                            // A dirty column without a base column name is skipped here, though
-                            // GetNumDirtyAndSetAsDefault counts it by the isGenerated flag
-                            // instead; the parameter count depends on the two tests agreeing.
-                            if (m_rgDataWrappers[iUsed].Dirty && metaData[iUsed].baseColumnName != null && metaData[iUsed].baseColumnName.Length != 0)
+                            // Generated columns are skipped here as in GetNumDirtyAndSetAsDefault;
+                            // the parameter count depends on the two tests agreeing.
+                            if (m_rgDataWrappers[iUsed].Dirty && !metaData[iUsed].isGenerated && metaData[iUsed].baseColumnName != null && metaData[iUsed].baseColumnName.Length != 0)
                             {
                                 if (!m_rgDataWrappers[iUsed].IsSetAsDefault())
                                 {
