@@ -187,7 +187,7 @@ namespace IBM.Data.DB2
                 int iOriginalIndicator = 0;
                 // Length and indicator are carried over only from a scalar buffer; an array
                 // buffer's values are not kept.
-                if (iCardinality == 0)
+                if (iCardinality == 0 && piDataLength != IntPtr.Zero)
                 {
                     iOriginalLength = Marshal.ReadInt32(piDataLength);
                     iOriginalIndicator = Marshal.ReadInt32(piIndicator);
