@@ -1612,7 +1612,7 @@ namespace IBM.Data.DB2
 									else if (m_oValue.GetType() == typeof(TimeSpan))
 									{
 										TimeSpan tm = (TimeSpan)m_oValue;
-										m_oValue = String.Format("{0,2}:{1,2}:{2,2}",tm.Hours, tm.Minutes, tm.Seconds);
+										m_oValue = String.Format("{0:00}:{1:00}:{2:00}",tm.Hours, tm.Minutes, tm.Seconds);
 									}
 									else if (m_oValue.GetType() == typeof(System.DateTime))
 									{
@@ -2279,7 +2279,7 @@ namespace IBM.Data.DB2
 						//Allow use of booleans in input parameters
 						if (paramInfo.bHasOwnMemory != 0) paramInfo.EnsureAlloc(DB2ConnPool._hEnvMemPool, sizeof(Int16));
 						//Until System.Data.Boolean is supported, we only accept booleans that are explicitly set with db2 type as Boolean.
-						if ((m_parent.Command.AllowBooleanInputInParameters && m_explicitType._dbType == System.Data.DbType.Boolean) || Parent.Connection != null && (Parent.Connection.eServerType == DB2ServerTypes.DB2_UW) )
+						if ((m_parent.Command.AllowBooleanInputInParameters && m_explicitType != null && m_explicitType._dbType == System.Data.DbType.Boolean) || Parent.Connection != null && (Parent.Connection.eServerType == DB2ServerTypes.DB2_UW) )
 							*(Int16*)paramInfo.pData = Convert.ToInt16((bool)m_oValue);
 						else
 							throw ADP.InvalidCast();
