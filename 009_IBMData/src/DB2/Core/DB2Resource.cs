@@ -46,7 +46,7 @@ namespace IBM.Data.DB2
         public string GetString(string stringID) {
            // Passing null for subStrings returns the resource text exactly as stored, with no
            // placeholder replacement.
-           return ReadLocalResourceString(stringID,null);
+           return ReadLocalResourceString(stringID,null,m_cultureInfo);
         }
 
 		/// <summary>
@@ -92,12 +92,11 @@ namespace IBM.Data.DB2
 		}
 		
         /// <summary>
-        /// This overload behaves like the one above, but ResourceManager picks the culture, which
-        /// is the thread's current UI culture. It ignores the culture stored in this instance.
+        /// This overload behaves like the one above, with the culture stored in this instance.
         /// </summary>
         public string ReadLocalResourceString(string resStringID, string[] subStrings)
         {
-          string tempResString = Resource.ResourceManager.GetString(resStringID);
+          string tempResString = Resource.ResourceManager.GetString(resStringID, m_cultureInfo);
           if(subStrings == null)
             return tempResString;
           for(int tempInt = 0; tempInt < subStrings.Length; tempInt++)
