@@ -45,21 +45,19 @@ namespace IBM.Data.DB2
       // The returned collection is the one held by the DB2Exception; it is not copied.
       get
       {
-        // Entry and exit (function code 1152) are both written before any work is done. Because of
-        // that, the trace records the call even if the cast below throws.
+        // Entry and exit (function code 1152) are both written before any work is done.
         pdApiEntry (1152);
       	pdApiExit (1152);
         // Errors is null when the row update raised no exception, and the property then returns
-        // null. If Errors holds an exception that is not a DB2Exception, the cast throws
-        // InvalidCastException instead.
-        if (Errors != null && ((DB2Exception) Errors).Errors != null)
+        // null. If Errors holds an exception that is not a DB2Exception, null is returned as well.
+        if (Errors is DB2Exception && ((DB2Exception) Errors).Errors != null)
         {
           // The cast is repeated here. It cannot fail, because the check above has already cast
           // the same object.
           return ((DB2Exception)Errors).Errors;
         }
-        // Null is returned both when there is no exception and when the DB2Exception has no error
-        // list, so callers must check for null.
+        // Null is returned when there is no exception, when it is not a DB2Exception, and when the
+        // DB2Exception has no error list, so callers must check for null.
         return null;
       }
     }
