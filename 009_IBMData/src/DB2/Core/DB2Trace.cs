@@ -1276,6 +1276,9 @@ namespace IBM.Data.DB2
             // Without DB2NMPCONSOLE, console tracing writes to the process's existing Console.Out.
             if (outputFileName != null)
             {
+              // A file left open by an earlier enable is closed first, which also puts the
+              // original writer back before it is saved.
+              DB2Trace.CloseTraceConsole();
               // Other tracing threads block in WaitOne while Console.Out is being replaced, and
               // are released by Set once the new writer is in place.
               DB2Trace.consoleLock.Reset();
