@@ -979,7 +979,7 @@ namespace IBM.Data.DB2
                 iByteLength = -1;
               else
                 iByteLength = ((IBM.Data.DB2Types.DB2Blob) oValue).Length;
-              r_typeMap = _Byte;
+              r_typeMap = _Blob;
               break;
             }
 
@@ -1260,7 +1260,7 @@ namespace IBM.Data.DB2
     internal static readonly TypeMap _LongVarGraphic = new TypeMap("LONG VARGRAPHIC", DB2Type.LongVarGraphic, System.Data.DbType.String, DDTypes.SQLDD_NVCDBCS, DDTypes.SQLDD_NVCDBCS, CTypes.CLI_C_WCHAR, typeof (string), false, DB232.SQL_TYPE.WLONGVARCHAR, DB232.SQL_C.WCHAR, DB232.SQL_C.WCHAR, -1, -1, false);
     internal static readonly TypeMap _Clob = new TypeMap("CLOB({0})", DB2Type.Clob, System.Data.DbType.String, DDTypes.SQLDD_NLOBCMIXED, DDTypes.SQLDD_NLOBCDBCS, CTypes.CLI_C_WCHAR, typeof (string), false, DB232.SQL_TYPE.CLOB, DB232.SQL_C.WCHAR, DB232.SQL_C.CHAR, -1, -1, false);
     internal static readonly TypeMap _Blob = new TypeMap("BLOB({0})", DB2Type.Blob, System.Data.DbType.Binary, DDTypes.SQLDD_NLOBBYTES, DDTypes.SQLDD_NLOBBYTES, CTypes.CLI_C_BINARY, typeof (byte[]), false, DB232.SQL_TYPE.BLOB, DB232.SQL_C.BINARY, DB232.SQL_C.BINARY, -1, -1, false);
-    internal static readonly TypeMap _DbClob = new TypeMap("DBCLOB({0})", DB2Type.DbClob, System.Data.DbType.String, DDTypes.SQLDD_NLOBCDBCS, DDTypes.SQLDD_NLOBCDBCS, CTypes.CLI_C_WCHAR, typeof (string), false, DB232.SQL_TYPE.CLOB, DB232.SQL_C.WCHAR, DB232.SQL_C.WCHAR, -1, -1, false);
+    internal static readonly TypeMap _DbClob = new TypeMap("DBCLOB({0})", DB2Type.DbClob, System.Data.DbType.String, DDTypes.SQLDD_NLOBCDBCS, DDTypes.SQLDD_NLOBCDBCS, CTypes.CLI_C_WCHAR, typeof (string), false, DB232.SQL_TYPE.DBCLOB, DB232.SQL_C.WCHAR, DB232.SQL_C.WCHAR, -1, -1, false);
     internal static readonly TypeMap _Datalink = new TypeMap("DATALINK LINKTYPE URL", DB2Type.Datalink, System.Data.DbType.String, DDTypes.SQLDD_NMIXEDDLINK, DDTypes.SQLDD_NMIXEDDLINK, CTypes.CLI_C_WCHAR, typeof (string), false, DB232.SQL_TYPE.DATALINK, DB232.SQL_C.WCHAR, DB232.SQL_C.WCHAR, -1, -1, false);
     internal static readonly TypeMap _RowId = new TypeMap("ROWID NOT NULL GENERATED ALWAYS", DB2Type.RowId, System.Data.DbType.Binary, DDTypes.SQLDD_NROWID, DDTypes.SQLDD_NROWID, CTypes.CLI_C_BINARY, typeof (byte[]), false, DB232.SQL_TYPE.BINARY, DB232.SQL_C.BINARY, DB232.SQL_C.BINARY, 40, 40, false);
     internal static readonly TypeMap _Byte = new TypeMap("CHAR(l) FOR BIT DATA", DB2Type.Binary, System.Data.DbType.Binary, DDTypes.SQLDD_NVBYTES, DDTypes.SQLDD_NVBYTES, CTypes.CLI_C_BINARY, typeof (byte[]), false, DB232.SQL_TYPE.BINARY, DB232.SQL_C.BINARY, DB232.SQL_C.BINARY, 1, 1, false);
