@@ -292,7 +292,7 @@ namespace IBM.Data.DB2Types
         // Only the date part is stored. Value refuses this form, so the midnight time is never
         // returned.
         m_dtvalue_ = new DateTime(year, month, day);
-        m_fraction = precision.ToString(format);
+        m_fraction = fraction.ToString(format);
       }
       else
       {
@@ -474,7 +474,7 @@ namespace IBM.Data.DB2Types
         fraction += ((pInputBuffer[i++] - 0x30) * 100);
 
         //...Calculate second fraction final value
-        m_dtvalue_.AddTicks(fraction);
+        m_dtvalue_ = m_dtvalue_.AddTicks(fraction);
 
         //...Store 6 digits fractional second
         string format = "D6";
