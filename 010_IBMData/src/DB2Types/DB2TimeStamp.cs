@@ -235,9 +235,8 @@ namespace IBM.Data.DB2Types
                 lTmp = ((long)pInputBuffer[23] - '0') * 10000;
                 lTmp += ((long)pInputBuffer[24] - '0') * 1000;
                 lTmp += ((long)pInputBuffer[25] - '0') * 100;
-                // AddTicks returns a new DateTime and the result is discarded, so m_dtvalue_ keeps
-                // the dtvalue passed in.
-                m_dtvalue_.AddTicks(lTmp);
+                // AddTicks returns a new DateTime, so the result is stored back in m_dtvalue_.
+                m_dtvalue_ = m_dtvalue_.AddTicks(lTmp);
 
             }
             m_notNull = true;
