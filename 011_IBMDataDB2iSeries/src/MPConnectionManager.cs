@@ -208,14 +208,30 @@ namespace IBM.Data.DB2.iSeries
                                 iDB2Trace.Trace("MPConnectionManager.GetConnection - Recycling connection due to a previous unrecoverable error.");
                         }
 
-                        // The flag is cleared before reconnecting. If Connect throws, the
-                        // connection stays claimed and unflagged, and is never put back on the
-                        // free queue from here.
+                        // The flag is cleared before reconnecting. If the reconnect throws, the
+                        // connection is flagged again, unclaimed and put back on the free queue.
                         conn.ConnectionNeedsToBeRecycled = false;
 
                         // disconnect and reconnect using the new iDB2Connection
-                        conn.Disconnect();
-                        conn.Connect();
+                        try
+                        {
+                            conn.Disconnect();
+                            conn.Connect();
+                        }
+                        catch
+                        {
+                            conn.ConnectionNeedsToBeRecycled = true;
+                            lock (conn)
+                            {
+                                conn.InUse = false;
+                                Interlocked.CompareExchange(ref conn.m_connectionOwned, 0, 1);
+                            }
+                            lock (freeQueue)
+                            {
+                                freeQueue.Enqueue(conn);
+                            }
+                            throw;
+                        }
                     }
 
                     // activate the iDB2Connection object that will be using the pooled MPConnection connection
