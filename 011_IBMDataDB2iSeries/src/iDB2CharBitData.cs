@@ -522,11 +522,13 @@ namespace IBM.Data.DB2.iSeries {
     /// </summary>
     /// <returns>The hash code</returns>
     public override int GetHashCode() {
-      // The hash comes from the array reference, not its contents, and is 0 for string-backed
-      // values. Two instances that Equals reports as equal can therefore hash differently.
-      if (m_value == null)
+      // The hash comes from the bytes that Value returns, so instances that Equals reports as
+      // equal hash the same. A null instance hashes to 0.
+      if (!m_notNull)
         return 0;
-      return m_value.GetHashCode();
+      int hash = 17;
+      foreach (byte b in Value) hash = unchecked(hash * 31 + b);
+      return hash;
     }
 
     // used by Null to build null object
