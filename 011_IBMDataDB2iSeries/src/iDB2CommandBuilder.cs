@@ -1092,7 +1092,7 @@ namespace IBM.Data.DB2.iSeries
 			{
 				if ( (uniqueKeyPosition < 0) || (i == uniqueKeyPosition) )  // Use the unique key if we have one
 				{
-					if ( (bool)m_DataTable.Rows[i]["IsKey"] )
+					if ( (uniqueKeyPosition >= 0) || (bool)m_DataTable.Rows[i]["IsKey"] )
 					{
 						argCount++;
 						string columnName = (string)m_DataTable.Rows[i]["ColumnName"];
