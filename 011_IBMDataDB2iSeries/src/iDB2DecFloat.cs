@@ -78,8 +78,8 @@ namespace IBM.Data.DB2.iSeries
 		{
 			m_notNull = false;
 			m_specialCompareValue = SpecialCompareValues.nullValue;
-			// Null is marked as fitting into a decimal, so CompareTo takes the decimal path and
-			// compares m_decimalValue, which is 0, whenever both sides are null or fit.
+			// Null is marked as fitting into a decimal, but CompareTo orders null by its kind
+			// rather than by m_decimalValue.
 			m_valueFitsIntoDecimal = true;
 			
 		} 
@@ -245,8 +245,12 @@ namespace IBM.Data.DB2.iSeries
 		m_stringValue = this.validateAndNormalizeNumericString(numericString, true);
 
 		// The sign is read from the normalised text, which uses the invariant "-". For example,
-		// "-1.5" is classed as a negative finite number.
-		if(m_stringValue.StartsWith(System.Globalization.NumberFormatInfo.InvariantInfo.NegativeSign))
+		// "-1.5" is classed as a negative finite number. Text whose digits are all zero is zero.
+		if(isZeroText(m_stringValue))
+		{
+			m_specialCompareValue = SpecialCompareValues.negativeOrPositiveZero;
+		}
+		else if(m_stringValue.StartsWith(System.Globalization.NumberFormatInfo.InvariantInfo.NegativeSign))
 		{
 			m_specialCompareValue = SpecialCompareValues.negativeFininteNumber;
 		}
@@ -257,6 +261,18 @@ namespace IBM.Data.DB2.iSeries
 
 		
 
+	}
+
+	private static bool isZeroText(string s)
+	{
+		foreach (char c in s)
+		{
+			if (c == 'E' || c == 'e')
+				break;
+			if (c >= '1' && c <= '9')
+				return false;
+		}
+		return true;
 	}
 
 	/// <summary>
@@ -296,7 +312,7 @@ namespace IBM.Data.DB2.iSeries
 		}
 
 		// This classification is overwritten by CommonStringConstructor, which looks only at the
-		// sign of the normalised text.
+		// sign and digits of the normalised text.
 		if(dblValue < 0) 
 		{
 			m_specialCompareValue = SpecialCompareValues.negativeFininteNumber;
@@ -474,7 +490,7 @@ namespace IBM.Data.DB2.iSeries
 		}
 
 		//base type of decfloat class
-		if (m_valueFitsIntoDecimal && compareFrom.m_valueFitsIntoDecimal)
+		if (m_valueFitsIntoDecimal && compareFrom.m_valueFitsIntoDecimal && m_notNull && compareFrom.m_notNull)
 		{
 			return this.m_decimalValue.CompareTo(compareFrom.m_decimalValue);
 		}
