@@ -387,7 +387,7 @@ namespace IBM.Data.DB2.iSeries
       else
       {
         string tempString = string.Empty;
-        NormalizeNumericString(m_stringValue, ref tempString, MaxPrecision, true, ref discard, true);
+        NormalizeNumericString(m_stringValue, ref tempString, MaxPrecision, false, ref discard, true);
         theseDigits = tempString;
       }
 
@@ -401,16 +401,15 @@ namespace IBM.Data.DB2.iSeries
       else
       {
         string tempString1 = string.Empty;
-        NormalizeNumericString(submittedValue.m_stringValue, ref tempString1, MaxPrecision, true, ref discard, true);
+        NormalizeNumericString(submittedValue.m_stringValue, ref tempString1, MaxPrecision, false, ref discard, true);
         thoseDigits = tempString1;
       }
 
       // Otherwise, do a string compare.
       if (!discard)
       {
-        // An ordinal string compare only gives the numeric order when both strings have the same
-        // length and layout.
-        return (theseDigits.CompareTo(thoseDigits));
+        // The digit strings are compared by integer part length first, then digit by digit.
+        return CompareDigitStrings(theseDigits, thoseDigits);
       }
       else
       {
@@ -419,7 +418,7 @@ namespace IBM.Data.DB2.iSeries
         thoseDigits = thoseDigits.Remove(0, 1);
         // For two negatives the operands are swapped, because a larger magnitude means a smaller
         // value.
-        return (thoseDigits.CompareTo(theseDigits));
+        return CompareDigitStrings(thoseDigits, theseDigits);
       }
     }
 
@@ -451,6 +450,7 @@ namespace IBM.Data.DB2.iSeries
       string outString = string.Empty;
       // m_isNegative is passed by ref and set from the parsed sign.
       int outResult = NormalizeNumericString(numericString, ref outString, MaxPrecision, true, ref m_isNegative, false);
+      if ((outResult == RC_OK) && !IsPlainNumber(outString)) outResult = RC_INVALIDNUMBERFORMAT;
 
       switch (outResult)
       {
@@ -757,6 +757,42 @@ namespace IBM.Data.DB2.iSeries
     private bool IsNegative()
     {
       return (m_isNegative);
+    }
+
+    private static int CompareDigitStrings(string left, string right)
+    {
+      int leftPoint = left.IndexOf('.');
+      if (leftPoint < 0) leftPoint = left.Length;
+      int rightPoint = right.IndexOf('.');
+      if (rightPoint < 0) rightPoint = right.Length;
+      if (leftPoint != rightPoint) return (leftPoint < rightPoint) ? -1 : 1;
+      int length = Math.Max(left.Length, right.Length);
+      for (int idx = 0; idx < length; idx++)
+      {
+        char l = (idx < left.Length) ? left[idx] : ((idx == leftPoint) ? '.' : '0');
+        char r = (idx < right.Length) ? right[idx] : ((idx == rightPoint) ? '.' : '0');
+        if (l != r) return (l < r) ? -1 : 1;
+      }
+      return 0;
+    }
+
+    private static bool IsPlainNumber(string text)
+    {
+      System.Globalization.NumberFormatInfo numberFormat = System.Globalization.CultureInfo.CurrentCulture.NumberFormat;
+      int idx = text.StartsWith(numberFormat.NegativeSign, StringComparison.Ordinal) ? numberFormat.NegativeSign.Length : 0;
+      bool seenSep = false;
+      for (; idx < text.Length; idx++)
+      {
+        char c = text[idx];
+        if ((c >= '0') && (c <= '9')) continue;
+        if ((c == numberFormat.NumberDecimalSeparator[0]) && !seenSep)
+        {
+          seenSep = true;
+          continue;
+        }
+        return false;
+      }
+      return true;
     }
   }
 }
