@@ -919,8 +919,11 @@ namespace IBM.Data.DB2.iSeries
 				dt.Rows[i][iDB2MetaDataColumnNames.SpecificName] =
 					DelimitNameIfNeeded((String)dt.Rows[i][iDB2MetaDataColumnNames.SpecificName]);
 
-				dt.Rows[i][iDB2MetaDataColumnNames.ParameterName] =
-					DelimitNameIfNeeded((String)dt.Rows[i][iDB2MetaDataColumnNames.ParameterName]);
+				if (!dt.Rows[i].IsNull(iDB2MetaDataColumnNames.ParameterName))
+				{
+					dt.Rows[i][iDB2MetaDataColumnNames.ParameterName] =
+						DelimitNameIfNeeded((String)dt.Rows[i][iDB2MetaDataColumnNames.ParameterName]);
+				}
 
 				// Rename data type names from SYS datatype to Jdbc datatype.
 				dt.Rows[i][iDB2MetaDataColumnNames.DataType] =
