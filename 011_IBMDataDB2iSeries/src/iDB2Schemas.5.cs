@@ -342,9 +342,9 @@ namespace IBM.Data.DB2.iSeries
       DataTable schemaTable = new DataTable(iDB2MetaDataCollectionNames.Views);
       StringBuilder query = new StringBuilder("SELECT CURRENT_SERVER AS TABLE_CATALOG, TABLE_SCHEMA, TABLE_NAME, ");
       
-      // The catalog's one-letter check option is turned into a word. Any value other than N or Y
+      // The catalog's one-letter check option is turned into a word. Any value other than N or L
       // becomes CASCADED.
-      query.Append("CASE WHEN CHECK_OPTION = 'N' THEN 'NONE' WHEN CHECK_OPTION = 'Y' THEN 'LOCAL' ELSE 'CASCADED' END AS CHECK_OPTION, ");
+      query.Append("CASE WHEN CHECK_OPTION = 'N' THEN 'NONE' WHEN CHECK_OPTION = 'L' THEN 'LOCAL' ELSE 'CASCADED' END AS CHECK_OPTION, ");
       query.Append("CASE WHEN IS_UPDATABLE = 'Y' THEN 'true' ELSE 'false' END AS IS_UPDATABLE ");
       query.Append("FROM QSYS2" + cn.NameSeparator + "SYSVIEWS ");
 
