@@ -308,7 +308,7 @@ namespace IBM.Data.DB2.iSeries
             newRow[DbMetaDataColumnNames.ParameterNameMaxLength] = 512;
             newRow[DbMetaDataColumnNames.ParameterNamePattern] = "^[\\p{Lo}\\p{Lu}\\p{Ll}\\p{Lm}_@#][\\p{Lo}\\p{Lu}\\p{Ll}\\p{Lm}\\p{Nd}\\uff3f_@#\\$]*(?=\\s+|$)";
             newRow[DbMetaDataColumnNames.QuotedIdentifierPattern] = "(([^\\[]|\\]\\])*)";
-            newRow[DbMetaDataColumnNames.QuotedIdentifierCase] = true;
+            newRow[DbMetaDataColumnNames.QuotedIdentifierCase] = IdentifierCase.Sensitive;
             newRow[DbMetaDataColumnNames.StatementSeparatorPattern] = ";";
             // A string literal is wrapped in single quotes, and an embedded quote is doubled. For
             // example, 'it''s' matches as one literal.
