@@ -133,8 +133,12 @@ namespace IBM.Data.DB2.iSeries
 
 					ValidateTime(hour, minute, second);
 
-					// Unlike the int constructor, 24.00.00 is not mapped to 0 here, so the
-					// DateTime constructor throws ArgumentOutOfRangeException.
+					// As in the int constructor, 24.00.00 is mapped to 0 here before the
+					// DateTime is built.
+					if (hour == 24 && minute == 0 && second == 0)
+					{
+						hour = 0;
+					}
 					m_value = new DateTime(1, 1, 1, hour, minute, second, 0);
 				}
 					// 4.1.3. Add OutOfRange exception handling
