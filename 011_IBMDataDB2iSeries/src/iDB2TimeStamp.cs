@@ -514,7 +514,7 @@ namespace IBM.Data.DB2.iSeries
 				return 1;
 
 			// Only m_value is compared, which holds milliseconds, so values that differ below one
-			// millisecond compare equal, even though ToNativeFormat, and so GetHashCode, can
+			// millisecond compare equal, even though ToNativeFormat can
 			// differ for them.
 			return m_value.CompareTo(((iDB2TimeStamp)obj).Value);
 		}
@@ -613,15 +613,15 @@ namespace IBM.Data.DB2.iSeries
 		}
 
 		/// <summary>
-		/// Hashes the native text, which includes the scale, so the same instant at different
-		/// scales hashes differently; all nulls hash to 0.
+		/// Hashes the millisecond value that CompareTo uses, so values that compare equal
+		/// hash alike; all nulls hash to 0.
 		/// </summary>
 		public override int GetHashCode()
 		{                        
 			if (IsNull == true)
 				return 0;
 			else
-				return  ToNativeFormat().GetHashCode();
+				return  m_value.GetHashCode();
 		}
 
 		// Private constructor (false here doesn't mean null)
