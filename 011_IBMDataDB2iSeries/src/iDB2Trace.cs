@@ -307,9 +307,13 @@ namespace IBM.Data.DB2.iSeries
             try
             {
                 // WaitOne has no timeout, so a process that holds the mutex and never releases it
-                // blocks every tracer. An AbandonedMutexException thrown here lands in the catch,
-                // so that write is skipped.
+                // blocks every tracer. An AbandonedMutexException still grants ownership, so the
+                // write goes ahead and the mutex is released afterwards.
                 m_traceMutex.WaitOne();
+                releaseMutex = true;
+            }
+            catch (AbandonedMutexException)
+            {
                 releaseMutex = true;
             }
             catch(Exception ex)
