@@ -332,7 +332,12 @@ namespace IBM.Data.DB2.iSeries
         return 0;
       }
 
-      return m_value.GetHashCode();
+      int hash = m_value.Length;
+      for(int i=0; i<m_value.Length; i++)
+      {
+        hash = unchecked(hash * 31 + m_value[i]);
+      }
+      return hash;
     }
 
     /// <summary>
