@@ -520,11 +520,14 @@ namespace IBM.Data.DB2.iSeries {
     /// </summary>
     /// <returns>The hash code for this value</returns>
     public override int GetHashCode() {
-      // The hash comes from the array reference, not its contents, and is 0 for string-backed
-      // values, so equal values can hash differently.
-      if (m_value == null)
+      // The hash comes from the byte contents that CompareTo uses, and is 0 for null values.
+      if (!m_notNull)
         return 0;
-      return m_value.GetHashCode();
+      byte[] bytes = Value;
+      int hash = bytes.Length;
+      for (int i = 0; i < bytes.Length; ++i)
+        hash = unchecked(hash * 31 + bytes[i]);
+      return hash;
     }
 
     // used by Null to build null object
