@@ -1417,6 +1417,7 @@ namespace IBM.Data.DB2.iSeries
           {
             byte[] b = new byte[1];
             b[0] = Convert.ToByte(mybool);
+            ds.length = 1;
             ds.pointer = Marshal.AllocHGlobal(1);
             Marshal.Copy(b, 0, ds.pointer, 1);
             break;
