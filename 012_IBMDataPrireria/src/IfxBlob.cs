@@ -727,7 +727,7 @@ namespace IBM.Data.Prireria
         {
             long read;
             
-            long totalRead = Math.Min(buff.Length, buff.Length - m_iLastPos);
+            long totalRead = buff.Length;
             
             read = GetBytes(m_iLastPos == -1 ? 0 : m_iLastPos, buff, 0, (int)totalRead);
 
