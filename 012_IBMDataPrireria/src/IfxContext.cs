@@ -185,10 +185,13 @@ namespace IBM.Data.Prireria
                  IfxTrace.PDEntry(0x1aa300e5);
 
             IfxContextInternal ctxNative;
-            // Takes no lock and uses the indexer, so calling this on a thread with no
+            // Uses the indexer, so calling this on a thread with no
             // SetupInternalContext, or after ClearManagedInternalContext, throws
             // KeyNotFoundException.
-            ctxNative = (IfxContextInternal)hashManagedContext[Thread.CurrentThread];
+            lock (((ICollection)hashManagedContext).SyncRoot)
+            {
+                ctxNative = (IfxContextInternal)hashManagedContext[Thread.CurrentThread];
+            }
 
             IfxCommand cmd = ctxNative.GetCommand();
 
@@ -253,16 +256,16 @@ namespace IBM.Data.Prireria
                 {
                     if (conn == null)
                     {
-                        conn = new IfxConnection();
+                        IfxConnection newConn = new IfxConnection();
                         
                         //check if connection checkpointing has previously failed
                         if (null != IfxConnPool._mInitException)
                         {
-                            // The new connection is already stored in conn when this throws, so a
-                            // retry skips this check and the wrapper init and goes straight to
-                            // OpenNull.
+                            // The new connection is not yet stored in conn when this throws, so a
+                            // retry repeats this check and the wrapper init.
                             throw IfxConnPool._mInitException;
                         }
+                        conn = newConn;
                         //InitDBCWrapper could be called long before
                         conn._dbcWrapper.InitDBCWrapper(); 
                     }
