@@ -674,6 +674,8 @@ namespace IBM.Data.Prireria
             get
             {
                 if ((this.m_dwType != DWTypes.IfxDateTime)
+                    && (this.m_dwType != DWTypes.IfxDateTimeExt)
+                    && (this.m_dwType != DWTypes.IfxDateTimeOffset)
                     && (this.m_dwType != DWTypes.DateTime)
                     && (this.m_dwType != DWTypes.TimeSpan) || m_bDBNull) {
                     throw ADP.InvalidCast();
