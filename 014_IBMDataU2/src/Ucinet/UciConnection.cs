@@ -41,6 +41,7 @@ namespace IBM.Data.U2.Ucinet
 		private DataTable       m_PrimaryKeyDataTable   = new DataTable();
 
 		private static DataTable m_HSFILEINFODataTable  = null;
+		private static readonly object m_HSFILEINFOLock = new object();
 		
 		private int				m_ServerMWVersion		= 0;
 		private int				m_ServerUVVersion		= 0;
@@ -796,7 +797,7 @@ namespace IBM.Data.U2.Ucinet
 						if(IsU2File)
 							cmd = string.Format("call *HS.OLEDBINFO('KEYS', '{0}', '{1}', '', '', '1', '', 0, 1)",".",EscapeSqlLiteral(pTableName));
 						else
-							cmd = string.Format("call *HS.OLEDBINFO('KEYS', '{0}', '{1}', '', '', '1', '', 0, 1)",EscapeSqlLiteral(m_SchemaCollection[0]),EscapeSqlLiteral(pTableName));
+							cmd = string.Format("call *HS.OLEDBINFO('KEYS', '{0}', '{1}', '', '', '1', '', 0, 1)",EscapeSqlLiteral(m_AccountName),EscapeSqlLiteral(pTableName));
 						stmt.ExecuteDirect(cmd);
 						UciResult	result = stmt.CreateResultSet();
 						for (int rowNumber = 0; result.Fetch(); rowNumber++)
@@ -1156,7 +1157,6 @@ namespace IBM.Data.U2.Ucinet
 			UciError uerror = new UciError(pServerCode, message, U2ErrorType.ServerCode, m_DatabaseType); 
 			string exception = uerror.Message;
 			UciTrace.WriteLineIf(UciTrace.GetTraceCond(TraceLevel.Error), exception);
-			throw new UciException(exception);
 		}
 		
 		//	Changes to Client Side Errors.
@@ -1566,7 +1566,7 @@ namespace IBM.Data.U2.Ucinet
 						IsEuroEnabled    = true;
 						int lEuroByte     = (int) li_ServerPacket.UniRPCPMessage.ReadInteger((int)ConnectionArguments.iSEuroSign);
 						byte[] lza_ba = new byte[]{(byte)lEuroByte};
-						SqlNul = lza_ba[0];
+						EuroCode = lza_ba[0];
 					}
 
 					if(li_ServerPacket.UniRPCPMessage.ArgumentCount == 11)
@@ -1633,6 +1633,7 @@ namespace IBM.Data.U2.Ucinet
 				if(lReturnCode != 0)
 				{
 					ProcessServerErrorNoThrowException("SS_RPC_ERR", lReturnCode);
+					return false;
 				}
 				
 				if((lServerCode != 0) && (lServerCode != 930187) 
@@ -1640,6 +1641,7 @@ namespace IBM.Data.U2.Ucinet
 					&& (lServerCode != 930077) && (lServerCode != 930089))
 				{
 					ProcessServerErrorNoThrowException("SS_SERVER", lServerCode);
+					return false;
 				}
 				UciTrace.ExitIf(UciTrace.GetTraceCond(TraceLevel.Info), "SetServerConnectOption():Option"+lOption+" OptionValue:"+lOption+" lStringOptionValue:"+lStringOptionValue);
 				return true;
@@ -1715,6 +1717,7 @@ namespace IBM.Data.U2.Ucinet
 				if (lServerCode != 0)
 				{
 					ProcessServerErrorNoThrowException("SS_SERVER", lServerCode);
+					return false;
 				}
 				int	lLength    =(int) li_ServerPacket.UniRPCPMessage.ReadInteger(3);
 				if(lLength == 0)
@@ -1878,18 +1881,22 @@ namespace IBM.Data.U2.Ucinet
 			UciStatement stmt = null;
 			try
 			{
-				if(m_HSFILEINFODataTable == null)
+				lock(m_HSFILEINFOLock)
 				{
-					m_HSFILEINFODataTable = new DataTable();
-					if(m_DatabaseType == U2DatabaseType.Universe)
+					if(m_HSFILEINFODataTable == null)
 					{
-						m_HSFILEINFODataTable.Columns.Add(new DataColumn("TableName",typeof(string)));
-						m_HSFILEINFODataTable.Columns.Add(new DataColumn("BaseFileName",typeof(string)));
-						m_HSFILEINFODataTable.Columns.Add(new DataColumn("TableExpression",typeof(string)));
-						m_HSFILEINFODataTable.Columns.Add(new DataColumn("Association",typeof(string)));
-						m_HSFILEINFODataTable.Columns.Add(new DataColumn("SlistName",typeof(string)));
-						m_HSFILEINFODataTable.Columns.Add(new DataColumn("AccessSetting",typeof(string)));	
-						m_HSFILEINFODataTable.Columns.Add(new DataColumn("Description",typeof(string)));
+						m_HSFILEINFODataTable = new DataTable();
+					}
+					if(m_HSFILEINFODataTable.Columns.Count == 0 && m_DatabaseType == U2DatabaseType.Universe)
+					{
+						DataTable table = new DataTable();
+						table.Columns.Add(new DataColumn("TableName",typeof(string)));
+						table.Columns.Add(new DataColumn("BaseFileName",typeof(string)));
+						table.Columns.Add(new DataColumn("TableExpression",typeof(string)));
+						table.Columns.Add(new DataColumn("Association",typeof(string)));
+						table.Columns.Add(new DataColumn("SlistName",typeof(string)));
+						table.Columns.Add(new DataColumn("AccessSetting",typeof(string)));
+						table.Columns.Add(new DataColumn("Description",typeof(string)));
 
 						stmt = new UciStatement(this);
 						string cmd = "CALL *HS.FILEINFO('','SQLTAB','1')";
@@ -1900,7 +1907,7 @@ namespace IBM.Data.U2.Ucinet
 						{
 							string value = (string) result.GetUciData(rowNumber, 0);
 							string [] values = value.Split(delimiters);
-							DataRow row = m_HSFILEINFODataTable.NewRow();
+							DataRow row = table.NewRow();
 							row[0] = System.Text.RegularExpressions.Regex.Replace(values[0], "'", "");
 							row[1] = System.Text.RegularExpressions.Regex.Replace(values[1], "'", "");
 							row[2] = System.Text.RegularExpressions.Regex.Replace(values[2], "'", "");
@@ -1908,10 +1915,11 @@ namespace IBM.Data.U2.Ucinet
 							row[4] = System.Text.RegularExpressions.Regex.Replace(values[4], "'", "");
 							row[5] = System.Text.RegularExpressions.Regex.Replace(values[5], "'", "");
 							row[6] = System.Text.RegularExpressions.Regex.Replace(values[6], "'", "");
-							m_HSFILEINFODataTable.Rows.Add(row);
+							table.Rows.Add(row);
 						}
 						stmt.Close();
-						m_HSFILEINFODataTable.AcceptChanges();
+						table.AcceptChanges();
+						m_HSFILEINFODataTable = table;
 					}
 				}
 			}
