@@ -46,21 +46,39 @@ namespace IBM.Data.U2.Ucinet {
             string pUserid,
             string pPassword)
         {
-            // Lists both database kinds on one host and returns one table. If either lookup
-            // throws, no table is returned.
+            // Lists both database kinds on one host and returns one table. If only one lookup
+            // throws, the other's rows are still returned; if both throw, the error is rethrown.
             UciTrace.EnterIf(UciTrace.GetTraceCond(TraceLevel.Info), "UciEnv::EnumerateU2DBs()");
             DataTable u2dbstable = new DataTable("DB2DataSources");
 
-            // Both lookups run in turn and each opens and drops its own connection, so the call
-            // needs both servers to accept the same user and password.
-            DataTable uvDBs = EnumUVDBs(pServer, port, pUserid, pPassword);
-            DataTable udDBs = EnumUDDBs(pServer, port, pUserid, pPassword);
+            // Both lookups run in turn and each opens and drops its own connection, so a server
+            // is listed only if it accepts the given user and password.
+            DataTable uvDBs = null;
+            DataTable udDBs = null;
+            try
+            {
+                uvDBs = EnumUVDBs(pServer, port, pUserid, pPassword);
+            }
+            catch (Exception)
+            {
+            }
+            try
+            {
+                udDBs = EnumUDDBs(pServer, port, pUserid, pPassword);
+            }
+            catch (Exception)
+            {
+                if (uvDBs == null)
+                    throw;
+            }
 
             // merge the datatables
-            u2dbstable.Merge(uvDBs);
+            if (uvDBs != null)
+                u2dbstable.Merge(uvDBs);
             // The two tables have the same columns, so Merge appends the rows rather than adding
             // new columns.
-            u2dbstable.Merge(udDBs);
+            if (udDBs != null)
+                u2dbstable.Merge(udDBs);
             UciTrace.ExitIf(UciTrace.GetTraceCond(TraceLevel.Info), "UciEnv::EnumerateU2DBs()");
             return u2dbstable;
         }
