@@ -304,7 +304,7 @@ namespace IBM.Data.U2.Ucinet
 			// Any DbType not listed here, such as Boolean or Int64, becomes SQL_CHAR.
 			U2SqlType lSqlType = U2SqlType.SQL_CHAR;
 			// The first matching branch wins. String therefore always gives SQL_CHAR and DateTime
-			// always gives SQL_DATE, whatever later branches test.
+			// always gives SQL_TIMESTAMP, whatever later branches test.
 			if ( pDbType == DbType.String) {
 				lSqlType = U2SqlType.SQL_CHAR;
 			} else if ( pDbType == DbType.Double ) {
@@ -322,7 +322,7 @@ namespace IBM.Data.U2.Ucinet
 			} else if ( pDbType == DbType.Double ) {
 				lSqlType = U2SqlType.SQL_DOUBLE;
 			} else if ( pDbType == DbType.DateTime ) {
-				lSqlType = U2SqlType.SQL_DATE;
+				lSqlType = U2SqlType.SQL_TIMESTAMP;
 			} else if ( pDbType == DbType.Date ) {
 				lSqlType = U2SqlType.SQL_DATE;
 			} else if ( pDbType == DbType.Time ) {
