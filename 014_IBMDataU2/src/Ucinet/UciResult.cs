@@ -784,7 +784,9 @@ namespace IBM.Data.U2.Ucinet
                 case U2SqlType.SQL_VARBINARY:
                 {
                     ArraySegment<byte> segment = m_Data2[pRowNumber, pColumnNumber];
-                    return segment.Array;
+                    byte[] bytes = new byte[segment.Count];
+                    Array.Copy(segment.Array, segment.Offset, bytes, 0, segment.Count);
+                    return bytes;
                 }
                 default:
                     return null;
@@ -802,7 +804,7 @@ namespace IBM.Data.U2.Ucinet
             {
                 long copied;
                 ArraySegment<byte> segment = m_Data2[pRow, pCol];
-                char[] chars = Encoding.UTF8.GetString(segment.Array).ToCharArray();
+                char[] chars = Encoding.UTF8.GetString(segment.Array, segment.Offset, segment.Count).ToCharArray();
                 if (buffer == null)
                 {
                     return chars.Length;
@@ -844,7 +846,7 @@ namespace IBM.Data.U2.Ucinet
             {
                 long copied;
                 ArraySegment<byte> segment = m_Data2[pRow, pCol];
-                int dataLength = segment.Array.Length;
+                int dataLength = segment.Count;
                 if (buffer == null)
                 {
                     return dataLength;
@@ -865,7 +867,7 @@ namespace IBM.Data.U2.Ucinet
                 {
                     copied = 0L;
                 }
-                Array.Copy(segment.Array, dataIndex, buffer, (long)bufferIndex, copied);
+                Array.Copy(segment.Array, segment.Offset + dataIndex, buffer, (long)bufferIndex, copied);
                 return copied;
             }
             catch (Exception ex)
