@@ -1746,10 +1746,9 @@ namespace IBM.Data.U2.Ucinet
                 }
 
                 m_SqDescribe = true;
-                // After a describe, the cursor counts as open only when the statement yields
-                // columns. A statement with zero columns leaves CursorOpen false, which changes
-                // what Close and ExecuteDirect do next.
-                m_CursorOpen = false;
+                // The server cursor stays open after a describe, whatever the column count, so
+                // Close and the next prepare still close it.
+                m_CursorOpen = true;
                 m_IsBadType = false;
                 if (m_ColCount > 0)
                 {
