@@ -62,29 +62,29 @@ namespace IBM.Data.U2.Ucinet {
     /// converting a DbType back to this enum does not give one unique name.
     /// </summary>
     public enum U2DbType {
-        Char = System.Data.DbType.String,
+        Char = (int)System.Data.DbType.String,
 
-        VarChar = System.Data.DbType.String,
+        VarChar = (int)System.Data.DbType.String,
 
-        Date = System.Data.DbType.DateTime,
+        Date = (int)System.Data.DbType.DateTime,
 
-        Decimal = System.Data.DbType.Decimal,
+        Decimal = (int)System.Data.DbType.Decimal,
 
-        Float = System.Data.DbType.Double,
+        Float = (int)System.Data.DbType.Double,
 
-        Real = System.Data.DbType.Single,
+        Real = (int)System.Data.DbType.Single,
 
-        Double = System.Data.DbType.Double,
+        Double = (int)System.Data.DbType.Double,
 
-        Integer = System.Data.DbType.Int32,
+        Integer = (int)System.Data.DbType.Int32,
 
-        Time = System.Data.DbType.Time,
+        Time = (int)System.Data.DbType.Time,
 
-        Numeric = System.Data.DbType.Decimal,
+        Numeric = (int)System.Data.DbType.Decimal,
 
-        SmallInt = System.Data.DbType.Int16,
+        SmallInt = (int)System.Data.DbType.Int16,
 
-        Timestamp = System.Data.DbType.DateTime,
+        Timestamp = (int)System.Data.DbType.DateTime,
     }
 
     public enum ParamType {
