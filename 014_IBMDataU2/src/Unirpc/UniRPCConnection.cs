@@ -676,13 +676,13 @@ namespace IBM.Data.U2.Unirpc
       int compareResult = UniRPCConstant.MINUS_ONE;
       if (m_UciConnection.DatabaseType == U2DatabaseType.Universe)
       {
-        // String.Compare is culture-sensitive here. A result of zero or more counts as supported.
-        compareResult = String.Compare(releaseVersion, "10.2.0");
+        // Each dot-separated part is compared as a number. A result of zero or more counts as supported.
+        compareResult = CompareReleaseVersion(releaseVersion, "10.2.0");
         if (compareResult >= UniRPCConstant.INDEX_0){ cpSupported = true; }
       }
       else if (m_UciConnection.DatabaseType == U2DatabaseType.Unidata)
       {
-        compareResult = String.Compare(releaseVersion, "7.1.0");
+        compareResult = CompareReleaseVersion(releaseVersion, "7.1.0");
         if (compareResult >= UniRPCConstant.INDEX_0) { cpSupported = true; }
       }
       else
@@ -690,6 +690,31 @@ namespace IBM.Data.U2.Unirpc
         cpSupported = false;
       }
       return cpSupported;
+    }
+
+    static int CompareReleaseVersion(string aVersion, string aThreshold)
+    {
+      string[] left  = aVersion.Split('.');
+      string[] right = aThreshold.Split('.');
+      int count = Math.Max(left.Length, right.Length);
+      for (int i = 0; i < count; i++)
+      {
+        int l = i < left.Length ? LeadingNumber(left[i]) : 0;
+        int r = i < right.Length ? LeadingNumber(right[i]) : 0;
+        if (l != r) { return l < r ? -1 : 1; }
+      }
+      return 0;
+    }
+
+    static int LeadingNumber(string aPart)
+    {
+      int value = 0;
+      foreach (char c in aPart.Trim())
+      {
+        if (c < '0' || c > '9') { break; }
+        value = value * 10 + (c - '0');
+      }
+      return value;
     }
 
     internal string ServerId 
