@@ -659,7 +659,18 @@ namespace IBM.Data.U2.Unirpc
             int tbytecount = 0, count, index;
             try
             {
-                pInNetworkStream.Read(m_HeaderBuffer, 0, m_HeaderBuffer.Length);
+                index = 0;
+                while (index < m_HeaderBuffer.Length)
+                {
+                    count = pInNetworkStream.Read(m_HeaderBuffer, index, m_HeaderBuffer.Length - index);
+                    if (count == 0)
+                    {
+                        UniRPCPacketException closed = new UniRPCPacketException(UniRPCErrorMessage.GetErrorMessage(UniRPCErrorMessage.ERROR_SEND));
+                        closed.Data[UciResource.ERROR_CODE] = UniRPCErrorMessage.ERROR_SEND;
+                        throw closed;
+                    }
+                    index += count;
+                }
                 int dataLength = ReadHeaderLength();
                 tbytecount = dataLength;
                 m_CurrentArgumentCount = ReadArgumentCount();
@@ -679,8 +690,14 @@ namespace IBM.Data.U2.Unirpc
                     }
                     //Reads the data MAX received, NOT dataLength
                     count = pInNetworkStream.Read(m_DataBufferCompressed, index, (m_DataBufferCompressed.Length - index));
+                    if (count == 0 && index < dataLength)
+                    {
+                        UniRPCPacketException closed = new UniRPCPacketException(UniRPCErrorMessage.GetErrorMessage(UniRPCErrorMessage.ERROR_SEND));
+                        closed.Data[UciResource.ERROR_CODE] = UniRPCErrorMessage.ERROR_SEND;
+                        throw closed;
+                    }
                     index += count;
-                } while (pInNetworkStream.DataAvailable || index < dataLength);
+                } while (index < dataLength);
                 
                 Decompress();
                 Decrypt();
