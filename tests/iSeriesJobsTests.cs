@@ -80,6 +80,15 @@ public class iSeriesJobsTests : IDisposable
         iDB2Exception e = Assert.ThrowsAny<iDB2Exception>(() => cn.Open());
         Assert.Contains("nosuchhost.invalid", e.MessageDetails);
         Assert.Equal(ConnectionState.Closed, cn.State);
+        // A pooled connection whose reconnect fails goes back to the pool.
+        cn = new iDB2Connection("DataSource=127.0.0.1;UserID=QUSER;Password=secret;Database=RECYCLE;MaximumPoolSize=1;MaximumUseCount=1");
+        cn.Open();
+        cn.Close();
+        Environment.SetEnvironmentVariable("CWBDC_DATA", Path.Combine(_data, "missing"));
+        Assert.ThrowsAny<iDB2Exception>(() => cn.Open());
+        Environment.SetEnvironmentVariable("CWBDC_DATA", _data);
+        cn.Open();
+        cn.Close();
     }
 
     [Fact]
@@ -93,6 +102,11 @@ public class iSeriesJobsTests : IDisposable
             raise.Parameters.Add("@amount", 100m);
             raise.Parameters.Add("@id", 5);
             Assert.Equal(2, raise.ExecuteNonQuery());
+            new iDB2Command("CREATE TABLE FLAG (F VARBINARY(1))", cn).ExecuteNonQuery();
+            iDB2Command flag = new iDB2Command("INSERT INTO FLAG VALUES (?)", cn);
+            flag.Parameters.Add("F", true);
+            flag.ExecuteNonQuery();
+            Assert.Equal("01", new iDB2Command("SELECT hex(F) FROM FLAG", cn).ExecuteScalar());
         }
     }
 
@@ -334,6 +348,7 @@ public class iSeriesJobsTests : IDisposable
             Assert.Contains(cn.GetSchema().Rows.Cast<DataRow>(), r => (string)r[0] == "DataTypes");
             foreach (string name in new[] { "DataSourceInformation", "DataTypes", "Restrictions", "ReservedWords" })
                 Assert.NotEqual(0, cn.GetSchema(name).Rows.Count);
+            Assert.Equal(System.Data.Common.IdentifierCase.Sensitive, (System.Data.Common.IdentifierCase)cn.GetSchema("DataSourceInformation").Rows[0]["QuotedIdentifierCase"]);
         }
     }
     [Fact]
@@ -366,6 +381,8 @@ public class iSeriesJobsTests : IDisposable
     {
         Assert.Equal(1234567890.123457m, new iDB2DecFloat16("1234567890.12345678").Value);
         Assert.True(new iDB2DecFloat34("1.5").CompareTo(new iDB2DecFloat34("1.49")) > 0);
+        Assert.Equal(new iDB2DecFloat16(0), new iDB2DecFloat16("0.00"));
+        Assert.True(new iDB2Decimal("1" + new string('0', 32) + ".5").CompareTo(new iDB2Decimal(new string('9', 32))) > 0);
         using (iDB2Connection cn = OpenDocs("DECFLOAT", "", "DOC DECFLOAT(16)"))
         using (iDB2DataReader r = InsertAndRead(cn, new iDB2DecFloat16("12.5")))
             Assert.Equal(new iDB2DecFloat16("12.5"), r.GetProviderSpecificValue(0));
