@@ -317,7 +317,11 @@ namespace IBM.Data.DB2.iSeries
                 return lob(ordinal, m_command, c, ref ds);
             if (ds.indicator == DataFieldDescriptor.INDICATOR_NULL)
                 return t.GetField("Null").GetValue(null);
-            return Activator.CreateInstance(t, GetProviderSpecificRaw(ordinal, ref ds));
+            object raw = GetProviderSpecificRaw(ordinal, ref ds);
+            // A packed or zoned decimal type reads its text in the current culture; the driver delivers it in the invariant one.
+            if (raw is string && (t == typeof(iDB2Decimal) || t == typeof(iDB2Numeric)))
+                raw = MPDataConverter.LocalizeInvariantString((string)raw);
+            return Activator.CreateInstance(t, raw);
         }
 
         // What the provider types are built from: the delivered value, a locator's as .NET value.
