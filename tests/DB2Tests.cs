@@ -452,12 +452,17 @@ public class DB2Tests : IDisposable
 
     static void TraceJob()
     {
+        DB2ConnPool.InternalOperation2(true);
+        DB2ConnPool.InternalOperation2(false);
+        DB2ConnPool.InternalOperation2(true);
         using (DB2Connection other = new DB2Connection("Database=" + AppDomain.CurrentDomain.GetData("file")))
         using (DB2Command cmd = new DB2Command("SELECT COUNT(*) FROM fruit", other))
         {
             other.Open();
             cmd.ExecuteScalar();
         }
+        DB2Trace.CloseTraceConsole();
+        Console.Out.Flush();
     }
 
     [Fact]
