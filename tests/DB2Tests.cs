@@ -117,6 +117,8 @@ public class DB2Tests : IDisposable
             Assert.True(reader.IsDBNull(1));
             Assert.Equal(DBNull.Value, reader.GetValue(2));
             Assert.False(reader.Read());
+            Assert.True(reader.ReadAsync(new System.Threading.CancellationToken(true)).IsCanceled);
+            Assert.True(reader.NextResultAsync(new System.Threading.CancellationToken(true)).IsCanceled);
 
             DataTable schema = reader.GetSchemaTable();
             Assert.Equal(4, schema.Rows.Count);
