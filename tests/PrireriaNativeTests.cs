@@ -94,6 +94,18 @@ public class PrireriaNativeTests : IDisposable
             Assert.True(reader.IsDBNull(1));
             Assert.False(reader.Read());
         }
+        Run("CREATE TABLE docs (body BLOB, txt CLOB)");
+        Run("INSERT INTO docs VALUES (?, ?)", new byte[] { 1, 2, 3, 4, 5, 6 }, "abcdef");
+        using (IfxCommand cmd = new IfxCommand("SELECT body, txt FROM docs", conn))
+        using (IfxDataReader reader = cmd.ExecuteReader())
+        {
+            Assert.True(reader.Read());
+            IfxBlob blob = reader.GetIfxBlob(0);
+            IfxClob clob = reader.GetIfxClob(1);
+            char[] chars = new char[4];
+            Assert.Equal(new long[] { 4, 2, 4, 2 }, new[] { blob.Read(new byte[4]), blob.Read(new byte[4]), clob.Read(chars), clob.Read(chars) });
+            Assert.Equal("efcd", new string(chars));
+        }
     }
 
     [Fact]
@@ -159,6 +171,7 @@ public class PrireriaNativeTests : IDisposable
         using (IfxBulkCopy bulk = new IfxBulkCopy(conn))
         {
             bulk.DestinationTableName = "fruit";
+            bulk.WriteToServer(new DataRow[0]);
             bulk.WriteToServer(source);
         }
         using (IfxCommand cmd = new IfxCommand("SELECT COUNT(*), COUNT(name), SUM(price), SUM(stock) FROM fruit", conn))
