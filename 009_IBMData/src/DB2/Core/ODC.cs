@@ -9,12 +9,12 @@ namespace IBM.Data.DB2
   internal sealed class ODC : ADP
   {
     /// <summary>
-    /// Built from the current culture's LCID, so every message below is localized to the caller's
+    /// Built from the current culture's name, so every message below is localized to the caller's
     /// current culture.
     /// </summary>
     internal static CultureInfo GetCultureInfo() 
     {
-      return new CultureInfo(System.Globalization.CultureInfo.CurrentCulture.LCID);
+      return new CultureInfo(System.Globalization.CultureInfo.CurrentCulture.Name);
     }
 
     internal const string Pwd = "pwd";
