@@ -15,11 +15,11 @@ namespace IBM.Data.Prireria
 		internal const string Pwd = "pwd";
 
 		/// <summary>
-		/// Builds a new CultureInfo from the current culture's LCID on every call. The lookup
+		/// Builds a new CultureInfo from the current culture's name on every call. The lookup
 		/// therefore follows the thread's culture at the moment the exception is made.
 		/// </summary>
 		static internal CultureInfo GetCultureInfo() {
-			return new System.Globalization.CultureInfo(System.Globalization.CultureInfo.CurrentCulture.LCID);
+			return new System.Globalization.CultureInfo(System.Globalization.CultureInfo.CurrentCulture.Name);
 		}
 		static internal Exception UnknownSQLType(Ifx32.SQL_TYPE sqltype) {
 			return ADP.Argument(Res.GetString(GetCultureInfo(), "Ifx_UnknownSQLType", sqltype.ToString()));
