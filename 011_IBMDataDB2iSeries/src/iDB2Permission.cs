@@ -47,7 +47,7 @@ namespace IBM.Data.DB2.iSeries
         public override bool IsSubsetOf(IPermission target)
         {
             if (target == null)
-                return false;
+                return !this.IsUnrestricted();
             if (target.GetType() != this.GetType())
                 throw new ArgumentException(MPResourceManager.ObjectTypeNotCorrect(this.GetType().ToString()), "target");
             return ((iDB2Permission)target).IsUnrestricted() || !this.IsUnrestricted();
