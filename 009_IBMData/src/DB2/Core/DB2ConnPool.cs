@@ -625,7 +625,7 @@ namespace IBM.Data.DB2
           if (DB2Trace.IsTraceOn())
           {
             DB2ConnPool.ValidatePool(pPool, 810, 85U);
-            DB2ConnPool.pdFncData(85U, (uint) pConn._hDbc.ToInt32());
+            DB2ConnPool.pdFncData(85U, (uint) pConn._hDbc.ToInt64());
           }
           // The connection is returned to the pool only when it is not marked free-on-close, has
           // no error, and needs no reset.
