@@ -1625,7 +1625,7 @@ namespace IBM.Data.DB2
     {
       if ((m_dwType != DWTypes.String) && (m_dwType != DWTypes.CharacterStream))
         throw ADP.InvalidCast();
-      // A null array marks the value as null. The string field is not replaced in that case.
+      // A null array marks the value as null. The Clob field is set to its Null value then.
       if (inValue != null)
       {
         this.m_DB2Clob = new DB2Clob(new String(inValue));
@@ -1633,7 +1633,7 @@ namespace IBM.Data.DB2
       }
       else
       {
-        m_DB2Blob = DB2Blob.Null;
+        m_DB2Clob = DB2Clob.Null;
         m_bDBNull = true;
       }
       m_bDefault = false;
