@@ -453,7 +453,7 @@ namespace IBM.Data.DB2
               bRet = true;
             }
           }
-          else if (_currentSchemaPos <= 4)
+          else if (_currentSchemaPos <= _schemaRows + 1)
           {
             if (_currentAttributeIndex < 2)
             {
