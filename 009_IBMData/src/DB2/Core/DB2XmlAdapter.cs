@@ -376,10 +376,21 @@ public sealed class DB2XmlAdapter
         // the call.
         DB2Command cmd = _conn.CreateCommand();
         cmd.CommandText = command;
-        XmlReader xrdr = cmd.ExecuteXmlReader();
-        // The document reads the whole XML result into memory during construction, so the reader's
-        // data is fully consumed before the method returns.
-        XPathDocument xpd = new XPathDocument(xrdr);
+        XmlReader xrdr = null;
+        XPathDocument xpd;
+        try
+        {
+          xrdr = cmd.ExecuteXmlReader();
+          // The document reads the whole XML result into memory during construction, so the reader's
+          // data is fully consumed before the method returns.
+          xpd = new XPathDocument(xrdr);
+        }
+        finally
+        {
+          if (xrdr != null)
+            xrdr.Close();
+          cmd.Dispose();
+        }
 
         // The exit record is written only on success; if the query or XML load throws, no exit
         // record follows the entry record.
@@ -402,7 +413,14 @@ public sealed class DB2XmlAdapter
         InternalClass1 cmd = new InternalClass1(_conn);
         cmd.CommandText = xquery;
         XmlReader xrdr = cmd.ExecuteXmlReader();
-        xpd = new XPathDocument(xrdr);
+        try
+        {
+          xpd = new XPathDocument(xrdr);
+        }
+        finally
+        {
+          xrdr.Close();
+        }
 
         pdApiExit(660);
     }
