@@ -215,13 +215,14 @@ namespace IBM.Data.Prireria
         {
           if(conn == null)
           {
-            conn = new IfxConnection();
+            IfxConnection newConn = new IfxConnection();
             // A stored pool initialization failure is rethrown for each new connection, before the
-            // wrapper is initialized.
+            // connection is stored and its wrapper is initialized.
             if(null != IfxConnPool._mInitException)
             {
               throw IfxConnPool._mInitException;
             }
+            conn = newConn;
             conn._dbcWrapper.InitDBCWrapper();
           }
           conn.OpenNull(this);
