@@ -1925,12 +1925,15 @@ namespace IBM.Data.Prireria
                     pdApiData1(44u, 88u, PD_TYPE_PTR, 0, _dbcWrapper._pListLock);
                     IntPtr pListLock = _dbcWrapper._pListLock;
                     // This compare-exchange flips the word at offset 8 of the list lock from 0 to
-                    // 1 and traces when it succeeds. The finally below writes that word back to
-                    // zero whether or not the write at offset 16 throws.
-                    if (SafeNativeMethods.InterlockedCompareExchange(ADP.IntPtrOffset(pListLock, 8), (IntPtr)1, IntPtr.Zero) == IntPtr.Zero)
+                    // 1, waiting while another thread holds it, and traces once it is held. The
+                    // finally below writes that word back to zero whether or not the write at
+                    // offset 16 throws.
+                    while (SafeNativeMethods.InterlockedCompareExchange(ADP.IntPtrOffset(pListLock, 8), (IntPtr)1, IntPtr.Zero) != IntPtr.Zero)
                     {
-                        pdApiData(44u, 89u);
+                        Thread.Sleep(0);
                     }
+
+                    pdApiData(44u, 89u);
 
                     try
                     {
