@@ -338,6 +338,9 @@ namespace BackEnd.Tests
                 using (var db = new EFLibraryContext(name))
                 {
                     db.Database.Log = log.Add;
+                    DbProviderManifest manifest = DB2ProviderServices.Instance.GetProviderManifest(EFTestConfiguration.Token);
+                    Assert.Equal("char for bit data", manifest.GetStoreType(TypeUsage.CreateBinaryTypeUsage(PrimitiveType.GetEdmPrimitiveType(PrimitiveTypeKind.Binary), true)).EdmType.Name);
+                    Assert.Equal("char", manifest.GetStoreType(TypeUsage.CreateStringTypeUsage(PrimitiveType.GetEdmPrimitiveType(PrimitiveTypeKind.String), true, true)).EdmType.Name);
                     Assert.False(db.Database.Exists());
                     var authors = new[]
                     {
