@@ -367,6 +367,24 @@ public class DB2Tests : IDisposable
             Assert.Equal("XML", reader.GetDataTypeName(0));
             Assert.EndsWith("<item id=\"1\">pear</item>", reader.GetDB2Xml(0).GetString());
         }
+        // the command's root tag wraps a column read as a stream in small pieces, each at an offset
+        Run("CREATE TABLE page (body BLOB(100))");
+        Run("INSERT INTO page VALUES (?)", new byte[] { 0xFF, 0xFE }.Concat(System.Text.Encoding.Unicode.GetBytes("<a/>")).ToArray());
+        Run("INSERT INTO page VALUES (?)", new byte[0]);
+        Func<string, byte[]> wrapped = where =>
+        {
+            using (DB2Command cmd = new DB2Command("SELECT body FROM page WHERE " + where, conn) { _xmlRoot = "r" })
+            using (Stream stream = cmd.ExecuteStream())
+            {
+                MemoryStream got = new MemoryStream();
+                byte[] piece = new byte[13];
+                for (int n; (n = stream.Read(piece, 1, 12)) > 0;)
+                    got.Write(piece, 1, n);
+                return got.ToArray();
+            }
+        };
+        Assert.Equal(new byte[] { 0xFF, 0xFE }.Concat(System.Text.Encoding.Unicode.GetBytes("<r><a/></r>")), wrapped("LENGTH(body) > 0"));
+        Assert.Equal(System.Text.Encoding.Unicode.GetBytes("<r></r>"), wrapped("LENGTH(body) = 0"));
     }
 
     [Fact]
