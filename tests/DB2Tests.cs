@@ -172,6 +172,13 @@ public class DB2Tests : IDisposable
             DB2CommandBuilder.DeriveParameters(cmd);                                   // each marker its own CAST's type
             Assert.Equal(new[] { "VarChar 10", "Integer" }, cmd.Parameters.Cast<DB2Parameter>().Select(p => p.DB2Type + (p.DB2Type == DB2Type.VarChar ? " " + p.Size : "")));
         }
+        using (DB2Command cmd = new DB2Command("INSERT INTO sale (at) VALUES (?)", conn))
+        {
+            cmd.Parameters.Add("at", DB2Type.VarChar, 8).Direction = ParameterDirection.InputOutput;   // a TimeSpan sent as its text
+            cmd.Parameters[0].Value = new TimeSpan(9, 5, 3);
+            cmd.ExecuteNonQuery();
+        }
+        Assert.Equal(1, Run("DELETE FROM sale WHERE at = '09:05:03'"));
     }
 
     [Fact]
@@ -259,6 +266,13 @@ public class DB2Tests : IDisposable
         using (DB2BulkCopy bulk = new DB2BulkCopy(conn))
         {
             bulk.DestinationTableName = "fruit";
+            bulk.WriteToServer(new DataRow[0]);
+            DB2RowsCopiedEventHandler stop = (sender, e) => e.Abort = true;
+            bulk.NotifyAfter = 1;
+            bulk.DB2RowsCopied += stop;
+            Assert.Throws<InvalidOperationException>(() => bulk.WriteToServer(source));
+            bulk.DB2RowsCopied -= stop;
+            Run("DELETE FROM fruit");                                                  // a copy after an aborted one copies again
             bulk.WriteToServer(source);
         }
         using (DB2Command cmd = new DB2Command("SELECT COUNT(*), COUNT(name), SUM(price), SUM(stock) FROM fruit", conn))
