@@ -97,14 +97,17 @@ namespace IBM.Data.Prireria
 
     internal unsafe void EnsureAlloc(nint memPool, int iByteLength)
     {
-      int iDataLength, iIndicator;
+      int iDataLength = 0, iIndicator = 0;
       // Grows only; a request no larger than the current buffer keeps the existing block.
       if (iBufferSize < iByteLength)
       {
         // The old length and indicator are read before the old block is freed, since they live
         // inside it; reading them afterwards would touch freed memory.
-        iDataLength = *(int*)(void*)piDataLength;
-        iIndicator  = *(int*)(void*)piIndicator;
+        if (piDataLength != IntPtr.Zero)
+        {
+          iDataLength = *(int*)(void*)piDataLength;
+          iIndicator  = *(int*)(void*)piIndicator;
+        }
       
         if (NativeBuffer != IntPtr.Zero && bHasOwnMemory != 0)
         {
@@ -119,12 +122,17 @@ namespace IBM.Data.Prireria
             String sMsg = "nmpFreeMem trapped freeing NativeBuffer in IfxParamInfo.EnsureAlloc";
             IfxConnPool.HandleUnknownErrors(sMsg, ex, true);
           }
+          piDataLength = IntPtr.Zero;
+          piIndicator  = IntPtr.Zero;
+          pData        = IntPtr.Zero;
+          iBufferSize = 0;
+          bHasOwnMemory = 0;
         }
         nint pNativeBuffer = IntPtr.Zero;
         int rc =  UnsafeNativeMethods.Ifx32.nmpAllocMem(memPool,
                                                   iByteLength + NATIVE_BUFFER_USE_SIZE,
                                                   ref pNativeBuffer);
-        // A failed allocation leaves the pointers to the block just freed.
+        // A failed allocation leaves no buffer if the old block was freed.
         if (rc != 0)
           throw ADP.TraceException(new OutOfMemoryException());
 
