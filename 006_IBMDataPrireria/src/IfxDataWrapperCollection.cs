@@ -460,7 +460,7 @@ namespace IBM.Data.Prireria
                                 for (ii = m_rgParamInfo.Length - 1; ii >= 0; ii--)
                                 {
                                     newParamInfo[ii].iIfxParamInfoSize = sizeof(IfxParamInfo);
-                                    if (newParamInfo[ii].NativeBuffer != IntPtr.Zero && newParamInfo[ii].bHasOwnMemory != 0)
+                                    if (m_rgParamInfo[ii].NativeBuffer != IntPtr.Zero && m_rgParamInfo[ii].bHasOwnMemory != 0)
                                     {
                                         // Reuse the old native buffer that is owned by the parameter.
                                         newParamInfo[ii].ReUseNativeBuffer(ref m_rgParamInfo[ii]);
