@@ -399,6 +399,11 @@ public class DB2Tests : IDisposable
         };
         Assert.Equal(new byte[] { 0xFF, 0xFE }.Concat(System.Text.Encoding.Unicode.GetBytes("<r><a/></r>")), wrapped("LENGTH(body) > 0"));
         Assert.Equal(System.Text.Encoding.Unicode.GetBytes("<r></r>"), wrapped("LENGTH(body) = 0"));
+        // a UTF-16 column's XML declaration stays ahead of the root tag
+        Run("INSERT INTO page VALUES (?)", new byte[] { 0xFF, 0xFE }.Concat(System.Text.Encoding.Unicode.GetBytes("<?xml version=\"1.0\"?><a/>")).ToArray());
+        using (DB2Command cmd = new DB2Command("SELECT body FROM page WHERE LENGTH(body) > 20", conn) { _xmlRoot = "r" })
+        using (StreamReader text = new StreamReader(cmd.ExecuteStream(), System.Text.Encoding.Unicode))
+            Assert.Equal("<?xml version=\"1.0\"?><r><a/></r>", text.ReadToEnd());
     }
 
     [Fact]
