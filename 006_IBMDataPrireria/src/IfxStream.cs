@@ -137,6 +137,7 @@ namespace IBM.Data.Prireria
       int iMin = 0;
       string xmlStartString = "<?";
       string xmlEndString = "?>";
+      Encoding srcEncoding = Encoding.Unicode;
 
       if (!m_bEOF)
       {
@@ -146,9 +147,9 @@ namespace IBM.Data.Prireria
         if (m_iSourceBufferPos == 0 && m_rootTagStartBytes != null &&
                                        m_rootTagEndBytes != null)
         {
-          // This block runs only on the first call, and only when the reader supplied both root
-          // tags. It reads at most min(count, 100) bytes into m_initialBuf to look for a byte
-          // order mark and declaration before anything is written.
+          // This block runs only while no source bytes have been read, and only when the reader
+          // supplied both root tags. It reads at most min(count, 100) bytes into m_initialBuf to
+          // look for a byte order mark and declaration before anything is written.
           iMin = Math.Min(count, INIT_BUFFER_SIZE);
           pdFncData1 ( 214, 10,
                        PD_TYPE_SINT, 0, iMin ) ;
@@ -187,17 +188,28 @@ namespace IBM.Data.Prireria
           // we simply returns the length of start and end tag.
           if (iCols == 0)
           {
-            // An empty source yields just the start tag followed by the end tag, in one call.
-            // Setting m_iRootTagEndPos to the full end-tag length stops the trailing end-tag step
-            // from writing it again. m_bEOF makes every later call return 0.
+            // An empty source yields just the start tag followed by the end tag, written from
+            // offset and limited to count. A start tag cut short is finished when this branch runs
+            // again on the next call. m_iRootTagEndPos records how much of the end tag went out, so
+            // the trailing end-tag step finishes only the rest on later calls.
             iRetCnt = 0;
+            iCopyCnt = Math.Min(count, m_rootTagStartBytes.Length - m_iRootTagStartPos);
+            Array.Copy(m_rootTagStartBytes, m_iRootTagStartPos, targetBuffer, offset, iCopyCnt);
+            m_iRootTagStartPos += iCopyCnt;
+            offset += iCopyCnt;
+            count -= iCopyCnt;
+            iRetCnt += iCopyCnt;
+            if (m_iRootTagStartPos < m_rootTagStartBytes.Length)
+            {
+              pdFncExitRC ( 214, iRetCnt ) ;
+              return iRetCnt;
+            }
             m_bEOF = true;
             CloseDataReader();
-            Array.Copy(m_rootTagStartBytes, 0, targetBuffer, 0, m_rootTagStartBytes.Length);
-            Array.Copy(m_rootTagEndBytes, 0, targetBuffer, m_rootTagStartBytes.Length, m_rootTagEndBytes.Length);
-            m_iRootTagEndPos = m_rootTagEndBytes.Length;
-            iRetCnt = m_rootTagStartBytes.Length + m_rootTagEndBytes.Length;
-            count -= m_rootTagStartBytes.Length + m_rootTagEndBytes.Length;
+            m_iRootTagEndPos = Math.Min(count, m_rootTagEndBytes.Length);
+            Array.Copy(m_rootTagEndBytes, 0, targetBuffer, offset, m_iRootTagEndPos);
+            iRetCnt += m_iRootTagEndPos;
+            count -= m_iRootTagEndPos;
             pdTraceCodePath ( 5 ) ;
             pdFncExitRC ( 214, iRetCnt ) ;
             return iRetCnt;
@@ -224,6 +236,7 @@ namespace IBM.Data.Prireria
               m_rootTagEndBytes = Encoding.Convert(Encoding.Unicode, 
                                                    Encoding.BigEndianUnicode,
                                                    m_rootTagEndBytes);
+              srcEncoding = Encoding.BigEndianUnicode;
               m_iInitBufPos += 2;
             }
             else{
@@ -254,34 +267,34 @@ namespace IBM.Data.Prireria
                 m_rootTagEndBytes = Encoding.Convert(Encoding.Unicode, 
                                                      Encoding.UTF8,
                                                      m_rootTagEndBytes);
+                srcEncoding = Encoding.UTF8;
               }
             }
           }
           //If it's xml, store processing instruction of xml and then trim it.
-          byte[] bConvertedBytes = Encoding.Convert(Encoding.UTF8,
+          byte[] bConvertedBytes = Encoding.Convert(srcEncoding,
                                                     Encoding.Unicode,
                                                     m_initialBuf,
                                                     m_iInitBufPos, 
                                                     iCols - m_iInitBufPos);
-          // The chunk after any byte order mark is decoded as UTF-8 and searched for "<?" and
-          // "?>". A declaration is found only if it ends inside this first chunk of at most 100
-          // bytes. index2 is a character index added to a byte position; the two agree while the
-          // text before "?>" is one byte per character.
+          // The chunk after any byte order mark is decoded in the encoding the tags were given
+          // above and searched for "<?" and "?>". A declaration is found only if it ends inside
+          // this first chunk of at most 100 bytes. Its length is counted back in that encoding.
           string sBuffer = Encoding.Unicode.GetString(bConvertedBytes);
           int index1 = sBuffer.IndexOf(xmlStartString);
           int index2 = sBuffer.IndexOf(xmlEndString);
           if(index1 != -1 && index2 != -1)
           {
             // Example: a chunk starting with the three-byte UTF-8 mark and then <?xml
-            // version="1.0"?> gives 3 from the mark, plus index2 of 19, plus 2, so m_iInitBufPos
-            // becomes 24.
-            m_iInitBufPos += index2 + xmlEndString.Length;      
+            // version="1.0"?> gives 3 from the mark, plus the declaration's 21 bytes, so
+            // m_iInitBufPos becomes 24.
+            m_iInitBufPos += srcEncoding.GetByteCount(sBuffer.Substring(0, index2 + xmlEndString.Length));
           }
 
           // The byte order mark and declaration found above are not discarded. Bytes 0 to
           // m_iInitBufPos go out first, ahead of the root start tag. They fit because
           // m_iInitBufPos never exceeds iCols, and iCols is at most count.
-          Array.Copy(m_initialBuf, 0, targetBuffer, 0, m_iInitBufPos);
+          Array.Copy(m_initialBuf, 0, targetBuffer, offset, m_iInitBufPos);
 
           offset += m_iInitBufPos;
           iRetCnt += m_iInitBufPos;
@@ -328,6 +341,7 @@ namespace IBM.Data.Prireria
             if (iCopyCnt < iMin)
             {
               m_bInitBufBytesRemain = true;
+              Array.Resize(ref m_initialBuf, iCols);
             }
           }
 
