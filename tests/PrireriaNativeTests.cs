@@ -106,6 +106,11 @@ public class PrireriaNativeTests : IDisposable
             Assert.Equal(new long[] { 4, 2, 4, 2 }, new[] { blob.Read(new byte[4]), blob.Read(new byte[4]), clob.Read(chars), clob.Read(chars) });
             Assert.Equal("efcd", new string(chars));
         }
+        // a UTF-16 column's XML declaration stays ahead of the command's root tag
+        Run("INSERT INTO docs (body) VALUES (?)", new byte[] { 0xFF, 0xFE }.Concat(System.Text.Encoding.Unicode.GetBytes("<?xml version=\"1.0\"?><a/>")).ToArray());
+        using (IfxCommand cmd = new IfxCommand("SELECT body FROM docs WHERE LENGTH(body) > 20", conn) { _xmlRoot = "r" })
+        using (StreamReader text = new StreamReader(cmd.ExecuteStream(), System.Text.Encoding.Unicode))
+            Assert.Equal("<?xml version=\"1.0\"?><r><a/></r>", text.ReadToEnd());
     }
 
     [Fact]
