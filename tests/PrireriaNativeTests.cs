@@ -65,6 +65,16 @@ public class PrireriaNativeTests : IDisposable
         Assert.Equal(1, Run("INSERT INTO fruit VALUES (?, ?, ?, ?)", 1, "apple", 0.5, 10L));
         Assert.Equal(1, Run("INSERT INTO fruit VALUES (?, ?, ?, ?)", 2, "pear", 0.75, 20L));
         Assert.Equal(2, Run("UPDATE fruit SET stock = stock + ? WHERE price > ?", 5L, 0.1));
+        using (IfxCommand cmd = new IfxCommand("INSERT INTO fruit (id, name) VALUES (?, ?)", conn))
+        {
+            cmd.Parameters.Add(new IfxParameter("p0", 3));
+            cmd.Parameters.Add(new IfxParameter("p1", "fig"));
+            cmd.ExecuteNonQuery();
+            IfxCommand copy = (IfxCommand)((ICloneable)cmd).Clone();
+            copy.Parameters[0].Value = 4;
+            copy.ExecuteNonQuery();
+        }
+        Assert.Equal(2, Convert.ToInt32(new IfxCommand("SELECT COUNT(*) FROM fruit WHERE name = 'fig'", conn).ExecuteScalar()));
     }
 
     [Fact]
