@@ -98,6 +98,16 @@ namespace BackEnd.Tests
                     Assert.Equal(7.25m, reader.GetDecimal(2));
                     Assert.False(reader.Read());
                 }
+                cmd.CommandText = "SELECT ID * 1000000000, NAME FROM ITEMS";
+                IfxDataReader closing = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+                Assert.True(closing.Read());
+                Assert.Equal(7000000000L, closing.GetInt64(0));
+                byte[] bytes = new byte[5];
+                Assert.Equal(5L, closing.GetBytes(1, 0, bytes, 0, 5));
+                Assert.Equal("seven", System.Text.Encoding.ASCII.GetString(bytes));
+                cmd.Dispose();
+                closing.Close();
+                Assert.Equal(ConnectionState.Closed, conn.State);
             }
         }
 
