@@ -98,6 +98,21 @@ namespace BackEnd.Tests
                     Assert.Equal(7.25m, reader.GetDecimal(2));
                     Assert.False(reader.Read());
                 }
+                cmd.CommandText = "CREATE TABLE EVENTS (DATA VARBINARY(4), NAME VARCHAR(10), AT TIMESTAMP)";
+                cmd.ExecuteNonQuery();
+                cmd.CommandText = "INSERT INTO EVENTS VALUES (?, 'start', ?)";
+                cmd.Parameters.Add("data", new byte[] { 1, 2 });
+                cmd.Parameters.Add("at", new DateTime(2024, 3, 5, 10, 30, 0));
+                cmd.ExecuteNonQuery();
+                cmd.Parameters.Clear();
+                cmd.CommandText = "SELECT DATA, NAME, AT FROM EVENTS";
+                using (IfxDataReader reader = cmd.ExecuteReader())
+                {
+                    Assert.True(reader.Read());
+                    Assert.Equal(new byte[] { 1, 2 }, reader.GetValue(0));
+                    Assert.Equal(5L, reader.GetChars(1, 0, null, 0, 0));
+                    Assert.Equal(new DateTime(2024, 3, 5, 10, 30, 0), reader.GetDateTime(2));
+                }
                 cmd.CommandText = "SELECT ID * 1000000000, NAME FROM ITEMS";
                 IfxDataReader closing = cmd.ExecuteReader(CommandBehavior.CloseConnection);
                 Assert.True(closing.Read());
