@@ -251,6 +251,7 @@ namespace BackEnd.Tests
             UciEnv env = new UciEnv();
             UciConnection conn = env.CreateConnection(_server.ConnectionString("udempty").Replace("UNIVERSE", "UNIDATA"));
             Run(conn, "CREATE TABLE LATE (ID INTEGER PRIMARY KEY)");
+            Assert.Empty(conn.GetUciStatements());
             Assert.Equal("ID", Assert.Single(conn.GetPrimaryKeyDataTable("LATE").Rows.Cast<DataRow>())["COLUMN_NAME"]);
             env.Close();
         }
