@@ -195,7 +195,7 @@ class Session(socketserver.StreamRequestHandler):
             return self.fail(0, ERR_LOGIN, "Cannot open account " + account)
         self.db, self.account = db, account
         lib.sqlite3_busy_timeout(db, 5000)
-        # LogNum, NF1, server version, middleware version, name, null mark, NLS, LC mode, handle
+        # LogNum, NF1, server version, middleware version, name, euro sign (0x80 in code page 1252), NLS, LC mode, handle
         return (0, 0, self.lognum, 1, 0x1130, 4, 0, SQL_NULL[0], 1, 1, 0)
 
     def fail(self, status, code, message):
