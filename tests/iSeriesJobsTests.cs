@@ -679,6 +679,11 @@ public class iSeriesJobsTests : IDisposable
             {
                 Assert.Equal(new[] { 1, 3 }, Ids(cn, "SELECT ID FROM LINE WHERE 3.5 < PRICE * @p0 ORDER BY ID", 1.5m));
                 Assert.Equal(new[] { 3 }, Ids(cn, "SELECT ID FROM LINE WHERE PRICE > CAST(@p0 AS DECIMAL(5,2))", 2.75m));
+                using (iDB2DataReader r = new iDB2Command("SELECT PRICE FROM LINE WHERE ID = 1", cn).ExecuteReader())
+                {
+                    Assert.True(r.Read());
+                    Assert.Equal(2.50m, r.GetiDB2Decimal(0).Value);
+                }
             }
         }
         finally { System.Threading.Thread.CurrentThread.CurrentCulture = was; }
