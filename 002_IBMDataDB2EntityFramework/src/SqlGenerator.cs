@@ -1198,8 +1198,7 @@ namespace IBM.Data.DB2.EntityFramework
 
         public override ISqlFragment Visit(DbVariableReferenceExpression e)
         {
-            Symbol result = symbolTable.Lookup(e.VariableName);
-            return result;
+            return symbolTable.Lookup(e.VariableName);
         }
 
         public override ISqlFragment Visit(DbPropertyExpression e)
