@@ -196,7 +196,7 @@ class Session(socketserver.StreamRequestHandler):
         self.db, self.account = db, account
         lib.sqlite3_busy_timeout(db, 5000)
         # LogNum, NF1, server version, middleware version, name, euro sign (0x80 in code page 1252), NLS, LC mode, handle
-        return (0, 0, self.lognum, 1, 0x1130, 4, 0, SQL_NULL[0], 1, 1, 0)
+        return (0, 0, self.lognum, 1, 0x1130, 4, 0, 0x80, 1, 1, 0)
 
     def fail(self, status, code, message):
         self.errors[code] = message
