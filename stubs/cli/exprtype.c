@@ -66,12 +66,12 @@ char *splice(char *s, const char *from, const char *to, const char *r)
     return o;
 }
 
-/* the declared type of column i of st with the aggregates SUM, MIN, MAX, AVG (but with keepavg 1; with 3 only MIN and MAX; a
-   window's too, without its OVER) read as their argument (with keepavg 4 as a BIGINT column), MOD(a, b) as a (with keepavg 2 as b), BIGINT(x) and CAST(x AS BIGINT) as a BIGINT
+/* the declared type of column i of st with the aggregates SUM, MIN, MAX, AVG (but with mode 1; with 3 only MIN and MAX; a
+   window's too, without its OVER) read as their argument (with mode 4 as a BIGINT column), MOD(a, b) as a (with mode 2 as b), BIGINT(x) and CAST(x AS BIGINT) as a BIGINT
    column, COUNT(x) and YEAR(x) ... DAYS(x) as an INTEGER one, DATE(x), TIME(x) and TIMESTAMP(x) (and CAST(x AS DATE) ..., which catalog.c's casts writes
    cast_date(x) ...) as one of that type and TRUE, FALSE and a CASE that gives them as a BOOLEAN one; an argument that is an expression
    typed as arithdecl types it where the column is an aggregate; NULL where it has none */
-static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
+static const char *argdecl(sqlite3_stmt *st, int i, int mode, char *buf)
 {
     static const char *const aggs[] = { "SUM", "MIN", "MAX", "AVG", "BIGINT" };
     static const char *const calls[][2] = { { "COUNT", "i" }, { "DATE", "d" }, { "TIME", "t" }, { "TIMESTAMP", "s" },
@@ -111,9 +111,9 @@ static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
             }
     for (int a = 0; a < 5; a++)
         for (const char *at = s; (p = find((char *)at, aggs[a], &e)); at = p + 1)
-            if (*(e += strspn(e, " \t\r\n")) == '(' && !(keepavg == 1 && a == 3) && !(keepavg == 3 && a != 1 && a != 2)) {
+            if (*(e += strspn(e, " \t\r\n")) == '(' && !(mode == 1 && a == 3) && !(mode == 3 && a != 1 && a != 2)) {
                 size_t o = p - s;
-                int arg = a < 4 && keepavg != 4;
+                int arg = a < 4 && mode != 4;
                 const char *q = e + 1 + strspn(e + 1, " \t\r\n");      /* SUM(DISTINCT x), SUM(ALL x) as (x) */
                 const char *dist = !arg ? NULL : words(q, "DISTINCT") ? words(q, "DISTINCT") : words(q, "ALL");
                 s = splice(s, p, dist ? dist : arg ? e : closing(e), dist ? "(" : arg ? "" : "(SELECT b FROM temp.\"#types\")");
@@ -131,11 +131,11 @@ static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
             p = s + o;
         }
     for (const char *at = s; (p = find((char *)at, "MOD", &e)); at = p + 1)
-        if (*e == '(' && keepavg != 3) {
+        if (*e == '(' && mode != 3) {
             const char *c = e + 1, *end = closing(e) - 1;              /* c: the comma between the operands */
             while (c < end && *c != ',') c = *c == '\'' || *c == '"' ? skipquoted(c) : *c == '(' ? closing(c) : c + 1;
             if (c >= end) continue;
-            char *r = keepavg == 2 ? sqlite3_mprintf("(%.*s)", (int)(end - c - 1), c + 1) : sqlite3_mprintf("(%.*s)", (int)(c - e - 1), e + 1);
+            char *r = mode == 2 ? sqlite3_mprintf("(%.*s)", (int)(end - c - 1), c + 1) : sqlite3_mprintf("(%.*s)", (int)(c - e - 1), e + 1);
             size_t o = p - s;
             s = splice(s, p, end + 1, r);
             sqlite3_free(r);
@@ -143,7 +143,7 @@ static const char *argdecl(sqlite3_stmt *st, int i, int keepavg, char *buf)
         }
     sqlite3_stmt *v = NULL;
     int ok = sqlite3_prepare_v2(sqlite3_db_handle(st), s, -1, &v, NULL) == SQLITE_OK && v && i < sqlite3_column_count(v)
-        && ((d = sqlite3_column_decltype(v, i)) || (keepavg < 4 && argdecl(st, i, 4, tmp) && !strcasecmp(tmp, "BIGINT") && (d = arithdecl(v, i, tmp))));
+        && ((d = sqlite3_column_decltype(v, i)) || (mode < 4 && argdecl(st, i, 4, tmp) && !strcasecmp(tmp, "BIGINT") && (d = arithdecl(v, i, tmp))));
     if (ok) snprintf(buf, 64, "%s", d);
     sqlite3_finalize(v);
     sqlite3_free(s);
