@@ -9,7 +9,7 @@ namespace IBM.Data.DB2
 {
   /// <summary>
   /// DB2ConnPool statics read by the other DB2ConnPool files and by DB2Connection, DB2DataAdapter,
-  /// DB2CscConnection and DB2ParameterCollection. Twins: 006 IfxConnPool.4/.5/.6.cs; the pd* trace
+  /// DB2CscConnection and DB2ParameterCollection. Twins: 006 IfxConnPool.ConnectionString/.Helpers/.Debugging.cs; the pd* trace
   /// helpers follow DBCWrapper's (s1..s4 are unsigned here because the callers pass 0U).
   /// </summary>
   public sealed partial class DB2ConnPool
@@ -180,7 +180,7 @@ namespace IBM.Data.DB2
     internal sealed partial class DB2ConnWrapper
     {
       /// <summary>
-      /// Connects this wrapper (twin: 006 IfxConnPool.7.cs). SQLConnectADONET allocates _hDbc,
+      /// Connects this wrapper (twin: 006 IfxConnPool.Wrappers.cs). SQLConnectADONET allocates _hDbc,
       /// with the connection's client information when it set any and without a connection string
       /// for a null connect; then the wrapper takes over what the server reports: code page,
       /// isolation level, connect timeout, product id and feature bits.
