@@ -270,7 +270,7 @@ namespace IBM.Data.DB2
     }
     #endregion DB2NMPEventLogger
 
-#if false // DB2ConnWrapper, DB2ConnPoolWrapper, DB2SQLInitializeADONETParams, DB2_PROV_FUNC: built from 009 DB2/Core/DB2ConnPool.3.cs
+#if false // DB2ConnWrapper, DB2ConnPoolWrapper, DB2SQLInitializeADONETParams, DB2_PROV_FUNC: built from 009 DB2/Core/DB2ConnPool.Wrappers.cs
     #region DB2ConnWrapper
 
     internal sealed partial class DB2ConnWrapper
@@ -1287,7 +1287,7 @@ namespace IBM.Data.DB2
     }
     #endregion CheckInTransaction
 
-#if false // Open, IsXAConnection, RealClose, ReplaceConnectionStringParms: built from 009 DB2/Core/DB2ConnPool.cs, DB2ConnPool.2.cs
+#if false // Open, IsXAConnection, RealClose, ReplaceConnectionStringParms: built from 009 DB2/Core/DB2ConnPool.cs, DB2ConnPool.ConnectionString.cs
     #region Open
 
         internal IntPtr Open(DB2Connection connection, string szConnectionStringIn, ref DB2ConnSettings ppSettings, ref object ppConn)
@@ -3760,7 +3760,7 @@ namespace IBM.Data.DB2
       return finalXmlDecl;
     }
 
-#if false // built from 009 DB2/Core/DB2ConnPool.3.cs
+#if false // built from 009 DB2/Core/DB2ConnPool.Wrappers.cs
     internal enum OnOffTypes { OFF = 0, ON = 1 }
 #endif
 
