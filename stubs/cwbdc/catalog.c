@@ -1,6 +1,6 @@
 /*
  * Stands in for the server's catalog views that part 011's GetSchema collections and
- * DeriveParameters query (011 iDB2Schemas.4.cs, .5.cs): QSYS2.SYSTABLES, SYSCOLUMNS, SYSVIEWS,
+ * DeriveParameters query (011 iDB2Schemas.TablesAndProcedures.cs, .IndexesAndViews.cs): QSYS2.SYSTABLES, SYSCOLUMNS, SYSVIEWS,
  * SYSCST, SYSKEYCST, SYSINDEXES, SYSKEYS, QSQPTABL, SYSPROCS, SYSPARMS and SYSIBM.SQLSCHEMAS, in the
  * columns those queries select. Built with cwbdc.c into libcwbdc.so.
  *
