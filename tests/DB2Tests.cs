@@ -670,7 +670,7 @@ public class DB2Tests : IDisposable
         Assert.Equal(new object[] { "apple", "pear" }, ds.Tables["FRUIT"].Select().Select(row => row["name"]));
         XPathNavigator doc = new DB2XmlAdapter(conn).FillSQL("SELECT id, name FROM fruit FOR XML AUTO, XMLDATA").CreateNavigator();
         Assert.Equal(2.0, doc.Evaluate("count(//FRUIT)"));
-        // issue 37 item 3: ReadOuterXml moves past the row, escapes its values and leaves out nulls
+        // ReadOuterXml moves past the row, escapes its values and leaves out nulls
         Run("UPDATE fruit SET name = 'Bed & Breakfast' WHERE id = 2");
         Run("INSERT INTO fruit (id) VALUES (3)");
         string s = "";
@@ -832,7 +832,7 @@ public class DB2Tests : IDisposable
             Assert.Equal("1quince,3fig", cmd.ExecuteScalar());
     }
 
-    // Issue 21: the DB2 family's own faults, found by use.
+    // The DB2 family's own faults, found by use.
     [Fact]
     public void AKeysetResultSetMovesOntoARowDeletedThroughIt()
     {
@@ -909,7 +909,7 @@ public class DB2Tests : IDisposable
             }
     }
 
-    // issue 22, items 8-12: the stand-in's catalog, schema, enumeration, keyset cursor, base columns
+    // The stand-in's catalog, schema, enumeration, keyset cursor, base columns
 
     [Fact]
     public void TheProcedureCatalogStaysOutOfTheUsersTablesAndColumns()
@@ -977,7 +977,7 @@ public class DB2Tests : IDisposable
         }
     }
 
-    // Issue 22: the stand-in answers as the server it stands in for.
+    // The stand-in answers as the server it stands in for.
 
     object Scalar(string sql)
     {
@@ -1083,7 +1083,7 @@ public class DB2Tests : IDisposable
         Assert.Equal("42617", e.Errors[0].SQLState);
     }
 
-    // Issue 27, items 3-7: the stand-in's types, catalog and errors as the server's
+    // The stand-in's types, catalog and errors as the server's
 
     [Fact]
     public void ModOfIntegersIsAnIntegerOfTheOperandsType()
@@ -1091,7 +1091,7 @@ public class DB2Tests : IDisposable
         Run("INSERT INTO fruit (id, stock) VALUES (7, 7000000123)");
         Assert.Equal(new object[] { 123L, 3, 3L }, new[] { Scalar("SELECT MOD(stock, 1000) FROM fruit"), Scalar("SELECT MOD(id, 4) FROM fruit"),
             Scalar("SELECT MOD(CAST(id AS BIGINT), 4) FROM fruit") });   // the last is EF's int % long
-        Run("CREATE TABLE bin (id INTEGER, q INTEGER, s SMALLINT)");   // issue 34: typed by the operands, not by a first NULL
+        Run("CREATE TABLE bin (id INTEGER, q INTEGER, s SMALLINT)");   // typed by the operands, not by a first NULL
         Run("INSERT INTO bin VALUES (1, NULL, NULL), (2, 5, 5)");
         using (DB2Command cmd = new DB2Command("SELECT MOD(q, 4), MOD(s, 4) FROM bin ORDER BY id", conn))
         using (DB2DataReader reader = cmd.ExecuteReader())
@@ -1100,7 +1100,7 @@ public class DB2Tests : IDisposable
             Assert.True(reader.Read() && reader.IsDBNull(0) && reader.IsDBNull(1) && reader.Read());
             Assert.Equal(new object[] { 1, 1 }, new[] { reader.GetValue(0), reader.GetValue(1) });
         }
-        Run("INSERT INTO fruit (id, price) VALUES (1, 2)");   // issue 38: CASE and COALESCE typed by their branches, not by a first 0
+        Run("INSERT INTO fruit (id, price) VALUES (1, 2)");   // CASE and COALESCE typed by their branches, not by a first 0
         using (DB2Command cmd = new DB2Command("SELECT COALESCE(stock, 0), MOD(COALESCE(stock, 0), 1000), CASE WHEN id > 1 THEN (SELECT MAX(stock) FROM fruit) END, COALESCE(price, 0) FROM fruit ORDER BY id", conn))
         using (DB2DataReader reader = cmd.ExecuteReader())
         {
@@ -1146,7 +1146,7 @@ public class DB2Tests : IDisposable
             .SelectMany(c => conn.GetSchema(c).Select().Select(row => (string)row["PROCEDURE_SCHEMA"])).Distinct());
     }
 
-    // Issue 27: the stand-in's rows and types, as the server gives them.
+    // The stand-in's rows and types, as the server gives them.
 
     [Fact]
     public void AKeysetResultSetWithoutTheKeyChangesTheRowItStandsOn()
@@ -1273,7 +1273,7 @@ public class DB2Tests : IDisposable
             Assert.Equal("INTEGER BIGINT INTEGER", string.Join(" ", Enumerable.Range(0, 3).Select(r.GetDataTypeName)));
     }
 
-    // Issue 46: the issue's table, two timestamps written in the server's form and one sent as a parameter
+    // A table of order lines, two timestamps written in the server's form and one sent as a parameter
     void Lines()
     {
         Run("CREATE TABLE line (id INTEGER NOT NULL PRIMARY KEY, price DECIMAL(9,2), qty INTEGER, stamp TIMESTAMP)");
@@ -1380,7 +1380,7 @@ public class DB2Tests : IDisposable
             Assert.Equal(new object[] { 0, new DateTime(1, 1, 1) }, r.Read() ? new[] { r.GetValue(0), r.GetValue(1) } : null);
     }
 
-    // Issue 51, item 1: LOB and XML columns in a result set that scrolls
+    // LOB and XML columns in a result set that scrolls
     [Fact]
     public void ALobOrXmlColumnIsReadAndChangedThroughAScrollableResultSet()
     {
@@ -1405,7 +1405,7 @@ public class DB2Tests : IDisposable
         Assert.Equal("one<a/> three<c/>", Ids("SELECT body || x FROM doc WHERE id <> 2 ORDER BY id"));
     }
 
-    // Issue 51, item 1: a column a record leaves unset goes as DEFAULT in the result set's INSERT
+    // A column a record leaves unset goes as DEFAULT in the result set's INSERT
     [Fact]
     public void DefaultInValuesAndAColumnARecordLeavesUnsetTakeTheColumnsDefault()
     {

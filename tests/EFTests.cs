@@ -101,7 +101,7 @@ namespace BackEnd.Tests
         public DbSet<EFPost> Posts { get; set; }
     }
 
-    // A garden: Gardener 1-n Plot n-n Plant (issue 22's code-first model)
+    // A garden: Gardener 1-n Plot n-n Plant (a code-first model)
     public class EFGardener
     {
         public int Id { get; set; }

@@ -132,7 +132,7 @@ public class iSeriesJobsTests : IDisposable
                 Assert.False(r.Read());
             }
             cmd.CommandText = "SELECT MAX(HIRED), SUM(SALARY), MIN(ID), SALARY * 2, COALESCE(HIRED, CURRENT DATE) FROM STAFF GROUP BY ID, SALARY, HIRED ORDER BY ID DESC";
-            using (iDB2DataReader r = cmd.ExecuteReader())      // typed by the columns, not by the first row (issue 39)
+            using (iDB2DataReader r = cmd.ExecuteReader())      // typed by the columns, not by the first row
             {
                 Assert.Equal(new[] { typeof(DateTime), typeof(decimal), typeof(int), typeof(decimal), typeof(DateTime) }, Enumerable.Range(0, 5).Select(r.GetFieldType));
                 Assert.True(r.Read() && r.Read());
@@ -142,7 +142,7 @@ public class iSeriesJobsTests : IDisposable
             using (iDB2DataReader r = cmd.ExecuteReader())
                 Assert.Equal(new[] { typeof(DateTime), typeof(decimal), typeof(DateTime) }, Enumerable.Range(0, 3).Select(r.GetFieldType));
             cmd.CommandText = "SELECT SUM(SALARY * 2), SUM(CASE WHEN ID > 10 THEN SALARY ELSE 0 END), MAX(COALESCE(SALARY, 0)) FROM STAFF";
-            using (iDB2DataReader r = cmd.ExecuteReader())      // an aggregate of an expression by the expression's type (issue 42)
+            using (iDB2DataReader r = cmd.ExecuteReader())      // an aggregate of an expression by the expression's type
             {
                 Assert.True(r.Read());
                 Assert.Equal(new object[] { 36715.00m, 0m, 18357.50m }, Enumerable.Range(0, 3).Select(r.GetValue));
