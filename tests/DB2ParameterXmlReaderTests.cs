@@ -6,7 +6,7 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    public class NewHelpersTests
+    public class DB2ParameterXmlReaderTests
     {
         [Fact]
         public void OutputParameterTextIsReadAsXml()
