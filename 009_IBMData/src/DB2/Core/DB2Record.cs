@@ -7,7 +7,6 @@ using System.Xml ;
 using System.Xml.Schema ;
 
 using IBM.Data.DB2;
-using IBM.Data.DB2;
 
 using IBM.Data.DB2Types; 
  
