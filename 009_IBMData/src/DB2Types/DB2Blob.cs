@@ -3,7 +3,7 @@ using System.IO;
 
 namespace IBM.Data.DB2Types
 {
-  using Core = IBM.Data.DB2;
+  using IBM.Data.DB2;
 
   /// <summary>
   /// Holds a nullable binary large object either as an in-memory array (m_value) or as a result
@@ -17,7 +17,7 @@ namespace IBM.Data.DB2Types
 
     /* Private fields */
     private byte[]                    m_value;
-    private Core.DB2BinaryStream      m_stream;
+    private DB2BinaryStream      m_stream;
     private GetFunctions              m_getFunctionUsed;
     /// <summary>
     /// Starts true so that the shared Null instance and any constructor that never gets a value
@@ -35,7 +35,7 @@ namespace IBM.Data.DB2Types
     internal Int16  m_testFlag;
 
     /* Methods for private use */
-    internal DB2Blob(Core.DB2BinaryStream stream, bool cacheData)
+    internal DB2Blob(DB2BinaryStream stream, bool cacheData)
     {
       pdFncEntry(1238);
 
@@ -695,13 +695,13 @@ namespace IBM.Data.DB2Types
     /// <summary>
     /// The connection is not used. This builds a null blob.
     /// </summary>
-    public DB2Blob ( Core.DB2Connection connection ) 
+    public DB2Blob ( DB2Connection connection ) 
     {
       this.m_IsNull = true;
     }
 
     [Obsolete("Current incompatabality between the IBM Data Server Provider for .NET and the Client SDK IBM Prireria .NET Provider")]
-    public DB2Blob (Core.DB2Connection connection, DB2SmartLOBLocator locator ) 
+    public DB2Blob (DB2Connection connection, DB2SmartLOBLocator locator ) 
     {
       throw new System.NotImplementedException();
     }
@@ -797,36 +797,36 @@ namespace IBM.Data.DB2Types
 
     internal static void pdApiEntry(uint fnc)
     {
-      Core.DB2Trace.PDEntry(NMP_API_ID(fnc));
+      DB2Trace.PDEntry(NMP_API_ID(fnc));
     }
 
     internal static void pdApiEntry1(uint fnc, uint t1, int s1, object d1)
     {
-      Core.DB2Trace.PDEntry1(NMP_API_ID(fnc), t1, s1, d1);
+      DB2Trace.PDEntry1(NMP_API_ID(fnc), t1, s1, d1);
     }
 
     internal static void pdApiEntry2(uint fnc, uint t1, int s1, object d1, uint t2, int s2, object d2)
     {
-      Core.DB2Trace.PDEntry2(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2);
+      DB2Trace.PDEntry2(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2);
     }
 
     internal static void pdApiEntry3(uint fnc, uint t1, int s1, object d1, uint t2, int s2, object d2,
                                              uint t3, int s3, object d3)
     {
-      Core.DB2Trace.PDEntry3(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3);
+      DB2Trace.PDEntry3(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3);
     }
 
     internal static void pdApiEntry4(uint fnc, uint t1, int s1, object d1, uint t2, int s2, object d2,
                                              uint t3, int s3, object d3, uint t4, int s4, object d4)
     {
-      Core.DB2Trace.PDEntry4(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4);
+      DB2Trace.PDEntry4(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4);
     }
 
     internal static void pdApiEntry5(uint fnc, uint t1, int s1, object d1, uint t2, int s2, object d2,
                                              uint t3, int s3, object d3, uint t4, int s4, object d4,
                                              uint t5, int s5, object d5)
     {
-      Core.DB2Trace.PDEntry5(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4, t5, s5, d5);
+      DB2Trace.PDEntry5(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4, t5, s5, d5);
     }
 
     internal static void pdApiEntry7(uint fnc, uint t1, int s1, object d1, uint t2, int s2, object d2,
@@ -834,88 +834,88 @@ namespace IBM.Data.DB2Types
                                              uint t5, int s5, object d5, uint t6, int s6, object d6,
                                              uint t7, int s7, object d7)
     {
-      Core.DB2Trace.PDEntry7(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4,
+      DB2Trace.PDEntry7(NMP_API_ID(fnc), t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4,
                           t5, s5, d5, t6, s6, d6, t7, s7, d7);
     }
 
     internal static void pdApiExit(uint fnc)
     {
       ulong core_ref = 0;
-      Core.DB2Trace.PDExit(NMP_API_ID(fnc), 0, core_ref);
+      DB2Trace.PDExit(NMP_API_ID(fnc), 0, core_ref);
     }
 
     internal static void pdApiExitRC(uint fnc, int rc)
     {
       ulong core_ref = 0;
-      Core.DB2Trace.PDExit(NMP_API_ID(fnc), rc, core_ref);
+      DB2Trace.PDExit(NMP_API_ID(fnc), rc, core_ref);
     }
 
     internal static void pdApiExit1(uint fnc, int rc, uint t1, int s1, object d1)
     {
       ulong core_ref = 0;
-      Core.DB2Trace.PDExit1(NMP_API_ID(fnc), rc, core_ref, t1, s1, d1);
+      DB2Trace.PDExit1(NMP_API_ID(fnc), rc, core_ref, t1, s1, d1);
     }
 
     internal static void pdApiExit2(uint fnc, int rc, uint t1, int s1, object d1, uint t2, int s2, object d2)
     {
       ulong core_ref = 0;
-      Core.DB2Trace.PDExit2(NMP_API_ID(fnc), rc, core_ref, t1, s1, d1, t2, s2, d2);
+      DB2Trace.PDExit2(NMP_API_ID(fnc), rc, core_ref, t1, s1, d1, t2, s2, d2);
     }
 
     internal static void pdApiExit3(uint fnc, int rc, uint t1, int s1, object d1, uint t2, int s2, object d2,
                                              uint t3, int s3, object d3)
     {
       ulong core_ref = 0;
-      Core.DB2Trace.PDExit3(NMP_API_ID(fnc), rc, core_ref, t1, s1, d1, t2, s2, d2, t3, s3, d3);
+      DB2Trace.PDExit3(NMP_API_ID(fnc), rc, core_ref, t1, s1, d1, t2, s2, d2, t3, s3, d3);
     }
 
     internal static void pdApiData(uint fnc, uint probe)
     {
-      Core.DB2Trace.PDData1(NMP_API_ID(fnc), probe, PD_TYPE_STRING, 0, String.Empty);
+      DB2Trace.PDData1(NMP_API_ID(fnc), probe, PD_TYPE_STRING, 0, String.Empty);
     }
 
     internal static void pdApiData1(uint fnc, uint probe, uint t1, int s1, object d1)
     {
-      Core.DB2Trace.PDData1(NMP_API_ID(fnc), probe, t1, s1, d1);
+      DB2Trace.PDData1(NMP_API_ID(fnc), probe, t1, s1, d1);
     }
 
     internal static void pdApiData2(uint fnc, uint probe, uint t1, int s1, object d1, uint t2, int s2, object d2)
     {
-      Core.DB2Trace.PDData2(NMP_API_ID(fnc), probe, t1, s1, d1, t2, s2, d2);
+      DB2Trace.PDData2(NMP_API_ID(fnc), probe, t1, s1, d1, t2, s2, d2);
     }
 
     internal static void pdApiData3(uint fnc, uint probe, uint t1, int s1, object d1,uint t2, int s2, object d2,
                                              uint t3, int s3, object d3)
     {
-      Core.DB2Trace.PDData3(NMP_API_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3);
+      DB2Trace.PDData3(NMP_API_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3);
     }
 
     internal static void pdApiData4(uint fnc, uint probe, uint t1, int s1, object d1,uint t2, int s2, object d2,
                                              uint t3, int s3, object d3,uint t4, int s4, object d4)
     {
-      Core.DB2Trace.PDData4(NMP_API_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4);
+      DB2Trace.PDData4(NMP_API_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4);
     }
 
     internal static void pdFncEntry(uint fnc)
     {
-      Core.DB2Trace.PDEntry(NMP_FNC_ID(fnc));
+      DB2Trace.PDEntry(NMP_FNC_ID(fnc));
     }
 
     internal static void pdFncEntry1(uint fnc, uint t1, int s1, object oData1)
     {
-      Core.DB2Trace.PDEntry1(NMP_FNC_ID(fnc), t1, s1, oData1);
+      DB2Trace.PDEntry1(NMP_FNC_ID(fnc), t1, s1, oData1);
     }
 
     internal static void pdFncEntry2(uint fnc, uint t1, int s1, object oData1, uint t2, int s2, object oData2)
     {
-      Core.DB2Trace.PDEntry2(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2);
+      DB2Trace.PDEntry2(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2);
     }
 
     internal static void pdFncEntry3(uint fnc, uint t1, int s1, object oData1,
                                           uint t2, int s2, object oData2,
                                           uint t3, int s3, object oData3)
     {
-      Core.DB2Trace.PDEntry3(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3);
+      DB2Trace.PDEntry3(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3);
     }
 
     internal static void pdFncEntry4(uint fnc, uint t1, int s1, object oData1,
@@ -923,7 +923,7 @@ namespace IBM.Data.DB2Types
                                           uint t3, int s3, object oData3,
                                           uint t4, int s4, object oData4)
     {
-      Core.DB2Trace.PDEntry4(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3, t4, s4, oData4);
+      DB2Trace.PDEntry4(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3, t4, s4, oData4);
     }
 
     internal static void pdFncEntry5(uint fnc, uint t1, int s1, object oData1,
@@ -932,33 +932,33 @@ namespace IBM.Data.DB2Types
                                           uint t4, int s4, object oData4,
                                           uint t5, int s5, object oData5)
     {
-      Core.DB2Trace.PDEntry5(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3, t4, s4, oData4,
+      DB2Trace.PDEntry5(NMP_FNC_ID(fnc), t1, s1, oData1, t2, s2, oData2, t3, s3, oData3, t4, s4, oData4,
                               t5, s5, oData5);
     }
 
     internal static void pdFncExit(uint fnc)
     {
       ulong core_ref = 0;
-      Core.DB2Trace.PDExit(NMP_FNC_ID(fnc), 0, core_ref);
+      DB2Trace.PDExit(NMP_FNC_ID(fnc), 0, core_ref);
     }
 
     internal static void pdFncExitRC(uint fnc, int rc)
     {
       ulong core_ref = 0;
-      Core.DB2Trace.PDExit(NMP_FNC_ID(fnc), rc, core_ref);
+      DB2Trace.PDExit(NMP_FNC_ID(fnc), rc, core_ref);
     }
 
     internal static void pdFncExit1(uint fnc, int rc, uint t1, int s1, object d1)
     {
       ulong core_ref = 0;
-      Core.DB2Trace.PDExit1(NMP_FNC_ID(fnc), rc, core_ref, t1, s1, d1);
+      DB2Trace.PDExit1(NMP_FNC_ID(fnc), rc, core_ref, t1, s1, d1);
     }
 
     internal static void pdFncExit2(uint fnc, int rc, uint t1, int s1, object d1,
                                           uint t2, int s2, object d2)
     {
       ulong core_ref = 0;
-      Core.DB2Trace.PDExit2(NMP_FNC_ID(fnc), rc, core_ref, t1, s1, d1, t2, s2, d2);
+      DB2Trace.PDExit2(NMP_FNC_ID(fnc), rc, core_ref, t1, s1, d1, t2, s2, d2);
     }
 
     internal static void pdFncExit3(uint fnc, int rc, uint t1, int s1, object d1,
@@ -966,25 +966,25 @@ namespace IBM.Data.DB2Types
                                           uint t3, int s3, object d3)
     {
       ulong core_ref = 0;
-      Core.DB2Trace.PDExit3(NMP_FNC_ID(fnc), rc, core_ref, t1, s1, d1, t2, s2, d2, t3, s3, d3);
+      DB2Trace.PDExit3(NMP_FNC_ID(fnc), rc, core_ref, t1, s1, d1, t2, s2, d2, t3, s3, d3);
     }
 
     internal static void pdFncData(uint fnc, uint probe)
     {
-      Core.DB2Trace.PDData1(NMP_FNC_ID(fnc), probe, PD_TYPE_STRING, 0, "PROBE ONLY");
+      DB2Trace.PDData1(NMP_FNC_ID(fnc), probe, PD_TYPE_STRING, 0, "PROBE ONLY");
     }
 
     internal static void pdFncData1(uint fnc, uint probe,
                                   uint t1, int s1, object d1)
     {
-      Core.DB2Trace.PDData1(NMP_FNC_ID(fnc), probe, t1, s1, d1);
+      DB2Trace.PDData1(NMP_FNC_ID(fnc), probe, t1, s1, d1);
     }
 
     internal static void pdFncData2(uint fnc, uint probe,
                                   uint t1, int s1, object d1,
                                   uint t2, int s2, object d2)
     {
-      Core.DB2Trace.PDData2(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2);
+      DB2Trace.PDData2(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2);
     }
 
     internal static void pdFncData3(uint fnc, uint probe,
@@ -992,7 +992,7 @@ namespace IBM.Data.DB2Types
                                   uint t2, int s2, object d2,
                                   uint t3, int s3, object d3)
     {
-      Core.DB2Trace.PDData3(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3);
+      DB2Trace.PDData3(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3);
     }
 
     internal static void pdFncData4(uint fnc, uint probe,
@@ -1001,7 +1001,7 @@ namespace IBM.Data.DB2Types
                                   uint t3, int s3, object d3,
                                   uint t4, int s4, object d4)
     {
-      Core.DB2Trace.PDData4(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4);
+      DB2Trace.PDData4(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4);
     }
 
     internal static void pdFncData5(uint fnc, uint probe,
@@ -1011,14 +1011,14 @@ namespace IBM.Data.DB2Types
                                   uint t4, int s4, object d4,
                                   uint t5, int s5, object d5)
     {
-      Core.DB2Trace.PDData5(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3,
+      DB2Trace.PDData5(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3,
                                          t4, s4, d4, t5, s5, d5);
     }
 
     internal static void pdFncStackTrace(uint fnc, uint probe)
     {
       // Uses the API id, not the function id, even though the name says Fnc.
-      Core.DB2Trace.PDStackTrace(NMP_API_ID(fnc), probe);
+      DB2Trace.PDStackTrace(NMP_API_ID(fnc), probe);
     }
 
     internal static void pdTraceCodePath(uint nbit)
