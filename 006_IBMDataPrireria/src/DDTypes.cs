@@ -138,7 +138,7 @@ namespace IBM.Data.Prireria
         /*Should always be the last value in this enumeration !*/
         Length,
 
-        // Type codes IfxParameter tests for; numbered after the last code of the model's DDTypes.
+        // Type codes IfxParameter tests for; numbered after the last code of IBM.Data.DB2.DDTypes.
         SQLDD_DATETIME = 136,
         SQLDD_DBSPECIFIC = 138
     }

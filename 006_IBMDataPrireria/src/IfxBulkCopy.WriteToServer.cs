@@ -5,7 +5,7 @@ using System.Security;
 
 namespace IBM.Data.Prireria
 {
-    // The copy of the submitted rows to the destination table, ported from the model's bulk copy.
+    // The copy of the submitted rows to the destination table.
     public sealed partial class IfxBulkCopy
     {
         // use submitted source (based on type provided) and copy to the destination table
@@ -749,7 +749,7 @@ namespace IBM.Data.Prireria
         }
  
 
-        #region Trace helpers (as the model's bulk copy has them)
+        #region Trace helpers
         internal static uint PD_TYPE_BOOL = 34;
         internal static uint PD_TYPE_STRING = 6;
         internal static uint PD_TYPE_SINT = 13;
@@ -764,7 +764,7 @@ namespace IBM.Data.Prireria
         private static void pdFncExit(uint fnc) { IfxTrace.PDExit(NMP_API_ID(fnc), 0, 0ul); }
         private static void pdFncData1(uint fnc, uint probe, uint t1, int s1, object d1) { IfxTrace.PDData1(NMP_API_ID(fnc), probe, t1, s1, d1); }
         private static void pdFncData2(uint fnc, uint probe, uint t1, int s1, object d1, uint t2, int s2, object d2) { IfxTrace.PDData2(NMP_API_ID(fnc), probe, t1, s1, d1, t2, s2, d2); }
-        // Code-path bits are not recorded (as in the model).
+        // Code-path bits are not recorded.
         private static void pdTraceCodePath(uint nbit) { }
         #endregion
     }

@@ -3,11 +3,10 @@ using System.Data;
 
 namespace IBM.Data.Prireria
 {
-	// The execute sequence of the call-level path: written from its callers in IfxCommand (the
-	// reader, non-query, page reader and result set paths), the native call shapes this provider
-	// declares (IfxExecDirectParameters, SQLExecDirectADONET) and the U2 twins in IfxCommand
-	// (ExecuteReaderObjectUci, ExecuteNonQueryObjectUci). Data-at-execute parameters go through
-	// StreamInputParameters.
+	// The execute sequence of the call-level path, for the reader, non-query, page reader and
+	// result set paths of IfxCommand, through IfxExecDirectParameters and SQLExecDirectADONET; a U2
+	// server takes ExecuteReaderObjectUci and ExecuteNonQueryObjectUci instead. Data-at-execute
+	// parameters go through StreamInputParameters.
 	public sealed partial class IfxCommand
 	{
 		internal IfxDataReader ExecuteReaderObject(CommandBehavior behavior, string method, IfxCursorType cursorType,

@@ -6,9 +6,9 @@ namespace IBM.Data.Prireria
     public sealed partial class IfxConnPool
     {
         /// <summary>
-        /// Switches a trusted connection to the end user of the connection string (ported from the
-        /// model's pool). The user and password are stored on the wrapper first; Open compares
-        /// them on later reuse to decide whether another switch is needed.
+        /// Switches a trusted connection to the end user of the connection string. The user and
+        /// password are stored on the wrapper first; Open compares them on later reuse to decide
+        /// whether another switch is needed.
         /// </summary>
         [SecuritySafeCritical]
         internal unsafe void SwitchUser(IfxConnWrapper pConn, IfxConnection conn)

@@ -23,7 +23,7 @@ namespace IBM.Data.Prireria
     public sealed class IfxConnection : DbConnection, ICloneable, IDbConnection, IDisposable
     {
         private static IfxConnPool g_ConnPool = new IfxConnPool();
-        // Demanded by IfxCommand before it executes (as the 004 model's connection holds it).
+        // Demanded by IfxCommand before it executes.
         internal static readonly IfxPermission IfxPermission = new IfxPermission();
         internal static uint ECF_ID_CAT_INTERNAL_API = 2u;
 

@@ -72,8 +72,8 @@ namespace IBM.Data.Prireria
         }
 
         /// <summary>
-        /// Returns the databases of the local catalog. The model adds the databases its
-        /// enumerator discovers on the network; that discovery is not part of this provider.
+        /// Returns the databases of the local catalog. Databases on the network are not
+        /// discovered.
         /// </summary>
         public override DataTable GetDataSources()
         {

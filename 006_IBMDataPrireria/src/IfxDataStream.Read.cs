@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 namespace IBM.Data.Prireria
 {
-   // The chunked reader of IfxDataStream, ported from the model's data stream.
+   // The chunked reader of IfxDataStream.
    internal partial class IfxDataStream
    {
    unsafe protected int Read(int iDataIndex, byte* pTargetBuffer, int iTargetIndex, int iBytesToRead)

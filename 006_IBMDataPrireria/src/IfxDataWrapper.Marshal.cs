@@ -4,8 +4,7 @@ using System.Security;
 
 namespace IBM.Data.Prireria
 {
-  // Marshalling of a wrapped value into a parameter's native buffer, ported from the model's
-  // data wrapper.
+  // Marshalling of a wrapped value into a parameter's native buffer.
   internal sealed partial class IfxDataWrapper
   {
     [ResourceExposure(ResourceScope.None)]

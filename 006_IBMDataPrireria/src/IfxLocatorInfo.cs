@@ -41,8 +41,8 @@ namespace IBM.Data.Prireria
       return sqlRetCode;
     }
 
-    // The Add methods (as the model's locator info has them) do not check capacity: the native
-    // list must have room for entry iUsed. Each entry is one type bit OR-ed with the unbound bit.
+    // The Add methods do not check capacity: the native list must have room for entry iUsed.
+    // Each entry is one type bit OR-ed with the unbound bit.
     internal unsafe void AddNullLocator()
     {
       m_pLocatorInfo->pLocatorList[m_pLocatorInfo->iUsed].uiLocatorValue = 0U;

@@ -145,8 +145,8 @@ namespace IBM.Data.Prireria
         *(int*)(void*)piIndicator  = iIndicator;
       }
     }
-    // Marks the value as data-at-execute (ported from the model's parameter info): the column
-    // number goes into the buffer and length and indicator become -2.
+    // Marks the value as data-at-execute: the column number goes into the buffer and length and
+    // indicator become -2.
     internal unsafe void SetDataAtExec(IfxParameterCollection paramColl, int allocSize)
     {
       // An input-output value keeps a buffer of its own, as large as given.

@@ -8,8 +8,8 @@ using DecimalContext = IBM.Data.DB2Types.DecimalContext;
 
 namespace IBM.Data.Prireria
 {
-    // Marshalling of a parameter value into its native buffer, and the data-at-execute streaming,
-    // ported from the model's parameter (without its array binding).
+    // Marshalling of a parameter value into its native buffer, and the data-at-execute streaming
+    // (no array binding).
     public sealed partial class IfxParameter
     {
 		[System.Security.SecuritySafeCritical]  // auto-generated
@@ -1323,7 +1323,7 @@ namespace IBM.Data.Prireria
 		}
  
     
-		#region Trace helpers (as the model's parameter has them)
+		#region Trace helpers
 		internal static uint PD_TYPE_BOOL = 34;
 		internal static uint PD_TYPE_STRING = 6;
 		internal static uint PD_TYPE_SINT = 13;
@@ -1342,7 +1342,7 @@ namespace IBM.Data.Prireria
 		private static void pdFncData2(uint fnc, uint probe, uint t1, int s1, object d1, uint t2, int s2, object d2) { IfxTrace.PDData2(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2); }
 		private static void pdFncData3(uint fnc, uint probe, uint t1, int s1, object d1, uint t2, int s2, object d2, uint t3, int s3, object d3) { IfxTrace.PDData3(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3); }
 		private static void pdFncData4(uint fnc, uint probe, uint t1, int s1, object d1, uint t2, int s2, object d2, uint t3, int s3, object d3, uint t4, int s4, object d4) { IfxTrace.PDData4(NMP_FNC_ID(fnc), probe, t1, s1, d1, t2, s2, d2, t3, s3, d3, t4, s4, d4); }
-		// Code-path bits are not recorded (as in the model).
+		// Code-path bits are not recorded.
 		private static void pdTraceCodePath(uint nbit) { }
 		#endregion
     }

@@ -385,7 +385,7 @@ namespace IBM.Data.Prireria
 
     public partial class IfxTrace
     {
-        // Public members of IfxString, as their twin numbers them (1644 to 1649, external API ids).
+        // Public members of IfxString (1644 to 1649, external API ids).
         internal static class ProbeIDs
         {
             internal const uint IfxString_Constructor = 0x1AA3066C;

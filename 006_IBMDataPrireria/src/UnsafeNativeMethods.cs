@@ -6,8 +6,7 @@ using db2UCDataInfoList = IBM.Data.DB2.db2UCDataInfoList;
 namespace IBM.Data.Prireria
 {
 	/// <summary>
-	/// Native entry points of the Prireria provider, ported from the model's UnsafeNativeMethods
-	/// with the library names of ExternDll.
+	/// Native entry points of the Prireria provider, in the libraries that ExternDll names.
 	/// </summary>
 	[SuppressUnmanagedCodeSecurity]
 	internal sealed class UnsafeNativeMethods
@@ -520,7 +519,7 @@ namespace IBM.Data.Prireria
 
 			#endregion Execution APIs
 
-			#region Entry points the Prireria callers use beyond the model's list
+			#region Diagnostics, database, package and configuration APIs
 
 			[DllImport(ExternDll.IfxAPP, CallingConvention = CallingConvention.StdCall)]
 			internal static extern short SQLGetDiagFieldW(Int16 HandleType, IntPtr Handle,
