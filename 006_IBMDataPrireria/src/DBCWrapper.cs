@@ -248,7 +248,7 @@ namespace IBM.Data.Prireria
       {
         // Rollback is requested on the connection handle. A failure is only traced, and the
         // transaction flag is still cleared below.
-        Ifx32.RETCODE retcode = (Ifx32.RETCODE)(UnsafeNativeMethods.Ifx32.SQLEndTran(2, _dbc, 1));
+        Ifx32.RETCODE retcode = (Ifx32.RETCODE)(UnsafeNativeMethods.Ifx32.SQLEndTran((short)Ifx32.SQL_HANDLE.DBC, _dbc, (short)Ifx32.SQL_TXN.ROLLBACK));
         if (retcode != Ifx32.RETCODE.SUCCESS)
         {
           ADP.TraceException(new Exception("Native call returned failure rc = " + retcode.ToString()));
@@ -256,7 +256,7 @@ namespace IBM.Data.Prireria
 
         // After the rollback the connection is put back into autocommit. This call can fail on its
         // own, and that failure is also only traced.
-        retcode = (Ifx32.RETCODE)(UnsafeNativeMethods.Ifx32.SQLSetConnectAttrW(_dbc, 102, (IntPtr)1, -5));
+        retcode = (Ifx32.RETCODE)(UnsafeNativeMethods.Ifx32.SQLSetConnectAttrW(_dbc, (int)Ifx32.SQL_ATTR.AUTOCOMMIT, (IntPtr)1, (int)Ifx32.SQL_IS.UINTEGER));
         if (retcode != Ifx32.RETCODE.SUCCESS)
         {
           ADP.TraceException(new Exception("Native call returned failure rc = " + retcode.ToString()));
@@ -312,7 +312,7 @@ namespace IBM.Data.Prireria
                 {
                   // Only the last free's return code survives into retcode. Earlier failures
                   // during the walk are overwritten.
-                  retcode = (Ifx32.RETCODE)(UnsafeNativeMethods.Ifx32.SQLFreeHandle(3, pOtherHstmtLink));
+                  retcode = (Ifx32.RETCODE)(UnsafeNativeMethods.Ifx32.SQLFreeHandle((short)Ifx32.SQL_HANDLE.STMT, pOtherHstmtLink));
                 }
               }
 

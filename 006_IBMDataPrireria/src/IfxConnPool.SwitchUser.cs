@@ -19,7 +19,7 @@ namespace IBM.Data.Prireria
             pConn._szTCEndUserUID = userid;
             pConn._szTCEndUserPwd = connSettingsPwd;
             fixed (char* chPtr = userid)
-                returnCode = (Ifx32.RETCODE)UnsafeNativeMethods.Ifx32.SQLSetConnectAttrW(pConn._hDbc, 2562, new IntPtr((void*)chPtr), userid.Length * 2);
+                returnCode = (Ifx32.RETCODE)UnsafeNativeMethods.Ifx32.SQLSetConnectAttrW(pConn._hDbc, (int)Ifx32.SQL_ATTR.TRUSTED_CONTEXT_USERID, new IntPtr((void*)chPtr), userid.Length * 2);
             if (returnCode != Ifx32.RETCODE.SUCCESS)
                 conn.HandleError(pConn._hDbc, Ifx32.SQL_HANDLE.DBC, returnCode);
             if (connSettingsPwd != null && connSettingsPwd.Length > 0)
@@ -33,7 +33,7 @@ namespace IBM.Data.Prireria
                         connSettingsPwd = connSettingsPwd.Substring(0, connSettingsPwd.Length - 1);
                 }
                 fixed (char* chPtr = connSettingsPwd)
-                    returnCode = (Ifx32.RETCODE)UnsafeNativeMethods.Ifx32.SQLSetConnectAttrW(pConn._hDbc, 2563, new IntPtr((void*)chPtr), connSettingsPwd.Length * 2);
+                    returnCode = (Ifx32.RETCODE)UnsafeNativeMethods.Ifx32.SQLSetConnectAttrW(pConn._hDbc, (int)Ifx32.SQL_ATTR.TRUSTED_CONTEXT_PASSWORD, new IntPtr((void*)chPtr), connSettingsPwd.Length * 2);
                 if (returnCode != Ifx32.RETCODE.SUCCESS)
                     conn.HandleError(pConn._hDbc, Ifx32.SQL_HANDLE.DBC, returnCode);
             }

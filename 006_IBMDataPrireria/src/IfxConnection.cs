@@ -447,7 +447,7 @@ namespace IBM.Data.Prireria
                     {
                         try
                         {
-                            retcode = (Ifx32.RETCODE)UnsafeNativeMethods.Ifx32.SQLSetConnectAttrW(_dbcWrapper._dbc, 2565, (IntPtr)(int)value, -6);
+                            retcode = (Ifx32.RETCODE)UnsafeNativeMethods.Ifx32.SQLSetConnectAttrW(_dbcWrapper._dbc, (int)Ifx32.SQL_ATTR.DECFLOAT_ROUNDING_MODE, (IntPtr)(int)value, (int)Ifx32.SQL_IS.INTEGER);
                         }
                         catch (Exception ex)
                         {
@@ -649,7 +649,7 @@ namespace IBM.Data.Prireria
                     {
                         try
                         {
-                            retcode = (Ifx32.RETCODE)UnsafeNativeMethods.Ifx32.SQLGetConnectAttrW(_dbcWrapper._dbc, 1281, _buffer.Ptr, _buffer.Length, out outputLength);
+                            retcode = (Ifx32.RETCODE)UnsafeNativeMethods.Ifx32.SQLGetConnectAttrW(_dbcWrapper._dbc, (int)Ifx32.SQL_ATTR.INFO_USERID, _buffer.Ptr, _buffer.Length, out outputLength);
                             if (retcode == Ifx32.RETCODE.SUCCESS || retcode == Ifx32.RETCODE.SUCCESS_WITH_INFO)
                             {
                                 result = Marshal.PtrToStringUni(_buffer.Ptr, outputLength / 2);
@@ -726,7 +726,7 @@ namespace IBM.Data.Prireria
                     {
                         try
                         {
-                            retcode = (Ifx32.RETCODE)UnsafeNativeMethods.Ifx32.SQLGetConnectAttrW(_dbcWrapper._dbc, 1282, _buffer.Ptr, _buffer.Length, out outputLength);
+                            retcode = (Ifx32.RETCODE)UnsafeNativeMethods.Ifx32.SQLGetConnectAttrW(_dbcWrapper._dbc, (int)Ifx32.SQL_ATTR.INFO_WRKSTNNAME, _buffer.Ptr, _buffer.Length, out outputLength);
                             if (retcode == Ifx32.RETCODE.SUCCESS || retcode == Ifx32.RETCODE.SUCCESS_WITH_INFO)
                             {
                                 result = Marshal.PtrToStringUni(_buffer.Ptr, outputLength / 2);
@@ -801,7 +801,7 @@ namespace IBM.Data.Prireria
                     {
                         try
                         {
-                            retcode = (Ifx32.RETCODE)UnsafeNativeMethods.Ifx32.SQLGetConnectAttrW(_dbcWrapper._dbc, 1283, _buffer.Ptr, _buffer.Length, out outputLength);
+                            retcode = (Ifx32.RETCODE)UnsafeNativeMethods.Ifx32.SQLGetConnectAttrW(_dbcWrapper._dbc, (int)Ifx32.SQL_ATTR.INFO_APPLNAME, _buffer.Ptr, _buffer.Length, out outputLength);
                             if (retcode == Ifx32.RETCODE.SUCCESS || retcode == Ifx32.RETCODE.SUCCESS_WITH_INFO)
                             {
                                 result = Marshal.PtrToStringUni(_buffer.Ptr, outputLength / 2);
@@ -1343,7 +1343,7 @@ namespace IBM.Data.Prireria
 
             int outputLength = 0;
             // The shared buffer is reused, so this overwrites whatever the last call left in it.
-            Ifx32.RETCODE retcode = (Ifx32.RETCODE)UnsafeNativeMethods.Ifx32.SQLGetConnectAttrW(_dbcWrapper._dbc, 1209, _buffer.Ptr, _buffer.Length, out outputLength);
+            Ifx32.RETCODE retcode = (Ifx32.RETCODE)UnsafeNativeMethods.Ifx32.SQLGetConnectAttrW(_dbcWrapper._dbc, (int)Ifx32.SQL_ATTR.CONNECTION_DEAD, _buffer.Ptr, _buffer.Length, out outputLength);
             // A successful read with a value of 1 in the first int of the buffer marks the
             // connection dead. That sets _bError, so the handle is released as failed.
             if ((retcode == Ifx32.RETCODE.SUCCESS || retcode == Ifx32.RETCODE.SUCCESS_WITH_INFO) && Marshal.ReadInt32(_buffer.Ptr) == 1)
@@ -2097,7 +2097,7 @@ namespace IBM.Data.Prireria
 
                 // A zero pointer is passed when iTxn is null, which clears the enlistment. That
                 // also clears _bIsEnlistedInDTC below.
-                retcode = (Ifx32.RETCODE)UnsafeNativeMethods.Ifx32.SQLSetConnectAttrW(_dbcWrapper._dbc, 1207, intPtr, 0);
+                retcode = (Ifx32.RETCODE)UnsafeNativeMethods.Ifx32.SQLSetConnectAttrW(_dbcWrapper._dbc, (int)Ifx32.SQL_ATTR.ENLIST_IN_DTC, intPtr, 0);
                 if (retcode != 0)
                 {
                     HandleError(_dbcWrapper._dbc, Ifx32.SQL_HANDLE.DBC, retcode);
@@ -2310,7 +2310,7 @@ namespace IBM.Data.Prireria
                             throw ODC.UnsupportedIsolationLevel(isolevel);
                     }
 
-                    retcode = (Ifx32.RETCODE)UnsafeNativeMethods.Ifx32.SQLSetConnectAttrW(value, 108, (IntPtr)(int)sqlIsolation, -6);
+                    retcode = (Ifx32.RETCODE)UnsafeNativeMethods.Ifx32.SQLSetConnectAttrW(value, (int)Ifx32.SQL_ATTR.TXN_ISOLATION, (IntPtr)(int)sqlIsolation, (int)Ifx32.SQL_IS.INTEGER);
                     if (retcode != 0)
                     {
                         // On failure the cached level is set to Unspecified, not left at the old
