@@ -34,7 +34,7 @@ namespace IBM.Data.Prireria
 			// object. Only the first 64 bytes, or fewer for a smaller buffer, are zeroed.
 			get {
 				if (_buffer == IntPtr.Zero) {
-					int rc = UnsafeNativeMethods.Ifx32.nmpAllocMem (_pool, (int) _bufferlen, ref _buffer);
+					int rc = UnsafeNativeMethods.Ifx32.nmpAllocMem (_pool, _bufferlen, ref _buffer);
 					if (rc != 0)
 					    throw ADP.TraceException(new OutOfMemoryException());
 					SafeNativeMethods.ZeroMemory(_buffer, Math.Min(64, _bufferlen));
@@ -60,7 +60,7 @@ namespace IBM.Data.Prireria
 				if (IntPtr.Zero != _buffer) {
 					if (_memowner) {
 						UnsafeNativeMethods.Ifx32.nmpFreeMem(_buffer);
-						int rc = UnsafeNativeMethods.Ifx32.nmpAllocMem (_pool, (int) cb, ref _buffer);
+						int rc = UnsafeNativeMethods.Ifx32.nmpAllocMem (_pool, cb, ref _buffer);
 						if (rc != 0)
 						    throw ADP.TraceException(new OutOfMemoryException());
 					}
@@ -116,7 +116,7 @@ namespace IBM.Data.Prireria
 									 (int) Marshal.ReadInt16 (pbuf, 6),
 									 (int) Marshal.ReadInt16 (pbuf, 8),
 									 (int) Marshal.ReadInt16 (pbuf, 10),
-									 (int) Marshal.ReadInt32 (pbuf, 12) / 1000000);
+									 Marshal.ReadInt32 (pbuf, 12) / 1000000);
 			case Ifx32.SQL_C.TYPE_DATE :
 				return new DateTime ((int) Marshal.ReadInt16 (pbuf, 0),
 									 (int) Marshal.ReadInt16 (pbuf, 2),
@@ -131,23 +131,21 @@ namespace IBM.Data.Prireria
 				// terminator.
 				if (cb<0)
 				{
-					String strUni = Marshal.PtrToStringUni(pbuf);
-					return strUni;
+					return Marshal.PtrToStringUni(pbuf);
 				}
 				// A non-negative cb is a byte count, halved to get UTF-16 chars. The cap leaves
 				// room for a 2-byte terminator: cb = 10 with Length = 8 gives min(5, 3) = 3 chars.
-				cb = Math.Min ((int) cb / 2, (int)(this.Length-2)/2) ;
-				return Marshal.PtrToStringUni (pbuf, (int) cb);
+				cb = Math.Min (cb / 2, (this.Length-2)/2) ;
+				return Marshal.PtrToStringUni (pbuf, cb);
             }
             case Ifx32.SQL_C.CHAR :
             case Ifx32.SQL_C.BINARY:
             {
 				if (sqlctype == Ifx32.SQL_C.CHAR && cb<0)
 				{
-					String strAnsi = Marshal.PtrToStringAnsi(pbuf);
-					return strAnsi; 
+					return Marshal.PtrToStringAnsi(pbuf);
 				}
-				cb = Math.Min ((int) cb, (int) Length);
+				cb = Math.Min (cb, Length);
 					byte[] ba = new byte[cb];
 					Marshal.Copy (pbuf, ba, 0, cb);
 				   return (ba);
@@ -178,11 +176,11 @@ namespace IBM.Data.Prireria
             	// Reads the same NUMERIC layout that MarshalToNative writes: only the low 12 of
             	// the 16 magnitude bytes are used, byte 2 equal to 0 means negative, and byte 1 is
             	// the scale.
-            	return new decimal ((int)Marshal.ReadInt32 (pbuf, 3),
-									(int)Marshal.ReadInt32 (pbuf, 7),
-									(int)Marshal.ReadInt32 (pbuf, 11),
+            	return new decimal (Marshal.ReadInt32 (pbuf, 3),
+									Marshal.ReadInt32 (pbuf, 7),
+									Marshal.ReadInt32 (pbuf, 11),
 									((int)Marshal.ReadByte (pbuf, 2) == 0),
-									(byte)Marshal.ReadByte (pbuf, 1));
+									Marshal.ReadByte (pbuf, 1));
             }
             default :
 				throw ODC.UnknownSQLCType (sqlctype);
@@ -309,13 +307,13 @@ namespace IBM.Data.Prireria
 			case Ifx32.SQL_C.NUMERIC : {
 				int[] bits = Decimal.GetBits ((decimal) value);
 				byte[] bytes = BitConverter.GetBytes(bits[3]);
-				Marshal.WriteByte (pbuf, (int) 0, precision);
-				Marshal.WriteByte (pbuf, (int) 1, bytes[2]);
-				Marshal.WriteByte (pbuf, (int) 2, (byte)((bytes[3] == 0) ? 1 : 0));
-				Marshal.WriteInt32 (pbuf, (int)3, bits[0]);
-				Marshal.WriteInt32 (pbuf, (int)7, bits[1]);
-				Marshal.WriteInt32 (pbuf, (int)11, bits[2]);
-				Marshal.WriteInt32 (pbuf, (int)15, (int) 0);
+				Marshal.WriteByte (pbuf, 0, precision);
+				Marshal.WriteByte (pbuf, 1, bytes[2]);
+				Marshal.WriteByte (pbuf, 2, (byte)((bytes[3] == 0) ? 1 : 0));
+				Marshal.WriteInt32 (pbuf, 3, bits[0]);
+				Marshal.WriteInt32 (pbuf, 7, bits[1]);
+				Marshal.WriteInt32 (pbuf, 11, bits[2]);
+				Marshal.WriteInt32 (pbuf, 15, 0);
 				break;
 			}
 			default :

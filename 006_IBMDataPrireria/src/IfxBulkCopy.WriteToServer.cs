@@ -688,7 +688,7 @@ namespace IBM.Data.Prireria
                         }
                         else if (typeof(String) == cType)
                         {
-                            cData = (object)m_curDataRow[columnIndex];
+                            cData = m_curDataRow[columnIndex];
                             if (null != cData)
                                 objSize = ((String)cData).Length * 2;
                         }

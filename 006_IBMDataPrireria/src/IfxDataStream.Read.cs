@@ -135,7 +135,7 @@ namespace IBM.Data.Prireria
                       (Int16)m_iCol,
                       (Int16)m_cType,
                       (IntPtr)pData,
-                      (Int32)m_iBufferSize,
+                      m_iBufferSize,
                       out iSQLGetDataLen); // Outlen, pcbValue
 
                // Truncation means the buffer was filled completely. The buffer size is
@@ -194,7 +194,7 @@ namespace IBM.Data.Prireria
                   (Int16)m_iCol,
                   (Int16)m_cType,
                   (IntPtr)(pTargetBuffer + iTargetIndex + iTargetPos),
-                  (Int32)iBytesToRead,
+                  iBytesToRead,
                   out iSQLGetDataLen);
            // Truncation means the caller's whole request was filled. Otherwise the out length
            // gives the bytes actually written.

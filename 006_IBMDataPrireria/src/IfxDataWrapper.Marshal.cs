@@ -50,7 +50,7 @@ namespace IBM.Data.Prireria
               fixed (char* chfixed = decimalString)
               {
                 for (int i = cValueLength - 1; i >= 0; i--)
-                  (dest)[i] = (char)chfixed[i];
+                  (dest)[i] = chfixed[i];
               }
               paramInfo.iDataLength = cValueLength * sizeof(char);
             }

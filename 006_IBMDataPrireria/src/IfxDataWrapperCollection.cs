@@ -445,7 +445,7 @@ namespace IBM.Data.Prireria
                             if (m_rgParamInfo != null)
                             {
                                 // First use the new set of buffers for the new parameters created
-                                byte* pAllocatedBuffer = (byte*)(IntPtr)m_pBlockBuffer;
+                                byte* pAllocatedBuffer = (byte*)m_pBlockBuffer;
                                 // pAllocatedBuffer is shared by both loops, so slices are handed
                                 // out from the highest index down. Together the loops visit each
                                 // index exactly once.
@@ -477,7 +477,7 @@ namespace IBM.Data.Prireria
                             else
                             {
                                 // Use the new set of buffers for the new parameters created
-                                byte* pAllocatedBuffer = (byte*)(IntPtr)m_pBlockBuffer;
+                                byte* pAllocatedBuffer = (byte*)m_pBlockBuffer;
                                 for (ii = newParamInfo.Length - 1; ii >= 0; ii--)
                                 {
                                     newParamInfo[ii].iIfxParamInfoSize = sizeof(IfxParamInfo);

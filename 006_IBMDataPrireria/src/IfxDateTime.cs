@@ -567,7 +567,7 @@ namespace IBM.Data.Prireria
 				else 
 				{
 					// Now you know its a Ifx Datatype so you can just use equality to compare the values
-					ret = (((IfxDateTime)this == (IfxDateTime)obj) ? true : false);
+					ret = ((this == (IfxDateTime)obj) ? true : false);
 
 				}
 			}

@@ -584,10 +584,10 @@ namespace IBM.Data.Prireria
         /// </summary>
         internal static uint NMP_API_ID(uint fnc)
         {
-            return ECF_ID_PACK((uint)PROD_ID,
-                               (uint)SQLT_NMP,
-                               (uint)ECF_ID_CAT_EXTERNAL_API,
-                               (uint)fnc);
+            return ECF_ID_PACK(PROD_ID,
+                               SQLT_NMP,
+                               ECF_ID_CAT_EXTERNAL_API,
+                               fnc);
         }
         /// <summary>
         /// Internal members are traced under the internal API category, 2. This keeps them apart
@@ -595,10 +595,10 @@ namespace IBM.Data.Prireria
         /// </summary>
         internal static uint NMP_FNC_ID(uint fnc)
         {
-            return ECF_ID_PACK((uint)PROD_ID,
-                               (uint)SQLT_NMP,
-                               (uint)ECF_ID_CAT_INTERNAL_API,
-                               (uint)fnc);
+            return ECF_ID_PACK(PROD_ID,
+                               SQLT_NMP,
+                               ECF_ID_CAT_INTERNAL_API,
+                               fnc);
         }
         #region Public API
         internal static void pdApiEntry(uint fnc)

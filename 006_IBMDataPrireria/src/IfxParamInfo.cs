@@ -50,7 +50,7 @@ namespace IBM.Data.Prireria
 
       // Advances the caller's cursor past this block so the next parameter can be carved from the
       // same native buffer.
-      pNativeBuffer = (byte*)(pNativeBuffer + (bufferSize + NATIVE_BUFFER_USE_SIZE));
+      pNativeBuffer = pNativeBuffer + (bufferSize + NATIVE_BUFFER_USE_SIZE);
     }
    
    

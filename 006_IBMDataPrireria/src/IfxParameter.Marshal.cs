@@ -234,7 +234,7 @@ namespace IBM.Data.Prireria
 						// For Ifx_IDS servers, Fix 59374
 						if (Parent.Connection != null && (Parent.Connection.eServerType == IfxServerTypes.Ifx_IDS || (int)Parent.Connection.eServerType == 0) )
 						{
-							IfxDateTime tm = (IfxDateTime)(IfxDateTime)m_oValue;
+							IfxDateTime tm = (IfxDateTime)m_oValue;
 							is24hour = tm.Is24hrFormat;
 							dt = tm.InternalDateTime;
 						}

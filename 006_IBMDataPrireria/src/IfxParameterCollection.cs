@@ -211,7 +211,7 @@ namespace IBM.Data.Prireria
           PD_TYPE_STRING, 0, value);
         OnSchemaChanging();
         RangeCheck(index);
-        Replace(index, (IfxParameter)value);
+        Replace(index, value);
         pdApiExit(420);
       }
     }
@@ -238,7 +238,7 @@ namespace IBM.Data.Prireria
           PD_TYPE_STRING, 0, value);
         int index = RangeCheck(parameterName);
         OnSchemaChanging();
-        Replace(index, (IfxParameter)value);
+        Replace(index, value);
         pdApiExit1(422, 0, PD_TYPE_SINT, 0, index);
       }
     }
@@ -760,7 +760,7 @@ namespace IBM.Data.Prireria
       for (int i = index + 1; i < items.Count; i++)
       {
         string paramName = items[i].ParameterName.ToUpperInvariant();
-        htParams[paramName] = (int)htParams[paramName] + 1;
+        htParams[paramName] = htParams[paramName] + 1;
       }
       this.BindingIsValid = false;
       pdApiExit(1733);
@@ -848,7 +848,7 @@ namespace IBM.Data.Prireria
       for (int i = index + 1; i < items.Count; i++)
       {
         string paramName = items[i].ParameterName.ToUpperInvariant();
-        htParams[paramName] = (int)htParams[paramName] - 1;
+        htParams[paramName] = htParams[paramName] - 1;
       }
       items.RemoveAt(index);
       this.BindingIsValid = false;
@@ -1113,7 +1113,7 @@ namespace IBM.Data.Prireria
     {
       // These trace exits pass no driver handle.
       ulong hDrvr = 0;
-      IfxTrace.PDExit(NMP_API_ID(fnc), (int)0, hDrvr);
+      IfxTrace.PDExit(NMP_API_ID(fnc), 0, hDrvr);
     }
 
     internal static void pdApiExitRC(uint fnc, int rc)
@@ -1125,7 +1125,7 @@ namespace IBM.Data.Prireria
     internal static void pdApiExit1(uint fnc, int rc, uint t1, int s1, object d1)
     {
       ulong hDrvr = 0;
-      IfxTrace.PDExit1(NMP_API_ID(fnc), (int)rc, hDrvr, t1, s1, d1);
+      IfxTrace.PDExit1(NMP_API_ID(fnc), rc, hDrvr, t1, s1, d1);
     }
 
     internal static void pdFncEntry(uint fnc)
@@ -1143,12 +1143,12 @@ namespace IBM.Data.Prireria
     internal static void pdFncExit(uint fnc)
     {
       ulong hDrvr = 0;
-      IfxTrace.PDExit(NMP_FNC_ID(fnc), (int)0, hDrvr);
+      IfxTrace.PDExit(NMP_FNC_ID(fnc), 0, hDrvr);
     }
 
     internal static void pdFncData1(uint fnc, uint probe, uint t1, int s1, object d1)
     {
-      IfxTrace.PDData1(NMP_FNC_ID(fnc), (uint)probe, t1, s1, d1);
+      IfxTrace.PDData1(NMP_FNC_ID(fnc), probe, t1, s1, d1);
     }
 
     #endregion

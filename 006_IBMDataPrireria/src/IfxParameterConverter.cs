@@ -156,11 +156,11 @@ namespace IBM.Data.Prireria
         internal static uint PD_TYPE_BOOL = 0x22;
         internal static uint PD_TYPE_STRING = 0x06;
         internal static uint NMP_FNC_ID(uint fnc) { return ECF_ID_PACK(PROD_ID, SQLT_NMP, ECF_ID_CAT_INTERNAL_API, fnc); }
-        internal static void pdFncEntry1(uint fnc, uint t1, int s1, Object oData1) { IfxTrace.PDEntry1(NMP_FNC_ID(fnc), t1, (int)s1, oData1); }
+        internal static void pdFncEntry1(uint fnc, uint t1, int s1, Object oData1) { IfxTrace.PDEntry1(NMP_FNC_ID(fnc), t1, s1, oData1); }
         /// <summary>
         /// Exit traces always pass a zero value as the third argument.
         /// </summary>
         internal static void pdFncExit(uint fnc) { ulong t = 0; IfxTrace.PDExit(NMP_FNC_ID(fnc), 0, t); }
-        internal static void pdFncExit1(uint fnc, int rc, uint t1, int s1, Object d1) { ulong t = 0; IfxTrace.PDExit1(NMP_FNC_ID(fnc), rc, t, t1, (int)s1, d1); }
+        internal static void pdFncExit1(uint fnc, int rc, uint t1, int s1, Object d1) { ulong t = 0; IfxTrace.PDExit1(NMP_FNC_ID(fnc), rc, t, t1, s1, d1); }
     }
 }
