@@ -2133,7 +2133,7 @@ namespace IBM.Data.Prireria
              // nullable type and its non-nullable form therefore share one reader at the even
              // index. The table has 0x86 entries, so a type code above 0x85 would index outside
              // it.
-             m_ReadMethodList[ddEntry.DDtype & 0xFFFE].Invoke(dataWrapper, ddEntry);
+             m_ReadMethodList[ddEntry.DDtype & (int)DDTypes.UNCODED_MASK].Invoke(dataWrapper, ddEntry);
         }
 
         [System.Security.SecuritySafeCritical]

@@ -4640,7 +4640,7 @@ namespace IBM.Data.Prireria
 					if (IsColumnUpdatable(column))
 					{
 						// The check below is for making sure you only set xml columns
-						if ((m_outputDD[column].DDtype & 0xFFFE) == 114)
+						if ((m_outputDD[column].DDtype & (int)DDTypes.UNCODED_MASK) == (int)DDTypes.SQLDD_XMLSTR_EXTENC)
 						{
 							m_dataWrappers[column].SetIfxXmlValueChecked(value);
 						} 

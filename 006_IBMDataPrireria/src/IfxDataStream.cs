@@ -42,7 +42,7 @@ namespace IBM.Data.Prireria
          
          // Clearing the lowest bit lets both values of a type pair map to the same DDTypes member
          // before the comparison below.
-         DDTypes ddType = (DDTypes)(ddTypeIn & 0xFFFE);
+         DDTypes ddType = (DDTypes)(ddTypeIn & (int)DDTypes.UNCODED_MASK);
          
          // Depending upon the data type of the column, the data can be returned to the application as 
          // converted data or in raw form. 

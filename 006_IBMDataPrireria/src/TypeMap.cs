@@ -159,7 +159,7 @@ namespace IBM.Data.Prireria {
 		{
 			// Clears bit 0 and every bit above 15 before matching, so codes that differ only in
 			// bit 0 reach the same case. For example, 0x01C5 is matched as 0x01C4.
-			ddType &= (DDTypes)0xFFFE;
+			ddType &= DDTypes.UNCODED_MASK;
 			switch(ddType)
 			{
 			case DDTypes.SQLDD_INT4_BE		         :
