@@ -38,10 +38,10 @@ namespace IBM.Data.Prireria
 					// Key columns are described on their own statement handle.
 					IntPtr keyinfostmt = ((behavior & CommandBehavior.KeyInfo) != 0) ? GetKeyInfoStatementHandle() : IntPtr.Zero;
 					ExecuteStatement(stmt, behavior, cursorType, maxRows, false, method, out int iCursorType, out int bfFlags);
-					// The cursor the statement got, updatable when bit 2 of its flags says so, as NextResult
+					// The cursor the statement got, updatable when its flags say so, as NextResult
 					// sets them for the later results.
 					dataReader = new IfxDataReader(stmt, keyinfostmt, this, behavior, _cmdWrapper, (IfxCursorType)iCursorType, skipDeleted, isResultSet);
-					dataReader.Updatable = (bfFlags & 2) == 2;
+					dataReader.Updatable = (bfFlags & (int)CLI_EXECDIRECT_FLAGS.UPDATABLE) != 0;
 					// The command builder reads the columns of the first result from here, as NextResult
 					// sets them for the later ones.
 					ReaderColumnDDInfo = dataReader.ColumnDDInfo;
