@@ -670,6 +670,10 @@ public class DB2Tests : IDisposable
         Assert.Equal(new object[] { "apple", "pear" }, ds.Tables["FRUIT"].Select().Select(row => row["name"]));
         XPathNavigator doc = new DB2XmlAdapter(conn).FillSQL("SELECT id, name FROM fruit FOR XML AUTO, XMLDATA").CreateNavigator();
         Assert.Equal(2.0, doc.Evaluate("count(//FRUIT)"));
+        // the XMLDATA schema gives each column an AttributeType entry with its name and type (its attributes were all named AttributeType), so it can be written out
+        doc = new DB2XmlAdapter(conn).FillSQL("SELECT id, name, price, stock FROM fruit FOR XML AUTO, XMLDATA").CreateNavigator();
+        Assert.Equal("System.Int32 System.String System.Double System.Int64", string.Join(" ", new[] { "id", "name", "price", "stock" }.Select(c => doc.Evaluate("string(//AttributeType[@name='" + c + "']/@type)"))));
+        Assert.Contains("name=\"apple\"", doc.OuterXml);
         // ReadOuterXml moves past the row, escapes its values and leaves out nulls
         Run("UPDATE fruit SET name = 'Bed & Breakfast' WHERE id = 2");
         Run("INSERT INTO fruit (id) VALUES (3)");

@@ -288,6 +288,10 @@ public class PrireriaNativeTests : IDisposable
             Assert.Equal("Bed & Breakfast", nav.Evaluate("string(//PORT[@id='2']/@city)"));
             Assert.Equal(4.0, nav.Evaluate("count(//PORT)"));
         }
+        // the XMLDATA schema gives each column an AttributeType entry with its name and type (its attributes were all named AttributeType)
+        Run("INSERT INTO fruit VALUES (?, ?, ?, ?)", 1, "apple", 0.5, 10L);
+        System.Xml.XPath.XPathNavigator schema = new IfxXmlAdapter(conn).FillSQL("SELECT id, name, price, stock FROM fruit FOR XML AUTO, XMLDATA").CreateNavigator();
+        Assert.Equal("System.Int32 System.String System.Double System.Int64", string.Join(" ", new[] { "id", "name", "price", "stock" }.Select(c => schema.Evaluate("string(//AttributeType[@name='" + c + "']/@type)"))));
     }
 
     [Fact]

@@ -72,9 +72,13 @@ namespace IBM.Data.Prireria
 						else {
 							IfxTrace.FncData(340, 5, _currentSchemaPos);
 							// In schema mode _currentSchemaPos selects the element: 0 is Root, 1
-							// is ElementType, and 2 or more stands for column pos-2.
-							if (_currentSchemaPos == 1) {
+							// is ElementType, and 2 or more stands for column pos-2, whose
+							// attributes 1 and 2 are its name and type.
+							if (_currentSchemaPos == 1 || _currentAttributeIndex == 1) {
 								Result = "name";
+							}
+							else if (_currentAttributeIndex == 2) {
+								Result = "type";
 							}
 							else { // _schemaPos > 1
 								Result = "AttributeType";
@@ -94,7 +98,7 @@ namespace IBM.Data.Prireria
 								Result = "ElementType";
 							}
 							else { // _currentSchemaPos > 1
-								Result = "name";
+								Result = "AttributeType";
 							}
 						}
 					}

@@ -540,9 +540,11 @@ namespace IBM.Data.DB2
             {
               DB2Trace.FncData( 338, 5, _currentSchemaPos );
               // Inside the schema, position 1 names its attribute "name", and every later position
-              // uses "AttributeType" for all attributes.
-              if ( _currentSchemaPos == 1 )
+              // names attribute 1 (the column name) "name" and attribute 2 (its type) "type".
+              if ( _currentSchemaPos == 1 || _currentAttributeIndex == 1 )
                 rc = "name";
+              else if ( _currentAttributeIndex == 2 )
+                rc = "type";
               else
                 rc = "AttributeType";
             }
@@ -562,7 +564,7 @@ namespace IBM.Data.DB2
               else if ( _currentSchemaPos == 1 )
                 rc = "ElementType";
               else
-                rc = "name";
+                rc = "AttributeType";
             }
           }
 

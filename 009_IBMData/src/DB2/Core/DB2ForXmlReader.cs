@@ -88,10 +88,15 @@ namespace IBM.Data.DB2
               pdApiData1(342u, 5u, PD_TYPE_STRING, 0, _currentSchemaPos);
 
               // Position 1 is the element type node, whose single attribute is "name"; column
-              // entries at 2 and above report "AttributeType" for every attribute.
-              if (_currentSchemaPos == 1)
+              // entries at 2 and above name attribute 1 (the column name) "name" and attribute 2
+              // (its type) "type".
+              if (_currentSchemaPos == 1 || _currentAttributeIndex == 1)
               {
                 sRet = "name";
+              }
+              else if (_currentAttributeIndex == 2)
+              {
+                sRet = "type";
               }
               else // >=2
               {
@@ -118,7 +123,7 @@ namespace IBM.Data.DB2
             }
             else // >=2
             {
-              sRet = "name";
+              sRet = "AttributeType";
             }
           }
         }
