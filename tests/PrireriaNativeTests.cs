@@ -292,6 +292,8 @@ public class PrireriaNativeTests : IDisposable
         Run("INSERT INTO fruit VALUES (?, ?, ?, ?)", 1, "apple", 0.5, 10L);
         System.Xml.XPath.XPathNavigator schema = new IfxXmlAdapter(conn).FillSQL("SELECT id, name, price, stock FROM fruit FOR XML AUTO, XMLDATA").CreateNavigator();
         Assert.Equal("System.Int32 System.String System.Double System.Int64", string.Join(" ", new[] { "id", "name", "price", "stock" }.Select(c => schema.Evaluate("string(//AttributeType[@name='" + c + "']/@type)"))));
+        // and no filler attributes past the third column (they repeated a name, so it could not be written out)
+        Assert.Contains("name=\"apple\"", schema.OuterXml);
     }
 
     [Fact]

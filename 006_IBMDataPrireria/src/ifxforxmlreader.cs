@@ -325,7 +325,7 @@ namespace IBM.Data.Prireria
 							Result = true;   
 						}
 					}
-					else if (_currentSchemaPos <= 4)
+					else if (_currentSchemaPos <= _schemaRows + 1)
 					{
 						if (_currentAttributeIndex < 2) {
 							_currentAttributeIndex++;
