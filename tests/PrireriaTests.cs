@@ -98,6 +98,9 @@ namespace BackEnd.Tests
                     Assert.Equal(7.25m, reader.GetDecimal(2));
                     Assert.False(reader.Read());
                 }
+                // text holding "call" runs again (its second run sent an empty statement)
+                cmd.CommandText = "UPDATE ITEMS SET PRICE = 7.25 WHERE NAME <> 'recall'";
+                Assert.Equal(new[] { 1, 1 }, new[] { cmd.ExecuteNonQuery(), cmd.ExecuteNonQuery() });
                 cmd.CommandText = "CREATE TABLE EVENTS (DATA VARBINARY(4), NAME VARCHAR(10), AT TIMESTAMP)";
                 cmd.ExecuteNonQuery();
                 cmd.CommandText = "INSERT INTO EVENTS VALUES (?, 'start', ?)";

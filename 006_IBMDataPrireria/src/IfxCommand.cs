@@ -1013,16 +1013,16 @@ namespace IBM.Data.Prireria
 			{
                 String preparedString = String.Empty;
 
-                // Text containing "call" in either case is scanned as written. As in the reader
-                // path, preparedString stays empty once the adjusted text has been cached.
+                // Text containing "call" in either case is scanned as written. Later runs use the
+                // cached adjusted text.
                 if (_cmdText.IndexOf("call") != -1 || _cmdText.IndexOf("CALL") != -1)
                 {
                     if (_szAdjustedCommandText == null)
                     {
                         IfxStmtType stmtType;
                         ScanCommandText(_cmdText, out _szAdjustedCommandText, out stmtType, out _bRetValFound, out _namedParamList);
-                        preparedString = _szAdjustedCommandText;
                     }
+                    preparedString = _szAdjustedCommandText;
                 }
                 else
                 {
