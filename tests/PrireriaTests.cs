@@ -98,9 +98,18 @@ namespace BackEnd.Tests
                     Assert.Equal(7.25m, reader.GetDecimal(2));
                     Assert.False(reader.Read());
                 }
-                // text holding "call" runs again (its second run sent an empty statement)
+                // text holding "call" runs again, and so does a stored procedure written with CALL (each second run sent an empty statement)
                 cmd.CommandText = "UPDATE ITEMS SET PRICE = 7.25 WHERE NAME <> 'recall'";
                 Assert.Equal(new[] { 1, 1 }, new[] { cmd.ExecuteNonQuery(), cmd.ExecuteNonQuery() });
+                IfxCommand call = conn.CreateCommand();
+                call.CommandType = CommandType.StoredProcedure;
+                call.CommandText = "call *HS.OLEDBINFO('ACCTS', '', '', '', '', '1', '', 0, 1)";
+                for (int run = 0; run < 2; run++)
+                    using (IfxDataReader reader = call.ExecuteReader())
+                    {
+                        Assert.True(reader.Read());
+                        Assert.Equal("ifxjob", reader.GetString(0));
+                    }
                 cmd.CommandText = "CREATE TABLE EVENTS (DATA VARBINARY(4), NAME VARCHAR(10), AT TIMESTAMP)";
                 cmd.ExecuteNonQuery();
                 cmd.CommandText = "INSERT INTO EVENTS VALUES (?, 'start', ?)";

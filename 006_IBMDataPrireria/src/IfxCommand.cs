@@ -952,16 +952,15 @@ namespace IBM.Data.Prireria
 				if (this.CommandType == CommandType.StoredProcedure)
 				{
 					// A stored procedure whose text already contains CALL is scanned as written,
-					// without building a call. Only the first scan sets preparedString; later runs
-					// pass an empty string.
+					// without building a call. The scan is cached, and later runs use the cached text.
 					if (_cmdText.Contains("CALL") || _cmdText.Contains("call"))
 					{
 						if (_szAdjustedCommandText == null)
 						{
 							IfxStmtType stmtType;
 							ScanCommandText(_cmdText, out _szAdjustedCommandText, out stmtType, out _bRetValFound, out _namedParamList);
-							preparedString = _szAdjustedCommandText;
 						}
+						preparedString = _szAdjustedCommandText;
 					}
 					else
 					{
