@@ -269,6 +269,19 @@ public class PrireriaNativeTests : IDisposable
         using (XmlReader r = cmd.ExecuteXmlReader())
             doc.Load(r);
         Assert.Equal("Bed & Breakfast", doc.DocumentElement.GetAttribute("city"));
+        // a command runs FOR XML again, also after a plain execute of its text, which is refused before and after
+        // (the text stayed cut after the first run, and the cached scan kept the whole text)
+        using (IfxCommand cmd = new IfxCommand("SELECT id, city FROM port WHERE id = 2 FOR XML AUTO", conn))
+        {
+            Assert.Throws<IfxException>(() => cmd.ExecuteReader());
+            for (int run = 0; run < 2; run++)
+                using (XmlReader r = cmd.ExecuteXmlReader())
+                {
+                    r.MoveToContent();
+                    Assert.Equal("<port id=\"2\" city=\"Bed &amp; Breakfast\" />", r.ReadOuterXml());
+                }
+            Assert.Throws<IfxException>(() => cmd.ExecuteReader());
+        }
         DataSet ds = new DataSet();
         using (IfxCommand cmd = new IfxCommand("SELECT id, city FROM port FOR XML AUTO", conn))
         using (XmlReader r = cmd.ExecuteXmlReader())

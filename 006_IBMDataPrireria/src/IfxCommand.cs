@@ -1187,15 +1187,17 @@ namespace IBM.Data.Prireria
 
 			if (!_connection._connSettings._bIsU2ServerType)
 			{
+				string cmdText = _cmdText;
 				if (!_bIsXmlCommand)
 				{
-					// A trailing "FOR XML" clause is cut from the command text stored in _cmdText,
-					// which changes the command permanently, and the reader formats the XML on the
-					// client. "xmldata" after it also asks for a schema.
+					// A trailing "FOR XML" clause is cut from the command text for this execute
+					// only, and the text and its scan are given back after it; the reader formats
+					// the XML on the client. "xmldata" after it also asks for a schema.
 					int iFORXML = trimmedCommandText.IndexOf("for xml");
 					if (iFORXML != -1)
 					{
 						_cmdText = _cmdText.Substring(0, iFORXML);
+						_szAdjustedCommandText = null;
 						bServerFormat=true;
 						if (trimmedCommandText.IndexOf("xmldata", iFORXML) != -1) 
 						{
@@ -1204,7 +1206,17 @@ namespace IBM.Data.Prireria
 					}
 				}
 
-				IfxDataReader ifxReader = ExecuteReaderObject(CommandBehavior.Default,"ExecuteXmlReader"); 
+				IfxDataReader ifxReader;
+				try
+				{
+					ifxReader = ExecuteReaderObject(CommandBehavior.Default,"ExecuteXmlReader"); 
+				}
+				finally
+				{
+					_cmdText = cmdText;
+					if (bServerFormat)
+						_szAdjustedCommandText = null;
+				}
 
 				if (_xmlRoot!= null) 
 				{
@@ -1461,9 +1473,9 @@ namespace IBM.Data.Prireria
 
 		internal string AdjustedCommandText {
 			get { 
-				// The scan result is cached until CommandText changes, because the scan can remove
-				// replaced parameters from the collection and fills _namedParamList and
-				// _bRetValFound.
+				// The scan result is cached until CommandText changes or ExecuteXmlReader cuts a FOR
+				// XML clause, because the scan can remove replaced parameters from the collection
+				// and fills _namedParamList and _bRetValFound.
 				if (_szAdjustedCommandText == null) {
 					IfxStmtType stmtType;
 					ScanCommandText(ConstructedCommandText, 

@@ -1029,7 +1029,7 @@ namespace IBM.Data.DB2
 			int iFindSubstring;
 
 			// Everything from "for xml" on is cut off the command text for this execute, and the
-			// text is given back after it. "xmldata" after it turns on schema output.
+			// text and its scan are given back after it. "xmldata" after it turns on schema output.
 			string cmdText = _cmdText;
 			if (!this._bIsXmlCommand)
 			{
@@ -1037,6 +1037,7 @@ namespace IBM.Data.DB2
 				if (iFindSubstring != -1)
 				{
 					this._cmdText = this._cmdText.Substring(0, iFindSubstring);
+					_szAdjustedCommandText = null;
 					bChopForXML = true;
 					if (lowerCaseCmdText.IndexOf("xmldata", iFindSubstring) != -1)
 						bXmlData = true;
@@ -1051,6 +1052,8 @@ namespace IBM.Data.DB2
 			finally
 			{
 				_cmdText = cmdText;
+				if (bChopForXML)
+					_szAdjustedCommandText = null;
 			}
 			if (_xmlRoot != null)
 			{
@@ -1244,8 +1247,9 @@ namespace IBM.Data.DB2
 										{
 			get
 			{
-				// Scanned once and cached. Setting CommandText clears this cache. Changing
-				// CommandType or the parameters does not clear it.
+				// Scanned once and cached. Setting CommandText, or ExecuteXmlReader cutting a FOR
+				// XML clause, clears this cache. Changing CommandType or the parameters does not
+				// clear it.
 				if (_szAdjustedCommandText == null)
 				{
 					ScanCommandText(ConstructedCommandText, out _szAdjustedCommandText,
