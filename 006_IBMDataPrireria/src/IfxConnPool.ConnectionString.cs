@@ -193,8 +193,8 @@ namespace IBM.Data.Prireria
               }
               else
               {
-                value = value + ";port=50000";
                 server = value;
+                value = value + ";port=50000";
                 port = "50000";
               }
               tokenHandle.Append("protocol=tcpip;hostname=" + value + ";");
