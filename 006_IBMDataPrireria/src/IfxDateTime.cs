@@ -288,7 +288,7 @@ namespace IBM.Data.Prireria
 		        
 				temp1 += (long)((pInputBuffer[23 + 2] - '0') * 100);
 
-				m_dtvalue_.AddTicks(temp1);
+				m_dtvalue_ = m_dtvalue_.AddTicks(temp1);
 
 				string sFormat = "D6";
 				m_fraction = temp1.ToString(sFormat);
