@@ -381,6 +381,10 @@ public class DB2Tests : IDisposable
             Assert.Equal("XML", reader.GetDataTypeName(0));
             Assert.EndsWith("<item id=\"1\">pear</item>", reader.GetDB2Xml(0).GetString());
         }
+        DB2Xml held = new DB2Xml(System.Text.Encoding.UTF8.GetBytes("<a/>"), true);   // cached text, then new bytes attached
+        Assert.Equal("<a/>", held.GetString());
+        held.Attach(System.Text.Encoding.UTF8.GetBytes("<b/>"), true);
+        Assert.Equal("<b/>", held.GetString());
         // the command's root tag wraps a column read as a stream in small pieces, each at an offset
         Run("CREATE TABLE page (body BLOB(100))");
         Run("INSERT INTO page VALUES (?)", new byte[] { 0xFF, 0xFE }.Concat(System.Text.Encoding.Unicode.GetBytes("<a/>")).ToArray());

@@ -95,11 +95,13 @@ namespace IBM.Data.DB2Types
     }
 
     /// <summary>
-    /// Replaces the bytes without touching m_getFunctionUsed, m_iLastPos or m_stream.
+    /// Replaces the bytes and drops the string memoised from the old ones, without touching
+    /// m_getFunctionUsed, m_iLastPos or m_stream.
     /// </summary>
     internal void Attach(byte[] inputValue, bool cacheData)
     {
       m_value = inputValue;
+      m_stringValue = null;
       m_cacheData = cacheData;
 
       if(inputValue != null)

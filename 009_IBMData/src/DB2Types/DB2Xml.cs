@@ -125,9 +125,11 @@ namespace IBM.Data.DB2Types
     //Added for udt::read
     internal void Attach(byte[] inputValue, bool cacheData)
     {
-      // Replaces only the bytes, the cache flag and the null flag. The stream, the get-function
-      // state and the last read position are left unchanged.
+      // Replaces the bytes, the cache flag and the null flag, and drops the string memoised from
+      // the old bytes. The stream, the get-function state and the last read position are left
+      // unchanged.
       m_value = inputValue;
+      m_stringValue = null;
       m_cacheData = cacheData;
 
       if (inputValue != null)
