@@ -528,6 +528,22 @@ public class DB2Tests : IDisposable
     }
 
     [Fact]
+    public void AnXmlSchemaSetReadsAnImportOutsideTheRepositoryForASchemaWithoutLocation()
+    {
+        string c = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xsd"), xs = "<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema' targetNamespace=";
+        File.WriteAllText(c, xs + "'urn:c'/>");
+        Run("CREATE TABLE syscat.xsrobjectcomponents (objectid BIGINT, objectschema VARCHAR(9), objectname VARCHAR(9), targetnamespace VARCHAR(99), schemalocation VARCHAR(99), componentid BIGINT, component BLOB(9999))");
+        Run("CREATE TABLE syscat.xsrobjecthierarchies (objectid BIGINT, componentid BIGINT, htype CHAR(1))");
+        Run("INSERT INTO syscat.xsrobjecthierarchies VALUES (1, 1, 'P'), (1, 2, 'D')");
+        Run("INSERT INTO syscat.xsrobjectcomponents VALUES (1, 'S', 'PO', 'urn:a', NULL, 1, ?), (1, 'S', 'PO', 'urn:x', 'http://h/x.xsd', 2, ?)",
+            System.Text.Encoding.UTF8.GetBytes(xs + "'urn:a'><xs:import namespace='urn:c' schemaLocation='" + new Uri(c).AbsoluteUri + "'/></xs:schema>"),
+            System.Text.Encoding.UTF8.GetBytes(xs + "'urn:x'/>"));
+        Assert.True(conn.GetXmlSchemaSet("S", "PO").Contains("urn:c"));
+        File.Delete(c);
+        File.Delete(Path.Combine(Path.GetDirectoryName(file), "." + Path.GetFileName(file) + ".syscat"));
+    }
+
+    [Fact]
     public void GetSchemaAnswersTheCatalogCollectionsFromTheDatabase()
     {
         string me = conn.UserId.ToUpper();

@@ -920,19 +920,24 @@ internal sealed class DB2Resolver : XmlUrlResolver
                 else
                 {   // location imported was relative to the path of the current doc
                     string culpritDocForThePath = _currentComponent._schemaLocation;
-                    Uri baseUriForCurrent = new Uri(culpritDocForThePath.Substring(0, culpritDocForThePath.LastIndexOf("/")));
-                    // The relative string used here is the one saved by the latest ResolveUri
-                    // call, so ResolveUri must run before GetEntity for the same import, or this
-                    // matches against a stale or null location.
-                    Uri absoluteUriForCurrent = base.ResolveUri(baseUriForCurrent, _currentRelativeUriString);
-
-                    // This third test ignores case, while the two tests above use
-                    // invariant-culture comparison, so a stored location can match here when it
-                    // fails both earlier tests on case alone.
-                    if (string.Compare(xsrc._schemaLocation, absoluteUriForCurrent.AbsoluteUri, StringComparison.OrdinalIgnoreCase) == 0)
+                    Uri baseUriForCurrent;
+                    // A current location with no slash, or whose path is not an absolute URI, gives
+                    // no base to resolve against, so this third test is simply not passed.
+                    if (culpritDocForThePath.LastIndexOf("/") >= 0 && Uri.TryCreate(culpritDocForThePath.Substring(0, culpritDocForThePath.LastIndexOf("/")), UriKind.Absolute, out baseUriForCurrent))
                     {
-                        pdTraceCodePath(3);
-                        pass = 3;
+                        // The relative string used here is the one saved by the latest ResolveUri
+                        // call, so ResolveUri must run before GetEntity for the same import, or this
+                        // matches against a stale or null location.
+                        Uri absoluteUriForCurrent = base.ResolveUri(baseUriForCurrent, _currentRelativeUriString);
+
+                        // This third test ignores case, while the two tests above use
+                        // invariant-culture comparison, so a stored location can match here when it
+                        // fails both earlier tests on case alone.
+                        if (string.Compare(xsrc._schemaLocation, absoluteUriForCurrent.AbsoluteUri, StringComparison.OrdinalIgnoreCase) == 0)
+                        {
+                            pdTraceCodePath(3);
+                            pass = 3;
+                        }
                     }
                 }
 
