@@ -149,16 +149,20 @@ namespace IBM.Data.Prireria {
                 }
                 else {
                     string baseLocation = _currentComponent._schemaLocation;
-                    Uri newUri =
-                        new Uri(baseLocation.Substring(0, baseLocation.LastIndexOf("/")));
-                    Uri tapuri = base.ResolveUri(
-                        newUri, _currentRelativeUriString);
-                    if (String.Compare(component._schemaLocation,
-                        tapuri.AbsoluteUri, true) == 0) {
-                        if (IfxTrace.IsTraceOn()) {
-                            traceFlags |= 4ul;
+                    Uri newUri;
+                    // A location with no slash, or whose path is not an absolute URI, gives no
+                    // base to resolve against, so this third test is simply not passed.
+                    if (baseLocation.LastIndexOf("/") >= 0 &&
+                        Uri.TryCreate(baseLocation.Substring(0, baseLocation.LastIndexOf("/")), UriKind.Absolute, out newUri)) {
+                        Uri tapuri = base.ResolveUri(
+                            newUri, _currentRelativeUriString);
+                        if (String.Compare(component._schemaLocation,
+                            tapuri.AbsoluteUri, true) == 0) {
+                            if (IfxTrace.IsTraceOn()) {
+                                traceFlags |= 4ul;
+                            }
+                            foundEntity = 3;
                         }
-                        foundEntity = 3;
                     }
                 }
                 if (foundEntity > 0) {

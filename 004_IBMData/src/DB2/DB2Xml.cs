@@ -1045,14 +1045,18 @@ namespace IBM.Data.DB2
           {
             string baseUri = _currentComponent._schemaLocation;
           
-            Uri currentBaseUri = new Uri(baseUri.Substring(0, baseUri.LastIndexOf("/")));
-
-            Uri resolvedUri = base.ResolveUri(currentBaseUri, _currentRelativeUriString);
-            if(String.Compare(xsrComponent._schemaLocation, resolvedUri.AbsoluteUri, true) == 0)
+            Uri currentBaseUri;
+            // A location with no slash, or whose path is not an absolute URI, gives no base to
+            // resolve against, so this third test is simply not passed.
+            if (baseUri.LastIndexOf("/") >= 0 && Uri.TryCreate(baseUri.Substring(0, baseUri.LastIndexOf("/")), UriKind.Absolute, out currentBaseUri))
             {
-              if ( bTrace )
-                bRc |= 4;
-              location = 3;
+              Uri resolvedUri = base.ResolveUri(currentBaseUri, _currentRelativeUriString);
+              if(String.Compare(xsrComponent._schemaLocation, resolvedUri.AbsoluteUri, true) == 0)
+              {
+                if ( bTrace )
+                  bRc |= 4;
+                location = 3;
+              }
             }
           }
 
