@@ -101,8 +101,9 @@ namespace IBM.Data.Prireria
 			ulong ifxtrc = 0;
 			if (bTrace) IfxTrace.PDEntry(IfxTraceEvent.IfxUpdatableRecord_Dispose);
 
-            // Disposing the record also disposes the reader it came from. After this, every member
-            // that forwards to m_dataReader depends on how the reader behaves once disposed.
+            // Disposing the record disposes its own reader (CreateRecord makes one); the result
+            // set's reader stays open. After this, every member that forwards to m_dataReader
+            // depends on how the reader behaves once disposed.
             m_dataReader.Dispose();
 
 			if (bTrace) IfxTrace.PDExit(IfxTraceEvent.IfxUpdatableRecord_Dispose, 0, ifxtrc);

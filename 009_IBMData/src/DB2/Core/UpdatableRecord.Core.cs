@@ -20,8 +20,8 @@ namespace IBM.Data.DB2
     //
     DB2ResultSet m_creator;
     /// <summary>
-    /// The reader, descriptor, wrappers and metadata are shared with the reader and are not owned
-    /// copies.
+    /// The reader is the record's own (CreateRecord makes one); its descriptors and metadata are
+    /// the result set's reader's and are not owned copies.
     /// </summary>
     private DB2DataReader m_dataReader;
     private string m_quotedBaseTableName;
@@ -88,8 +88,8 @@ namespace IBM.Data.DB2
 
     #region IDisposable
     /// <summary>
-    /// Disposing the record disposes the shared data reader too. The result set that created this
-    /// record then works on a disposed reader.
+    /// Disposing the record disposes its own data reader. The result set's reader, whose
+    /// descriptors and metadata it shares, stays open.
     /// </summary>
     public void Dispose ()
     {
