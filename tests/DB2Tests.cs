@@ -961,6 +961,7 @@ public class DB2Tests : IDisposable
         try
         {
             Assert.Contains(name.ToUpper(), DB2Enumerator.EnumerateDBs().Cast<string>());
+            Assert.Equal("myhost", DB2Enumerator.EnumerateDBs("myhost:50001").Cast<DB2Enumerator.DB2EnumDatabase>().First().InstanceName);
         }
         finally
         {

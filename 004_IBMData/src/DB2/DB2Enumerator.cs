@@ -439,7 +439,7 @@ namespace IBM.Data.DB2
                 szServer = szServer.Substring(0, index);
             }
             else
-                instance.szInstanceName = instance.szHost;
+                instance.szInstanceName = szServer.Split(':')[0];
             DB2Trace.FncData(FUNC_ENUM_DBS_W_ARGS, 22, instance.szInstanceName);
 
             index = szServer.IndexOf(':');
