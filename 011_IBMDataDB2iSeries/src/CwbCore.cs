@@ -77,14 +77,14 @@ namespace IBM.Data.DB2.iSeries
 			ref uint	listSize);
 
 		/// <summary>
-		/// The name is written into the string's storage. bytesNeeded returns the size required
+		/// The name is written into the buffer of systemName. bytesNeeded returns the size required
 		/// when bufferSize is too small.
 		/// </summary>
 		[DllImport("cwbcore.dll", EntryPoint="#101", CharSet=CharSet.Unicode)]
         internal static extern
         uint cwbCO_GetNextSysName(
             IntPtr		listHandle, 
-			string		systemName,
+			System.Text.StringBuilder	systemName,
 			uint		bufferSize,
 			ref uint	bytesNeeded);
 

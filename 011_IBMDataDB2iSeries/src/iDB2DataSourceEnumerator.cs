@@ -125,15 +125,15 @@ namespace IBM.Data.DB2.iSeries
                     // Ends after numSystems passes or earlier, when a name comes back blank.
                     for ( uint i = 0; i < numSystems; i++ )
                     {
-                        // SetLength the string to the maximum possible system name
+                        // Size the buffer to the maximum possible system name
                         // that could be returned.
-                        string sysname = new string(' ',
-                                                    SYSLEN);
+                        System.Text.StringBuilder sysnamebuffer = new System.Text.StringBuilder(SYSLEN);
 
                         retcode = CwbCore.cwbCO_GetNextSysName ( hSysList,
-                                                                 sysname,
+                                                                 sysnamebuffer,
                                                                  (uint) (SYSLEN * 2),// Double up to count for Unicode.
                                                                  ref sysnameneeded );
+                        string sysname = sysnamebuffer.ToString();
 
                         if ( retcode != 0 )
                         {
