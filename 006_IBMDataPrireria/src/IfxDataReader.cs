@@ -5086,7 +5086,7 @@ namespace IBM.Data.Prireria
         {
             Ifx32.RETCODE retcode;
 			short length = 0;
-			int iNum = 0;
+			IntPtr iNum = IntPtr.Zero;
 
             Marshal.WriteInt16(_buffer.Ptr, 0, (short)0);
 			if( Command != null && Command.Canceling ) 

@@ -281,7 +281,7 @@ namespace IBM.Data.Prireria
 				IntPtr CharacterAttribute, //  SQLCHAR        *CharacterAttribute,
 				Int16 BufferLength, //  SQLSMALLINT   BufferLength,      
 				out Int16 StringLength, //  SQLSMALLINT   *StringLength,     
-				out Int32 NumericAttribute);//  SQLINTEGER    *NumericAttribute); 
+				out IntPtr NumericAttribute);//  SQLLEN        *NumericAttribute); 
 
 			[DllImport(ExternDll.IfxAPP, CallingConvention = CallingConvention.StdCall)]
 			internal static extern short SQLGetStmtAttrW(IntPtr StatementHandle,

@@ -316,7 +316,7 @@ short SQLFetch(stmt *s)
 }
 
 /* a column's name, base column, table, schema or catalog (an expression has no base column or table) */
-short SQLColAttributeW(stmt *s, short col, short field, u16 *buf, short max, short *len, int32_t *num)
+short SQLColAttributeW(stmt *s, short col, short field, u16 *buf, short max, short *len, intptr_t *num)
 {
     s->h.ndiag = 0;
     if (!s->st || col < 1 || col > s->ncols) { diag(&s->h, "07009", -99999, "column number out of range"); return ERR; }

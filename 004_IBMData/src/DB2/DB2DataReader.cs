@@ -3378,7 +3378,7 @@ namespace IBM.Data.DB2
         private int GetColAttribute(int iColumn, DB232.SQL_DESC v3FieldId, DB232.SQL_COLUMN v2FieldId, DB232.HANDLER handler)
         {
 	        short fHandlePtr;
-	        int iRetVal = 0;
+	        IntPtr iRetVal = IntPtr.Zero;
 
             // Column numbers in the CLI are 1-based, so ordinal 0 is sent as 1.
             DB232.RETCODE retcode = (DB232.RETCODE)UnsafeNativeMethods.DB232.SQLColAttributeW(_stmt, (short)(iColumn + 1), (short)v3FieldId, _buffer.Ptr, (short)_buffer.Length, out fHandlePtr, out iRetVal);
@@ -3391,14 +3391,14 @@ namespace IBM.Data.DB2
 	        }
 
             GC.KeepAlive(this);
-            return iRetVal;
+            return (int)iRetVal.ToInt64();
         }
 
         private string GetColAttributeStr(int i, DB232.SQL_DESC v3FieldId, DB232.SQL_COLUMN v2FieldId, DB232.HANDLER handler)
         {
 	        DB232.RETCODE retcode;
 	        short cbLengthPtr = 0;
-	        int pNumAttrib = 0;
+	        IntPtr pNumAttrib = IntPtr.Zero;
 	        // The buffer is zeroed first, so an empty result reads as an empty string.
 	        Marshal.WriteInt16(_buffer.Ptr, (short)0);
 

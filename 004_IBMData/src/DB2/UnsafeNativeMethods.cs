@@ -422,7 +422,7 @@ namespace IBM.Data.DB2
 				IntPtr CharacterAttribute, //  SQLCHAR        *CharacterAttribute,
 				Int16 BufferLength, //  SQLSMALLINT   BufferLength,      
 				out Int16 StringLength, //  SQLSMALLINT   *StringLength,     
-				out Int32 NumericAttribute);//  SQLINTEGER    *NumericAttribute); 
+				out IntPtr NumericAttribute);//  SQLLEN        *NumericAttribute); 
 
 			[DllImport("db2app.dll", CallingConvention = CallingConvention.StdCall)]
 			internal static extern short SQLGetStmtAttrW(IntPtr StatementHandle,

@@ -205,7 +205,7 @@ namespace IBM.Data.Common
                 IntPtr CharacterAttribute,
                 short BufferLength,
                 out short StringLength,
-                out int NumericAttribute);
+                out IntPtr NumericAttribute);
 
             [DllImport(@"db2cli.dll",CallingConvention=CallingConvention.StdCall)]
             internal static extern short SQLColAttributesW(
@@ -215,7 +215,7 @@ namespace IBM.Data.Common
                 IntPtr CharacterAttribute,
                 short BufferLength,
                 out short StringLength,
-                out int NumericAttribute);
+                out IntPtr NumericAttribute);
 
             [DllImport(@"db2cli.dll",CallingConvention=CallingConvention.StdCall)]
             internal static extern short SQLSetDescFieldW(

@@ -4348,7 +4348,7 @@ namespace IBM.Data.DB2
 		{
 			DB232.RETCODE rc;
 			Int16 cbDesc = 0;
-			int cbDesc1 = 0;
+			IntPtr cbDesc1 = IntPtr.Zero;
 
 			// wipe out the first 2byte of the buffer from previous operation
 			Marshal.WriteInt16(_buffer.Ptr, (short)0);
