@@ -48,6 +48,9 @@ public class DB2Tests : IDisposable
             other.Close();
             Assert.Equal(ConnectionState.Closed, other.State);
         }
+        // The pool matches a connection string with a password by its encrypted form.
+        Assert.Equal(DB2ConnPool.EncryptString("secret"), DB2ConnPool.EncryptString("secret"));
+        Assert.Equal("secret", DB2ConnPool.DecryptString(DB2ConnPool.EncryptString("secret")));
     }
 
     [Fact]

@@ -65,8 +65,9 @@ namespace IBM.Data.DB2
     private static byte[] _IV = new byte[8] {0x0C, 0xF0, 0xC1, 0x26, 0xC1, 0x02, 0x3A, 0x13};
 
     private static DES _des = null;
-    internal static ICryptoTransform _DesEncrypt = null;
-    internal static ICryptoTransform _DesDecrypt = null;
+    // A transform for each use: under Mono one can't be used twice (CanReuseTransform is false).
+    internal static ICryptoTransform _DesEncrypt { get { return _des.CreateEncryptor(); } }
+    internal static ICryptoTransform _DesDecrypt { get { return _des.CreateDecryptor(); } }
     internal static bool _bTimerNotNeeded = false;
     private static IntPtr _DebuggerSupportDebugStrMemory = IntPtr.Zero;
     private static IntPtr _DebuggerSupportConnectMemory = IntPtr.Zero;
@@ -1082,11 +1083,11 @@ namespace IBM.Data.DB2
             // _Key is 32 bytes long. Only the 8 bytes starting at offset 12 are used for encryption
 
             byte[] key = new byte[8];
-            // An all-zero key is a weak DES key, which CreateEncryptor rejects: one is drawn per process.
+            // An all-zero key is a weak DES key, which the Key setter rejects: one is drawn per process.
             RandomNumberGenerator.Create().GetBytes(_Key);
             Array.Copy( (Array) _Key, 12, (Array) key, 0, 8);
-            _DesEncrypt = _des.CreateEncryptor(key, _IV);
-            _DesDecrypt = _des.CreateDecryptor(key, _IV);
+            _des.Key = key;
+            _des.IV = _IV;
 
             // Performance Counters
             PerformanceCounterPermission perfCounterPermission = new PerformanceCounterPermission();
