@@ -542,6 +542,11 @@ public class DB2Tests : IDisposable
             System.Text.Encoding.UTF8.GetBytes(xs + "'urn:a'><xs:import namespace='urn:c' schemaLocation='" + new Uri(c).AbsoluteUri + "'/></xs:schema>"),
             System.Text.Encoding.UTF8.GetBytes(xs + "'urn:x'/>"));
         Assert.True(conn.GetXmlSchemaSet("S", "PO").Contains("urn:c"));
+        // an include relative to its document is found in the document's own folder, not the one above
+        Run("INSERT INTO syscat.xsrobjecthierarchies VALUES (2, 3, 'P'), (2, 4, 'D')");
+        Run("INSERT INTO syscat.xsrobjectcomponents VALUES (2, 'S', 'PO2', 'urn:a', 'http://h/d/a.xsd', 3, ?), (2, 'S', 'PO2', 'urn:a', 'http://h/d/inc.xsd', 4, ?)",
+            System.Text.Encoding.UTF8.GetBytes(xs + "'urn:a'><xs:include schemaLocation='inc.xsd'/></xs:schema>"), System.Text.Encoding.UTF8.GetBytes(xs + "'urn:a'/>"));
+        Assert.Equal(1, conn.GetXmlSchemaSet("S", "PO2").Count);
         File.Delete(c);
         File.Delete(Path.Combine(Path.GetDirectoryName(file), "." + Path.GetFileName(file) + ".syscat"));
     }

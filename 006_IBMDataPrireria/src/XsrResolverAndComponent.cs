@@ -150,10 +150,10 @@ namespace IBM.Data.Prireria {
                 else {
                     string baseLocation = _currentComponent._schemaLocation;
                     Uri newUri;
-                    // A location with no slash, or whose path is not an absolute URI, gives no
-                    // base to resolve against, so this third test is simply not passed.
-                    if (baseLocation.LastIndexOf("/") >= 0 &&
-                        Uri.TryCreate(baseLocation.Substring(0, baseLocation.LastIndexOf("/")), UriKind.Absolute, out newUri)) {
+                    // The base is the location's folder, up to and with its last slash. A location
+                    // with no slash, or whose folder is not an absolute URI, gives no base to
+                    // resolve against, so this third test is simply not passed.
+                    if (Uri.TryCreate(baseLocation.Substring(0, baseLocation.LastIndexOf("/") + 1), UriKind.Absolute, out newUri)) {
                         Uri tapuri = base.ResolveUri(
                             newUri, _currentRelativeUriString);
                         if (String.Compare(component._schemaLocation,

@@ -1046,9 +1046,10 @@ namespace IBM.Data.DB2
             string baseUri = _currentComponent._schemaLocation;
           
             Uri currentBaseUri;
-            // A location with no slash, or whose path is not an absolute URI, gives no base to
-            // resolve against, so this third test is simply not passed.
-            if (baseUri.LastIndexOf("/") >= 0 && Uri.TryCreate(baseUri.Substring(0, baseUri.LastIndexOf("/")), UriKind.Absolute, out currentBaseUri))
+            // The base is the location's folder, up to and with its last slash. A location with no
+            // slash, or whose folder is not an absolute URI, gives no base to resolve against, so
+            // this third test is simply not passed.
+            if (Uri.TryCreate(baseUri.Substring(0, baseUri.LastIndexOf("/") + 1), UriKind.Absolute, out currentBaseUri))
             {
               Uri resolvedUri = base.ResolveUri(currentBaseUri, _currentRelativeUriString);
               if(String.Compare(xsrComponent._schemaLocation, resolvedUri.AbsoluteUri, true) == 0)

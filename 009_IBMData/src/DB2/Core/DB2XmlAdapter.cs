@@ -921,9 +921,10 @@ internal sealed class DB2Resolver : XmlUrlResolver
                 {   // location imported was relative to the path of the current doc
                     string culpritDocForThePath = _currentComponent._schemaLocation;
                     Uri baseUriForCurrent;
-                    // A current location with no slash, or whose path is not an absolute URI, gives
-                    // no base to resolve against, so this third test is simply not passed.
-                    if (culpritDocForThePath.LastIndexOf("/") >= 0 && Uri.TryCreate(culpritDocForThePath.Substring(0, culpritDocForThePath.LastIndexOf("/")), UriKind.Absolute, out baseUriForCurrent))
+                    // The base is the current location's folder, up to and with its last slash. A
+                    // location with no slash, or whose folder is not an absolute URI, gives no base
+                    // to resolve against, so this third test is simply not passed.
+                    if (Uri.TryCreate(culpritDocForThePath.Substring(0, culpritDocForThePath.LastIndexOf("/") + 1), UriKind.Absolute, out baseUriForCurrent))
                     {
                         // The relative string used here is the one saved by the latest ResolveUri
                         // call, so ResolveUri must run before GetEntity for the same import, or this
